@@ -1,0 +1,761 @@
+using System.Collections.Generic;
+
+internal class ParameterInfo : _g557
+{
+    public JavaToCPlusConverter.Copyright_LorriVik_g3971 ParameterType {
+        get;
+        private set;
+    }
+    public ParameterInfo(string name, string typeName, string typeArguments, string arraySuffix, Copyright_LorriVik_g426 typeDetails, bool isFinal) : base(name, isFinal, typeName, typeArguments, arraySuffix, typeDetails)
+    {
+        UpdateParameterType();
+    }
+    public ParameterInfo Copyright_LorriVik_g431 {
+        get {
+            return (ParameterInfo)base.Copyright_LorriVik_g431;
+        }
+    }
+    private void UpdateParameterType()
+    {
+        // While either flag is set, ParameterType stays null, and ConvertCall then skips
+        // converting the argument for this parameter.
+        if (_g554._g433 || _g554._g434)
+        {
+            ParameterType = null;
+            return;
+        }
+        ParameterType = new JavaToCPlusConverter.Copyright_LorriVik_g3971(_g192, Copyright_LorriVik_g551, _g194);
+    }
+    public void SetType(string typeName, string typeArguments, string arraySuffix)
+    {
+        // _g432 runs before the fields change, so UpdateParameterType tests the flags after that
+        // call.
+        _g554._g432();
+        _g192 = typeName;
+        Copyright_LorriVik_g551 = typeArguments;
+        _g194 = arraySuffix;
+        UpdateParameterType();
+    }
+    /// <summary>
+    /// The resolved type works on copies, so the stored type is never changed. If _g2159 fails, the
+    /// cached ParameterType is returned, which may be null.
+    /// </summary>
+    public JavaToCPlusConverter.Copyright_LorriVik_g3971 GetParameterType(string qualifier, string callTypeArguments)
+    {
+        string resolvedTypeName = _g192;
+        string resolvedTypeArguments = Copyright_LorriVik_g551;
+        string resolvedArraySuffix = _g194;
+        if (_g2155._g2159(callTypeArguments, _g554, qualifier, ref resolvedTypeName, ref resolvedTypeArguments, ref resolvedArraySuffix, false))
+        {
+            JavaToCPlusConverter.Copyright_LorriVik_g3971 result = new JavaToCPlusConverter.Copyright_LorriVik_g3971(resolvedTypeName, resolvedTypeArguments, resolvedArraySuffix);
+            return result;
+        }
+        else
+        {
+            return ParameterType;
+        }
+    }
+}
+
+internal class ClassStack : _g560
+{
+    private ClassStack()
+    {
+    }
+    public void PushClass(string className, List<string> typeParameters, Dictionary<string, List<string>> typeParameterBounds, _g173 kind, string templateHeader, bool isInterface, bool isStatic, bool isEnum, List<string> baseTypes)
+    {
+        if (_g2683.Count > 0 && _g2683.Peek()._g273 == className)
+            return;
+        ClassContext Stack_Info = new ClassContext(className, typeParameters, kind, templateHeader, isInterface, isStatic, isEnum, baseTypes);
+        // Bounds are applied before the push, so the entry is complete once it is visible on the
+        // stack.
+        Stack_Info.Copyright_LorriVik_g566(typeParameterBounds);
+        _g2683.Push(Stack_Info);
+        _g2714();
+        Copyright_LorriVik_g2721();
+    }
+    public bool IsStandardLibraryType {
+        get {
+            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsStandardLibraryType;
+        }
+    }
+    public string CurrentTemplateHeader {
+        get {
+            if (_g2683.Count > 0)
+                return ((ClassContext)_g2683.Peek()).TemplateHeader;
+            return "";
+        }
+    }
+    public bool IsCurrentMarked {
+        get {
+            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsMarked;
+        }
+    }
+    public void MarkCurrent()
+    {
+        if (_g2683.Count > 0)
+            ((ClassContext)_g2683.Peek()).Mark();
+    }
+    public bool AnyTemplateHeader {
+        get {
+            if (_g2683 == null || _g2683.Count == 0)
+                return false;
+            Copyright_LorriVik_g2676.Copyright_LorriVik_g2686[] entries = _g2683.ToArray();
+            foreach (ClassContext Stack_Entry in entries)
+            {
+                if (Stack_Entry.TemplateHeader.Length > 0)
+                    return true;
+            }
+            return false;
+        }
+    }
+    public string QualifiedClassPrefix {
+        get {
+            string result = "";
+            if (_g2683 != null && _g2683.Count > 0)
+            {
+                ClassContext[] Stack_Info = new ClassContext[_g2683.Count];
+                _g2683.CopyTo(Stack_Info, 0);
+                // The copied array is walked from the last slot back to the first.
+                for (int I = Stack_Info.Length - 1; I > -1; I--)
+                {
+                    if (Stack_Info[I]._g273.Length > 0)
+                    {
+                        result += Stack_Info[I]._g273;
+                        if (Stack_Info[I].TemplateHeader.Length > 0)
+                        {
+                            int indexLessThanSign = Stack_Info[I].TemplateHeader.IndexOf('<');
+                            if (indexLessThanSign > -1)
+                            {
+                                int indexClosingBracket = Copyright_LorriVik_g136._g165(Stack_Info[I].TemplateHeader, indexLessThanSign);
+                                if (indexClosingBracket > -1)
+                                {
+                                    // Only the bracketed part of the header is used, from the
+                                    // first '<' to the index _g165 returns; the rest of the header
+                                    // is dropped.
+                                    string templateArguments = Stack_Info[I].TemplateHeader.Substring(indexLessThanSign, 1 + indexClosingBracket - indexLessThanSign);
+                                    templateArguments = _g2758._g2800(templateArguments, "typename ", "", true, true);
+                                    result += templateArguments;
+                                }
+                            }
+                        }
+                        result += "::";
+                    }
+                }
+            }
+            if (result.Length == 0)
+                return _g798.Copyright_LorriVik_g856 + "::";
+            return result;
+        }
+    }
+    public bool IsCurrentStatic {
+        get {
+            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsStatic;
+        }
+    }
+    public override void _g570(string _p0, string _p1)
+    {
+        // On an empty stack, even the base _g570 is skipped. Type info is refreshed only while
+        // App._g5 is false.
+        if (_g2683.Count > 0)
+        {
+            base._g570(_p0, _p1);
+            if (!App._g5)
+                ((ClassContext)_g2683.Peek()).RefreshTypeInfo();
+        }
+    }
+    public string CurrentClassPath {
+        get {
+            if (_g2683.Count > 0)
+                return ((ClassContext)_g2683.Peek()).Copyright_LorriVik_g196;
+            return "";
+        }
+    }
+    public string CurrentTypeName {
+        get {
+            if (_g2683.Count > 0)
+                return ((ClassContext)_g2683.Peek())._g198;
+            return "";
+        }
+    }
+    /// <summary>
+    /// This is null on an empty stack, unlike CurrentBaseTypes; callers must check for it.
+    /// </summary>
+    public List<ConvertedMethodInfo> CurrentMethods {
+        get {
+            if (_g2683.Count > 0)
+                return ((ClassContext)_g2683.Peek()).Methods;
+            return null;
+        }
+    }
+    public bool IsCurrentSecondaryMarked {
+        get {
+            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsSecondaryMarked;
+        }
+    }
+    public void MarkCurrentSecondary()
+    {
+        if (_g2683.Count > 0)
+            ((ClassContext)_g2683.Peek()).MarkSecondary();
+    }
+    public bool IsCurrentEnum {
+        get {
+            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsEnum;
+        }
+    }
+    public List<string> CurrentBaseTypes {
+        get {
+            if (_g2683.Count > 0)
+                return ((ClassContext)_g2683.Peek()).BaseTypes;
+            // A new list is returned on each call, so anything added to it is lost.
+            return new List<string>();
+        }
+    }
+    public bool IsCurrentInterface {
+        get {
+            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsInterface;
+        }
+    }
+    public List<_g2473> CurrentMembers {
+        get {
+            if (_g2683.Count > 0)
+                return ((ClassContext)_g2683.Peek()).Members;
+            return null;
+        }
+    }
+    public bool IsInnerClass {
+        get {
+            // This is true only when at least two classes are on the stack and the top one is not
+            // static.
+            return (_g2683.Count <= 0 || !IsCurrentStatic) && _g2683.Count > 1;
+        }
+    }
+    public static readonly ClassStack Instance = new ClassStack();
+    /// <summary>
+    /// Mark and MarkSecondary only ever set their flags to true; nothing here clears them.
+    /// </summary>
+    private class ClassContext : _g560._g562
+    {
+        public List<_g2473> Members { get; private set; } = new List<_g2473>();
+        public string TemplateHeader {
+            get;
+            private set;
+        }
+        public bool IsInterface {
+            get;
+            private set;
+        }
+        public bool IsStatic {
+            get;
+            private set;
+        }
+        public bool IsEnum {
+            get;
+            private set;
+        }
+        public List<string> BaseTypes {
+            get;
+            private set;
+        }
+        public List<ConvertedMethodInfo> Methods { get; private set; } = new List<ConvertedMethodInfo>();
+        public bool IsStandardLibraryType {
+            get;
+            private set;
+        }
+        public bool IsMarked {
+            get;
+            private set;
+        }
+        public bool IsSecondaryMarked {
+            get;
+            private set;
+        }
+        public ClassContext(string className, List<string> typeParameters, _g173 kind, string templateHeader, bool isInterface, bool isStatic, bool isEnum, List<string> baseTypes) : base(className, typeParameters, kind)
+        {
+            IsMarked = false;
+            TemplateHeader = templateHeader;
+            IsInterface = isInterface;
+            IsStatic = isStatic;
+            IsEnum = isEnum;
+            BaseTypes = baseTypes;
+        }
+        public void RefreshTypeInfo()
+        {
+            // When _g198 is empty, Methods and IsStandardLibraryType keep their previous values.
+            if (_g198.Length > 0)
+            {
+                Methods = _g3980._g3857._g4000(_g198);
+                IsStandardLibraryType = _g635._g639(JavaToCPlusConverter._g4003._g4008(_g198), "std::");
+            }
+
+        }
+        public void Mark()
+        {
+            IsMarked = true;
+        }
+        public void MarkSecondary()
+        {
+            IsSecondaryMarked = true;
+        }
+    }
+}
+
+internal class MethodRegistryEntry
+{
+    private readonly string name;
+    public string ClassName { get; private set; }
+    public int Position { get; private set; }
+    public List<string> TypeParameters { get; private set; }
+    public HashSet<string> MethodKeys { get; private set; } = new HashSet<string>();
+    public MethodRegistryEntry(string name, string className, List<string> typeParameters, int position)
+    {
+        this.name = name;
+        ClassName = className;
+        TypeParameters = typeParameters;
+        Position = position;
+    }
+    public void AddMethod(string methodName, int parameterCount, string parameterTypes, string returnType)
+    {
+        // The key is a plain concatenation with no separators: ("get", 2, "int,int", "int") gives
+        // "get2int,intint". A repeated key is not added twice.
+        string key = methodName + parameterCount.ToString() + parameterTypes + returnType;
+        if (!MethodKeys.Contains(key))
+            MethodKeys.Add(key);
+    }
+}
+
+internal class ConvertedMethodInfo : _g595
+{
+    public JavaToCPlusConverter._g3934 ReturnType {
+        get;
+        private set;
+    }
+    public _g3979 Kind {
+        get;
+        private set;
+    }
+    public string DeclaringTypeName {
+        get;
+        private set;
+    }
+    public bool IsAbstract {
+        get;
+        private set;
+    }
+    public bool IsDefault {
+        get;
+        private set;
+    }
+    public bool IsSynchronized {
+        get;
+        private set;
+    }
+    public string SourceName {
+        get;
+        private set;
+    }
+    public ConvertedMethodInfo(string name, string ownerName, bool isStaticMember, string returnTypeName, string returnTypeArguments, string returnArraySuffix, bool isPublic, bool isPrivate, bool isConstructorMember, _g3979 kind, int startLine, int endLine, List<ParameterInfo> parameters, bool hasBody, string javaReturnType, string declaringTypeName, bool isAbstract, bool isDefault, bool isSynchronized) : base(name, isConstructorMember, isStaticMember, false, ownerName, isPublic, isPrivate, false, startLine, endLine, parameters, hasBody)
+    {
+        SourceName = App._g3.Trim();
+        // _g279 is read from the class stack at construction, so it reflects whichever class is
+        // current when the method is created.
+        if (_g273.Length > 0)
+            _g279 = ClassStack.Instance._g2719;
+        else
+            _g279 = "";
+        SetKind(kind, declaringTypeName);
+        IsAbstract = isAbstract;
+        IsDefault = isDefault;
+        IsSynchronized = isSynchronized;
+        if (_g177)
+            ReturnType = new JavaToCPlusConverter._g3934(javaReturnType, returnTypeName, returnTypeArguments, returnArraySuffix, false, false, false, false, new Copyright_LorriVik_g426(returnTypeName, returnTypeArguments), false);
+    }
+    public void ClearDeclaringTypeName()
+    {
+        DeclaringTypeName = "";
+    }
+    public void SetDeclaringTypeName(string declaringTypeName)
+    {
+        DeclaringTypeName = declaringTypeName;
+    }
+    public ConvertedMethodInfo Copyright_LorriVik_g431 {
+        get {
+            return (ConvertedMethodInfo)base.Copyright_LorriVik_g431;
+        }
+    }
+    public override bool Copyright_LorriVik_g601 {
+        get {
+            return ReturnType != null;
+        }
+    }
+    public override bool Copyright_LorriVik_g546(string text, bool flag, out string typeName, out string typeArguments, out string arraySuffix, bool option = false)
+    {
+        return ReturnType.Copyright_LorriVik_g546(text, flag, out typeName, out typeArguments, out arraySuffix, option);
+    }
+    public override bool _g590(string text, out string typeName, out string typeArguments, out string arraySuffix, bool option = false)
+    {
+        return ReturnType._g590(text, out typeName, out typeArguments, out arraySuffix, option);
+    }
+    public void SetKind(_g3979 kind, string declaringTypeName)
+    {
+        Kind = kind;
+        DeclaringTypeName = declaringTypeName;
+    }
+    public bool ConvertGlobalCall(ref string line, string context, ref int position, bool flag, List<_g454> qualifiedCalls)
+    {
+        if (!_g178 && _g273.Length > 0)
+        {
+            string qualifier, typeArguments;
+            int qualifierStart, callEnd;
+            if (Copyright_LorriVik_g2456._g2462(line, Copyright_LorriVik_g456, position, Copyright_LorriVik_g171.Global, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            {
+                if (ConvertCall(ref line, Copyright_LorriVik_g456, qualifier, typeArguments, false, 0, ref qualifierStart, ref position, ref callEnd, qualifiedCalls))
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+    public void ConvertClassLevelCalls(ref string line, string context, bool flag, List<_g454> qualifiedCalls)
+    {
+        if (_g2758._g2803(line, Copyright_LorriVik_g456, 0, false, true) > -1)
+            ConvertOccurrences(ref line, Copyright_LorriVik_g456, Copyright_LorriVik_g171.ClassLevel, context, flag, false, 0, qualifiedCalls);
+    }
+    public void ConvertCalls(ref string line, string globalContext, string classContext, int nestingLevel, bool flag, List<_g454> qualifiedCalls)
+    {
+        if (_g178)
+            return;
+        if (_g3980._g3857._g2892(Copyright_LorriVik_g456))
+            return;
+        if (_g180)
+        {
+            if (_g2758._g2803(line, Copyright_LorriVik_g456, 0, false, true) > -1)
+            {
+                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Copyright_LorriVik_g171.ClassLevel, classContext, flag, false, nestingLevel, qualifiedCalls);
+                return;
+            }
+        }
+        else
+        {
+            if (Copyright_LorriVik_g586 && _g2758._g2803(line, Copyright_LorriVik_g456, 0, false, true) > -1)
+                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Copyright_LorriVik_g171.Global, globalContext, flag, false, 0, qualifiedCalls);
+            if (_g2758._g2804(line, Copyright_LorriVik_g456, 0, true) > -1)
+                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Copyright_LorriVik_g171.ClassLevel, classContext, flag, true, nestingLevel, qualifiedCalls);
+        }
+    }
+    public bool ConvertThisCall(ref string line, string context, bool flag, List<_g454> qualifiedCalls)
+    {
+        // The match requires _g303._g370 to be followed directly by "(".
+        int index = _g2758._g2804(line, _g303._g370 + "(", 0, true);
+        if (index > -1)
+        {
+            string qualifier, typeArguments;
+            int qualifierStart, callEnd;
+            if (Copyright_LorriVik_g2456._g2462(line, _g303._g370, index, Copyright_LorriVik_g171.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            {
+                if (ConvertCall(ref line, _g303._g370, qualifier, typeArguments, false, 0, ref qualifierStart, ref index, ref callEnd, qualifiedCalls))
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+    public bool ConvertBaseConstructorCall(ref string line, string context, string className, bool flag, int position, List<_g454> qualifiedCalls)
+    {
+        // This applies only to a _g178 method whose _g279 equals className.
+        if (_g178 && _g279 == className)
+        {
+            string qualifier, typeArguments;
+            int qualifierStart, callEnd;
+            if (Copyright_LorriVik_g2456._g2462(line, "base", position, Copyright_LorriVik_g171.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            {
+                if (ConvertCall(ref line, "base", qualifier, typeArguments, false, 0, ref qualifierStart, ref position, ref callEnd, qualifiedCalls))
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+    public bool ConvertConstructorCall(ref string line, string context, string name, int startIndex, bool flag, List<_g454> qualifiedCalls)
+    {
+        if (_g178 && _g273.Length > 0)
+        {
+            int index = _g2758._g2803(line, name, startIndex, false, true);
+            string qualifier, typeArguments;
+            int qualifierStart, callEnd;
+            if (Copyright_LorriVik_g2456._g2462(line, name, index, Copyright_LorriVik_g171.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            {
+                if (ConvertCall(ref line, name, qualifier, typeArguments, false, 0, ref qualifierStart, ref index, ref callEnd, qualifiedCalls))
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+    private void ConvertOccurrences(ref string line, string methodName, Copyright_LorriVik_g171 scope, string context, bool flag, bool addOuterQualifier, int nestingLevel, List<_g454> qualifiedCalls)
+    {
+        int index = -1;
+        // ConvertCall moves index past any text it inserts in front of the name, so searching
+        // again from index + 1 never matches the same call twice. App._g79 is checked on every
+        // pass so a long line can be abandoned.
+        while ((index = _g2758._g2803(line, methodName, index + 1, false, true)) > -1)
+        {
+            if (App._g79)
+                return;
+            string qualifier, typeArguments;
+            int qualifierStart, callEnd;
+            if (Copyright_LorriVik_g2456._g2462(line, methodName, index, scope, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            {
+                ConvertCall(ref line, methodName, qualifier, typeArguments, addOuterQualifier, nestingLevel, ref qualifierStart, ref index, ref callEnd, qualifiedCalls);
+                // The follow-up _g3998 runs only for unqualified class-level calls, and only if
+                // the name is still found at index after the rewrite.
+                if (qualifier.Length == 0 && scope == Copyright_LorriVik_g171.ClassLevel && index < line.Length && _g2758.Copyright_LorriVik_g2781(line, index, methodName, false, true, true))
+                {
+                    _g3980._g3857._g3998(ref line, index, context, flag);
+                }
+            }
+        }
+    }
+    private bool ConvertCall(ref string line, string methodName, string qualifier, string typeArguments, bool addOuterQualifier, int nestingLevel, ref int qualifierStart, ref int index, ref int callEnd, List<_g454> qualifiedCalls)
+    {
+        if (ReturnType != null)
+        {
+            if (_g177 && typeArguments.Length == 0 && Copyright_LorriVik_g596 > 0)
+                typeArguments = _g2155._g2158(line, index, callEnd, _g597);
+            // _g3967 may add or remove text in front of the name. Index moves by the same amount
+            // as qualifierStart did: if qualifierStart goes from 10 to 14, four characters were
+            // inserted and index also moves by 4.
+            int originalQualifierStart = qualifierStart;
+            ReturnType._g3967(ref line, qualifier, ref qualifierStart, ref callEnd, typeArguments);
+            index = index + (qualifierStart - originalQualifierStart);
+        }
+        // Each later stage first checks that methodName still sits at index, because earlier edits
+        // may have moved the text.
+        if (index < line.Length && _g2758.Copyright_LorriVik_g2781(line, index, methodName, false, true, true))
+        {
+            if (addOuterQualifier && qualifier != _g2275._g2283)
+            {
+                string outerQualifier = _g2758._g2827(nestingLevel, _g2275._g2283 + "->");
+                line = line.Insert(index, outerQualifier);
+                // Index and callEnd both shift by the inserted length, so they keep pointing at
+                // the name and at the end of the call.
+                index = index + outerQualifier.Length;
+                callEnd = callEnd + outerQualifier.Length;
+                // From here on, the qualifier is the inserted text without its trailing "->".
+                qualifier = outerQualifier.Substring(0, outerQualifier.Length - "->".Length);
+            }
+        }
+        if (_g597 != null && index < line.Length && _g2758.Copyright_LorriVik_g2781(line, index, methodName, false, true, true))
+        {
+            int indexLeftParen = _g2929._g2968(line, index, methodName, out typeArguments);
+            // This is the only path that returns false; the line may already hold the return-type
+            // and outer-qualifier edits made above.
+            if (indexLeftParen == -1)
+                return false;
+            string arguments = Copyright_LorriVik_g136._g142(line, indexLeftParen);
+            if (arguments.Length > 0)
+            {
+                string[] parts = _g2758._g2802(arguments, ',', false);
+                string convertedArguments = "";
+                bool hasConverterAnno = false;
+                for (int I = 0; I < parts.Length; I++)
+                {
+                    if (I > 0)
+                        convertedArguments += ", ";
+                    string param = parts[I].Trim();
+                    if (_g600._g184 && I == Copyright_LorriVik_g596 - 1)
+                    {
+                        bool isVarArgs = false;
+                        if (parts.Length > Copyright_LorriVik_g596)
+                            isVarArgs = true;
+                        else if (parts.Length == Copyright_LorriVik_g596)
+                        {
+                            string cppTypeName, typeArgs, arrayAnnos;
+                            if (_g3169._g2873(param, out cppTypeName, out typeArgs, out arrayAnnos, false, false))
+                            {
+                                if (arrayAnnos.Length == 0 && cppTypeName != "std::vector")
+                                    isVarArgs = true;
+                            }
+                            else
+                                isVarArgs = true;
+                        }
+                        if (isVarArgs)
+                        {
+                            if (Options._g900.Copyright_LorriVik_g951)
+                                convertedArguments += "std::vector<" + _g597[I]._g192 + "> { ";
+                            else
+                                convertedArguments += _g303.Copyright_LorriVik_g346 + " " + _g597[I]._g192 + "[] {";
+                            hasConverterAnno = true;
+                        }
+                        // Each remaining argument is converted against the element type with an
+                        // empty array suffix, so the elements are not treated as arrays
+                        // themselves.
+                        JavaToCPlusConverter.Copyright_LorriVik_g3971 paramElementType = new JavaToCPlusConverter.Copyright_LorriVik_g3971(_g597[_g183]._g192, _g597[_g183].Copyright_LorriVik_g551, "");
+                        for (int J = I; J < parts.Length; J++)
+                        {
+                            if (J > I)
+                                convertedArguments += ", ";
+                            string paramPart = parts[J].Trim();
+                            paramElementType.Copyright_LorriVik_g3976(ref paramPart, false);
+                            convertedArguments += paramPart;
+                        }
+                        // If the arguments were not packed, they stay comma-separated and
+                        // unwrapped, and no closing brace is added.
+                        if (!isVarArgs)
+                            break;
+                        convertedArguments += " }";
+                        break;
+                    }
+                    JavaToCPlusConverter.Copyright_LorriVik_g3971 paramType = _g597[I].GetParameterType(qualifier, typeArguments);
+                    if (paramType != null)
+                    {
+                        if (paramType.Copyright_LorriVik_g3976(ref param, false))
+                            hasConverterAnno = true;
+                    }
+                    convertedArguments += param;
+                }
+                // The argument text between the parentheses is replaced only when some argument
+                // was converted or packed. Otherwise the original text, spacing included, is kept.
+                if (hasConverterAnno)
+                {
+                    int indexClosingParen = Copyright_LorriVik_g136._g144(line, indexLeftParen);
+                    // If no closing parenthesis is found, the line is left unchanged even though
+                    // arguments were converted.
+                    if (indexClosingParen > -1)
+                        line = _g2758._g2798(line, indexLeftParen + 1, indexClosingParen - indexLeftParen - 1, convertedArguments);
+                }
+            }
+        }
+        if (!_g178 && index < line.Length && _g2758.Copyright_LorriVik_g2781(line, index, methodName, false, true, true))
+        {
+            string addedQualifier = "";
+            if (DeclaringTypeName.Length > 0)
+            {
+                if (qualifier.Length == 0 && (_g3980._g3857._g2878(DeclaringTypeName) || _g3980._g3857._g2880(Copyright_LorriVik_g456, DeclaringTypeName)))
+                {
+                    if (_g180)
+                        addedQualifier = _g273;
+                    else
+                        addedQualifier = _g303._g370;
+                    _g463._g464(Copyright_LorriVik_g456, addedQualifier, qualifiedCalls);
+                    qualifiedCalls.Add(new _g454(addedQualifier, Copyright_LorriVik_g456, DeclaringTypeName, true));
+                }
+                else
+                {
+                    qualifiedCalls.Add(new _g454(qualifier, Copyright_LorriVik_g456, DeclaringTypeName, true));
+                }
+            }
+            else if (qualifier.Length == 0 && _g3980._g3857._g2879(Copyright_LorriVik_g456))
+            {
+                if (_g180)
+                    addedQualifier = _g273;
+                else
+                    addedQualifier = _g303._g370;
+            }
+            if (addedQualifier.Length > 0)
+            {
+                if (_g180)
+                {
+                    // Both separators are two characters long, so index always advances by the
+                    // qualifier length plus 2 and stays on the method name.
+                    line = line.Insert(index, addedQualifier + "::");
+                    index = index + addedQualifier.Length + 2;
+                }
+                else
+                {
+                    line = line.Insert(index, addedQualifier + "->");
+                    index = index + addedQualifier.Length + 2;
+                }
+            }
+        }
+        // This returns true whether or not anything was rewritten.
+        return true;
+    }
+    /// <summary>
+    /// Nothing happens unless both lists are non-null and the same length. For each parameter, only
+    /// the first matching type-parameter name is applied, and only an exact name match counts: "T"
+    /// is replaced, "List&lt;T&gt;" is not.
+    /// </summary>
+    public void SubstituteParameterTypes(List<string> typeParameterNames, List<string> typeArgumentValues)
+    {
+        if (_g597 == null || _g597.Count == 0)
+            return;
+        if (typeParameterNames != null && typeArgumentValues != null && typeParameterNames.Count == typeArgumentValues.Count)
+        {
+            List<ParameterInfo> substitutedParameters = new List<ParameterInfo>();
+            for (int I = 0; I < _g597.Count; I++)
+            {
+                ParameterInfo Parameter_info = _g597[I].Copyright_LorriVik_g431;
+                substitutedParameters.Add(Parameter_info);
+                for (int J = 0; J < typeParameterNames.Count; J++)
+                {
+                    if (_g597[I]._g192 == typeParameterNames[J])
+                    {
+                        string typeName, typeArguments, arraySuffix;
+                        _g2929._g2970(typeArgumentValues[J], out typeName, out typeArguments, out arraySuffix);
+                        string newTypeArguments;
+                        if (typeArguments.Length > 0)
+                            newTypeArguments = typeArguments;
+                        else
+                            newTypeArguments = "";
+                        string newArraySuffix = arraySuffix;
+                        Parameter_info.SetType(JavaToCPlusConverter._g4003._g4008(typeName), newTypeArguments, newArraySuffix);
+                        break;
+                    }
+                }
+            }
+            _g597 = substitutedParameters;
+        }
+    }
+    public void SubstituteReturnType(List<string> typeParameterNames, List<string> typeArgumentValues)
+    {
+        if (typeParameterNames != null && typeArgumentValues != null && typeParameterNames.Count == typeArgumentValues.Count)
+        {
+            for (int I = 0; I < typeParameterNames.Count; I++)
+            {
+                if (ReturnType._g192 == typeParameterNames[I])
+                {
+                    string javaTypeName, typeArguments, arraySuffix;
+                    _g2929._g2970(typeArgumentValues[I], out javaTypeName, out typeArguments, out arraySuffix);
+                    string cppTypeName = JavaToCPlusConverter._g4003._g4008(javaTypeName);
+                    ReturnType = new JavaToCPlusConverter._g3934(javaTypeName, cppTypeName, typeArguments, arraySuffix, false, false, false, false, new Copyright_LorriVik_g426(), false);
+                    return;
+                }
+            }
+        }
+    }
+}
+
+internal class ClassBodyInfo : _g612
+{
+    public bool HasSelfReference {
+        get;
+        private set;
+    }
+    public ClassBodyInfo(string name, string parentName, _g173 kind, List<string> typeParameters, bool isStatic, bool isAbstract) : base(name, parentName, kind, typeParameters, isStatic, isAbstract)
+    {
+    }
+    public void CheckLinesForSelfReference(List<string> lines, int startLine)
+    {
+        int foundIndex;
+        // The search looks for _g303._g369 + "(this)" from startLine on. HasSelfReference is only
+        // ever set to true, never cleared.
+        if (_g288._g295(lines, _g303._g369 + "(this)", startLine, true, false, out foundIndex, "", false))
+        {
+            HasSelfReference = true;
+        }
+    }
+    public void CheckTextForSelfReference(string line, bool skip)
+    {
+        if (skip)
+            return;
+        // This text check looks for _g303._g369 alone, without "(this)", so it matches more lines
+        // than CheckLinesForSelfReference does.
+        if (_g2758._g2804(line, _g303._g369, 0, true) > -1)
+            HasSelfReference = true;
+    }
+}

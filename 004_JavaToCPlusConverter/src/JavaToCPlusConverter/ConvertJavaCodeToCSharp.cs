@@ -1,0 +1,187 @@
+using System;
+using System.Linq;
+using System.ComponentModel;
+using System.Windows.Forms;
+using JavaToCPlusConverter.JavaLanguageObjectModel;
+
+namespace JavaToCPlusConverter
+{
+    /// <summary>
+    /// Runs the parse and conversion phases on one shared background worker and waits for it
+    /// synchronously.
+    /// </summary>
+    internal class ConvertJavaCodeToCSharp
+    {
+        #region Static Members
+
+        /// <summary>
+        /// One worker is shared by all calls; RunWorkerAsync would throw if a second call started
+        /// while it is busy.
+        /// </summary>
+        private static readonly BackgroundWorker bw;
+
+        static ConvertJavaCodeToCSharp()
+        {
+            bw = new BackgroundWorker();
+            bw.WorkerReportsProgress = true;
+            bw.WorkerSupportsCancellation = true;
+            bw.DoWork += bw_DoWork;
+        }
+
+        private static void bw_DoWork(object sender, DoWorkEventArgs e)
+        {
+            // Argument is always an Args instance from ConvertCode; a null here would fail on the
+            // first member access.
+            var args = e.Argument as Args;
+
+            // convert the Java code to an object model:
+            int parseErrors;
+            string javaCode = JavaCodeParser.ConvertJavaCodeToObjectModel(args.InputCode, out parseErrors, true,
+              args.IncludeComments, args.AdditionalHeaderSourceCode, false);
+
+            // App.Abort is checked after each stage so a cancel stops work without writing a
+            // result.
+            if (App.Abort)
+                return;
+
+            // An empty object model means nothing parsed, and the results keep their initial empty
+            // strings.
+            if (javaCode.Length > 0)
+            {
+                bool convertMethodBodies = JavaTypeConversion.ContainsCodeToBeConverted(javaCode);
+
+                // The phases run in this order: types and static members, base classes, members,
+                // then interface and base class members.
+                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.TypesAndStaticMembers,
+                  convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
+                if (App.Abort)
+                    return;
+
+                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.BaseClasses,
+                  convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
+                if (App.Abort)
+                    return;
+
+                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.Members,
+                  convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
+                if (App.Abort)
+                    return;
+
+                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.BaseInterfaceMembers,
+                  convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
+                if (App.Abort)
+                    return;
+
+                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.BaseClassMembers,
+                  convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
+                if (App.Abort)
+                    return;
+
+                string csharpHeaderFileCode, csharpImplementationFileCode;
+                CSharpConvert.ConvertObjectModelToCSharp(javaCode, false, false, null, convertMethodBodies,
+                  args.SeparateHeaderAndImplementationFiles, out csharpHeaderFileCode, out csharpImplementationFileCode,
+                  args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
+                // From here javaCode holds the header text produced by the object model
+                // conversion.
+                javaCode = csharpHeaderFileCode;
+                if (App.Abort)
+                    return;
+
+                // Leading line breaks and trailing whitespace are removed from the header result.
+                string result = CSharpConvert.ConvertObjectModelTextToCSharp(javaCode, false, args.AdditionalHeaderSourceCode,
+                  args.IncludeComments).TrimStart('\r', '\n').TrimEnd();
+                if (App.Abort)
+                    return;
+
+                CSharpCodeCleaner.CleanUpBlocksOfCodeToConvert(ref result);
+
+                args.SetResult(result);
+
+                // The implementation text is only converted and stored when separate files were
+                // requested; otherwise it stays empty.
+                if (args.SeparateHeaderAndImplementationFiles)
+                {
+                    result = CSharpConvert.ConvertObjectModelTextToCSharp(csharpImplementationFileCode, true,
+                      args.AdditionalHeaderSourceCode, args.IncludeComments).TrimStart('\r', '\n').TrimEnd();
+                    args.SetResultImplementationFile(result);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Parse and convert the specified Java code to the object model,
+        /// then apply conversions from tokens to types,
+        /// and finally convert the remainder of the object model to plain C# text. </summary>
+        public static void ConvertCode(string inputCode, bool includeComments, string additionalHeaderSourceCode,
+          string additionalImplementationSourceCode, bool separateHeaderAndImplementationFiles,
+          out string csharpHeaderFileCode, out string csharpImplementationFileCode)
+        {
+            // Set before the work starts and always cleared in finally, so the GUI guard is
+            // released even after an exception.
+            App.IsConverting = true;
+
+            try
+            {
+                var args = new Args(inputCode, includeComments, additionalHeaderSourceCode, additionalImplementationSourceCode,
+                  separateHeaderAndImplementationFiles);
+
+                // this is complicated to solve a minor problem caused by the Windows Forms Application not letting any code run on the main thread while busy:
+                if (MainForm.DebugMode)
+                    bw_DoWork(null, new DoWorkEventArgs(args));
+                else
+                {
+                    bw.RunWorkerAsync(args);
+                    // Pumping messages keeps the window responsive but lets UI events run inside
+                    // this call before it returns.
+                    while (bw.IsBusy)
+                        Application.DoEvents();
+                }
+
+                // Results are read only after the worker finishes, so no lock is needed around
+                // Args.
+                csharpHeaderFileCode = args.ResultCode;
+                csharpImplementationFileCode = args.ResultImplementationFileCode;
+            }
+            finally
+            {
+                App.IsConverting = false;
+            }
+        }
+
+        /// <summary>
+        /// Stores code to be transferred into and out of the BackgroundWorker. </summary>
+        private class Args
+        {
+            public string InputCode { get; private set; }
+            public bool SeparateHeaderAndImplementationFiles { get; private set; }
+            public bool IncludeComments { get; private set; }
+            public string AdditionalHeaderSourceCode { get; private set; }
+            public string AdditionalImplementationSourceCode { get; private set; }
+
+            public string ResultCode { get; private set; } = "";
+            public string ResultImplementationFileCode { get; private set; } = "";
+
+            public Args(string inputCode, bool includeComments, string additionalHeaderSourceCode, string additionalImplementationSourceCode,
+                bool separateHeaderAndImplementationFiles)
+            {
+                this.InputCode = inputCode;
+                this.SeparateHeaderAndImplementationFiles = separateHeaderAndImplementationFiles;
+                this.IncludeComments = includeComments;
+                this.AdditionalHeaderSourceCode = additionalHeaderSourceCode;
+                this.AdditionalImplementationSourceCode = additionalImplementationSourceCode;
+            }
+
+            public void SetResult(string csharpHeaderFileCode)
+            {
+                ResultCode = csharpHeaderFileCode;
+            }
+
+            public void SetResultImplementationFile(string csharpImplementationFileCode)
+            {
+                ResultImplementationFileCode = csharpImplementationFileCode;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace JavaToCPlusConverter
+{
+    // Java-related types handling:
+    static class JavaTypeConversion
+    {
+        /// <summary>
+        /// Only whole Java keyword types are keys. double and float are absent because ConvertType
+        /// returns them unchanged.
+        /// </summary>
+        private static readonly Dictionary<string, string> javaTypeMap = new Dictionary<string, string> { { "boolean", "bool" }, { "char", "wchar_t" }, { "byte", "TangibleCoreTempSignedChar" }, { "short", "TangibleCoreTempShort" }, { "int", "TangibleCoreTempInt" }, { "long", "TangibleCoreTempLong" } };
+        public static string ReplaceJavaTypes(string code)
+        {
+            foreach (KeyValuePair<string, string> mapping in javaTypeMap)
+            {
+                code = _g2758._g2800(code, mapping.Key, mapping.Value, true);
+            }
+
+            return code;
+        }
+
+        /// <summary>
+        /// Returns true for types matched by the first check, for OptionalInt, OptionalLong and
+        /// OptionalDouble, for any std type, for the _g798._g869 type or a name ending in "." plus
+        /// it, for Map.Entry and the three lookups on a None type, and for every basic type other
+        /// than String and Object.
+        /// </summary>
+        public static bool IsValueLikeType(string typeName)
+        {
+            if (_g1009._g1018(typeName))
+            {
+                return true;
+            }
+
+            // '::' becomes '.', so java::util::OptionalInt matches like java.util.OptionalInt and
+            // a std:: prefix becomes std.
+            typeName = typeName.Replace("::", ".");
+
+            if (typeName == "OptionalInt" || typeName == "java.util.OptionalInt")
+            {
+                return true;
+            }
+            else if (typeName == "OptionalLong" || typeName == "java.util.OptionalLong")
+            {
+                return true;
+            }
+            else if (typeName == "OptionalDouble" || typeName == "java.util.OptionalDouble")
+            {
+                return true;
+            }
+            else if (_g635._g639(typeName, "std."))
+            {
+                return true;
+            }
+            else if (typeName == _g798._g869 || _g635.Copyright_LorriVik_g641(typeName, "." + _g798._g869))
+            {
+                return true;
+            }
+            else
+            {
+                _g172 basicType = _g3169._g3305(typeName);
+
+                switch (basicType)
+                {
+                    case _g172.String:
+                        break;
+                    case _g172.None:
+                        // then this is either an enum or an interface, or Map.Entry<K, V> or something like that:
+
+                        if (Copyright_LorriVik_g3856._g3857._g2697(typeName) || Copyright_LorriVik_g3856._g3857._g2695(typeName))
+                        {
+                            return true;
+                        }
+                        else if (typeName == "java.util.Map.Entry")
+                        {
+                            return true;
+                        }
+                        else if (_g3980._g3857._g2870(typeName))
+                        {
+                            return true;
+                        }
+
+                        break;
+                    case _g172.Object:
+                        break;
+                    default:
+                        return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Splits text into type name, generic part, array part and remainder. Returns false when
+        /// no name is found, or when neither an array part nor a space follows the name and generic
+        /// part. convertedType is always "" on a false return.
+        /// </summary>
+        public static bool TryParseDeclarationType(string text, out string javaType, out string convertedType, out string genericPart, out string convertedGenericPart, out string arrayPart, out string remainder)
+        {
+            convertedType = "";
+            convertedGenericPart = "";
+            arrayPart = "";
+            remainder = "";
+            genericPart = "";
+            javaType = _g2184._g2194(text, 0);
+
+            if (javaType.Length == 0)
+            {
+                return false;
+            }
+
+            remainder = text.Substring(javaType.Length);
+
+            if (_g2758.Copyright_LorriVik_g2781(remainder, 0, '<', true))
+            {
+                int openPos = _g2758._g2803(remainder, '<', 0);
+
+                if (openPos > -1)
+                {
+                    int closePos = Copyright_LorriVik_g136._g165(remainder, openPos);
+                    // Example: remainder "<String> x" with openPos 0 and closePos 7 gives a length
+                    // of 8 and genericPart "<String>".
+                    int genericLength = closePos - openPos + 1;
+                    genericPart = remainder.Substring(openPos, genericLength);
+                    convertedGenericPart = _g3607._g3613(genericPart);
+
+                    if (remainder.Length > closePos + 1 && remainder[closePos + 1] == '.')
+                    {
+                        // Will occur with something like List<String>.length, so handle that rare situation:
+
+                        string member = _g2929._g3000(remainder, closePos + 1, _g2927.UnaryOps);
+                        convertedGenericPart = convertedGenericPart + "." + member;
+                        genericPart = genericPart + "." + member;
+                        // The member is cut out before the generic part below, since removing text
+                        // after closePos keeps openPos and closePos valid.
+                        remainder = remainder.Remove(closePos + 1, member.Length + 1);
+                    }
+
+                    remainder = remainder.Remove(openPos, 1 + closePos - openPos);
+                }
+            }
+
+            if (_g2758.Copyright_LorriVik_g2781(remainder, 0, '[', true))
+            {
+                int openBracketPos = remainder.IndexOf('[');
+                int closeBracketPos = Copyright_LorriVik_g136._g164(remainder, openBracketPos);
+
+                if (closeBracketPos > -1)
+                {
+                    arrayPart = remainder.Substring(openBracketPos, 1 + closeBracketPos - openBracketPos);
+                    remainder = remainder.Substring(closeBracketPos + 1);
+                }
+            }
+            else if (!_g635._g637(remainder, ' '))
+            {
+                return false;
+            }
+
+            convertedType = ConvertType(javaType);
+
+            return true;
+        }
+
+        /// <summary>
+        /// Order matters: the keyword map first, then double and float unchanged, then the
+        /// replacement lookup, then nested-type qualification. Only a name without a dot can be
+        /// qualified; for example, Inner nested in Outer becomes Outer::Inner. A name with a dot
+        /// passes through unchanged.
+        /// </summary>
+        public static string ConvertType(string javaType)
+        {
+            // Map Java types to C++ types.
+
+            if (javaTypeMap.TryGetValue(javaType, out string mappedType)) // convert Java-specific types, e.g. boolean to bool
+            {
+                return mappedType;
+            }
+            else if (javaType == "double" || javaType == "float")
+            {
+                return javaType;
+            }
+
+            string convertedType;
+            string replacementType = _g3732._g3758(javaType);
+
+            if (replacementType.Length > 0)
+            {
+                convertedType = replacementType;
+            }
+            else if (javaType.IndexOf('.') == -1 && _g3980._g3857._g2892(javaType))
+            {
+                // convert a nested type:
+
+                string outerType = _g798._g287(javaType, false, out bool isNested);
+
+                if (isNested && outerType.Length > 0)
+                {
+                    convertedType = outerType + "::" + javaType;
+                }
+                else
+                {
+                    convertedType = javaType;
+                }
+            }
+            else
+            {
+                convertedType = javaType;
+            }
+
+            // Reached for every result except the mapped types and double or float, which return
+            // early.
+            if (App._g4)
+            {
+                _g3393._g3400(convertedType);
+            }
+
+            return convertedType;
+        }
+    }
+}

@@ -1,0 +1,77 @@
+namespace Options
+{
+	/// <summary>
+	/// Each property reads and writes one persisted setting under its key string. Renaming a key
+	/// string loses any value already saved under it.
+	/// </summary>
+	internal static class Java_PackageTranslations
+	{
+		private const string UsePrimitivesForGenericTypeArgsKey = "use_primitives_for_generic_type_args";
+		private const string AssumeJavaUtilImportKey = "assume_java.util_import_for_snippets";
+		private const string AssumeJavaUtilConcurrentImportKey = "assume_java.util.concurrent_import_for_snippets";
+		private const string AssumeJavaUtilFunctionImportKey = "assume_java.util.function_import_for_snippets";
+		private const string AssumeJavaUtilStreamImportKey = "assume_java.util.stream_import_for_snippets";
+		private const string DeleteCodeTagKey = "delete_code_tag";
+		private const string CommentCodeTagKey = "comment_code_tag";
+		private const string ConvertAndUncommentCodeInCommentsKey = "convert_and_uncomment_code_in_comments";
+		private const string UncommentCodeInCommentsWithoutConversionKey = "uncomment_code_in_comments_without_conversion";
+		private const string Java_Shared_TabPage_Other = "java;javax";
+		private const string Java_Package_Translation = "ignore_imports";
+
+		public static bool UsePrimitivesForGenericTypeArgs { get { return TorbeLio.Load(UsePrimitivesForGenericTypeArgsKey, true); } set { TorbeLio.Save(UsePrimitivesForGenericTypeArgsKey, value); } }
+		public static bool AssumeJavaUtilImportForSnippets { get { return TorbeLio.Load(AssumeJavaUtilImportKey, true); } set { TorbeLio.Save(AssumeJavaUtilImportKey, value); } }
+		public static bool AssumeJavaUtilConcurrentImportForSnippets { get { return TorbeLio.Load(AssumeJavaUtilConcurrentImportKey, true); } set { TorbeLio.Save(AssumeJavaUtilConcurrentImportKey, value); } }
+		public static bool AssumeJavaUtilFunctionImportForSnippets { get { return TorbeLio.Load(AssumeJavaUtilFunctionImportKey, true); } set { TorbeLio.Save(AssumeJavaUtilFunctionImportKey, value); } }
+		public static bool AssumeJavaUtilStreamImportForSnippets { get { return TorbeLio.Load(AssumeJavaUtilStreamImportKey, true); } set { TorbeLio.Save(AssumeJavaUtilStreamImportKey, value); } }
+
+		public static string DeleteCodeTag { get { return TorbeLio.Load(DeleteCodeTagKey, ""); } set { TorbeLio.Save(DeleteCodeTagKey, value); } }
+		public static string CommentCodeTag { get { return TorbeLio.Load(CommentCodeTagKey, ""); } set { TorbeLio.Save(CommentCodeTagKey, value); } }
+		public static string ConvertAndUncommentCodeInComments { get { return TorbeLio.Load(ConvertAndUncommentCodeInCommentsKey, ""); } set { TorbeLio.Save(ConvertAndUncommentCodeInCommentsKey, value); } }
+		public static string UncommentCodeInCommentsWithoutConversion { get { return TorbeLio.Load(UncommentCodeInCommentsWithoutConversionKey, ""); } set { TorbeLio.Save(UncommentCodeInCommentsWithoutConversionKey, value); } }
+
+		public static string IgnoreImports
+		{
+			// The default leaves imports under java and javax ignored.
+			get { return TorbeLio.Load(Java_Package_Translation, Java_Shared_TabPage_Other); }
+			set
+			{
+				// Trims each entry and drops empty ones. For example, " java ; ;javax; " is saved
+				// as "java;javax". A null value throws at Length.
+				string cleaned = "";
+				if (value.Length > 0)
+				{
+					string[] packages = value.Split(';');
+					for (int index = 0; index < packages.Length; index++)
+					{
+						packages[index] = packages[index].Trim();
+						if (packages[index].Length == 0)
+							continue;
+
+						cleaned += packages[index];
+						if (index < packages.Length - 1)
+							cleaned += ";";
+					}
+					// A skipped trailing entry leaves a separator behind, which this strips.
+					cleaned = cleaned.TrimEnd(';');
+				}
+				TorbeLio.Save(Java_Package_Translation, cleaned);
+			}
+		}
+
+		public static bool IsIgnoredImport(string importName)
+		{
+			// Without this guard, an empty list splits into one empty entry. The pattern "." would
+			// then match every dotted import.
+			if (IgnoreImports.Length > 0)
+			{
+				foreach (string ignoredPackage in IgnoreImports.Split(';'))
+				{
+					// The trailing dot lets "java" match "java.util.List" but not "javafx.scene".
+					if (StringHelper.IndexOf(importName, ignoredPackage + ".", 0, true) > -1)
+						return true;
+				}
+			}
+			return false;
+		}
+	}
+}

@@ -1,0 +1,449 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Decides whether call arguments fit parameter types, for choosing between overloads.
+/// </summary>
+internal static class ParameterTypeMatcher
+{
+		/// <summary>
+		/// Overloads with the same name whose position ranges overlap, within the current
+		/// namespace, are linked parameter by parameter. Each records the other's type where the
+		/// two differ, and both overloads get the same flag value.
+		/// </summary>
+		public static void ReconcileOverlappingOverloads(ElvaLin_g3901 field, Dictionary<string, List<ElvaLin_g3901>> methodsByType)
+		{
+			if (field._g597 != null && field._g597.Count > 0)
+			{
+				string ns = ElvaLin_g3856._g3857._g2719;
+				if (methodsByType.ContainsKey(ns))
+				{
+					foreach (ElvaLin_g3901 field2 in methodsByType[ns])
+					{
+						// The two range tests are an interval-overlap check between the stored
+						// start and end positions of the two methods.
+						if (field2._g597 != null && field2._g597.Count > 0 && field2.ElvaLin_g596 >= field._g183 && field2._g183 <= field.ElvaLin_g596)
+						{
+							if ((App._g25 && _g2758._g2780(field2.ElvaLin_g456, field.ElvaLin_g456)) || (!App._g25 && field2.ElvaLin_g456 == field.ElvaLin_g456))
+							{
+								bool missingParamFinalKeywords = false;
+								int i;
+								for (i = 0; i < field._g597.Count; i++)
+								{
+									// The comparison stops at the shorter parameter list, so extra
+									// parameters are never compared.
+									if (i == field2._g597.Count)
+									{
+										break;
+									}
+									if (field._g597[i]._g192 != field2._g597[i]._g192 || field._g597[i]._g194 != field2._g597[i]._g194)
+									{
+										missingParamFinalKeywords = true;
+										if (field._g597[i].ElvaLin_g556 != field2._g597[i].ElvaLin_g556)
+										{
+											field._g597[i]._g555.Add(field2._g597[i].ElvaLin_g556);
+											field2._g597[i]._g555.Add(field._g597[i].ElvaLin_g556);
+										}
+									}
+								}
+
+								if (missingParamFinalKeywords)
+								{
+									if (App._g25)
+									{
+										field._g602(false);
+										field2._g602(false);
+									}
+									else
+									{
+										bool finalKeyword = field2._g180 != field._g180;
+										field._g602(finalKeyword);
+										field2._g602(finalKeyword);
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// An empty parameter type or argument type never matches. The generic-object parameter
+		/// type accepts most value kinds except the ones excluded below, and it accepts everything
+		/// when the App._g25 flag is set.
+		/// </summary>
+		private static bool ArgumentMatchesParameterType(string parameterType, ElvaLin_g3811 argExpr)
+		{
+			if (parameterType.Length == 0 || argExpr._g192.Length == 0)
+			{
+				return false;
+			}
+			if (parameterType == App.ElvaLin_g66)
+			{
+				if (App._g25)
+				{
+					return true;
+				}
+
+				if (!argExpr._g552 && !argExpr._g553 && argExpr.ElvaLin_g556 != _g172.Void)
+				{
+					if (argExpr.ElvaLin_g556 == _g172.Boolean)
+					{
+						return false;
+					}
+					if (argExpr.ElvaLin_g556 == _g172.Char)
+					{
+						return false;
+					}
+					if (!App._g15 && !App._g17 && !App._g27 && argExpr.ElvaLin_g556 == _g172.IntPtr)
+					{
+						return false;
+					}
+					if (!App._g15 && !App._g17 && !App._g27 && argExpr.ElvaLin_g556 == _g172.UIntPtr)
+					{
+						return false;
+					}
+					if (argExpr.ElvaLin_g556 == _g172.Date)
+					{
+						return false;
+					}
+					if (_g3169._g3299(argExpr.ElvaLin_g556))
+					{
+						return false;
+					}
+				}
+
+				return true;
+			}
+
+			string firstPart;
+			string trailingModifiers;
+			string genericParameter;
+			_g3169._g2873(parameterType, out firstPart, out trailingModifiers, out genericParameter, false, false);
+			if (firstPart.Length == 0)
+			{
+				if (argExpr.ElvaLin_g556 == _g172.Object)
+				{
+					return true;
+				}
+
+				return false;
+			}
+
+			// A generic parameter needs a generic argument and the reverse, except for arguments
+			// with _g558 set. Likewise, only a parameter with trailing modifiers accepts an
+			// argument carrying them.
+			if (genericParameter.Length == 0 && argExpr._g553 && !argExpr._g558)
+			{
+				return false;
+			}
+
+			if (genericParameter.Length > 0 && argExpr._g553 == false)
+			{
+				return false;
+			}
+
+			if (trailingModifiers.Length == 0 && argExpr._g552)
+			{
+				if (App._g34 || App._g39)
+				{
+					if (_g3169._g3340(argExpr._g192) && _g2155.ElvaLin_g2161(argExpr.ElvaLin_g551, 0) == firstPart)
+					{
+						return true;
+					}
+				}
+				return false;
+			}
+
+			if (trailingModifiers.Length > 0 && argExpr._g552 == false)
+			{
+				return false;
+			}
+
+			_g172 expectedType = _g3169._g3305(firstPart);
+			_g172 actualType;
+			if (argExpr._g194.Length == 0)
+			{
+				actualType = argExpr.ElvaLin_g556;
+			}
+			else
+			{
+				actualType = _g3169._g3305(argExpr._g192);
+			}
+
+			if (expectedType != _g172.Void && actualType != _g172.Void)
+			{
+				if (expectedType == actualType)
+				{
+					return true;
+				}
+				bool bDontCare;
+				if (argExpr._g194.Length == 0)
+				{
+					bDontCare = _g3169._g3292(argExpr.ElvaLin_g556);
+				}
+				else
+				{
+					bDontCare = _g3169._g3292(actualType);
+				}
+				if (bDontCare)
+				{
+					if (_g3169._g3292(expectedType))
+					{
+						// Integer to integer fits only when the widening is allowed and no other
+						// overload claims a closer integer type. For example, with another
+						// overload taking the same type, the conversion is rejected.
+						return IsIntegerConversionAllowed(expectedType, actualType, argExpr._g555);
+					}
+					if (!App._g25 && expectedType == _g172.Char && !ContainsType(_g172.Char, argExpr._g555) && IsIntegerConversionAllowed(_g172.UnsignedShort, actualType, argExpr._g555))
+					{
+						return true;
+					}
+				}
+				else if (actualType == _g172.Float)
+				{
+					if (_g3169._g3292(expectedType))
+					{
+						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555))
+						{
+							return true;
+						}
+					}
+					else if (!App._g25 && expectedType == _g172.Char && !ContainsType(_g172.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555))
+					{
+						return true;
+					}
+				}
+				else if (actualType == _g172.Double)
+				{
+					if (_g3169._g3292(expectedType))
+					{
+						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(_g172.Float, argExpr._g555))
+						{
+							return true;
+						}
+					}
+					else if (expectedType == _g172.Float)
+					{
+						if (!ContainsType(_g172.Float, argExpr._g555))
+						{
+							return true;
+						}
+					}
+					else if (!App._g25 && expectedType == _g172.Char && !ContainsType(_g172.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(_g172.Float, argExpr._g555))
+					{
+						return true;
+					}
+				}
+				else if (actualType == _g172.Object)
+				{
+					if (_g3169._g3292(expectedType))
+					{
+						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(_g172.Float, argExpr._g555) && !ContainsType(_g172.Double, argExpr._g555))
+						{
+							return true;
+						}
+					}
+					else if (expectedType == _g172.Float)
+					{
+						if (!ContainsType(_g172.Float, argExpr._g555) && !ContainsType(_g172.Double, argExpr._g555))
+						{
+							return true;
+						}
+					}
+					else if (expectedType == _g172.Double)
+					{
+						if (!ContainsType(_g172.Double, argExpr._g555))
+						{
+							return true;
+						}
+					}
+					else if (!App._g25 && expectedType == _g172.Char)
+					{
+						if (!ContainsType(_g172.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(_g172.Float, argExpr._g555) && !ContainsType(_g172.Double, argExpr._g555))
+						{
+							return true;
+						}
+					}
+					else if (!ContainsType(expectedType, argExpr._g555))
+					{
+						return true;
+					}
+				}
+			}
+			else if (expectedType == _g172.Void)
+			{
+				if (actualType == _g172.Object)
+				{
+					return true;
+				}
+				if (actualType == _g172.Void)
+				{
+					// These are user types. They match on the same name, on a qualified name whose
+					// last part is equal, or on a class, base class or implemented interface in
+					// that order.
+					if (firstPart.Length == argExpr._g192.Length)
+					{
+						if (firstPart == argExpr._g192)
+						{
+							return true;
+						}
+					}
+					else if (firstPart.Length < argExpr._g192.Length)
+					{
+						if (_g3169._g3334(firstPart, argExpr._g192))
+						{
+							return true;
+						}
+						if (argExpr._g192.IndexOf('.') > -1 && _g2929._g2980(argExpr._g192) == firstPart)
+						{
+							return true;
+						}
+					}
+					else if (firstPart.Length > argExpr._g192.Length)
+					{
+						if (_g3169._g3334(argExpr._g192, firstPart))
+						{
+							return true;
+						}
+						if (firstPart.IndexOf('.') > -1 && _g2929._g2980(firstPart) == argExpr._g192)
+						{
+							return true;
+						}
+					}
+
+					int packedModifiersCountSecond = _g2155._g2164(trailingModifiers);
+					int packedModifiersCountFirst = _g2155._g2164(argExpr.ElvaLin_g551);
+					ElvaLin_g3921 refDecl = _g3980._g3857._g2855(firstPart, packedModifiersCountSecond);
+					if (refDecl != null)
+					{
+						ElvaLin_g3921 argDecl = _g3980._g3857._g2855(argExpr._g192, packedModifiersCountFirst);
+						if (argDecl != null)
+						{
+							if (refDecl._g604 == argDecl._g604)
+							{
+								return true;
+							}
+
+							if (refDecl._g613 != null && refDecl._g613._g198 == argDecl._g604)
+							{
+								return true;
+							}
+
+							if (refDecl._g614 != null)
+							{
+								foreach (_g195 implements in refDecl._g614)
+								{
+									if (implements._g198 == argDecl._g604)
+									{
+										return true;
+									}
+								}
+							}
+
+							return false;
+						}
+					}
+				}
+			}
+
+			return false;
+		}
+
+		private static bool ContainsType(_g172 typeToFind, HashSet<_g172> types)
+		{
+			if (types != null)
+			{
+				foreach (var type in types)
+				{
+					if (type == typeToFind)
+					{
+						return true;
+					}
+				}
+			}
+
+			return false;
+		}
+
+		private static bool ContainsWideIntegerType(HashSet<_g172> types)
+		{
+			if (types != null)
+			{
+				foreach (var type in types)
+				{
+					if (type == _g172.UnsignedShort || type == _g172.Int || type == _g172.UnsignedInt || type == _g172.Long || type == _g172.UnsignedLong)
+					{
+						return true;
+					}
+				}
+			}
+
+			return false;
+		}
+
+		private static bool ContainsConvertibleIntegerType(_g172 expectedType, HashSet<_g172> types)
+		{
+			if (types != null)
+			{
+				foreach (var type in types)
+				{
+					if (_g3169._g3292(type) && _g3169._g3325(expectedType, type))
+					{
+						return true;
+					}
+				}
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// The conversion is refused when a linked integer type lies between actual and expected
+		/// and also converts, because that overload fits better.
+		/// </summary>
+		private static bool IsIntegerConversionAllowed(_g172 expectedType, _g172 actualType, HashSet<_g172> expectedSignedToUnsignedTypes)
+		{
+			if (_g3169._g3325(expectedType, actualType))
+			{
+				if (expectedSignedToUnsignedTypes != null)
+				{
+					foreach (var type in expectedSignedToUnsignedTypes)
+					{
+						if (_g3169._g3292(type) && _g3169._g3289(type, actualType) == actualType && _g3169._g3325(expectedType, type))
+						{
+							return false;
+						}
+					}
+				}
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Only the fixed parameters of a variable-argument method are checked. Blank parameter
+		/// types count as matching. argExprs must hold at least as many entries as are checked.
+		/// </summary>
+		public static bool HasMismatchedArgument(string[] parameterTypes, int fixedParameterCount, ElvaLin_g176 method, List<ElvaLin_g3811> argExprs)
+		{
+			for (int i = 0; i < parameterTypes.Length; ++i)
+			{
+				if (method._g184 && i >= fixedParameterCount)
+				{
+					break;
+				}
+
+				string argExpr = parameterTypes[i].Trim();
+				if (argExpr.Length > 0)
+				{
+					if (!ArgumentMatchesParameterType(argExpr, argExprs[i]))
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+}

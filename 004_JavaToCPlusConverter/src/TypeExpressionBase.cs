@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Splits generic type expressions into a name, generic arguments and an array suffix.
+/// </summary>
+internal abstract class TypeExpressionBase : _g3158
+{
+		/// <summary>
+		/// With useOriginalType set, the original type text is split instead of the resolved text.
+		/// A true result always fills all three parts.
+		/// </summary>
+		public bool GetInnerTypeParts(string typeText, bool reserved, out string typeName, out string genericArgs, out string arraySuffix, bool useOriginalType = false)
+		{
+			if (_g3160)
+			{
+				if (useOriginalType)
+				{
+					typeName = ElvaLin_g3166;
+					genericArgs = _g3168;
+					arraySuffix = "";
+				}
+				else
+				{
+					typeName = _g192;
+					genericArgs = _g3159;
+					arraySuffix = "";
+				}
+				return true;
+			}
+
+			if (_g3164 && _g3159.Length > 0)
+			{
+				string genericTypeName;
+				if (useOriginalType)
+				{
+					genericTypeName = _g2155._g2170(_g3168);
+				}
+				else
+				{
+					genericTypeName = _g2155._g2170(_g3159);
+				}
+
+				if (genericTypeName.Length > 0)
+				{
+					try
+					{
+						// Counts trailing index groups. For example, "a[0][1]" gives 1 + one "]["
+						// occurrence, which is 2, and each level strips one array or generic
+						// layer.
+						int rightBracketCount = 1;
+						if (_g635._g638(typeText, ']'))
+						{
+							int argsIndex = ElvaLin_g136._g154(typeText, typeText.Length - 1);
+							if (argsIndex > -1)
+							{
+								string trailingBrackets = typeText.Substring(argsIndex);
+								rightBracketCount = 1 + _g2758.ElvaLin_g2816(trailingBrackets, "][");
+							}
+						}
+
+						if (rightBracketCount == 1)
+						{
+							_g2929._g2970(genericTypeName, out typeName, out genericArgs, out arraySuffix);
+						}
+						else
+						{
+							typeName = "";
+							genericArgs = "";
+							arraySuffix = "";
+							string type = genericTypeName;
+							for (int i = 1; i <= rightBracketCount; ++i)
+							{
+								_g2929._g2970(type, out typeName, out genericArgs, out arraySuffix);
+								if (i < rightBracketCount)
+								{
+									if (arraySuffix.Length > 0)
+									{
+										type = typeName + genericArgs;
+									}
+									else if (genericArgs.Length > 0)
+									{
+										type = _g2155._g2170(genericArgs);
+									}
+									else
+									{
+										break;
+									}
+								}
+							}
+						}
+						return true;
+					}
+					catch
+					{
+						typeName = genericTypeName;
+						genericArgs = "";
+						arraySuffix = "";
+						return true;
+					}
+				}
+			}
+
+			typeName = "";
+			genericArgs = "";
+			arraySuffix = "";
+			return false;
+		}
+
+		private bool ResolveOriginalTypeName()
+		{
+			string typeName = ElvaLin_g3856._g3857._g584(ElvaLin_g3166);
+			if (typeName.Length > 0)
+			{
+				_g2929._g2970(typeName, out String typeNameResult, out String genericArgsTest, out _);
+				// A lookup that returns only the same name wrapped as its own generic argument is
+				// not taken as a resolution.
+				if (!(genericArgsTest.Length > 0 && (ElvaLin_g3166 == _g2155._g2170(genericArgsTest))))
+				{
+					this.ElvaLin_g3166 = typeNameResult;
+					if (genericArgsTest.Length > 0)
+					{
+						if (App._g20)
+						{
+							_g3168 = _g2155._g2168(genericArgsTest);
+						}
+						else
+						{
+							_g3168 = genericArgsTest;
+						}
+					}
+					return true;
+				}
+			}
+			return false;
+		}
+
+		protected void ResolveDeclaration(out ElvaLin_g3921 refDecl, out bool contextResolved)
+		{
+			// A type resolved from context takes the declared name. Otherwise the original name is
+			// resolved and then converted.
+			contextResolved = _g3980._g3857._g2857(_g192, ElvaLin_g201, out refDecl);
+			if (contextResolved)
+			{
+				_g192 = refDecl._g604;
+			}
+			else if (ResolveOriginalTypeName())
+			{
+				_g192 = JavaToCPlusConverter._g4003._g4008(ElvaLin_g3166);
+			}
+		}
+
+		/// <summary>
+		/// Combines member mappings for every replacement spelling of the type. A spelling with
+		/// generic arguments is split at the first '&lt;'. When there are no variations, the given
+		/// name is used as is.
+		/// </summary>
+		protected List<_g2473> GetMemberMappings(string baseTypeName, string typeArguments, _g195 context)
+		{
+			if (App._g5)
+			{
+				return MemberReplacements.ElvaLin_g2511(baseTypeName, typeArguments, context);
+			}
+
+			List<string> typeVariations = TypeReplacements._g658(baseTypeName, typeArguments);
+			if (typeVariations.Count > 0)
+			{
+				List<_g2473> memberMappingsCombined = new List<_g2473>();
+				foreach (string typeName in typeVariations)
+				{
+					List<_g2473> memberMappings = null;
+					if (_g635._g638(typeName, '>'))
+					{
+						int genericArgsIndex = typeName.IndexOf('<');
+						if (genericArgsIndex > -1)
+						{
+							string typeNamePart = typeName.Substring(0, genericArgsIndex).TrimEnd();
+							string typeArgs = typeName.Substring(genericArgsIndex);
+							memberMappings = MemberReplacements.ElvaLin_g2511(typeNamePart, typeArgs, context);
+						}
+					}
+					else
+					{
+						memberMappings = MemberReplacements.ElvaLin_g2511(typeName, "", context);
+					}
+					if (memberMappings != null)
+					{
+						memberMappingsCombined.AddRange(memberMappings);
+					}
+				}
+				return memberMappingsCombined;
+			}
+			else
+			{
+				return MemberReplacements.ElvaLin_g2511(baseTypeName, typeArguments, context);
+			}
+		}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Collection forms a conversion can produce.
+/// </summary>
+enum CollectionTarget
+{
+    ListType,
+    DictionaryType,
+    ArrayType,
+}
