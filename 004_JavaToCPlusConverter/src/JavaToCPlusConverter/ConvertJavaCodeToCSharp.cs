@@ -52,27 +52,27 @@ namespace JavaToCPlusConverter
 
                 // The phases run in this order: types and static members, base classes, members,
                 // then interface and base class members.
-                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.TypesAndStaticMembers,
+                JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.TypesAndStaticMembers,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
                 if (App.Abort)
                     return;
 
-                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.BaseClasses,
+                JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.BaseClasses,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
                 if (App.Abort)
                     return;
 
-                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.Members,
+                JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.Members,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
                 if (App.Abort)
                     return;
 
-                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.BaseInterfaceMembers,
+                JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.BaseInterfaceMembers,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
                 if (App.Abort)
                     return;
 
-                JavaTypeConversion.ApplyConversions(javaCode, ConversionPhase.BaseClassMembers,
+                JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.BaseClassMembers,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
                 if (App.Abort)
                     return;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace JavaToCPlusConverter
 {
     // Java-related types handling:
-    static class JavaTypeConversion
+    static partial class JavaTypeConversion
     {
         /// <summary>
         /// Only whole Java keyword types are keys. double and float are absent because ConvertType

@@ -1,0 +1,685 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using JavaToCPlusConverter.JavaLanguageObjectModel;
+
+namespace JavaToCPlusConverter
+{
+    /// <summary>
+    /// Writes the converted object model as C++ header and implementation text, and finishes that
+    /// text (literals and comments restored, core type names spelled out, include lines added).
+    /// </summary>
+    internal static class CSharpConvert
+    {
+        private static readonly Dictionary<string, string> libraryTypes = new Dictionary<string, string>
+        {
+            { "ArrayList", "std::vector" }, { "List", "std::vector" }, { "Vector", "std::vector" }, { "Collection", "std::vector" }, { "Iterable", "std::vector" },
+            { "LinkedList", "std::list" }, { "HashMap", "std::unordered_map" }, { "Map", "std::unordered_map" }, { "Hashtable", "std::unordered_map" },
+            { "LinkedHashMap", "std::unordered_map" }, { "TreeMap", "std::map" }, { "SortedMap", "std::map" }, { "HashSet", "std::unordered_set" },
+            { "Set", "std::unordered_set" }, { "LinkedHashSet", "std::unordered_set" }, { "TreeSet", "std::set" }, { "SortedSet", "std::set" },
+            { "Stack", "std::stack" }, { "Queue", "std::queue" }, { "Deque", "std::deque" }, { "ArrayDeque", "std::deque" }, { "Optional", "std::optional" },
+            { "Object", "std::any" }, { "Thread", "std::thread" }, { "Throwable", "std::exception" }, { "Exception", "std::runtime_error" },
+            { "RuntimeException", "std::runtime_error" }, { "IllegalStateException", "std::runtime_error" }, { "NullPointerException", "std::runtime_error" },
+            { "ArithmeticException", "std::runtime_error" }, { "IllegalArgumentException", "std::invalid_argument" },
+            { "IndexOutOfBoundsException", "std::out_of_range" }, { "UnsupportedOperationException", "std::logic_error" }
+        };
+
+        private static readonly Dictionary<string, string> boxedTypes = new Dictionary<string, string>
+        {
+            { "Integer", "int" }, { "Long", "long" }, { "Short", "short" }, { "Byte", "byte" }, { "Character", "char" },
+            { "Boolean", "boolean" }, { "Double", "double" }, { "Float", "float" }
+        };
+
+        /// <summary>
+        /// The functional interfaces of java.util.function with their C++ function signature:
+        /// {0}, {1}, {2} are the converted generic arguments.
+        /// </summary>
+        private static readonly Dictionary<string, string> functionalTypes = new Dictionary<string, string>
+        {
+            { "Runnable", "void()" }, { "Supplier", "{0}()" }, { "Callable", "{0}()" }, { "Consumer", "void({0})" }, { "BiConsumer", "void({0}, {1})" },
+            { "Function", "{1}({0})" }, { "BiFunction", "{2}({0}, {1})" }, { "Predicate", "bool({0})" }, { "BiPredicate", "bool({0}, {1})" },
+            { "UnaryOperator", "{0}({0})" }, { "BinaryOperator", "{0}({0}, {0})" }
+        };
+
+        private static readonly HashSet<string> primitiveTypes = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double", "void", "var" };
+
+        private static readonly string[,] includes =
+        {
+            { "std::string", "<string>" }, { "std::wstring", "<string>" }, { "std::u16string", "<string>" }, { "std::u32string", "<string>" },
+            { "std::to_string", "<string>" }, { "std::to_wstring", "<string>" }, { "std::sto", "<string>" },
+            { "std::vector", "<vector>" }, { "std::list", "<list>" }, { "std::unordered_map", "<unordered_map>" }, { "std::map", "<map>" },
+            { "std::unordered_set", "<unordered_set>" }, { "std::set", "<set>" }, { "std::stack", "<stack>" }, { "std::queue", "<queue>" },
+            { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "std::thread", "<thread>" },
+            { "std::function", "<functional>" }, { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::find", "<algorithm>" },
+            { "std::cout", "<iostream>" }, { "std::wcout", "<iostream>" }, { "std::cerr", "<iostream>" }, { "std::wcerr", "<iostream>" },
+            { "std::runtime_error", "<stdexcept>" }, { "std::invalid_argument", "<stdexcept>" }, { "std::out_of_range", "<stdexcept>" },
+            { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
+            { "std::abs", "<cmath>" }, { "std::sqrt", "<cmath>" }, { "std::pow", "<cmath>" }, { "std::floor", "<cmath>" }, { "std::ceil", "<cmath>" },
+            { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" }
+        };
+
+        /// <summary>
+        /// The C++ string type chosen in the options.
+        /// </summary>
+        public static string StringTypeName
+        {
+            get
+            {
+                switch (Options.CPlus.StringType)
+                {
+                    case CPlusStringType.StdString:
+                        return "std::string";
+                    case CPlusStringType.StdU16String:
+                        return "std::u16string";
+                    case CPlusStringType.StdU32String:
+                        return "std::u32string";
+                    default:
+                        return "std::wstring";
+                }
+            }
+        }
+
+        /// <summary>
+        /// The type name without package, generic arguments and array brackets.
+        /// </summary>
+        public static string BaseName(string javaType)
+        {
+            string name = javaType;
+            int generic = name.IndexOf('<');
+            if (generic >= 0)
+            {
+                name = name.Substring(0, generic);
+            }
+            name = name.Replace("[]", "").Replace("...", "").Trim();
+            return Regex.Replace(name, @"^([a-z_][\w$]*\.)+", "");
+        }
+
+        private static List<string> GenericArguments(string javaType)
+        {
+            int open = javaType.IndexOf('<');
+            if (open < 0)
+            {
+                return new List<string>();
+            }
+            int close = JavaCodeParser.FindMatchingBracket(javaType, open);
+            return JavaCodeParser.SplitTopLevel(javaType.Substring(open + 1, Math.Max(0, close - open - 1)), ',');
+        }
+
+        /// <summary>
+        /// True for types held by pointer in C++: classes and interfaces that are neither
+        /// library value types nor functional interfaces, and arrays of nothing.
+        /// </summary>
+        public static bool IsReferenceType(string javaType)
+        {
+            javaType = javaType.Trim();
+            if (javaType.EndsWith("]", StringComparison.Ordinal) || javaType.EndsWith("...", StringComparison.Ordinal))
+            {
+                return false;
+            }
+            string name = BaseName(javaType);
+            JavaTypeDeclaration type;
+            if (primitiveTypes.Contains(name) || boxedTypes.ContainsKey(name) || libraryTypes.ContainsKey(name) || functionalTypes.ContainsKey(name)
+                || name == "String" || name == "CharSequence" || name == "StringBuilder" || name == "StringBuffer" || name.StartsWith("?", StringComparison.Ordinal)
+                || JavaCodeModel.Current.TypeParameterNames.Contains(name))
+            {
+                return false;
+            }
+            if (JavaCodeModel.Current.TypesByName.TryGetValue(name, out type))
+            {
+                return type.Kind != TypeKind.EnumType && !IsFunctionPointerInterface(type);
+            }
+            return true;
+        }
+
+        private static bool IsFunctionPointerInterface(JavaTypeDeclaration type)
+        {
+            return type.IsFunctionalInterface && Options.Java.FunctionalInterfacesToFunctionPointers;
+        }
+
+        /// <summary>
+        /// True for a functional interface type whose method returns void.
+        /// </summary>
+        public static bool IsVoidFunctionalType(string javaType)
+        {
+            string name = BaseName(javaType);
+            JavaTypeDeclaration type;
+            if (functionalTypes.ContainsKey(name))
+            {
+                return functionalTypes[name].StartsWith("void", StringComparison.Ordinal);
+            }
+            return JavaCodeModel.Current.TypesByName.TryGetValue(name, out type) && IsFunctionPointerInterface(type)
+                && type.Members.Any(m => m.Kind == DeclarationLineType.AbstractMethodHeader && m.Type == "void");
+        }
+
+        /// <summary>
+        /// Converts a Java type to the C++ type it is declared with: reference types become
+        /// pointers.
+        /// </summary>
+        public static string ConvertDeclarationType(string javaType)
+        {
+            string converted = ConvertTypeName(javaType);
+            return IsReferenceType(javaType) ? converted + "*" : converted;
+        }
+
+        /// <summary>
+        /// Converts a Java type name (with generic arguments and array brackets) to the C++ type
+        /// name: arrays to std::vector, library types to their standard library counterparts,
+        /// functional interfaces to std::function, Java primitive types through
+        /// JavaTypeConversion.ConvertType.
+        /// </summary>
+        public static string ConvertTypeName(string javaType)
+        {
+            javaType = javaType.Trim();
+            if (javaType.EndsWith("[]", StringComparison.Ordinal))
+            {
+                return "std::vector<" + ConvertDeclarationType(javaType.Substring(0, javaType.Length - 2)) + ">";
+            }
+            if (javaType.EndsWith("...", StringComparison.Ordinal))
+            {
+                return "std::vector<" + ConvertDeclarationType(javaType.Substring(0, javaType.Length - 3)) + ">";
+            }
+            if (javaType.StartsWith("?", StringComparison.Ordinal))
+            {
+                Match bound = Regex.Match(javaType, @"^\?\s+(extends|super)\s+(.*)$");
+                return bound.Success ? ConvertDeclarationType(bound.Groups[2].Value) : "std::any";
+            }
+
+            string name = BaseName(javaType);
+            List<string> arguments = GenericArguments(javaType).Select(ConvertDeclarationType).ToList();
+            string mapped;
+            JavaTypeDeclaration type;
+            if (name == "var")
+            {
+                return "auto";
+            }
+            if (name == "String" || name == "CharSequence")
+            {
+                return StringTypeName;
+            }
+            if (name == "StringBuilder" || name == "StringBuffer")
+            {
+                return StringTypeName == "std::string" ? "std::stringstream" : "std::wstringstream";
+            }
+            if (boxedTypes.TryGetValue(name, out mapped))
+            {
+                return JavaTypeConversion.ConvertType(mapped);
+            }
+            if (functionalTypes.TryGetValue(name, out mapped))
+            {
+                return "std::function<" + string.Format(mapped, arguments.Concat(Enumerable.Repeat("std::any", 3)).ToArray()) + ">";
+            }
+            if (JavaCodeModel.Current.TypesByName.TryGetValue(name, out type) && IsFunctionPointerInterface(type))
+            {
+                JavaMember method = type.Members.FirstOrDefault(m => m.Kind == DeclarationLineType.AbstractMethodHeader && !m.HasModifier("static"));
+                if (method != null)
+                {
+                    return "std::function<" + ConvertDeclarationType(method.Type) + "(" + string.Join(", ", method.Parameters.Select(p => ConvertDeclarationType(p.Type))) + ")>";
+                }
+            }
+            if (libraryTypes.TryGetValue(name, out mapped))
+            {
+                return arguments.Count > 0 ? mapped + "<" + string.Join(", ", arguments) + ">" : mapped;
+            }
+
+            string converted = JavaTypeConversion.ConvertType(javaType.IndexOf('<') >= 0 ? javaType.Substring(0, javaType.IndexOf('<')).Trim() : javaType);
+            // a nested type named through its outer type: Outer.Inner becomes Outer::Inner
+            converted = converted.Replace(".", "::");
+            return arguments.Count > 0 ? converted + "<" + string.Join(", ", arguments) + ">" : converted;
+        }
+
+        /// <summary>
+        /// Converts the name of a base class or interface: a type of the unit keeps its (outer
+        /// qualified) name, even where its variables become function objects.
+        /// </summary>
+        public static string ConvertBaseTypeName(string javaType)
+        {
+            JavaTypeDeclaration type;
+            if (JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(javaType), out type) && type.QualifiedName.Length > 0)
+            {
+                List<string> arguments = GenericArguments(javaType).Select(ConvertDeclarationType).ToList();
+                return arguments.Count > 0 ? type.QualifiedName + "<" + string.Join(", ", arguments) + ">" : type.QualifiedName;
+            }
+            return ConvertTypeName(javaType);
+        }
+
+        /// <summary>
+        /// Declares name (with any declarator text after it) as type, with the pointer star next
+        /// to the name.
+        /// </summary>
+        public static string Declare(string cppType, string nameAndRest)
+        {
+            if (cppType.EndsWith("*", StringComparison.Ordinal))
+            {
+                return cppType.Substring(0, cppType.Length - 1).TrimEnd() + " *" + nameAndRest;
+            }
+            return cppType + " " + nameAndRest;
+        }
+
+        /// <summary>
+        /// Converts the object model of code to C++: the header text gets the type declarations
+        /// (and, without separate files, all method bodies); the implementation text gets the
+        /// method definitions. A nested call (isNested) converts code as a block of statements
+        /// sharing the state of parentData. inMethodBody: the statements outside of types and
+        /// methods are converted as method body code and written after the declarations.
+        /// </summary>
+        public static void ConvertObjectModelToCSharp(string code, bool isNested, bool forFinalOutput, BlockConversion.TempConversionData parentData, bool inMethodBody, bool separateHeaderAndImplementationFiles, out string headerCode, out string implementationCode, string additionalHeaderSourceCode, string additionalImplementationSourceCode)
+        {
+            if (isNested)
+            {
+                BlockConversion.convertBlock(code, true, forFinalOutput, parentData, inMethodBody, separateHeaderAndImplementationFiles, out implementationCode, out headerCode, additionalHeaderSourceCode, additionalImplementationSourceCode);
+                return;
+            }
+
+            JavaCodeModel model = JavaCodeModel.Current;
+            if (model.Code != code)
+            {
+                int parseErrors;
+                JavaCodeParser.ConvertJavaCodeToObjectModel(code, out parseErrors, false, true, additionalHeaderSourceCode, false);
+                model = JavaCodeModel.Current;
+            }
+
+            var header = new StringBuilder();
+            var implementation = new StringBuilder();
+            if (!string.IsNullOrEmpty(additionalHeaderSourceCode))
+            {
+                header.Append(additionalHeaderSourceCode.TrimEnd() + "\r\n\r\n");
+            }
+            if (separateHeaderAndImplementationFiles && !string.IsNullOrEmpty(additionalImplementationSourceCode))
+            {
+                implementation.Append(additionalImplementationSourceCode.TrimEnd() + "\r\n\r\n");
+            }
+
+            var writer = new ModelWriter(header, implementation, separateHeaderAndImplementationFiles);
+            foreach (JavaMember member in model.GlobalMembers.Members)
+            {
+                if (App.Abort)
+                {
+                    break;
+                }
+                writer.WriteMember(member, model.GlobalMembers, "", false);
+            }
+            foreach (JavaTypeDeclaration type in model.Types)
+            {
+                if (App.Abort)
+                {
+                    break;
+                }
+                writer.WriteType(type, "", false);
+            }
+
+            if (model.Statements.Count > 0)
+            {
+                string converted, unused;
+                var data = parentData ?? new BlockConversion.TempConversionData();
+                foreach (JavaMember field in model.GlobalMembers.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration))
+                {
+                    data.VariableTypes[field.Name] = field.Type;
+                }
+                BlockConversion.convertBlock(string.Join("\r\n", model.Statements), true, forFinalOutput, data, inMethodBody, separateHeaderAndImplementationFiles, out converted, out unused, "", "");
+                header.Append(converted + "\r\n");
+            }
+
+            headerCode = header.ToString();
+            implementationCode = implementation.ToString();
+        }
+
+        /// <summary>
+        /// Finishes converted text: the Java core type placeholders of JavaTypeConversion are
+        /// spelled out, literals and comments (only with includeComments) are put back and the
+        /// include lines for the standard library names used are added at the top (a header also
+        /// gets "#pragma once"). Includes already in additionalHeaderSourceCode are not repeated.
+        /// </summary>
+        public static string ConvertObjectModelTextToCSharp(string code, bool isImplementationFile, string additionalHeaderSourceCode, bool includeComments)
+        {
+            code = code.Replace("TangibleCoreTempSignedChar", "signed char").Replace("TangibleCoreTempShort", "short")
+                       .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long");
+
+            string stringType = StringTypeName;
+            string prefix = stringType == "std::wstring" ? "L" : stringType == "std::u16string" ? "u" : stringType == "std::u32string" ? "U" : "";
+            code = Regex.Replace(code, "(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + "|" + JavaCodeParser.COMMENT_TOKEN_PREFIX + @")\d+", m =>
+            {
+                string original;
+                if (!JavaCodeParser.Literals.TryGetValue(m.Value, out original))
+                {
+                    return m.Value;
+                }
+                if (m.Groups[1].Value == JavaCodeParser.COMMENT_TOKEN_PREFIX)
+                {
+                    return includeComments ? original : "";
+                }
+                return prefix + original;
+            });
+
+            if (code.Trim().Length == 0)
+            {
+                return code;
+            }
+
+            var includeLines = new List<string>();
+            for (int i = 0; i < includes.GetLength(0); i++)
+            {
+                string line = "#include " + includes[i, 1];
+                if (Regex.IsMatch(code, Regex.Escape(includes[i, 0]) + @"(?![\w])|" + Regex.Escape(includes[i, 0]) + "(?=[a-z])") && !includeLines.Contains(line)
+                    && !code.Contains(line) && (additionalHeaderSourceCode ?? "").IndexOf(line, StringComparison.Ordinal) < 0)
+                {
+                    includeLines.Add(line);
+                }
+            }
+            if (code.Contains("M_PI") && !code.Contains("#define _USE_MATH_DEFINES"))
+            {
+                includeLines.Insert(0, "#define _USE_MATH_DEFINES");
+                includeLines.Add("#include <cmath>");
+            }
+            string top = (isImplementationFile ? "" : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "");
+            return top + code.TrimStart('\r', '\n');
+        }
+
+        /// <summary>
+        /// Writes a class declared inside a method body (an anonymous class) with its method
+        /// bodies inside the class.
+        /// </summary>
+        public static string ConvertLocalClass(JavaTypeDeclaration type)
+        {
+            type.QualifiedName = type.Name;
+            string baseType = type.BaseClass.Length > 0 ? type.BaseClass : type.Interfaces.FirstOrDefault() ?? "";
+            JavaTypeDeclaration baseDeclaration;
+            JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(baseType), out baseDeclaration);
+            if (baseType.Length > 0)
+            {
+                type.CppBaseTypes.Add("public " + ConvertBaseTypeName(baseType));
+            }
+            foreach (JavaMember member in type.Members)
+            {
+                member.CppType = member.Type.Length > 0 ? ConvertDeclarationType(member.Type) : "";
+                foreach (JavaParameter parameter in member.Parameters)
+                {
+                    parameter.CppType = ConvertDeclarationType(parameter.Type);
+                }
+                member.IsOverride = member.Kind != DeclarationLineType.FieldDeclaration && baseDeclaration != null && baseDeclaration.Members.Any(m => m.Name == member.Name && m.Parameters.Count == member.Parameters.Count);
+            }
+            var text = new StringBuilder();
+            new ModelWriter(text, new StringBuilder(), false).WriteType(type, "", false);
+            return text.ToString().TrimEnd();
+        }
+
+        /// <summary>
+        /// Writes types and members of the object model as C++ declarations and definitions.
+        /// </summary>
+        private class ModelWriter
+        {
+            private readonly StringBuilder header;
+            private readonly StringBuilder implementation;
+            private readonly bool separateFiles;
+
+            public ModelWriter(StringBuilder header, StringBuilder implementation, bool separateFiles)
+            {
+                this.header = header;
+                this.implementation = implementation;
+                this.separateFiles = separateFiles;
+            }
+
+            private static string TemplateLine(string typeParameters)
+            {
+                if (typeParameters.Length < 2)
+                {
+                    return "";
+                }
+                IEnumerable<string> names = JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => "typename " + JavaCodeParser.WordAt(p, 0));
+                return "template<" + string.Join(", ", names) + ">";
+            }
+
+            private static string AccessOf(JavaMember member, JavaTypeDeclaration type)
+            {
+                if (type.Kind == TypeKind.InterfaceType)
+                {
+                    return "public";
+                }
+                if (member.HasModifier("private"))
+                {
+                    return "private";
+                }
+                return member.HasModifier("protected") ? "protected" : "public";
+            }
+
+            private void WriteComments(IEnumerable<string> comments, string indent)
+            {
+                foreach (string comment in comments)
+                {
+                    header.Append(indent + comment + "\r\n");
+                }
+            }
+
+            public void WriteType(JavaTypeDeclaration type, string indent, bool inTemplate)
+            {
+                WriteComments(type.LeadingComments, indent);
+                if (type.Kind == TypeKind.EnumType)
+                {
+                    header.Append(indent + "enum class " + type.Name + "\r\n" + indent + "{\r\n");
+                    for (int i = 0; i < type.EnumConstants.Count; i++)
+                    {
+                        string constant = type.EnumConstants[i];
+                        header.Append(indent + "\t" + JavaCodeParser.WordAt(constant, 0) + (i < type.EnumConstants.Count - 1 ? "," : "") + "\r\n");
+                    }
+                    if (type.Members.Count > 0 || type.EnumConstants.Any(c => c.Trim().Length > JavaCodeParser.WordAt(c, 0).Length))
+                    {
+                        header.Append(indent + "\t//JAVA TO C++ CONVERTER TODO TASK: Enum constant arguments, fields and methods are not converted to C++\r\n");
+                    }
+                    header.Append(indent + "};\r\n\r\n");
+                    return;
+                }
+                if (type.Annotations.Contains("@interface"))
+                {
+                    header.Append(indent + "//JAVA TO C++ CONVERTER TODO TASK: Annotation type '" + type.Name + "' has no C++ equivalent\r\n\r\n");
+                    return;
+                }
+
+                bool isTemplate = inTemplate || type.TypeParameters.Length > 0;
+                string template = TemplateLine(type.TypeParameters);
+                if (template.Length > 0)
+                {
+                    header.Append(indent + template + "\r\n");
+                }
+                header.Append(indent + "class " + type.Name + (type.HasModifier("final") ? " final" : "") + (type.CppBaseTypes.Count > 0 ? " : " + string.Join(", ", type.CppBaseTypes) : "") + "\r\n");
+                header.Append(indent + "{\r\n");
+                string access = "";
+                foreach (JavaTypeDeclaration nested in type.NestedTypes)
+                {
+                    string nestedAccess = type.Kind == TypeKind.InterfaceType || !nested.HasModifier("private") ? "public" : "private";
+                    if (nestedAccess != access)
+                    {
+                        header.Append(indent + nestedAccess + ":\r\n");
+                        access = nestedAccess;
+                    }
+                    WriteType(nested, indent + "\t", isTemplate);
+                }
+                foreach (JavaMember member in type.Members)
+                {
+                    string memberAccess = AccessOf(member, type);
+                    if (memberAccess != access)
+                    {
+                        header.Append(indent + memberAccess + ":\r\n");
+                        access = memberAccess;
+                    }
+                    WriteMember(member, type, indent + "\t", isTemplate);
+                }
+                header.Append(indent + "};\r\n\r\n");
+            }
+
+            /// <summary>
+            /// Writes a field, method or constructor of type (of the global members when
+            /// type.Name is empty) at the given header indentation.
+            /// </summary>
+            public void WriteMember(JavaMember member, JavaTypeDeclaration type, string indent, bool inTemplate)
+            {
+                bool isGlobal = type.Name.Length == 0;
+                WriteComments(member.LeadingComments, indent);
+                if (member.Kind == DeclarationLineType.FieldDeclaration)
+                {
+                    WriteField(member, type, indent, isGlobal);
+                    return;
+                }
+                if (member.IsInitializerBlock)
+                {
+                    header.Append(indent + "//JAVA TO C++ CONVERTER TODO TASK: Initializer blocks are not converted to C++\r\n");
+                    return;
+                }
+
+                string template = TemplateLine(member.TypeParameters);
+                string parameters = string.Join(", ", member.Parameters.Select(p => Declare(p.CppType, p.Name)));
+                string name = member.IsConstructor ? type.Name : member.Name;
+                string returnType = member.IsConstructor ? "" : member.CppType;
+                string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
+                string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride ? "virtual " : "");
+                string suffix = (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
+
+                if (template.Length > 0)
+                {
+                    header.Append(indent + template + "\r\n");
+                }
+                if (member.Body == null)
+                {
+                    header.Append(indent + prefix + declaration + suffix + ";\r\n");
+                    return;
+                }
+
+                var data = new BlockConversion.TempConversionData();
+                data.CurrentType = isGlobal ? null : type;
+                for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+                {
+                    foreach (JavaMember field in scope.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration))
+                    {
+                        foreach (string declarator in JavaCodeParser.SplitTopLevel(field.Declarators, ','))
+                        {
+                            string fieldName = JavaCodeParser.WordAt(declarator, 0);
+                            if (!data.VariableTypes.ContainsKey(fieldName))
+                            {
+                                data.VariableTypes[fieldName] = field.Type;
+                            }
+                        }
+                    }
+                }
+                foreach (JavaParameter parameter in member.Parameters)
+                {
+                    data.VariableTypes[parameter.Name] = parameter.Type;
+                }
+
+                string body = member.Body;
+                string initializers = "";
+                if (member.IsConstructor)
+                {
+                    // super(...) and this(...) calls become the constructor's initializer list
+                    Match call = Regex.Match(body, @"^\s*(super|this)\s*\(");
+                    if (call.Success)
+                    {
+                        int open = call.Index + call.Length - 1;
+                        int close = JavaCodeParser.FindMatchingBracket(body, open);
+                        int end = close < 0 ? -1 : JavaCodeParser.SkipWhitespace(body, close + 1);
+                        if (end >= 0 && end < body.Length && body[end] == ';')
+                        {
+                            string target = call.Groups[1].Value == "this" ? type.Name : (type.BaseClass.Length > 0 ? ConvertTypeName(type.BaseClass) : "");
+                            if (target.Length > 0)
+                            {
+                                initializers = " : " + target + "(" + BlockConversion.ConvertExpression(body.Substring(open + 1, close - open - 1), data, false) + ")";
+                                body = body.Substring(end + 1);
+                            }
+                        }
+                    }
+                }
+
+                string converted, unused;
+                BlockConversion.convertBlock(body, true, false, data, true, separateFiles, out converted, out unused, "", "");
+
+                bool inline = !separateFiles || inTemplate || template.Length > 0 || type.Kind == TypeKind.InterfaceType;
+                StringBuilder target2 = inline ? header : implementation;
+                string bodyIndent = inline ? indent : "";
+                if (inline)
+                {
+                    target2.Append(indent + prefix + declaration + suffix + initializers + "\r\n");
+                }
+                else
+                {
+                    header.Append(indent + prefix + declaration + suffix + ";\r\n");
+                    if (implementation.Length > 0 && !implementation.ToString().EndsWith("\r\n\r\n", StringComparison.Ordinal))
+                    {
+                        implementation.Append("\r\n");
+                    }
+                    string qualifiedName = isGlobal ? name : type.QualifiedName + "::" + name;
+                    target2.Append((returnType.Length > 0 ? Declare(returnType, qualifiedName) : qualifiedName) + "(" + parameters + ")" + initializers + "\r\n");
+                }
+                target2.Append(bodyIndent + "{\r\n");
+                foreach (string line in converted.Split(new[] { "\r\n" }, StringSplitOptions.None))
+                {
+                    if (converted.Length > 0)
+                    {
+                        target2.Append(line.Length > 0 ? bodyIndent + "\t" + line + "\r\n" : "\r\n");
+                    }
+                }
+                target2.Append(bodyIndent + "}\r\n");
+                if (!inline || isGlobal)
+                {
+                    target2.Append("\r\n");
+                }
+            }
+
+            private void WriteField(JavaMember member, JavaTypeDeclaration type, string indent, bool isGlobal)
+            {
+                bool isStatic = member.HasModifier("static");
+                bool isFinal = member.HasModifier("final");
+                var data = new BlockConversion.TempConversionData();
+                data.CurrentType = isGlobal ? null : type;
+                foreach (string declarator in JavaCodeParser.SplitTopLevel(member.Declarators, ','))
+                {
+                    string name = JavaCodeParser.WordAt(declarator, 0);
+                    string javaType = member.Type;
+                    // C-style array brackets after the name
+                    string afterName = declarator.Substring(name.Length).Trim();
+                    while (afterName.StartsWith("[", StringComparison.Ordinal) && afterName.IndexOf(']') > 0)
+                    {
+                        javaType += "[]";
+                        afterName = afterName.Substring(afterName.IndexOf(']') + 1).Trim();
+                    }
+                    string initializer = afterName.StartsWith("=", StringComparison.Ordinal) ? afterName.Substring(1).Trim() : "";
+                    string cppType = javaType == member.Type ? member.CppType : ConvertDeclarationType(javaType);
+                    if (BaseName(javaType) == "Object" && Regex.IsMatch(initializer, @"^new\s+(java\.lang\.)?Object\s*\(\s*\)$"))
+                    {
+                        // an Object created only to be locked on
+                        cppType = "std::mutex";
+                        initializer = "";
+                    }
+                    else if (!IsReferenceType(javaType) && Regex.IsMatch(initializer, @"^new\s+[\w.]+\s*(<.*>)?\s*\(\s*\)$"))
+                    {
+                        initializer = "";
+                    }
+                    else if (initializer.Length > 0)
+                    {
+                        initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
+                    }
+
+                    string declaration = Declare(cppType, name);
+                    if (isStatic && isFinal && initializer.Length > 0 && !IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal))
+                    {
+                        header.Append(indent + (isGlobal ? "" : "static ") + "constexpr " + declaration + " = " + initializer + ";\r\n");
+                    }
+                    else if (isStatic && !isGlobal)
+                    {
+                        if (separateFiles && type.TypeParameters.Length == 0)
+                        {
+                            header.Append(indent + "static " + declaration + ";\r\n");
+                            implementation.Append(Declare(cppType, type.QualifiedName + "::" + name) + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
+                        }
+                        else
+                        {
+                            header.Append(indent + "inline static " + declaration + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
+                        }
+                    }
+                    else
+                    {
+                        header.Append(indent + (isFinal && initializer.Length > 0 ? "const " : "") + declaration + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
+                    }
+                }
+            }
+        }
+    }
+}

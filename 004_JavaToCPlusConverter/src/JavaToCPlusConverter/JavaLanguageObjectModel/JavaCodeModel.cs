@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+
+namespace JavaToCPlusConverter.JavaLanguageObjectModel
+{
+    /// <summary>
+    /// The object model of one Java compilation unit or snippet. The parser fills it, the
+    /// conversion phases annotate it with C++ names and the converter writes it out as .h and .cpp
+    /// text. Literals and comments stay in the text as tokens (see JavaCodeParser.Literals).
+    /// </summary>
+    internal class JavaCodeModel
+    {
+        /// <summary>
+        /// The model of the code most recently passed to JavaCodeParser.ConvertJavaCodeToObjectModel.
+        /// </summary>
+        public static JavaCodeModel Current { get; set; } = new JavaCodeModel();
+
+        public string PackageName = "";
+        public readonly List<string> Imports = new List<string>();
+
+        /// <summary>
+        /// Fields and methods written outside any type (snippets) belong to this unnamed type.
+        /// </summary>
+        public readonly JavaTypeDeclaration GlobalMembers = new JavaTypeDeclaration();
+
+        /// <summary>
+        /// Statements written outside any type or method (snippets), in source order.
+        /// </summary>
+        public readonly List<string> Statements = new List<string>();
+
+        public readonly List<JavaTypeDeclaration> Types = new List<JavaTypeDeclaration>();
+
+        /// <summary>
+        /// Every type of the unit, nested ones included, by simple name.
+        /// </summary>
+        public readonly Dictionary<string, JavaTypeDeclaration> TypesByName = new Dictionary<string, JavaTypeDeclaration>();
+
+        /// <summary>
+        /// The names of all generic type parameters declared in the unit (set by the first phase).
+        /// </summary>
+        public readonly HashSet<string> TypeParameterNames = new HashSet<string>();
+
+        /// <summary>
+        /// The code text the model was built from (literals and comments as tokens).
+        /// </summary>
+        public string Code = "";
+    }
+
+    internal class JavaTypeDeclaration
+    {
+        public TypeKind Kind = TypeKind.ClassType;
+        public string Name = "";
+        public string TypeParameters = "";
+        public readonly List<string> Modifiers = new List<string>();
+        public readonly List<string> Annotations = new List<string>();
+        public readonly List<string> LeadingComments = new List<string>();
+        public string BaseClass = "";
+        public readonly List<string> Interfaces = new List<string>();
+        public readonly List<JavaMember> Members = new List<JavaMember>();
+        public readonly List<JavaTypeDeclaration> NestedTypes = new List<JavaTypeDeclaration>();
+        public readonly List<string> EnumConstants = new List<string>();
+        public JavaTypeDeclaration Outer;
+
+        // set by the conversion phases:
+        public string QualifiedName = "";
+        public readonly List<string> CppBaseTypes = new List<string>();
+        public bool IsFunctionalInterface;
+
+        public bool HasModifier(string modifier)
+        {
+            return Modifiers.Contains(modifier);
+        }
+    }
+
+    internal class JavaMember
+    {
+        /// <summary>
+        /// FieldDeclaration, MethodHeader (with a body), AbstractMethodHeader (no body) or
+        /// APIDeclaration (native). Constructors are MethodHeader with IsConstructor set.
+        /// </summary>
+        public DeclarationLineType Kind = DeclarationLineType.Other;
+        public readonly List<string> Modifiers = new List<string>();
+        public readonly List<string> Annotations = new List<string>();
+        public readonly List<string> LeadingComments = new List<string>();
+        public string TypeParameters = "";
+        public string Type = "";
+        public string Name = "";
+        public bool IsConstructor;
+        public bool IsInitializerBlock;
+        public readonly List<JavaParameter> Parameters = new List<JavaParameter>();
+        public readonly List<string> Throws = new List<string>();
+
+        /// <summary>
+        /// Method body without its outer braces, or null for a declaration without a body.
+        /// </summary>
+        public string Body;
+
+        /// <summary>
+        /// Field declarators after the type, e.g. "a = 1, b", without the final semicolon.
+        /// </summary>
+        public string Declarators = "";
+
+        // set by the conversion phases:
+        public string CppType = "";
+        public bool IsVirtual;
+        public bool IsPureVirtual;
+        public bool IsOverride;
+
+        public bool HasModifier(string modifier)
+        {
+            return Modifiers.Contains(modifier);
+        }
+    }
+
+    internal class JavaParameter
+    {
+        public string Type = "";
+        public string Name = "";
+        public bool IsFinal;
+        public bool IsVarArgs;
+        public string CppType = "";
+    }
+}

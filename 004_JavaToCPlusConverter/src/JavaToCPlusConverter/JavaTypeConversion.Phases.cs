@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using System.Linq;
+using JavaToCPlusConverter.JavaLanguageObjectModel;
+
+namespace JavaToCPlusConverter
+{
+    // The conversion phases run on the object model between parsing and output:
+    static partial class JavaTypeConversion
+    {
+        /// <summary>
+        /// True when the code has statements outside of any type or method (a method body
+        /// snippet); these are then converted as one block of method body code.
+        /// </summary>
+        public static bool ContainsCodeToBeConverted(string code)
+        {
+            return ModelFor(code).Statements.Count > 0;
+        }
+
+        /// <summary>
+        /// Applies one conversion phase to the object model of code. The phases run in the order
+        /// of ReferenceContext: types and static members, base classes, members, then members
+        /// implementing interface methods and members overriding base class methods.
+        /// </summary>
+        public static void ApplyConversions(string code, ReferenceContext phase, bool convertMethodBodies, string additionalHeaderSourceCode, string additionalImplementationSourceCode)
+        {
+            JavaCodeModel model = ModelFor(code);
+            List<JavaTypeDeclaration> types = AllTypes(model.Types).ToList();
+
+            switch (phase)
+            {
+                case ReferenceContext.TypesAndStaticMembers:
+                    foreach (JavaTypeDeclaration type in types)
+                    {
+                        type.QualifiedName = type.Outer == null ? type.Name : type.Outer.QualifiedName + "::" + type.Name;
+                        AddTypeParameterNames(model, type.TypeParameters);
+                        type.IsFunctionalInterface = type.Kind == TypeKind.InterfaceType && !type.Annotations.Contains("@interface") && type.Interfaces.Count == 0
+                            && (type.Annotations.Contains("@FunctionalInterface") || type.Members.Count(m => m.Kind == DeclarationLineType.AbstractMethodHeader && !m.HasModifier("static")) == 1);
+                    }
+                    foreach (JavaTypeDeclaration type in types.Concat(new[] { model.GlobalMembers }))
+                    {
+                        foreach (JavaMember member in type.Members)
+                        {
+                            AddTypeParameterNames(model, member.TypeParameters);
+                        }
+                    }
+                    // an interface that a class of the unit implements stays a class
+                    foreach (JavaTypeDeclaration type in types)
+                    {
+                        foreach (string implemented in type.Interfaces)
+                        {
+                            JavaTypeDeclaration baseInterface;
+                            if (model.TypesByName.TryGetValue(CSharpConvert.BaseName(implemented), out baseInterface))
+                            {
+                                baseInterface.IsFunctionalInterface = false;
+                            }
+                        }
+                    }
+                    ConvertMemberTypes(model, true);
+                    break;
+
+                case ReferenceContext.BaseClasses:
+                    foreach (JavaTypeDeclaration type in types)
+                    {
+                        type.CppBaseTypes.Clear();
+                        if (type.BaseClass.Length > 0)
+                        {
+                            type.CppBaseTypes.Add("public " + CSharpConvert.ConvertBaseTypeName(type.BaseClass));
+                        }
+                        foreach (string baseInterface in type.Interfaces)
+                        {
+                            type.CppBaseTypes.Add("public " + CSharpConvert.ConvertBaseTypeName(baseInterface));
+                        }
+                    }
+                    break;
+
+                case ReferenceContext.Members:
+                    ConvertMemberTypes(model, false);
+                    break;
+
+                case ReferenceContext.BaseInterfaceMembers:
+                    foreach (JavaTypeDeclaration type in types)
+                    {
+                        foreach (JavaMember method in type.Members.Where(IsMethod))
+                        {
+                            if (type.Kind == TypeKind.InterfaceType)
+                            {
+                                // interface methods without a body become pure virtual
+                                method.IsPureVirtual = method.Body == null && !method.HasModifier("static");
+                                method.IsVirtual = !method.HasModifier("static");
+                            }
+                            else if (type.Interfaces.Any(i => DeclaresMethod(model, i, method, new HashSet<string>())))
+                            {
+                                method.IsOverride = true;
+                            }
+                        }
+                    }
+                    break;
+
+                case ReferenceContext.BaseClassMembers:
+                    foreach (JavaTypeDeclaration type in types.Where(t => t.Kind == TypeKind.ClassType))
+                    {
+                        foreach (JavaMember method in type.Members.Where(IsMethod))
+                        {
+                            if (type.BaseClass.Length > 0 && DeclaresMethod(model, type.BaseClass, method, new HashSet<string>()))
+                            {
+                                method.IsOverride = true;
+                            }
+                            method.IsPureVirtual = method.HasModifier("abstract");
+                            // Java methods are virtual unless static, private or final
+                            method.IsVirtual = !method.IsOverride && !method.HasModifier("static") && !method.HasModifier("private") && !method.HasModifier("final") && !type.HasModifier("final");
+                        }
+                    }
+                    break;
+            }
+        }
+
+        private static JavaCodeModel ModelFor(string code)
+        {
+            if (JavaCodeModel.Current.Code != code)
+            {
+                int parseErrors;
+                JavaCodeParser.ConvertJavaCodeToObjectModel(code, out parseErrors, false, true, "", false);
+            }
+            return JavaCodeModel.Current;
+        }
+
+        public static IEnumerable<JavaTypeDeclaration> AllTypes(IEnumerable<JavaTypeDeclaration> types)
+        {
+            foreach (JavaTypeDeclaration type in types)
+            {
+                yield return type;
+                foreach (JavaTypeDeclaration nested in AllTypes(type.NestedTypes))
+                {
+                    yield return nested;
+                }
+            }
+        }
+
+        private static bool IsMethod(JavaMember member)
+        {
+            return member.Kind != DeclarationLineType.FieldDeclaration && !member.IsConstructor && !member.IsInitializerBlock;
+        }
+
+        private static void AddTypeParameterNames(JavaCodeModel model, string typeParameters)
+        {
+            if (typeParameters.Length > 2)
+            {
+                foreach (string parameter in JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ','))
+                {
+                    model.TypeParameterNames.Add(JavaCodeParser.WordAt(parameter, 0));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets the C++ types of the static (staticMembers) or instance members of every type.
+        /// </summary>
+        private static void ConvertMemberTypes(JavaCodeModel model, bool staticMembers)
+        {
+            foreach (JavaTypeDeclaration type in AllTypes(model.Types).Concat(new[] { model.GlobalMembers }))
+            {
+                foreach (JavaMember member in type.Members.Where(m => m.HasModifier("static") == staticMembers))
+                {
+                    member.CppType = member.Type.Length > 0 ? CSharpConvert.ConvertDeclarationType(member.Type) : "";
+                    foreach (JavaParameter parameter in member.Parameters)
+                    {
+                        parameter.CppType = CSharpConvert.ConvertDeclarationType(parameter.Type);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// True if the type named typeName (or one of its bases) in the model declares a method
+        /// with the name and parameter count of method.
+        /// </summary>
+        private static bool DeclaresMethod(JavaCodeModel model, string typeName, JavaMember method, HashSet<string> visited)
+        {
+            string name = JavaCodeParser.WordAt(typeName.Substring(typeName.LastIndexOf('.') + 1), 0);
+            JavaTypeDeclaration type;
+            if (!visited.Add(name) || !model.TypesByName.TryGetValue(name, out type))
+            {
+                return false;
+            }
+            if (type.Members.Any(m => IsMethod(m) && m.Name == method.Name && m.Parameters.Count == method.Parameters.Count && !m.HasModifier("static") && !m.HasModifier("private")))
+            {
+                return true;
+            }
+            return (type.BaseClass.Length > 0 && DeclaresMethod(model, type.BaseClass, method, visited)) || type.Interfaces.Any(i => DeclaresMethod(model, i, method, visited));
+        }
+    }
+}
