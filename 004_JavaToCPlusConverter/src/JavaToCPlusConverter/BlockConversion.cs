@@ -330,6 +330,7 @@ namespace JavaToCPlusConverter
             text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
             text = Regex.Replace(text, @"\bnull\b", "nullptr");
             text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
+            text = ConvertStringConcatenation(text, data);
             text = ConvertPrintCalls(text);
             foreach (KeyValuePair<string, string> call in staticCalls)
             {
@@ -340,6 +341,52 @@ namespace JavaToCPlusConverter
             text = Regex.Replace(text, @"\bthis\s*\.\s*", "this->");
             text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
             return text;
+        }
+
+        /// <summary>
+        /// In a concatenation with a string, a number or character variable next to the string
+        /// is converted to a string: C++ would add it to the character pointer.
+        /// </summary>
+        private static string ConvertStringConcatenation(string text, TempConversionData data)
+        {
+            var operand = new Regex(@"(?<![\w$.])([A-Za-z_$][\w$]*)(?![\w$]|\s*[.(\[])");
+            return operand.Replace(text, m =>
+            {
+                string javaType;
+                string name = m.Groups[1].Value;
+                if (!data.VariableTypes.TryGetValue(name, out javaType) || !IsNumberOrCharacter(javaType))
+                {
+                    return name;
+                }
+                Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+\s*$");
+                Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
+                if ((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data)))
+                {
+                    string baseName = CSharpConvert.BaseName(javaType);
+                    if (baseName == "char" || baseName == "Character")
+                    {
+                        return CSharpConvert.StringTypeName + "(1, " + name + ")";
+                    }
+                    return (CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(") + name + ")";
+                }
+                return name;
+            });
+        }
+
+        private static bool IsNumberOrCharacter(string javaType)
+        {
+            return new[] { "byte", "short", "int", "long", "float", "double", "char", "Byte", "Short", "Integer", "Long", "Float", "Double", "Character" }.Contains(javaType);
+        }
+
+        private static bool IsStringOperand(string operand, TempConversionData data)
+        {
+            string original;
+            string javaType;
+            if (JavaCodeParser.Literals.TryGetValue(operand, out original))
+            {
+                return original.StartsWith("\"", StringComparison.Ordinal);
+            }
+            return data.VariableTypes.TryGetValue(operand, out javaType) && CSharpConvert.BaseName(javaType) == "String";
         }
 
         private static string ConvertNewExpression(Match match)
@@ -655,6 +702,11 @@ namespace JavaToCPlusConverter
                     case "contains":
                         return "(" + target + ".find(" + arguments + ") != " + cppType + "::npos)";
                     case "substring":
+                        int first, last;
+                        if (args.Count == 2 && int.TryParse(args[0], out first) && int.TryParse(args[1], out last))
+                        {
+                            return target + ".substr(" + args[0] + ", " + (last - first).ToString() + ")";
+                        }
                         return args.Count == 2 ? target + ".substr(" + args[0] + ", (" + args[1] + ") - (" + args[0] + "))" : target + ".substr(" + arguments + ")";
                 }
                 return null;

@@ -538,9 +538,10 @@ namespace JavaToCPlusConverter
                 {
                     header.Append(indent + template + "\r\n");
                 }
+                string trailingComment = member.TrailingComment.Length > 0 ? " " + member.TrailingComment : "";
                 if (member.Body == null)
                 {
-                    header.Append(indent + prefix + declaration + suffix + ";\r\n");
+                    header.Append(indent + prefix + declaration + suffix + ";" + trailingComment + "\r\n");
                     return;
                 }
 
@@ -616,7 +617,7 @@ namespace JavaToCPlusConverter
                         target2.Append(line.Length > 0 ? bodyIndent + "\t" + line + "\r\n" : "\r\n");
                     }
                 }
-                target2.Append(bodyIndent + "}\r\n");
+                target2.Append(bodyIndent + "}" + trailingComment + "\r\n");
                 if (!inline || isGlobal)
                 {
                     target2.Append("\r\n");
@@ -678,6 +679,10 @@ namespace JavaToCPlusConverter
                     {
                         header.Append(indent + (isFinal && initializer.Length > 0 ? "const " : "") + declaration + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
                     }
+                }
+                if (member.TrailingComment.Length > 0)
+                {
+                    header.Insert(header.Length - 2, " " + member.TrailingComment);
                 }
             }
         }

@@ -81,6 +81,11 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         public readonly List<string> Modifiers = new List<string>();
         public readonly List<string> Annotations = new List<string>();
         public readonly List<string> LeadingComments = new List<string>();
+
+        /// <summary>
+        /// A comment on the line where the member ends.
+        /// </summary>
+        public string TrailingComment = "";
         public string TypeParameters = "";
         public string Type = "";
         public string Name = "";

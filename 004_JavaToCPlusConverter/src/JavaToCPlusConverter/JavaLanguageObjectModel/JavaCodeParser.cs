@@ -399,8 +399,13 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                 i = ParseEnumConstants(text, owner);
             }
 
+            int previousEnd = 0;
             while (true)
             {
+                if (i > previousEnd && (text[i - 1] == ';' || text[i - 1] == '}'))
+                {
+                    previousEnd = i;
+                }
                 i = SkipWhitespace(text, i);
                 if (i >= text.Length)
                 {
@@ -414,6 +419,14 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                 string word = WordAt(text, i);
                 if (word.StartsWith(COMMENT_TOKEN_PREFIX, StringComparison.Ordinal))
                 {
+                    // a comment on the line where the previous member ends belongs to that member
+                    if (owner.Members.Count > 0 && owner.Members[owner.Members.Count - 1].TrailingComment.Length == 0 && comments.Count == 0
+                        && text.Substring(previousEnd, i - previousEnd).IndexOf('\n') < 0)
+                    {
+                        owner.Members[owner.Members.Count - 1].TrailingComment = word;
+                        i += word.Length;
+                        continue;
+                    }
                     comments.Add(word);
                     i += word.Length;
                     continue;
