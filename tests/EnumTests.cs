@@ -1,6 +1,9 @@
 using System;
 using Xunit;
 
+// Tests share the program's static settings store and forms: run them one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class EnumTests
 {
     // The Samples menu lists one item per Sample member before EOF: 13 Java samples.

@@ -199,7 +199,7 @@ static partial class App
         else if ((DateTime.Now - shutDownStartTime.Value).TotalSeconds > 5)
             Cmd.ShowStatus("The converter is not responding - use the Task Manager to shut down the converter and contact " + CompanyName);
 
-        CodeConverter.Cancel();
+        CancelConversion();
     }
 
     /// <summary>
@@ -272,8 +272,8 @@ static partial class App
     /// </summary>
     public static void ForgetRegistration()
     {
-        TorbeLio.Replace(Translations.IgnoredExpiration(), true);
-        TorbeLio.Replace(Translations.IDCode(), registrationCode);
+        TorbeLio.Save(Translations.IgnoredExpiration(), true);
+        TorbeLio.Save(Translations.IDCode(), registrationCode);
         ClearRegistrationData();
     }
 
@@ -342,7 +342,7 @@ static partial class App
                 if (v1CodeUsed  ||  !expirationsSet)
                 {
                     registrationTicks = DateTime.Now.Ticks;
-                    TorbeLio.Replace(Translations.RegistrationTicks(), registrationTicks);
+                    TorbeLio.Save(Translations.RegistrationTicks(), registrationTicks);
                 }
 
                 TorbeLio.Remove("Build Date on Reg Code Entry");
@@ -363,11 +363,11 @@ static partial class App
         manualExtensionTicks = 0;
         expirationIgnored = false;
 
-        TorbeLio.Replace(Translations.RegistrationCode(), registrationCode);
-        TorbeLio.Replace(Translations.RegistrationName(), registrationName);
-        TorbeLio.Replace(Translations.RegistrationTicks(), registrationTicks);
-        TorbeLio.Replace(Translations.ExtensionTicks(), manualExtensionTicks);
-        TorbeLio.Replace(Translations.ManualExtension(), expirationIgnored);
+        TorbeLio.Save(Translations.RegistrationCode(), registrationCode);
+        TorbeLio.Save(Translations.RegistrationName(), registrationName);
+        TorbeLio.Save(Translations.RegistrationTicks(), registrationTicks);
+        TorbeLio.Save(Translations.ExtensionTicks(), manualExtensionTicks);
+        TorbeLio.Save(Translations.ManualExtension(), expirationIgnored);
     }
 
     /// <summary>
@@ -401,7 +401,7 @@ static partial class App
 
         if (Helper.ValidateRegCodes(code, ticks))
         {
-            TorbeLio.Replace(Translations.IDCode(), code);
+            TorbeLio.Save(Translations.IDCode(), code);
             return false;
         }
 
@@ -517,11 +517,11 @@ static partial class App
         manualExtensionTicks = 0;
         expirationIgnored = true;
 
-        TorbeLio.Replace(Translations.RegistrationCode(), registrationCode);
-        TorbeLio.Replace(Translations.RegistrationName(), registrationName);
-        TorbeLio.Replace(Translations.RegistrationTicks(), registrationTicks);
-        TorbeLio.Replace(Translations.ExtensionTicks(), manualExtensionTicks);
-        TorbeLio.Replace(Translations.ManualExtension(), expirationIgnored);
+        TorbeLio.Save(Translations.RegistrationCode(), registrationCode);
+        TorbeLio.Save(Translations.RegistrationName(), registrationName);
+        TorbeLio.Save(Translations.RegistrationTicks(), registrationTicks);
+        TorbeLio.Save(Translations.ExtensionTicks(), manualExtensionTicks);
+        TorbeLio.Save(Translations.ManualExtension(), expirationIgnored);
 
         Cmd.MessageBox(Translations.ExpirationNotOnServerInfo());
         // Cmd.Window is dereferenced without a null check, so this path expects the GUI to be
@@ -570,7 +570,7 @@ static partial class App
                     d = DateTime.Now;
 
                     manualExtensionTicks = adjustment + (q - d.Ticks);
-                    TorbeLio.Replace(Translations.ExtensionTicks(), manualExtensionTicks);
+                    TorbeLio.Save(Translations.ExtensionTicks(), manualExtensionTicks);
 
                     return true;
                 }

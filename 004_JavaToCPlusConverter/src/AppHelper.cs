@@ -106,8 +106,9 @@ static partial class App
         CommentToken = COMMENT_TRUE;
 
         // MAX_FILES is read back from an encoded string. FoundMaxFilesConversionError requires it
-        // to equal MAX_FILES_C_SHARP, or the app exits.
-        MAX_FILES = int.Parse(StringProcessor.Restore(StringProcessor.Strip("goezWzaotioD")));
+        // to equal MAX_FILES_C_SHARP, or the app exits. A string that cannot be read back leaves
+        // it at 0, so that check fails closed instead of the type failing to initialise.
+        int.TryParse(StringProcessor.Restore(StringProcessor.Strip("goezWzaotioD")), out MAX_FILES);
 
         // releaseDate keeps the full tick value and is what the expiry checks compare against.
         // releaseDateText is used only for display and for the version-date comparisons.
@@ -125,7 +126,7 @@ static partial class App
     {
         get
         {
-            if (Language == LanguageEnum.VBCode)
+            if (Language == CodeLanguage.VBCode)
                 return "New";
 
             return "new";
@@ -136,7 +137,7 @@ static partial class App
     {
         get
         {
-            if (Language == LanguageEnum.VBCode)
+            if (Language == CodeLanguage.VBCode)
                 return "Return";
 
             return "return";
@@ -147,7 +148,7 @@ static partial class App
     {
         get
         {
-            if (Language == LanguageEnum.VBCode)
+            if (Language == CodeLanguage.VBCode)
                 return "Me";
 
             return "this";
@@ -161,13 +162,13 @@ static partial class App
     {
         get
         {
-            if (Language == LanguageEnum.CSharpCode  ||  Language == LanguageEnum.JavaCode)
+            if (Language == CodeLanguage.CSharpCode  ||  Language == CodeLanguage.JavaCode)
                 return "null";
 
-            if (Language == LanguageEnum.CPlusCode)
+            if (Language == CodeLanguage.CPlusCode)
                 return "nullptr";
 
-            if (Language == LanguageEnum.VBCode)
+            if (Language == CodeLanguage.VBCode)
                 return "Nothing";
 
             return "null";
@@ -178,16 +179,16 @@ static partial class App
     {
         get
         {
-            if (Language == LanguageEnum.CPlusCode)
+            if (Language == CodeLanguage.CPlusCode)
                 return "base";
 
-            if (Language == LanguageEnum.CSharpCode)
+            if (Language == CodeLanguage.CSharpCode)
                 return "base";
 
-            if (Language == LanguageEnum.JavaCode)
+            if (Language == CodeLanguage.JavaCode)
                 return "super";
 
-            if (Language == LanguageEnum.VBCode)
+            if (Language == CodeLanguage.VBCode)
                 return "MyBase";
 
             // This is only reached when Language matches none of the four cases above, so Python
@@ -203,19 +204,19 @@ static partial class App
     /// These are fixed for this build: output is C++ and input is Java. Everything that switches on
     /// them resolves to those branches.
     /// </summary>
-    public static LanguageEnum Language
+    public static CodeLanguage Language
     {
         get
         {
-            return LanguageEnum.CPlusCode;
+            return CodeLanguage.CPlusCode;
         }
     }
 
-    public static LanguageEnum Language_In
+    public static CodeLanguage Language_In
     {
         get
         {
-            return LanguageEnum.JavaCode;
+            return CodeLanguage.JavaCode;
         }
     }
 
@@ -225,13 +226,13 @@ static partial class App
         {
             switch (Language_In)
             {
-                case LanguageEnum.CSharpCode:
+                case CodeLanguage.CSharpCode:
                     return "C#";
-                case LanguageEnum.VBCode:
+                case CodeLanguage.VBCode:
                     return "VB";
-                case LanguageEnum.JavaCode:
+                case CodeLanguage.JavaCode:
                     return "Java";
-                case LanguageEnum.CPlusCode:
+                case CodeLanguage.CPlusCode:
                     return "C++";
             }
 
@@ -246,15 +247,15 @@ static partial class App
         {
             switch (Language)
             {
-                case LanguageEnum.CPlusCode:
+                case CodeLanguage.CPlusCode:
                     return "C++";
-                case LanguageEnum.JavaCode:
+                case CodeLanguage.JavaCode:
                     return "Java";
-                case LanguageEnum.CSharpCode:
+                case CodeLanguage.CSharpCode:
                     return "C#";
-                case LanguageEnum.VBCode:
+                case CodeLanguage.VBCode:
                     return "VB";
-                case LanguageEnum.PythonCode:
+                case CodeLanguage.PythonCode:
                     return "Python";
             }
 
@@ -268,11 +269,11 @@ static partial class App
         {
             switch (Language_In)
             {
-                case LanguageEnum.CSharpCode:
+                case CodeLanguage.CSharpCode:
                     return ".cs";
-                case LanguageEnum.VBCode:
+                case CodeLanguage.VBCode:
                     return ".vb";
-                case LanguageEnum.JavaCode:
+                case CodeLanguage.JavaCode:
                     return ".java";
             }
 
@@ -322,9 +323,9 @@ static partial class App
         {
             switch (Language_In)
             {
-                case LanguageEnum.VBCode:
+                case CodeLanguage.VBCode:
                     return ".vbproj";
-                case LanguageEnum.CSharpCode:
+                case CodeLanguage.CSharpCode:
                     return ".csproj";
             }
 
@@ -338,9 +339,9 @@ static partial class App
         {
             switch (Language)
             {
-                case LanguageEnum.VBCode:
+                case CodeLanguage.VBCode:
                     return ".vbproj";
-                case LanguageEnum.CSharpCode:
+                case CodeLanguage.CSharpCode:
                     return ".csproj";
             }
 

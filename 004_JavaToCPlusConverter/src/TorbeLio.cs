@@ -47,7 +47,7 @@ internal static class TorbeLio
 		}
 	}
 
-	public static void _g3047()
+	public static void Initialize()
 	{
 	}
 
@@ -60,7 +60,7 @@ internal static class TorbeLio
 		BackupSettingsFiles();
 
 		string json;
-		_g1125._g1135(path, out json);
+		FileUtility.ReadFile(path, out json);
 
 		try
 		{
@@ -81,7 +81,7 @@ internal static class TorbeLio
 				System.IO.File.Copy(UserFilePath, legacyPath, true);
 
 				string numberField = _g2519.Copyright_LorriVik_g2556();
-				int index = _g635._g644(json, numberField);
+				int index = StringHelper.IndexOf(json, numberField);
 
 				if (index > -1)
 				{
@@ -118,7 +118,7 @@ internal static class TorbeLio
 						if (base64.Length == 5)
 						{
 							string eval = _g2519._g2554();
-							int index2 = _g635._g644(json, eval);
+							int index2 = StringHelper.IndexOf(json, eval);
 
 							if (index2 > -1)
 							{
@@ -136,13 +136,13 @@ internal static class TorbeLio
 								if (j2 > -1)
 								{
 									// Takes a fixed fifteen characters from the first digit.
-									// _g3512._g3538 must accept them before anything is stored.
+									// StringProcessor.ValidateRegCode must accept them before anything is stored.
 									string supportKey = json.Substring(j2, 15);
 
-									if (_g3512._g3538(supportKey))
+									if (StringProcessor.ValidateRegCode(supportKey))
 									{
 										string expiryDateBase = _g2519._g2558();
-										int index3 = _g635._g644(json, expiryDateBase);
+										int index3 = StringHelper.IndexOf(json, expiryDateBase);
 
 										if (index3 > -1)
 										{
@@ -179,9 +179,9 @@ internal static class TorbeLio
 												// when every step above succeeded.
 												if (long.TryParse(expiry, out expiryDate))
 												{
-													_g3082(_g2519._g2555(), base64);
-													_g3082(_g2519._g2553(), supportKey);
-													_g3085(_g2519._g2557(), expiryDate);
+													Save(_g2519._g2555(), base64);
+													Save(_g2519._g2553(), supportKey);
+													Save(_g2519._g2557(), expiryDate);
 												}
 											}
 										}
@@ -193,7 +193,7 @@ internal static class TorbeLio
 				}
 
 				string keyName = _g2519._g2565();
-				int keyIndex = _g635._g644(json, keyName);
+				int keyIndex = StringHelper.IndexOf(json, keyName);
 
 				if (keyIndex > -1)
 				{
@@ -212,54 +212,54 @@ internal static class TorbeLio
 					{
 						string key2 = json.Substring(j2, 15);
 
-						if (_g3512._g3538(key2))
+						if (StringProcessor.ValidateRegCode(key2))
 						{
-							_g3082(keyName, key2);
+							Save(keyName, key2);
 						}
 					}
 				}
 
 				const string includeUtf8Bom = "Include UTF8 BOM";
-				int utf8index = _g635._g644(json, includeUtf8Bom);
+				int utf8index = StringHelper.IndexOf(json, includeUtf8Bom);
 
 				if (utf8index > -1)
 				{
-					int foundTrue = _g635._g644(json, "true", utf8index + includeUtf8Bom.Length);
+					int foundTrue = StringHelper.IndexOf(json, "true", utf8index + includeUtf8Bom.Length);
 
 					// The value must begin within ten characters of the end of the key, so a
 					// "true" from a later entry is not picked up.
 					if (foundTrue > -1 && foundTrue < utf8index + includeUtf8Bom.Length + 10) // 10 allows for boolean indenting
 					{
-						_g3083(includeUtf8Bom, true);
+						Save(includeUtf8Bom, true);
 					}
 					else
 					{
 						// "false" is checked only when no nearby "true" was found. If neither is
 						// found, the setting is left unset.
-						int foundFalse = _g635._g644(json, "false", utf8index + includeUtf8Bom.Length);
+						int foundFalse = StringHelper.IndexOf(json, "false", utf8index + includeUtf8Bom.Length);
 
 						if (foundFalse > -1 && foundFalse < utf8index + includeUtf8Bom.Length + 10) // 10 allows for boolean indenting
 						{
-							_g3083(includeUtf8Bom, false);
+							Save(includeUtf8Bom, false);
 						}
 					}
 				}
 
 				const string defaultFileEncoding = "Default File Encoding Initialized";
-				int encodingIndex = _g635._g644(json, defaultFileEncoding);
+				int encodingIndex = StringHelper.IndexOf(json, defaultFileEncoding);
 
 				if (encodingIndex > -1)
 				{
-					int foundTrue = _g635._g644(json, "true", encodingIndex + defaultFileEncoding.Length);
+					int foundTrue = StringHelper.IndexOf(json, "true", encodingIndex + defaultFileEncoding.Length);
 
 					if (foundTrue > -1 && foundTrue < encodingIndex + defaultFileEncoding.Length + 10) // 10 allows for boolean indenting
 					{
-						_g3083(defaultFileEncoding, true);
+						Save(defaultFileEncoding, true);
 					}
 				}
 
 				const string targetFileEncodingDefault = "Input File Encoding Default";
-				int targetEncodingIndex = _g635._g644(json, targetFileEncodingDefault);
+				int targetEncodingIndex = StringHelper.IndexOf(json, targetFileEncodingDefault);
 
 				if (targetEncodingIndex > -1)
 				{
@@ -297,31 +297,31 @@ internal static class TorbeLio
 					}
 				}
 
-				// The two header and module settings are carried over only when App._g30 is set.
-				if (App._g30)
+				// The two header and module settings are carried over only when App.ToCPlus is set.
+				if (App.ToCPlus)
 				{
 					const string outputHeaderFilesOnly = "Output Header Files Only";
-					int headerIndex = _g635._g644(json, outputHeaderFilesOnly);
+					int headerIndex = StringHelper.IndexOf(json, outputHeaderFilesOnly);
 
 					if (headerIndex > -1)
 					{
-						int foundTrue = _g635._g644(json, "true", headerIndex + outputHeaderFilesOnly.Length);
+						int foundTrue = StringHelper.IndexOf(json, "true", headerIndex + outputHeaderFilesOnly.Length);
 
 						if (foundTrue > -1 && foundTrue < headerIndex + outputHeaderFilesOnly.Length + 10) // 10 allows for boolean indenting
 						{
-							_g3083(outputHeaderFilesOnly, true);
+							Save(outputHeaderFilesOnly, true);
 						}
 					}
 
 					const string outputModuleInterfaceUnits = "Output module interface units";
-					int moduleIndex = _g635._g644(json, outputModuleInterfaceUnits);
+					int moduleIndex = StringHelper.IndexOf(json, outputModuleInterfaceUnits);
 					if (moduleIndex > -1)
 					{
-						int foundTrue = _g635._g644(json, "true", moduleIndex + outputModuleInterfaceUnits.Length);
+						int foundTrue = StringHelper.IndexOf(json, "true", moduleIndex + outputModuleInterfaceUnits.Length);
 
 						if (foundTrue > -1 && foundTrue < moduleIndex + outputModuleInterfaceUnits.Length + 10) // 10 allows for boolean indenting
 						{
-							_g3083(outputModuleInterfaceUnits, true);
+							Save(outputModuleInterfaceUnits, true);
 						}
 					}
 				}
@@ -332,14 +332,14 @@ internal static class TorbeLio
 	/// <summary>
 	/// Writes the whole user object back as UTF-8 JSON, replacing the file.
 	/// </summary>
-	public static void _g3049()
+	public static void Close()
 	{
 		using (var MS = new System.IO.MemoryStream())
 		{
 			(new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(TangibleUser))).WriteObject(MS, _TangibleUser);
 			var json = MS.ToArray();
 			string output = System.Text.Encoding.UTF8.GetString(json, 0, json.Length);
-			_g1125.Copyright_LorriVik_g1136(UserFilePath, output, System.Text.Encoding.UTF8);
+			FileUtility.WriteFile(UserFilePath, output, System.Text.Encoding.UTF8);
 		}
 	}
 	#endregion
@@ -348,14 +348,14 @@ internal static class TorbeLio
 	{
 		// Needs an existing file with the options extension, compared in lower case, and a
 		// successful parse.
-		return System.IO.File.Exists(path) && (_g635.Copyright_LorriVik_g641(path.ToLower(), _g3028) && LoadOptionsFile(path));
+		return System.IO.File.Exists(path) && (StringHelper.EndsWithText(path.ToLower(), _g3028) && LoadOptionsFile(path));
 	}
 
 	#region Save
-	public static void Copyright_LorriVik_g3051()
+	public static void ExportOptions()
 	{
 		const string optionType = ".opt";
-		string save = _g3350._g3388("Save " + App.ProductName + " Options", "", "", _g679._g685, App.ProductName.Replace('/', ' ') + optionType, _g3350._g3367);
+		string save = UI.SelectSaveFile("Save " + App.ProductName + " Options", "", "", _g679._g685, App.ProductName.Replace('/', ' ') + optionType, UI.MainForm);
 
 		if (save.Length > 0)
 		{
@@ -364,7 +364,7 @@ internal static class TorbeLio
 		}
 	}
 
-	public static void _g3052()
+	public static void Save()
 	{
 		try
 		{
@@ -372,13 +372,13 @@ internal static class TorbeLio
 		}
 		catch (System.Exception ex)
 		{
-			_g3350._g3375(App.ProductName + " could not save the options file. Error: " + ex.Message + ".");
+			UI.ShowError(App.ProductName + " could not save the options file. Error: " + ex.Message + ".");
 		}
 	}
 
 	private static void WriteOptionsFile(string path, string contents)
 	{
-		_g1125.Copyright_LorriVik_g1136(path, contents, System.Text.Encoding.UTF8);
+		FileUtility.WriteFile(path, contents, System.Text.Encoding.UTF8);
 	}
 
 	private static string OptionsXml
@@ -405,9 +405,9 @@ internal static class TorbeLio
 				foreach (string option in keys)
 				{
 					// The element name is a lower-cased, punctuation-free form of the key, for
-					// example "C++ Mode" becomes "cplusplus_mode". ParseSimpleOptions stores that
-					// element name as the key, so a key in any other form does not survive a save
-					// and reload unchanged. Values are written as they are, without escaping.
+					// example "C++ Mode" becomes "cplusplus_mode". Keys are stored in that form
+					// (SetString), so they survive a save and reload. Values are written as they
+					// are, without escaping.
 					string name = ToElementName(option);
 					sb.Append("\r\n    <" + name + ">" + SimpleOptions[option] + "</" + name + ">");
 				}
@@ -425,10 +425,10 @@ internal static class TorbeLio
 	/// </summary>
 	private static string GetElementValue(string text, string element, int start, int end)
 	{
-		int startTag = _g635._g644(text, "<" + element + ">", start);
+		int startTag = StringHelper.IndexOf(text, "<" + element + ">", start);
 			if (startTag > -1 && startTag < end)
 			{
-				int endTag = _g635._g644(text, "</" + element + ">", startTag);
+				int endTag = StringHelper.IndexOf(text, "</" + element + ">", startTag);
 				if (endTag == -1)
 				{
 					return "";
@@ -448,15 +448,15 @@ internal static class TorbeLio
 	/// The user must save the current options to a file first; cancelling the dialog aborts the
 	/// reset with nothing changed.
 	/// </summary>
-	public static void _g3057()
+	public static void BackupAndResetOptions()
 	{
 		const string optionType = ".opt";
 
-		string save = _g3350._g3388("Save Existing " + App.ProductName + " Options", "", "", _g679._g685, App.ProductName.Replace('/', ' ') + optionType, _g3350._g3367);
+		string save = UI.SelectSaveFile("Save Existing " + App.ProductName + " Options", "", "", _g679._g685, App.ProductName.Replace('/', ' ') + optionType, UI.MainForm);
 
 		if (save.Length == 0)
 		{
-			_g3350.Copyright_LorriVik_g3371(_g3350._g3367, "You must save your existing options before restoring the default settings.");
+			UI.ShowInformation(UI.MainForm, "You must save your existing options before restoring the default settings.");
 			return;
 		}
 
@@ -472,27 +472,27 @@ internal static class TorbeLio
 
 		BypassConversionTypes.Clear();
 
-		StringReplacements._g2749();
+		StringReplacements.Clear();
 		_g1009._g1013();
 		TypeReplacements.Copyright_LorriVik_g651();
 		MemberReplacements._g2504();
 		// The cleared options are written straight to the profile file.
-		_g3052();
+		Save();
 	}
 	#endregion
 
 	#region Import
-	public static void _g3058()
+	public static void ImportOptions()
 	{
 		const string optionType = ".opt";
 
-		string import = _g3350._g3389("Import from " + App.ProductName + " Options File", "", optionType, _g679._g685, App.ProductName.Replace('/', ' ') + optionType, _g3350._g3367);
+		string import = UI.SelectFile("Import from " + App.ProductName + " Options File", "", optionType, _g679._g685, App.ProductName.Replace('/', ' ') + optionType, UI.MainForm);
 
 		if (import.Length > 0)
 		{
 			_g679._g685 = System.IO.Path.GetDirectoryName(import);
 
-			if (_g3350._g3372(_g3350._g3367, "The existing options will be overwritten - continue?", true))
+			if (UI.Confirm(UI.MainForm, "The existing options will be overwritten - continue?", true))
 			{
 				LoadOptionsFile(import);
 			}
@@ -511,11 +511,11 @@ internal static class TorbeLio
 		if (path.Length > 0)
 		{
 			string contents;
-			_g1125._g1135(path, out contents);
+			FileUtility.ReadFile(path, out contents);
 
-			if (_g635._g644(contents, "<options>") == -1)
+			if (StringHelper.IndexOf(contents, "<options>") == -1)
 			{
-				_g3350._g3375("The file selected is not in the format expected for " + App.ProductName + " options.");
+				UI.ShowError("The file selected is not in the format expected for " + App.ProductName + " options.");
 				return false;
 			}
 
@@ -544,10 +544,10 @@ internal static class TorbeLio
 	{
 		SimpleOptions = new System.Collections.Generic.Dictionary<string, string>();
 
-		int simpleIndex = _g635._g644(contents, "<simple_options>");
+		int simpleIndex = StringHelper.IndexOf(contents, "<simple_options>");
 		if (simpleIndex > -1)
 		{
-			int simpleEnd = _g635._g644(contents, "</simple_options", simpleIndex);
+			int simpleEnd = StringHelper.IndexOf(contents, "</simple_options", simpleIndex);
 			if (simpleEnd > -1)
 			{
 				int index = simpleIndex;
@@ -556,7 +556,7 @@ internal static class TorbeLio
 					int right = contents.IndexOf('>', index);
 						string _option = contents.Substring(index + 1, right - index - 1).Trim();
 
-						int closing = _g635._g644(contents, "</" + _option + ">", right);
+						int closing = StringHelper.IndexOf(contents, "</" + _option + ">", right);
 					if (closing > -1 && closing < simpleEnd)
 					{
 						string value;
@@ -647,10 +647,10 @@ internal static class TorbeLio
 
 	#region GetString
 	[System.Diagnostics.DebuggerHidden]
-	public static string Copyright_LorriVik_g3066(string key, string defaultValue)
+	public static string GetString(string key, string defaultValue)
 	{
 		string value;
-		if (SimpleOptions.TryGetValue(key, out value))
+		if (SimpleOptions.TryGetValue(ToElementName(key), out value))
 		{
 			return value;
 		}
@@ -658,26 +658,26 @@ internal static class TorbeLio
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static bool _g3067(string key, bool defaultValue)
+	public static bool GetBool(string key, bool defaultValue)
 	{
 		// Convert.ToBoolean throws on any stored text other than "true" or "false", ignoring case.
-		return System.Convert.ToBoolean(Copyright_LorriVik_g3066(key, defaultValue ? "true" : "false"));
+		return System.Convert.ToBoolean(GetString(key, defaultValue ? "true" : "false"));
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static int _g3068(string key, int defaultValue)
+	public static int GetInt(string key, int defaultValue)
 	{
 		// int.Parse throws on a stored value that is not an integer. No default is applied in that
 		// case.
-		return int.Parse(Copyright_LorriVik_g3066(key, defaultValue.ToString()));
+		return int.Parse(GetString(key, defaultValue.ToString()));
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static T _g3069<T>(string key, string defaultValue, System.Collections.Generic.Dictionary<string, T> enumToValue) where T: struct
+	public static T GetEnum<T>(string key, string defaultValue, System.Collections.Generic.Dictionary<string, T> enumToValue) where T: struct
 	{
 		try
 		{
-			string stored = Copyright_LorriVik_g3066(key, defaultValue);
+			string stored = GetString(key, defaultValue);
 				T value;
 				if (enumToValue.TryGetValue(stored, out value))
 				{
@@ -693,8 +693,9 @@ internal static class TorbeLio
 	#endregion
 	#region SetString
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3070(string key, string value)
+	public static void SetString(string key, string value)
 	{
+		key = ToElementName(key);
 		if (SimpleOptions.ContainsKey(key))
 		{
 			SimpleOptions[key] = value;
@@ -706,49 +707,49 @@ internal static class TorbeLio
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void Copyright_LorriVik_g3071(string key, bool value)
+	public static void SetBool(string key, bool value)
 	{
 		if (value)
 		{
-			_g3070(key, "true");
+			SetString(key, "true");
 		}
 		else
 		{
-			_g3070(key, "false");
+			SetString(key, "false");
 		}
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3072(string key, int value)
+	public static void SetInt(string key, int value)
 	{
-		_g3070(key, value.ToString());
+		SetString(key, value.ToString());
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3073<T>(string key, T value)
+	public static void SetEnum<T>(string key, T value)
 	{
 		// Values that are not defined members of T are dropped without a message, so flags
 		// combinations are not stored.
 		if (System.Enum.IsDefined(typeof(T), value))
 		{
-			_g3070(key, value.ToString());
+			SetString(key, value.ToString());
 		}
 	}
 	#endregion
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3074(string key)
+	public static void RemoveSetting(string key)
 	{
-		if (SimpleOptions.ContainsKey(key))
+		if (SimpleOptions.ContainsKey(ToElementName(key)))
 		{
-			SimpleOptions.Remove(key);
+			SimpleOptions.Remove(ToElementName(key));
 		}
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static bool _g3075(string key)
+	public static bool Contains(string key)
 	{
-		return SimpleOptions.ContainsKey(key);
+		return SimpleOptions.ContainsKey(ToElementName(key));
 	}
 
 	#region GetString
@@ -757,7 +758,7 @@ internal static class TorbeLio
 	/// options file.
 	/// </summary>
 	[System.Diagnostics.DebuggerHidden]
-	public static string Copyright_LorriVik_g3076(string key, string defaultValue)
+	public static string Load(string key, string defaultValue)
 	{
 		string value;
 		if (_TangibleUser.SimpleSettings.TryGetValue(key, out value))
@@ -768,25 +769,25 @@ internal static class TorbeLio
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static bool _g3077(string key, bool defaultValue)
+	public static bool Load(string key, bool defaultValue)
 	{
 		if (defaultValue)
 		{
-			return System.Convert.ToBoolean(Copyright_LorriVik_g3076(key, "true"));
+			return System.Convert.ToBoolean(Load(key, "true"));
 		}
-		return System.Convert.ToBoolean(Copyright_LorriVik_g3076(key, "false"));
+		return System.Convert.ToBoolean(Load(key, "false"));
 	}
 
 	[System.Diagnostics.DebuggerHidden]
 	public static int _g3078(string key, int defaultValue)
 	{
-		return int.Parse(Copyright_LorriVik_g3076(key, defaultValue.ToString()));
+		return int.Parse(Load(key, defaultValue.ToString()));
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static long _g3079(string key, long defaultValue)
+	public static long Load(string key, long defaultValue)
 	{
-		return long.Parse(Copyright_LorriVik_g3076(key, defaultValue.ToString()));
+		return long.Parse(Load(key, defaultValue.ToString()));
 	}
 
 	[System.Diagnostics.DebuggerHidden]
@@ -794,7 +795,7 @@ internal static class TorbeLio
 	{
 		// Uses the current culture both ways, so a value saved under one decimal separator may not
 		// read back under another.
-		return System.Convert.ToSingle(Copyright_LorriVik_g3076(key, defaultValue.ToString()));
+		return System.Convert.ToSingle(Load(key, defaultValue.ToString()));
 	}
 
 	[System.Diagnostics.DebuggerHidden]
@@ -806,7 +807,7 @@ internal static class TorbeLio
 			T enumValue;
 			// Enum.TryParse also accepts numeric strings, including numbers that are not defined
 			// members.
-			if (System.Enum.TryParse(Copyright_LorriVik_g3076(key, defaultValue.ToString()), out enumValue))
+			if (System.Enum.TryParse(Load(key, defaultValue.ToString()), out enumValue))
 			{
 			return enumValue;
 			}
@@ -820,7 +821,7 @@ internal static class TorbeLio
 	#endregion
 	#region SetString
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3082(string key, string value)
+	public static void Save(string key, string value)
 	{
 		if (_TangibleUser.SimpleSettings.ContainsKey(key))
 		{
@@ -833,34 +834,34 @@ internal static class TorbeLio
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3083(string key, bool value)
+	public static void Save(string key, bool value)
 	{
 		if (value)
 		{
-			_g3082(key, "true");
+			Save(key, "true");
 		}
 		else
 		{
-			_g3082(key, "false");
+			Save(key, "false");
 		}
 	}
 
 	[System.Diagnostics.DebuggerHidden]
 	public static void _g3084(string key, int value)
 	{
-		_g3082(key, value.ToString());
+		Save(key, value.ToString());
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3085(string key, long value)
+	public static void Save(string key, long value)
 	{
-		_g3082(key, value.ToString());
+		Save(key, value.ToString());
 	}
 
 	[System.Diagnostics.DebuggerHidden]
 	public static void Copyright_LorriVik_g3086(string key, float value)
 	{
-		_g3082(key, value.ToString());
+		Save(key, value.ToString());
 	}
 
 	[System.Diagnostics.DebuggerHidden]
@@ -868,13 +869,13 @@ internal static class TorbeLio
 	{
 		if (System.Enum.IsDefined(typeof(T), value))
 		{
-			_g3082(key, value.ToString());
+			Save(key, value.ToString());
 		}
 	}
 	#endregion
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3088(string key)
+	public static void Remove(string key)
 	{
 		if (_TangibleUser.SimpleSettings.ContainsKey(key))
 		{
@@ -928,7 +929,7 @@ internal static class TorbeLio
 		_TangibleUser.HistoryItems[category].Add(newItem);
 	}
 
-	public static void _g3094(string category)
+	public static void RemoveHistory(string category)
 	{
 		if (_TangibleUser.HistoryItems.ContainsKey(category))
 		{
@@ -936,12 +937,12 @@ internal static class TorbeLio
 		}
 	}
 
-	public static void _g3095()
+	public static void ClearHistory()
 	{
 		_TangibleUser.HistoryItems.Clear();
 	}
 
-	public static System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>>> Copyright_LorriVik_g3096
+	public static System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>>> ConversionHistory
 	{
 		get
 		{
@@ -957,20 +958,20 @@ internal static class TorbeLio
 	/// </summary>
 	private static void ParseStringReplacements(string contents)
 	{
-		int stringIndex = _g635._g644(contents, "<string_replacements>");
+		int stringIndex = StringHelper.IndexOf(contents, "<string_replacements>");
 		if (stringIndex > -1)
 		{
-			int stringEnd = _g635._g644(contents, "</string_replacements", stringIndex);
+			int stringEnd = StringHelper.IndexOf(contents, "</string_replacements", stringIndex);
 			if (stringEnd > -1)
 			{
-				StringReplacements._g2749();
+				StringReplacements.Clear();
 
 				int index = stringIndex;
 				// Only <replacement> tags that start before the end of the section count. Each
 				// rule's fields are looked up inside its own element.
-				while ((index = _g635._g644(contents, "<replacement>", index + 1)) > -1 && index < stringEnd)
+				while ((index = StringHelper.IndexOf(contents, "<replacement>", index + 1)) > -1 && index < stringEnd)
 				{
-					int closing = _g635._g644(contents, "</replacement>", index);
+					int closing = StringHelper.IndexOf(contents, "</replacement>", index);
 					if (closing == -1)
 					{
 						break;
@@ -989,7 +990,7 @@ internal static class TorbeLio
 					bool matchWholeWord = GetElementValue(contents, "match_whole_word", index, closing) == "true";
 					bool postConversion = GetElementValue(contents, "post_conversion", index, closing) == "true";
 
-					StringReplacements._g2750(new StringReplacements._g2738(find, replace, active, postConversion, matchCase, matchWholeWord, matchInComments, matchInStringLiterals, regex));
+					StringReplacements.Add(new StringReplacements.StringReplacement(find, replace, active, postConversion, matchCase, matchWholeWord, matchInComments, matchInStringLiterals, regex));
 
 					index = closing;
 				}
@@ -1008,7 +1009,7 @@ internal static class TorbeLio
 			// A blank line goes between entries but not before the first. The parser does not
 			// depend on this spacing.
 			bool first = true;
-				foreach (StringReplacements._g2738 replacement in StringReplacements._g2748)
+				foreach (StringReplacements.StringReplacement replacement in StringReplacements.Replacements)
 				{
 					if (!first)
 					{
@@ -1020,15 +1021,15 @@ internal static class TorbeLio
 					}
 
 					sb.Append("\r\n    <replacement>");
-					sb.Append("\r\n      <find>" + replacement._g2739 + "</find>");
-					sb.Append("\r\n      <replace>" + replacement._g2740 + "</replace>");
-					sb.Append("\r\n      <active>" + (replacement.Copyright_LorriVik_g2741 ? "true" : "false") + "</active>");
-					sb.Append("\r\n      <regex>" + (replacement.Copyright_LorriVik_g251 ? "true" : "false") + "</regex>");
-					sb.Append("\r\n      <match_case>" + (replacement._g2743 ? "true" : "false") + "</match_case>");
-					sb.Append("\r\n      <match_in_string_literals>" + (replacement.Copyright_LorriVik_g2746 ? "true" : "false") + "</match_in_string_literals>");
-					sb.Append("\r\n      <match_in_comments>" + (replacement._g2745 ? "true" : "false") + "</match_in_comments>");
-					sb.Append("\r\n      <match_whole_word>" + (replacement._g2744 ? "true" : "false") + "</match_whole_word>");
-					sb.Append("\r\n      <post_conversion>" + (replacement._g2742 ? "true" : "false") + "</post_conversion>");
+					sb.Append("\r\n      <find>" + replacement.searchValue + "</find>");
+					sb.Append("\r\n      <replace>" + replacement.replacementValue + "</replace>");
+					sb.Append("\r\n      <active>" + (replacement.isActive ? "true" : "false") + "</active>");
+					sb.Append("\r\n      <regex>" + (replacement.isRegularExpression ? "true" : "false") + "</regex>");
+					sb.Append("\r\n      <match_case>" + (replacement.matchCase ? "true" : "false") + "</match_case>");
+					sb.Append("\r\n      <match_in_string_literals>" + (replacement.useWordBoundaries ? "true" : "false") + "</match_in_string_literals>");
+					sb.Append("\r\n      <match_in_comments>" + (replacement.replaceInsideQuotes ? "true" : "false") + "</match_in_comments>");
+					sb.Append("\r\n      <match_whole_word>" + (replacement.allowPartialWords ? "true" : "false") + "</match_whole_word>");
+					sb.Append("\r\n      <post_conversion>" + (replacement.approxMatch ? "true" : "false") + "</post_conversion>");
 					sb.Append("\r\n    </replacement>");
 				}
 
@@ -1041,18 +1042,18 @@ internal static class TorbeLio
 
 	private static void ParseStackAllocationTypes(string contents)
 	{
-		int stackIndex = _g635._g644(contents, "<stack_allocation_types>");
+		int stackIndex = StringHelper.IndexOf(contents, "<stack_allocation_types>");
 		if (stackIndex > -1)
 		{
-			int stackEnd = _g635._g644(contents, "</stack_allocation_types", stackIndex);
+			int stackEnd = StringHelper.IndexOf(contents, "</stack_allocation_types", stackIndex);
 			if (stackEnd > -1)
 			{
 				_g1009._g1013();
 
 				int index = stackIndex;
-				while ((index = _g635._g644(contents, "<type>", index + 1)) > -1 && index < stackEnd)
+				while ((index = StringHelper.IndexOf(contents, "<type>", index + 1)) > -1 && index < stackEnd)
 				{
-					int closing = _g635._g644(contents, "</type>", index);
+					int closing = StringHelper.IndexOf(contents, "</type>", index);
 					if (closing == -1)
 					{
 						break;
@@ -1107,10 +1108,10 @@ internal static class TorbeLio
 
 	private static void ParseTypeReplacements(string contents)
 	{
-		int typeIndex = _g635._g644(contents, "<type_replacements>");
+		int typeIndex = StringHelper.IndexOf(contents, "<type_replacements>");
 		if (typeIndex > -1)
 		{
-			int typeEnd = _g635._g644(contents, "</type_replacements", typeIndex);
+			int typeEnd = StringHelper.IndexOf(contents, "</type_replacements", typeIndex);
 			if (typeEnd > -1)
 			{
 				TypeReplacements.Copyright_LorriVik_g651();
@@ -1119,9 +1120,9 @@ internal static class TorbeLio
 				int index = typeIndex;
 				// A <type> tag inside the bypass or stack-allocation sections does not fall in
 				// this range, because the search starts at this section's own tag.
-				while ((index = _g635._g644(contents, "<type>", index + 1)) > -1 && index < typeEnd)
+				while ((index = StringHelper.IndexOf(contents, "<type>", index + 1)) > -1 && index < typeEnd)
 				{
-					int typeClosing = _g635._g644(contents, "</type>", index);
+					int typeClosing = StringHelper.IndexOf(contents, "</type>", index);
 					if (typeClosing == -1)
 					{
 						break;
@@ -1139,9 +1140,9 @@ internal static class TorbeLio
 					int memberIndex = index;
 					// Members are looked up only inside the current <type> element. memberClosing
 					// must come before typeClosing for a member to be added.
-					while ((memberIndex = _g635._g644(contents, "<member>", memberIndex + 1)) > -1 && memberIndex < typeClosing)
+					while ((memberIndex = StringHelper.IndexOf(contents, "<member>", memberIndex + 1)) > -1 && memberIndex < typeClosing)
 					{
-						int memberClosing = _g635._g644(contents, "</member>", memberIndex);
+						int memberClosing = StringHelper.IndexOf(contents, "</member>", memberIndex);
 						if (memberClosing == -1)
 						{
 							break;
@@ -1247,7 +1248,7 @@ internal static class TorbeLio
 		return null;
 	}
 
-	public static System.Collections.Generic.List<string> _g3108
+	public static System.Collections.Generic.List<string> ConversionGroups
 	{
 		get
 		{
@@ -1327,10 +1328,10 @@ internal static class TorbeLio
 
 	private static void ParseBypassConversionTypes(string contents)
 	{
-		int bypassIndex = _g635._g644(contents, "<bypass_conversion_types>");
+		int bypassIndex = StringHelper.IndexOf(contents, "<bypass_conversion_types>");
 		if (bypassIndex > -1)
 		{
-			int bypassEnd = _g635._g644(contents, "</bypass_conversion_types", bypassIndex);
+			int bypassEnd = StringHelper.IndexOf(contents, "</bypass_conversion_types", bypassIndex);
 			if (bypassEnd > -1)
 			{
 				BypassConversionTypes.Clear();
@@ -1338,9 +1339,9 @@ internal static class TorbeLio
 				int index = bypassIndex;
 				// Each <type> between the bypass tags is added. Nothing here checks for empty or
 				// duplicate names.
-				while ((index = _g635._g644(contents, "<type>", index + 1)) > -1 && index < bypassEnd)
+				while ((index = StringHelper.IndexOf(contents, "<type>", index + 1)) > -1 && index < bypassEnd)
 				{
-					int closing = _g635._g644(contents, "</type>", index);
+					int closing = StringHelper.IndexOf(contents, "</type>", index);
 					if (closing == -1)
 					{
 						break;
@@ -1364,7 +1365,7 @@ internal static class TorbeLio
 		foreach (string type in BypassConversionTypes)
 		{
 			int index = -1;
-			while ((index = _g2758._g2804(code, type, index + 1, true)) > -1)
+			while ((index = CodeText.IndexOfText(code, type, index + 1, true)) > -1)
 			{
 					// Inserting lengthens the code, but the next search starts just past the start
 					// of the match. It reaches the marker, which does not match, so the search
@@ -1377,7 +1378,7 @@ internal static class TorbeLio
 			{
 				string noNamespace = type.Substring(period + 1);
 				int index3 = -1;
-				while ((index3 = _g2758._g2804(code, noNamespace, index3 + 1, true)) > -1)
+				while ((index3 = CodeText.IndexOfText(code, noNamespace, index3 + 1, true)) > -1)
 				{
 						code = code.Insert(index3 + noNamespace.Length, BypassMarker);
 				}

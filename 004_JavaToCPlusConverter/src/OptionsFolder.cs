@@ -1,0 +1,28 @@
+/// <summary>
+/// The folder last used to export, import or back up options, kept in the user settings.
+/// </summary>
+internal static class _g679
+{
+    private const string LastOptionsFolderKey = "Last Options Folder";
+
+    public static string _g685
+    {
+        get { return TorbeLio.Load(LastOptionsFolderKey, ""); }
+        set { TorbeLio.Save(LastOptionsFolderKey, value); }
+    }
+}
+
+/// <summary>
+/// Number parsing for values read back from the options file.
+/// </summary>
+internal static class _g2605
+{
+    /// <summary>
+    /// An empty or non-numeric value reads as 0.
+    /// </summary>
+    public static int _g2632(string value)
+    {
+        int result;
+        return int.TryParse(value.Trim(), out result) ? result : 0;
+    }
+}

@@ -1,0 +1,128 @@
+using System.IO;
+using Xunit;
+
+public class SettingsTests
+{
+    // An option set under a readable key ("C++ ...") survives a save of the options file and a
+    // reload of it.
+    [Fact]
+    public void OptionSurvivesSaveAndReload()
+    {
+        TorbeLio.SetBool("C++ Test Option", true);
+        TorbeLio.SetString("Test Text Option", "abc");
+        TorbeLio.Save();
+        TorbeLio.SetBool("C++ Test Option", false);
+
+        string optionsFile = Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt");
+        Assert.True(TorbeLio._g3050(optionsFile));
+
+        Assert.True(TorbeLio.GetBool("C++ Test Option", false));
+        Assert.Equal("abc", TorbeLio.GetString("Test Text Option", ""));
+        Assert.True(TorbeLio.Contains("c++ test option"));
+        TorbeLio.RemoveSetting("C++ Test Option");
+        Assert.False(TorbeLio.Contains("C++ Test Option"));
+    }
+
+    [Fact]
+    public void LoadingAFileWithoutOptionsTagIsRefused()
+    {
+        UI.CommandLineMode = true;
+        string path = Path.Combine(Path.GetTempPath(), "not-options.opt");
+        File.WriteAllText(path, "<settings/>");
+        Assert.False(TorbeLio._g3050(path));
+        Assert.False(TorbeLio._g3050(Path.ChangeExtension(path, ".txt")));
+    }
+
+    // String replacement rules are written to the options file and read back with their flags.
+    [Fact]
+    public void StringReplacementRulesRoundTripThroughOptionsFile()
+    {
+        StringReplacements.Clear();
+        StringReplacements.Add(new StringReplacements.StringReplacement("foo", "bar", true, false, true, false, false, true, false));
+        TorbeLio.Save();
+        StringReplacements.Clear();
+
+        Assert.True(TorbeLio._g3050(Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt")));
+        var rule = Assert.Single(StringReplacements.Replacements);
+        Assert.Equal("foo", rule.searchValue);
+        Assert.True(rule.useWordBoundaries);
+        Assert.True(rule.matchCase);
+        StringReplacements.Clear();
+    }
+
+    // The history keeps one entry per key, the latest last; remove and clear work per category.
+    [Fact]
+    public void ConversionHistoryKeepsLatestEntryPerKey()
+    {
+        TorbeLio.ClearHistory();
+        TorbeLio._g3093("src|dst", "first", 1, 2, 3);
+        TorbeLio._g3093("src|dst", "first", 4, 5, 6);
+        var items = TorbeLio.ConversionHistory["src|dst"];
+        Assert.Single(items);
+        Assert.StartsWith("4@5@6@", items[0].Value);
+        TorbeLio.RemoveHistory("src|dst");
+        Assert.False(TorbeLio.ConversionHistory.ContainsKey("src|dst"));
+    }
+}
+
+public class StringReplacementTests
+{
+    [Fact]
+    public void WholeWordRuleLeavesLongerNamesAlone()
+    {
+        StringReplacements.Clear();
+        StringReplacements.Add(new StringReplacements.StringReplacement("List", "std::vector", true, false, true, false, false, true, false));
+        string line = "List a; ArrayList b;";
+        Assert.True(StringReplacements.Apply(ref line));
+        Assert.Equal("std::vector a; ArrayList b;", line);
+        StringReplacements.Clear();
+    }
+
+    // A rule without replaceInsideQuotes skips a line that holds a string literal.
+    [Fact]
+    public void RuleSkipsLinesWithStringLiteralsUnlessAllowed()
+    {
+        StringReplacements.Clear();
+        StringReplacements.Add(new StringReplacements.StringReplacement("x", "y", true, false, true, false, false, false, false));
+        string line = "s = \"x\";";
+        Assert.False(StringReplacements.Apply(ref line));
+        StringReplacements.Clear();
+    }
+
+    [Fact]
+    public void MultiLineRuleAppliesToWholeText()
+    {
+        StringReplacements.Clear();
+        StringReplacements.Add(new StringReplacements.StringReplacement("{\\n}", "{}", true, false, true, false, false, false, false));
+        string text = "a {\r\n}";
+        StringReplacements.ApplyToWholeString(ref text);
+        Assert.Equal("a {}", text);
+        StringReplacements.Clear();
+    }
+}
+
+public class LicenceTests
+{
+    // With no registration stored the program is the Free Edition.
+    [Fact]
+    public void NoRegistrationMeansFreeEdition()
+    {
+        TorbeLio.Remove(Translations.RegistrationCode());
+        Assert.False(App.IsLicensed());
+        Assert.False(App.Registered);
+    }
+
+    [Fact]
+    public void CancelIsOnlyRecordedWhileConverting()
+    {
+        App.IsConverting = false;
+        App.CancelConversion();
+        Assert.False(App.IsCancelled);
+        App.IsConverting = true;
+        App.CancelConversion();
+        Assert.True(App.IsCancelled);
+        App.IsConverting = true;
+        Assert.False(App.IsCancelled);
+        App.IsConverting = false;
+    }
+}
