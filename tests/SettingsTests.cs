@@ -112,17 +112,13 @@ public class LicenceTests
         Assert.False(App.Registered);
     }
 
+    // A cancel stays requested until the next conversion starts (ResetOutput).
     [Fact]
-    public void CancelIsOnlyRecordedWhileConverting()
+    public void CancelLastsUntilTheNextConversionStarts()
     {
-        App.IsConverting = false;
-        App.CancelConversion();
-        Assert.False(App.IsCancelled);
-        App.IsConverting = true;
         App.CancelConversion();
         Assert.True(App.IsCancelled);
-        App.IsConverting = true;
+        App.ResetOutput();
         Assert.False(App.IsCancelled);
-        App.IsConverting = false;
     }
 }

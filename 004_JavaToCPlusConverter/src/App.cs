@@ -203,10 +203,11 @@ static partial class App
     }
 
     /// <summary>
-    /// This clears the shutdown state and the errors, but not the quitting flag.
+    /// This clears the shutdown state, a cancel request and the errors, but not the quitting flag.
     /// </summary>
     public static void ResetOutput()
     {
+        isCancelled = false;
         shuttingDown = false;
         shutDownStartTime = null;
         hasErrors = false;

@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using JavaToCPlusConverter;
+
+/// <summary>
+/// Folder conversion on the Project and Folder tab, saving the snippet output, and refreshing it
+/// when the output structure changes.
+/// </summary>
+internal static class ConversionManager
+{
+    /// <summary>
+    /// Converts every source file below sourceFolder into the same relative place below
+    /// targetFolder, shows progress file by file, and records the run in the conversion history.
+    /// repeatMultiple (one of several history items repeated) and fromCommandLine leave out the
+    /// completion notice of the main window.
+    /// </summary>
+    public static void Convert(string sourceFolder, string targetFolder, bool repeatMultiple, bool fromCommandLine)
+    {
+        if (App.IsConverting)
+            return;
+
+        frmMain form = UI.MainForm;
+
+        if (sourceFolder.Length == 0  ||  !Directory.Exists(sourceFolder))
+        {
+            UI.ShowError("The path " + sourceFolder + " was not found.");
+            return;
+        }
+
+        string[] files = Directory.GetFiles(sourceFolder, "*" + App.SourceFileExtension, SearchOption.AllDirectories);
+        if (files.Length == 0)
+        {
+            UI.ShowError("The path " + sourceFolder + " did not contain any original source code files.");
+            return;
+        }
+
+        if (targetFolder.Length == 0)
+        {
+            UI.ShowError("Enter the target folder.");
+            return;
+        }
+
+        int startTickCount = Environment.TickCount;
+        int lineCount = 0, notes = 0, warnings = 0, toDos = 0;
+        App.ResetOutput();
+        App.IsConverting = true;
+        form.StartProgress(files.Length);
+        form.SetPassText("Converting " + App.SourceLanguageName + " files");
+
+        try
+        {
+            for (int i = 0; i < files.Length  &&  !App.IsCancelled; i++)
+            {
+                string file = files[i];
+                form.UpdateProgress(file, i);
+
+                string source;
+                FileUtility.ReadFile(file, out source);
+
+                string header, implementation;
+                App._g3 = Path.GetFileName(file);
+                Conversion.Convert(source, out header, out implementation);
+                App.IsConverting = true;
+                if (App.IsCancelled)
+                    break;
+
+                string relative = file.Substring(sourceFolder.Length).TrimStart('\\', '/');
+                string targetBase = Path.Combine(targetFolder, Path.ChangeExtension(relative, null));
+                Directory.CreateDirectory(Path.GetDirectoryName(targetBase));
+
+                WriteOutput(targetBase, header, implementation);
+                lineCount += Conversion.CountLines(source);
+                CountMessages(header + "\n" + implementation, ref notes, ref warnings, ref toDos);
+            }
+        }
+        finally
+        {
+            App.IsConverting = false;
+            form.EndProgress();
+        }
+
+        if (App.IsCancelled)
+            return;
+
+        TorbeLio._g3093(sourceFolder, targetFolder, notes, warnings, toDos);
+        form.fillHistory();
+        form.SetConvertedFolderPath(targetFolder);
+
+        if (!repeatMultiple  &&  !fromCommandLine)
+            form.ShowConversionResult(startTickCount, lineCount);
+        else if (fromCommandLine)
+            Console.WriteLine(App.ProductName + " converted " + lineCount.ToString() + " lines in " + files.Length.ToString() + " files to " + targetFolder + ".");
+    }
+
+    /// <summary>
+    /// Writes the header part (.h, or .ixx for module interface units) and, when there is one, the
+    /// .cpp part next to it.
+    /// </summary>
+    private static void WriteOutput(string targetBase, string header, string implementation)
+    {
+        FileUtility.WriteFile(targetBase + OutputSettings.HeaderFileExtension, header + "\r\n", System.Text.Encoding.UTF8);
+        if (OutputSettings.SeparateImplementationFile  &&  implementation.Trim().Length > 0)
+            FileUtility.WriteFile(targetBase + ".cpp", implementation + "\r\n", System.Text.Encoding.UTF8);
+    }
+
+    private static void CountMessages(string code, ref int notes, ref int warnings, ref int toDos)
+    {
+        foreach (string line in code.Split('\n'))
+        {
+            switch (Conversion.MessageKind(line))
+            {
+                case "note":
+                    notes++;
+                    break;
+                case "warning":
+                    warnings++;
+                    break;
+                case "todo":
+                    toDos++;
+                    break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Saves the snippet output. The converted text holds the .h part and, after its caption, the
+    /// .cpp part; each goes to its own file unless the output has no separate source files.
+    /// </summary>
+    public static void SaveOutput(string fileName, string originalCode, string convertedCode, bool withoutSourceFiles)
+    {
+        if (convertedCode.Trim().Length == 0)
+            return;
+
+        OutputSettings.Update();
+        string extension = OutputSettings.HeaderFileExtension;
+        string path = fileName.Length > 0 ? fileName : UI.SelectSaveFile("Save " + App.TargetLanguageName + " Output", App.TargetLanguageName + " Files (*" + extension + ")|*" + extension, extension, "", "", UI.MainForm);
+        if (path.Length == 0)
+            return;
+
+        string header = convertedCode, implementation = "";
+        int split = convertedCode.IndexOf(Conversion.ImplementationCaption, StringComparison.Ordinal);
+        if (split > -1)
+        {
+            header = convertedCode.Substring(0, split).Replace(Conversion.HeaderCaption, "").Trim();
+            implementation = convertedCode.Substring(split + Conversion.ImplementationCaption.Length).Trim();
+        }
+
+        string targetBase = Path.ChangeExtension(path, null);
+        FileUtility.WriteFile(targetBase + extension, header + "\r\n", System.Text.Encoding.UTF8);
+        if (!withoutSourceFiles  &&  implementation.Length > 0)
+            FileUtility.WriteFile(targetBase + ".cpp", implementation + "\r\n", System.Text.Encoding.UTF8);
+    }
+
+    /// <summary>
+    /// After the Output box changes, the snippet is converted again in the new structure.
+    /// </summary>
+    public static void RefreshOutput()
+    {
+        OutputSettings.Update();
+        if (UI.MainForm.OriginalCode.Length > 0  &&  UI.MainForm.ConvertedCode.Length > 0)
+            Conversion.ConvertSnippet("", "", false);
+    }
+}
