@@ -116,7 +116,7 @@ internal class frmMain : BaseForm
 
 		if (!UI.CommandLineMode)
 		{
-			JavaToCPlusConverter.Samples.Load();
+			JavaToCPlusConverter.ConverterJavaToCSharpGui.LoadSampleComboBox();
 		}
 		frmAbout splashScreenForm = null;
 
@@ -529,7 +529,7 @@ internal class frmMain : BaseForm
 
 	private void SampleItem_Click(object sender, EventArgs e)
 	{
-		JavaToCPlusConverter.Samples.Open(true, ((ToolStripItem) sender).Tag.ToString());
+		JavaToCPlusConverter.ConverterJavaToCSharpGui.ConvertInCSharp(true, ((ToolStripItem) sender).Tag.ToString());
 	}
 
 	public void AddSample(string name, string samplePath)
@@ -834,7 +834,7 @@ internal class frmMain : BaseForm
 	{
 		base.OnFormClosing(e);
 
-		App.OnMainFormClosing();
+		App.ShutDown();
 
 		// In command-line mode, window placement, pane width and the last tab are not saved.
 		if (UI.CommandLineMode)
@@ -922,7 +922,7 @@ internal class frmMain : BaseForm
 					string filePath = Path.GetFullPath(commandLineArgs[commandLineArgs.Length - 1].Trim());
 					// A missing options file is reported, but the conversion still runs with
 					// options set to true.
-					if (!TorbeLio.LoadOptionsFile(filePath))
+					if (!TorbeLio._g3050(filePath))
 					{
 						UI.ShowCommandLineMessage("The file " + filePath + " was not found.");
 					}
@@ -2079,11 +2079,11 @@ internal class frmMain : BaseForm
 	{
 		if (txtSourceCode.Focused)
 		{
-			sourceFinder.Find(CodeTargetType.OriginalCode);
+			sourceFinder.Find(CodeSide.OriginalCode);
 		}
 		else
 		{
-			targetFinder.Find(CodeTargetType.ConvertedCode);
+			targetFinder.Find(CodeSide.ConvertedCode);
 		}
 		UpdateFindAgain();
 	}
@@ -2129,7 +2129,7 @@ internal class frmMain : BaseForm
 	}
 	private void SourceFind_Click(object sender, EventArgs e)
 	{
-		sourceFinder.Find(CodeTargetType.OriginalCode);
+		sourceFinder.Find(CodeSide.OriginalCode);
 		UpdateFindAgain();
 	}
 	private void ScrollConvertedCode_Click(object sender, EventArgs e)
@@ -2175,7 +2175,7 @@ internal class frmMain : BaseForm
 	}
 	private void TargetFind_Click(object sender, EventArgs e)
 	{
-		targetFinder.Find(CodeTargetType.ConvertedCode);
+		targetFinder.Find(CodeSide.ConvertedCode);
 		UpdateFindAgain();
 	}
 	private void ScrollOriginalCode_Click(object sender, EventArgs e)

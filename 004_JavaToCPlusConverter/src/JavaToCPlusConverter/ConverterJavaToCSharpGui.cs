@@ -16,15 +16,14 @@ namespace JavaToCPlusConverter
             if (App.IsConverting)
                 return;
 
-            // The option value is read only for its side effect; the flag itself comes from
-            // ConvertToCSharpOptions.
-            _ = Options.Instance.ConvertToCSharp;
-            bool headerFilesOnly = ConvertToCSharpOptions.HeaderFilesOnly;
+            // The output structure is read again from the settings before the flag is used.
+            OutputSettings.Update();
+            bool headerFilesOnly = OutputSettings.HeaderFilesOnly;
 
             string sample;
             Samples.GetSource(sampleName, out sample, headerFilesOnly);
 
-            TextBoxResultsControl.ClearString();
+            UI.MainForm.ClearAll();
 
             // Reset in the finally block so a failed conversion does not leave initialization
             // skipped.
@@ -51,8 +50,8 @@ namespace JavaToCPlusConverter
                 // updated.
                 if (showResultPage)
                 {
-                    MainForm.Instance.JavaInputText = sample;
-                    MainForm.Instance.SetResultText(resultCode);
+                    UI.MainForm.OriginalCode = sample;
+                    UI.MainForm.ShowConvertedCode(resultCode);
                 }
             }
             finally
@@ -67,19 +66,19 @@ namespace JavaToCPlusConverter
         /// </summary>
         public static void LoadSampleComboBox()
         {
-            MainForm.Instance.AddSampleItem("Anonymous Inner Classes", Sample.AnonymousInnerClasses.ToString());
-            MainForm.Instance.AddSampleItem("Arrays", Sample.Arrays.ToString());
-            MainForm.Instance.AddSampleItem("Casting", Sample.Casting.ToString());
-            MainForm.Instance.AddSampleItem("Collections", Sample.Collections.ToString());
-            MainForm.Instance.AddSampleItem("Enums", Sample.Enums.ToString());
-            MainForm.Instance.AddSampleItem("Functional Interfaces", Sample.FunctionalInterfaces.ToString());
-            MainForm.Instance.AddSampleItem("Generic Classes", Sample.GenericClasses.ToString());
-            MainForm.Instance.AddSampleItem("Generic Methods", Sample.GenericMethods.ToString());
-            MainForm.Instance.AddSampleItem("Inheritance", Sample.Inheritance.ToString());
-            MainForm.Instance.AddSampleItem("Interfaces", Sample.Interfaces.ToString());
-            MainForm.Instance.AddSampleItem("Locking", Sample.Locking.ToString());
-            MainForm.Instance.AddSampleItem("Try-Catch-Finally", Sample.TryCatchFinally.ToString());
-            MainForm.Instance.AddSampleItem("Variable Declarations", Sample.VariableDeclarations.ToString());
+            UI.MainForm.AddSample("Anonymous Inner Classes", Sample.AnonymousInnerClasses.ToString());
+            UI.MainForm.AddSample("Arrays", Sample.Arrays.ToString());
+            UI.MainForm.AddSample("Casting", Sample.Casting.ToString());
+            UI.MainForm.AddSample("Collections", Sample.Collections.ToString());
+            UI.MainForm.AddSample("Enums", Sample.Enums.ToString());
+            UI.MainForm.AddSample("Functional Interfaces", Sample.FunctionalInterfaces.ToString());
+            UI.MainForm.AddSample("Generic Classes", Sample.GenericClasses.ToString());
+            UI.MainForm.AddSample("Generic Methods", Sample.GenericMethods.ToString());
+            UI.MainForm.AddSample("Inheritance", Sample.Inheritance.ToString());
+            UI.MainForm.AddSample("Interfaces", Sample.Interfaces.ToString());
+            UI.MainForm.AddSample("Locking", Sample.Locking.ToString());
+            UI.MainForm.AddSample("Try-Catch-Finally", Sample.TryCatchFinally.ToString());
+            UI.MainForm.AddSample("Variable Declarations", Sample.VariableDeclarations.ToString());
         }
     }
 }
