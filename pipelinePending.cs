@@ -1,15 +1,6 @@
 // Pending names owned by other areas, written here only so that the pipeline builds; the lead
 // replaces this file with the owners' versions when merging.
 
-/// <summary>
-/// lead (App.cs): the conversion state flags the pipeline reads and sets.
-/// </summary>
-static partial class App
-{
-    public static bool IsConverting { get; set; }
-    public static bool Abort { get; set; }
-}
-
 namespace JavaToCPlusConverter
 {
     /// <summary>

@@ -80,7 +80,7 @@ namespace JavaToCPlusConverter
             string pendingLock = null;
             for (int i = 0; i < lines.Count; i++)
             {
-                if (App.Abort)
+                if (App.IsCancelled)
                 {
                     break;
                 }

@@ -294,7 +294,7 @@ namespace JavaToCPlusConverter
             var writer = new ModelWriter(header, implementation, separateHeaderAndImplementationFiles);
             foreach (JavaMember member in model.GlobalMembers.Members)
             {
-                if (App.Abort)
+                if (App.IsCancelled)
                 {
                     break;
                 }
@@ -302,7 +302,7 @@ namespace JavaToCPlusConverter
             }
             foreach (JavaTypeDeclaration type in model.Types)
             {
-                if (App.Abort)
+                if (App.IsCancelled)
                 {
                     break;
                 }

@@ -39,9 +39,9 @@ namespace JavaToCPlusConverter
             string javaCode = JavaCodeParser.ConvertJavaCodeToObjectModel(args.InputCode, out parseErrors, true,
               args.IncludeComments, args.AdditionalHeaderSourceCode, false);
 
-            // App.Abort is checked after each stage so a cancel stops work without writing a
+            // App.IsCancelled is checked after each stage so a cancel stops work without writing a
             // result.
-            if (App.Abort)
+            if (App.IsCancelled)
                 return;
 
             // An empty object model means nothing parsed, and the results keep their initial empty
@@ -54,27 +54,27 @@ namespace JavaToCPlusConverter
                 // then interface and base class members.
                 JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.TypesAndStaticMembers,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
-                if (App.Abort)
+                if (App.IsCancelled)
                     return;
 
                 JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.BaseClasses,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
-                if (App.Abort)
+                if (App.IsCancelled)
                     return;
 
                 JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.Members,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
-                if (App.Abort)
+                if (App.IsCancelled)
                     return;
 
                 JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.BaseInterfaceMembers,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
-                if (App.Abort)
+                if (App.IsCancelled)
                     return;
 
                 JavaTypeConversion.ApplyConversions(javaCode, ReferenceContext.BaseClassMembers,
                   convertMethodBodies, args.AdditionalHeaderSourceCode, args.AdditionalImplementationSourceCode);
-                if (App.Abort)
+                if (App.IsCancelled)
                     return;
 
                 string csharpHeaderFileCode, csharpImplementationFileCode;
@@ -84,13 +84,13 @@ namespace JavaToCPlusConverter
                 // From here javaCode holds the header text produced by the object model
                 // conversion.
                 javaCode = csharpHeaderFileCode;
-                if (App.Abort)
+                if (App.IsCancelled)
                     return;
 
                 // Leading line breaks and trailing whitespace are removed from the header result.
                 string result = CSharpConvert.ConvertObjectModelTextToCSharp(javaCode, false, args.AdditionalHeaderSourceCode,
                   args.IncludeComments).TrimStart('\r', '\n').TrimEnd();
-                if (App.Abort)
+                if (App.IsCancelled)
                     return;
 
                 CSharpCodeCleaner.CleanUpBlocksOfCodeToConvert(ref result);
