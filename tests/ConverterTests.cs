@@ -72,3 +72,207 @@ public class ConverterTextRuleTests
         Assert.False(BlockHelper.HasBlockBody(lines[5], lines, 5));
     }
 }
+
+// Java types and declarations as the converter splits and maps them for C++.
+public class ConverterDeclarationTests
+{
+    [Fact]
+    public void JavaPrimitivesMapToTheirCppTypes()
+    {
+        Assert.Equal("bool", JavaToCPlusConverter.JavaTypeConversion.ConvertType("boolean"));
+        Assert.Equal("wchar_t", JavaToCPlusConverter.JavaTypeConversion.ConvertType("char"));
+        Assert.Equal("TangibleCoreTempSignedChar", JavaToCPlusConverter.JavaTypeConversion.ConvertType("byte"));
+        Assert.Equal("TangibleCoreTempLong", JavaToCPlusConverter.JavaTypeConversion.ConvertType("long"));
+        Assert.Equal("double", JavaToCPlusConverter.JavaTypeConversion.ConvertType("double"));
+        Assert.Equal("std::wstring", JavaToCPlusConverter.JavaTypeConversion.ConvertType("String"));
+        Assert.Equal("MyType", JavaToCPlusConverter.JavaTypeConversion.ConvertType("MyType"));
+        // Whole words outside literals only.
+        Assert.Equal("bool intFlag; TangibleCoreTempInt n = \"int\".length();",
+                     JavaToCPlusConverter.JavaTypeConversion.ReplaceJavaTypes("boolean intFlag; int n = \"int\".length();"));
+    }
+
+    [Fact]
+    public void DeclarationTypeSplitsIntoNameGenericArrayAndRemainder()
+    {
+        Assert.True(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("Map<String, List<Integer>>[] m = x", out string javaType, out string convertedType, out string genericPart, out string convertedGenericPart, out string arrayPart, out string remainder));
+        Assert.Equal("Map", javaType);
+        Assert.Equal("std::unordered_map", convertedType);
+        Assert.Equal("<String, List<Integer>>", genericPart);
+        Assert.Equal("<std::wstring, std::vector<TangibleCoreTempInt>>", convertedGenericPart);
+        Assert.Equal("[]", arrayPart);
+        Assert.Equal(" m = x", remainder);
+
+        // A member access after the generic part stays with it.
+        Assert.True(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("List<String>.length x", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
+        Assert.Equal("<String>.length", genericPart);
+        Assert.Equal(" x", remainder);
+
+        // No space or array after the name: no declaration.
+        Assert.False(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("foo(x)", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
+        Assert.Equal("", convertedType);
+    }
+
+    [Fact]
+    public void ParameterDeclarationsGiveFinalVarArgsAndArrayParts()
+    {
+        string declaration = "final String[]... args";
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseParameter(ref declaration, out string name, out string convertedType, out string arraySuffix, out string templateArguments, out string convertedTemplateArguments, out string typeName, out bool isVarArgs, out bool isFinal));
+        Assert.Equal("args", name);
+        Assert.Equal("[][]", arraySuffix);
+        Assert.Equal("String", typeName);
+        Assert.Equal("std::wstring", convertedType);
+        Assert.True(isVarArgs);
+        Assert.True(isFinal);
+
+        declaration = "Map<K, V> table[]";
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseParameter(ref declaration, out name, out convertedType, out arraySuffix, out templateArguments, out convertedTemplateArguments, out typeName, out isVarArgs, out isFinal));
+        Assert.Equal("table", name);
+        Assert.Equal("[]", arraySuffix);
+        Assert.Equal("<K, V>", templateArguments);
+        Assert.False(isFinal);
+
+        // "finally" is no final modifier.
+        declaration = "int finallyCount";
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseParameter(ref declaration, out name, out convertedType, out arraySuffix, out templateArguments, out convertedTemplateArguments, out typeName, out isVarArgs, out isFinal));
+        Assert.False(isFinal);
+        Assert.Equal("finallyCount", name);
+    }
+
+    [Fact]
+    public void FieldDeclarationsGiveModifiersAndOneEntryPerDeclarator()
+    {
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseVariableDeclaration("private static transient int a = f(1, 2), b[] = {2}, c", true, out string modifiers, out string convertedType, out string arraySuffix, out List<string> names, out bool hasInitializer, out List<string> initializers, out string templateArguments, out string convertedTemplateArguments, out bool hasLocalModifier, out bool isTransient, out List<string> arraySuffixes, out bool hasArrayAfterName, out string typeName, out bool isVar));
+        Assert.Equal("private static", modifiers);
+        Assert.True(isTransient);
+        Assert.Equal("TangibleCoreTempInt", convertedType);
+        Assert.Equal(new[] { "a", "b", "c" }, names);
+        Assert.Equal(new[] { " = f(1, 2)", " = {2}", "" }, initializers);
+        Assert.Equal(new[] { "", "[]", "" }, arraySuffixes);
+        Assert.True(hasArrayAfterName);
+    }
+
+    [Fact]
+    public void LocalDeclarationsFillDiamondsAndBracketListsAndKeepVarWhole()
+    {
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseVariableDeclaration("final List<String> list = new ArrayList<>()", false, out string modifiers, out string convertedType, out string arraySuffix, out List<string> names, out bool hasInitializer, out List<string> initializers, out string templateArguments, out string convertedTemplateArguments, out bool hasLocalModifier, out bool isTransient, out List<string> arraySuffixes, out bool hasArrayAfterName, out string typeName, out bool isVar));
+        Assert.True(hasLocalModifier);
+        Assert.Equal(" = new ArrayList<std::wstring>()", initializers[0]);
+
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseVariableDeclaration("Object o = [1, 2]", false, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers, out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar));
+        Assert.Equal(" = {1, 2}", initializers[0]);
+
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseVariableDeclaration("var pair = f(a, b)", false, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers, out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar));
+        Assert.True(isVar);
+        Assert.Equal(new[] { "pair" }, names);
+    }
+
+    [Fact]
+    public void SimpleStatementsAreClassifiedButDoWhileEndIsNot()
+    {
+        bool isTry = false, isFinally = false, isElse = false, isDo = false, isOpen = false, isClose = false, isDefault = false;
+        JavaToCPlusConverter.DeclarationParser.ClassifySimpleStatement("} while (x);", out bool isSimple, ref isTry, ref isFinally, ref isElse, ref isDo, ref isOpen, ref isClose, ref isDefault);
+        Assert.False(isSimple);
+        Assert.False(isClose);
+        JavaToCPlusConverter.DeclarationParser.ClassifySimpleStatement("} else", out isSimple, ref isTry, ref isFinally, ref isElse, ref isDo, ref isOpen, ref isClose, ref isDefault);
+        Assert.True(isSimple);
+        Assert.True(isClose);
+        JavaToCPlusConverter.DeclarationParser.ClassifySimpleStatement("break ;", out isSimple, ref isTry, ref isFinally, ref isElse, ref isDo, ref isOpen, ref isClose, ref isDefault);
+        Assert.True(isSimple);
+        Assert.False(isTry || isFinally || isElse || isDo || isOpen || isDefault);
+    }
+}
+
+// Values rewritten to fit the declared C++ type.
+public class ConverterDeclaredTypeTests
+{
+    [Fact]
+    public void NullBecomesNulloptOrEmptyStringOutsideComparisons()
+    {
+        var optional = new JavaToCPlusConverter.DeclaredTypeInfo("std::optional", "<int>", "");
+        string value = "null";
+        Assert.True(optional.TryConvertValue(ref value, false));
+        Assert.Equal("std::nullopt", value);
+        value = "null";
+        Assert.False(optional.TryConvertValue(ref value, true));
+
+        var text = new JavaToCPlusConverter.DeclaredTypeInfo("String", "", "");
+        value = "null";
+        Assert.True(text.TryConvertValue(ref value, true));
+        Assert.Equal("L\"\"", value);
+
+        // Each conditional part on its own.
+        value = "ready ? null : other";
+        Assert.True(optional.TryConvertValue(ref value, false));
+        Assert.Equal("ready ? std::nullopt : other", value);
+    }
+
+    [Fact]
+    public void ContainerValuesTakeTheDeclaredTemplateArguments()
+    {
+        var vector = new JavaToCPlusConverter.DeclaredTypeInfo("std::vector", "<int>", "");
+        string value = "Arrays.asList(1, 2)";
+        Assert.True(vector.TryConvertValue(ref value, false));
+        Assert.Equal("{1, 2}", value);
+        value = "new ArrayList<Integer>()";
+        Assert.True(vector.TryConvertValue(ref value, false));
+        Assert.Equal("std::vector<int>()", value);
+        // A diamond inside parentheses is left for the later rules.
+        value = "f(new X<>())";
+        Assert.False(vector.TryConvertValue(ref value, false));
+
+        var map = new JavaToCPlusConverter.DeclaredTypeInfo("std::unordered_map", "<int, int>", "");
+        value = "Map.of(1, 2, 3, 4)";
+        Assert.True(map.TryConvertValue(ref value, false));
+        Assert.Equal("{{1, 2}, {3, 4}}", value);
+    }
+
+    [Fact]
+    public void ComparisonOperandsAreConvertedOnEitherSide()
+    {
+        var text = new JavaToCPlusConverter.DeclaredTypeInfo("String", "", "");
+        string code = "if (s == null && t)";
+        int start = 4, end = 5;
+        text.ConvertComparisonOperands(ref code, ref start, ref end);
+        Assert.Equal("if (s == L\"\" && t)", code);
+
+        code = "if (null != s)";
+        start = 12;
+        end = 13;
+        text.ConvertComparisonOperands(ref code, ref start, ref end);
+        Assert.Equal("if (L\"\" != s)", code);
+        Assert.Equal(11, start);
+        // Shift operators are no comparisons.
+        code = "x = s << null";
+        start = 4;
+        end = 5;
+        text.ConvertComparisonOperands(ref code, ref start, ref end);
+        Assert.Equal("x = s << null", code);
+    }
+}
+
+public class ConverterImportAndFilterTests
+{
+    [Fact]
+    public void StaticImportsSetOneFlagEachWithOrWithoutPackage()
+    {
+        var tracker = new StaticImportTracker();
+        Assert.True(tracker.RecordStaticImport("import static java.lang.Math.*;"));
+        Assert.True(tracker.HasMathImport);
+        Assert.False(tracker.HasMathRandomImport);
+        Assert.True(tracker.RecordStaticImport("import static System.out"));
+        Assert.True(tracker.HasSystemOutImport);
+        Assert.False(tracker.RecordStaticImport("import static java.lang.Mathx.*;"));
+        Assert.False(tracker.HasSystemImport || tracker.HasCharacterImport || tracker.HasThreadImport);
+    }
+
+    [Fact]
+    public void OpeningBracesRaiseTheTagBudgetUnlessCommentedOut()
+    {
+        var processor = new PreprocessorDirectiveProcessor(1);
+        Assert.True(processor.DetectCodeFiltering("   { x", out bool maxReached));
+        Assert.Equal(2, processor.MaxToCheck);
+        Assert.False(processor.DetectCodeFiltering(App.CommentToken + " {", out maxReached));
+        Assert.False(processor.DetectCodeFiltering("", out maxReached));
+        Assert.Equal(2, processor.MaxToCheck);
+    }
+}

@@ -12,9 +12,13 @@ internal static class CodeText
         return Find(text, word, startIndex, skipStrings, false, true);
     }
 
-    public static int IndexOfText(string text, string value, int startIndex, bool skipStrings)
+    /// <summary>
+    /// A plain search (literals included); with wholeWord only where value is not part of a longer
+    /// name.
+    /// </summary>
+    public static int IndexOfText(string text, string value, int startIndex, bool wholeWord)
     {
-        return Find(text, value, startIndex, skipStrings, false, false);
+        return Find(text, value, startIndex, false, false, wholeWord);
     }
 
     public static int IndexOfOutsideStrings(string text, char value, int startIndex)

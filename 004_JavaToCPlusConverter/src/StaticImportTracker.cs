@@ -26,7 +26,7 @@ internal class StaticImportTracker
 			// Trailing semicolons are trimmed before every test, so "import static
 			// java.lang.System.*;" and the form without a semicolon match alike. The second
 			// pattern, with a leading space, accepts the unqualified class name.
-			if (_g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), "java.lang.System.*") || _g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), " System.*"))
+			if (StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), "java.lang.System.*") || StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), " System.*"))
 			{
 				// Checks run in a fixed order and the first match returns, so at most one flag is
 				// set per call. Text matching none of them leaves every flag unchanged and returns
@@ -35,43 +35,43 @@ internal class StaticImportTracker
 				return true;
 			}
 
-			if (_g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), "java.lang.System.in") || _g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), " System.in"))
+			if (StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), "java.lang.System.in") || StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), " System.in"))
 			{
 				HasSystemInImport = true;
 				return true;
 			}
 
-			if (_g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), "java.lang.System.out") || _g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), " System.out"))
+			if (StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), "java.lang.System.out") || StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), " System.out"))
 			{
 				HasSystemOutImport = true;
 				return true;
 			}
 
-			if (_g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), "java.lang.System.err") || _g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), " System.err"))
+			if (StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), "java.lang.System.err") || StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), " System.err"))
 			{
 				HasSystemErrImport = true;
 				return true;
 			}
 
-			if (_g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), "java.lang.Math.*") || _g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), " Math.*"))
+			if (StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), "java.lang.Math.*") || StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), " Math.*"))
 			{
 				HasMathImport = true;
 				return true;
 			}
 
-			if (_g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), "java.lang.Math.random") || _g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), " Math.random"))
+			if (StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), "java.lang.Math.random") || StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), " Math.random"))
 			{
 				HasMathRandomImport = true;
 				return true;
 			}
 
-			if (_g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), "java.lang.Character.*") || _g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), " Character.*"))
+			if (StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), "java.lang.Character.*") || StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), " Character.*"))
 			{
 				HasCharacterImport = true;
 				return true;
 			}
 
-			if (_g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), "java.lang.Thread.*") || _g635.ElvaLin_g641(importText.TrimEnd(new char[] {';'}), " Thread.*"))
+			if (StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), "java.lang.Thread.*") || StringHelper.EndsWithText(importText.TrimEnd(new char[] {';'}), " Thread.*"))
 			{
 				HasThreadImport = true;
 				return true;

@@ -36,6 +36,18 @@ internal static class TypeReplacements
         string replacementType;
         return replacements.TryGetValue(originalType, out replacementType) ? replacementType : "";
     }
+
+    /// <summary>
+    /// Applies every rule to code, whole words only; literals are left alone unless
+    /// includeStringLiterals is set.
+    /// </summary>
+    public static void Copyright_LorriVik_g661(ref string code, bool includeStringLiterals)
+    {
+        foreach (KeyValuePair<string, string> replacement in replacements)
+        {
+            code = CodeText.ReplaceWord(code, replacement.Key, replacement.Value, !includeStringLiterals);
+        }
+    }
 }
 
 /// <summary>
@@ -116,6 +128,21 @@ internal static class _g1009
     public static List<_g1004> _g1014
     {
         get { return types; }
+    }
+
+    /// <summary>
+    /// True when typeName, fully qualified or by its last part, is one of the listed types.
+    /// </summary>
+    public static bool _g1018(string typeName)
+    {
+        foreach (_g1004 type in types)
+        {
+            if (type._g1005 == typeName || type._g1005.EndsWith("." + typeName) || type._g1005.Replace(".", "::") == typeName)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     public static void _g1015(string fullyQualifiedType, bool valueParametersAreConst, bool parametersAreAlwaysReference, bool variablesAreReferenceIfPossible)

@@ -83,10 +83,10 @@ namespace JavaToCPlusConverter
                 {
                     typeName = typeWithoutArray;
                 }
-                convertedType = TypeConverter.ConvertTypeName(typeName);
+                convertedType = JavaTypeConversion.ConvertType(typeName);
                 return true;
             }
-            TypeConverter.SplitDeclaration(declaration, out typeName, out convertedType, out templateArguments, out convertedTemplateArguments, out arraySuffix, out string objectNameAndValuePart);
+            JavaTypeConversion.TryParseDeclarationType(declaration, out typeName, out convertedType, out templateArguments, out convertedTemplateArguments, out arraySuffix, out string objectNameAndValuePart);
             objectNameAndValuePart = objectNameAndValuePart.Trim();
             name = IdentifierHelper.GetIdentifierAt(objectNameAndValuePart, 0);
             if (name.Length == 0)
@@ -275,7 +275,7 @@ namespace JavaToCPlusConverter
                     declaration = declaration.Substring(word.Length + 1);
                 }
             }
-            TypeConverter.SplitDeclaration(declaration, out typeName, out convertedType, out templateArguments, out convertedTemplateArguments, out arraySuffix, out string namesPart);
+            JavaTypeConversion.TryParseDeclarationType(declaration, out typeName, out convertedType, out templateArguments, out convertedTemplateArguments, out arraySuffix, out string namesPart);
             // When a local is declared with var, the commas in its initializer are not split, so
             // the whole rest stays as a single declarator.
             if (!isField && typeName == "var")

@@ -12,7 +12,7 @@ namespace JavaToCPlusConverter
         public string TypeName { get; private set; }
         public string ArraySuffix { get; private set; }
         public string GenericArguments { get; private set; }
-        public _g172 BasicType { get; private set; }
+        public PrimitiveType BasicType { get; private set; }
 
         private readonly bool isVector;
         private readonly bool isMap;
@@ -34,7 +34,7 @@ namespace JavaToCPlusConverter
         /// </summary>
         public DeclaredTypeInfo(string typeName, string genericArguments, string arraySuffix)
         {
-            if (Options._g900.Copyright_LorriVik_g951 && arraySuffix.Length > 0)
+            if (Options.CppOptions.ConvertArraysToVectors && arraySuffix.Length > 0)
             {
                 // This runs before the properties are assigned because it may rewrite all three
                 // parts by reference.
@@ -49,7 +49,7 @@ namespace JavaToCPlusConverter
             // and can be a string or primitive.
             if (ArraySuffix.Length > 0 || GenericArguments.Length > 0)
             {
-                BasicType = _g172.None;
+                BasicType = PrimitiveType.None;
             }
             else
             {
@@ -62,7 +62,7 @@ namespace JavaToCPlusConverter
             {
                 // see if the type is of a char or a string
 
-                if (BasicType == _g172.String)
+                if (BasicType == PrimitiveType.String)
                 {
                     isString = true;
                 }
@@ -70,7 +70,7 @@ namespace JavaToCPlusConverter
                 {
                     IsPrimitive = true;
                 }
-                else if (GenericArguments.Length > 0 && BasicType == _g172.None)
+                else if (GenericArguments.Length > 0 && BasicType == PrimitiveType.None)
                 {
                     // see if NativeType<> replacement is a vector, map, or optional:
 
@@ -92,7 +92,7 @@ namespace JavaToCPlusConverter
 
                 // see if the type is for an unusual functional type, which requires a different API call
 
-                if (Options._g3639.Copyright_LorriVik_g3646 && _g2305.Copyright_LorriVik_g2346(TypeName, out string functionalName, out string returnType, out string parameters))
+                if (Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers && _g2305.Copyright_LorriVik_g2346(TypeName, out string functionalName, out string returnType, out string parameters))
                 {
                     // This check is independent of the container flags, but in TryConvertValue the
                     // vector and map rules take precedence over the functional one.
@@ -110,7 +110,7 @@ namespace JavaToCPlusConverter
                     else
                     {
                         string arguments = "";
-                        string[] parameterList = _g2758._g2802(parameters, ',', false);
+                        string[] parameterList = CodeText.SplitOutsideBrackets(parameters, ',', false);
 
                         // One argument is produced per comma-separated parameter, and they are
                         // joined with ", " with no separator before the first.
@@ -121,7 +121,7 @@ namespace JavaToCPlusConverter
                                 arguments += ", ";
                             }
 
-                            string argument = _g2184.Copyright_LorriVik_g2191(parameterList[i].Trim());
+                            string argument = IdentifierHelper.GetParameterName(parameterList[i].Trim());
 
                             arguments += argument;
                         }
@@ -149,7 +149,7 @@ namespace JavaToCPlusConverter
             // default-constructed value. For example, TypeName "std::vector" with GenericArguments
             // "<int>" gives "std::vector<int>()". Both of these are skipped inside comparisons. A
             // string declaration is rewritten even in a comparison.
-            if (value == _g303._g348)
+            if (value == Keywords.Null)
             {
                 if (IsOptional && !isComparison)
                 {
@@ -159,11 +159,11 @@ namespace JavaToCPlusConverter
                 }
                 else if (isString)
                 {
-                    value = _g798._g865(_g172.String);
+                    value = _g798._g865(PrimitiveType.String);
 
                     return true;
                 }
-                else if (!isComparison && _g635._g639(TypeName, "std::"))
+                else if (!isComparison && StringHelper.StartsWith(TypeName, "std::"))
                 {
                     value = TypeName + GenericArguments + "()";
                     return true;
@@ -174,19 +174,19 @@ namespace JavaToCPlusConverter
             // TypeName alone. The text after the first ">>" is kept behind the plain cast.
             if (GenericArguments.Length == 0)
             {
-                if (_g635._g639(value, "static_cast<std::optional<" + TypeName + ">>"))
+                if (StringHelper.StartsWith(value, "static_cast<std::optional<" + TypeName + ">>"))
                 {
                     // convert to the plain type in the cast (probably for a ternary conditional expression):
 
-                    int closePos = _g635._g644(value, ">>");
+                    int closePos = StringHelper.IndexOf(value, ">>");
                     value = "static_cast<" + TypeName + ">" + value.Substring(closePos + ">>".Length);
                     return true;
                 }
-                else if (_g635._g639(value, "std::any_cast<std::optional<" + TypeName + ">>"))
+                else if (StringHelper.StartsWith(value, "std::any_cast<std::optional<" + TypeName + ">>"))
                 {
                     // same as above but for the any_cast operator<std::optional<Type>>(...)
 
-                    int closePos = _g635._g644(value, ">>");
+                    int closePos = StringHelper.IndexOf(value, ">>");
                     value = "std::any_cast<" + TypeName + ">" + value.Substring(closePos + ">>".Length);
                     return true;
                 }
@@ -195,14 +195,14 @@ namespace JavaToCPlusConverter
             // "T <>" is first closed up to "T<>" so that spacing does not hide the diamond.
             if (GenericArguments.Length > 0 && value.IndexOf('<') > -1)
             {
-                value = _g2758._g2800(value, TypeName + " <>", TypeName + "<>", true);
-                int diamondPos = _g2758._g2803(value, "<>", 0);
+                value = CodeText.ReplaceWord(value, TypeName + " <>", TypeName + "<>", true);
+                int diamondPos = CodeText.IndexOfOutsideStrings(value, "<>", 0);
 
                 // Only the first "<>" is tested; if it is rejected, the later rules still get a
                 // chance.
-                if (diamondPos > -1 && !Copyright_LorriVik_g136._g155(value, diamondPos, _g134.Round))
+                if (diamondPos > -1 && !BracketHelper.IsInsideBrackets(value, diamondPos, BracketType.Round))
                 {
-                    value = _g2758._g2800(value, "<>", GenericArguments, true);
+                    value = CodeText.ReplaceWord(value, "<>", GenericArguments, true);
                     TypeReplacements.Copyright_LorriVik_g661(ref value, false);
                     return true;
                 }
@@ -227,7 +227,7 @@ namespace JavaToCPlusConverter
             else if (IsFunctionalType)
             {
                 // Text starting with ( or [, such as an existing lambda, is not wrapped again.
-                if (!_g635._g639(value, "(") && !_g635._g639(value, "["))
+                if (!StringHelper.StartsWith(value, "(") && !StringHelper.StartsWith(value, "["))
                 {
                     // Example with FunctionalParameters "int x", FunctionalArguments "x" and value
                     // "f": a returning type gives "[&] (int x) { return f(x); }", and a void one
@@ -259,13 +259,13 @@ namespace JavaToCPlusConverter
         /// </summary>
         private bool TryConvertConditionalParts(ref string code)
         {
-            if (_g2929._g2964(code, out int firstPos, out string firstPart, out int secondPos, out string secondPart))
+            if (TypeParser._g2964(code, out int firstPos, out string firstPart, out int secondPos, out string secondPart))
             {
                 // The second part is spliced in first: a length change there leaves firstPos valid
                 // as long as the first part lies before it.
                 bool secondConverted = false;
 
-                if (!_g2929.Copyright_LorriVik_g2981(secondPart))
+                if (!TypeParser.Copyright_LorriVik_g2981(secondPart))
                 {
                     // The old length is kept because the splice must remove the original text, not
                     // the converted one.
@@ -275,13 +275,13 @@ namespace JavaToCPlusConverter
                     {
                         secondConverted = true;
 
-                        code = _g2758._g2798(code, secondPos, originalLength, secondPart);
+                        code = CodeText.ReplaceAt(code, secondPos, originalLength, secondPart);
                     }
                 }
 
                 bool firstConverted = false;
 
-                if (!_g2929.Copyright_LorriVik_g2981(firstPart))
+                if (!TypeParser.Copyright_LorriVik_g2981(firstPart))
                 {
                     int originalLength = firstPart.Length;
 
@@ -289,7 +289,7 @@ namespace JavaToCPlusConverter
                     {
                         firstConverted = true;
 
-                        code = _g2758._g2798(code, firstPos, originalLength, firstPart);
+                        code = CodeText.ReplaceAt(code, firstPos, originalLength, firstPart);
                     }
                 }
 
@@ -311,13 +311,13 @@ namespace JavaToCPlusConverter
             // startPos and endPos mark the expression in code. A right-side rewrite leaves both
             // unchanged, and a left-side rewrite shifts both by the length change. An expression
             // directly after ')' is skipped on both sides.
-            if (startPos > 0 && _g2758.Copyright_LorriVik_g2821(code, startPos - 1) == ')')
+            if (startPos > 0 && CodeText.PreviousNonSpaceChar(code, startPos - 1) == ')')
             {
                 //expected case;
                 return;
             }
 
-            char nextChar = _g2758._g2819(code, endPos);
+            char nextChar = CodeText.NextNonSpaceChar(code, endPos);
             if (endPos < code.Length)
             {
                 string rest = code.Substring(endPos).TrimStart();
@@ -327,7 +327,7 @@ namespace JavaToCPlusConverter
                 {
                     int afterEqualsPos = code.IndexOf('=', endPos) + 1;
 
-                    if (_g2758._g2819(code, afterEqualsPos) == '=')
+                    if (CodeText.NextNonSpaceChar(code, afterEqualsPos) == '=')
                     {
                         rightOperator = "==";
                     }
@@ -338,7 +338,7 @@ namespace JavaToCPlusConverter
                         rightOperator = "=";
                     }
                 }
-                else if (nextChar == '!' && _g635._g639(rest, "!="))
+                else if (nextChar == '!' && StringHelper.StartsWith(rest, "!="))
                 {
                     rightOperator = "!=";
                 }
@@ -347,7 +347,7 @@ namespace JavaToCPlusConverter
                     // << and >> leave rightOperator empty, so shift and stream operands are never
                     // converted.
                     int afterLessPos = code.IndexOf('<', endPos) + 1;
-                    char afterLess = _g2758._g2819(code, afterLessPos);
+                    char afterLess = CodeText.NextNonSpaceChar(code, afterLessPos);
 
                     if (afterLess == '=')
                     {
@@ -361,7 +361,7 @@ namespace JavaToCPlusConverter
                 else if (nextChar == '>')
                 {
                     int afterGreaterPos = code.IndexOf('>', endPos) + 1;
-                    char afterGreater = _g2758._g2819(code, afterGreaterPos);
+                    char afterGreater = CodeText.NextNonSpaceChar(code, afterGreaterPos);
 
                     if (afterGreater == '=')
                     {
@@ -375,8 +375,8 @@ namespace JavaToCPlusConverter
 
                 if (rightOperator.Length > 0)
                 {
-                    int operandStart = _g635._g644(code, rightOperator, endPos) + rightOperator.Length;
-                    string rightOperand = _g2929._g3000(code, operandStart - 1, _g2927.None).Trim();
+                    int operandStart = StringHelper.IndexOf(code, rightOperator, endPos) + rightOperator.Length;
+                    string rightOperand = TypeParser._g3000(code, operandStart - 1, PrecedenceLevel.None).Trim();
                     int rightOperandLength = rightOperand.Length;
 
                     if (rightOperandLength == 0)
@@ -386,13 +386,13 @@ namespace JavaToCPlusConverter
 
                     // The operand is searched for from operandStart because trimming may have
                     // dropped leading spaces, so its position can differ from operandStart.
-                    int rightOperandPos = _g635._g644(code, rightOperand, operandStart);
+                    int rightOperandPos = StringHelper.IndexOf(code, rightOperand, operandStart);
                     // Only "=" counts as a non-comparison.
                     bool isComparison = rightOperator == "==" || rightOperator == "!=" || rightOperator == "<=" || rightOperator == ">=" || rightOperator == "<" || rightOperator == ">";
 
                     if (TryConvertValue(ref rightOperand, isComparison))
                     {
-                        code = _g2758._g2798(code, rightOperandPos, rightOperandLength, rightOperand);
+                        code = CodeText.ReplaceAt(code, rightOperandPos, rightOperandLength, rightOperand);
                     }
                 }
             }
@@ -412,43 +412,43 @@ namespace JavaToCPlusConverter
                 {
                     string leftOperator = "";
 
-                    if (_g635.Copyright_LorriVik_g641(before, "=="))
+                    if (StringHelper.EndsWithText(before, "=="))
                     {
                         leftOperator = "==";
                     }
-                    else if (_g635.Copyright_LorriVik_g641(before, "<="))
+                    else if (StringHelper.EndsWithText(before, "<="))
                     {
                         leftOperator = "<=";
                     }
-                    else if (_g635._g638(before, '<'))
+                    else if (StringHelper.EndsWithChar(before, '<'))
                     {
                         leftOperator = "<";
                     }
-                    else if (_g635.Copyright_LorriVik_g641(before, ">="))
+                    else if (StringHelper.EndsWithText(before, ">="))
                     {
                         leftOperator = ">=";
                     }
-                    else if (_g635._g638(before, '>'))
+                    else if (StringHelper.EndsWithChar(before, '>'))
                     {
                         // A trailing '>' counts as greater-than only if the bracket search from
                         // the last '>' before startPos returns -1; otherwise the left side is left
                         // alone.
-                        int openPos = Copyright_LorriVik_g136.Copyright_LorriVik_g166(code, code.LastIndexOf('>', startPos - 1));
+                        int openPos = BracketHelper.FindOpeningAngleBracket(code, code.LastIndexOf('>', startPos - 1));
 
                         if (openPos == -1)
                         {
                             leftOperator = ">";
                         }
                     }
-                    else if (_g635.Copyright_LorriVik_g641(before, "!="))
+                    else if (StringHelper.EndsWithText(before, "!="))
                     {
                         leftOperator = "!=";
                     }
 
                     if (leftOperator.Length > 0)
                     {
-                        int operatorPos = _g635.Copyright_LorriVik_g646(code, leftOperator, startPos - 1);
-                        string leftOperand = _g2929._g2999(code, operatorPos, _g2927.None).Trim();
+                        int operatorPos = StringHelper.LastIndexOf(code, leftOperator, startPos - 1);
+                        string leftOperand = TypeParser._g2999(code, operatorPos, PrecedenceLevel.None).Trim();
                         int leftOperandLength = leftOperand.Length;
 
                         if (leftOperandLength == 0)
@@ -456,13 +456,13 @@ namespace JavaToCPlusConverter
                             return; // anti-crash
                         }
 
-                        int leftOperandPos = _g635.Copyright_LorriVik_g646(code, leftOperand, operatorPos);
+                        int leftOperandPos = StringHelper.LastIndexOf(code, leftOperand, operatorPos);
 
                         // The left side never detects "=", so its operand is always converted as a
                         // comparison.
                         if (TryConvertValue(ref leftOperand, true))
                         {
-                            code = _g2758._g2798(code, leftOperandPos, leftOperandLength, leftOperand);
+                            code = CodeText.ReplaceAt(code, leftOperandPos, leftOperandLength, leftOperand);
                             // Both positions move by the length change: a 4-character operand that
                             // becomes 12 characters shifts them 8 to the right.
                             startPos += leftOperand.Length - leftOperandLength;

@@ -17,7 +17,7 @@ namespace JavaToCPlusConverter
         {
             foreach (KeyValuePair<string, string> mapping in javaTypeMap)
             {
-                code = _g2758._g2800(code, mapping.Key, mapping.Value, true);
+                code = CodeText.ReplaceWord(code, mapping.Key, mapping.Value, true);
             }
 
             return code;
@@ -52,23 +52,23 @@ namespace JavaToCPlusConverter
             {
                 return true;
             }
-            else if (_g635._g639(typeName, "std."))
+            else if (StringHelper.StartsWith(typeName, "std."))
             {
                 return true;
             }
-            else if (typeName == _g798._g869 || _g635.Copyright_LorriVik_g641(typeName, "." + _g798._g869))
+            else if (typeName == _g798._g869 || StringHelper.EndsWithText(typeName, "." + _g798._g869))
             {
                 return true;
             }
             else
             {
-                _g172 basicType = _g3169._g3305(typeName);
+                PrimitiveType basicType = _g3169._g3305(typeName);
 
                 switch (basicType)
                 {
-                    case _g172.String:
+                    case PrimitiveType.String:
                         break;
-                    case _g172.None:
+                    case PrimitiveType.None:
                         // then this is either an enum or an interface, or Map.Entry<K, V> or something like that:
 
                         if (Copyright_LorriVik_g3856._g3857._g2697(typeName) || Copyright_LorriVik_g3856._g3857._g2695(typeName))
@@ -85,7 +85,7 @@ namespace JavaToCPlusConverter
                         }
 
                         break;
-                    case _g172.Object:
+                    case PrimitiveType.Object:
                         break;
                     default:
                         return true;
@@ -107,7 +107,7 @@ namespace JavaToCPlusConverter
             arrayPart = "";
             remainder = "";
             genericPart = "";
-            javaType = _g2184._g2194(text, 0);
+            javaType = IdentifierHelper.GetIdentifierAt(text, 0);
 
             if (javaType.Length == 0)
             {
@@ -116,24 +116,24 @@ namespace JavaToCPlusConverter
 
             remainder = text.Substring(javaType.Length);
 
-            if (_g2758.Copyright_LorriVik_g2781(remainder, 0, '<', true))
+            if (CodeText.StartsWithAt(remainder, 0, '<', true))
             {
-                int openPos = _g2758._g2803(remainder, '<', 0);
+                int openPos = CodeText.IndexOfOutsideStrings(remainder, '<', 0);
 
                 if (openPos > -1)
                 {
-                    int closePos = Copyright_LorriVik_g136._g165(remainder, openPos);
+                    int closePos = BracketHelper.FindClosingAngleBracket(remainder, openPos);
                     // Example: remainder "<String> x" with openPos 0 and closePos 7 gives a length
                     // of 8 and genericPart "<String>".
                     int genericLength = closePos - openPos + 1;
                     genericPart = remainder.Substring(openPos, genericLength);
-                    convertedGenericPart = _g3607._g3613(genericPart);
+                    convertedGenericPart = TemplateConverter.ConvertTemplateArguments(genericPart);
 
                     if (remainder.Length > closePos + 1 && remainder[closePos + 1] == '.')
                     {
                         // Will occur with something like List<String>.length, so handle that rare situation:
 
-                        string member = _g2929._g3000(remainder, closePos + 1, _g2927.UnaryOps);
+                        string member = TypeParser._g3000(remainder, closePos + 1, PrecedenceLevel.UnaryOps);
                         convertedGenericPart = convertedGenericPart + "." + member;
                         genericPart = genericPart + "." + member;
                         // The member is cut out before the generic part below, since removing text
@@ -145,10 +145,10 @@ namespace JavaToCPlusConverter
                 }
             }
 
-            if (_g2758.Copyright_LorriVik_g2781(remainder, 0, '[', true))
+            if (CodeText.StartsWithAt(remainder, 0, '[', true))
             {
                 int openBracketPos = remainder.IndexOf('[');
-                int closeBracketPos = Copyright_LorriVik_g136._g164(remainder, openBracketPos);
+                int closeBracketPos = BracketHelper.FindClosingSquareBracket(remainder, openBracketPos);
 
                 if (closeBracketPos > -1)
                 {
@@ -156,7 +156,7 @@ namespace JavaToCPlusConverter
                     remainder = remainder.Substring(closeBracketPos + 1);
                 }
             }
-            else if (!_g635._g637(remainder, ' '))
+            else if (!StringHelper.StartsWithChar(remainder, ' '))
             {
                 return false;
             }
@@ -214,7 +214,7 @@ namespace JavaToCPlusConverter
 
             // Reached for every result except the mapped types and double or float, which return
             // early.
-            if (App._g4)
+            if (App.SkipInitialization)
             {
                 _g3393._g3400(convertedType);
             }

@@ -1,0 +1,341 @@
+using System;
+
+/// <summary>
+/// Splits type names and reads operands out of expressions.
+/// </summary>
+internal static class TypeParser
+{
+    /// <summary>
+    /// Splits "Map&lt;K, V&gt;[]" into "Map", "&lt;K, V&gt;" and "[]". Parts that are absent are "".
+    /// </summary>
+    public static void SplitType(string type, out string typeName, out string typeArguments, out string arraySuffix)
+    {
+        type = type.Trim();
+        typeArguments = "";
+        arraySuffix = "";
+        int arrayStart = type.EndsWith("]") ? BracketHelper.FindArrayStart(type, type.Length - 1) : -1;
+        if (arrayStart > 0)
+        {
+            arraySuffix = type.Substring(arrayStart);
+            type = type.Substring(0, arrayStart).TrimEnd();
+        }
+        int openIndex = type.IndexOf('<');
+        if (openIndex > 0)
+        {
+            int closeIndex = BracketHelper.FindClosingAngleBracket(type, openIndex);
+            if (closeIndex > -1)
+            {
+                typeArguments = type.Substring(openIndex, closeIndex - openIndex + 1);
+                type = type.Substring(0, openIndex) + type.Substring(closeIndex + 1);
+            }
+        }
+        typeName = type.Trim();
+    }
+
+    /// <summary>
+    /// The operand that follows the operator ending at index, untrimmed. With UnaryOps only a
+    /// primary expression is read (a name or literal with its member accesses, calls and
+    /// indexes); otherwise reading stops at a ',', ';', "&amp;&amp;", "||", '?' or ':' outside brackets, or
+    /// at an unmatched closing bracket.
+    /// </summary>
+    public static string _g3000(string code, int index, PrecedenceLevel level)
+    {
+        int start = index + 1;
+        int i = start;
+        if (level == PrecedenceLevel.UnaryOps)
+        {
+            while (i < code.Length && char.IsWhiteSpace(code[i]))
+            {
+                i++;
+            }
+            while (i < code.Length && (code[i] == '!' || code[i] == '-' || code[i] == '+' || code[i] == '~'))
+            {
+                i++;
+            }
+            while (i < code.Length)
+            {
+                char c = code[i];
+                if (CodeText.IsWordChar(c) || c == '.')
+                {
+                    i++;
+                }
+                else if (c == '"' || c == '\'')
+                {
+                    i = CodeText.LiteralEnd(code, i) + 1;
+                }
+                else if (c == '(' || c == '[')
+                {
+                    int close = c == '(' ? FindClose(code, i, '(', ')') : BracketHelper.FindClosingSquareBracket(code, i);
+                    if (close == -1)
+                    {
+                        break;
+                    }
+                    i = close + 1;
+                }
+                else
+                {
+                    break;
+                }
+            }
+            return code.Substring(start, Math.Min(i, code.Length) - start);
+        }
+        int depth = 0;
+        for (; i < code.Length; i++)
+        {
+            char c = code[i];
+            if (c == '"' || c == '\'')
+            {
+                i = CodeText.LiteralEnd(code, i);
+            }
+            else if (c == '(' || c == '[' || c == '{')
+            {
+                depth++;
+            }
+            else if (c == ')' || c == ']' || c == '}')
+            {
+                if (depth == 0)
+                {
+                    break;
+                }
+                depth--;
+            }
+            else if (c == '<')
+            {
+                int close = BracketHelper.FindClosingAngleBracket(code, i);
+                if (close > -1)
+                {
+                    i = close;
+                }
+            }
+            else if (depth == 0 && IsStop(code, i))
+            {
+                break;
+            }
+        }
+        return code.Substring(start, i - start);
+    }
+
+    /// <summary>
+    /// The operand that precedes the operator starting at index, untrimmed. Reading goes left and
+    /// stops at the same separators as _g3000, at an assignment '=', or at an unmatched opening
+    /// bracket.
+    /// </summary>
+    public static string _g2999(string code, int index, PrecedenceLevel level)
+    {
+        int end = index;
+        int i = index - 1;
+        int depth = 0;
+        for (; i >= 0; i--)
+        {
+            char c = code[i];
+            if (c == ')' || c == ']' || c == '}')
+            {
+                depth++;
+            }
+            else if (c == '(' || c == '[' || c == '{')
+            {
+                if (depth == 0)
+                {
+                    break;
+                }
+                depth--;
+            }
+            else if (c == '>')
+            {
+                int open = BracketHelper.FindOpeningAngleBracket(code, i);
+                if (open > -1)
+                {
+                    i = open;
+                }
+            }
+            else if (depth == 0 && (IsStop(code, i) || IsAssignmentAt(code, i)))
+            {
+                break;
+            }
+        }
+        return code.Substring(i + 1, end - i - 1);
+    }
+
+    /// <summary>
+    /// Finds a conditional expression "c ? a : b" outside brackets and literals and gives the two
+    /// result parts, trimmed, with their positions in code.
+    /// </summary>
+    public static bool _g2964(string code, out int firstPos, out string firstPart, out int secondPos, out string secondPart)
+    {
+        firstPos = -1;
+        secondPos = -1;
+        firstPart = "";
+        secondPart = "";
+        int questionIndex = FindTopLevel(code, 0, '?');
+        if (questionIndex == -1)
+        {
+            return false;
+        }
+        // Nested conditionals in the first part are skipped by pairing each '?' with a ':'.
+        int pending = 1;
+        int colonIndex = -1;
+        for (int i = questionIndex + 1; i < code.Length && colonIndex == -1; i++)
+        {
+            i = FindTopLevelAny(code, i, out char found);
+            if (i == -1)
+            {
+                break;
+            }
+            if (found == '?')
+            {
+                pending++;
+            }
+            else if (--pending == 0)
+            {
+                colonIndex = i;
+            }
+        }
+        if (colonIndex == -1)
+        {
+            return false;
+        }
+        string first = code.Substring(questionIndex + 1, colonIndex - questionIndex - 1);
+        string second = code.Substring(colonIndex + 1);
+        firstPart = first.Trim();
+        secondPart = second.Trim();
+        firstPos = questionIndex + 1 + (first.Length - first.TrimStart().Length);
+        secondPos = colonIndex + 1 + (second.Length - second.TrimStart().Length);
+        return firstPart.Length > 0 && secondPart.Length > 0;
+    }
+
+    /// <summary>
+    /// True for a literal (number, string, character, true or false), which no declared type
+    /// rewrites.
+    /// </summary>
+    public static bool Copyright_LorriVik_g2981(string expression)
+    {
+        string text = expression.Trim();
+        if (text.Length == 0)
+        {
+            return false;
+        }
+        if (text == "true" || text == "false")
+        {
+            return true;
+        }
+        if ((text[0] == '"' || text[0] == '\'') && CodeText.LiteralEnd(text, 0) == text.Length - 1)
+        {
+            return true;
+        }
+        if (text[0] == '-' || text[0] == '+')
+        {
+            text = text.Substring(1).TrimStart();
+        }
+        if (text.Length == 0 || !(char.IsDigit(text[0]) || (text[0] == '.' && text.Length > 1 && char.IsDigit(text[1]))))
+        {
+            return false;
+        }
+        foreach (char c in text)
+        {
+            if (!CodeText.IsWordChar(c) && c != '.' && c != '\'')
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    private static bool IsStop(string code, int i)
+    {
+        char c = code[i];
+        char next = i + 1 < code.Length ? code[i + 1] : '\0';
+        char previous = i > 0 ? code[i - 1] : '\0';
+        if (c == ',' || c == ';' || c == '?')
+        {
+            return true;
+        }
+        if (c == ':')
+        {
+            return next != ':' && previous != ':';
+        }
+        return (c == '&' && next == '&') || (c == '|' && next == '|') || (c == '&' && previous == '&') || (c == '|' && previous == '|');
+    }
+
+    private static bool IsAssignmentAt(string code, int i)
+    {
+        if (code[i] != '=')
+        {
+            return false;
+        }
+        char next = i + 1 < code.Length ? code[i + 1] : '\0';
+        char previous = i > 0 ? code[i - 1] : '\0';
+        return next != '=' && previous != '=' && previous != '!' && previous != '<' && previous != '>';
+    }
+
+    private static int FindTopLevel(string code, int start, char value)
+    {
+        int i = start;
+        while ((i = FindTopLevelAny(code, i, out char found)) > -1)
+        {
+            if (found == value)
+            {
+                return i;
+            }
+            i++;
+        }
+        return -1;
+    }
+
+    // The next '?' or ':' (not "::") outside brackets, generic lists and literals.
+    private static int FindTopLevelAny(string code, int start, out char found)
+    {
+        int depth = 0;
+        found = '\0';
+        for (int i = start; i < code.Length; i++)
+        {
+            char c = code[i];
+            if (c == '"' || c == '\'')
+            {
+                i = CodeText.LiteralEnd(code, i);
+            }
+            else if (c == '(' || c == '[' || c == '{')
+            {
+                depth++;
+            }
+            else if (c == ')' || c == ']' || c == '}')
+            {
+                depth--;
+            }
+            else if (c == '<')
+            {
+                int close = BracketHelper.FindClosingAngleBracket(code, i);
+                if (close > -1)
+                {
+                    i = close;
+                }
+            }
+            else if (depth == 0 && (c == '?' || (c == ':' && (i + 1 >= code.Length || code[i + 1] != ':') && (i == 0 || code[i - 1] != ':'))))
+            {
+                found = c;
+                return i;
+            }
+        }
+        return -1;
+    }
+
+    private static int FindClose(string code, int openIndex, char open, char close)
+    {
+        int depth = 0;
+        for (int i = openIndex; i < code.Length; i++)
+        {
+            if (code[i] == '"' || code[i] == '\'')
+            {
+                i = CodeText.LiteralEnd(code, i);
+            }
+            else if (code[i] == open)
+            {
+                depth++;
+            }
+            else if (code[i] == close && --depth == 0)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
+}

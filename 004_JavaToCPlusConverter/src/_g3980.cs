@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// What is known about the types of the code being converted. The parser fills it.
+/// </summary>
+internal class _g3980
+{
+    public static readonly _g3980 _g3857 = new _g3980();
+
+    // Each nested type name with the name of the type it is declared in.
+    public readonly Dictionary<string, string> NestedTypes = new Dictionary<string, string>();
+
+    // User types converted to C++ value types.
+    public readonly HashSet<string> ValueTypes = new HashSet<string>();
+
+    public bool _g2870(string typeName)
+    {
+        return ValueTypes.Contains(typeName);
+    }
+
+    public bool _g2892(string typeName)
+    {
+        return NestedTypes.ContainsKey(typeName);
+    }
+}

@@ -1,0 +1,69 @@
+/// <summary>
+/// C++ type forms for converted declarations.
+/// </summary>
+internal static class _g798
+{
+    // java.util.Optional, which converts to the value type std::optional.
+    public const string _g869 = "Optional";
+
+    /// <summary>
+    /// The outer type of a nested type, as a C++ qualifier ("A::B" for C nested in B nested in A;
+    /// only "B" with immediateOuterOnly). isNested is false, and the result "", for a type that is
+    /// not nested.
+    /// </summary>
+    public static string _g287(string typeName, bool immediateOuterOnly, out bool isNested)
+    {
+        isNested = _g3980._g3857.NestedTypes.TryGetValue(typeName, out string outer);
+        if (!isNested)
+        {
+            return "";
+        }
+        string result = outer;
+        while (!immediateOuterOnly && _g3980._g3857.NestedTypes.TryGetValue(outer, out outer))
+        {
+            result = outer + "::" + result;
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// The value a declaration of the basic type starts with in place of null.
+    /// </summary>
+    public static string _g865(PrimitiveType basicType)
+    {
+        switch (basicType)
+        {
+            case PrimitiveType.String:
+                return "L\"\"";
+            case PrimitiveType.Boolean:
+                return "false";
+            case PrimitiveType.Char:
+                return "L'\\0'";
+            case PrimitiveType.None:
+            case PrimitiveType.Object:
+            case PrimitiveType.Date:
+                return "nullptr";
+            default:
+                return "0";
+        }
+    }
+
+    /// <summary>
+    /// Turns an array declaration into a vector one: "int" with "[][]" becomes "std::vector" with
+    /// "&lt;std::vector&lt;int&gt;&gt;" and no array suffix.
+    /// </summary>
+    public static void Copyright_LorriVik_g866(ref string arraySuffix, ref string typeName, ref string genericArguments)
+    {
+        string element = typeName + genericArguments;
+        foreach (char c in arraySuffix)
+        {
+            if (c == '[')
+            {
+                element = "std::vector<" + element + ">";
+            }
+        }
+        typeName = "std::vector";
+        genericArguments = element.Substring(typeName.Length);
+        arraySuffix = "";
+    }
+}
