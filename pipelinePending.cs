@@ -11,20 +11,6 @@ namespace JavaToCPlusConverter
     {
         public static bool DebugMode { get; set; }
     }
-
-    /// <summary>
-    /// core (JavaTypeConversion.cs): the Java keyword type map of ConvertType.
-    /// </summary>
-    static partial class JavaTypeConversion
-    {
-        private static readonly System.Collections.Generic.Dictionary<string, string> pendingTypeMap = new System.Collections.Generic.Dictionary<string, string> { { "boolean", "bool" }, { "char", "wchar_t" }, { "byte", "TangibleCoreTempSignedChar" }, { "short", "TangibleCoreTempShort" }, { "int", "TangibleCoreTempInt" }, { "long", "TangibleCoreTempLong" } };
-
-        public static string ConvertType(string javaType)
-        {
-            string mappedType;
-            return pendingTypeMap.TryGetValue(javaType, out mappedType) ? mappedType : javaType;
-        }
-    }
 }
 
 namespace Options
@@ -35,13 +21,5 @@ namespace Options
     internal static class CPlus
     {
         public static CPlusStringType StringType { get { return CPlusStringType.StdWString; } }
-    }
-
-    /// <summary>
-    /// options (Options.Java façade): functional interfaces to function pointers, at its default.
-    /// </summary>
-    internal static class Java
-    {
-        public static bool FunctionalInterfacesToFunctionPointers { get { return true; } }
     }
 }

@@ -135,7 +135,7 @@ namespace JavaToCPlusConverter
 
         private static bool IsFunctionPointerInterface(JavaTypeDeclaration type)
         {
-            return type.IsFunctionalInterface && Options.Java.FunctionalInterfacesToFunctionPointers;
+            return type.IsFunctionalInterface && Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers;
         }
 
         /// <summary>
