@@ -332,9 +332,12 @@ namespace JavaToCPlusConverter
             text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
             text = ConvertStringConcatenation(text, data);
             text = ConvertPrintCalls(text);
+            bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;
             foreach (KeyValuePair<string, string> call in staticCalls)
             {
-                text = Regex.Replace(text, @"(?<![\w.])" + Regex.Escape(call.Key) + @"\b", call.Value);
+                // with "import static java.lang.Math.*" the Math members are used unqualified
+                string name = mathImported && call.Key.StartsWith("Math.", StringComparison.Ordinal) ? "(Math\\.)?" + Regex.Escape(call.Key.Substring(5)) : Regex.Escape(call.Key);
+                text = Regex.Replace(text, @"(?<![\w.$>:])" + name + @"\b", call.Value);
             }
             text = Regex.Replace(text, @"(?<![\w.])String\.valueOf\s*\(", CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(");
             text = ConvertMemberAccess(text, data);
@@ -406,11 +409,15 @@ namespace JavaToCPlusConverter
         private static string ConvertPrintCalls(string text)
         {
             string stream = CSharpConvert.StringTypeName == "std::string" ? "std::cout" : "std::wcout";
-            return ReplaceCalls(text, new Regex(@"(?<![\w.])System\s*\.\s*(out|err)\s*\.\s*(println|print)\s*\("), (m, arguments) =>
+            StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
+            // with a static import of System.* (or of System.out / System.err) the stream is used unqualified
+            string system = imports.HasSystemImport ? @"(?:System\s*\.\s*)?(out|err)" : imports.HasSystemOutImport ? @"(?:System\s*\.\s*(out|err)|(out))" : imports.HasSystemErrImport ? @"(?:System\s*\.\s*(out|err)|(err))" : @"System\s*\.\s*(out|err)";
+            return ReplaceCalls(text, new Regex(@"(?<![\w.])" + system + @"\s*\.\s*(println|print)\s*\("), (m, arguments) =>
             {
-                string target = m.Groups[1].Value == "err" ? stream.Replace("cout", "cerr") : stream;
+                string streamName = m.Groups[1].Value + (m.Groups.Count > 3 ? m.Groups[2].Value : "");
+                string target = streamName == "err" ? stream.Replace("cout", "cerr") : stream;
                 string output = target + (arguments.Trim().Length > 0 ? " << " + arguments.Trim() : "");
-                return m.Groups[2].Value == "println" ? output + " << std::endl" : output;
+                return m.Groups[m.Groups.Count - 1].Value == "println" ? output + " << std::endl" : output;
             });
         }
 

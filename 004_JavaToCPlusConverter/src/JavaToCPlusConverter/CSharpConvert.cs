@@ -13,23 +13,15 @@ namespace JavaToCPlusConverter
     /// </summary>
     internal static class CSharpConvert
     {
+        /// <summary>
+        /// Java library types that JavaTypeConversion.ConvertType leaves as they are.
+        /// </summary>
         private static readonly Dictionary<string, string> libraryTypes = new Dictionary<string, string>
         {
-            { "ArrayList", "std::vector" }, { "List", "std::vector" }, { "Vector", "std::vector" }, { "Collection", "std::vector" }, { "Iterable", "std::vector" },
-            { "LinkedList", "std::list" }, { "HashMap", "std::unordered_map" }, { "Map", "std::unordered_map" }, { "Hashtable", "std::unordered_map" },
-            { "LinkedHashMap", "std::unordered_map" }, { "TreeMap", "std::map" }, { "SortedMap", "std::map" }, { "HashSet", "std::unordered_set" },
-            { "Set", "std::unordered_set" }, { "LinkedHashSet", "std::unordered_set" }, { "TreeSet", "std::set" }, { "SortedSet", "std::set" },
-            { "Stack", "std::stack" }, { "Queue", "std::queue" }, { "Deque", "std::deque" }, { "ArrayDeque", "std::deque" }, { "Optional", "std::optional" },
-            { "Object", "std::any" }, { "Thread", "std::thread" }, { "Throwable", "std::exception" }, { "Exception", "std::runtime_error" },
-            { "RuntimeException", "std::runtime_error" }, { "IllegalStateException", "std::runtime_error" }, { "NullPointerException", "std::runtime_error" },
-            { "ArithmeticException", "std::runtime_error" }, { "IllegalArgumentException", "std::invalid_argument" },
+            { "Collection", "std::vector" }, { "Iterable", "std::vector" }, { "Thread", "std::thread" }, { "Throwable", "std::exception" },
+            { "Exception", "std::runtime_error" }, { "RuntimeException", "std::runtime_error" }, { "IllegalStateException", "std::runtime_error" },
+            { "NullPointerException", "std::runtime_error" }, { "ArithmeticException", "std::runtime_error" }, { "IllegalArgumentException", "std::invalid_argument" },
             { "IndexOutOfBoundsException", "std::out_of_range" }, { "UnsupportedOperationException", "std::logic_error" }
-        };
-
-        private static readonly Dictionary<string, string> boxedTypes = new Dictionary<string, string>
-        {
-            { "Integer", "int" }, { "Long", "long" }, { "Short", "short" }, { "Byte", "byte" }, { "Character", "char" },
-            { "Boolean", "boolean" }, { "Double", "double" }, { "Float", "float" }
         };
 
         /// <summary>
@@ -120,7 +112,7 @@ namespace JavaToCPlusConverter
             }
             string name = BaseName(javaType);
             JavaTypeDeclaration type;
-            if (primitiveTypes.Contains(name) || boxedTypes.ContainsKey(name) || libraryTypes.ContainsKey(name) || functionalTypes.ContainsKey(name)
+            if (primitiveTypes.Contains(name) || _g3732._g3758(name).Length > 0 || libraryTypes.ContainsKey(name) || functionalTypes.ContainsKey(name)
                 || name == "String" || name == "CharSequence" || name == "StringBuilder" || name == "StringBuffer" || name.StartsWith("?", StringComparison.Ordinal)
                 || JavaCodeModel.Current.TypeParameterNames.Contains(name))
             {
@@ -202,10 +194,6 @@ namespace JavaToCPlusConverter
             {
                 return StringTypeName == "std::string" ? "std::stringstream" : "std::wstringstream";
             }
-            if (boxedTypes.TryGetValue(name, out mapped))
-            {
-                return JavaTypeConversion.ConvertType(mapped);
-            }
             if (functionalTypes.TryGetValue(name, out mapped))
             {
                 return "std::function<" + string.Format(mapped, arguments.Concat(Enumerable.Repeat("std::any", 3)).ToArray()) + ">";
@@ -223,7 +211,8 @@ namespace JavaToCPlusConverter
                 return arguments.Count > 0 ? mapped + "<" + string.Join(", ", arguments) + ">" : mapped;
             }
 
-            string converted = JavaTypeConversion.ConvertType(javaType.IndexOf('<') >= 0 ? javaType.Substring(0, javaType.IndexOf('<')).Trim() : javaType);
+            // primitive, wrapper and collection types, and nested types of the unit
+            string converted = JavaTypeConversion.ConvertType(_g3732._g3758(name).Length > 0 ? name : javaType.IndexOf('<') >= 0 ? javaType.Substring(0, javaType.IndexOf('<')).Trim() : javaType);
             // a nested type named through its outer type: Outer.Inner becomes Outer::Inner
             converted = converted.Replace(".", "::");
             return arguments.Count > 0 ? converted + "<" + string.Join(", ", arguments) + ">" : converted;
@@ -630,18 +619,21 @@ namespace JavaToCPlusConverter
                 bool isFinal = member.HasModifier("final");
                 var data = new BlockConversion.TempConversionData();
                 data.CurrentType = isGlobal ? null : type;
-                foreach (string declarator in JavaCodeParser.SplitTopLevel(member.Declarators, ','))
+                string modifiers, convertedType, arraySuffix, templateArguments, convertedTemplateArguments, typeName;
+                List<string> names, initializers, arraySuffixes;
+                bool hasInitializer, hasLocalModifier, isTransient, hasArrayAfterName, isVar;
+                if (!DeclarationParser.ParseVariableDeclaration(member.Type + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
+                    out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar))
                 {
-                    string name = JavaCodeParser.WordAt(declarator, 0);
-                    string javaType = member.Type;
+                    header.Append(indent + "//JAVA TO C++ CONVERTER TODO TASK: This declaration was not converted: " + member.Type + " " + member.Declarators + ";\r\n");
+                    return;
+                }
+                for (int i = 0; i < names.Count; i++)
+                {
+                    string name = names[i];
                     // C-style array brackets after the name
-                    string afterName = declarator.Substring(name.Length).Trim();
-                    while (afterName.StartsWith("[", StringComparison.Ordinal) && afterName.IndexOf(']') > 0)
-                    {
-                        javaType += "[]";
-                        afterName = afterName.Substring(afterName.IndexOf(']') + 1).Trim();
-                    }
-                    string initializer = afterName.StartsWith("=", StringComparison.Ordinal) ? afterName.Substring(1).Trim() : "";
+                    string javaType = member.Type + Regex.Replace(arraySuffixes[i], @"\[[^\]]*\]", "[]");
+                    string initializer = initializers[i].Trim().TrimStart('=').Trim();
                     string cppType = javaType == member.Type ? member.CppType : ConvertDeclarationType(javaType);
                     if (BaseName(javaType) == "Object" && Regex.IsMatch(initializer, @"^new\s+(java\.lang\.)?Object\s*\(\s*\)$"))
                     {

@@ -18,6 +18,11 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         public readonly List<string> Imports = new List<string>();
 
         /// <summary>
+        /// The static imports of System, Math, Character and Thread members.
+        /// </summary>
+        public readonly StaticImportTracker StaticImports = new StaticImportTracker();
+
+        /// <summary>
         /// Fields and methods written outside any type (snippets) belong to this unnamed type.
         /// </summary>
         public readonly JavaTypeDeclaration GlobalMembers = new JavaTypeDeclaration();

@@ -444,6 +444,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                     else
                     {
                         model.Imports.Add(name);
+                        model.StaticImports.RecordStaticImport(header);
                     }
                     i = end + 1;
                     continue;
