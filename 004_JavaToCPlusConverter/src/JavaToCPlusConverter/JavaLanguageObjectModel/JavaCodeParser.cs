@@ -402,7 +402,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             int previousEnd = 0;
             while (true)
             {
-                if (i > previousEnd && (text[i - 1] == ';' || text[i - 1] == '}'))
+                if (i > previousEnd && i <= text.Length && (text[i - 1] == ';' || text[i - 1] == '}'))
                 {
                     previousEnd = i;
                 }

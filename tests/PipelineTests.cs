@@ -1,0 +1,340 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using JavaToCPlusConverter;
+using JavaToCPlusConverter.JavaLanguageObjectModel;
+using Xunit;
+
+// The conversion of Java code to C++ through ConvertJavaCodeToCSharp.ConvertCode (parse, the five
+// phases, .h/.cpp output), and the rules of the parser it rests on.
+public class PipelineTests
+{
+    const string ClassCode = @"import java.util.ArrayList;
+
+// A counter of names.
+public class Counter extends Base
+{
+	private int count;
+	private String name = ""counter {1}"";
+	private ArrayList<String> names = new ArrayList<String>();
+	public static final int MAX = 10;
+	private static int instances = 0;
+
+	public Counter(String name)
+	{
+		super(name);
+		this.name = name;
+		instances++;
+	}
+
+	public void add(String item)
+	{
+		if (item.equals(""x""))
+		{
+			return;
+		}
+		for (int i = 0; i < MAX; i++)
+		{
+			count += i;
+		}
+		while (count > 100)
+		{
+			count--;
+		}
+		for (String n : names)
+		{
+			System.out.println(""name: "" + n + count);
+		}
+		names.add(item);
+		boolean empty = names.isEmpty();
+		Counter other = new Counter(""other"");
+		other.reset();
+	}
+
+	protected void reset()
+	{
+		count = 0;
+	}
+}";
+
+    const string InterfaceCode = @"interface Shape
+{
+	double area();
+}
+
+class Circle implements Shape
+{
+	private double r;
+	public double area()
+	{
+		return 3.14 * r * r;
+	}
+	public static Circle unit()
+	{
+		return new Circle();
+	}
+	public void apply()
+	{
+		java.util.function.Function<Integer, Integer> twice = x -> x * 2;
+		Runnable hello = () -> System.out.println(""hi"");
+		int y = twice.apply(3);
+		hello.run();
+	}
+}";
+
+    static string[] Convert(string code, bool separateFiles, bool includeComments = true)
+    {
+        string header, implementation;
+        ConvertJavaCodeToCSharp.ConvertCode(code, includeComments, "", "", separateFiles, out header, out implementation);
+        return new[] { header, implementation };
+    }
+
+    static string[] Lines(string code)
+    {
+        return code.Split(new[] { "\r\n" }, StringSplitOptions.None).Select(l => l.Trim()).ToArray();
+    }
+
+    [Fact]
+    public void ClassConvertsToDeclarationsInTheHeaderAndDefinitionsInTheCpp()
+    {
+        string[] result = Convert(ClassCode, true);
+        string[] header = Lines(result[0]);
+        string[] implementation = Lines(result[1]);
+
+        Assert.Equal("#pragma once", header[0]);
+        Assert.Contains("#include <vector>", header);
+        Assert.Contains("// A counter of names.", header);
+        Assert.Contains("class Counter : public Base", header);
+        Assert.Contains("private:", header);
+        Assert.Contains("std::wstring name = L\"counter {1}\";", header);
+        Assert.Contains("std::vector<std::wstring> names;", header);
+        Assert.Contains("static constexpr int MAX = 10;", header);
+        Assert.Contains("static int instances;", header);
+        Assert.Contains("Counter(std::wstring name);", header);
+        Assert.Contains("virtual void add(std::wstring item);", header);
+        Assert.Contains("protected:", header);
+
+        Assert.Contains("int Counter::instances = 0;", implementation);
+        Assert.Contains("Counter::Counter(std::wstring name) : Base(name)", implementation);
+        Assert.Contains("this->name = name;", implementation);
+        Assert.Contains("void Counter::add(std::wstring item)", implementation);
+        Assert.Contains("if (item == L\"x\")", implementation);
+        Assert.Contains("for (int i = 0; i < MAX; i++)", implementation);
+        Assert.Contains("while (count > 100)", implementation);
+        Assert.Contains("for (std::wstring n : names)", implementation);
+        Assert.Contains("std::wcout << L\"name: \" + n + std::to_wstring(count) << std::endl;", implementation);
+        Assert.Contains("names.push_back(item);", implementation);
+        Assert.Contains("bool empty = names.empty();", implementation);
+        Assert.Contains("Counter *other = new Counter(L\"other\");", implementation);
+        Assert.Contains("other->reset();", implementation);
+    }
+
+    // "Header files only": everything is in the header, method bodies inside the class.
+    [Fact]
+    public void HeaderFilesOnlyKeepsMethodBodiesInTheClass()
+    {
+        string[] result = Convert(ClassCode, false);
+        string[] header = Lines(result[0]);
+
+        Assert.Equal("", result[1]);
+        Assert.Contains("inline static int instances = 0;", header);
+        Assert.Contains("Counter(std::wstring name) : Base(name)", header);
+        int add = Array.IndexOf(header, "virtual void add(std::wstring item)");
+        Assert.True(add > 0);
+        Assert.Equal("{", header[add + 1]);
+        Assert.DoesNotContain(header, l => l.Contains("Counter::add"));
+    }
+
+    [Fact]
+    public void InterfaceImplementationStaticMethodAndLambdas()
+    {
+        string[] result = Convert(InterfaceCode, true);
+        string[] header = Lines(result[0]);
+        string[] implementation = Lines(result[1]);
+
+        Assert.Contains("class Shape", header);
+        Assert.Contains("virtual double area() = 0;", header);
+        Assert.Contains("class Circle : public Shape", header);
+        Assert.Contains("double area() override;", header);
+        Assert.Contains("static Circle *unit();", header);
+        Assert.Contains("virtual void apply();", header);
+
+        Assert.Contains("Circle *Circle::unit()", implementation);
+        Assert.Contains("return new Circle();", implementation);
+        Assert.Contains("std::function<int(int)> twice = [&] (auto x) { return x * 2; };", implementation);
+        Assert.Contains("std::function<void()> hello = [&] () { std::wcout << L\"hi\" << std::endl; };", implementation);
+        Assert.Contains("int y = twice(3);", implementation);
+        Assert.Contains("hello();", implementation);
+    }
+
+    public static IEnumerable<object[]> SampleNames()
+    {
+        return Enum.GetNames(typeof(Sample)).Where(n => n != "EOF").Select(n => new object[] { n });
+    }
+
+    [Theory]
+    [MemberData(nameof(SampleNames))]
+    public void EverySampleConverts(string sample)
+    {
+        string source;
+        Samples.GetSource(sample, out source, false);
+
+        string[] result = Convert(source, true);
+
+        Assert.NotEqual("", result[0].Replace("#pragma once", "").Trim());
+        Assert.DoesNotContain("Tangible", result[0] + result[1]);
+    }
+
+    // Functional interfaces become std::function, a lambda for an anonymous class of one; other
+    // anonymous classes become local classes.
+    [Fact]
+    public void AnonymousClassesBecomeLambdasOrLocalClasses()
+    {
+        string source;
+        Samples.GetSource("AnonymousInnerClasses", out source, false);
+
+        string implementation = Convert(source, true)[1];
+
+        Assert.Contains("std::function<void()> funcVar = [&] () {", implementation);
+        Assert.Contains("class NonFunctionalAnonymousInnerClass1 : public NonFunctional", implementation);
+        Assert.Contains("void method2(int i, bool b) override", implementation);
+        Assert.Contains("NonFunctional *localVar = new NonFunctionalAnonymousInnerClass1();", implementation);
+    }
+
+    [Fact]
+    public void ArraysCastsAndCollectionCalls()
+    {
+        string code = @"class T
+{
+	private int[] values;
+	void f(java.util.HashMap<String, Integer> map, double z)
+	{
+		int[][] grid = new int[2][3];
+		short[] small = {1, 2};
+		int i = (int)(z);
+		int n = values.length;
+		map.put(""a"", i);
+		if (map.containsKey(""a"")) { n = map.get(""a""); }
+	}
+}";
+        string[] implementation = Lines(Convert(code, true)[1]);
+
+        Assert.Contains("std::vector<std::vector<int>> grid = std::vector<std::vector<int>>(2, std::vector<int>(3));", implementation);
+        Assert.Contains("std::vector<short> small = {1, 2};", implementation);
+        Assert.Contains("int i = static_cast<int>(z);", implementation);
+        Assert.Contains("int n = values.size();", implementation);
+        Assert.Contains("map[L\"a\"] = i;", implementation);
+        Assert.Contains("if (map.find(L\"a\") != map.end()) { n = map[L\"a\"]; }", implementation);
+    }
+
+    // Code with statements outside of any method converts as a method body.
+    [Fact]
+    public void StatementSnippetConvertsAsBlock()
+    {
+        string code = "int total = 0;\r\nfor (int v : java.util.List.of(1, 2))\r\n{\r\n\ttotal += v;\r\n}\r\nSystem.out.println(total);";
+
+        Assert.True(JavaTypeConversion.ContainsCodeToBeConverted(JavaCodeParser.ConvertJavaCodeToObjectModel(code, out _, true, true, "", false)));
+        string[] header = Lines(Convert(code, true)[0]);
+
+        Assert.Contains("int total = 0;", header);
+        Assert.Contains("for (int v : java.util.List.of(1, 2))", header);
+        Assert.Contains("std::wcout << total << std::endl;", header);
+    }
+
+    [Fact]
+    public void EmptyCodeGivesEmptyOutput()
+    {
+        string[] result = Convert("  \r\n ", true);
+        Assert.Equal("", result[0]);
+        Assert.Equal("", result[1]);
+    }
+
+    // Parser rules.
+
+    [Fact]
+    public void BracesAndSemicolonsInsideLiteralsAndCommentsDoNotEndMembers()
+    {
+        string code = "class A\r\n{\r\n\tString s = \"};{\"; // }\r\n\tchar c = '{';\r\n\t/* } ; */\r\n\tvoid f() { String t = \"}\"; }\r\n\tint after;\r\n}";
+        int errors;
+        JavaCodeParser.ConvertJavaCodeToObjectModel(code, out errors, true, true, "", false);
+        JavaTypeDeclaration type = JavaCodeModel.Current.Types.Single();
+
+        Assert.Equal(0, errors);
+        Assert.Equal(new[] { "s", "c", "f", "after" }, type.Members.Select(m => m.Name));
+        Assert.Equal("// }", JavaCodeParser.Literals[type.Members[0].TrailingComment]);
+        Assert.Equal("/* } ; */", JavaCodeParser.Literals[type.Members[2].LeadingComments.Single()]);
+
+        string[] header = Lines(Convert(code, false)[0]);
+        Assert.Contains("std::wstring s = L\"};{\"; // }", header);
+        Assert.Contains("wchar_t c = L'{';", header);
+        Assert.Contains("/* } ; */", header);
+        Assert.Contains("std::wstring t = L\"}\";", header);
+    }
+
+    [Fact]
+    public void CommentsAreLeftOutWithoutIncludeComments()
+    {
+        string code = "class A\r\n{\r\n\t// note {\r\n\tint /* inline */x;\r\n}";
+        string header = Convert(code, true, false)[0];
+
+        Assert.DoesNotContain("note", header);
+        Assert.DoesNotContain("inline", header);
+        Assert.Contains("int x;", header);
+    }
+
+    [Fact]
+    public void UnterminatedLiteralsCommentsAndBracesAreCountedAsErrors()
+    {
+        int errors;
+        JavaCodeParser.ConvertJavaCodeToObjectModel("class A\r\n{\r\n\tString s = \"open;\r\n\tvoid f() {\r\n/* open", out errors, true, true, "", false);
+        Assert.Equal(3, errors);
+        Assert.Equal("A", JavaCodeModel.Current.Types.Single().Name);
+    }
+
+    [Fact]
+    public void NestedClassesAreQualifiedByTheirOuterClasses()
+    {
+        string code = "class Outer\r\n{\r\n\tstatic class Inner\r\n\t{\r\n\t\tclass Deepest\r\n\t\t{\r\n\t\t\tvoid run() { }\r\n\t\t}\r\n\t}\r\n\tInner make() { return new Inner(); }\r\n}";
+        string[] result = Convert(code, true);
+
+        Assert.Equal(new[] { "Inner" }, JavaCodeModel.Current.Types.Single().NestedTypes.Select(t => t.Name));
+        Assert.Contains("void Outer::Inner::Deepest::run()", Lines(result[1]));
+        Assert.Contains("Inner *Outer::make()", Lines(result[1]));
+        Assert.Contains("class Deepest", Lines(result[0]));
+    }
+
+    [Fact]
+    public void GenericsBecomeTemplatesWithTheirArgumentsConverted()
+    {
+        string code = "class Box<K, V extends Comparable<V>> extends Base<K> implements Holder<java.util.List<V>>\r\n{\r\n\tjava.util.Map<K, java.util.List<Integer>> items;\r\n\tpublic <T> T first(T[] all) { return all[0]; }\r\n}\r\ninterface Holder<X> { }\r\nclass Base<Y> { }";
+        string[] result = Convert(code, true);
+        string[] header = Lines(result[0]);
+        JavaTypeDeclaration box = JavaCodeModel.Current.Types[0];
+
+        Assert.Equal("<K, V extends Comparable<V>>", box.TypeParameters);
+        Assert.Equal("Base<K>", box.BaseClass);
+        Assert.Equal(new[] { "Holder<java.util.List<V>>" }, box.Interfaces);
+        Assert.Contains("template<typename K, typename V>", header);
+        Assert.Contains("class Box : public Base<K>, public Holder<std::vector<V>>", header);
+        Assert.Contains("std::unordered_map<K, std::vector<int>> items;", header);
+        Assert.Contains("template<typename T>", header);
+        Assert.Contains("virtual T first(std::vector<T> all)", header);
+        Assert.Equal("", result[1]);
+    }
+
+    // Java methods are virtual unless static, private or final; an overriding method says so.
+    [Fact]
+    public void VirtualAndOverrideFollowTheBaseClasses()
+    {
+        string code = "abstract class B\r\n{\r\n\tabstract void a();\r\n\tvoid b() { }\r\n\tfinal void c() { }\r\n\tprivate void d() { }\r\n}\r\nclass D extends B\r\n{\r\n\tvoid a() { }\r\n\tvoid e() { }\r\n}";
+        string[] header = Lines(Convert(code, true)[0]);
+
+        Assert.Contains("virtual void a() = 0;", header);
+        Assert.Contains("virtual void b();", header);
+        Assert.Contains("void c();", header);
+        Assert.Contains("void d();", header);
+        Assert.Contains("class D : public B", header);
+        Assert.Contains("void a() override;", header);
+        Assert.Contains("virtual void e();", header);
+    }
+}
