@@ -37,7 +37,8 @@ namespace JavaToCPlusConverter
             public JavaTypeDeclaration CurrentType;
         }
 
-        private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*(boolean|byte|char|short|int|long|float|double)\s*\)\s*");
+        private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$]*)\s*\)\s*(?=[\w$(""'])");
+        private static readonly HashSet<string> primitiveCasts = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
         private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*)\s*\.\s*([A-Za-z_$][\w$]*)");
 
         private static readonly Dictionary<string, string> staticCalls = new Dictionary<string, string>
@@ -75,6 +76,9 @@ namespace JavaToCPlusConverter
                 lines.RemoveAt(lines.Count - 1);
             }
             int commonIndent = lines.Where(l => l.Length > 0).Select(l => l.Length - l.TrimStart().Length).DefaultIfEmpty(0).Min();
+            // indentation by spaces becomes tabs, one per indentation step of the code
+            int indentStep = lines.Where(l => l.Length > commonIndent && l[commonIndent] == ' ').Select(l => l.Length - commonIndent - l.Substring(commonIndent).TrimStart(' ').Length).DefaultIfEmpty(0).Min();
+            string enumSwitchType = null;
 
             var result = new StringBuilder();
             string pendingLock = null;
@@ -86,7 +90,25 @@ namespace JavaToCPlusConverter
                 }
                 string line = lines[i].Length >= commonIndent ? lines[i].Substring(commonIndent) : lines[i].TrimStart();
                 string indent = line.Substring(0, line.Length - line.TrimStart().Length);
+                if (indentStep > 0)
+                {
+                    indent = indent.Replace(new string(' ', indentStep), "\t");
+                }
                 string text = line.Trim();
+
+                // the case labels of a switch on an enum are qualified by the enum type
+                Match switchMatch = Regex.Match(text, @"^switch\s*\(\s*(?:this\s*\.\s*)?([\w$]+)\s*\)");
+                string switchType;
+                JavaTypeDeclaration enumType;
+                if (switchMatch.Success)
+                {
+                    enumSwitchType = data.VariableTypes.TryGetValue(switchMatch.Groups[1].Value, out switchType) && JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(switchType), out enumType)
+                        && enumType.Kind == TypeKind.EnumType ? CSharpConvert.ConvertTypeName(switchType) : null;
+                }
+                else if (enumSwitchType != null)
+                {
+                    text = Regex.Replace(text, @"^case\s+([\w$]+)\s*:", "case " + enumSwitchType + "::$1:");
+                }
 
                 string localClass;
                 if (localClasses.TryGetValue(text, out localClass))
@@ -325,7 +347,7 @@ namespace JavaToCPlusConverter
             text = ConvertLambdas(text, data, voidLambda);
             text = ConvertArrayCreation(text);
             text = ConvertCasts(text);
-            text = Regex.Replace(text, @"\bthrow\s+new\s+", "throw ");
+            text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
             text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
             text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
             text = Regex.Replace(text, @"\bnull\b", "nullptr");
@@ -453,6 +475,13 @@ namespace JavaToCPlusConverter
             int start = 0;
             while (start < text.Length && (match = castRegex.Match(text, start)).Success)
             {
+                JavaTypeDeclaration castType;
+                if (!primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
+                {
+                    // a parenthesized name that is no type of the unit is no cast
+                    start = match.Index + 1;
+                    continue;
+                }
                 int operandStart = match.Index + match.Length;
                 int operandEnd = ReadOperandEnd(text, operandStart);
                 if (operandEnd <= operandStart)
@@ -465,7 +494,8 @@ namespace JavaToCPlusConverter
                 {
                     operand = operand.Substring(1, operand.Length - 2);
                 }
-                string converted = "static_cast<" + CSharpConvert.ConvertTypeName(match.Groups[1].Value) + ">(" + operand + ")";
+                string javaType = match.Groups[1].Value;
+                string converted = CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
                 text = text.Substring(0, match.Index) + converted + text.Substring(operandEnd);
                 start = match.Index + converted.Length;
             }
@@ -704,6 +734,10 @@ namespace JavaToCPlusConverter
                         return target + "[" + arguments + "]";
                     case "isEmpty":
                         return target + ".empty()";
+                    case "startsWith":
+                        return target + ".starts_with(" + arguments + ")";
+                    case "endsWith":
+                        return target + ".ends_with(" + arguments + ")";
                     case "indexOf":
                         return "static_cast<int>(" + target + ".find(" + arguments + "))";
                     case "contains":
@@ -715,6 +749,19 @@ namespace JavaToCPlusConverter
                             return target + ".substr(" + args[0] + ", " + (last - first).ToString() + ")";
                         }
                         return args.Count == 2 ? target + ".substr(" + args[0] + ", (" + args[1] + ") - (" + args[0] + "))" : target + ".substr(" + arguments + ")";
+                }
+                return null;
+            }
+            if (cppType.EndsWith("stringstream", StringComparison.Ordinal))
+            {
+                switch (member)
+                {
+                    case "append":
+                        return target + " << " + arguments;
+                    case "toString":
+                        return target + ".str()";
+                    case "length":
+                        return target + ".str().length()";
                 }
                 return null;
             }
