@@ -22,4 +22,12 @@ namespace Options
     {
         public static CPlusStringType StringType { get { return CPlusStringType.StdWString; } }
     }
+
+    /// <summary>
+    /// options (Options.Messages): the to-do comment prefix, at its default.
+    /// </summary>
+    internal static class Messages
+    {
+        public static string ToDoPrefix { get { return "TODO: "; } }
+    }
 }

@@ -139,7 +139,7 @@ namespace JavaToCPlusConverter
                     pendingLock = "std::scoped_lock<std::mutex> lock(" + lockObject + ");";
                     if (lockObject == "this")
                     {
-                        result.Append(indent + "//JAVA TO C++ CONVERTER TODO TASK: A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");
+                        result.Append(indent + CSharpConvert.ToDoComment + "A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");
                     }
                     if (syncMatch.Groups[2].Value.Length > 0)
                     {
@@ -149,9 +149,14 @@ namespace JavaToCPlusConverter
                     continue;
                 }
 
+                if (Regex.IsMatch(text, @"^try\s*\("))
+                {
+                    result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");
+                }
+
                 if (Regex.IsMatch(text, @"^finally\b"))
                 {
-                    result.Append(indent + "//JAVA TO C++ CONVERTER TODO TASK: There is no C++ equivalent to the exception 'finally' clause:\r\n");
+                    result.Append(indent + CSharpConvert.ToDoComment + "There is no C++ equivalent to the exception 'finally' clause:\r\n");
                     text = text.Substring("finally".Length).Trim();
                     if (text.Length == 0)
                     {
@@ -239,7 +244,7 @@ namespace JavaToCPlusConverter
                 string note = "";
                 if (types.Contains("|"))
                 {
-                    note = " //JAVA TO C++ CONVERTER TODO TASK: C++ has no multi-catch: " + types;
+                    note = " " + CSharpConvert.ToDoComment + "C++ has no multi-catch: " + types;
                     types = "std::exception";
                 }
                 else
@@ -352,6 +357,7 @@ namespace JavaToCPlusConverter
             text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
             text = Regex.Replace(text, @"\bnull\b", "nullptr");
             text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
+            text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
             text = ConvertStringConcatenation(text, data);
             text = ConvertPrintCalls(text);
             bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;

@@ -44,7 +44,7 @@ namespace JavaToCPlusConverter
             { "std::vector", "<vector>" }, { "std::list", "<list>" }, { "std::unordered_map", "<unordered_map>" }, { "std::map", "<map>" },
             { "std::unordered_set", "<unordered_set>" }, { "std::set", "<set>" }, { "std::stack", "<stack>" }, { "std::queue", "<queue>" },
             { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "std::thread", "<thread>" },
-            { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" }, { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::find", "<algorithm>" },
+            { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" }, { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
             { "std::cout", "<iostream>" }, { "std::wcout", "<iostream>" }, { "std::cerr", "<iostream>" }, { "std::wcerr", "<iostream>" },
             { "std::runtime_error", "<stdexcept>" }, { "std::invalid_argument", "<stdexcept>" }, { "std::out_of_range", "<stdexcept>" },
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
@@ -71,6 +71,14 @@ namespace JavaToCPlusConverter
                         return "std::wstring";
                 }
             }
+        }
+
+        /// <summary>
+        /// The start of a to-do comment, with the prefix chosen in the Conversion Message Options.
+        /// </summary>
+        public static string ToDoComment
+        {
+            get { return "//" + Options.Messages.ToDoPrefix; }
         }
 
         /// <summary>
@@ -289,6 +297,7 @@ namespace JavaToCPlusConverter
                 }
                 writer.WriteMember(member, model.GlobalMembers, "", false);
             }
+            writer.WriteForwardDeclarations(model.Types, "");
             foreach (JavaTypeDeclaration type in model.Types)
             {
                 if (App.IsCancelled)
@@ -440,6 +449,33 @@ namespace JavaToCPlusConverter
                 }
             }
 
+            /// <summary>
+            /// Declares each of the types that a type before it uses in its member declarations.
+            /// </summary>
+            public void WriteForwardDeclarations(List<JavaTypeDeclaration> types, string indent)
+            {
+                bool written = false;
+                for (int k = 1; k < types.Count; k++)
+                {
+                    if (types[k].Kind != TypeKind.EnumType && types.Take(k).Any(t => Mentions(t, types[k].Name)))
+                    {
+                        string template = TemplateLine(types[k].TypeParameters);
+                        header.Append(indent + (template.Length > 0 ? template + " " : "") + "class " + types[k].Name + ";\r\n");
+                        written = true;
+                    }
+                }
+                if (written)
+                {
+                    header.Append("\r\n");
+                }
+            }
+
+            private static bool Mentions(JavaTypeDeclaration type, string name)
+            {
+                var word = new Regex(@"(?<![\w$])" + Regex.Escape(name) + @"(?![\w$])");
+                return type.Members.Any(m => word.IsMatch(m.Type) || m.Parameters.Any(p => word.IsMatch(p.Type))) || type.NestedTypes.Any(t => Mentions(t, name));
+            }
+
             public void WriteType(JavaTypeDeclaration type, string indent, bool inTemplate)
             {
                 WriteComments(type.LeadingComments, indent);
@@ -453,14 +489,14 @@ namespace JavaToCPlusConverter
                     }
                     if (type.Members.Count > 0 || type.EnumConstants.Any(c => c.Trim().Length > JavaCodeParser.WordAt(c, 0).Length))
                     {
-                        header.Append(indent + "\t//JAVA TO C++ CONVERTER TODO TASK: Enum constant arguments, fields and methods are not converted to C++\r\n");
+                        header.Append(indent + "\t" + ToDoComment + "Enum constant arguments, fields and methods are not converted to C++\r\n");
                     }
                     header.Append(indent + "};\r\n\r\n");
                     return;
                 }
                 if (type.Annotations.Contains("@interface"))
                 {
-                    header.Append(indent + "//JAVA TO C++ CONVERTER TODO TASK: Annotation type '" + type.Name + "' has no C++ equivalent\r\n\r\n");
+                    header.Append(indent + ToDoComment + "Annotation type '" + type.Name + "' has no C++ equivalent\r\n\r\n");
                     return;
                 }
 
@@ -473,6 +509,16 @@ namespace JavaToCPlusConverter
                 header.Append(indent + "class " + type.Name + (type.HasModifier("final") ? " final" : "") + (type.CppBaseTypes.Count > 0 ? " : " + string.Join(", ", type.CppBaseTypes) : "") + "\r\n");
                 header.Append(indent + "{\r\n");
                 string access = "";
+                if (type.NestedTypes.Count > 1)
+                {
+                    int length = header.Length;
+                    WriteForwardDeclarations(type.NestedTypes, indent + "\t");
+                    if (header.Length > length)
+                    {
+                        header.Insert(length, indent + "public:\r\n");
+                        access = "public";
+                    }
+                }
                 foreach (JavaTypeDeclaration nested in type.NestedTypes)
                 {
                     string nestedAccess = type.Kind == TypeKind.InterfaceType || !nested.HasModifier("private") ? "public" : "private";
@@ -511,7 +557,7 @@ namespace JavaToCPlusConverter
                 }
                 if (member.IsInitializerBlock)
                 {
-                    header.Append(indent + "//JAVA TO C++ CONVERTER TODO TASK: Initializer blocks are not converted to C++\r\n");
+                    header.Append(indent + ToDoComment + "Initializer blocks are not converted to C++\r\n");
                     return;
                 }
 
@@ -625,7 +671,7 @@ namespace JavaToCPlusConverter
                 if (!DeclarationParser.ParseVariableDeclaration(member.Type + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
                     out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar))
                 {
-                    header.Append(indent + "//JAVA TO C++ CONVERTER TODO TASK: This declaration was not converted: " + member.Type + " " + member.Declarators + ";\r\n");
+                    header.Append(indent + ToDoComment + "This declaration was not converted: " + member.Type + " " + member.Declarators + ";\r\n");
                     return;
                 }
                 for (int i = 0; i < names.Count; i++)
