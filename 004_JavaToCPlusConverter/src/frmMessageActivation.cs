@@ -2,7 +2,7 @@
 /// Dialog for the note, warning and to-do prefixes and for which conversion messages are shown.
 /// Changes reach Options and TorbeLio only through OK.
 /// </summary>
-internal class frmMessageActivation : FormBase
+internal class frmMessageActivation : GradientBackgroundForm
 {
     private System.ComponentModel.IContainer components = null;
     private System.Windows.Forms.Panel panel1;

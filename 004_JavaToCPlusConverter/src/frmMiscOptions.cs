@@ -1,4 +1,4 @@
-internal partial class frmMiscOptions : BaseForm
+internal partial class frmMiscOptions : GradientBackgroundForm
 {
     public frmMiscOptions()
     {

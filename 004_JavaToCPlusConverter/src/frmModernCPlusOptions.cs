@@ -2,7 +2,7 @@
 /// Dialog for the modern C++ output features. Checkbox captions that name source-language
 /// constructs are set at run time to match the current source language.
 /// </summary>
-internal class frmModernCPlusOptions : FormBase
+internal class frmModernCPlusOptions : GradientBackgroundForm
 {
     private System.ComponentModel.IContainer components = null;
     private System.Windows.Forms.Button cmdCancel;

@@ -29,7 +29,7 @@ namespace ElvaLin
             {
                 string content = "";
                 IgnoreClosingApp.Add();
-                WebClient webClient = new WebClient();
+                NoNetworkWebClient webClient = new NoNetworkWebClient();
                 if (webClient.Proxy != null)
                 {
                     webClient.UseDefaultCredentials = true;
@@ -75,7 +75,7 @@ namespace ElvaLin
             string WebURL = WebSitePageForDownloads + "/" + ProductFilename;
             LatestOnlineBuild = "";
             IgnoreClosingApp.Add();
-            WebClient webClient = new WebClient();
+            NoNetworkWebClient webClient = new NoNetworkWebClient();
             if (webClient.Proxy != null)
             {
                 webClient.UseDefaultCredentials = true;
