@@ -1,39 +1,21 @@
-using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
+using System.Text;
 
-internal static class FileUtility
+/// <summary>
+/// Reading and writing whole text files for the settings store and the converter.
+/// </summary>
+internal static partial class FileUtility
 {
-	/// <summary>
-	/// Reads the whole file. The encoding is taken from a byte-order mark, else UTF-8.
-	/// </summary>
-	public static void ReadFile(string path, out string text)
-	{
-		text = File.ReadAllText(path);
-	}
+    /// <summary>
+    /// Reads the file, detecting its encoding from a byte-order mark (UTF-8 otherwise).
+    /// </summary>
+    public static void ReadFile(string path, out string text)
+    {
+        text = File.ReadAllText(path, Encoding.UTF8);
+    }
 
-	public static void OpenFolder(string path)
-	{
-		Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
-	}
-
-	public static void OpenProject(string path)
-	{
-		Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
-	}
-
-	/// <summary>
-	/// Adds the files matching the pattern in the folder and all its subfolders to the list.
-	/// </summary>
-	public static void GetFiles(string folder, string pattern, List<string> files)
-	{
-		files.AddRange(Directory.GetFiles(folder, pattern, SearchOption.AllDirectories));
-	}
-
-	private const string TranslationNoticeShownKey = "Translation Notice Shown";
-	public static bool TranslationNoticeShown
-	{
-		get { return TorbeLio.GetBool(TranslationNoticeShownKey, false); }
-		set { TorbeLio.SetBool(TranslationNoticeShownKey, value); }
-	}
+    public static void WriteFile(string path, string text, Encoding encoding)
+    {
+        File.WriteAllText(path, text, encoding);
+    }
 }
