@@ -7,16 +7,31 @@ using System.Resources;
 using System.Windows.Forms;
 using Xunit;
 
+// The settings store and the forms are process-wide, so the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class ShellTests
 {
-    // InitializeComponent loads the icon and every toolbar/menu image from frmMain.resources.
+    // frmMain.resources holds every resource frmMain's InitializeComponent loads: the icon and the
+    // toolbar and menu images.
     [Fact]
-    public void FrmMainResourcesHoldTheIconAndEveryImageInitializeComponentLoads()
+    public void FrmMainResourcesHoldEveryResourceInitializeComponentLoads()
     {
+        string folder = AppDomain.CurrentDomain.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(folder, "004_JavaToCPlusConverter")))
+            folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
+        string source = File.ReadAllText(Path.Combine(folder, "004_JavaToCPlusConverter", "src", "frmMain.cs"));
+        var names = System.Text.RegularExpressions.Regex.Matches(source, "resources\\.GetObject\\(\"([^\"]+)\"\\)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToList();
+
         var resources = new ResourceManager("frmMain", typeof(UI).Assembly);
-        Assert.IsType<Icon>(resources.GetObject("$this.Icon"));
-        foreach (string name in new[] { "tbConvert.Image", "tbPurchase.Image", "mnuSave.Image", "mnuTargetFind.Image", "mnuUpdates.Image" })
-            Assert.IsType<Bitmap>(resources.GetObject(name));
+        Assert.Equal(39, names.Count);
+        foreach (string name in names)
+        {
+            if (name == "$this.Icon")
+                Assert.IsType<Icon>(resources.GetObject(name));
+            else
+                Assert.IsType<Bitmap>(resources.GetObject(name));
+        }
     }
 
     // The history list sorts its date column as dates, and clicking the sorted column reverses it.
@@ -120,16 +135,21 @@ public class ShellTests
         }
     }
 
-    // The folders and the history sort chosen in one session are read back in the next.
+    // The folders and the history sort chosen in one session are saved and read back in the next.
     [Fact]
-    public void UserSettingsRoundTrip()
+    public void UserSettingsSurviveSaveAndReload()
     {
         UserSettings.LastSourceFolder = "/home/user/java";
+        UserSettings.LastTargetFolder = "/home/user/cpp";
         UserSettings.HistorySortColumn = 2;
         UserSettings.HistorySortOrder = true;
+        TorbeLio.Save();
+        UserSettings.LastSourceFolder = "";
+        UserSettings.HistorySortOrder = false;
 
+        Assert.True(TorbeLio._g3050(Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt")));
         Assert.Equal("/home/user/java", UserSettings.LastSourceFolder);
-        Assert.NotEqual("/home/user/java", UserSettings.LastTargetFolder);
+        Assert.Equal("/home/user/cpp", UserSettings.LastTargetFolder);
         Assert.Equal(2, UserSettings.HistorySortColumn);
         Assert.True(UserSettings.HistorySortOrder);
     }
