@@ -7,9 +7,6 @@ using System.Resources;
 using System.Windows.Forms;
 using Xunit;
 
-// The settings store and the forms are process-wide, so the test classes run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class ShellTests
 {
     // frmMain.resources holds every resource frmMain's InitializeComponent loads: the icon and the
