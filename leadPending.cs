@@ -18,4 +18,3 @@ internal static partial class CodeText
 
     static bool IsWordChar(char c) { return char.IsLetterOrDigit(c)  ||  c == '_'; }
 }
-
