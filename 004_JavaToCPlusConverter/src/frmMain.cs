@@ -8,7 +8,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
-internal class frmMain : BaseForm
+internal class frmMain : GradientBackgroundForm
 {
 	private const string SourcePaneWidthSetting = "Source Pane Width";
 	private const int MinimumPaneWidth = 50;
@@ -2284,7 +2284,7 @@ internal class frmMain : BaseForm
 			}
 			else
 			{
-				OurSupport.OpenUrl(OurSupport.NewestVersionUrl);
+				ElvaLin.ProductWebSite.OpenWebPage(ElvaLin.ProductWebSite.WebSitePageForDownloads);
 			}
 		}
 	}
@@ -2400,19 +2400,19 @@ internal class frmMain : BaseForm
 	}
 	private void WebSite_Click(object sender, EventArgs e)
 	{
-		OurSupport.OpenUrl(OurSupport.WebSiteUrl);
+		ElvaLin.ProductWebSite.OpenWebPage(ElvaLin.ProductWebSite.WebSiteRoot);
 	}
 	private void ContactSupport_Click(object sender, EventArgs e)
 	{
-		Process.Start(new ProcessStartInfo(OurSupport.SupportAddress) { UseShellExecute = true });
+		Process.Start(new ProcessStartInfo(ElvaLin.ProductWebSite.WebSitePageForInvestorRelations) { UseShellExecute = true });
 	}
 	private void PurchaseButton_Click(object sender, EventArgs e)
 	{
-		OurSupport.OpenUrl(OurSupport.PurchaseUrl);
+		ElvaLin.ProductWebSite.OpenWebPage(ElvaLin.ProductWebSite.WebSitePageForOrder);
 	}
 	private void Purchase_Click(object sender, EventArgs e)
 	{
-		OurSupport.OpenUrl(OurSupport.PurchaseUrl);
+		ElvaLin.ProductWebSite.OpenWebPage(ElvaLin.ProductWebSite.WebSitePageForOrder);
 	}
 	[DebuggerHidden]
 	private void UnlockPremiumEdition_Click(object sender, EventArgs e)
