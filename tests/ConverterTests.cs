@@ -58,6 +58,7 @@ public class ConverterTextRuleTests
     {
         Assert.Equal("java.util.List", IdentifierHelper.GetIdentifierAt("java.util.List<String> x", 0));
         Assert.Equal("", IdentifierHelper.GetIdentifierAt("1x", 0));
+        Assert.Equal("list.items", IdentifierHelper.GetIdentifierAt("list.items.get(0)", 0));
         Assert.Equal("it", IdentifierHelper.GetIdentifierEndingAt("this.it.hasNext()", 6));
         Assert.Equal("x", IdentifierHelper.GetParameterName(" final Map<K, V>[] x[] "));
     }
@@ -274,5 +275,57 @@ public class ConverterImportAndFilterTests
         Assert.False(processor.DetectCodeFiltering(App.CommentToken + " {", out maxReached));
         Assert.False(processor.DetectCodeFiltering("", out maxReached));
         Assert.Equal(2, processor.MaxToCheck);
+    }
+}
+
+// Java hasNext()/next() loops become C++ begin/end iterator loops.
+public class ConverterIteratorLoopTests
+{
+    [Fact]
+    public void WhileLoopComparesWithEndAndDereferencesTheIterator()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("it", "std::vector<std::wstring>::const_iterator", "", "= list.iterator()"));
+        var lines = new List<string> { "while (it.hasNext())", "{", "    s = it.next(); // it.next()", "    g(it, \"it.next()\");", "    // it.next()", "}", "it.next();" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        scope.Variables.Clear();
+        Assert.Equal("while (it != list.end())", line);
+        Assert.Equal("    s = *it; // it.next()", lines[2]);
+        Assert.Equal("    g(*it, \"it.next()\");", lines[3]);
+        Assert.Equal("    // it.next()", lines[4]);
+        Assert.Equal("it.next();", lines[6]);
+    }
+
+    [Fact]
+    public void ForLoopOverMapEntriesAdvancesInTheHeaderAndUsesPairMembers()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("e", "Iterator", "<Map.Entry<K, V>>", "= m.entrySet().iterator()"));
+        var lines = new List<string> { "  for (Iterator<Map.Entry<K, V>> e = m.entrySet().iterator(); e.hasNext();)", "  {", "    k = e.next().getKey();", "    v = e.getValue();", "  }" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertForCondition(ref line, lines, 0, false);
+        scope.Variables.Clear();
+        Assert.Equal("  for (Iterator<Map.Entry<K, V>> e = m.entrySet().iterator(); e != m.end(); ++e)", line);
+        Assert.Equal("    k = e=>first;", lines[2]);
+        Assert.Equal("    v = e=>second;", lines[3]);
+    }
+
+    [Fact]
+    public void LoopsOverUnknownOrNonIteratorVariablesAreLeftAlone()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("n", "TangibleCoreTempInt", "", "= 0"));
+        var lines = new List<string> { "while (n.hasNext())", "{", "    x = n.next();", "}" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        line = "while (q.hasNext())";
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        scope.Variables.Clear();
+        Assert.Equal("while (q.hasNext())", line);
+        Assert.Equal("    x = n.next();", lines[2]);
     }
 }

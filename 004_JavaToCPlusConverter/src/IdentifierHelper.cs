@@ -5,8 +5,8 @@
 internal static class IdentifierHelper
 {
     /// <summary>
-    /// The identifier (with any ".part" continuations) that starts at index, or "" when none starts
-    /// there.
+    /// The identifier (with any ".part" continuations that are not method calls) that starts at
+    /// index, or "" when none starts there: "it" for "it.hasNext()".
     /// </summary>
     public static string GetIdentifierAt(string text, int index)
     {
@@ -21,7 +21,7 @@ internal static class IdentifierHelper
             {
                 end++;
             }
-            else if (text[end] == '.' && end + 1 < text.Length && IsIdentifierStart(text[end + 1]))
+            else if (text[end] == '.' && end + 1 < text.Length && IsIdentifierStart(text[end + 1]) && !IsCallAt(text, end + 1))
             {
                 end++;
             }
@@ -74,6 +74,15 @@ internal static class IdentifierHelper
             text = text.Substring(0, arrayStart).TrimEnd();
         }
         return GetIdentifierEndingAt(text, text.Length - 1);
+    }
+
+    private static bool IsCallAt(string text, int index)
+    {
+        while (index < text.Length && CodeText.IsWordChar(text[index]))
+        {
+            index++;
+        }
+        return CodeText.NextNonSpaceChar(text, index) == '(';
     }
 
     private static bool IsIdentifierStart(char c)

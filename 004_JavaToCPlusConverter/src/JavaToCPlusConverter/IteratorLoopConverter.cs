@@ -238,13 +238,13 @@ namespace JavaToCPlusConverter
                         text = CodeText.ReplaceWord(text, iteratorName + ".next()", "*" + iteratorName, true, true);
                         text = CodeText.ReplaceWord(text, iteratorName + ".nextElement()", "*" + iteratorName, true, true);
                         bool isDictionaryIterator = false;
-                        if (variable.Type.CollectionType == CollectionKind.DictionaryType)
+                        if (variable.Type.CollectionType == CollectionTypeKind.DictionaryType)
                         {
                             isDictionaryIterator = true;
                             text = CodeText.ReplaceWord(text, iteratorName + ".getKey()", iteratorName + "=>first", true, true);
                             text = CodeText.ReplaceWord(text, iteratorName + ".getValue()", iteratorName + "=>second", true, true);
                         }
-                        else if (variable.Type.CollectionType == CollectionKind.DictionaryKeyCollectionType)
+                        else if (variable.Type.CollectionType == CollectionTypeKind.DictionaryKeyCollectionType)
                         {
                             isDictionaryIterator = true;
                             // For key and value collections, every bare use of the iterator name
@@ -252,7 +252,7 @@ namespace JavaToCPlusConverter
                             // skipped for these collections.
                             text = CodeText.ReplaceWord(text, iteratorName, iteratorName + "=>first", true, true);
                         }
-                        else if (variable.Type.CollectionType == CollectionKind.DictionaryValueCollectionType)
+                        else if (variable.Type.CollectionType == CollectionTypeKind.DictionaryValueCollectionType)
                         {
                             isDictionaryIterator = true;
                             text = CodeText.ReplaceWord(text, iteratorName, iteratorName + "=>second", true, true);
