@@ -5,6 +5,8 @@ namespace Options
     internal static class CppOptions
     {
         public static bool ConvertArraysToVectors { get { return TorbeLio.GetBool("convert_arrays_to_vectors", true); } }
+        public static bool ConvertObjectToStdAny { get { return TorbeLio.GetBool("convert_object_to_std.any", true); } }
+        public static bool PointerCharsAfterType { get { return TorbeLio.GetBool("pointer_chars_after_type", false); } }
     }
 
     internal static class JavaToCPlusOptions
@@ -24,4 +26,39 @@ namespace Options
 internal static partial class App
 {
     public const string LineCommentMarker = "//";
+
+    // The marker before a comment carried at the end of a converted line, and the start of the
+    // note lines the lambda conversion writes.
+    public const string SINGLE_LINE_EXCEPTION_CONVERSION = "//";
+    public const string LAMBDA_CONVERSION_NOTE = "//TODO TASK: Lambda";
+}
+
+// Pending (pipeline): the block converter that lambda bodies are passed back through. Until the
+// pipeline's BlockConversion lands, a body comes back as it went in.
+internal static class BlockConversion
+{
+    internal class TempConversionData
+    {
+        public bool IsLambdaBody;
+        public bool insideLambdaExpressionConversion;
+        public System.Collections.Generic.List<string> HoldLambdaToken = new System.Collections.Generic.List<string>();
+        public System.Collections.Generic.List<string> TangibleConvertedMethodTokens = new System.Collections.Generic.List<string>();
+        public System.Collections.Generic.Dictionary<string, string> BlockCommentConversions = new System.Collections.Generic.Dictionary<string, string>();
+        public System.Collections.Generic.Dictionary<string, string> LineCommentConversions = new System.Collections.Generic.Dictionary<string, string>();
+    }
+
+    public static void convertBlock(string code, bool isNested, bool forFinalOutput, TempConversionData parentPass, bool inMethodBody, bool headerEnabled, out string codeOutput, out string headerOutput, string filePath, string headerName)
+    {
+        codeOutput = code;
+        headerOutput = "";
+    }
+}
+
+// Pending (pipeline): the block converter's shared state, cleared before a lambda body is
+// converted on its own.
+internal static class ConversionState
+{
+    public static void reset()
+    {
+    }
 }

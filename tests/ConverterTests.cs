@@ -329,3 +329,61 @@ public class ConverterIteratorLoopTests
         Assert.Equal("    x = n.next();", lines[2]);
     }
 }
+
+// Java lambdas: bodies are set aside under tokens and written back below the statement as C++
+// capture-by-reference lambdas.
+public class ConverterLambdaTests
+{
+    [Fact]
+    public void InlineBodyIsTokenizedAndExpandedUnderTheStatement()
+    {
+        JavaToCPlusConverter.LambdaFunctions.Reset();
+        var data = new BlockConversion.TempConversionData();
+        string line = "  list.forEach(x ->{a(x); b(x)});";
+        int depth = 0;
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, new List<string> { line }, 0, ref depth, data);
+        Assert.Equal("  list.forEach(x ->TangibleLambdaToken1);", line);
+
+        line = line.Replace("->", " =>");
+        var result = new System.Text.StringBuilder();
+        Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        Assert.Equal("\r\n  list.forEach([&] (std::any x)\r\n  {\r\n      a(x); b(x);\r\n  });", result.ToString());
+        Assert.False(data.IsLambdaBody);
+        // The token is used up.
+        line = "f(TangibleLambdaToken1)";
+        Assert.False(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+    }
+
+    [Fact]
+    public void BodyOnFollowingLinesIsMovedOutAndTheStatementJoined()
+    {
+        JavaToCPlusConverter.LambdaFunctions.Reset();
+        var data = new BlockConversion.TempConversionData();
+        var lines = new List<string> { "run((int a, String b) ->", "{", "    use(a, b);", "}", ");", "next();" };
+        string line = lines[0];
+        int depth = 0;
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, lines, 0, ref depth, data);
+        Assert.Equal("run((int a, String b) -> TangibleLambdaToken1);", line);
+        Assert.Equal(new List<string> { "run((int a, String b) ->", "next();" }, lines);
+
+        line = line.Replace("->", "=>");
+        var result = new System.Text.StringBuilder();
+        Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        Assert.Equal("\r\nrun([&] (TangibleCoreTempInt a, std::wstring b)\r\n{\r\n    use(a, b);\r\n});", result.ToString());
+        Assert.Equal("TangibleCoreTempInt a, std::wstring b", data.HoldLambdaToken[0]);
+    }
+
+    [Fact]
+    public void SeveralBodiesOnOneLineExpandLeftToRight()
+    {
+        JavaToCPlusConverter.LambdaFunctions.Reset();
+        var data = new BlockConversion.TempConversionData();
+        string line = "f(x ->{one();}, y ->{two();});";
+        int depth = 0;
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, new List<string> { line }, 0, ref depth, data);
+        Assert.Equal("f(x ->TangibleLambdaToken1, y ->TangibleLambdaToken2);", line);
+        var result = new System.Text.StringBuilder();
+        Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        Assert.Equal("\r\nf(x ->\r\n{\r\n    one();\r\n}, y ->\r\n{\r\n    two();\r\n});", result.ToString());
+    }
+}

@@ -32,7 +32,7 @@ namespace JavaToCPlusConverter
 				bool lambdaBodyMissing = leftBraceIndex == line.TrimEnd().Length;
 				bool multiLineLambda = !lambdaBodyMissing && leftBraceIndex < line.Length && StringFunctions.charAt(line, leftBraceIndex) == '{';
 
-				if (App.STOP_CONVERSION)
+				if (App.IsCancelled)
 				{
 					return;
 				}
@@ -101,7 +101,7 @@ namespace JavaToCPlusConverter
 								// first extract the single-line exception conversion comment from the line
 								string commentString;
 								LineFunctions.extractCommentString(ref currentLine, out commentString);
-								if (App.STOP_CONVERSION)
+								if (App.IsCancelled)
 								{
 									return;
 								}
@@ -152,7 +152,7 @@ namespace JavaToCPlusConverter
 
 											string appendCommentString;
 											LineFunctions.extractCommentString(ref appendLine, out appendCommentString);
-											if (App.STOP_CONVERSION)
+											if (App.IsCancelled)
 											{
 												return;
 											}
@@ -236,7 +236,7 @@ namespace JavaToCPlusConverter
 			// token positions in the line unchanged.
 			while ((tokenIndex = StringHelper.LastIndexOf(line, LAMBDA_TOKEN_PREFIX, line.Length - 1)) > -1)
 			{
-				if (App.STOP_CONVERSION)
+				if (App.IsCancelled)
 				{
 					return false;
 				}
@@ -363,7 +363,7 @@ namespace JavaToCPlusConverter
 					// known.
 					string singleParameter = WordFunctions.GetWordToLeft(line, arrowIndex - 1);
 					int wordIndex = StringHelper.LastIndexOf(line, singleParameter, arrowIndex);
-					if (Options.Instance.prefer_convert_to_std_any)
+					if (Options.CppOptions.ConvertObjectToStdAny)
 					{
 						line = line.Substring(0, wordIndex) + "[&] (std::any " + singleParameter + ")";
 					}
@@ -480,10 +480,10 @@ namespace JavaToCPlusConverter
 												// this block will modify the lambda return if necessary
 												if (firstParamTypeSameAsDelegateReturnType && tempLambdaLines != null && StringFunctions.StartsWith(tempLambdaLines[0], 0, '{', true))
 												{
-													int returnIndex = LineFunctions.FindFirstCodeLine(tempLambdaLines, 1);
+													int returnIndex = LineHelper.NextCodeLine(tempLambdaLines, 1);
 													if (returnIndex > -1)
 													{
-														int closingBraceIndex = LineFunctions.FindFirstCodeLine(tempLambdaLines, returnIndex + 1);
+														int closingBraceIndex = LineHelper.NextCodeLine(tempLambdaLines, returnIndex + 1);
 														if (closingBraceIndex > -1)
 														{
 															if (StringFunctions.StartsWith(tempLambdaLines[closingBraceIndex], 0, '}', true) && !StringFunctions.StartsWith(tempLambdaLines[returnIndex], 0, "return", true, true, true))
