@@ -58,6 +58,7 @@ public class ConverterTextRuleTests
     {
         Assert.Equal("java.util.List", IdentifierHelper.GetIdentifierAt("java.util.List<String> x", 0));
         Assert.Equal("", IdentifierHelper.GetIdentifierAt("1x", 0));
+        Assert.Equal("list.items", IdentifierHelper.GetIdentifierAt("list.items.get(0)", 0));
         Assert.Equal("it", IdentifierHelper.GetIdentifierEndingAt("this.it.hasNext()", 6));
         Assert.Equal("x", IdentifierHelper.GetParameterName(" final Map<K, V>[] x[] "));
     }
@@ -274,5 +275,115 @@ public class ConverterImportAndFilterTests
         Assert.False(processor.DetectCodeFiltering(App.CommentToken + " {", out maxReached));
         Assert.False(processor.DetectCodeFiltering("", out maxReached));
         Assert.Equal(2, processor.MaxToCheck);
+    }
+}
+
+// Java hasNext()/next() loops become C++ begin/end iterator loops.
+public class ConverterIteratorLoopTests
+{
+    [Fact]
+    public void WhileLoopComparesWithEndAndDereferencesTheIterator()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("it", "std::vector<std::wstring>::const_iterator", "", "= list.iterator()"));
+        var lines = new List<string> { "while (it.hasNext())", "{", "    s = it.next(); // it.next()", "    g(it, \"it.next()\");", "    // it.next()", "}", "it.next();" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        scope.Variables.Clear();
+        Assert.Equal("while (it != list.end())", line);
+        Assert.Equal("    s = *it; // it.next()", lines[2]);
+        Assert.Equal("    g(*it, \"it.next()\");", lines[3]);
+        Assert.Equal("    // it.next()", lines[4]);
+        Assert.Equal("it.next();", lines[6]);
+    }
+
+    [Fact]
+    public void ForLoopOverMapEntriesAdvancesInTheHeaderAndUsesPairMembers()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("e", "Iterator", "<Map.Entry<K, V>>", "= m.entrySet().iterator()"));
+        var lines = new List<string> { "  for (Iterator<Map.Entry<K, V>> e = m.entrySet().iterator(); e.hasNext();)", "  {", "    k = e.next().getKey();", "    v = e.getValue();", "  }" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertForCondition(ref line, lines, 0, false);
+        scope.Variables.Clear();
+        Assert.Equal("  for (Iterator<Map.Entry<K, V>> e = m.entrySet().iterator(); e != m.end(); ++e)", line);
+        Assert.Equal("    k = e=>first;", lines[2]);
+        Assert.Equal("    v = e=>second;", lines[3]);
+    }
+
+    [Fact]
+    public void LoopsOverUnknownOrNonIteratorVariablesAreLeftAlone()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("n", "TangibleCoreTempInt", "", "= 0"));
+        var lines = new List<string> { "while (n.hasNext())", "{", "    x = n.next();", "}" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        line = "while (q.hasNext())";
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        scope.Variables.Clear();
+        Assert.Equal("while (q.hasNext())", line);
+        Assert.Equal("    x = n.next();", lines[2]);
+    }
+}
+
+// Java lambdas: bodies are set aside under tokens and written back below the statement as C++
+// capture-by-reference lambdas.
+public class ConverterLambdaTests
+{
+    [Fact]
+    public void InlineBodyIsTokenizedAndExpandedUnderTheStatement()
+    {
+        JavaToCPlusConverter.LambdaFunctions.Reset();
+        var data = new BlockConversion.TempConversionData();
+        string line = "  list.forEach(x ->{a(x); b(x)});";
+        int depth = 0;
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, new List<string> { line }, 0, ref depth, data);
+        Assert.Equal("  list.forEach(x ->TangibleLambdaToken1);", line);
+
+        line = line.Replace("->", " =>");
+        var result = new System.Text.StringBuilder();
+        Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        Assert.Equal("\r\n  list.forEach([&] (std::any x)\r\n  {\r\n      a(x); b(x);\r\n  });", result.ToString());
+        Assert.False(data.IsLambdaBody);
+        // The token is used up.
+        line = "f(TangibleLambdaToken1)";
+        Assert.False(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+    }
+
+    [Fact]
+    public void BodyOnFollowingLinesIsMovedOutAndTheStatementJoined()
+    {
+        JavaToCPlusConverter.LambdaFunctions.Reset();
+        var data = new BlockConversion.TempConversionData();
+        var lines = new List<string> { "run((int a, String b) ->", "{", "    use(a, b);", "}", ");", "next();" };
+        string line = lines[0];
+        int depth = 0;
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, lines, 0, ref depth, data);
+        Assert.Equal("run((int a, String b) -> TangibleLambdaToken1);", line);
+        Assert.Equal(new List<string> { "run((int a, String b) ->", "next();" }, lines);
+
+        line = line.Replace("->", "=>");
+        var result = new System.Text.StringBuilder();
+        Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        Assert.Equal("\r\nrun([&] (TangibleCoreTempInt a, std::wstring b)\r\n{\r\n    use(a, b);\r\n});", result.ToString());
+        Assert.Equal("TangibleCoreTempInt a, std::wstring b", data.HoldLambdaToken[0]);
+    }
+
+    [Fact]
+    public void SeveralBodiesOnOneLineExpandLeftToRight()
+    {
+        JavaToCPlusConverter.LambdaFunctions.Reset();
+        var data = new BlockConversion.TempConversionData();
+        string line = "f(x ->{one();}, y ->{two();});";
+        int depth = 0;
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, new List<string> { line }, 0, ref depth, data);
+        Assert.Equal("f(x ->TangibleLambdaToken1, y ->TangibleLambdaToken2);", line);
+        var result = new System.Text.StringBuilder();
+        Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        Assert.Equal("\r\nf(x ->\r\n{\r\n    one();\r\n}, y ->\r\n{\r\n    two();\r\n});", result.ToString());
     }
 }
