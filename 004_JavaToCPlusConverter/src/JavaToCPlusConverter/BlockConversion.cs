@@ -3,825 +3,833 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using JavaToCPlusConverter;
 using JavaToCPlusConverter.JavaLanguageObjectModel;
 
-namespace JavaToCPlusConverter
+/// <summary>
+/// Converts a block of Java statements (a method body, a snippet or a lambda body) line by
+/// line to C++ statements.
+/// </summary>
+internal static class BlockConversion
 {
     /// <summary>
-    /// Converts a block of Java statements (a method body, a snippet or a lambda body) line by
-    /// line to C++ statements.
+    /// State shared by a block conversion and the nested conversions it starts (lambda
+    /// bodies).
     /// </summary>
-    internal static class BlockConversion
+    internal class TempConversionData
     {
+        public bool IsLambdaBody;
+        public bool insideLambdaExpressionConversion;
+        public readonly List<string> HoldLambdaToken = new List<string>();
+        public readonly List<string> TangibleConvertedMethodTokens = new List<string>();
+        public readonly Dictionary<string, string> BlockCommentConversions = new Dictionary<string, string>();
+        public readonly Dictionary<string, string> LineCommentConversions = new Dictionary<string, string>();
+
         /// <summary>
-        /// State shared by a block conversion and the nested conversions it starts (lambda
-        /// bodies).
+        /// Java types of the fields, parameters and locals in scope, by name.
         /// </summary>
-        internal class TempConversionData
+        public readonly Dictionary<string, string> VariableTypes = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The type whose member is being converted (null for snippet code).
+        /// </summary>
+        public JavaTypeDeclaration CurrentType;
+    }
+
+    private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$]*)\s*\)\s*(?=[\w$(""'])");
+    private static readonly HashSet<string> primitiveCasts = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
+    private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*)\s*\.\s*([A-Za-z_$][\w$]*)");
+
+    private static readonly Dictionary<string, string> staticCalls = new Dictionary<string, string>
+    {
+        { "Math.abs", "std::abs" }, { "Math.max", "std::max" }, { "Math.min", "std::min" }, { "Math.sqrt", "std::sqrt" },
+        { "Math.pow", "std::pow" }, { "Math.floor", "std::floor" }, { "Math.ceil", "std::ceil" }, { "Math.round", "std::llround" },
+        { "Math.sin", "std::sin" }, { "Math.cos", "std::cos" }, { "Math.tan", "std::tan" }, { "Math.log", "std::log" }, { "Math.exp", "std::exp" },
+        { "Integer.parseInt", "std::stoi" }, { "Long.parseLong", "std::stoll" }, { "Double.parseDouble", "std::stod" }, { "Float.parseFloat", "std::stof" },
+        { "Math.PI", "M_PI" }, { "Integer.MAX_VALUE", "std::numeric_limits<int>::max()" }, { "Integer.MIN_VALUE", "std::numeric_limits<int>::min()" },
+        { "Long.MAX_VALUE", "std::numeric_limits<long long>::max()" }, { "Long.MIN_VALUE", "std::numeric_limits<long long>::min()" },
+        { "Double.MAX_VALUE", "std::numeric_limits<double>::max()" }
+    };
+
+    /// <summary>
+    /// Code without its leading and trailing blank lines and the indentation all its lines
+    /// share, indented by tabs: one per indentation step of the code.
+    /// </summary>
+    public static string LayOut(string code)
+    {
+        List<string> lines = code.Replace("\r\n", "\n").Split('\n').Select(l => l.TrimEnd()).ToList();
+        while (lines.Count > 0 && lines[0].Length == 0)
         {
-            public bool IsLambdaBody;
-            public bool insideLambdaExpressionConversion;
-            public readonly List<string> HoldLambdaToken = new List<string>();
-            public readonly List<string> TangibleConvertedMethodTokens = new List<string>();
-            public readonly Dictionary<string, string> BlockCommentConversions = new Dictionary<string, string>();
-            public readonly Dictionary<string, string> LineCommentConversions = new Dictionary<string, string>();
-
-            /// <summary>
-            /// Java types of the fields, parameters and locals in scope, by name.
-            /// </summary>
-            public readonly Dictionary<string, string> VariableTypes = new Dictionary<string, string>();
-
-            /// <summary>
-            /// The type whose member is being converted (null for snippet code).
-            /// </summary>
-            public JavaTypeDeclaration CurrentType;
+            lines.RemoveAt(0);
         }
-
-        private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$]*)\s*\)\s*(?=[\w$(""'])");
-        private static readonly HashSet<string> primitiveCasts = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
-        private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*)\s*\.\s*([A-Za-z_$][\w$]*)");
-
-        private static readonly Dictionary<string, string> staticCalls = new Dictionary<string, string>
+        while (lines.Count > 0 && lines[lines.Count - 1].Length == 0)
         {
-            { "Math.abs", "std::abs" }, { "Math.max", "std::max" }, { "Math.min", "std::min" }, { "Math.sqrt", "std::sqrt" },
-            { "Math.pow", "std::pow" }, { "Math.floor", "std::floor" }, { "Math.ceil", "std::ceil" }, { "Math.round", "std::llround" },
-            { "Math.sin", "std::sin" }, { "Math.cos", "std::cos" }, { "Math.tan", "std::tan" }, { "Math.log", "std::log" }, { "Math.exp", "std::exp" },
-            { "Integer.parseInt", "std::stoi" }, { "Long.parseLong", "std::stoll" }, { "Double.parseDouble", "std::stod" }, { "Float.parseFloat", "std::stof" },
-            { "Math.PI", "M_PI" }, { "Integer.MAX_VALUE", "std::numeric_limits<int>::max()" }, { "Integer.MIN_VALUE", "std::numeric_limits<int>::min()" },
-            { "Long.MAX_VALUE", "std::numeric_limits<long long>::max()" }, { "Long.MIN_VALUE", "std::numeric_limits<long long>::min()" },
-            { "Double.MAX_VALUE", "std::numeric_limits<double>::max()" }
-        };
-
-        /// <summary>
-        /// Converts code (Java statements, literals and comments as tokens) to C++. With isNested
-        /// and a parentData the conversion shares the parent's state (variables in scope, lambda
-        /// tokens); otherwise it starts with new state. Lines keep their relative indentation;
-        /// the common indentation is removed. headerCode is always empty: a block declares nothing
-        /// for the header.
-        /// </summary>
-        public static void convertBlock(string code, bool isNested, bool forFinalOutput, TempConversionData parentData, bool inMethodBody, bool separateHeaderAndImplementationFiles, out string convertedCode, out string headerCode, string additionalHeaderSourceCode, string additionalImplementationSourceCode)
+            lines.RemoveAt(lines.Count - 1);
+        }
+        int commonIndent = lines.Where(l => l.Length > 0).Select(l => l.Length - l.TrimStart().Length).DefaultIfEmpty(0).Min();
+        int indentStep = lines.Where(l => l.Length > commonIndent && l[commonIndent] == ' ').Select(l => l.Length - commonIndent - l.Substring(commonIndent).TrimStart(' ').Length).DefaultIfEmpty(0).Min();
+        for (int i = 0; i < lines.Count; i++)
         {
-            headerCode = "";
-            TempConversionData data = isNested && parentData != null ? parentData : new TempConversionData();
+            string line = lines[i].Length >= commonIndent ? lines[i].Substring(commonIndent) : lines[i].TrimStart();
+            string indent = line.Substring(0, line.Length - line.TrimStart().Length);
+            lines[i] = (indentStep > 0 ? indent.Replace(new string(' ', indentStep), "\t") : indent) + line.TrimStart();
+        }
+        return string.Join("\r\n", lines);
+    }
 
-            var localClasses = new Dictionary<string, string>();
-            code = ConvertAnonymousClasses(code.Replace("\r\n", "\n"), localClasses);
-            List<string> lines = code.Split('\n').Select(l => l.TrimEnd()).ToList();
-            while (lines.Count > 0 && lines[0].Length == 0)
+    /// <summary>
+    /// Converts code (Java statements, literals and comments as tokens) to C++. With isNested
+    /// and a parentData the conversion shares the parent's state (variables in scope, lambda
+    /// tokens); otherwise it starts with new state. Lines keep their indentation. headerCode is
+    /// always empty: a block declares nothing for the header.
+    /// </summary>
+    public static void convertBlock(string code, bool isNested, bool forFinalOutput, TempConversionData parentData, bool inMethodBody, bool separateHeaderAndImplementationFiles, out string convertedCode, out string headerCode, string additionalHeaderSourceCode, string additionalImplementationSourceCode)
+    {
+        headerCode = "";
+        TempConversionData data = isNested && parentData != null ? parentData : new TempConversionData();
+
+        var localClasses = new Dictionary<string, string>();
+        code = ConvertAnonymousClasses(code.Replace("\r\n", "\n"), localClasses);
+        List<string> lines = code.Split('\n').Select(l => l.TrimEnd()).ToList();
+        string enumSwitchType = null;
+
+        var result = new StringBuilder();
+        string pendingLock = null;
+        for (int i = 0; i < lines.Count; i++)
+        {
+            if (App.IsCancelled)
             {
-                lines.RemoveAt(0);
+                break;
             }
-            while (lines.Count > 0 && lines[lines.Count - 1].Length == 0)
+            string line = lines[i];
+            string indent = line.Substring(0, line.Length - line.TrimStart().Length);
+            string text = line.Trim();
+
+            // the case labels of a switch on an enum are qualified by the enum type
+            Match switchMatch = Regex.Match(text, @"^switch\s*\(\s*(?:this\s*\.\s*)?([\w$]+)\s*\)");
+            string switchType;
+            JavaTypeDeclaration enumType;
+            if (switchMatch.Success)
             {
-                lines.RemoveAt(lines.Count - 1);
+                enumSwitchType = data.VariableTypes.TryGetValue(switchMatch.Groups[1].Value, out switchType) && JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(switchType), out enumType)
+                    && enumType.Kind == TypeKind.EnumType ? CSharpConvert.ConvertTypeName(switchType) : null;
             }
-            int commonIndent = lines.Where(l => l.Length > 0).Select(l => l.Length - l.TrimStart().Length).DefaultIfEmpty(0).Min();
-            // indentation by spaces becomes tabs, one per indentation step of the code
-            int indentStep = lines.Where(l => l.Length > commonIndent && l[commonIndent] == ' ').Select(l => l.Length - commonIndent - l.Substring(commonIndent).TrimStart(' ').Length).DefaultIfEmpty(0).Min();
-            string enumSwitchType = null;
-
-            var result = new StringBuilder();
-            string pendingLock = null;
-            for (int i = 0; i < lines.Count; i++)
+            else if (enumSwitchType != null)
             {
-                if (App.IsCancelled)
-                {
-                    break;
-                }
-                string line = lines[i].Length >= commonIndent ? lines[i].Substring(commonIndent) : lines[i].TrimStart();
-                string indent = line.Substring(0, line.Length - line.TrimStart().Length);
-                if (indentStep > 0)
-                {
-                    indent = indent.Replace(new string(' ', indentStep), "\t");
-                }
-                string text = line.Trim();
+                text = Regex.Replace(text, @"^case\s+([\w$]+)\s*:", "case " + enumSwitchType + "::$1:");
+            }
 
-                // the case labels of a switch on an enum are qualified by the enum type
-                Match switchMatch = Regex.Match(text, @"^switch\s*\(\s*(?:this\s*\.\s*)?([\w$]+)\s*\)");
-                string switchType;
-                JavaTypeDeclaration enumType;
-                if (switchMatch.Success)
+            string localClass;
+            if (localClasses.TryGetValue(text, out localClass))
+            {
+                foreach (string classLine in localClass.Split(new[] { "\r\n" }, StringSplitOptions.None))
                 {
-                    enumSwitchType = data.VariableTypes.TryGetValue(switchMatch.Groups[1].Value, out switchType) && JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(switchType), out enumType)
-                        && enumType.Kind == TypeKind.EnumType ? CSharpConvert.ConvertTypeName(switchType) : null;
+                    result.Append((classLine.Length > 0 ? indent + classLine : "") + "\r\n");
                 }
-                else if (enumSwitchType != null)
-                {
-                    text = Regex.Replace(text, @"^case\s+([\w$]+)\s*:", "case " + enumSwitchType + "::$1:");
-                }
+                continue;
+            }
 
-                string localClass;
-                if (localClasses.TryGetValue(text, out localClass))
+            if (pendingLock != null && text.StartsWith("{", StringComparison.Ordinal))
+            {
+                // the lock is held for the block that followed "synchronized (...)"
+                result.Append(indent + "{\r\n" + indent + "\t" + pendingLock + "\r\n");
+                pendingLock = null;
+                text = text.Substring(1).Trim();
+                if (text.Length == 0)
                 {
-                    foreach (string classLine in localClass.Split(new[] { "\r\n" }, StringSplitOptions.None))
-                    {
-                        result.Append((classLine.Length > 0 ? indent + classLine : "") + "\r\n");
-                    }
                     continue;
                 }
+            }
 
-                if (pendingLock != null && text.StartsWith("{", StringComparison.Ordinal))
+            Match syncMatch = Regex.Match(text, @"^synchronized\s*\((.*)\)\s*(\{?)$");
+            if (syncMatch.Success)
+            {
+                string lockObject = ConvertExpression(syncMatch.Groups[1].Value.Trim(), data, false);
+                pendingLock = "std::scoped_lock<std::mutex> lock(" + lockObject + ");";
+                if (lockObject == "this")
                 {
-                    // the lock is held for the block that followed "synchronized (...)"
+                    result.Append(indent + CSharpConvert.ToDoComment + "A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");
+                }
+                if (syncMatch.Groups[2].Value.Length > 0)
+                {
                     result.Append(indent + "{\r\n" + indent + "\t" + pendingLock + "\r\n");
                     pendingLock = null;
-                    text = text.Substring(1).Trim();
-                    if (text.Length == 0)
-                    {
-                        continue;
-                    }
                 }
+                continue;
+            }
 
-                Match syncMatch = Regex.Match(text, @"^synchronized\s*\((.*)\)\s*(\{?)$");
-                if (syncMatch.Success)
+            if (Regex.IsMatch(text, @"^try\s*\("))
+            {
+                result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");
+            }
+
+            if (Regex.IsMatch(text, @"^finally\b"))
+            {
+                result.Append(indent + CSharpConvert.ToDoComment + "There is no C++ equivalent to the exception 'finally' clause:\r\n");
+                text = text.Substring("finally".Length).Trim();
+                if (text.Length == 0)
                 {
-                    string lockObject = ConvertExpression(syncMatch.Groups[1].Value.Trim(), data, false);
-                    pendingLock = "std::scoped_lock<std::mutex> lock(" + lockObject + ");";
-                    if (lockObject == "this")
-                    {
-                        result.Append(indent + CSharpConvert.ToDoComment + "A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");
-                    }
-                    if (syncMatch.Groups[2].Value.Length > 0)
-                    {
-                        result.Append(indent + "{\r\n" + indent + "\t" + pendingLock + "\r\n");
-                        pendingLock = null;
-                    }
                     continue;
                 }
-
-                if (Regex.IsMatch(text, @"^try\s*\("))
-                {
-                    result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");
-                }
-
-                if (Regex.IsMatch(text, @"^finally\b"))
-                {
-                    result.Append(indent + CSharpConvert.ToDoComment + "There is no C++ equivalent to the exception 'finally' clause:\r\n");
-                    text = text.Substring("finally".Length).Trim();
-                    if (text.Length == 0)
-                    {
-                        continue;
-                    }
-                }
-
-                result.Append(indent + ConvertStatement(text, data) + "\r\n");
             }
-            convertedCode = result.ToString().TrimEnd();
+
+            result.Append(indent + ConvertStatement(text, data) + "\r\n");
         }
+        convertedCode = result.ToString().TrimEnd();
+    }
 
-        /// <summary>
-        /// An anonymous class implementing a functional interface becomes a lambda; any other
-        /// becomes a local class, written (as C++) in localClasses under a token line inserted
-        /// before the line that creates it.
-        /// </summary>
-        private static string ConvertAnonymousClasses(string code, Dictionary<string, string> localClasses)
+    /// <summary>
+    /// An anonymous class implementing a functional interface becomes a lambda; any other
+    /// becomes a local class, written (as C++) in localClasses under a token line inserted
+    /// before the line that creates it.
+    /// </summary>
+    private static string ConvertAnonymousClasses(string code, Dictionary<string, string> localClasses)
+    {
+        var regex = new Regex(@"\bnew\s+([\w.]+(?:\s*<[^;(){}]*>)?)\s*\(([^()]*)\)\s*\{");
+        Match match;
+        int start = 0;
+        while ((match = regex.Match(code, start)).Success)
         {
-            var regex = new Regex(@"\bnew\s+([\w.]+(?:\s*<[^;(){}]*>)?)\s*\(([^()]*)\)\s*\{");
-            Match match;
-            int start = 0;
-            while ((match = regex.Match(code, start)).Success)
+            int open = match.Index + match.Length - 1;
+            int close = JavaCodeParser.FindMatchingBracket(code, open);
+            if (close < 0)
             {
-                int open = match.Index + match.Length - 1;
-                int close = JavaCodeParser.FindMatchingBracket(code, open);
-                if (close < 0)
-                {
-                    break;
-                }
-                string baseType = match.Groups[1].Value;
-                string baseName = CSharpConvert.BaseName(baseType);
-                JavaTypeDeclaration type = JavaCodeParser.ParseClassBody(baseName + "AnonymousInnerClass" + (localClasses.Count + 1).ToString(), code.Substring(open + 1, close - open - 1));
-                List<JavaMember> methods = type.Members.Where(m => m.Kind == DeclarationLineType.MethodHeader && !m.IsConstructor && !m.IsInitializerBlock).ToList();
-                int lineStart = code.LastIndexOf('\n', match.Index) + 1;
-                string indent = code.Substring(lineStart, code.Length - lineStart).Substring(0, code.Substring(lineStart).Length - code.Substring(lineStart).TrimStart().Length);
-                string replacement;
-                if (CSharpConvert.ConvertTypeName(baseType).StartsWith("std::function<", StringComparison.Ordinal) && methods.Count == 1 && type.Members.Count == 1)
-                {
-                    // the one method's parameters and body make the lambda
-                    string parameters = string.Join(", ", methods[0].Parameters.Select(p => p.Type + " " + p.Name));
-                    List<string> bodyLines = methods[0].Body.Split('\n').Select(l => l.TrimEnd()).Where(l => l.Trim().Length > 0).ToList();
-                    int bodyIndent = bodyLines.Select(l => l.Length - l.TrimStart().Length).DefaultIfEmpty(0).Min();
-                    replacement = "(" + parameters + ") -> {\n" + string.Concat(bodyLines.Select(l => indent + "\t" + l.Substring(bodyIndent) + "\n")) + indent + "}";
-                    code = code.Substring(0, match.Index) + replacement + code.Substring(close + 1);
-                    start = match.Index + 1;
-                }
-                else
-                {
-                    JavaTypeDeclaration baseDeclaration;
-                    if (JavaCodeModel.Current.TypesByName.TryGetValue(baseName, out baseDeclaration) && baseDeclaration.Kind == TypeKind.InterfaceType)
-                    {
-                        type.Interfaces.Add(baseType);
-                    }
-                    else
-                    {
-                        type.BaseClass = baseType;
-                    }
-                    string token = "TangibleLocalClass" + (localClasses.Count + 1).ToString();
-                    localClasses[token] = CSharpConvert.ConvertLocalClass(type);
-                    replacement = "new " + type.Name + "(" + match.Groups[2].Value + ")";
-                    code = code.Substring(0, lineStart) + indent + token + "\n" + code.Substring(lineStart, match.Index - lineStart) + replacement + code.Substring(close + 1);
-                    start = lineStart + indent.Length + token.Length + 1 + (match.Index - lineStart) + replacement.Length;
-                }
+                break;
             }
-            return code;
-        }
-
-        /// <summary>
-        /// Converts one line of a statement block.
-        /// </summary>
-        private static string ConvertStatement(string text, TempConversionData data)
-        {
-            Match catchMatch = Regex.Match(text, @"^(\}?\s*)catch\s*\((.*)\)(.*)$");
-            if (catchMatch.Success)
+            string baseType = match.Groups[1].Value;
+            string baseName = CSharpConvert.BaseName(baseType);
+            JavaTypeDeclaration type = JavaCodeParser.ParseClassBody(baseName + "AnonymousInnerClass" + (localClasses.Count + 1).ToString(), code.Substring(open + 1, close - open - 1));
+            List<JavaMember> methods = type.Members.Where(m => m.Kind == DeclarationLineType.MethodHeader && !m.IsConstructor && !m.IsInitializerBlock).ToList();
+            int lineStart = code.LastIndexOf('\n', match.Index) + 1;
+            string indent = code.Substring(lineStart, code.Length - lineStart).Substring(0, code.Substring(lineStart).Length - code.Substring(lineStart).TrimStart().Length);
+            string replacement;
+            if (CSharpConvert.ConvertTypeName(baseType).StartsWith("std::function<", StringComparison.Ordinal) && methods.Count == 1 && type.Members.Count == 1)
             {
-                string parameter = catchMatch.Groups[2].Value.Trim();
-                if (parameter.StartsWith("final ", StringComparison.Ordinal))
-                {
-                    parameter = parameter.Substring(6).Trim();
-                }
-                int nameIndex = parameter.LastIndexOf(' ');
-                string types = nameIndex > 0 ? parameter.Substring(0, nameIndex).Trim() : parameter;
-                string name = nameIndex > 0 ? parameter.Substring(nameIndex + 1) : "";
-                string note = "";
-                if (types.Contains("|"))
-                {
-                    note = " " + CSharpConvert.ToDoComment + "C++ has no multi-catch: " + types;
-                    types = "std::exception";
-                }
-                else
-                {
-                    types = CSharpConvert.ConvertTypeName(types);
-                }
-                data.VariableTypes[name] = "Exception";
-                return catchMatch.Groups[1].Value + "catch (const " + types + " &" + name + ")" + catchMatch.Groups[3].Value + note;
-            }
-
-            Match forEachMatch = Regex.Match(text, @"^for\s*\(\s*(?:final\s+)?([^;:]+?)\s+([A-Za-z_$][\w$]*)\s*:(?!:)(.*)\)(.*)$");
-            if (forEachMatch.Success)
-            {
-                string javaType = forEachMatch.Groups[1].Value.Trim();
-                string name = forEachMatch.Groups[2].Value;
-                data.VariableTypes[name] = javaType;
-                string cppType = javaType == "var" ? "auto" : CSharpConvert.ConvertDeclarationType(javaType);
-                return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(forEachMatch.Groups[3].Value.Trim(), data, false) + ")" + ConvertExpression(forEachMatch.Groups[4].Value, data, false);
-            }
-
-            Match forMatch = Regex.Match(text, @"^for\s*\((.*)$");
-            if (forMatch.Success)
-            {
-                return "for (" + ConvertDeclaration(forMatch.Groups[1].Value, data);
-            }
-
-            string declaration = ConvertDeclaration(text, data);
-            if (declaration != null)
-            {
-                return declaration;
-            }
-            return ConvertExpression(text, data, false);
-        }
-
-        /// <summary>
-        /// Converts a local variable declaration at the start of text, or returns null if text
-        /// does not start with one.
-        /// </summary>
-        private static string ConvertDeclaration(string text, TempConversionData data)
-        {
-            int pos = 0;
-            bool isFinal = false;
-            while (JavaCodeParser.WordAt(text, JavaCodeParser.SkipWhitespace(text, pos)) == "final")
-            {
-                isFinal = true;
-                pos = JavaCodeParser.SkipWhitespace(text, pos) + 5;
-            }
-            string firstWord = JavaCodeParser.WordAt(text, JavaCodeParser.SkipWhitespace(text, pos));
-            if (JavaCodeParser.StatementKeywords.Contains(firstWord) || firstWord == "instanceof" || firstWord.StartsWith(JavaCodeParser.COMMENT_TOKEN_PREFIX, StringComparison.Ordinal))
-            {
-                return null;
-            }
-            string javaType = JavaCodeParser.ReadType(text, ref pos);
-            int nameStart = JavaCodeParser.SkipWhitespace(text, pos);
-            string name = JavaCodeParser.WordAt(text, nameStart);
-            int after = JavaCodeParser.SkipWhitespace(text, nameStart + name.Length);
-            if (javaType.Length == 0 || name.Length == 0 || nameStart == pos || name == "instanceof" || (after < text.Length && "=;,:[)".IndexOf(text[after]) < 0))
-            {
-                return null;
-            }
-
-            string rest = text.Substring(nameStart);
-            // the names declared, to know their types further on
-            foreach (string declarator in JavaCodeParser.SplitTopLevel(rest.TrimEnd(';'), ','))
-            {
-                data.VariableTypes[JavaCodeParser.WordAt(declarator.Trim(), 0)] = javaType;
-            }
-
-            string cppType;
-            if (javaType == "var")
-            {
-                cppType = "auto";
-            }
-            else if (CSharpConvert.BaseName(javaType) == "Object" && Regex.IsMatch(rest, @"^\w+\s*=\s*new\s+(java\.lang\.)?Object\s*\(\s*\)"))
-            {
-                // an Object created only to be locked on
-                cppType = "std::mutex";
-                rest = name + rest.Substring(rest.IndexOf(')') + 1);
+                // the one method's parameters and body make the lambda
+                string parameters = string.Join(", ", methods[0].Parameters.Select(p => p.Type + " " + p.Name));
+                List<string> bodyLines = methods[0].Body.Split('\n').Select(l => l.TrimEnd()).Where(l => l.Trim().Length > 0).ToList();
+                int bodyIndent = bodyLines.Select(l => l.Length - l.TrimStart().Length).DefaultIfEmpty(0).Min();
+                replacement = "(" + parameters + ") -> {\n" + string.Concat(bodyLines.Select(l => indent + "\t" + l.Substring(bodyIndent) + "\n")) + indent + "}";
+                code = code.Substring(0, match.Index) + replacement + code.Substring(close + 1);
+                start = match.Index + 1;
             }
             else
             {
-                cppType = CSharpConvert.ConvertDeclarationType(javaType);
-                if (!CSharpConvert.IsReferenceType(javaType))
+                JavaTypeDeclaration baseDeclaration;
+                if (JavaCodeModel.Current.TypesByName.TryGetValue(baseName, out baseDeclaration) && baseDeclaration.Kind == TypeKind.InterfaceType)
                 {
-                    // a value type needs no "new" for its default construction
-                    Match newMatch = Regex.Match(rest, @"^(\w+)\s*=\s*new\s+[\w.]+\s*(<[^;]*>)?\s*\(\s*\)\s*;");
-                    if (newMatch.Success)
-                    {
-                        rest = newMatch.Groups[1].Value + ";" + rest.Substring(newMatch.Length);
-                    }
+                    type.Interfaces.Add(baseType);
+                }
+                else
+                {
+                    type.BaseClass = baseType;
+                }
+                string token = "TangibleLocalClass" + (localClasses.Count + 1).ToString();
+                localClasses[token] = CSharpConvert.ConvertLocalClass(type);
+                replacement = "new " + type.Name + "(" + match.Groups[2].Value + ")";
+                code = code.Substring(0, lineStart) + indent + token + "\n" + code.Substring(lineStart, match.Index - lineStart) + replacement + code.Substring(close + 1);
+                start = lineStart + indent.Length + token.Length + 1 + (match.Index - lineStart) + replacement.Length;
+            }
+        }
+        return code;
+    }
+
+    /// <summary>
+    /// Converts one line of a statement block.
+    /// </summary>
+    private static string ConvertStatement(string text, TempConversionData data)
+    {
+        Match catchMatch = Regex.Match(text, @"^(\}?\s*)catch\s*\((.*)\)(.*)$");
+        if (catchMatch.Success)
+        {
+            string parameter = catchMatch.Groups[2].Value.Trim();
+            if (parameter.StartsWith("final ", StringComparison.Ordinal))
+            {
+                parameter = parameter.Substring(6).Trim();
+            }
+            int nameIndex = parameter.LastIndexOf(' ');
+            string types = nameIndex > 0 ? parameter.Substring(0, nameIndex).Trim() : parameter;
+            string name = nameIndex > 0 ? parameter.Substring(nameIndex + 1) : "";
+            string note = "";
+            if (types.Contains("|"))
+            {
+                note = " " + CSharpConvert.ToDoComment + "C++ has no multi-catch: " + types;
+                types = "std::exception";
+            }
+            else
+            {
+                types = CSharpConvert.ConvertTypeName(types);
+            }
+            data.VariableTypes[name] = "Exception";
+            return catchMatch.Groups[1].Value + "catch (const " + types + " &" + name + ")" + catchMatch.Groups[3].Value + note;
+        }
+
+        Match forEachMatch = Regex.Match(text, @"^for\s*\(\s*(?:final\s+)?([^;:]+?)\s+([A-Za-z_$][\w$]*)\s*:(?!:)(.*)\)(.*)$");
+        if (forEachMatch.Success)
+        {
+            string javaType = forEachMatch.Groups[1].Value.Trim();
+            string name = forEachMatch.Groups[2].Value;
+            data.VariableTypes[name] = javaType;
+            string cppType = javaType == "var" ? "auto" : CSharpConvert.ConvertDeclarationType(javaType);
+            return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(forEachMatch.Groups[3].Value.Trim(), data, false) + ")" + ConvertExpression(forEachMatch.Groups[4].Value, data, false);
+        }
+
+        Match forMatch = Regex.Match(text, @"^for\s*\((.*)$");
+        if (forMatch.Success)
+        {
+            return "for (" + ConvertDeclaration(forMatch.Groups[1].Value, data);
+        }
+
+        string declaration = ConvertDeclaration(text, data);
+        if (declaration != null)
+        {
+            return declaration;
+        }
+        return ConvertExpression(text, data, false);
+    }
+
+    /// <summary>
+    /// Converts a local variable declaration at the start of text, or returns null if text
+    /// does not start with one.
+    /// </summary>
+    private static string ConvertDeclaration(string text, TempConversionData data)
+    {
+        int pos = 0;
+        bool isFinal = false;
+        while (JavaCodeParser.WordAt(text, JavaCodeParser.SkipWhitespace(text, pos)) == "final")
+        {
+            isFinal = true;
+            pos = JavaCodeParser.SkipWhitespace(text, pos) + 5;
+        }
+        string firstWord = JavaCodeParser.WordAt(text, JavaCodeParser.SkipWhitespace(text, pos));
+        if (JavaCodeParser.StatementKeywords.Contains(firstWord) || firstWord == "instanceof" || firstWord.StartsWith(JavaCodeParser.COMMENT_TOKEN_PREFIX, StringComparison.Ordinal))
+        {
+            return null;
+        }
+        string javaType = JavaCodeParser.ReadType(text, ref pos);
+        int nameStart = JavaCodeParser.SkipWhitespace(text, pos);
+        string name = JavaCodeParser.WordAt(text, nameStart);
+        int after = JavaCodeParser.SkipWhitespace(text, nameStart + name.Length);
+        if (javaType.Length == 0 || name.Length == 0 || nameStart == pos || name == "instanceof" || (after < text.Length && "=;,:[)".IndexOf(text[after]) < 0))
+        {
+            return null;
+        }
+
+        string rest = text.Substring(nameStart);
+        // the names declared, to know their types further on
+        foreach (string declarator in JavaCodeParser.SplitTopLevel(rest.TrimEnd(';'), ','))
+        {
+            data.VariableTypes[JavaCodeParser.WordAt(declarator.Trim(), 0)] = javaType;
+        }
+
+        string cppType;
+        if (javaType == "var")
+        {
+            cppType = "auto";
+        }
+        else if (CSharpConvert.BaseName(javaType) == "Object" && Regex.IsMatch(rest, @"^\w+\s*=\s*new\s+(java\.lang\.)?Object\s*\(\s*\)"))
+        {
+            // an Object created only to be locked on
+            cppType = "std::mutex";
+            rest = name + rest.Substring(rest.IndexOf(')') + 1);
+        }
+        else
+        {
+            cppType = CSharpConvert.ConvertDeclarationType(javaType);
+            if (!CSharpConvert.IsReferenceType(javaType))
+            {
+                // a value type needs no "new" for its default construction
+                Match newMatch = Regex.Match(rest, @"^(\w+)\s*=\s*new\s+[\w.]+\s*(<[^;]*>)?\s*\(\s*\)\s*;");
+                if (newMatch.Success)
+                {
+                    rest = newMatch.Groups[1].Value + ";" + rest.Substring(newMatch.Length);
                 }
             }
-            bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
-            string converted = ConvertExpression(rest, data, voidLambda);
-            string prefix = isFinal && rest.Contains("=") ? "const " : "";
-            return prefix + CSharpConvert.Declare(cppType, converted);
         }
+        bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
+        string converted = ConvertExpression(rest, data, voidLambda);
+        string prefix = isFinal && rest.Contains("=") ? "const " : "";
+        return prefix + CSharpConvert.Declare(cppType, converted);
+    }
 
-        /// <summary>
-        /// Converts the Java expressions in text (which may be a whole statement line) to C++.
-        /// voidLambda: a lambda expression body in text returns nothing.
-        /// </summary>
-        public static string ConvertExpression(string text, TempConversionData data, bool voidLambda)
+    /// <summary>
+    /// Converts the Java expressions in text (which may be a whole statement line) to C++.
+    /// voidLambda: a lambda expression body in text returns nothing.
+    /// </summary>
+    public static string ConvertExpression(string text, TempConversionData data, bool voidLambda)
+    {
+        text = ConvertLambdas(text, data, voidLambda);
+        text = ConvertArrayCreation(text);
+        text = ConvertCasts(text);
+        text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
+        text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
+        text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
+        text = Regex.Replace(text, @"\bnull\b", "nullptr");
+        text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
+        text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
+        text = ConvertStringConcatenation(text, data);
+        text = ConvertPrintCalls(text);
+        bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;
+        foreach (KeyValuePair<string, string> call in staticCalls)
         {
-            text = ConvertLambdas(text, data, voidLambda);
-            text = ConvertArrayCreation(text);
-            text = ConvertCasts(text);
-            text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
-            text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
-            text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
-            text = Regex.Replace(text, @"\bnull\b", "nullptr");
-            text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
-            text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
-            text = ConvertStringConcatenation(text, data);
-            text = ConvertPrintCalls(text);
-            bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;
-            foreach (KeyValuePair<string, string> call in staticCalls)
-            {
-                // with "import static java.lang.Math.*" the Math members are used unqualified
-                string name = mathImported && call.Key.StartsWith("Math.", StringComparison.Ordinal) ? "(Math\\.)?" + Regex.Escape(call.Key.Substring(5)) : Regex.Escape(call.Key);
-                text = Regex.Replace(text, @"(?<![\w.$>:])" + name + @"\b", call.Value);
-            }
-            text = Regex.Replace(text, @"(?<![\w.])String\.valueOf\s*\(", CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(");
-            text = ConvertMemberAccess(text, data);
-            text = Regex.Replace(text, @"\bthis\s*\.\s*", "this->");
-            text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
-            return text;
+            // with "import static java.lang.Math.*" the Math members are used unqualified
+            string name = mathImported && call.Key.StartsWith("Math.", StringComparison.Ordinal) ? "(Math\\.)?" + Regex.Escape(call.Key.Substring(5)) : Regex.Escape(call.Key);
+            text = Regex.Replace(text, @"(?<![\w.$>:])" + name + @"\b", call.Value);
         }
+        text = Regex.Replace(text, @"(?<![\w.])String\.valueOf\s*\(", CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(");
+        text = ConvertMemberAccess(text, data);
+        text = Regex.Replace(text, @"\bthis\s*\.\s*", "this->");
+        text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
+        return text;
+    }
 
-        /// <summary>
-        /// In a concatenation with a string, a number or character variable next to the string
-        /// is converted to a string: C++ would add it to the character pointer.
-        /// </summary>
-        private static string ConvertStringConcatenation(string text, TempConversionData data)
+    /// <summary>
+    /// In a concatenation with a string, a number or character variable next to the string
+    /// is converted to a string: C++ would add it to the character pointer.
+    /// </summary>
+    private static string ConvertStringConcatenation(string text, TempConversionData data)
+    {
+        var operand = new Regex(@"(?<![\w$.])([A-Za-z_$][\w$]*)(?![\w$]|\s*[.(\[])");
+        return operand.Replace(text, m =>
         {
-            var operand = new Regex(@"(?<![\w$.])([A-Za-z_$][\w$]*)(?![\w$]|\s*[.(\[])");
-            return operand.Replace(text, m =>
-            {
-                string javaType;
-                string name = m.Groups[1].Value;
-                if (!data.VariableTypes.TryGetValue(name, out javaType) || !IsNumberOrCharacter(javaType))
-                {
-                    return name;
-                }
-                Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+\s*$");
-                Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
-                if ((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data)))
-                {
-                    string baseName = CSharpConvert.BaseName(javaType);
-                    if (baseName == "char" || baseName == "Character")
-                    {
-                        return CSharpConvert.StringTypeName + "(1, " + name + ")";
-                    }
-                    return (CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(") + name + ")";
-                }
-                return name;
-            });
-        }
-
-        private static bool IsNumberOrCharacter(string javaType)
-        {
-            return new[] { "byte", "short", "int", "long", "float", "double", "char", "Byte", "Short", "Integer", "Long", "Float", "Double", "Character" }.Contains(javaType);
-        }
-
-        private static bool IsStringOperand(string operand, TempConversionData data)
-        {
-            string original;
             string javaType;
-            if (JavaCodeParser.Literals.TryGetValue(operand, out original))
+            string name = m.Groups[1].Value;
+            if (!data.VariableTypes.TryGetValue(name, out javaType) || !IsNumberOrCharacter(javaType))
             {
-                return original.StartsWith("\"", StringComparison.Ordinal);
+                return name;
             }
-            return data.VariableTypes.TryGetValue(operand, out javaType) && CSharpConvert.BaseName(javaType) == "String";
-        }
-
-        private static string ConvertNewExpression(Match match)
-        {
-            string javaType = match.Groups[1].Value + match.Groups[2].Value;
-            if (match.Groups[2].Value.Replace(" ", "") == "<>")
+            Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+\s*$");
+            Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
+            if ((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data)))
             {
-                javaType = match.Groups[1].Value;
+                string baseName = CSharpConvert.BaseName(javaType);
+                if (baseName == "char" || baseName == "Character")
+                {
+                    return CSharpConvert.StringTypeName + "(1, " + name + ")";
+                }
+                return (CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(") + name + ")";
             }
-            if (CSharpConvert.IsReferenceType(javaType))
+            return name;
+        });
+    }
+
+    private static bool IsNumberOrCharacter(string javaType)
+    {
+        return new[] { "byte", "short", "int", "long", "float", "double", "char", "Byte", "Short", "Integer", "Long", "Float", "Double", "Character" }.Contains(javaType);
+    }
+
+    private static bool IsStringOperand(string operand, TempConversionData data)
+    {
+        string original;
+        string javaType;
+        if (JavaCodeParser.Literals.TryGetValue(operand, out original))
+        {
+            return original.StartsWith("\"", StringComparison.Ordinal);
+        }
+        return data.VariableTypes.TryGetValue(operand, out javaType) && CSharpConvert.BaseName(javaType) == "String";
+    }
+
+    private static string ConvertNewExpression(Match match)
+    {
+        string javaType = match.Groups[1].Value + match.Groups[2].Value;
+        if (match.Groups[2].Value.Replace(" ", "") == "<>")
+        {
+            javaType = match.Groups[1].Value;
+        }
+        if (CSharpConvert.IsReferenceType(javaType))
+        {
+            return "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
+        }
+        return CSharpConvert.ConvertTypeName(javaType) + "(";
+    }
+
+    private static string ConvertPrintCalls(string text)
+    {
+        string stream = CSharpConvert.StringTypeName == "std::string" ? "std::cout" : "std::wcout";
+        StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
+        // with a static import of System.* (or of System.out / System.err) the stream is used unqualified
+        string system = imports.HasSystemImport ? @"(?:System\s*\.\s*)?(out|err)" : imports.HasSystemOutImport ? @"(?:System\s*\.\s*(out|err)|(out))" : imports.HasSystemErrImport ? @"(?:System\s*\.\s*(out|err)|(err))" : @"System\s*\.\s*(out|err)";
+        return ReplaceCalls(text, new Regex(@"(?<![\w.])" + system + @"\s*\.\s*(println|print)\s*\("), (m, arguments) =>
+        {
+            string streamName = m.Groups[1].Value + (m.Groups.Count > 3 ? m.Groups[2].Value : "");
+            string target = streamName == "err" ? stream.Replace("cout", "cerr") : stream;
+            string output = target + (arguments.Trim().Length > 0 ? " << " + arguments.Trim() : "");
+            return m.Groups[m.Groups.Count - 1].Value == "println" ? output + " << std::endl" : output;
+        });
+    }
+
+    /// <summary>
+    /// Replaces each call matched by regex (which must end at the opening parenthesis) with
+    /// the text returned for the match and its argument text.
+    /// </summary>
+    private static string ReplaceCalls(string text, Regex regex, Func<Match, string, string> replacement)
+    {
+        int start = 0;
+        Match match;
+        while ((match = regex.Match(text, start)).Success)
+        {
+            int open = match.Index + match.Length - 1;
+            int close = JavaCodeParser.FindMatchingBracket(text, open);
+            if (close < 0)
             {
-                return "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
+                break;
             }
-            return CSharpConvert.ConvertTypeName(javaType) + "(";
+            string converted = replacement(match, text.Substring(open + 1, close - open - 1));
+            text = text.Substring(0, match.Index) + converted + text.Substring(close + 1);
+            start = match.Index + converted.Length;
         }
+        return text;
+    }
 
-        private static string ConvertPrintCalls(string text)
+    /// <summary>
+    /// Converts primitive casts "(int)x" to "static_cast&lt;int&gt;(x)".
+    /// </summary>
+    private static string ConvertCasts(string text)
+    {
+        Match match;
+        int start = 0;
+        while (start < text.Length && (match = castRegex.Match(text, start)).Success)
         {
-            string stream = CSharpConvert.StringTypeName == "std::string" ? "std::cout" : "std::wcout";
-            StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
-            // with a static import of System.* (or of System.out / System.err) the stream is used unqualified
-            string system = imports.HasSystemImport ? @"(?:System\s*\.\s*)?(out|err)" : imports.HasSystemOutImport ? @"(?:System\s*\.\s*(out|err)|(out))" : imports.HasSystemErrImport ? @"(?:System\s*\.\s*(out|err)|(err))" : @"System\s*\.\s*(out|err)";
-            return ReplaceCalls(text, new Regex(@"(?<![\w.])" + system + @"\s*\.\s*(println|print)\s*\("), (m, arguments) =>
+            JavaTypeDeclaration castType;
+            if (!primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
             {
-                string streamName = m.Groups[1].Value + (m.Groups.Count > 3 ? m.Groups[2].Value : "");
-                string target = streamName == "err" ? stream.Replace("cout", "cerr") : stream;
-                string output = target + (arguments.Trim().Length > 0 ? " << " + arguments.Trim() : "");
-                return m.Groups[m.Groups.Count - 1].Value == "println" ? output + " << std::endl" : output;
-            });
+                // a parenthesized name that is no type of the unit is no cast
+                start = match.Index + 1;
+                continue;
+            }
+            int operandStart = match.Index + match.Length;
+            int operandEnd = ReadOperandEnd(text, operandStart);
+            if (operandEnd <= operandStart)
+            {
+                start = operandStart;
+                continue;
+            }
+            string operand = text.Substring(operandStart, operandEnd - operandStart);
+            if (operand.StartsWith("(", StringComparison.Ordinal) && JavaCodeParser.FindMatchingBracket(operand, 0) == operand.Length - 1)
+            {
+                operand = operand.Substring(1, operand.Length - 2);
+            }
+            string javaType = match.Groups[1].Value;
+            string converted = CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
+            text = text.Substring(0, match.Index) + converted + text.Substring(operandEnd);
+            start = match.Index + converted.Length;
         }
+        return text;
+    }
 
-        /// <summary>
-        /// Replaces each call matched by regex (which must end at the opening parenthesis) with
-        /// the text returned for the match and its argument text.
-        /// </summary>
-        private static string ReplaceCalls(string text, Regex regex, Func<Match, string, string> replacement)
+    /// <summary>
+    /// End of the unary operand starting at start: a parenthesized expression or a name or
+    /// literal followed by member accesses, calls and indexers.
+    /// </summary>
+    private static int ReadOperandEnd(string text, int start)
+    {
+        int i = start;
+        while (i < text.Length && (text[i] == '-' || text[i] == '!' || text[i] == '~'))
         {
-            int start = 0;
-            Match match;
-            while ((match = regex.Match(text, start)).Success)
+            i++;
+        }
+        while (i < text.Length)
+        {
+            char c = text[i];
+            if (c == '(' || c == '[')
             {
-                int open = match.Index + match.Length - 1;
-                int close = JavaCodeParser.FindMatchingBracket(text, open);
+                int close = JavaCodeParser.FindMatchingBracket(text, i);
                 if (close < 0)
                 {
-                    break;
+                    return text.Length;
                 }
-                string converted = replacement(match, text.Substring(open + 1, close - open - 1));
-                text = text.Substring(0, match.Index) + converted + text.Substring(close + 1);
-                start = match.Index + converted.Length;
+                i = close + 1;
             }
-            return text;
-        }
-
-        /// <summary>
-        /// Converts primitive casts "(int)x" to "static_cast&lt;int&gt;(x)".
-        /// </summary>
-        private static string ConvertCasts(string text)
-        {
-            Match match;
-            int start = 0;
-            while (start < text.Length && (match = castRegex.Match(text, start)).Success)
-            {
-                JavaTypeDeclaration castType;
-                if (!primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
-                {
-                    // a parenthesized name that is no type of the unit is no cast
-                    start = match.Index + 1;
-                    continue;
-                }
-                int operandStart = match.Index + match.Length;
-                int operandEnd = ReadOperandEnd(text, operandStart);
-                if (operandEnd <= operandStart)
-                {
-                    start = operandStart;
-                    continue;
-                }
-                string operand = text.Substring(operandStart, operandEnd - operandStart);
-                if (operand.StartsWith("(", StringComparison.Ordinal) && JavaCodeParser.FindMatchingBracket(operand, 0) == operand.Length - 1)
-                {
-                    operand = operand.Substring(1, operand.Length - 2);
-                }
-                string javaType = match.Groups[1].Value;
-                string converted = CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
-                text = text.Substring(0, match.Index) + converted + text.Substring(operandEnd);
-                start = match.Index + converted.Length;
-            }
-            return text;
-        }
-
-        /// <summary>
-        /// End of the unary operand starting at start: a parenthesized expression or a name or
-        /// literal followed by member accesses, calls and indexers.
-        /// </summary>
-        private static int ReadOperandEnd(string text, int start)
-        {
-            int i = start;
-            while (i < text.Length && (text[i] == '-' || text[i] == '!' || text[i] == '~'))
+            else if (char.IsLetterOrDigit(c) || c == '_' || c == '$' || c == '.')
             {
                 i++;
             }
-            while (i < text.Length)
+            else
             {
-                char c = text[i];
-                if (c == '(' || c == '[')
+                break;
+            }
+        }
+        return i;
+    }
+
+    /// <summary>
+    /// "new T[n]" becomes a vector of n elements, "new T[] {...}" a vector initializer.
+    /// </summary>
+    private static string ConvertArrayCreation(string text)
+    {
+        return Regex.Replace(text, @"\bnew\s+([\w.]+(?:<[^;()]*>)?)\s*((?:\[[^\]]*\]\s*)+)(\{)?", m =>
+        {
+            List<string> sizes = Regex.Matches(m.Groups[2].Value, @"\[([^\]]*)\]").Cast<Match>().Select(s => s.Groups[1].Value.Trim()).ToList();
+            string elementType = CSharpConvert.ConvertDeclarationType(m.Groups[1].Value);
+            var types = new List<string>();
+            string type = elementType;
+            for (int i = 0; i < sizes.Count; i++)
+            {
+                type = "std::vector<" + type + ">";
+                types.Insert(0, type);
+            }
+            if (m.Groups[3].Success)
+            {
+                return types[0] + " {";
+            }
+            // each given dimension sizes the vectors at its level
+            string result = "";
+            for (int i = sizes.Count - 1; i >= 0; i--)
+            {
+                if (sizes[i].Length == 0)
                 {
-                    int close = JavaCodeParser.FindMatchingBracket(text, i);
-                    if (close < 0)
-                    {
-                        return text.Length;
-                    }
-                    i = close + 1;
+                    continue;
                 }
-                else if (char.IsLetterOrDigit(c) || c == '_' || c == '$' || c == '.')
+                result = result.Length == 0 ? types[i] + "(" + sizes[i] + ")" : types[i] + "(" + sizes[i] + ", " + result + ")";
+            }
+            return result.Length == 0 ? types[0] + "()" : result;
+        });
+    }
+
+    /// <summary>
+    /// "(a, b) -> expression" becomes "[&amp;] (auto a, auto b) { return expression; }";
+    /// a lambda with a block body keeps its block.
+    /// </summary>
+    private static string ConvertLambdas(string text, TempConversionData data, bool voidLambda)
+    {
+        var regex = new Regex(@"(\(([^()]*)\)|(?<![\w$.])([A-Za-z_$][\w$]*))\s*->\s*");
+        Match match;
+        int start = 0;
+        while ((match = regex.Match(text, start)).Success)
+        {
+            var parameters = new List<string>();
+            string parameterText = match.Groups[3].Success ? match.Groups[3].Value : match.Groups[2].Value;
+            foreach (string parameter in JavaCodeParser.SplitTopLevel(parameterText, ','))
+            {
+                int pos = 0;
+                string javaType = JavaCodeParser.ReadType(parameter, ref pos);
+                string name = JavaCodeParser.WordAt(parameter, JavaCodeParser.SkipWhitespace(parameter, pos));
+                if (name.Length == 0)
                 {
-                    i++;
+                    parameters.Add("auto " + javaType);
                 }
                 else
                 {
-                    break;
+                    data.VariableTypes[name] = javaType;
+                    parameters.Add(CSharpConvert.Declare(CSharpConvert.ConvertDeclarationType(javaType), name));
                 }
             }
-            return i;
-        }
-
-        /// <summary>
-        /// "new T[n]" becomes a vector of n elements, "new T[] {...}" a vector initializer.
-        /// </summary>
-        private static string ConvertArrayCreation(string text)
-        {
-            return Regex.Replace(text, @"\bnew\s+([\w.]+(?:<[^;()]*>)?)\s*((?:\[[^\]]*\]\s*)+)(\{)?", m =>
+            string header = "[&] (" + string.Join(", ", parameters) + ")";
+            int bodyStart = match.Index + match.Length;
+            string converted;
+            int bodyEnd;
+            if (bodyStart >= text.Length || text[bodyStart] == '{')
             {
-                List<string> sizes = Regex.Matches(m.Groups[2].Value, @"\[([^\]]*)\]").Cast<Match>().Select(s => s.Groups[1].Value.Trim()).ToList();
-                string elementType = CSharpConvert.ConvertDeclarationType(m.Groups[1].Value);
-                var types = new List<string>();
-                string type = elementType;
-                for (int i = 0; i < sizes.Count; i++)
-                {
-                    type = "std::vector<" + type + ">";
-                    types.Insert(0, type);
-                }
-                if (m.Groups[3].Success)
-                {
-                    return types[0] + " {";
-                }
-                // each given dimension sizes the vectors at its level
-                string result = "";
-                for (int i = sizes.Count - 1; i >= 0; i--)
-                {
-                    if (sizes[i].Length == 0)
-                    {
-                        continue;
-                    }
-                    result = result.Length == 0 ? types[i] + "(" + sizes[i] + ")" : types[i] + "(" + sizes[i] + ", " + result + ")";
-                }
-                return result.Length == 0 ? types[0] + "()" : result;
-            });
-        }
-
-        /// <summary>
-        /// "(a, b) -> expression" becomes "[&amp;] (auto a, auto b) { return expression; }";
-        /// a lambda with a block body keeps its block.
-        /// </summary>
-        private static string ConvertLambdas(string text, TempConversionData data, bool voidLambda)
-        {
-            var regex = new Regex(@"(\(([^()]*)\)|(?<![\w$.])([A-Za-z_$][\w$]*))\s*->\s*");
-            Match match;
-            int start = 0;
-            while ((match = regex.Match(text, start)).Success)
+                converted = header + " ";
+                bodyEnd = bodyStart;
+            }
+            else
             {
-                var parameters = new List<string>();
-                string parameterText = match.Groups[3].Success ? match.Groups[3].Value : match.Groups[2].Value;
-                foreach (string parameter in JavaCodeParser.SplitTopLevel(parameterText, ','))
+                bodyEnd = bodyStart;
+                int depth = 0;
+                while (bodyEnd < text.Length)
                 {
-                    int pos = 0;
-                    string javaType = JavaCodeParser.ReadType(parameter, ref pos);
-                    string name = JavaCodeParser.WordAt(parameter, JavaCodeParser.SkipWhitespace(parameter, pos));
-                    if (name.Length == 0)
+                    char c = text[bodyEnd];
+                    if (c == '(' || c == '[' || c == '{')
                     {
-                        parameters.Add("auto " + javaType);
+                        depth++;
                     }
-                    else
+                    else if (c == ')' || c == ']' || c == '}')
                     {
-                        data.VariableTypes[name] = javaType;
-                        parameters.Add(CSharpConvert.Declare(CSharpConvert.ConvertDeclarationType(javaType), name));
-                    }
-                }
-                string header = "[&] (" + string.Join(", ", parameters) + ")";
-                int bodyStart = match.Index + match.Length;
-                string converted;
-                int bodyEnd;
-                if (bodyStart >= text.Length || text[bodyStart] == '{')
-                {
-                    converted = header + " ";
-                    bodyEnd = bodyStart;
-                }
-                else
-                {
-                    bodyEnd = bodyStart;
-                    int depth = 0;
-                    while (bodyEnd < text.Length)
-                    {
-                        char c = text[bodyEnd];
-                        if (c == '(' || c == '[' || c == '{')
-                        {
-                            depth++;
-                        }
-                        else if (c == ')' || c == ']' || c == '}')
-                        {
-                            if (depth == 0)
-                            {
-                                break;
-                            }
-                            depth--;
-                        }
-                        else if ((c == ',' || c == ';') && depth == 0)
+                        if (depth == 0)
                         {
                             break;
                         }
-                        bodyEnd++;
+                        depth--;
                     }
-                    string body = text.Substring(bodyStart, bodyEnd - bodyStart).Trim();
-                    converted = header + " { " + (voidLambda ? "" : "return ") + body + "; }";
+                    else if ((c == ',' || c == ';') && depth == 0)
+                    {
+                        break;
+                    }
+                    bodyEnd++;
                 }
-                text = text.Substring(0, match.Index) + converted + text.Substring(bodyEnd);
-                start = match.Index + header.Length;
+                string body = text.Substring(bodyStart, bodyEnd - bodyStart).Trim();
+                converted = header + " { " + (voidLambda ? "" : "return ") + body + "; }";
             }
-            return text;
+            text = text.Substring(0, match.Index) + converted + text.Substring(bodyEnd);
+            start = match.Index + header.Length;
         }
+        return text;
+    }
 
-        /// <summary>
-        /// Converts method calls and member accesses on variables of known types: collection and
-        /// string methods to their C++ counterparts, '.' to "->" on pointers, calls of a
-        /// functional interface's method to calls of the function object, and static member
-        /// accesses of known types to '::'.
-        /// </summary>
-        private static string ConvertMemberAccess(string text, TempConversionData data)
+    /// <summary>
+    /// Converts method calls and member accesses on variables of known types: collection and
+    /// string methods to their C++ counterparts, '.' to "->" on pointers, calls of a
+    /// functional interface's method to calls of the function object, and static member
+    /// accesses of known types to '::'.
+    /// </summary>
+    private static string ConvertMemberAccess(string text, TempConversionData data)
+    {
+        int start = 0;
+        Match match;
+        while (start < text.Length && (match = memberAccessRegex.Match(text, start)).Success)
         {
-            int start = 0;
-            Match match;
-            while (start < text.Length && (match = memberAccessRegex.Match(text, start)).Success)
+            string target = match.Groups[1].Value;
+            string variable = Regex.Replace(target, @"^this\s*\.\s*", "");
+            string member = match.Groups[2].Value;
+            string replacement = null;
+            int end = match.Index + match.Length;
+            string javaType;
+            if (data.VariableTypes.TryGetValue(variable, out javaType))
             {
-                string target = match.Groups[1].Value;
-                string variable = Regex.Replace(target, @"^this\s*\.\s*", "");
-                string member = match.Groups[2].Value;
-                string replacement = null;
-                int end = match.Index + match.Length;
-                string javaType;
-                if (data.VariableTypes.TryGetValue(variable, out javaType))
+                int open = JavaCodeParser.SkipWhitespace(text, end);
+                bool isCall = open < text.Length && text[open] == '(';
+                int close = isCall ? JavaCodeParser.FindMatchingBracket(text, open) : -1;
+                if (isCall && close < 0)
                 {
-                    int open = JavaCodeParser.SkipWhitespace(text, end);
-                    bool isCall = open < text.Length && text[open] == '(';
-                    int close = isCall ? JavaCodeParser.FindMatchingBracket(text, open) : -1;
-                    if (isCall && close < 0)
-                    {
-                        isCall = false;
-                    }
-                    string arguments = isCall ? ConvertMemberAccess(text.Substring(open + 1, close - open - 1).Trim(), data) : "";
-                    replacement = ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
-                    if (replacement != null && isCall)
-                    {
-                        end = close + 1;
-                    }
-                    else if (replacement == null)
-                    {
-                        replacement = target + (CSharpConvert.IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal) ? "->" : ".") + member;
-                    }
+                    isCall = false;
                 }
-                else
+                string arguments = isCall ? ConvertMemberAccess(text.Substring(open + 1, close - open - 1).Trim(), data) : "";
+                replacement = ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
+                if (replacement != null && isCall)
                 {
-                    JavaTypeDeclaration type;
-                    if (JavaCodeModel.Current.TypesByName.TryGetValue(variable, out type) && target == variable)
-                    {
-                        replacement = CSharpConvert.ConvertTypeName(variable) + "::" + member;
-                    }
+                    end = close + 1;
                 }
-
-                if (replacement == null)
+                else if (replacement == null)
                 {
-                    start = match.Index + match.Groups[1].Length;
-                    continue;
+                    replacement = target + (CSharpConvert.IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal) ? "->" : ".") + member;
                 }
-                // a comparison that is the whole of a parenthesized condition needs no parentheses of its own
-                if (replacement.StartsWith("(", StringComparison.Ordinal) && JavaCodeParser.FindMatchingBracket(replacement, 0) == replacement.Length - 1
-                    && match.Index > 0 && text[match.Index - 1] == '(' && end < text.Length && text[end] == ')')
-                {
-                    replacement = replacement.Substring(1, replacement.Length - 2);
-                }
-                text = text.Substring(0, match.Index) + replacement + text.Substring(end);
-                start = match.Index + replacement.Length;
             }
-            return text;
+            else
+            {
+                JavaTypeDeclaration type;
+                if (JavaCodeModel.Current.TypesByName.TryGetValue(variable, out type) && target == variable)
+                {
+                    replacement = CSharpConvert.ConvertTypeName(variable) + "::" + member;
+                }
+            }
+
+            if (replacement == null)
+            {
+                start = match.Index + match.Groups[1].Length;
+                continue;
+            }
+            // a comparison that is the whole of a parenthesized condition needs no parentheses of its own
+            if (replacement.StartsWith("(", StringComparison.Ordinal) && JavaCodeParser.FindMatchingBracket(replacement, 0) == replacement.Length - 1
+                && match.Index > 0 && text[match.Index - 1] == '(' && end < text.Length && text[end] == ')')
+            {
+                replacement = replacement.Substring(1, replacement.Length - 2);
+            }
+            text = text.Substring(0, match.Index) + replacement + text.Substring(end);
+            start = match.Index + replacement.Length;
         }
+        return text;
+    }
 
-        private static string ConvertMemberOfVariable(string target, string javaType, string member, bool isCall, string arguments)
+    private static string ConvertMemberOfVariable(string target, string javaType, string member, bool isCall, string arguments)
+    {
+        string baseName = CSharpConvert.BaseName(javaType);
+        string cppType = CSharpConvert.ConvertTypeName(javaType);
+        List<string> args = JavaCodeParser.SplitTopLevel(arguments, ',');
+        if (javaType.EndsWith("]", StringComparison.Ordinal))
         {
-            string baseName = CSharpConvert.BaseName(javaType);
-            string cppType = CSharpConvert.ConvertTypeName(javaType);
-            List<string> args = JavaCodeParser.SplitTopLevel(arguments, ',');
-            if (javaType.EndsWith("]", StringComparison.Ordinal))
+            return !isCall && member == "length" ? target + ".size()" : null;
+        }
+        if (cppType.StartsWith("std::function<", StringComparison.Ordinal) && isCall)
+        {
+            // the single method of a functional interface is the call of the function object
+            return target + "(" + arguments + ")";
+        }
+        if (!isCall)
+        {
+            return null;
+        }
+        if (cppType == CSharpConvert.StringTypeName)
+        {
+            switch (member)
             {
-                return !isCall && member == "length" ? target + ".size()" : null;
-            }
-            if (cppType.StartsWith("std::function<", StringComparison.Ordinal) && isCall)
-            {
-                // the single method of a functional interface is the call of the function object
-                return target + "(" + arguments + ")";
-            }
-            if (!isCall)
-            {
-                return null;
-            }
-            if (cppType == CSharpConvert.StringTypeName)
-            {
-                switch (member)
-                {
-                    case "equals":
-                        return "(" + target + " == " + arguments + ")";
-                    case "charAt":
-                        return target + "[" + arguments + "]";
-                    case "isEmpty":
-                        return target + ".empty()";
-                    case "startsWith":
-                        return target + ".starts_with(" + arguments + ")";
-                    case "endsWith":
-                        return target + ".ends_with(" + arguments + ")";
-                    case "indexOf":
-                        return "static_cast<int>(" + target + ".find(" + arguments + "))";
-                    case "contains":
-                        return "(" + target + ".find(" + arguments + ") != " + cppType + "::npos)";
-                    case "substring":
-                        int first, last;
-                        if (args.Count == 2 && int.TryParse(args[0], out first) && int.TryParse(args[1], out last))
-                        {
-                            return target + ".substr(" + args[0] + ", " + (last - first).ToString() + ")";
-                        }
-                        return args.Count == 2 ? target + ".substr(" + args[0] + ", (" + args[1] + ") - (" + args[0] + "))" : target + ".substr(" + arguments + ")";
-                }
-                return null;
-            }
-            if (cppType.EndsWith("stringstream", StringComparison.Ordinal))
-            {
-                switch (member)
-                {
-                    case "append":
-                        return target + " << " + arguments;
-                    case "toString":
-                        return target + ".str()";
-                    case "length":
-                        return target + ".str().length()";
-                }
-                return null;
-            }
-            if (cppType.StartsWith("std::vector<", StringComparison.Ordinal) || cppType.StartsWith("std::list<", StringComparison.Ordinal) || cppType.StartsWith("std::deque<", StringComparison.Ordinal))
-            {
-                switch (member)
-                {
-                    case "add":
-                        return args.Count == 2 ? target + ".insert(" + target + ".begin() + " + args[0] + ", " + args[1] + ")" : target + ".push_back(" + arguments + ")";
-                    case "get":
-                        return target + "[" + arguments + "]";
-                    case "set":
-                        return target + "[" + args[0] + "] = " + (args.Count > 1 ? args[1] : "");
-                    case "isEmpty":
-                        return target + ".empty()";
-                    case "remove":
-                        return target + ".erase(" + target + ".begin() + " + arguments + ")";
-                    case "contains":
-                        return "(std::find(" + target + ".begin(), " + target + ".end(), " + arguments + ") != " + target + ".end())";
-                }
-                return null;
-            }
-            if (cppType.StartsWith("std::unordered_map<", StringComparison.Ordinal) || cppType.StartsWith("std::map<", StringComparison.Ordinal))
-            {
-                switch (member)
-                {
-                    case "put":
-                        return target + "[" + args[0] + "] = " + (args.Count > 1 ? args[1] : "");
-                    case "get":
-                        return target + "[" + arguments + "]";
-                    case "containsKey":
-                        return "(" + target + ".find(" + arguments + ") != " + target + ".end())";
-                    case "remove":
-                        return target + ".erase(" + arguments + ")";
-                    case "isEmpty":
-                        return target + ".empty()";
-                }
-                return null;
-            }
-            if (cppType.StartsWith("std::unordered_set<", StringComparison.Ordinal) || cppType.StartsWith("std::set<", StringComparison.Ordinal))
-            {
-                switch (member)
-                {
-                    case "add":
-                        return target + ".insert(" + arguments + ")";
-                    case "contains":
-                        return "(" + target + ".find(" + arguments + ") != " + target + ".end())";
-                    case "remove":
-                        return target + ".erase(" + arguments + ")";
-                    case "isEmpty":
-                        return target + ".empty()";
-                }
+                case "equals":
+                    return "(" + target + " == " + arguments + ")";
+                case "charAt":
+                    return target + "[" + arguments + "]";
+                case "isEmpty":
+                    return target + ".empty()";
+                case "startsWith":
+                    return target + ".starts_with(" + arguments + ")";
+                case "endsWith":
+                    return target + ".ends_with(" + arguments + ")";
+                case "indexOf":
+                    return "static_cast<int>(" + target + ".find(" + arguments + "))";
+                case "contains":
+                    return "(" + target + ".find(" + arguments + ") != " + cppType + "::npos)";
+                case "substring":
+                    int first, last;
+                    if (args.Count == 2 && int.TryParse(args[0], out first) && int.TryParse(args[1], out last))
+                    {
+                        return target + ".substr(" + args[0] + ", " + (last - first).ToString() + ")";
+                    }
+                    return args.Count == 2 ? target + ".substr(" + args[0] + ", (" + args[1] + ") - (" + args[0] + "))" : target + ".substr(" + arguments + ")";
             }
             return null;
         }
+        if (cppType.EndsWith("stringstream", StringComparison.Ordinal))
+        {
+            switch (member)
+            {
+                case "append":
+                    return target + " << " + arguments;
+                case "toString":
+                    return target + ".str()";
+                case "length":
+                    return target + ".str().length()";
+            }
+            return null;
+        }
+        if (cppType.StartsWith("std::vector<", StringComparison.Ordinal) || cppType.StartsWith("std::list<", StringComparison.Ordinal) || cppType.StartsWith("std::deque<", StringComparison.Ordinal))
+        {
+            switch (member)
+            {
+                case "add":
+                    return args.Count == 2 ? target + ".insert(" + target + ".begin() + " + args[0] + ", " + args[1] + ")" : target + ".push_back(" + arguments + ")";
+                case "get":
+                    return target + "[" + arguments + "]";
+                case "set":
+                    return target + "[" + args[0] + "] = " + (args.Count > 1 ? args[1] : "");
+                case "isEmpty":
+                    return target + ".empty()";
+                case "remove":
+                    return target + ".erase(" + target + ".begin() + " + arguments + ")";
+                case "contains":
+                    return "(std::find(" + target + ".begin(), " + target + ".end(), " + arguments + ") != " + target + ".end())";
+            }
+            return null;
+        }
+        if (cppType.StartsWith("std::unordered_map<", StringComparison.Ordinal) || cppType.StartsWith("std::map<", StringComparison.Ordinal))
+        {
+            switch (member)
+            {
+                case "put":
+                    return target + "[" + args[0] + "] = " + (args.Count > 1 ? args[1] : "");
+                case "get":
+                    return target + "[" + arguments + "]";
+                case "containsKey":
+                    return "(" + target + ".find(" + arguments + ") != " + target + ".end())";
+                case "remove":
+                    return target + ".erase(" + arguments + ")";
+                case "isEmpty":
+                    return target + ".empty()";
+            }
+            return null;
+        }
+        if (cppType.StartsWith("std::unordered_set<", StringComparison.Ordinal) || cppType.StartsWith("std::set<", StringComparison.Ordinal))
+        {
+            switch (member)
+            {
+                case "add":
+                    return target + ".insert(" + arguments + ")";
+                case "contains":
+                    return "(" + target + ".find(" + arguments + ") != " + target + ".end())";
+                case "remove":
+                    return target + ".erase(" + arguments + ")";
+                case "isEmpty":
+                    return target + ".empty()";
+            }
+        }
+        return null;
     }
 }

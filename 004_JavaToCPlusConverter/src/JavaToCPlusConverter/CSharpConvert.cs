@@ -315,7 +315,7 @@ namespace JavaToCPlusConverter
                 {
                     data.VariableTypes[field.Name] = field.Type;
                 }
-                BlockConversion.convertBlock(string.Join("\r\n", model.Statements), true, forFinalOutput, data, inMethodBody, separateHeaderAndImplementationFiles, out converted, out unused, "", "");
+                BlockConversion.convertBlock(BlockConversion.LayOut(string.Join("\r\n", model.Statements)), true, forFinalOutput, data, inMethodBody, separateHeaderAndImplementationFiles, out converted, out unused, "", "");
                 header.Append(converted + "\r\n");
             }
 
@@ -625,7 +625,7 @@ namespace JavaToCPlusConverter
                 }
 
                 string converted, unused;
-                BlockConversion.convertBlock(body, true, false, data, true, separateFiles, out converted, out unused, "", "");
+                BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
 
                 bool inline = !separateFiles || inTemplate || template.Length > 0 || type.Kind == TypeKind.InterfaceType;
                 StringBuilder target2 = inline ? header : implementation;
