@@ -95,6 +95,7 @@ internal static class BlockConversion
 
         var result = new StringBuilder();
         string pendingLock = null;
+        int blockDepth = 0;
         for (int i = 0; i < lines.Count; i++)
         {
             if (App.IsCancelled)
@@ -102,6 +103,12 @@ internal static class BlockConversion
                 break;
             }
             string line = lines[i];
+            // lambda bodies in braces are set aside under tokens, converted on their own and
+            // written back below the statement
+            if (line.Contains("->"))
+            {
+                LambdaFunctions.reformatLambdaExpressions(ref line, lines, i, ref blockDepth, data);
+            }
             string indent = line.Substring(0, line.Length - line.TrimStart().Length);
             string text = line.Trim();
 
@@ -173,7 +180,13 @@ internal static class BlockConversion
                 }
             }
 
-            result.Append(indent + ConvertStatement(text, data) + "\r\n");
+            string converted = indent + ConvertStatement(text, data);
+            var expanded = new StringBuilder();
+            if (converted.Contains(LambdaFunctions.LAMBDA_TOKEN_PREFIX) && LambdaFunctions.expandLambdaExpressions(ref converted, expanded, data, true, ""))
+            {
+                converted = expanded.ToString().TrimStart('\r', '\n');
+            }
+            result.Append(converted + "\r\n");
         }
         convertedCode = result.ToString().TrimEnd();
     }
@@ -618,7 +631,7 @@ internal static class BlockConversion
             int bodyStart = match.Index + match.Length;
             string converted;
             int bodyEnd;
-            if (bodyStart >= text.Length || text[bodyStart] == '{')
+            if (bodyStart >= text.Length || text[bodyStart] == '{' || string.CompareOrdinal(text, bodyStart, LambdaFunctions.LAMBDA_TOKEN_PREFIX, 0, LambdaFunctions.LAMBDA_TOKEN_PREFIX.Length) == 0)
             {
                 converted = header + " ";
                 bodyEnd = bodyStart;
