@@ -227,6 +227,46 @@ class Circle implements Shape
         Assert.Contains("if (map.find(L\"a\") != map.end()) { n = map[L\"a\"]; }", implementation);
     }
 
+    [Fact]
+    public void LoopsSwitchesOnEnumsAndBlockLambdas()
+    {
+        string code = @"class T
+{
+	enum Mode { ON, OFF }
+	void f(java.util.ArrayList<String> names, Mode mode, int n)
+	{
+		int i;
+		for (i = 0; i < n; i++) { }
+		for (java.util.Iterator<String> it = names.iterator(); it.hasNext();)
+		{
+			String s = it.next();
+		}
+		switch (mode)
+		{
+			case ON:
+				break;
+		}
+		StringBuilder sb = new StringBuilder();
+		sb.append(n);
+		Runnable r = () ->
+		{
+			go(sb.toString());
+		};
+	}
+}";
+        string[] implementation = Lines(Convert(code, true)[1]);
+
+        Assert.Contains("for (i = 0; i < n; i++) { }", implementation);
+        Assert.Contains("for (std::vector<std::wstring>::const_iterator it = names.begin(); it != names.end(); ++it)", implementation);
+        Assert.Contains("std::wstring s = *it;", implementation);
+        Assert.Contains("case Mode::ON:", implementation);
+        Assert.Contains("std::wstringstream sb;", implementation);
+        Assert.Contains("sb << n;", implementation);
+        int lambda = Array.IndexOf(implementation, "std::function<void()> r = [&] ()");
+        Assert.True(lambda > 0);
+        Assert.Equal(new[] { "{", "go(sb.str());", "};" }, implementation.Skip(lambda + 1).Take(3));
+    }
+
     // Code with statements outside of any method converts as a method body.
     [Fact]
     public void StatementSnippetConvertsAsBlock()

@@ -180,7 +180,7 @@ internal static class BlockConversion
                 }
             }
 
-            string converted = indent + ConvertStatement(text, data);
+            string converted = indent + ConvertStatement(text, data, lines, i);
             var expanded = new StringBuilder();
             if (converted.Contains(LambdaFunctions.LAMBDA_TOKEN_PREFIX) && LambdaFunctions.expandLambdaExpressions(ref converted, expanded, data, true, ""))
             {
@@ -250,7 +250,7 @@ internal static class BlockConversion
     /// <summary>
     /// Converts one line of a statement block.
     /// </summary>
-    private static string ConvertStatement(string text, TempConversionData data)
+    private static string ConvertStatement(string text, TempConversionData data, List<string> lines, int lineIndex)
     {
         Match catchMatch = Regex.Match(text, @"^(\}?\s*)catch\s*\((.*)\)(.*)$");
         if (catchMatch.Success)
@@ -290,7 +290,17 @@ internal static class BlockConversion
         Match forMatch = Regex.Match(text, @"^for\s*\((.*)$");
         if (forMatch.Success)
         {
-            return "for (" + ConvertDeclaration(forMatch.Groups[1].Value, data);
+            string header = forMatch.Groups[1].Value;
+            int initEnd = header.IndexOf(';');
+            string init = initEnd > 0 && header.Contains(".hasNext()") ? ConvertDeclaration(header.Substring(0, initEnd + 1), data) : null;
+            if (init != null && VariableScope.Current.FindVariable(JavaCodeParser.WordAt(header.Substring(initEnd + 1).Trim(), 0)) != null)
+            {
+                // a hasNext() loop over an iterator declared in the header becomes a begin/end loop
+                string loop = "for (" + init + header.Substring(initEnd + 1);
+                IteratorLoopConverter.ConvertForCondition(ref loop, lines, lineIndex, false);
+                return loop;
+            }
+            return "for (" + (ConvertDeclaration(header, data) ?? ConvertExpression(header, data, false));
         }
 
         string declaration = ConvertDeclaration(text, data);
@@ -346,6 +356,10 @@ internal static class BlockConversion
             cppType = "std::mutex";
             rest = name + rest.Substring(rest.IndexOf(')') + 1);
         }
+        else if (IsIteratorDeclaration(javaType, name, ref rest, data, out cppType))
+        {
+            // converted by IsIteratorDeclaration
+        }
         else
         {
             cppType = CSharpConvert.ConvertDeclarationType(javaType);
@@ -363,6 +377,29 @@ internal static class BlockConversion
         string converted = ConvertExpression(rest, data, voidLambda);
         string prefix = isFinal && rest.Contains("=") ? "const " : "";
         return prefix + CSharpConvert.Declare(cppType, converted);
+    }
+
+    /// <summary>
+    /// "Iterator&lt;T&gt; it = list.iterator()" over a collection variable of known type becomes
+    /// a const_iterator starting at list.begin(); the iterator is recorded in VariableScope for
+    /// IteratorLoopConverter.
+    /// </summary>
+    private static bool IsIteratorDeclaration(string javaType, string name, ref string rest, TempConversionData data, out string cppType)
+    {
+        cppType = "";
+        string baseName = CSharpConvert.BaseName(javaType);
+        Match match = Regex.Match(rest, @"^(\w+)\s*=\s*([\w$]+)\s*\.\s*(iterator|listIterator)\s*\(\s*\)");
+        string collectionType;
+        if ((baseName != "Iterator" && baseName != "ListIterator") || !match.Success || !data.VariableTypes.TryGetValue(match.Groups[2].Value, out collectionType))
+        {
+            return false;
+        }
+        string collection = match.Groups[2].Value;
+        cppType = CSharpConvert.ConvertTypeName(collectionType) + "::const_iterator";
+        VariableScope.Current.Variables.RemoveAll(v => v.Name == name);
+        VariableScope.Current.Variables.Add(new VariableInfo(name, cppType, "", "= " + collection + ".iterator()"));
+        rest = name + " = " + collection + ".begin()" + rest.Substring(match.Length);
+        return true;
     }
 
     /// <summary>
