@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 internal class ParameterInfo : _g557
 {
-    public JavaToCPlusConverter.Copyright_LorriVik_g3971 ParameterType {
+    public JavaToCPlusConverter.DeclaredTypeInfo ParameterType {
         get;
         private set;
     }
@@ -24,7 +24,7 @@ internal class ParameterInfo : _g557
             ParameterType = null;
             return;
         }
-        ParameterType = new JavaToCPlusConverter.Copyright_LorriVik_g3971(_g192, Copyright_LorriVik_g551, _g194);
+        ParameterType = new JavaToCPlusConverter.DeclaredTypeInfo(_g192, Copyright_LorriVik_g551, _g194);
     }
     public void SetType(string typeName, string typeArguments, string arraySuffix)
     {
@@ -40,14 +40,14 @@ internal class ParameterInfo : _g557
     /// The resolved type works on copies, so the stored type is never changed. If _g2159 fails, the
     /// cached ParameterType is returned, which may be null.
     /// </summary>
-    public JavaToCPlusConverter.Copyright_LorriVik_g3971 GetParameterType(string qualifier, string callTypeArguments)
+    public JavaToCPlusConverter.DeclaredTypeInfo GetParameterType(string qualifier, string callTypeArguments)
     {
         string resolvedTypeName = _g192;
         string resolvedTypeArguments = Copyright_LorriVik_g551;
         string resolvedArraySuffix = _g194;
         if (_g2155._g2159(callTypeArguments, _g554, qualifier, ref resolvedTypeName, ref resolvedTypeArguments, ref resolvedArraySuffix, false))
         {
-            JavaToCPlusConverter.Copyright_LorriVik_g3971 result = new JavaToCPlusConverter.Copyright_LorriVik_g3971(resolvedTypeName, resolvedTypeArguments, resolvedArraySuffix);
+            JavaToCPlusConverter.DeclaredTypeInfo result = new JavaToCPlusConverter.DeclaredTypeInfo(resolvedTypeName, resolvedTypeArguments, resolvedArraySuffix);
             return result;
         }
         else
@@ -127,14 +127,14 @@ internal class ClassStack : _g560
                             int indexLessThanSign = Stack_Info[I].TemplateHeader.IndexOf('<');
                             if (indexLessThanSign > -1)
                             {
-                                int indexClosingBracket = Copyright_LorriVik_g136._g165(Stack_Info[I].TemplateHeader, indexLessThanSign);
+                                int indexClosingBracket = BracketHelper.FindClosingAngleBracket(Stack_Info[I].TemplateHeader, indexLessThanSign);
                                 if (indexClosingBracket > -1)
                                 {
                                     // Only the bracketed part of the header is used, from the
                                     // first '<' to the index _g165 returns; the rest of the header
                                     // is dropped.
                                     string templateArguments = Stack_Info[I].TemplateHeader.Substring(indexLessThanSign, 1 + indexClosingBracket - indexLessThanSign);
-                                    templateArguments = _g2758._g2800(templateArguments, "typename ", "", true, true);
+                                    templateArguments = CodeText.ReplaceWord(templateArguments, "typename ", "", true, true);
                                     result += templateArguments;
                                 }
                             }
@@ -285,7 +285,7 @@ internal class ClassStack : _g560
             if (_g198.Length > 0)
             {
                 Methods = _g3980._g3857._g4000(_g198);
-                IsStandardLibraryType = _g635._g639(JavaToCPlusConverter._g4003._g4008(_g198), "std::");
+                IsStandardLibraryType = StringHelper.StartsWith(JavaToCPlusConverter.JavaTypeConversion.ConvertType(_g198), "std::");
             }
 
         }
@@ -303,6 +303,7 @@ internal class ClassStack : _g560
 internal class MethodRegistryEntry
 {
     private readonly string name;
+    public string TypeName { get { return name; } }
     public string ClassName { get; private set; }
     public int Position { get; private set; }
     public List<string> TypeParameters { get; private set; }
@@ -407,7 +408,7 @@ internal class ConvertedMethodInfo : _g595
         {
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, Copyright_LorriVik_g456, position, Copyright_LorriVik_g171.Global, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            if (Copyright_LorriVik_g2456._g2462(line, Copyright_LorriVik_g456, position, Scope.Global, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
                 if (ConvertCall(ref line, Copyright_LorriVik_g456, qualifier, typeArguments, false, 0, ref qualifierStart, ref position, ref callEnd, qualifiedCalls))
                 {
@@ -419,8 +420,8 @@ internal class ConvertedMethodInfo : _g595
     }
     public void ConvertClassLevelCalls(ref string line, string context, bool flag, List<_g454> qualifiedCalls)
     {
-        if (_g2758._g2803(line, Copyright_LorriVik_g456, 0, false, true) > -1)
-            ConvertOccurrences(ref line, Copyright_LorriVik_g456, Copyright_LorriVik_g171.ClassLevel, context, flag, false, 0, qualifiedCalls);
+        if (CodeText.IndexOfOutsideStrings(line, Copyright_LorriVik_g456, 0, false, true) > -1)
+            ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.ClassLevel, context, flag, false, 0, qualifiedCalls);
     }
     public void ConvertCalls(ref string line, string globalContext, string classContext, int nestingLevel, bool flag, List<_g454> qualifiedCalls)
     {
@@ -430,31 +431,31 @@ internal class ConvertedMethodInfo : _g595
             return;
         if (_g180)
         {
-            if (_g2758._g2803(line, Copyright_LorriVik_g456, 0, false, true) > -1)
+            if (CodeText.IndexOfOutsideStrings(line, Copyright_LorriVik_g456, 0, false, true) > -1)
             {
-                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Copyright_LorriVik_g171.ClassLevel, classContext, flag, false, nestingLevel, qualifiedCalls);
+                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.ClassLevel, classContext, flag, false, nestingLevel, qualifiedCalls);
                 return;
             }
         }
         else
         {
-            if (Copyright_LorriVik_g586 && _g2758._g2803(line, Copyright_LorriVik_g456, 0, false, true) > -1)
-                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Copyright_LorriVik_g171.Global, globalContext, flag, false, 0, qualifiedCalls);
-            if (_g2758._g2804(line, Copyright_LorriVik_g456, 0, true) > -1)
-                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Copyright_LorriVik_g171.ClassLevel, classContext, flag, true, nestingLevel, qualifiedCalls);
+            if (Copyright_LorriVik_g586 && CodeText.IndexOfOutsideStrings(line, Copyright_LorriVik_g456, 0, false, true) > -1)
+                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.Global, globalContext, flag, false, 0, qualifiedCalls);
+            if (CodeText.IndexOfText(line, Copyright_LorriVik_g456, 0, true) > -1)
+                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.ClassLevel, classContext, flag, true, nestingLevel, qualifiedCalls);
         }
     }
     public bool ConvertThisCall(ref string line, string context, bool flag, List<_g454> qualifiedCalls)
     {
-        // The match requires _g303._g370 to be followed directly by "(".
-        int index = _g2758._g2804(line, _g303._g370 + "(", 0, true);
+        // The match requires Keywords.This to be followed directly by "(".
+        int index = CodeText.IndexOfText(line, Keywords.This + "(", 0, true);
         if (index > -1)
         {
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, _g303._g370, index, Copyright_LorriVik_g171.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            if (Copyright_LorriVik_g2456._g2462(line, Keywords.This, index, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
-                if (ConvertCall(ref line, _g303._g370, qualifier, typeArguments, false, 0, ref qualifierStart, ref index, ref callEnd, qualifiedCalls))
+                if (ConvertCall(ref line, Keywords.This, qualifier, typeArguments, false, 0, ref qualifierStart, ref index, ref callEnd, qualifiedCalls))
                 {
                     return true;
                 }
@@ -469,7 +470,7 @@ internal class ConvertedMethodInfo : _g595
         {
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, "base", position, Copyright_LorriVik_g171.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            if (Copyright_LorriVik_g2456._g2462(line, "base", position, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
                 if (ConvertCall(ref line, "base", qualifier, typeArguments, false, 0, ref qualifierStart, ref position, ref callEnd, qualifiedCalls))
                 {
@@ -483,10 +484,10 @@ internal class ConvertedMethodInfo : _g595
     {
         if (_g178 && _g273.Length > 0)
         {
-            int index = _g2758._g2803(line, name, startIndex, false, true);
+            int index = CodeText.IndexOfOutsideStrings(line, name, startIndex, false, true);
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, name, index, Copyright_LorriVik_g171.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            if (Copyright_LorriVik_g2456._g2462(line, name, index, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
                 if (ConvertCall(ref line, name, qualifier, typeArguments, false, 0, ref qualifierStart, ref index, ref callEnd, qualifiedCalls))
                 {
@@ -502,18 +503,18 @@ internal class ConvertedMethodInfo : _g595
         // ConvertCall moves index past any text it inserts in front of the name, so searching
         // again from index + 1 never matches the same call twice. App._g79 is checked on every
         // pass so a long line can be abandoned.
-        while ((index = _g2758._g2803(line, methodName, index + 1, false, true)) > -1)
+        while ((index = CodeText.IndexOfOutsideStrings(line, methodName, index + 1, false, true)) > -1)
         {
             if (App._g79)
                 return;
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, methodName, index, scope, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, _g169.UserCode, _g597, _g598, _g599))
+            if (Copyright_LorriVik_g2456._g2462(line, methodName, index, scope, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
                 ConvertCall(ref line, methodName, qualifier, typeArguments, addOuterQualifier, nestingLevel, ref qualifierStart, ref index, ref callEnd, qualifiedCalls);
                 // The follow-up _g3998 runs only for unqualified class-level calls, and only if
                 // the name is still found at index after the rewrite.
-                if (qualifier.Length == 0 && scope == Copyright_LorriVik_g171.ClassLevel && index < line.Length && _g2758.Copyright_LorriVik_g2781(line, index, methodName, false, true, true))
+                if (qualifier.Length == 0 && scope == Scope.ClassLevel && index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
                 {
                     _g3980._g3857._g3998(ref line, index, context, flag);
                 }
@@ -535,7 +536,7 @@ internal class ConvertedMethodInfo : _g595
         }
         // Each later stage first checks that methodName still sits at index, because earlier edits
         // may have moved the text.
-        if (index < line.Length && _g2758.Copyright_LorriVik_g2781(line, index, methodName, false, true, true))
+        if (index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
         {
             if (addOuterQualifier && qualifier != _g2275._g2283)
             {
@@ -549,17 +550,17 @@ internal class ConvertedMethodInfo : _g595
                 qualifier = outerQualifier.Substring(0, outerQualifier.Length - "->".Length);
             }
         }
-        if (_g597 != null && index < line.Length && _g2758.Copyright_LorriVik_g2781(line, index, methodName, false, true, true))
+        if (_g597 != null && index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
         {
-            int indexLeftParen = _g2929._g2968(line, index, methodName, out typeArguments);
+            int indexLeftParen = TypeParser._g2968(line, index, methodName, out typeArguments);
             // This is the only path that returns false; the line may already hold the return-type
             // and outer-qualifier edits made above.
             if (indexLeftParen == -1)
                 return false;
-            string arguments = Copyright_LorriVik_g136._g142(line, indexLeftParen);
+            string arguments = BracketHelper.GetParenthesizedText(line, indexLeftParen);
             if (arguments.Length > 0)
             {
-                string[] parts = _g2758._g2802(arguments, ',', false);
+                string[] parts = CodeText.SplitOutsideBrackets(arguments, ',', false);
                 string convertedArguments = "";
                 bool hasConverterAnno = false;
                 for (int I = 0; I < parts.Length; I++)
@@ -588,19 +589,19 @@ internal class ConvertedMethodInfo : _g595
                             if (Options._g900.Copyright_LorriVik_g951)
                                 convertedArguments += "std::vector<" + _g597[I]._g192 + "> { ";
                             else
-                                convertedArguments += _g303.Copyright_LorriVik_g346 + " " + _g597[I]._g192 + "[] {";
+                                convertedArguments += Keywords.New + " " + _g597[I]._g192 + "[] {";
                             hasConverterAnno = true;
                         }
                         // Each remaining argument is converted against the element type with an
                         // empty array suffix, so the elements are not treated as arrays
                         // themselves.
-                        JavaToCPlusConverter.Copyright_LorriVik_g3971 paramElementType = new JavaToCPlusConverter.Copyright_LorriVik_g3971(_g597[_g183]._g192, _g597[_g183].Copyright_LorriVik_g551, "");
+                        JavaToCPlusConverter.DeclaredTypeInfo paramElementType = new JavaToCPlusConverter.DeclaredTypeInfo(_g597[_g183]._g192, _g597[_g183].Copyright_LorriVik_g551, "");
                         for (int J = I; J < parts.Length; J++)
                         {
                             if (J > I)
                                 convertedArguments += ", ";
                             string paramPart = parts[J].Trim();
-                            paramElementType.Copyright_LorriVik_g3976(ref paramPart, false);
+                            paramElementType.TryConvertValue(ref paramPart, false);
                             convertedArguments += paramPart;
                         }
                         // If the arguments were not packed, they stay comma-separated and
@@ -610,10 +611,10 @@ internal class ConvertedMethodInfo : _g595
                         convertedArguments += " }";
                         break;
                     }
-                    JavaToCPlusConverter.Copyright_LorriVik_g3971 paramType = _g597[I].GetParameterType(qualifier, typeArguments);
+                    JavaToCPlusConverter.DeclaredTypeInfo paramType = _g597[I].GetParameterType(qualifier, typeArguments);
                     if (paramType != null)
                     {
-                        if (paramType.Copyright_LorriVik_g3976(ref param, false))
+                        if (paramType.TryConvertValue(ref param, false))
                             hasConverterAnno = true;
                     }
                     convertedArguments += param;
@@ -626,11 +627,11 @@ internal class ConvertedMethodInfo : _g595
                     // If no closing parenthesis is found, the line is left unchanged even though
                     // arguments were converted.
                     if (indexClosingParen > -1)
-                        line = _g2758._g2798(line, indexLeftParen + 1, indexClosingParen - indexLeftParen - 1, convertedArguments);
+                        line = CodeText.ReplaceAt(line, indexLeftParen + 1, indexClosingParen - indexLeftParen - 1, convertedArguments);
                 }
             }
         }
-        if (!_g178 && index < line.Length && _g2758.Copyright_LorriVik_g2781(line, index, methodName, false, true, true))
+        if (!_g178 && index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
         {
             string addedQualifier = "";
             if (DeclaringTypeName.Length > 0)
@@ -640,7 +641,7 @@ internal class ConvertedMethodInfo : _g595
                     if (_g180)
                         addedQualifier = _g273;
                     else
-                        addedQualifier = _g303._g370;
+                        addedQualifier = Keywords.This;
                     _g463._g464(Copyright_LorriVik_g456, addedQualifier, qualifiedCalls);
                     qualifiedCalls.Add(new _g454(addedQualifier, Copyright_LorriVik_g456, DeclaringTypeName, true));
                 }
@@ -654,7 +655,7 @@ internal class ConvertedMethodInfo : _g595
                 if (_g180)
                     addedQualifier = _g273;
                 else
-                    addedQualifier = _g303._g370;
+                    addedQualifier = Keywords.This;
             }
             if (addedQualifier.Length > 0)
             {
@@ -696,14 +697,14 @@ internal class ConvertedMethodInfo : _g595
                     if (_g597[I]._g192 == typeParameterNames[J])
                     {
                         string typeName, typeArguments, arraySuffix;
-                        _g2929._g2970(typeArgumentValues[J], out typeName, out typeArguments, out arraySuffix);
+                        TypeParser.SplitType(typeArgumentValues[J], out typeName, out typeArguments, out arraySuffix);
                         string newTypeArguments;
                         if (typeArguments.Length > 0)
                             newTypeArguments = typeArguments;
                         else
                             newTypeArguments = "";
                         string newArraySuffix = arraySuffix;
-                        Parameter_info.SetType(JavaToCPlusConverter._g4003._g4008(typeName), newTypeArguments, newArraySuffix);
+                        Parameter_info.SetType(JavaToCPlusConverter.JavaTypeConversion.ConvertType(typeName), newTypeArguments, newArraySuffix);
                         break;
                     }
                 }
@@ -720,8 +721,8 @@ internal class ConvertedMethodInfo : _g595
                 if (ReturnType._g192 == typeParameterNames[I])
                 {
                     string javaTypeName, typeArguments, arraySuffix;
-                    _g2929._g2970(typeArgumentValues[I], out javaTypeName, out typeArguments, out arraySuffix);
-                    string cppTypeName = JavaToCPlusConverter._g4003._g4008(javaTypeName);
+                    TypeParser.SplitType(typeArgumentValues[I], out javaTypeName, out typeArguments, out arraySuffix);
+                    string cppTypeName = JavaToCPlusConverter.JavaTypeConversion.ConvertType(javaTypeName);
                     ReturnType = new JavaToCPlusConverter._g3934(javaTypeName, cppTypeName, typeArguments, arraySuffix, false, false, false, false, new Copyright_LorriVik_g426(), false);
                     return;
                 }
@@ -742,9 +743,9 @@ internal class ClassBodyInfo : _g612
     public void CheckLinesForSelfReference(List<string> lines, int startLine)
     {
         int foundIndex;
-        // The search looks for _g303._g369 + "(this)" from startLine on. HasSelfReference is only
+        // The search looks for Keywords.Synchronized + "(this)" from startLine on. HasSelfReference is only
         // ever set to true, never cleared.
-        if (_g288._g295(lines, _g303._g369 + "(this)", startLine, true, false, out foundIndex, "", false))
+        if (_g288._g295(lines, Keywords.Synchronized + "(this)", startLine, true, false, out foundIndex, "", false))
         {
             HasSelfReference = true;
         }
@@ -753,9 +754,9 @@ internal class ClassBodyInfo : _g612
     {
         if (skip)
             return;
-        // This text check looks for _g303._g369 alone, without "(this)", so it matches more lines
+        // This text check looks for Keywords.Synchronized alone, without "(this)", so it matches more lines
         // than CheckLinesForSelfReference does.
-        if (_g2758._g2804(line, _g303._g369, 0, true) > -1)
+        if (CodeText.IndexOfText(line, Keywords.Synchronized, 0, true) > -1)
             HasSelfReference = true;
     }
 }

@@ -16,7 +16,7 @@ internal class NameConflictResolver
 		/// </summary>
 		private static bool IsConditionalConstantName(string name)
 		{
-			string currentConst = ElvaLin_g3856._g3857._g2710();
+			string currentConst = Copyright_LorriVik_g3856._g3857._g2710();
 			if (currentConst.Length == 0)
 			{
 				return false;
@@ -36,7 +36,7 @@ internal class NameConflictResolver
 			}
 
 			List<string> constVariables;
-			if (_g3980._g3857._g2417(ElvaLin_g3856._g3857._g2719, out constVariables))
+			if (_g3980._g3857._g2417(Copyright_LorriVik_g3856._g3857._g2719, out constVariables))
 			{
 				foreach (string str in constVariables)
 				{
@@ -69,9 +69,9 @@ internal class NameConflictResolver
 				return true;
 			}
 
-			if (ElvaLin_g3856._g3857.ElvaLin_g571.Length > 0)
+			if (Copyright_LorriVik_g3856._g3857.ElvaLin_g571.Length > 0)
 			{
-				ElvaLin_g3921 currentDecl = _g3980._g3857._g2855(ElvaLin_g3856._g3857.ElvaLin_g571);
+				ElvaLin_g3921 currentDecl = _g3980._g3857._g2855(Copyright_LorriVik_g3856._g3857.ElvaLin_g571);
 				if (currentDecl != null)
 				{
 					foreach (ElvaLin_g3901 method in currentDecl.ElvaLin_g621)
@@ -85,7 +85,7 @@ internal class NameConflictResolver
 			}
 
 			HashSet<_g195> baseTypes = new HashSet<_g195>();
-				_g3980._g3857._g2863(ElvaLin_g3856._g3857._g2719, ElvaLin_g3856._g3857.ElvaLin_g2701, baseTypes);
+				_g3980._g3857._g2863(Copyright_LorriVik_g3856._g3857._g2719, Copyright_LorriVik_g3856._g3857.ElvaLin_g2701, baseTypes);
 
 			foreach (_g195 baseType in baseTypes)
 			{

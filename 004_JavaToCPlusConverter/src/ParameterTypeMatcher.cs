@@ -15,7 +15,7 @@ internal static class ParameterTypeMatcher
 		{
 			if (field._g597 != null && field._g597.Count > 0)
 			{
-				string ns = ElvaLin_g3856._g3857._g2719;
+				string ns = Copyright_LorriVik_g3856._g3857._g2719;
 				if (methodsByType.ContainsKey(ns))
 				{
 					foreach (ElvaLin_g3901 field2 in methodsByType[ns])
@@ -86,25 +86,25 @@ internal static class ParameterTypeMatcher
 					return true;
 				}
 
-				if (!argExpr._g552 && !argExpr._g553 && argExpr.ElvaLin_g556 != _g172.Void)
+				if (!argExpr._g552 && !argExpr._g553 && argExpr.ElvaLin_g556 != PrimitiveType.Void)
 				{
-					if (argExpr.ElvaLin_g556 == _g172.Boolean)
+					if (argExpr.ElvaLin_g556 == PrimitiveType.Boolean)
 					{
 						return false;
 					}
-					if (argExpr.ElvaLin_g556 == _g172.Char)
+					if (argExpr.ElvaLin_g556 == PrimitiveType.Char)
 					{
 						return false;
 					}
-					if (!App._g15 && !App._g17 && !App._g27 && argExpr.ElvaLin_g556 == _g172.IntPtr)
+					if (!App._g15 && !App._g17 && !App._g27 && argExpr.ElvaLin_g556 == PrimitiveType.IntPtr)
 					{
 						return false;
 					}
-					if (!App._g15 && !App._g17 && !App._g27 && argExpr.ElvaLin_g556 == _g172.UIntPtr)
+					if (!App._g15 && !App._g17 && !App._g27 && argExpr.ElvaLin_g556 == PrimitiveType.UIntPtr)
 					{
 						return false;
 					}
-					if (argExpr.ElvaLin_g556 == _g172.Date)
+					if (argExpr.ElvaLin_g556 == PrimitiveType.Date)
 					{
 						return false;
 					}
@@ -123,7 +123,7 @@ internal static class ParameterTypeMatcher
 			_g3169._g2873(parameterType, out firstPart, out trailingModifiers, out genericParameter, false, false);
 			if (firstPart.Length == 0)
 			{
-				if (argExpr.ElvaLin_g556 == _g172.Object)
+				if (argExpr.ElvaLin_g556 == PrimitiveType.Object)
 				{
 					return true;
 				}
@@ -161,8 +161,8 @@ internal static class ParameterTypeMatcher
 				return false;
 			}
 
-			_g172 expectedType = _g3169._g3305(firstPart);
-			_g172 actualType;
+			PrimitiveType expectedType = _g3169._g3305(firstPart);
+			PrimitiveType actualType;
 			if (argExpr._g194.Length == 0)
 			{
 				actualType = argExpr.ElvaLin_g556;
@@ -172,7 +172,7 @@ internal static class ParameterTypeMatcher
 				actualType = _g3169._g3305(argExpr._g192);
 			}
 
-			if (expectedType != _g172.Void && actualType != _g172.Void)
+			if (expectedType != PrimitiveType.Void && actualType != PrimitiveType.Void)
 			{
 				if (expectedType == actualType)
 				{
@@ -196,12 +196,12 @@ internal static class ParameterTypeMatcher
 						// overload taking the same type, the conversion is rejected.
 						return IsIntegerConversionAllowed(expectedType, actualType, argExpr._g555);
 					}
-					if (!App._g25 && expectedType == _g172.Char && !ContainsType(_g172.Char, argExpr._g555) && IsIntegerConversionAllowed(_g172.UnsignedShort, actualType, argExpr._g555))
+					if (!App._g25 && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && IsIntegerConversionAllowed(PrimitiveType.UnsignedShort, actualType, argExpr._g555))
 					{
 						return true;
 					}
 				}
-				else if (actualType == _g172.Float)
+				else if (actualType == PrimitiveType.Float)
 				{
 					if (_g3169._g3292(expectedType))
 					{
@@ -210,58 +210,58 @@ internal static class ParameterTypeMatcher
 							return true;
 						}
 					}
-					else if (!App._g25 && expectedType == _g172.Char && !ContainsType(_g172.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555))
+					else if (!App._g25 && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555))
 					{
 						return true;
 					}
 				}
-				else if (actualType == _g172.Double)
+				else if (actualType == PrimitiveType.Double)
 				{
 					if (_g3169._g3292(expectedType))
 					{
-						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(_g172.Float, argExpr._g555))
+						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555))
 						{
 							return true;
 						}
 					}
-					else if (expectedType == _g172.Float)
+					else if (expectedType == PrimitiveType.Float)
 					{
-						if (!ContainsType(_g172.Float, argExpr._g555))
+						if (!ContainsType(PrimitiveType.Float, argExpr._g555))
 						{
 							return true;
 						}
 					}
-					else if (!App._g25 && expectedType == _g172.Char && !ContainsType(_g172.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(_g172.Float, argExpr._g555))
+					else if (!App._g25 && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555))
 					{
 						return true;
 					}
 				}
-				else if (actualType == _g172.Object)
+				else if (actualType == PrimitiveType.Object)
 				{
 					if (_g3169._g3292(expectedType))
 					{
-						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(_g172.Float, argExpr._g555) && !ContainsType(_g172.Double, argExpr._g555))
+						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555) && !ContainsType(PrimitiveType.Double, argExpr._g555))
 						{
 							return true;
 						}
 					}
-					else if (expectedType == _g172.Float)
+					else if (expectedType == PrimitiveType.Float)
 					{
-						if (!ContainsType(_g172.Float, argExpr._g555) && !ContainsType(_g172.Double, argExpr._g555))
+						if (!ContainsType(PrimitiveType.Float, argExpr._g555) && !ContainsType(PrimitiveType.Double, argExpr._g555))
 						{
 							return true;
 						}
 					}
-					else if (expectedType == _g172.Double)
+					else if (expectedType == PrimitiveType.Double)
 					{
-						if (!ContainsType(_g172.Double, argExpr._g555))
+						if (!ContainsType(PrimitiveType.Double, argExpr._g555))
 						{
 							return true;
 						}
 					}
-					else if (!App._g25 && expectedType == _g172.Char)
+					else if (!App._g25 && expectedType == PrimitiveType.Char)
 					{
-						if (!ContainsType(_g172.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(_g172.Float, argExpr._g555) && !ContainsType(_g172.Double, argExpr._g555))
+						if (!ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555) && !ContainsType(PrimitiveType.Double, argExpr._g555))
 						{
 							return true;
 						}
@@ -272,13 +272,13 @@ internal static class ParameterTypeMatcher
 					}
 				}
 			}
-			else if (expectedType == _g172.Void)
+			else if (expectedType == PrimitiveType.Void)
 			{
-				if (actualType == _g172.Object)
+				if (actualType == PrimitiveType.Object)
 				{
 					return true;
 				}
-				if (actualType == _g172.Void)
+				if (actualType == PrimitiveType.Void)
 				{
 					// These are user types. They match on the same name, on a qualified name whose
 					// last part is equal, or on a class, base class or implemented interface in
@@ -296,7 +296,7 @@ internal static class ParameterTypeMatcher
 						{
 							return true;
 						}
-						if (argExpr._g192.IndexOf('.') > -1 && _g2929._g2980(argExpr._g192) == firstPart)
+						if (argExpr._g192.IndexOf('.') > -1 && TypeParser._g2980(argExpr._g192) == firstPart)
 						{
 							return true;
 						}
@@ -307,7 +307,7 @@ internal static class ParameterTypeMatcher
 						{
 							return true;
 						}
-						if (firstPart.IndexOf('.') > -1 && _g2929._g2980(firstPart) == argExpr._g192)
+						if (firstPart.IndexOf('.') > -1 && TypeParser._g2980(firstPart) == argExpr._g192)
 						{
 							return true;
 						}
@@ -351,7 +351,7 @@ internal static class ParameterTypeMatcher
 			return false;
 		}
 
-		private static bool ContainsType(_g172 typeToFind, HashSet<_g172> types)
+		private static bool ContainsType(PrimitiveType typeToFind, HashSet<PrimitiveType> types)
 		{
 			if (types != null)
 			{
@@ -367,13 +367,13 @@ internal static class ParameterTypeMatcher
 			return false;
 		}
 
-		private static bool ContainsWideIntegerType(HashSet<_g172> types)
+		private static bool ContainsWideIntegerType(HashSet<PrimitiveType> types)
 		{
 			if (types != null)
 			{
 				foreach (var type in types)
 				{
-					if (type == _g172.UnsignedShort || type == _g172.Int || type == _g172.UnsignedInt || type == _g172.Long || type == _g172.UnsignedLong)
+					if (type == PrimitiveType.UnsignedShort || type == PrimitiveType.Int || type == PrimitiveType.UnsignedInt || type == PrimitiveType.Long || type == PrimitiveType.UnsignedLong)
 					{
 						return true;
 					}
@@ -383,7 +383,7 @@ internal static class ParameterTypeMatcher
 			return false;
 		}
 
-		private static bool ContainsConvertibleIntegerType(_g172 expectedType, HashSet<_g172> types)
+		private static bool ContainsConvertibleIntegerType(PrimitiveType expectedType, HashSet<PrimitiveType> types)
 		{
 			if (types != null)
 			{
@@ -403,7 +403,7 @@ internal static class ParameterTypeMatcher
 		/// The conversion is refused when a linked integer type lies between actual and expected
 		/// and also converts, because that overload fits better.
 		/// </summary>
-		private static bool IsIntegerConversionAllowed(_g172 expectedType, _g172 actualType, HashSet<_g172> expectedSignedToUnsignedTypes)
+		private static bool IsIntegerConversionAllowed(PrimitiveType expectedType, PrimitiveType actualType, HashSet<PrimitiveType> expectedSignedToUnsignedTypes)
 		{
 			if (_g3169._g3325(expectedType, actualType))
 			{

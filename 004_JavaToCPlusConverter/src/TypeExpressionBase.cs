@@ -49,9 +49,9 @@ internal abstract class TypeExpressionBase : _g3158
 						// occurrence, which is 2, and each level strips one array or generic
 						// layer.
 						int rightBracketCount = 1;
-						if (_g635._g638(typeText, ']'))
+						if (StringHelper.EndsWithChar(typeText, ']'))
 						{
-							int argsIndex = ElvaLin_g136._g154(typeText, typeText.Length - 1);
+							int argsIndex = BracketHelper.FindArrayStart(typeText, typeText.Length - 1);
 							if (argsIndex > -1)
 							{
 								string trailingBrackets = typeText.Substring(argsIndex);
@@ -61,7 +61,7 @@ internal abstract class TypeExpressionBase : _g3158
 
 						if (rightBracketCount == 1)
 						{
-							_g2929._g2970(genericTypeName, out typeName, out genericArgs, out arraySuffix);
+							TypeParser.SplitType(genericTypeName, out typeName, out genericArgs, out arraySuffix);
 						}
 						else
 						{
@@ -71,7 +71,7 @@ internal abstract class TypeExpressionBase : _g3158
 							string type = genericTypeName;
 							for (int i = 1; i <= rightBracketCount; ++i)
 							{
-								_g2929._g2970(type, out typeName, out genericArgs, out arraySuffix);
+								TypeParser.SplitType(type, out typeName, out genericArgs, out arraySuffix);
 								if (i < rightBracketCount)
 								{
 									if (arraySuffix.Length > 0)
@@ -109,10 +109,10 @@ internal abstract class TypeExpressionBase : _g3158
 
 		private bool ResolveOriginalTypeName()
 		{
-			string typeName = ElvaLin_g3856._g3857._g584(ElvaLin_g3166);
+			string typeName = Copyright_LorriVik_g3856._g3857._g584(ElvaLin_g3166);
 			if (typeName.Length > 0)
 			{
-				_g2929._g2970(typeName, out String typeNameResult, out String genericArgsTest, out _);
+				TypeParser.SplitType(typeName, out String typeNameResult, out String genericArgsTest, out _);
 				// A lookup that returns only the same name wrapped as its own generic argument is
 				// not taken as a resolution.
 				if (!(genericArgsTest.Length > 0 && (ElvaLin_g3166 == _g2155._g2170(genericArgsTest))))
@@ -146,7 +146,7 @@ internal abstract class TypeExpressionBase : _g3158
 			}
 			else if (ResolveOriginalTypeName())
 			{
-				_g192 = JavaToCPlusConverter._g4003._g4008(ElvaLin_g3166);
+				_g192 = JavaToCPlusConverter.JavaTypeConversion.ConvertType(ElvaLin_g3166);
 			}
 		}
 
@@ -169,7 +169,7 @@ internal abstract class TypeExpressionBase : _g3158
 				foreach (string typeName in typeVariations)
 				{
 					List<_g2473> memberMappings = null;
-					if (_g635._g638(typeName, '>'))
+					if (StringHelper.EndsWithChar(typeName, '>'))
 					{
 						int genericArgsIndex = typeName.IndexOf('<');
 						if (genericArgsIndex > -1)

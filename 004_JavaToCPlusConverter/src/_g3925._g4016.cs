@@ -120,7 +120,7 @@ internal class VariableNode : CSharpNode
     {
         // The word test is a quick pre-check so the per-occurrence scan runs only when the name
         // appears in the code.
-        if (StringMethods.IndexOfWord(code, Name, 0, false, true) > -1)
+        if (CodeText.IndexOfOutsideStrings(code, Name, 0, false, true) > -1)
             QualifyReferences(ref code, Scope.ClassLevel, context, isStatement, false, 0, references);
     }
 
@@ -136,19 +136,19 @@ internal class VariableNode : CSharpNode
 
         if (IsStatic)
         {
-            if (StringMethods.IndexOfWord(code, Name, 0, false, true) > -1)
+            if (CodeText.IndexOfOutsideStrings(code, Name, 0, false, true) > -1)
                 QualifyReferences(ref code, Scope.ClassLevel, classContext, isStatement, false, nestingDepth, references);
         }
         else
         {
             // Non-static globals are handled first with the global context, then class-level uses
             // are qualified through the outer-instance chain.
-            if (IsGlobal && StringMethods.IndexOfWord(code, Name, 0, false, true) > -1)
+            if (IsGlobal && CodeText.IndexOfOutsideStrings(code, Name, 0, false, true) > -1)
                 QualifyReferences(ref code, Scope.Global, globalContext, isStatement, false, 0, references);
 
             // "this" and "base" are never qualified as class-level names, and only occurrences not
             // already qualified start this pass.
-            if (Name != CppKeywords.This && Name != "base" && StringMethods.IndexOfUnqualifiedWord(code, Name, 0, true) > -1)
+            if (Name != Keywords.This && Name != "base" && StringMethods.IndexOfUnqualifiedWord(code, Name, 0, true) > -1)
                 QualifyReferences(ref code, Scope.ClassLevel, classContext, isStatement, true, nestingDepth, references);
         }
     }
@@ -165,7 +165,7 @@ internal class VariableNode : CSharpNode
         int position = -1;
         // The search restarts one past position, and QualifyReference moves position past any
         // inserted prefix, so the same occurrence is not found and qualified twice.
-        while ((position = StringMethods.IndexOfWord(code, Name, position + 1, false, true)) > -1)
+        while ((position = CodeText.IndexOfOutsideStrings(code, Name, position + 1, false, true)) > -1)
         {
             // Cancellation stops partway, leaving code with only the occurrences handled so far
             // qualified.
@@ -233,7 +233,7 @@ internal class VariableNode : CSharpNode
                     if (IsStatic)
                         memberQualifier = ClassName;
                     else
-                        memberQualifier = CppKeywords.This;
+                        memberQualifier = Keywords.This;
 
                     // Any earlier entry for this name under the same qualifier is removed before
                     // adding, so a member is recorded once per qualifier.
@@ -250,7 +250,7 @@ internal class VariableNode : CSharpNode
                 if (IsStatic)
                     memberQualifier = ClassName;
                 else
-                    memberQualifier = CppKeywords.This;
+                    memberQualifier = Keywords.This;
             }
 
             if (memberQualifier.Length > 0)
@@ -283,7 +283,7 @@ internal class VariableNode : CSharpNode
                 {
                     string typeName, typeModifiers, typeSuffix;
                     TypeParser.SplitType(typeArguments[i], out typeName, out typeModifiers, out typeSuffix);
-                    string cppTypeName = JavaToCPlusConverter.TypeConverter.ToCppTypeName(typeName);
+                    string cppTypeName = JavaToCPlusConverter.JavaTypeConversion.ConvertType(typeName);
                     VariableType = new JavaToCPlusConverter.TypeInfo(typeName, cppTypeName, typeModifiers, typeSuffix,
                         false, false, false, false, new TypeDetails(), false);
                     return;

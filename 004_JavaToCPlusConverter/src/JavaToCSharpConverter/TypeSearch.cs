@@ -8,7 +8,7 @@ namespace JavaToCSharpConverter
     {
         // internal data structures:
 
-        private readonly Dictionary<string, List<TypeHierarchyData>> TypeHierarchyDatabase = new Dictionary<string, List<TypeHierarchyData>>();
+        private readonly Dictionary<string, List<MethodRegistryEntry>> TypeHierarchyDatabase = new Dictionary<string, List<MethodRegistryEntry>>();
         private readonly Dictionary<string, List<string>> NamespacesAddedInFile = new Dictionary<string, List<string>>();
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace JavaToCSharpConverter
             // A type with no class member record still gets its field entries below.
             ClassMembers classMembers = GetClassMembers(typeName, 0);
             if (classMembers != null)
-                classMembers.RegisterField(fieldName, false, UserCode.UserCode);
+                classMembers.RegisterField(fieldName, false, CodeOrigin.UserCode);
 
             VariableData data = new VariableData(fieldName, false, typeName, typeName, NameConflict.None, 0,
                 true, true, false, "", "", false, typeName, false,
@@ -252,7 +252,7 @@ namespace JavaToCSharpConverter
                     for (int i = 0; i < classFields.Count; i++)
                     {
                         VariableData field = classFields[i];
-                        MemberNameKind kind = field.IsPrivate ? MemberNameKind.PrivateField : MemberNameKind.NonPrivateField;
+                        MemberNameKind kind = field.IsPrivate ? IdentifierKind.PrivateField : IdentifierKind.NonPrivateField;
 
                         if (field.NewName.Length > 0)
                         {
@@ -308,7 +308,7 @@ namespace JavaToCSharpConverter
 
                 if (TextHelper.EndsWithChar(returnType, '>'))
                 {
-                    int openAngle = Brackets.FindOpeningAngleBracket(returnType, returnType.Length - 1);
+                    int openAngle = BracketHelper.FindOpeningAngleBracket(returnType, returnType.Length - 1);
                     if (openAngle > -1)
                     {
                         returnTypeArguments = returnType.Substring(openAngle);
@@ -316,7 +316,7 @@ namespace JavaToCSharpConverter
                     }
                 }
 
-                convertedReturnType = JavaToCPlusConverter.TypeMapper.MapType(returnType);
+                convertedReturnType = JavaToCPlusConverter.JavaTypeConversion.ConvertType(returnType);
             }
 
             MethodData method = new MethodData(methodName, typeName, isStatic, convertedReturnType, returnTypeArguments, returnArrayBrackets,
@@ -355,7 +355,7 @@ namespace JavaToCSharpConverter
             if (openParen == -1)
                 return;
 
-            string parameterText = Brackets.GetParenthesesContent(declaration, openParen);
+            string parameterText = BracketHelper.GetParenthesizedText(declaration, openParen);
             if (parameterText.Length == 0)
                 return;
 
@@ -375,7 +375,7 @@ namespace JavaToCSharpConverter
                 string modifier;
                 bool isParameterArray;
                 bool isFinal;
-                JavaToCPlusConverter.ParameterParser.Parse(ref parameter, out parameterName, out parameterTypeName, out baseTypeName,
+                JavaToCPlusConverter.DeclarationParser.ParseParameter(ref parameter, out parameterName, out parameterTypeName, out baseTypeName,
                     out defaultValue, out typeArguments, out modifier, out isParameterArray, out isFinal);
 
                 if (isParameterArray)
@@ -465,13 +465,13 @@ namespace JavaToCSharpConverter
         public void AddTypeToHierarchy(string declaration, string typeName, string fileName, int typeParameterCount)
         {
             if (!TypeHierarchyDatabase.ContainsKey(typeName))
-                TypeHierarchyDatabase.Add(typeName, new List<TypeHierarchyData>());
+                TypeHierarchyDatabase.Add(typeName, new List<MethodRegistryEntry>());
 
             List<string> baseTypes = new List<string>();
             int extendsIndex = CodeText.IndexOfWord(declaration, Keywords.Extends, 0, true);
             // An "extends" inside angle brackets belongs to a type parameter bound such as "<T
             // extends Comparable>", not to the declared type, so it is ignored.
-            if (extendsIndex > -1 && !Brackets.IsInsideBrackets(declaration, extendsIndex, BracketKind.Angle))
+            if (extendsIndex > -1 && !BracketHelper.IsInsideBrackets(declaration, extendsIndex, BracketType.Angle))
             {
                 // Everything after "extends" is split on top-level commas, so generic arguments
                 // such as "Map<K, V>" stay together as one base type.
@@ -484,7 +484,7 @@ namespace JavaToCSharpConverter
 
             // Entries are appended, not replaced, because one key can stand for several types,
             // such as the same name with different type parameter counts.
-            TypeHierarchyDatabase[typeName].Add(new TypeHierarchyData(typeName, fileName, baseTypes, typeParameterCount));
+            TypeHierarchyDatabase[typeName].Add(new MethodRegistryEntry(typeName, fileName, baseTypes, typeParameterCount));
         }
 
         public void AddMethodToTypeHierarchy(string declaration, string typeName, int typeParameterCount)
@@ -506,11 +506,11 @@ namespace JavaToCSharpConverter
             if (isGeneric)
                 typeParameters += "`";
 
-            foreach (TypeHierarchyData data in TypeHierarchyDatabase[key])
+            foreach (MethodRegistryEntry data in TypeHierarchyDatabase[key])
             {
                 // Only entries with this exact type name and type parameter count get the method.
                 // Several types can share one key, for example generic types of different arity.
-                if (typeParameterCount == data.TypeParameterCount && data.TypeName == typeName)
+                if (typeParameterCount == data.Position && data.TypeName == typeName)
                     data.AddMethod(methodName, parameterCount, parameterSignature, typeParameters);
             }
         }
@@ -524,7 +524,7 @@ namespace JavaToCSharpConverter
             if (openParen == -1)
                 return;
 
-            string parameterText = Brackets.GetParenthesesContent(declaration, openParen);
+            string parameterText = BracketHelper.GetParenthesizedText(declaration, openParen);
             if (parameterText.Length == 0)
                 return;
 
@@ -541,7 +541,7 @@ namespace JavaToCSharpConverter
                 string modifier;
                 bool isParameterArray;
                 bool isFinal;
-                JavaToCPlusConverter.ParameterParser.Parse(ref parameter, out parameterName, out parameterTypeName, out baseTypeName,
+                JavaToCPlusConverter.DeclarationParser.ParseParameter(ref parameter, out parameterName, out parameterTypeName, out baseTypeName,
                     out defaultValue, out typeArguments, out modifier, out isParameterArray, out isFinal);
 
                 // Each parameter adds its modifier and base type name, plus a backtick when it has
@@ -561,7 +561,7 @@ namespace JavaToCSharpConverter
             if (!TypeHierarchyDatabase.ContainsKey(key))
                 return false;
 
-            foreach (TypeHierarchyData data in TypeHierarchyDatabase[key])
+            foreach (MethodRegistryEntry data in TypeHierarchyDatabase[key])
             {
                 if (typeName == data.TypeName || QualifiedNames.Matches(typeName, data.TypeName))
                     return true;
@@ -575,9 +575,9 @@ namespace JavaToCSharpConverter
             if (!TypeHierarchyDatabase.ContainsKey(key))
                 return false;
 
-            foreach (TypeHierarchyData data in TypeHierarchyDatabase[key])
+            foreach (MethodRegistryEntry data in TypeHierarchyDatabase[key])
             {
-                if (typeParameterCount != data.TypeParameterCount)
+                if (typeParameterCount != data.Position)
                     continue;
                 if (typeName != data.TypeName && !QualifiedNames.Matches(typeName, data.TypeName))
                     continue;
@@ -585,10 +585,10 @@ namespace JavaToCSharpConverter
                 // Method keys are name, parameter count, signature and type parameters joined with
                 // no separator. A method "run" with two parameters and signature "intint" is
                 // looked up as "run2intint".
-                if (data.Methods.Contains(methodName + parameterCount.ToString() + parameterSignature + typeParameters))
+                if (data.MethodKeys.Contains(methodName + parameterCount.ToString() + parameterSignature + typeParameters))
                     return true;
 
-                foreach (string baseType in data.BaseTypes)
+                foreach (string baseType in data.TypeParameters)
                 {
                     // When following a base type, a base that names the type being searched is
                     // skipped so a type listing itself does not recurse forever. Longer cycles
@@ -961,10 +961,10 @@ namespace JavaToCSharpConverter
             switch (conflict)
             {
                 case NameConflict.MemberSameNameAsEnclosingType:
-                    Messages.Add(MessageId.MembersCannotBeNamedSameAsEnclosingType_JavaToCPlus);
+                    Messages.Add(ConversionNoteType.MembersCannotBeNamedSameAsEnclosingType_JavaToCPlus);
                     break;
                 case NameConflict.FieldSameNameAsClassMethod:
-                    Messages.Add(MessageId.FieldCannotBeNamedSameAsMethod_JavaToCPlus);
+                    Messages.Add(ConversionNoteType.FieldCannotBeNamedSameAsMethod_JavaToCPlus);
                     break;
             }
         }
