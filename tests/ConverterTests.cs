@@ -227,6 +227,38 @@ public class ConverterDeclaredTypeTests
         Assert.Equal("{{1, 2}, {3, 4}}", value);
     }
 
+    // Arrays are declared as vectors (the default), so their values take the vector rules.
+    [Fact]
+    public void ArrayDeclarationsBecomeVectorsOfTheElementType()
+    {
+        var array = new JavaToCPlusConverter.DeclaredTypeInfo("int", "", "[][]");
+        Assert.Equal("std::vector", array.TypeName);
+        Assert.Equal("<std::vector<int>>", array.GenericArguments);
+        Assert.Equal("", array.ArraySuffix);
+        string value = "new ArrayList<>()";
+        Assert.True(array.TryConvertValue(ref value, false));
+        Assert.Equal("new ArrayList<std::vector<int>>()", value);
+    }
+
+    // A value assigned to a functional interface is wrapped in a lambda with its signature.
+    [Fact]
+    public void FunctionalInterfaceValuesAreWrappedInLambdas()
+    {
+        var predicate = new JavaToCPlusConverter.DeclaredTypeInfo("IntBinaryOperator", "", "");
+        Assert.True(predicate.IsFunctionalType);
+        string value = "add";
+        Assert.True(predicate.TryConvertValue(ref value, false));
+        Assert.Equal("[&] (int left, int right) { return add(left, right); }", value);
+
+        var runnable = new JavaToCPlusConverter.DeclaredTypeInfo("java.lang.Runnable", "", "");
+        value = "task";
+        Assert.True(runnable.TryConvertValue(ref value, false));
+        Assert.Equal("[&] () { task(); }", value);
+        // An existing lambda is not wrapped again.
+        value = "[&] () { }";
+        Assert.False(runnable.TryConvertValue(ref value, false));
+    }
+
     [Fact]
     public void ComparisonOperandsAreConvertedOnEitherSide()
     {
