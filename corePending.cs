@@ -23,16 +23,6 @@ namespace Options
     }
 }
 
-internal static partial class App
-{
-    public const string LineCommentMarker = "//";
-
-    // The marker before a comment carried at the end of a converted line, and the start of the
-    // note lines the lambda conversion writes.
-    public const string SINGLE_LINE_EXCEPTION_CONVERSION = "//";
-    public const string LAMBDA_CONVERSION_NOTE = "//TODO TASK: Lambda";
-}
-
 // Pending (pipeline): the block converter that lambda bodies are passed back through. Until the
 // pipeline's BlockConversion lands, a body comes back as it went in.
 internal static class BlockConversion
