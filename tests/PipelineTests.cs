@@ -267,6 +267,26 @@ class Circle implements Shape
         Assert.Equal(new[] { "{", "go(sb.str());", "};" }, implementation.Skip(lambda + 1).Take(3));
     }
 
+    // Static finals of fundamental types are compile-time constants, other finals are const; the
+    // fields of an interface are static finals.
+    [Fact]
+    public void ConstantsAndStaticFields()
+    {
+        string code = "interface Config\r\n{\r\n\tint SIZE = 5;\r\n}\r\nclass K\r\n{\r\n\tstatic final String TITLE = \"k\";\r\n\tfinal String id = \"x\";\r\n\tstatic int count;\r\n}";
+        string[] result = Convert(code, true);
+        string[] header = Lines(result[0]);
+        string[] implementation = Lines(result[1]);
+
+        Assert.Contains("static constexpr int SIZE = 5;", header);
+        Assert.Contains("static const std::wstring TITLE;", header);
+        Assert.Contains("const std::wstring id = L\"x\";", header);
+        Assert.Contains("static int count;", header);
+        Assert.Contains("const std::wstring K::TITLE = L\"k\";", implementation);
+        Assert.Contains("int K::count;", implementation);
+
+        Assert.Contains("inline static const std::wstring TITLE = L\"k\";", Lines(Convert(code, false)[0]));
+    }
+
     // Code with statements outside of any method converts as a method body.
     [Fact]
     public void StatementSnippetConvertsAsBlock()

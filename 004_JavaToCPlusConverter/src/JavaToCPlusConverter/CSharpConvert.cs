@@ -35,6 +35,8 @@ namespace JavaToCPlusConverter
             { "UnaryOperator", "{0}({0})" }, { "BinaryOperator", "{0}({0}, {0})" }
         };
 
+        private static readonly HashSet<string> fundamentalTypes = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
+
         private static readonly HashSet<string> primitiveTypes = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double", "void", "var" };
 
         private static readonly string[,] includes =
@@ -697,7 +699,10 @@ namespace JavaToCPlusConverter
                     }
 
                     string declaration = Declare(cppType, name);
-                    if (isStatic && isFinal && initializer.Length > 0 && !IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal))
+                    // a constant of a fundamental type is a compile-time constant; any other final
+                    // field with a value is const
+                    string constant = isFinal && initializer.Length > 0 ? "const " : "";
+                    if (isStatic && isFinal && initializer.Length > 0 && fundamentalTypes.Contains(javaType))
                     {
                         header.Append(indent + (isGlobal ? "" : "static ") + "constexpr " + declaration + " = " + initializer + ";\r\n");
                     }
@@ -705,17 +710,17 @@ namespace JavaToCPlusConverter
                     {
                         if (separateFiles && type.TypeParameters.Length == 0)
                         {
-                            header.Append(indent + "static " + declaration + ";\r\n");
-                            implementation.Append(Declare(cppType, type.QualifiedName + "::" + name) + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
+                            header.Append(indent + "static " + constant + declaration + ";\r\n");
+                            implementation.Append(constant + Declare(cppType, type.QualifiedName + "::" + name) + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
                         }
                         else
                         {
-                            header.Append(indent + "inline static " + declaration + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
+                            header.Append(indent + "inline static " + constant + declaration + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
                         }
                     }
                     else
                     {
-                        header.Append(indent + (isFinal && initializer.Length > 0 ? "const " : "") + declaration + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
+                        header.Append(indent + constant + declaration + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
                     }
                 }
                 if (member.TrailingComment.Length > 0)

@@ -31,6 +31,11 @@ namespace JavaToCPlusConverter
                 case ReferenceContext.TypesAndStaticMembers:
                     foreach (JavaTypeDeclaration type in types)
                     {
+                        // the fields of an interface are constants
+                        foreach (JavaMember field in type.Members.Where(m => type.Kind == TypeKind.InterfaceType && m.Kind == DeclarationLineType.FieldDeclaration))
+                        {
+                            field.Modifiers.AddRange(new[] { "static", "final" }.Except(field.Modifiers).ToList());
+                        }
                         type.QualifiedName = type.Outer == null ? type.Name : type.Outer.QualifiedName + "::" + type.Name;
                         AddTypeParameterNames(model, type.TypeParameters);
                         type.IsFunctionalInterface = type.Kind == TypeKind.InterfaceType && !type.Annotations.Contains("@interface") && type.Interfaces.Count == 0
