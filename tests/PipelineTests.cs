@@ -342,6 +342,28 @@ class Circle implements Shape
         Assert.Contains("int x;", header);
     }
 
+    // Incomplete code (as while typing) converts as far as it goes; the stages are called one by
+    // one here because the worker would hide an exception.
+    [Theory]
+    [InlineData("public <")]
+    [InlineData("class A<T\r\n{")]
+    [InlineData("class A\r\n{\r\n\tprivate List<Str")]
+    [InlineData("class A\r\n{\r\n\tvoid f(java.util.List<String> names)\r\n\t{\r\n\t\tfor (java.util.Iterator<String> it = names.iterator(); it.hasNext();)")]
+    public void IncompleteCodeConvertsWithoutException(string code)
+    {
+        int errors;
+        string model = JavaCodeParser.ConvertJavaCodeToObjectModel(code, out errors, true, true, "", false);
+        foreach (ReferenceContext phase in new[] { ReferenceContext.TypesAndStaticMembers, ReferenceContext.BaseClasses, ReferenceContext.Members, ReferenceContext.BaseInterfaceMembers, ReferenceContext.BaseClassMembers })
+        {
+            JavaTypeConversion.ApplyConversions(model, phase, false, "", "");
+        }
+        string header, implementation;
+        CSharpConvert.ConvertObjectModelToCSharp(model, false, false, null, false, true, out header, out implementation, "", "");
+
+        Assert.True(errors > 0);
+        Assert.NotEqual("", CSharpConvert.ConvertObjectModelTextToCSharp(header + implementation, false, "", true));
+    }
+
     [Fact]
     public void UnterminatedLiteralsCommentsAndBracesAreCountedAsErrors()
     {

@@ -293,7 +293,8 @@ internal static class BlockConversion
             string header = forMatch.Groups[1].Value;
             int initEnd = header.IndexOf(';');
             string init = initEnd > 0 && header.Contains(".hasNext()") ? ConvertDeclaration(header.Substring(0, initEnd + 1), data) : null;
-            if (init != null && VariableScope.Current.FindVariable(JavaCodeParser.WordAt(header.Substring(initEnd + 1).Trim(), 0)) != null)
+            // (only with a loop body to convert)
+            if (init != null && VariableScope.Current.FindVariable(JavaCodeParser.WordAt(header.Substring(initEnd + 1).Trim(), 0)) != null && lines.Skip(lineIndex + 1).Any(l => l.Trim().Length > 0))
             {
                 // a hasNext() loop over an iterator declared in the header becomes a begin/end loop
                 string loop = "for (" + init + header.Substring(initEnd + 1);

@@ -670,7 +670,7 @@ namespace JavaToCPlusConverter
                 string modifiers, convertedType, arraySuffix, templateArguments, convertedTemplateArguments, typeName;
                 List<string> names, initializers, arraySuffixes;
                 bool hasInitializer, hasLocalModifier, isTransient, hasArrayAfterName, isVar;
-                if (!DeclarationParser.ParseVariableDeclaration(member.Type + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
+                if (member.Name.Length == 0 || !DeclarationParser.ParseVariableDeclaration(member.Type + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
                     out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar))
                 {
                     header.Append(indent + ToDoComment + "This declaration was not converted: " + member.Type + " " + member.Declarators + ";\r\n");

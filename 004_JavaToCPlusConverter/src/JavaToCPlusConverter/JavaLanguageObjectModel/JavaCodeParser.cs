@@ -662,6 +662,10 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             if (pos < header.Length && header[pos] == '<')
             {
                 int close = FindMatchingBracket(header, pos);
+                if (close < 0)
+                {
+                    close = header.Length - 1;
+                }
                 type.TypeParameters = header.Substring(pos, close + 1 - pos);
                 pos = close + 1;
             }
@@ -709,6 +713,10 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             if (header[pos] == '<')
             {
                 int close = FindMatchingBracket(header, pos);
+                if (close < 0)
+                {
+                    close = header.Length - 1;
+                }
                 member.TypeParameters = header.Substring(pos, close + 1 - pos);
                 pos = close + 1;
             }
