@@ -9,7 +9,8 @@ using Xunit;
 // phases, .h/.cpp output), and the rules of the parser it rests on.
 public class PipelineTests
 {
-    const string ClassCode = @"import java.util.ArrayList;
+    const string ClassCode = @"package demo.app;
+import java.util.ArrayList;
 
 // A counter of names.
 public class Counter extends Base
@@ -104,6 +105,10 @@ class Circle implements Shape
         Assert.Equal("#pragma once", header[0]);
         Assert.Contains("#include <vector>", header);
         Assert.Contains("// A counter of names.", header);
+        Assert.Equal(new[] { "namespace demo::app", "{" }, header.Skip(Array.IndexOf(header, "namespace demo::app")).Take(2));
+        Assert.Equal("}", header.Last());
+        Assert.Equal(new[] { "namespace demo::app", "{" }, implementation.Skip(Array.IndexOf(implementation, "namespace demo::app")).Take(2));
+        Assert.Equal("}", implementation.Last());
         Assert.Contains("class Counter : public Base", header);
         Assert.Contains("private:", header);
         Assert.Contains("std::wstring name = L\"counter {1}\";", header);

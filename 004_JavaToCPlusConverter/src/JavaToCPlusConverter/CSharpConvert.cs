@@ -299,6 +299,8 @@ namespace JavaToCPlusConverter
                 }
                 writer.WriteMember(member, model.GlobalMembers, "", false);
             }
+            int headerStart = header.Length;
+            int implementationStart = implementation.Length;
             writer.WriteForwardDeclarations(model.Types, "");
             foreach (JavaTypeDeclaration type in model.Types)
             {
@@ -307,6 +309,19 @@ namespace JavaToCPlusConverter
                     break;
                 }
                 writer.WriteType(type, "", false);
+            }
+            // the types of a package are in the namespace of that name
+            if (model.PackageName.Length > 0)
+            {
+                string namespaceStart = "namespace " + model.PackageName.Replace(".", "::") + "\r\n{\r\n";
+                if (header.Length > headerStart)
+                {
+                    header.Insert(headerStart, namespaceStart).Append("}\r\n").Replace("\r\n\r\n}\r\n", "\r\n}\r\n", header.Length - 7, 7);
+                }
+                if (implementation.Length > implementationStart)
+                {
+                    implementation.Insert(implementationStart, namespaceStart).Append("}\r\n").Replace("\r\n\r\n}\r\n", "\r\n}\r\n", implementation.Length - 7, 7);
+                }
             }
 
             if (model.Statements.Count > 0)

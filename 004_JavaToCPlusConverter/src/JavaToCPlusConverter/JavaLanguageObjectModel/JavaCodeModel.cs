@@ -14,8 +14,10 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         /// </summary>
         public static JavaCodeModel Current { get; set; } = new JavaCodeModel();
 
+        /// <summary>
+        /// The package, which becomes the C++ namespace.
+        /// </summary>
         public string PackageName = "";
-        public readonly List<string> Imports = new List<string>();
 
         /// <summary>
         /// The static imports of System, Math, Character and Thread members.
@@ -84,7 +86,6 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         /// </summary>
         public DeclarationLineType Kind = DeclarationLineType.Other;
         public readonly List<string> Modifiers = new List<string>();
-        public readonly List<string> Annotations = new List<string>();
         public readonly List<string> LeadingComments = new List<string>();
 
         /// <summary>
@@ -97,7 +98,6 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         public bool IsConstructor;
         public bool IsInitializerBlock;
         public readonly List<JavaParameter> Parameters = new List<JavaParameter>();
-        public readonly List<string> Throws = new List<string>();
 
         /// <summary>
         /// Method body without its outer braces, or null for a declaration without a body.
@@ -125,8 +125,6 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
     {
         public string Type = "";
         public string Name = "";
-        public bool IsFinal;
-        public bool IsVarArgs;
         public string CppType = "";
     }
 }

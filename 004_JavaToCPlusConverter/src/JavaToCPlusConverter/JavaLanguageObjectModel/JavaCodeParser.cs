@@ -443,7 +443,6 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                     }
                     else
                     {
-                        model.Imports.Add(name);
                         model.StaticImports.RecordStaticImport(header);
                     }
                     i = end + 1;
@@ -701,7 +700,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             comments.Clear();
             member.Body = body;
             int pos = 0;
-            ReadModifiers(header, ref pos, member.Modifiers, member.Annotations);
+            ReadModifiers(header, ref pos, member.Modifiers, new List<string>());
             pos = SkipWhitespace(header, pos);
             if (pos >= header.Length)
             {
@@ -749,12 +748,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                 {
                     member.Parameters.Add(ParseParameter(parameterText));
                 }
-                string after = close + 1 < header.Length ? header.Substring(close + 1) : "";
-                Match throwsMatch = Regex.Match(after, @"\bthrows\s+(.*)$");
-                if (throwsMatch.Success)
-                {
-                    member.Throws.AddRange(SplitTopLevel(throwsMatch.Groups[1].Value.Trim(), ','));
-                }
+                // a throws clause after the parameters is left out (C++ has no checked exceptions)
                 member.Kind = body != null ? DeclarationLineType.MethodHeader : member.HasModifier("native") ? DeclarationLineType.APIDeclaration : DeclarationLineType.AbstractMethodHeader;
             }
             else
@@ -774,13 +768,12 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         {
             var parameter = new JavaParameter();
             int pos = 0;
-            var modifiers = new List<string>();
-            ReadModifiers(text, ref pos, modifiers, new List<string>());
-            parameter.IsFinal = modifiers.Contains("final");
+            // "final" and annotations are left out
+            ReadModifiers(text, ref pos, new List<string>(), new List<string>());
             parameter.Type = ReadType(text, ref pos);
             if (parameter.Type.EndsWith("...", StringComparison.Ordinal))
             {
-                parameter.IsVarArgs = true;
+                // variable arguments are passed as an array
                 parameter.Type = parameter.Type.Substring(0, parameter.Type.Length - 3).Trim() + "[]";
             }
             pos = SkipWhitespace(text, pos);
