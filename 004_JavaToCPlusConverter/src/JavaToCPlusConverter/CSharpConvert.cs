@@ -279,6 +279,10 @@ namespace JavaToCPlusConverter
                 model = JavaCodeModel.Current;
             }
 
+            // lambda bodies and iterators set aside by an earlier conversion are not this code's
+            LambdaFunctions.Reset();
+            VariableScope.Current.Variables.Clear();
+
             var header = new StringBuilder();
             var implementation = new StringBuilder();
             if (!string.IsNullOrEmpty(additionalHeaderSourceCode))
