@@ -212,6 +212,8 @@ class Circle implements Shape
         string code = @"class T
 {
 	private int[] values;
+	private Cell[][] cells;
+	int legacy[], plain;
 	void f(java.util.HashMap<String, Integer> map, double z)
 	{
 		int[][] grid = new int[2][3];
@@ -222,8 +224,13 @@ class Circle implements Shape
 		if (map.containsKey(""a"")) { n = map.get(""a""); }
 	}
 }";
-        string[] implementation = Lines(Convert(code, true)[1]);
+        string[] result = Convert(code, true);
+        string[] header = Lines(result[0]);
+        string[] implementation = Lines(result[1]);
 
+        Assert.Contains("std::vector<std::vector<Cell*>> cells;", header);
+        Assert.Contains("std::vector<int> legacy;", header);
+        Assert.Contains("int plain;", header);
         Assert.Contains("std::vector<std::vector<int>> grid = std::vector<std::vector<int>>(2, std::vector<int>(3));", implementation);
         Assert.Contains("std::vector<short> small = {1, 2};", implementation);
         Assert.Contains("int i = static_cast<int>(z);", implementation);
