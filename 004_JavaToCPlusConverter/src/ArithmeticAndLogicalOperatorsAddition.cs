@@ -585,7 +585,7 @@ internal class ConvertedMethodInfo : _g595
                         }
                         if (isVarArgs)
                         {
-                            if (Options._g900.Copyright_LorriVik_g951)
+                            if (Options.CppOptions.ConvertArraysToVectors)
                                 convertedArguments += "std::vector<" + _g597[I]._g192 + "> { ";
                             else
                                 convertedArguments += _g303.Copyright_LorriVik_g346 + " " + _g597[I]._g192 + "[] {";

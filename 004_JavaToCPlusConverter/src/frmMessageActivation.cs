@@ -74,9 +74,9 @@ internal class frmMessageActivation : FormBase
         foreach (MessageItem b in MessageList.Items)
         {
             if (MessageList.CheckedItems.Contains(b))
-                TorbeLio.RemoveSetting(ConversionMessage.GetSettingName(b.Id));
+                TorbeLio.Remove(ConversionMessage.GetSettingName(b.Id));
             else
-                TorbeLio.SetSetting(ConversionMessage.GetSettingName(b.Id), false);
+                TorbeLio.SetBool(ConversionMessage.GetSettingName(b.Id), false);
         }
 
         DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -281,9 +281,9 @@ internal class frmMessageActivation : FormBase
     {
         public ConversionMessage Message { get; private set; }
 
-        public ConversionMessageId Id { get; private set; }
+        public ConversionNoteType Id { get; private set; }
 
-        public MessageItem(ConversionMessage message, ConversionMessageId id)
+        public MessageItem(ConversionMessage message, ConversionNoteType id)
         {
             Message = message;
             Id = id;

@@ -17,9 +17,9 @@ else
     optConflictRenamingPrefix.Checked = true;
 }
 
-txtKeywordRenamingTag.Text = Options.KeywordRenaming.Tag;
+txtKeywordRenamingTag.Text = Options.KeywordRenaming.Token;
 
-if (Options.KeywordRenaming.TagIsSuffix)
+if (Options.KeywordRenaming.UseSuffix)
 {
     optKeywordRenamingSuffix.Checked = true;
 }
@@ -30,30 +30,30 @@ else
 
 // If the stored value matches none of the four options, no radio button is checked. OK then leaves
 // StringType unchanged, because that chain has no final else.
-if (Options.CPlus.StringType == StringTypeOption.StdWString)
+if (Options.CppOptions.StringConversion == CPlusStringType.StdWString)
 {
     optWideCharacters.Checked = true;
 }
-else if (Options.CPlus.StringType == StringTypeOption.StdString)
+else if (Options.CppOptions.StringConversion == CPlusStringType.StdString)
 {
     optNarrowCharacters.Checked = true;
 }
-else if (Options.CPlus.StringType == StringTypeOption.StdU16String)
+else if (Options.CppOptions.StringConversion == CPlusStringType.StdU16String)
 {
     optU16Characters.Checked = true;
 }
-else if (Options.CPlus.StringType == StringTypeOption.StdU32String)
+else if (Options.CppOptions.StringConversion == CPlusStringType.StdU32String)
 {
     optU32Characters.Checked = true;
 }
 
 // Any other value falls through to None. This mirrors the save path, which writes None when
 // neither of the first two buttons is checked.
-if (Options.CPlus.FieldInitsInInitList == FieldInitOption.ReadOnlyInstanceFields)
+if (Options.CppOptions.FieldInitsInConstructors == InstanceFieldInitialization.ReadOnlyInstanceFields)
 {
     optFieldInitsReadOnly.Checked = true;
 }
-else if (Options.CPlus.FieldInitsInInitList == FieldInitOption.AllInstanceFields)
+else if (Options.CppOptions.FieldInitsInConstructors == InstanceFieldInitialization.AllInstanceFields)
 {
     optFieldInitsAllFields.Checked = true;
 }
@@ -64,22 +64,22 @@ else
 
 // If no value matches, nothing is checked. OK then saves RemoveClause, because the save chain ends
 // in a plain else.
-if (Options.Java.ThrowsClause == ThrowsClauseOption.LegacyThrow)
+if (Options.JavaToCPlusOptions.ThrowsConversion == ThrowsClauseConversion.LegacyThrow)
 {
     optLegacyThrow.Checked = true;
 }
-else if (Options.Java.ThrowsClause == ThrowsClauseOption.NoExcept)
+else if (Options.JavaToCPlusOptions.ThrowsConversion == ThrowsClauseConversion.NoExcept)
 {
     optNoExceptFalse.Checked = true;
 }
-else if (Options.Java.ThrowsClause == ThrowsClauseOption.RemoveClause)
+else if (Options.JavaToCPlusOptions.ThrowsConversion == ThrowsClauseConversion.RemoveClause)
 {
     optThrowsRemove.Checked = true;
 }
 
 // With smart pointers the two delete options do not apply. They are disabled and not loaded from
 // Options, so they show unchecked.
-if (Options.CPlus.UseSmartPointers)
+if (Options.CppOptions.UseStdSmartPointers)
 {
     grpRawPointerMemoryMgt.Text += " (not applicable since you have selected smart pointers)";
     chkDestructorDeleteForClassMembers.Enabled = false;
@@ -87,27 +87,27 @@ if (Options.CPlus.UseSmartPointers)
 }
 else
 {
-    chkDestructorDeleteForClassMembers.Checked = Options.CPlus.DestructorDeleteForClassMembers;
-    chkAddDeleteForLocalVars.Checked = Options.CPlus.AddDeleteForLocalVars;
+    chkDestructorDeleteForClassMembers.Checked = Options.CppOptions.AddDestructorDeleteForClassMembers;
+    chkAddDeleteForLocalVars.Checked = Options.CppOptions.AddDeleteForLocals;
 }
 
 chkCopyNonCodeFilesInFolderConversions.Checked = Options.General.CopyNonCodeFilesInFolderConversions;
-chkConvertArraysToVectors.Checked = Options.CPlus.ConvertArraysToVectors;
-chkUseSpacesInNestedGenericLists.Checked = Options.CPlus.UseSpacesInNestedGenericLists;
-chkKeepNamesForPureVirtualParameters.Checked = Options.CPlus.KeepNamesForPureVirtualParameters;
-chkFunctionalInterfacesToFunctionPointers.Checked = Options.Java.FunctionalInterfacesToFunctionPointers;
-chkAddHelperClassesForExceptions.Checked = Options.CPlus.AddHelperClassesForExceptions;
-chkAddUsingNamespaceStd.Checked = Options.CPlus.AddUsingNamespaceStd;
-chkAssumeImportJavaUtilForSnippetConversions.Checked = Options.Snippets.AssumeImportJavaUtil;
-chkAssumeImportJavaUtilConcurrentForSnippetConversions.Checked = Options.Snippets.AssumeImportJavaUtilConcurrent;
-chkAssumeImportJavaUtilFunctionForSnippetConversions.Checked = Options.Snippets.AssumeImportJavaUtilFunction;
-chkAssumeImportJavaUtilStreamForSnippetConversions.Checked = Options.Snippets.AssumeImportJavaUtilStream;
-chkFundamentalTypeParamsToConstReference.Checked = Options.CPlus.FundamentalTypeParamsToConstReference;
-chkStringParamsToConstReference.Checked = Options.CPlus.StringParamsToConstReference;
-chkConvertDigitSeparators.Checked = Options.CPlus.ConvertDigitSeparators;
-chkConvertCloseableCloseToDestructor.Checked = Options.Java.ConvertCloseableCloseToDestructor;
-chkGenerateCPlusMainFunction.Checked = Options.CPlus.GenerateMainFunction;
-txtIgnoreImports.Text = Options.Snippets.IgnoredImports;
+chkConvertArraysToVectors.Checked = Options.CppOptions.ConvertArraysToVectors;
+chkUseSpacesInNestedGenericLists.Checked = Options.CppOptions.UseSpacesInNestedGenericLists;
+chkKeepNamesForPureVirtualParameters.Checked = Options.CppOptions.KeepNamesForPureVirtualParameters;
+chkFunctionalInterfacesToFunctionPointers.Checked = Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers;
+chkAddHelperClassesForExceptions.Checked = Options.CppOptions.AddExceptionHelperClasses;
+chkAddUsingNamespaceStd.Checked = Options.CppOptions.AddUsingNamespaceStd;
+chkAssumeImportJavaUtilForSnippetConversions.Checked = Options.Java_PackageTranslations.AssumeJavaUtilImportForSnippets;
+chkAssumeImportJavaUtilConcurrentForSnippetConversions.Checked = Options.Java_PackageTranslations.AssumeJavaUtilConcurrentImportForSnippets;
+chkAssumeImportJavaUtilFunctionForSnippetConversions.Checked = Options.Java_PackageTranslations.AssumeJavaUtilFunctionImportForSnippets;
+chkAssumeImportJavaUtilStreamForSnippetConversions.Checked = Options.Java_PackageTranslations.AssumeJavaUtilStreamImportForSnippets;
+chkFundamentalTypeParamsToConstReference.Checked = Options.CppOptions.ConvertFundamentalTypeParamsToConstReferences;
+chkStringParamsToConstReference.Checked = Options.CppOptions.ConvertStringParamsToConstReferences;
+chkConvertDigitSeparators.Checked = Options.CppOptions.ConvertDigitSeparators;
+chkConvertCloseableCloseToDestructor.Checked = Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor;
+chkGenerateCPlusMainFunction.Checked = Options.CppOptions.GenerateMainFunction;
+txtIgnoreImports.Text = Options.Java_PackageTranslations.IgnoreImports;
     }
 
     /// <summary>
@@ -137,15 +137,15 @@ else
     return;
 }
 
-// Set by IsValidTag. When it is true, the keyword tag failed because it equals the conflict tag,
+// Set by IsValidRenaming. When it is true, the keyword tag failed because it equals the conflict tag,
 // not because it is empty or invalid. The message is chosen from this flag.
 bool c;
 
 // Both tags are trimmed before comparing, so "_x" and " _x " count as identical.
-if (Options.KeywordRenaming.IsValidTag(txtKeywordRenamingTag.Text.Trim(), txtConflictRenamingTag.Text.Trim(), out c))
+if (Options.KeywordRenaming.IsValidRenaming(txtKeywordRenamingTag.Text.Trim(), txtConflictRenamingTag.Text.Trim(), out c))
 {
-    Options.KeywordRenaming.Tag = txtKeywordRenamingTag.Text.Trim();
-    Options.KeywordRenaming.TagIsSuffix = optKeywordRenamingSuffix.Checked;
+    Options.KeywordRenaming.Token = txtKeywordRenamingTag.Text.Trim();
+    Options.KeywordRenaming.UseSuffix = optKeywordRenamingSuffix.Checked;
 }
 else
 {
@@ -164,69 +164,69 @@ else
 // If no button is checked, StringType keeps its earlier value.
 if (optWideCharacters.Checked)
 {
-    Options.CPlus.StringType = StringTypeOption.StdWString;
+    Options.CppOptions.StringConversion = CPlusStringType.StdWString;
 }
 else if (optNarrowCharacters.Checked)
 {
-    Options.CPlus.StringType = StringTypeOption.StdString;
+    Options.CppOptions.StringConversion = CPlusStringType.StdString;
 }
 else if (optU16Characters.Checked)
 {
-    Options.CPlus.StringType = StringTypeOption.StdU16String;
+    Options.CppOptions.StringConversion = CPlusStringType.StdU16String;
 }
 else if (optU32Characters.Checked)
 {
-    Options.CPlus.StringType = StringTypeOption.StdU32String;
+    Options.CppOptions.StringConversion = CPlusStringType.StdU32String;
 }
 
 if (optFieldInitsReadOnly.Checked)
 {
-    Options.CPlus.FieldInitsInInitList = FieldInitOption.ReadOnlyInstanceFields;
+    Options.CppOptions.FieldInitsInConstructors = InstanceFieldInitialization.ReadOnlyInstanceFields;
 }
 else if (optFieldInitsAllFields.Checked)
 {
-    Options.CPlus.FieldInitsInInitList = FieldInitOption.AllInstanceFields;
+    Options.CppOptions.FieldInitsInConstructors = InstanceFieldInitialization.AllInstanceFields;
 }
 else
 {
-    Options.CPlus.FieldInitsInInitList = FieldInitOption.None;
+    Options.CppOptions.FieldInitsInConstructors = InstanceFieldInitialization.None;
 }
 
 if (optLegacyThrow.Checked)
 {
-    Options.Java.ThrowsClause = ThrowsClauseOption.LegacyThrow;
+    Options.JavaToCPlusOptions.ThrowsConversion = ThrowsClauseConversion.LegacyThrow;
 }
 else if (optNoExceptFalse.Checked)
 {
-    Options.Java.ThrowsClause = ThrowsClauseOption.NoExcept;
+    Options.JavaToCPlusOptions.ThrowsConversion = ThrowsClauseConversion.NoExcept;
 }
 else
 {
-    Options.Java.ThrowsClause = ThrowsClauseOption.RemoveClause;
+    Options.JavaToCPlusOptions.ThrowsConversion = ThrowsClauseConversion.RemoveClause;
 }
 
 // These checkbox values are saved even when the boxes were disabled for smart pointers.
-Options.CPlus.DestructorDeleteForClassMembers = chkDestructorDeleteForClassMembers.Checked;
-Options.CPlus.AddDeleteForLocalVars = chkAddDeleteForLocalVars.Checked;
+Options.CppOptions.AddDestructorDeleteForClassMembers = chkDestructorDeleteForClassMembers.Checked;
+Options.CppOptions.AddDeleteForLocals = chkAddDeleteForLocalVars.Checked;
 
 Options.General.CopyNonCodeFilesInFolderConversions = chkCopyNonCodeFilesInFolderConversions.Checked;
-Options.CPlus.ConvertArraysToVectors = chkConvertArraysToVectors.Checked;
-Options.CPlus.UseSpacesInNestedGenericLists = chkUseSpacesInNestedGenericLists.Checked;
-Options.CPlus.KeepNamesForPureVirtualParameters = chkKeepNamesForPureVirtualParameters.Checked;
-Options.Java.FunctionalInterfacesToFunctionPointers = chkFunctionalInterfacesToFunctionPointers.Checked;
-Options.CPlus.AddHelperClassesForExceptions = chkAddHelperClassesForExceptions.Checked;
-Options.CPlus.AddUsingNamespaceStd = chkAddUsingNamespaceStd.Checked;
-Options.Snippets.AssumeImportJavaUtil = chkAssumeImportJavaUtilForSnippetConversions.Checked;
-Options.Snippets.AssumeImportJavaUtilConcurrent = chkAssumeImportJavaUtilConcurrentForSnippetConversions.Checked;
-Options.Snippets.AssumeImportJavaUtilFunction = chkAssumeImportJavaUtilFunctionForSnippetConversions.Checked;
-Options.Snippets.AssumeImportJavaUtilStream = chkAssumeImportJavaUtilStreamForSnippetConversions.Checked;
-Options.CPlus.FundamentalTypeParamsToConstReference = chkFundamentalTypeParamsToConstReference.Checked;
-Options.CPlus.StringParamsToConstReference = chkStringParamsToConstReference.Checked;
-Options.CPlus.ConvertDigitSeparators = chkConvertDigitSeparators.Checked;
-Options.Java.ConvertCloseableCloseToDestructor = chkConvertCloseableCloseToDestructor.Checked;
-Options.CPlus.GenerateMainFunction = chkGenerateCPlusMainFunction.Checked;
+Options.CppOptions.ConvertArraysToVectors = chkConvertArraysToVectors.Checked;
+Options.CppOptions.UseSpacesInNestedGenericLists = chkUseSpacesInNestedGenericLists.Checked;
+Options.CppOptions.KeepNamesForPureVirtualParameters = chkKeepNamesForPureVirtualParameters.Checked;
+Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = chkFunctionalInterfacesToFunctionPointers.Checked;
+Options.CppOptions.AddExceptionHelperClasses = chkAddHelperClassesForExceptions.Checked;
+Options.CppOptions.AddUsingNamespaceStd = chkAddUsingNamespaceStd.Checked;
+Options.Java_PackageTranslations.AssumeJavaUtilImportForSnippets = chkAssumeImportJavaUtilForSnippetConversions.Checked;
+Options.Java_PackageTranslations.AssumeJavaUtilConcurrentImportForSnippets = chkAssumeImportJavaUtilConcurrentForSnippetConversions.Checked;
+Options.Java_PackageTranslations.AssumeJavaUtilFunctionImportForSnippets = chkAssumeImportJavaUtilFunctionForSnippetConversions.Checked;
+Options.Java_PackageTranslations.AssumeJavaUtilStreamImportForSnippets = chkAssumeImportJavaUtilStreamForSnippetConversions.Checked;
+Options.CppOptions.ConvertFundamentalTypeParamsToConstReferences = chkFundamentalTypeParamsToConstReference.Checked;
+Options.CppOptions.ConvertStringParamsToConstReferences = chkStringParamsToConstReference.Checked;
+Options.CppOptions.ConvertDigitSeparators = chkConvertDigitSeparators.Checked;
+Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = chkConvertCloseableCloseToDestructor.Checked;
+Options.CppOptions.GenerateMainFunction = chkGenerateCPlusMainFunction.Checked;
 // Stored trimmed. An empty string is saved as it stands.
-Options.Snippets.IgnoredImports = txtIgnoreImports.Text.Trim();
+Options.Java_PackageTranslations.IgnoreImports = txtIgnoreImports.Text.Trim();
 
 // DialogResult is set only after every check passes, so callers see OK only when all values were
 // written.

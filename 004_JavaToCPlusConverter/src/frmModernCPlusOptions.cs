@@ -28,9 +28,9 @@ internal class frmModernCPlusOptions : FormBase
 
         Text = "Modern C++ Options";
 
-        chkFixedWidthIntegerTypes.Checked = Options.ModernCPlusPlus.FixedWidthIntegerTypes;
+        chkFixedWidthIntegerTypes.Checked = Options.CppOptions.ConvertToStdIntTypes;
 
-        chkStdFormat.Checked = Options.ModernCPlusPlus.StdFormat;
+        chkStdFormat.Checked = Options.CppOptions.ConvertToStdFormat;
 
         // When none of the three language flags is set, this caption keeps its designer
         // placeholder text. The same holds for the scoped-lock and concepts captions below.
@@ -47,11 +47,11 @@ internal class frmModernCPlusOptions : FormBase
             chkStdFormat.Text = "Convert String.format to C++20 std::format";
         }
 
-        chkAllowNestedNamespacesInSingleNamespaceStatement.Checked = Options.ModernCPlusPlus.NestedNamespacesInSingleStatement;
+        chkAllowNestedNamespacesInSingleNamespaceStatement.Checked = Options.CppOptions.AllowNestedNamespaceInSingleStatement;
 
-        chkSimpleStringLiteralConcatenation.Checked = Options.ModernCPlusPlus.SimpleStringLiteralConcatenation;
+        chkSimpleStringLiteralConcatenation.Checked = Options.CppOptions.AllowSimpleStringLiteralConcatenation;
 
-        chkConvertObjectToStdAny.Checked = Options.ModernCPlusPlus.ObjectToStdAny;
+        chkConvertObjectToStdAny.Checked = Options.CppOptions.ConvertObjectToStdAny;
 
         // Any source language other than Java gets the System.Object wording.
         if (App.IsJava)
@@ -59,9 +59,9 @@ internal class frmModernCPlusOptions : FormBase
         else
             chkConvertObjectToStdAny.Text = "Convert System.Object to std::any (C++17)";
 
-        chkSmartPointers.Checked = Options.ModernCPlusPlus.SmartPointers;
+        chkSmartPointers.Checked = Options.CppOptions.UseStdSmartPointers;
 
-        chkStdScopedLock.Checked = Options.ModernCPlusPlus.StdScopedLock;
+        chkStdScopedLock.Checked = Options.CppOptions.ConvertToStdScopedLock;
         if (App.IsJava)
             chkStdScopedLock.Text = "Convert 'synchronized' blocks to std::scoped_lock (C++17)";
         else if (App.IsCSharp)
@@ -69,7 +69,7 @@ internal class frmModernCPlusOptions : FormBase
         else if (App.IsVB)
             chkStdScopedLock.Text = "Convert 'SyncLock' blocks to std::scoped_lock (C++17)";
 
-        chkStdOptional.Checked = Options.ModernCPlusPlus.StdOptional;
+        chkStdOptional.Checked = Options.CppOptions.UseStdOptional;
 
         // Any source language other than Java gets the System.Nullable wording.
         if (App.IsJava)
@@ -77,7 +77,7 @@ internal class frmModernCPlusOptions : FormBase
         else
             chkStdOptional.Text = "Convert System.Nullable to std::optional (C++17)";
 
-        chkConvertConstraintsUsingConcepts.Checked = Options.ModernCPlusPlus.ConstraintsUsingConcepts;
+        chkConvertConstraintsUsingConcepts.Checked = Options.CppOptions.ConvertConstraintsUsingConcepts;
         if (App.IsCSharp)
             chkConvertConstraintsUsingConcepts.Text = "Convert base class and 'new' generic constraints using C++20 concepts";
         else if (App.IsVB)
@@ -85,14 +85,14 @@ internal class frmModernCPlusOptions : FormBase
         else if (App.IsJava)
             chkConvertConstraintsUsingConcepts.Text = "Convert base class generic constraints using C++20 concepts";
 
-        chkUseMapContains.Checked = Options.ModernCPlusPlus.UseMapContains;
+        chkUseMapContains.Checked = Options.CppOptions.UseMapContainsMethod;
 
         // The designated-initializers box is hidden, and the Java wrapper box moves up into its
         // slot (263 instead of 287) so that no gap is left. The hidden box is never read or saved.
         chkConvertObjectInitializersToDesignatedInitializers.Visible = false;
         // This box is read and saved here for every source language, but its value lives under
-        // Options.Java rather than Options.ModernCPlusPlus.
-        chkJavaWrapperTypesToOptional.Checked = Options.Java.WrapperTypesToOptional;
+        // Options.JavaToCPlusOptions rather than Options.CppOptions.
+        chkJavaWrapperTypesToOptional.Checked = Options.JavaToCPlusOptions.UseStdOptionalForWrapperTypes;
         chkJavaWrapperTypesToOptional.Top = chkConvertObjectInitializersToDesignatedInitializers.Top;
     }
 
@@ -103,27 +103,27 @@ internal class frmModernCPlusOptions : FormBase
     private void cmdOK_Click(object sender, System.EventArgs e)
     {
 
-        Options.ModernCPlusPlus.FixedWidthIntegerTypes = chkFixedWidthIntegerTypes.Checked;
+        Options.CppOptions.ConvertToStdIntTypes = chkFixedWidthIntegerTypes.Checked;
 
-        Options.ModernCPlusPlus.StdFormat = chkStdFormat.Checked;
+        Options.CppOptions.ConvertToStdFormat = chkStdFormat.Checked;
 
-        Options.ModernCPlusPlus.NestedNamespacesInSingleStatement = chkAllowNestedNamespacesInSingleNamespaceStatement.Checked;
+        Options.CppOptions.AllowNestedNamespaceInSingleStatement = chkAllowNestedNamespacesInSingleNamespaceStatement.Checked;
 
-        Options.ModernCPlusPlus.SimpleStringLiteralConcatenation = chkSimpleStringLiteralConcatenation.Checked;
+        Options.CppOptions.AllowSimpleStringLiteralConcatenation = chkSimpleStringLiteralConcatenation.Checked;
 
-        Options.ModernCPlusPlus.ObjectToStdAny = chkConvertObjectToStdAny.Checked;
+        Options.CppOptions.ConvertObjectToStdAny = chkConvertObjectToStdAny.Checked;
 
-        Options.ModernCPlusPlus.SmartPointers = chkSmartPointers.Checked;
+        Options.CppOptions.UseStdSmartPointers = chkSmartPointers.Checked;
 
-        Options.ModernCPlusPlus.StdScopedLock = chkStdScopedLock.Checked;
+        Options.CppOptions.ConvertToStdScopedLock = chkStdScopedLock.Checked;
 
-        Options.ModernCPlusPlus.StdOptional = chkStdOptional.Checked;
+        Options.CppOptions.UseStdOptional = chkStdOptional.Checked;
 
-        Options.ModernCPlusPlus.ConstraintsUsingConcepts = chkConvertConstraintsUsingConcepts.Checked;
+        Options.CppOptions.ConvertConstraintsUsingConcepts = chkConvertConstraintsUsingConcepts.Checked;
 
-        Options.ModernCPlusPlus.UseMapContains = chkUseMapContains.Checked;
+        Options.CppOptions.UseMapContainsMethod = chkUseMapContains.Checked;
 
-        Options.Java.WrapperTypesToOptional = chkJavaWrapperTypesToOptional.Checked;
+        Options.JavaToCPlusOptions.UseStdOptionalForWrapperTypes = chkJavaWrapperTypesToOptional.Checked;
 
         DialogResult = System.Windows.Forms.DialogResult.OK;
         Close();

@@ -34,7 +34,7 @@ namespace JavaToCPlusConverter
         /// </summary>
         public DeclaredTypeInfo(string typeName, string genericArguments, string arraySuffix)
         {
-            if (Options._g900.Copyright_LorriVik_g951 && arraySuffix.Length > 0)
+            if (Options.CppOptions.ConvertArraysToVectors && arraySuffix.Length > 0)
             {
                 // This runs before the properties are assigned because it may rewrite all three
                 // parts by reference.
@@ -92,7 +92,7 @@ namespace JavaToCPlusConverter
 
                 // see if the type is for an unusual functional type, which requires a different API call
 
-                if (Options._g3639.Copyright_LorriVik_g3646 && _g2305.Copyright_LorriVik_g2346(TypeName, out string functionalName, out string returnType, out string parameters))
+                if (Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers && _g2305.Copyright_LorriVik_g2346(TypeName, out string functionalName, out string returnType, out string parameters))
                 {
                     // This check is independent of the container flags, but in TryConvertValue the
                     // vector and map rules take precedence over the functional one.

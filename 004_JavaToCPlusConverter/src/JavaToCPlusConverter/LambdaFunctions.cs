@@ -363,7 +363,7 @@ namespace JavaToCPlusConverter
 					// known.
 					string singleParameter = WordFunctions.GetWordToLeft(line, arrowIndex - 1);
 					int wordIndex = StringHelper.LastIndexOf(line, singleParameter, arrowIndex);
-					if (Options.Instance.prefer_convert_to_std_any)
+					if (Options.CppOptions.ConvertObjectToStdAny)
 					{
 						line = line.Substring(0, wordIndex) + "[&] (std::any " + singleParameter + ")";
 					}

@@ -252,7 +252,7 @@ namespace JavaToCSharpConverter
                     for (int i = 0; i < classFields.Count; i++)
                     {
                         VariableData field = classFields[i];
-                        MemberNameKind kind = field.IsPrivate ? MemberNameKind.PrivateField : MemberNameKind.NonPrivateField;
+                        IdentifierKind kind = field.IsPrivate ? IdentifierKind.PrivateField : IdentifierKind.NonPrivateField;
 
                         if (field.NewName.Length > 0)
                         {
@@ -646,7 +646,7 @@ namespace JavaToCSharpConverter
                     {
                         // When arrays are mapped to vectors, array fields get no delete statement
                         // because the vector owns its storage.
-                        if (!Options.Memory.ArraysAsVectors)
+                        if (!Options.CppOptions.ConvertArraysToVectors)
                             statements.Add("delete[] " + fieldName + ";");
                     }
                     else if (HeapTypes.GetPointerType(field.Type.TypeName, false).Length > 0)

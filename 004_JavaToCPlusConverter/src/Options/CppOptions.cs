@@ -76,18 +76,18 @@ namespace Options
 		/// Each name must match its enum member, so a saved value maps back to the same mode when
 		/// it is read. A value missing from this table cannot be mapped back from storage.
 		/// </summary>
-		private static readonly Dictionary<string, FieldInitMode> FieldInitsInConstructorsValues = new Dictionary<string, FieldInitMode>() { {"AllInstanceFields", FieldInitMode.AllInstanceFields}, {"ReadOnlyInstanceFields", FieldInitMode.ReadOnlyInstanceFields}, {"None", FieldInitMode.None} };
-		public static FieldInitMode FieldInitsInConstructors
+		private static readonly Dictionary<string, InstanceFieldInitialization> FieldInitsInConstructorsValues = new Dictionary<string, InstanceFieldInitialization>() { {"AllInstanceFields", InstanceFieldInitialization.AllInstanceFields}, {"ReadOnlyInstanceFields", InstanceFieldInitialization.ReadOnlyInstanceFields}, {"None", InstanceFieldInitialization.None} };
+		public static InstanceFieldInitialization FieldInitsInConstructors
 		{
 			get
 			{
 				// "ReadOnlyInstanceFields" is the default used when nothing is stored or the
 				// stored name is unknown.
-				return TorbeLio.GetEnum<FieldInitMode>(FieldInitsInConstructorsKey, "ReadOnlyInstanceFields", FieldInitsInConstructorsValues);
+				return TorbeLio.GetEnum<InstanceFieldInitialization>(FieldInitsInConstructorsKey, "ReadOnlyInstanceFields", FieldInitsInConstructorsValues);
 			}
 			set
 			{
-				TorbeLio.SetEnum<FieldInitMode>(FieldInitsInConstructorsKey, value);
+				TorbeLio.SetEnum<InstanceFieldInitialization>(FieldInitsInConstructorsKey, value);
 			}
 		}
 		private const string ConvertToStdIntTypesKey = "convert_to_stdint_types";
@@ -245,8 +245,8 @@ namespace Options
 		/// The names here must match the enum member names exactly, because SetEnum stores a value
 		/// that GetEnum has to look up again in this table.
 		/// </summary>
-		private static readonly Dictionary<string, StringConversionType> StringConversionValues = new Dictionary<string, StringConversionType>() { {"StdString", StringConversionType.StdString}, {"StdWString", StringConversionType.StdWString}, {"StdU16String", StringConversionType.StdU16String}, {"StdU32String", StringConversionType.StdU32String} };
-		public static StringConversionType StringConversion
+		private static readonly Dictionary<string, CPlusStringType> StringConversionValues = new Dictionary<string, CPlusStringType>() { {"StdString", CPlusStringType.StdString}, {"StdWString", CPlusStringType.StdWString}, {"StdU16String", CPlusStringType.StdU16String}, {"StdU32String", CPlusStringType.StdU32String} };
+		public static CPlusStringType StringConversion
 		{
 			get
 			{
@@ -259,11 +259,11 @@ namespace Options
 				{
 					if (TorbeLio.GetBool("strings_to_std.string", false))
 					{
-						TorbeLio.SetEnum<StringConversionType>(StringConversionKey, StringConversionType.StdString);
+						TorbeLio.SetEnum<CPlusStringType>(StringConversionKey, CPlusStringType.StdString);
 					}
 					else
 					{
-						TorbeLio.SetEnum<StringConversionType>(StringConversionKey, StringConversionType.StdWString);
+						TorbeLio.SetEnum<CPlusStringType>(StringConversionKey, CPlusStringType.StdWString);
 					}
 					// The old key is removed only after the new value has been written, so if the
 					// write fails the old key is still there and the conversion runs again on the
@@ -272,11 +272,11 @@ namespace Options
 				}
 				// When no value is stored, or the stored text is not one of the names in
 				// StringConversionValues, the default name "StdWString" is used.
-				return TorbeLio.GetEnum<StringConversionType>(StringConversionKey, "StdWString", StringConversionValues);
+				return TorbeLio.GetEnum<CPlusStringType>(StringConversionKey, "StdWString", StringConversionValues);
 			}
 			set
 			{
-				TorbeLio.SetEnum<StringConversionType>(StringConversionKey, value);
+				TorbeLio.SetEnum<CPlusStringType>(StringConversionKey, value);
 			}
 		}
 		private const string AddIncludeStatementsForMissingTypesKey = "add_include_statements_for_missing_types";
@@ -351,6 +351,18 @@ namespace Options
 			set
 			{
 				TorbeLio.SetBool(ConvertArraysToVectorsKey, value);
+			}
+		}
+		private const string AddUsingNamespaceStdKey = "add_using_namespace_std";
+		public static bool AddUsingNamespaceStd
+		{
+			get
+			{
+				return TorbeLio.GetBool(AddUsingNamespaceStdKey, false);
+			}
+			set
+			{
+				TorbeLio.SetBool(AddUsingNamespaceStdKey, value);
 			}
 		}
 		private const string PointerCharsAfterTypeKey = "pointer_chars_after_type";
