@@ -17,12 +17,11 @@ internal class ConversionMessage
 
 	/// <summary>
 	/// The options-file key under which a message is stored as switched off. Renaming an id loses
-	/// the user's choice for it. The options file keeps keys in lower case only, so a key with
-	/// capitals would not be found again after a save and reload.
+	/// the user's choice for it.
 	/// </summary>
 	public static string GetSettingName(ConversionNoteType id)
 	{
-		return "show_message_" + id.ToString().ToLowerInvariant();
+		return "show_message_" + id.ToString();
 	}
 
 	public override string ToString()

@@ -178,7 +178,7 @@ internal class frmSnippetColors : FormBase
 
         foreach (SnippetColorItem item in System.Enum.GetValues(typeof(SnippetColorItem)))
         {
-            colors.Add(item, TorbeLio.GetSnippetColor(item));
+            colors.Add(item, TorbeLio._g3063(item));
             lstItems.Items.Add(item);
         }
         lstItems.SelectedIndex = 0;
@@ -215,14 +215,14 @@ internal class frmSnippetColors : FormBase
     private void cmdDefault_Click(object sender, System.EventArgs e)
     {
         SnippetColorItem item = (SnippetColorItem)lstItems.SelectedItem;
-        colors[item] = TorbeLio.GetDefaultSnippetColor(item);
+        colors[item] = TorbeLio.Copyright_LorriVik_g3061(item);
         lstItems.Invalidate();
     }
 
     private void cmdOK_Click(object sender, System.EventArgs e)
     {
         foreach (KeyValuePair<SnippetColorItem, System.Drawing.Color> color in colors)
-            TorbeLio.SetSnippetColor(color.Key, color.Value);
+            TorbeLio._g3064(color.Key, color.Value);
 
         DialogResult = System.Windows.Forms.DialogResult.OK;
         Close();

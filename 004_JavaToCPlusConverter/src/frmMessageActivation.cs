@@ -74,7 +74,7 @@ internal class frmMessageActivation : FormBase
         foreach (MessageItem b in MessageList.Items)
         {
             if (MessageList.CheckedItems.Contains(b))
-                TorbeLio.Remove(ConversionMessage.GetSettingName(b.Id));
+                TorbeLio.RemoveSetting(ConversionMessage.GetSettingName(b.Id));
             else
                 TorbeLio.SetBool(ConversionMessage.GetSettingName(b.Id), false);
         }

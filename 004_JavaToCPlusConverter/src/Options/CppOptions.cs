@@ -268,7 +268,7 @@ namespace Options
 					// The old key is removed only after the new value has been written, so if the
 					// write fails the old key is still there and the conversion runs again on the
 					// next read.
-					TorbeLio.Remove("strings_to_std.string");
+					TorbeLio.RemoveSetting("strings_to_std.string");
 				}
 				// When no value is stored, or the stored text is not one of the names in
 				// StringConversionValues, the default name "StdWString" is used.

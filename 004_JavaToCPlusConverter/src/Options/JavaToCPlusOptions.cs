@@ -13,13 +13,13 @@ namespace Options
 		private const string FunctionalInterfacesToFunctionPointersKey = "functional_interfaces_to_function_pointers";
 		private const string UseStdOptionalForWrapperTypesKey = "use_std.optional_for_wrapper_types";
 
-		public static bool ConvertCloseableCloseToDestructor { get { return TorbeLio.Load(ConvertCloseableCloseToDestructorKey, false); } set { TorbeLio.Save(ConvertCloseableCloseToDestructorKey, value); } }
+		public static bool ConvertCloseableCloseToDestructor { get { return TorbeLio.GetBool(ConvertCloseableCloseToDestructorKey, false); } set { TorbeLio.SetBool(ConvertCloseableCloseToDestructorKey, value); } }
 		/// <summary>
 		/// The default "RemoveClause" must be a key in ThrowsConversionValues.
 		/// </summary>
 		public static ThrowsClauseConversion ThrowsConversion { get { return TorbeLio.GetEnum<ThrowsClauseConversion>(ThrowsConversionKey, "RemoveClause", ThrowsConversionValues); } set { TorbeLio.SetEnum<ThrowsClauseConversion>(ThrowsConversionKey, value); } }
-		public static bool FunctionalInterfacesToFunctionPointers { get { return TorbeLio.Load(FunctionalInterfacesToFunctionPointersKey, true); } set { TorbeLio.Save(FunctionalInterfacesToFunctionPointersKey, value); } }
-		public static bool UseStdOptionalForWrapperTypes { get { return TorbeLio.Load(UseStdOptionalForWrapperTypesKey, true); } set { TorbeLio.Save(UseStdOptionalForWrapperTypesKey, value); } }
+		public static bool FunctionalInterfacesToFunctionPointers { get { return TorbeLio.GetBool(FunctionalInterfacesToFunctionPointersKey, true); } set { TorbeLio.SetBool(FunctionalInterfacesToFunctionPointersKey, value); } }
+		public static bool UseStdOptionalForWrapperTypes { get { return TorbeLio.GetBool(UseStdOptionalForWrapperTypesKey, true); } set { TorbeLio.SetBool(UseStdOptionalForWrapperTypesKey, value); } }
 
 		/// <summary>
 		/// Maps stored names to ThrowsClauseConversion members. A member added to that enum needs

@@ -18,21 +18,21 @@ namespace Options
 		private const string Java_Shared_TabPage_Other = "java;javax";
 		private const string Java_Package_Translation = "ignore_imports";
 
-		public static bool UsePrimitivesForGenericTypeArgs { get { return TorbeLio.Load(UsePrimitivesForGenericTypeArgsKey, true); } set { TorbeLio.Save(UsePrimitivesForGenericTypeArgsKey, value); } }
-		public static bool AssumeJavaUtilImportForSnippets { get { return TorbeLio.Load(AssumeJavaUtilImportKey, true); } set { TorbeLio.Save(AssumeJavaUtilImportKey, value); } }
-		public static bool AssumeJavaUtilConcurrentImportForSnippets { get { return TorbeLio.Load(AssumeJavaUtilConcurrentImportKey, true); } set { TorbeLio.Save(AssumeJavaUtilConcurrentImportKey, value); } }
-		public static bool AssumeJavaUtilFunctionImportForSnippets { get { return TorbeLio.Load(AssumeJavaUtilFunctionImportKey, true); } set { TorbeLio.Save(AssumeJavaUtilFunctionImportKey, value); } }
-		public static bool AssumeJavaUtilStreamImportForSnippets { get { return TorbeLio.Load(AssumeJavaUtilStreamImportKey, true); } set { TorbeLio.Save(AssumeJavaUtilStreamImportKey, value); } }
+		public static bool UsePrimitivesForGenericTypeArgs { get { return TorbeLio.GetBool(UsePrimitivesForGenericTypeArgsKey, true); } set { TorbeLio.SetBool(UsePrimitivesForGenericTypeArgsKey, value); } }
+		public static bool AssumeJavaUtilImportForSnippets { get { return TorbeLio.GetBool(AssumeJavaUtilImportKey, true); } set { TorbeLio.SetBool(AssumeJavaUtilImportKey, value); } }
+		public static bool AssumeJavaUtilConcurrentImportForSnippets { get { return TorbeLio.GetBool(AssumeJavaUtilConcurrentImportKey, true); } set { TorbeLio.SetBool(AssumeJavaUtilConcurrentImportKey, value); } }
+		public static bool AssumeJavaUtilFunctionImportForSnippets { get { return TorbeLio.GetBool(AssumeJavaUtilFunctionImportKey, true); } set { TorbeLio.SetBool(AssumeJavaUtilFunctionImportKey, value); } }
+		public static bool AssumeJavaUtilStreamImportForSnippets { get { return TorbeLio.GetBool(AssumeJavaUtilStreamImportKey, true); } set { TorbeLio.SetBool(AssumeJavaUtilStreamImportKey, value); } }
 
-		public static string DeleteCodeTag { get { return TorbeLio.Load(DeleteCodeTagKey, ""); } set { TorbeLio.Save(DeleteCodeTagKey, value); } }
-		public static string CommentCodeTag { get { return TorbeLio.Load(CommentCodeTagKey, ""); } set { TorbeLio.Save(CommentCodeTagKey, value); } }
-		public static string ConvertAndUncommentCodeInComments { get { return TorbeLio.Load(ConvertAndUncommentCodeInCommentsKey, ""); } set { TorbeLio.Save(ConvertAndUncommentCodeInCommentsKey, value); } }
-		public static string UncommentCodeInCommentsWithoutConversion { get { return TorbeLio.Load(UncommentCodeInCommentsWithoutConversionKey, ""); } set { TorbeLio.Save(UncommentCodeInCommentsWithoutConversionKey, value); } }
+		public static string DeleteCodeTag { get { return TorbeLio.GetString(DeleteCodeTagKey, ""); } set { TorbeLio.SetString(DeleteCodeTagKey, value); } }
+		public static string CommentCodeTag { get { return TorbeLio.GetString(CommentCodeTagKey, ""); } set { TorbeLio.SetString(CommentCodeTagKey, value); } }
+		public static string ConvertAndUncommentCodeInComments { get { return TorbeLio.GetString(ConvertAndUncommentCodeInCommentsKey, ""); } set { TorbeLio.SetString(ConvertAndUncommentCodeInCommentsKey, value); } }
+		public static string UncommentCodeInCommentsWithoutConversion { get { return TorbeLio.GetString(UncommentCodeInCommentsWithoutConversionKey, ""); } set { TorbeLio.SetString(UncommentCodeInCommentsWithoutConversionKey, value); } }
 
 		public static string IgnoreImports
 		{
 			// The default leaves imports under java and javax ignored.
-			get { return TorbeLio.Load(Java_Package_Translation, Java_Shared_TabPage_Other); }
+			get { return TorbeLio.GetString(Java_Package_Translation, Java_Shared_TabPage_Other); }
 			set
 			{
 				// Trims each entry and drops empty ones. For example, " java ; ;javax; " is saved
@@ -54,7 +54,7 @@ namespace Options
 					// A skipped trailing entry leaves a separator behind, which this strips.
 					cleaned = cleaned.TrimEnd(';');
 				}
-				TorbeLio.Save(Java_Package_Translation, cleaned);
+				TorbeLio.SetString(Java_Package_Translation, cleaned);
 			}
 		}
 

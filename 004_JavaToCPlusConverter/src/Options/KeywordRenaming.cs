@@ -14,7 +14,7 @@ namespace Options
         {
             isSameAsOriginal = false;
 
-            if (newName.Length == 0 || !_g2184._g2189(newName))
+            if (newName.Length == 0 || !IdentifierHelper.IsValidIdentifier(newName))
             {
                 return false;
             }
@@ -33,7 +33,7 @@ namespace Options
 
         public static bool IsValidRenaming(string newName)
         {
-            if (newName.Length == 0 || !_g2184._g2189(newName))
+            if (newName.Length == 0 || !IdentifierHelper.IsValidIdentifier(newName))
             {
                 return false;
             }            
@@ -51,14 +51,14 @@ namespace Options
 
                 // remove @ if the identifier was reserved:
 
-                if (_g635._g637(renamed, '@'))
+                if (StringHelper.StartsWithChar(renamed, '@'))
                 {
                     renamed = renamed.Substring(1);
                 }
             }
             else // add the prefix in place of a leading '@'
             {
-                if (_g635._g637(identifier, '@'))
+                if (StringHelper.StartsWithChar(identifier, '@'))
                 {
                     renamed = Token + identifier.Substring(1);
                 }
@@ -75,7 +75,7 @@ namespace Options
         {
             get
             {
-                return TorbeLio.Copyright_LorriVik_g3066(TokenSettingKey, DefaultToken);
+                return TorbeLio.GetString(TokenSettingKey, DefaultToken);
             }
             set
             {
@@ -87,15 +87,15 @@ namespace Options
                     token = DefaultToken; // the settings file uses "" as a no-setting flag, and return the default then
                 }
 
-                TorbeLio._g3070(TokenSettingKey, token);
+                TorbeLio.SetString(TokenSettingKey, token);
             }
         }
 
         public static bool UseSuffix
         {
             // Suffix mode is the fallback passed for an unset value.
-            get { return TorbeLio._g3067(SuffixSettingKey, true); }
-            set { TorbeLio.Copyright_LorriVik_g3071(SuffixSettingKey, value); }
+            get { return TorbeLio.GetBool(SuffixSettingKey, true); }
+            set { TorbeLio.SetBool(SuffixSettingKey, value); }
         }
     }
 }
