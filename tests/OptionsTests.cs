@@ -213,6 +213,26 @@ public class OptionsTests
     }
 
     [Fact]
+    public void SnippetColoringDialogStoresColoursOnOkOnly()
+    {
+        TorbeLio._g3064(SnippetColorItem.KeywordItems, System.Drawing.Color.Red);
+
+        using (Form dialog = OptionDialog.Create("Snippet Syntax Coloring", -1))
+        {
+            Click(dialog, "cmdDefault");
+            Assert.Equal(DialogResult.Cancel, Click(dialog, "cmdCancel"));
+        }
+        Assert.Equal(System.Drawing.Color.Red, TorbeLio._g3063(SnippetColorItem.KeywordItems));
+
+        using (Form dialog = OptionDialog.Create("Snippet Syntax Coloring", -1))
+        {
+            Click(dialog, "cmdDefault");
+            Assert.Equal(DialogResult.OK, Click(dialog, "cmdOK"));
+        }
+        Assert.Equal(System.Drawing.Color.Blue, TorbeLio._g3063(SnippetColorItem.KeywordItems));
+    }
+
+    [Fact]
     public void EveryMessageIdHasAText()
     {
         foreach (ConversionNoteType id in System.Enum.GetValues(typeof(ConversionNoteType)))

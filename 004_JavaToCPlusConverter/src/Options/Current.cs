@@ -41,20 +41,6 @@ namespace Options
 		}
 	}
 
-	internal static class Instance
-	{
-		/// <summary>
-		/// This build converts to C++ only.
-		/// </summary>
-		public static bool ConvertToCSharp
-		{
-			get
-			{
-				return App.ToCSharp;
-			}
-		}
-	}
-
 	/// <summary>
 	/// The text put before each note, warning and to-do comment in converted code.
 	/// </summary>
