@@ -1,8 +1,8 @@
 namespace Options
 {
 	/// <summary>
-	/// Options no dialog shows, stored by key like the others, so an imported options file can set
-	/// them.
+	/// Settings no dialog shows, stored by key like the others; the options among them can be set
+	/// through an imported options file.
 	/// </summary>
 	internal static class Current
 	{
@@ -11,11 +11,15 @@ namespace Options
 		private const string TrackVariableUsageKey = "track_variable_usage";
 		private const string UseUnixLineEndingsKey = "use_unix_line_endings";
 
+		/// <summary>
+		/// Kept in the user settings, not the options file, so exporting, importing or resetting
+		/// options leaves it alone.
+		/// </summary>
 		public static bool LicenseAgreementAccepted
 		{
 			get
 			{
-				return TorbeLio.GetBool(LicenseAgreementAcceptedKey, false);
+				return TorbeLio.Load(LicenseAgreementAcceptedKey, false);
 			}
 		}
 		public static bool SimpleMode
