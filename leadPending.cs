@@ -18,19 +18,3 @@ internal static partial class CodeText
 
     static bool IsWordChar(char c) { return char.IsLetterOrDigit(c)  ||  c == '_'; }
 }
-
-internal static partial class OurSupport
-{
-    public static string PurchaseUrl { get { return ""; } }
-}
-
-partial class MaxFilesForm
-{
-    System.Windows.Forms.Label label1;
-
-    void InitializeComponent()
-    {
-        label1 = new System.Windows.Forms.Label { Dock = System.Windows.Forms.DockStyle.Fill };
-        Controls.Add(label1);
-    }
-}
