@@ -6,7 +6,7 @@ using System.Windows.Forms;
 /// search text, and opens the dialog of a found option with that option selected. The names of
 /// the dialogs closed with OK are in SelectedOptionDialogNames, so their changes can be applied.
 /// </summary>
-internal class OptionSearchDialog : FormBase
+internal class OptionSearchDialog : GradientBackgroundForm
 {
     private System.Windows.Forms.TextBox txtSearch;
     private System.Windows.Forms.Button cmdFind;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 /// Snippet Fonts: the fonts of the snippet source and converted code boxes. A font chosen here is
 /// saved only on OK.
 /// </summary>
-internal class frmSnippetFonts : FormBase
+internal class frmSnippetFonts : GradientBackgroundForm
 {
     private System.Windows.Forms.Label lblSourceFont;
     private System.Windows.Forms.Button cmdSourceFont;
@@ -161,7 +161,7 @@ internal class frmSnippetFonts : FormBase
 /// Snippet Syntax Coloring: the colour of each kind of item in converted snippets. Colours chosen
 /// here are stored only on OK.
 /// </summary>
-internal class frmSnippetColors : FormBase
+internal class frmSnippetColors : GradientBackgroundForm
 {
     private System.Windows.Forms.ListBox lstItems;
     private System.Windows.Forms.Button cmdColor;

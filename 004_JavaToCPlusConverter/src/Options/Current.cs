@@ -21,6 +21,10 @@ namespace Options
 			{
 				return TorbeLio.Load(LicenseAgreementAcceptedKey, false);
 			}
+			set
+			{
+				TorbeLio.Save(LicenseAgreementAcceptedKey, value);
+			}
 		}
 		public static bool SimpleMode
 		{
