@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 /// <summary>
 /// Snippet Fonts: the fonts of the snippet source and converted code boxes. A font chosen here is
-/// saved only on OK.
+/// saved only on OK; a box whose font is not chosen keeps its font.
 /// </summary>
 internal class frmSnippetFonts : GradientBackgroundForm
 {
@@ -14,6 +14,7 @@ internal class frmSnippetFonts : GradientBackgroundForm
     private System.Windows.Forms.Button cmdOK;
     private System.Windows.Forms.Button cmdCancel;
 
+    // Null until a font is chosen here.
     private System.Drawing.Font sourceFont;
     private System.Drawing.Font targetFont;
 
@@ -21,22 +22,28 @@ internal class frmSnippetFonts : GradientBackgroundForm
     {
         this.InitializeComponent();
         Text = "Snippet Fonts";
-
-        // No saved font means the code boxes keep their designer font, the same as this form's.
-        sourceFont = UI.SnippetSourceFont ?? Font;
-        targetFont = UI.SnippetTargetFont ?? Font;
         ShowFonts();
     }
 
     private void ShowFonts()
     {
-        lblSourceFont.Text = App.SourceLanguageName + " code: " + sourceFont.Name + ", " + sourceFont.SizeInPoints + " pt";
-        lblTargetFont.Text = App.TargetLanguageName + " code: " + targetFont.Name + ", " + targetFont.SizeInPoints + " pt";
+        lblSourceFont.Text = App.SourceLanguageName + " code: " + FontName(sourceFont ?? UI.SnippetSourceFont);
+        lblTargetFont.Text = App.TargetLanguageName + " code: " + FontName(targetFont ?? UI.SnippetTargetFont);
+    }
+
+    /// <summary>
+    /// No saved font means the code box keeps the font it was designed with.
+    /// </summary>
+    private static string FontName(System.Drawing.Font font)
+    {
+        if (font == null)
+            return "default font";
+        return font.Name + ", " + font.SizeInPoints + " pt";
     }
 
     private void cmdSourceFont_Click(object sender, System.EventArgs e)
     {
-        System.Drawing.Font font = UI.SelectFont(sourceFont, this);
+        System.Drawing.Font font = UI.SelectFont(sourceFont ?? UI.SnippetSourceFont, this);
         if (font != null)
         {
             sourceFont = font;
@@ -46,7 +53,7 @@ internal class frmSnippetFonts : GradientBackgroundForm
 
     private void cmdTargetFont_Click(object sender, System.EventArgs e)
     {
-        System.Drawing.Font font = UI.SelectFont(targetFont, this);
+        System.Drawing.Font font = UI.SelectFont(targetFont ?? UI.SnippetTargetFont, this);
         if (font != null)
         {
             targetFont = font;
@@ -56,8 +63,10 @@ internal class frmSnippetFonts : GradientBackgroundForm
 
     private void cmdOK_Click(object sender, System.EventArgs e)
     {
-        UI.SaveSnippetSourceFont(sourceFont);
-        UI.SaveSnippetTargetFont(targetFont);
+        if (sourceFont != null)
+            UI.SaveSnippetSourceFont(sourceFont);
+        if (targetFont != null)
+            UI.SaveSnippetTargetFont(targetFont);
 
         DialogResult = System.Windows.Forms.DialogResult.OK;
         Close();
