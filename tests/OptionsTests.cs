@@ -51,9 +51,16 @@ public class OptionsTests
         Assert.Equal("_clash", Options.General.ConflictRenamingTag);
         Assert.Equal("N: ", Options.Messages.NotePrefix);
 
-        Options.Java_PackageTranslations.IgnoreImports = "java;javax";
         Options.KeywordRenaming.Token = "";
         Assert.Equal("_Keyword", Options.KeywordRenaming.Token);
+
+        Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+        Options.CppOptions.AddUsingNamespaceStd = false;
+        Options.JavaToCPlusOptions.ThrowsConversion = ThrowsClauseConversion.RemoveClause;
+        Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = false;
+        Options.Java_PackageTranslations.IgnoreImports = "java;javax";
+        Options.General.ConflictRenamingTag = "_Renamed";
+        Options.Messages.NotePrefix = "NOTE: ";
     }
 
     // The old boolean string option is converted once, then dropped from the options file, so a
