@@ -1,0 +1,421 @@
+using System.Collections.Generic;
+using Xunit;
+
+// Rules of the text utilities the converter pieces rest on.
+public class ConverterTextRuleTests
+{
+    // Whole words only, and a word inside a string literal is passed over when asked.
+    [Fact]
+    public void IndexOfWordSkipsPartialWordsAndStringLiterals()
+    {
+        Assert.Equal(-1, CodeText.IndexOfWord("finally", "final", 0, true));
+        Assert.Equal(20, CodeText.IndexOfWord("s = \"final\" + \"\\\"\"; final", "final", 0, true));
+        Assert.Equal(5, CodeText.IndexOfWord("s = \"final\"", "final", 0, false));
+        Assert.Equal(-1, CodeText.IndexOfWord("x = 'f' + \"final\"", "final", 0, true));
+    }
+
+    [Fact]
+    public void ReplaceWordReplacesEveryWholeWordButNotInLiterals()
+    {
+        Assert.Equal("bool b; printf(\"boolean\"); bool[] a; booleans",
+                     CodeText.ReplaceWord("boolean b; printf(\"boolean\"); boolean[] a; booleans", "boolean", "bool", true));
+        // A replacement that contains the word does not loop.
+        Assert.Equal("it=>first + it=>first", CodeText.ReplaceWord("it + it", "it", "it=>first", true, true));
+    }
+
+    // Commas inside generic argument lists, calls and literals do not split; a '<' that is a
+    // comparison is no bracket.
+    [Fact]
+    public void SplitOutsideBracketsKeepsGenericsCallsAndLiteralsWhole()
+    {
+        Assert.Equal(new[] { "Map<K, V> m", " f(a, b)", " \"x,y\"", " c" },
+                     CodeText.SplitOutsideBrackets("Map<K, V> m, f(a, b), \"x,y\", c", ',', false));
+        Assert.Equal(new[] { "a = i < n", " j = n > 2" }, CodeText.SplitOutsideBrackets("a = i < n, j = n > 2", ',', false));
+    }
+
+    [Fact]
+    public void AngleBracketsMatchOnlyAroundTypeArguments()
+    {
+        Assert.Equal(19, BracketHelper.FindClosingAngleBracket("Map<String, List<K>> x", 3));
+        Assert.Equal(-1, BracketHelper.FindClosingAngleBracket("a < b && c > d", 2));
+        Assert.Equal(3, BracketHelper.FindOpeningAngleBracket("Map<String, List<K>>", 19));
+        Assert.True(BracketHelper.IsInsideBrackets("f(a, <>)", 5, BracketType.Round));
+        Assert.False(BracketHelper.IsInsideBrackets("f(\")\") <>", 8, BracketType.Round));
+    }
+
+    [Fact]
+    public void ArrayBracketRunsAreFoundFromEitherEnd()
+    {
+        Assert.Equal(3, BracketHelper.FindArrayStart("int[][]", 6));
+        Assert.Equal(5, BracketHelper.FindArrayEnd("[2][3] = x", 0));
+        Assert.Equal(-1, BracketHelper.FindArrayEnd("[2][3", 0));
+        Assert.Equal("a, (b)", BracketHelper.GetParenthesizedText("f(a, (b)) + 1", 1));
+        Assert.Equal("", BracketHelper.GetParenthesizedText("f(a", 1));
+    }
+
+    [Fact]
+    public void IdentifiersIncludeDottedPartsForwardsButNotBackwards()
+    {
+        Assert.Equal("java.util.List", IdentifierHelper.GetIdentifierAt("java.util.List<String> x", 0));
+        Assert.Equal("", IdentifierHelper.GetIdentifierAt("1x", 0));
+        Assert.Equal("list.items", IdentifierHelper.GetIdentifierAt("list.items.get(0)", 0));
+        Assert.Equal("it", IdentifierHelper.GetIdentifierEndingAt("this.it.hasNext()", 6));
+        Assert.Equal("x", IdentifierHelper.GetParameterName(" final Map<K, V>[] x[] "));
+    }
+
+    // Braces on their own lines mark a body; braces in literals and comments do not count.
+    [Fact]
+    public void BlockEndCountsOnlyCodeBraces()
+    {
+        var lines = new List<string> { "while (x)", "{", "  s = \"}\"; // }", "  {", "  }", "}", "y();" };
+        Assert.True(BlockHelper.HasBlockBody(lines[0], lines, 0));
+        Assert.Equal(5, BlockHelper.FindBlockEnd(lines, 1));
+        Assert.False(BlockHelper.HasBlockBody(lines[5], lines, 5));
+    }
+}
+
+// Java types and declarations as the converter splits and maps them for C++.
+public class ConverterDeclarationTests
+{
+    [Fact]
+    public void JavaPrimitivesMapToTheirCppTypes()
+    {
+        Assert.Equal("bool", JavaToCPlusConverter.JavaTypeConversion.ConvertType("boolean"));
+        Assert.Equal("wchar_t", JavaToCPlusConverter.JavaTypeConversion.ConvertType("char"));
+        Assert.Equal("TangibleCoreTempSignedChar", JavaToCPlusConverter.JavaTypeConversion.ConvertType("byte"));
+        Assert.Equal("TangibleCoreTempLong", JavaToCPlusConverter.JavaTypeConversion.ConvertType("long"));
+        Assert.Equal("double", JavaToCPlusConverter.JavaTypeConversion.ConvertType("double"));
+        Assert.Equal("std::wstring", JavaToCPlusConverter.JavaTypeConversion.ConvertType("String"));
+        Assert.Equal("MyType", JavaToCPlusConverter.JavaTypeConversion.ConvertType("MyType"));
+        // Whole words outside literals only.
+        Assert.Equal("bool intFlag; TangibleCoreTempInt n = \"int\".length();",
+                     JavaToCPlusConverter.JavaTypeConversion.ReplaceJavaTypes("boolean intFlag; int n = \"int\".length();"));
+    }
+
+    [Fact]
+    public void DeclarationTypeSplitsIntoNameGenericArrayAndRemainder()
+    {
+        Assert.True(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("Map<String, List<Integer>>[] m = x", out string javaType, out string convertedType, out string genericPart, out string convertedGenericPart, out string arrayPart, out string remainder));
+        Assert.Equal("Map", javaType);
+        Assert.Equal("std::unordered_map", convertedType);
+        Assert.Equal("<String, List<Integer>>", genericPart);
+        Assert.Equal("<std::wstring, std::vector<TangibleCoreTempInt>>", convertedGenericPart);
+        Assert.Equal("[]", arrayPart);
+        Assert.Equal(" m = x", remainder);
+
+        // A member access after the generic part stays with it.
+        Assert.True(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("List<String>.length x", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
+        Assert.Equal("<String>.length", genericPart);
+        Assert.Equal(" x", remainder);
+
+        // No space or array after the name: no declaration.
+        Assert.False(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("foo(x)", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
+        Assert.Equal("", convertedType);
+    }
+
+    [Fact]
+    public void ParameterDeclarationsGiveFinalVarArgsAndArrayParts()
+    {
+        string declaration = "final String[]... args";
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseParameter(ref declaration, out string name, out string convertedType, out string arraySuffix, out string templateArguments, out string convertedTemplateArguments, out string typeName, out bool isVarArgs, out bool isFinal));
+        Assert.Equal("args", name);
+        Assert.Equal("[][]", arraySuffix);
+        Assert.Equal("String", typeName);
+        Assert.Equal("std::wstring", convertedType);
+        Assert.True(isVarArgs);
+        Assert.True(isFinal);
+
+        declaration = "Map<K, V> table[]";
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseParameter(ref declaration, out name, out convertedType, out arraySuffix, out templateArguments, out convertedTemplateArguments, out typeName, out isVarArgs, out isFinal));
+        Assert.Equal("table", name);
+        Assert.Equal("[]", arraySuffix);
+        Assert.Equal("<K, V>", templateArguments);
+        Assert.False(isFinal);
+
+        // "finally" is no final modifier.
+        declaration = "int finallyCount";
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseParameter(ref declaration, out name, out convertedType, out arraySuffix, out templateArguments, out convertedTemplateArguments, out typeName, out isVarArgs, out isFinal));
+        Assert.False(isFinal);
+        Assert.Equal("finallyCount", name);
+    }
+
+    [Fact]
+    public void FieldDeclarationsGiveModifiersAndOneEntryPerDeclarator()
+    {
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseVariableDeclaration("private static transient int a = f(1, 2), b[] = {2}, c", true, out string modifiers, out string convertedType, out string arraySuffix, out List<string> names, out bool hasInitializer, out List<string> initializers, out string templateArguments, out string convertedTemplateArguments, out bool hasLocalModifier, out bool isTransient, out List<string> arraySuffixes, out bool hasArrayAfterName, out string typeName, out bool isVar));
+        Assert.Equal("private static", modifiers);
+        Assert.True(isTransient);
+        Assert.Equal("TangibleCoreTempInt", convertedType);
+        Assert.Equal(new[] { "a", "b", "c" }, names);
+        Assert.Equal(new[] { " = f(1, 2)", " = {2}", "" }, initializers);
+        Assert.Equal(new[] { "", "[]", "" }, arraySuffixes);
+        Assert.True(hasArrayAfterName);
+    }
+
+    [Fact]
+    public void LocalDeclarationsFillDiamondsAndBracketListsAndKeepVarWhole()
+    {
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseVariableDeclaration("final List<String> list = new ArrayList<>()", false, out string modifiers, out string convertedType, out string arraySuffix, out List<string> names, out bool hasInitializer, out List<string> initializers, out string templateArguments, out string convertedTemplateArguments, out bool hasLocalModifier, out bool isTransient, out List<string> arraySuffixes, out bool hasArrayAfterName, out string typeName, out bool isVar));
+        Assert.True(hasLocalModifier);
+        Assert.Equal(" = new ArrayList<std::wstring>()", initializers[0]);
+
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseVariableDeclaration("Object o = [1, 2]", false, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers, out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar));
+        Assert.Equal(" = {1, 2}", initializers[0]);
+
+        Assert.True(JavaToCPlusConverter.DeclarationParser.ParseVariableDeclaration("var pair = f(a, b)", false, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers, out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar));
+        Assert.True(isVar);
+        Assert.Equal(new[] { "pair" }, names);
+    }
+
+    [Fact]
+    public void SimpleStatementsAreClassifiedButDoWhileEndIsNot()
+    {
+        bool isTry = false, isFinally = false, isElse = false, isDo = false, isOpen = false, isClose = false, isDefault = false;
+        JavaToCPlusConverter.DeclarationParser.ClassifySimpleStatement("} while (x);", out bool isSimple, ref isTry, ref isFinally, ref isElse, ref isDo, ref isOpen, ref isClose, ref isDefault);
+        Assert.False(isSimple);
+        Assert.False(isClose);
+        JavaToCPlusConverter.DeclarationParser.ClassifySimpleStatement("} else", out isSimple, ref isTry, ref isFinally, ref isElse, ref isDo, ref isOpen, ref isClose, ref isDefault);
+        Assert.True(isSimple);
+        Assert.True(isClose);
+        JavaToCPlusConverter.DeclarationParser.ClassifySimpleStatement("break ;", out isSimple, ref isTry, ref isFinally, ref isElse, ref isDo, ref isOpen, ref isClose, ref isDefault);
+        Assert.True(isSimple);
+        Assert.False(isTry || isFinally || isElse || isDo || isOpen || isDefault);
+    }
+}
+
+// Values rewritten to fit the declared C++ type.
+public class ConverterDeclaredTypeTests
+{
+    [Fact]
+    public void NullBecomesNulloptOrEmptyStringOutsideComparisons()
+    {
+        var optional = new JavaToCPlusConverter.DeclaredTypeInfo("std::optional", "<int>", "");
+        string value = "null";
+        Assert.True(optional.TryConvertValue(ref value, false));
+        Assert.Equal("std::nullopt", value);
+        value = "null";
+        Assert.False(optional.TryConvertValue(ref value, true));
+
+        var text = new JavaToCPlusConverter.DeclaredTypeInfo("String", "", "");
+        value = "null";
+        Assert.True(text.TryConvertValue(ref value, true));
+        Assert.Equal("L\"\"", value);
+
+        // Each conditional part on its own.
+        value = "ready ? null : other";
+        Assert.True(optional.TryConvertValue(ref value, false));
+        Assert.Equal("ready ? std::nullopt : other", value);
+    }
+
+    [Fact]
+    public void ContainerValuesTakeTheDeclaredTemplateArguments()
+    {
+        var vector = new JavaToCPlusConverter.DeclaredTypeInfo("std::vector", "<int>", "");
+        string value = "Arrays.asList(1, 2)";
+        Assert.True(vector.TryConvertValue(ref value, false));
+        Assert.Equal("{1, 2}", value);
+        value = "new ArrayList<Integer>()";
+        Assert.True(vector.TryConvertValue(ref value, false));
+        Assert.Equal("std::vector<int>()", value);
+        // A diamond inside parentheses is left for the later rules.
+        value = "f(new X<>())";
+        Assert.False(vector.TryConvertValue(ref value, false));
+
+        var map = new JavaToCPlusConverter.DeclaredTypeInfo("std::unordered_map", "<int, int>", "");
+        value = "Map.of(1, 2, 3, 4)";
+        Assert.True(map.TryConvertValue(ref value, false));
+        Assert.Equal("{{1, 2}, {3, 4}}", value);
+    }
+
+    // Arrays are declared as vectors (the default), so their values take the vector rules.
+    [Fact]
+    public void ArrayDeclarationsBecomeVectorsOfTheElementType()
+    {
+        var array = new JavaToCPlusConverter.DeclaredTypeInfo("int", "", "[][]");
+        Assert.Equal("std::vector", array.TypeName);
+        Assert.Equal("<std::vector<int>>", array.GenericArguments);
+        Assert.Equal("", array.ArraySuffix);
+        string value = "new ArrayList<>()";
+        Assert.True(array.TryConvertValue(ref value, false));
+        Assert.Equal("new ArrayList<std::vector<int>>()", value);
+    }
+
+    // A value assigned to a functional interface is wrapped in a lambda with its signature.
+    [Fact]
+    public void FunctionalInterfaceValuesAreWrappedInLambdas()
+    {
+        var predicate = new JavaToCPlusConverter.DeclaredTypeInfo("IntBinaryOperator", "", "");
+        Assert.True(predicate.IsFunctionalType);
+        string value = "add";
+        Assert.True(predicate.TryConvertValue(ref value, false));
+        Assert.Equal("[&] (int left, int right) { return add(left, right); }", value);
+
+        var runnable = new JavaToCPlusConverter.DeclaredTypeInfo("java.lang.Runnable", "", "");
+        value = "task";
+        Assert.True(runnable.TryConvertValue(ref value, false));
+        Assert.Equal("[&] () { task(); }", value);
+        // An existing lambda is not wrapped again.
+        value = "[&] () { }";
+        Assert.False(runnable.TryConvertValue(ref value, false));
+    }
+
+    [Fact]
+    public void ComparisonOperandsAreConvertedOnEitherSide()
+    {
+        var text = new JavaToCPlusConverter.DeclaredTypeInfo("String", "", "");
+        string code = "if (s == null && t)";
+        int start = 4, end = 5;
+        text.ConvertComparisonOperands(ref code, ref start, ref end);
+        Assert.Equal("if (s == L\"\" && t)", code);
+
+        code = "if (null != s)";
+        start = 12;
+        end = 13;
+        text.ConvertComparisonOperands(ref code, ref start, ref end);
+        Assert.Equal("if (L\"\" != s)", code);
+        Assert.Equal(11, start);
+        // Shift operators are no comparisons.
+        code = "x = s << null";
+        start = 4;
+        end = 5;
+        text.ConvertComparisonOperands(ref code, ref start, ref end);
+        Assert.Equal("x = s << null", code);
+    }
+}
+
+public class ConverterImportAndFilterTests
+{
+    [Fact]
+    public void StaticImportsSetOneFlagEachWithOrWithoutPackage()
+    {
+        var tracker = new StaticImportTracker();
+        Assert.True(tracker.RecordStaticImport("import static java.lang.Math.*;"));
+        Assert.True(tracker.HasMathImport);
+        Assert.False(tracker.HasMathRandomImport);
+        Assert.True(tracker.RecordStaticImport("import static System.out"));
+        Assert.True(tracker.HasSystemOutImport);
+        Assert.False(tracker.RecordStaticImport("import static java.lang.Mathx.*;"));
+        Assert.False(tracker.HasSystemImport || tracker.HasCharacterImport || tracker.HasThreadImport);
+    }
+
+    [Fact]
+    public void OpeningBracesRaiseTheTagBudgetUnlessCommentedOut()
+    {
+        var processor = new PreprocessorDirectiveProcessor(1);
+        Assert.True(processor.DetectCodeFiltering("   { x", out bool maxReached));
+        Assert.Equal(2, processor.MaxToCheck);
+        Assert.False(processor.DetectCodeFiltering(App.CommentToken + " {", out maxReached));
+        Assert.False(processor.DetectCodeFiltering("", out maxReached));
+        Assert.Equal(2, processor.MaxToCheck);
+    }
+}
+
+// Java hasNext()/next() loops become C++ begin/end iterator loops.
+public class ConverterIteratorLoopTests
+{
+    [Fact]
+    public void WhileLoopComparesWithEndAndDereferencesTheIterator()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("it", "std::vector<std::wstring>::const_iterator", "", "= list.iterator()"));
+        var lines = new List<string> { "while (it.hasNext())", "{", "    s = it.next(); // it.next()", "    g(it, \"it.next()\");", "    // it.next()", "}", "it.next();" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        scope.Variables.Clear();
+        Assert.Equal("while (it != list.end())", line);
+        Assert.Equal("    s = *it; // it.next()", lines[2]);
+        Assert.Equal("    g(*it, \"it.next()\");", lines[3]);
+        Assert.Equal("    // it.next()", lines[4]);
+        Assert.Equal("it.next();", lines[6]);
+    }
+
+    [Fact]
+    public void ForLoopOverMapEntriesAdvancesInTheHeaderAndUsesPairMembers()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("e", "Iterator", "<Map.Entry<K, V>>", "= m.entrySet().iterator()"));
+        var lines = new List<string> { "  for (Iterator<Map.Entry<K, V>> e = m.entrySet().iterator(); e.hasNext();)", "  {", "    k = e.next().getKey();", "    v = e.getValue();", "  }" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertForCondition(ref line, lines, 0, false);
+        scope.Variables.Clear();
+        Assert.Equal("  for (Iterator<Map.Entry<K, V>> e = m.entrySet().iterator(); e != m.end(); ++e)", line);
+        Assert.Equal("    k = e=>first;", lines[2]);
+        Assert.Equal("    v = e=>second;", lines[3]);
+    }
+
+    [Fact]
+    public void LoopsOverUnknownOrNonIteratorVariablesAreLeftAlone()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("n", "TangibleCoreTempInt", "", "= 0"));
+        var lines = new List<string> { "while (n.hasNext())", "{", "    x = n.next();", "}" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        line = "while (q.hasNext())";
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        scope.Variables.Clear();
+        Assert.Equal("while (q.hasNext())", line);
+        Assert.Equal("    x = n.next();", lines[2]);
+    }
+}
+
+// Java lambdas: bodies are set aside under tokens and written back below the statement as C++
+// capture-by-reference lambdas.
+public class ConverterLambdaTests
+{
+    [Fact]
+    public void InlineBodyIsTokenizedAndExpandedUnderTheStatement()
+    {
+        JavaToCPlusConverter.LambdaFunctions.Reset();
+        var data = new BlockConversion.TempConversionData();
+        string line = "  list.forEach(x ->{a(x); b(x)});";
+        int depth = 0;
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, new List<string> { line }, 0, ref depth, data);
+        Assert.Equal("  list.forEach(x ->TangibleLambdaToken1);", line);
+
+        line = line.Replace("->", " =>");
+        var result = new System.Text.StringBuilder();
+        Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        Assert.Equal("\r\n  list.forEach([&] (std::any x)\r\n  {\r\n      a(x); b(x);\r\n  });", result.ToString());
+        Assert.False(data.IsLambdaBody);
+        // The token is used up.
+        line = "f(TangibleLambdaToken1)";
+        Assert.False(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+    }
+
+    [Fact]
+    public void BodyOnFollowingLinesIsMovedOutAndTheStatementJoined()
+    {
+        JavaToCPlusConverter.LambdaFunctions.Reset();
+        var data = new BlockConversion.TempConversionData();
+        var lines = new List<string> { "run((int a, String b) ->", "{", "    use(a, b);", "}", ");", "next();" };
+        string line = lines[0];
+        int depth = 0;
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, lines, 0, ref depth, data);
+        Assert.Equal("run((int a, String b) -> TangibleLambdaToken1);", line);
+        Assert.Equal(new List<string> { "run((int a, String b) ->", "next();" }, lines);
+
+        line = line.Replace("->", "=>");
+        var result = new System.Text.StringBuilder();
+        Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        Assert.Equal("\r\nrun([&] (TangibleCoreTempInt a, std::wstring b)\r\n{\r\n    use(a, b);\r\n});", result.ToString());
+        Assert.Equal("TangibleCoreTempInt a, std::wstring b", data.HoldLambdaToken[0]);
+    }
+
+    [Fact]
+    public void SeveralBodiesOnOneLineExpandLeftToRight()
+    {
+        JavaToCPlusConverter.LambdaFunctions.Reset();
+        var data = new BlockConversion.TempConversionData();
+        string line = "f(x ->{one();}, y ->{two();});";
+        int depth = 0;
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, new List<string> { line }, 0, ref depth, data);
+        Assert.Equal("f(x ->TangibleLambdaToken1, y ->TangibleLambdaToken2);", line);
+        var result = new System.Text.StringBuilder();
+        Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        Assert.Equal("\r\nf(x ->\r\n{\r\n    one();\r\n}, y ->\r\n{\r\n    two();\r\n});", result.ToString());
+    }
+}
