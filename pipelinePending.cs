@@ -12,22 +12,3 @@ namespace JavaToCPlusConverter
         public static bool DebugMode { get; set; }
     }
 }
-
-namespace Options
-{
-    /// <summary>
-    /// options (Options.CPlus façade): the string type option, at its default.
-    /// </summary>
-    internal static class CPlus
-    {
-        public static CPlusStringType StringType { get { return CPlusStringType.StdWString; } }
-    }
-
-    /// <summary>
-    /// options (Options.Messages): the to-do comment prefix, at its default.
-    /// </summary>
-    internal static class Messages
-    {
-        public static string ToDoPrefix { get { return "TODO: "; } }
-    }
-}

@@ -61,7 +61,7 @@ namespace JavaToCPlusConverter
         {
             get
             {
-                switch (Options.CPlus.StringType)
+                switch (Options.CppOptions.StringConversion)
                 {
                     case CPlusStringType.StdString:
                         return "std::string";
