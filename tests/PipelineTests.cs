@@ -83,6 +83,13 @@ class Circle implements Shape
 	}
 }";
 
+    // The expected lines are those of the default options.
+    public PipelineTests()
+    {
+        Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+        Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = true;
+    }
+
     static string[] Convert(string code, bool separateFiles, bool includeComments = true)
     {
         string header, implementation;
@@ -297,6 +304,24 @@ class Circle implements Shape
         Assert.Contains("int K::count;", implementation);
 
         Assert.Contains("inline static const std::wstring TITLE = L\"k\";", Lines(Convert(code, false)[0]));
+    }
+
+    // The string type option decides the string class, the literal prefix, the number
+    // conversion and the output stream.
+    [Fact]
+    public void NarrowStringOption()
+    {
+        Options.CppOptions.StringConversion = CPlusStringType.StdString;
+        try
+        {
+            string[] header = Lines(Convert("int n = 1;\r\nString s = \"a\" + n;\r\nSystem.out.println(s);", true)[0]);
+            Assert.Contains("std::string s = \"a\" + std::to_string(n);", header);
+            Assert.Contains("std::cout << s << std::endl;", header);
+        }
+        finally
+        {
+            Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+        }
     }
 
     // Code with statements outside of any method converts as a method body.

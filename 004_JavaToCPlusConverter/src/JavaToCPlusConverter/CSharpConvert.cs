@@ -331,17 +331,38 @@ namespace JavaToCPlusConverter
             if (model.Statements.Count > 0)
             {
                 string converted, unused;
-                var data = parentData ?? new BlockConversion.TempConversionData();
-                foreach (JavaMember field in model.GlobalMembers.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration))
-                {
-                    data.VariableTypes[field.Name] = field.Type;
-                }
+                BlockConversion.TempConversionData data = parentData ?? ConversionDataFor(model.GlobalMembers, true);
                 BlockConversion.convertBlock(BlockConversion.LayOut(string.Join("\r\n", model.Statements)), true, forFinalOutput, data, inMethodBody, separateHeaderAndImplementationFiles, out converted, out unused, "", "");
                 header.Append(converted + "\r\n");
             }
 
             headerCode = header.ToString();
             implementationCode = implementation.ToString();
+        }
+
+        /// <summary>
+        /// New conversion state for code of type (of the global members with isGlobal), which
+        /// knows the types of the fields of the type and of its outer types.
+        /// </summary>
+        private static BlockConversion.TempConversionData ConversionDataFor(JavaTypeDeclaration type, bool isGlobal)
+        {
+            var data = new BlockConversion.TempConversionData();
+            data.CurrentType = isGlobal ? null : type;
+            for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+            {
+                foreach (JavaMember field in scope.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration))
+                {
+                    foreach (string declarator in JavaCodeParser.SplitTopLevel(field.Declarators, ','))
+                    {
+                        string fieldName = JavaCodeParser.WordAt(declarator, 0);
+                        if (!data.VariableTypes.ContainsKey(fieldName))
+                        {
+                            data.VariableTypes[fieldName] = field.Type;
+                        }
+                    }
+                }
+            }
+            return data;
         }
 
         /// <summary>
@@ -601,22 +622,7 @@ namespace JavaToCPlusConverter
                     return;
                 }
 
-                var data = new BlockConversion.TempConversionData();
-                data.CurrentType = isGlobal ? null : type;
-                for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
-                {
-                    foreach (JavaMember field in scope.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration))
-                    {
-                        foreach (string declarator in JavaCodeParser.SplitTopLevel(field.Declarators, ','))
-                        {
-                            string fieldName = JavaCodeParser.WordAt(declarator, 0);
-                            if (!data.VariableTypes.ContainsKey(fieldName))
-                            {
-                                data.VariableTypes[fieldName] = field.Type;
-                            }
-                        }
-                    }
-                }
+                BlockConversion.TempConversionData data = ConversionDataFor(type, isGlobal);
                 foreach (JavaParameter parameter in member.Parameters)
                 {
                     data.VariableTypes[parameter.Name] = parameter.Type;
@@ -684,8 +690,7 @@ namespace JavaToCPlusConverter
             {
                 bool isStatic = member.HasModifier("static");
                 bool isFinal = member.HasModifier("final");
-                var data = new BlockConversion.TempConversionData();
-                data.CurrentType = isGlobal ? null : type;
+                BlockConversion.TempConversionData data = ConversionDataFor(type, isGlobal);
                 string modifiers, convertedType, arraySuffix, templateArguments, convertedTemplateArguments, typeName;
                 List<string> names, initializers, arraySuffixes;
                 bool hasInitializer, hasLocalModifier, isTransient, hasArrayAfterName, isVar;
