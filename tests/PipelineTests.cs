@@ -122,14 +122,14 @@ class Circle implements Shape
         Assert.Contains("std::vector<std::wstring> names;", header);
         Assert.Contains("static constexpr int MAX = 10;", header);
         Assert.Contains("static int instances;", header);
-        Assert.Contains("Counter(std::wstring name);", header);
-        Assert.Contains("virtual void add(std::wstring item);", header);
+        Assert.Contains("Counter(const std::wstring &name);", header);
+        Assert.Contains("virtual void add(const std::wstring &item);", header);
         Assert.Contains("protected:", header);
 
         Assert.Contains("int Counter::instances = 0;", implementation);
-        Assert.Contains("Counter::Counter(std::wstring name) : Base(name)", implementation);
+        Assert.Contains("Counter::Counter(const std::wstring &name) : Base(name)", implementation);
         Assert.Contains("this->name = name;", implementation);
-        Assert.Contains("void Counter::add(std::wstring item)", implementation);
+        Assert.Contains("void Counter::add(const std::wstring &item)", implementation);
         Assert.Contains("if (item == L\"x\")", implementation);
         Assert.Contains("for (int i = 0; i < MAX; i++)", implementation);
         Assert.Contains("while (count > 100)", implementation);
@@ -150,8 +150,8 @@ class Circle implements Shape
 
         Assert.Equal("", result[1]);
         Assert.Contains("inline static int instances = 0;", header);
-        Assert.Contains("Counter(std::wstring name) : Base(name)", header);
-        int add = Array.IndexOf(header, "virtual void add(std::wstring item)");
+        Assert.Contains("Counter(const std::wstring &name) : Base(name)", header);
+        int add = Array.IndexOf(header, "virtual void add(const std::wstring &item)");
         Assert.True(add > 0);
         Assert.Equal("{", header[add + 1]);
         Assert.DoesNotContain(header, l => l.Contains("Counter::add"));
@@ -322,6 +322,21 @@ class Circle implements Shape
         {
             Options.CppOptions.StringConversion = CPlusStringType.StdWString;
         }
+    }
+
+    // A Java main method gets a C++ main function calling it, with the arguments as strings.
+    [Fact]
+    public void MainMethodGetsAMainFunction()
+    {
+        string code = "package app;\r\npublic class Program\r\n{\r\n\tpublic static void main(String[] args)\r\n\t{\r\n\t}\r\n}";
+        string[] implementation = Lines(Convert(code, true)[1]);
+
+        Assert.Contains("void Program::main(std::vector<std::wstring> args)", implementation);
+        // outside the namespace
+        int main = Array.IndexOf(implementation, "int main(int argc, char **argv)");
+        Assert.Equal(new[] { "}", "}", "" }, implementation.Skip(main - 3).Take(3));
+        Assert.Contains("args.push_back(std::wstring(arg.begin(), arg.end()));", implementation);
+        Assert.Equal("app::Program::main(args);", implementation[implementation.Length - 2]);
     }
 
     // Code with statements outside of any method converts as a method body.

@@ -152,7 +152,7 @@ internal static class BlockConversion
             if (syncMatch.Success)
             {
                 string lockObject = ConvertExpression(syncMatch.Groups[1].Value.Trim(), data, false);
-                pendingLock = "std::scoped_lock<std::mutex> lock(" + lockObject + ");";
+                pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + lockObject + ");";
                 if (lockObject == "this")
                 {
                     result.Append(indent + CSharpConvert.ToDoComment + "A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");

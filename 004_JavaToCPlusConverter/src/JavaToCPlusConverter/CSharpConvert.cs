@@ -46,7 +46,7 @@ namespace JavaToCPlusConverter
             { "std::vector", "<vector>" }, { "std::list", "<list>" }, { "std::unordered_map", "<unordered_map>" }, { "std::map", "<map>" },
             { "std::unordered_set", "<unordered_set>" }, { "std::set", "<set>" }, { "std::stack", "<stack>" }, { "std::queue", "<queue>" },
             { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "std::thread", "<thread>" },
-            { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" }, { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
+            { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" }, { "std::int8_t", "<cstdint>" }, { "std::int16_t", "<cstdint>" }, { "std::int32_t", "<cstdint>" }, { "std::int64_t", "<cstdint>" }, { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
             { "std::cout", "<iostream>" }, { "std::wcout", "<iostream>" }, { "std::cerr", "<iostream>" }, { "std::wcerr", "<iostream>" },
             { "std::runtime_error", "<stdexcept>" }, { "std::invalid_argument", "<stdexcept>" }, { "std::out_of_range", "<stdexcept>" },
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
@@ -249,11 +249,28 @@ namespace JavaToCPlusConverter
         /// </summary>
         public static string Declare(string cppType, string nameAndRest)
         {
-            if (cppType.EndsWith("*", StringComparison.Ordinal))
+            if (cppType.EndsWith("*", StringComparison.Ordinal) && !Options.CppOptions.PointerCharsAfterType)
             {
                 return cppType.Substring(0, cppType.Length - 1).TrimEnd() + " *" + nameAndRest;
             }
             return cppType + " " + nameAndRest;
+        }
+
+        /// <summary>
+        /// Declares a parameter: strings (and, as chosen in the options, fundamental types) are
+        /// passed by const reference; withName false leaves the name out.
+        /// </summary>
+        private static string DeclareParameter(JavaParameter parameter, bool withName)
+        {
+            string name = withName ? parameter.Name : "";
+            string baseName = BaseName(parameter.Type);
+            bool isArray = parameter.Type.EndsWith("]", StringComparison.Ordinal);
+            if (!isArray && ((baseName == "String" && Options.CppOptions.ConvertStringParamsToConstReferences)
+                || (fundamentalTypes.Contains(parameter.Type) && Options.CppOptions.ConvertFundamentalTypeParamsToConstReferences)))
+            {
+                return "const " + parameter.CppType + " &" + name;
+            }
+            return withName ? Declare(parameter.CppType, name) : parameter.CppType;
         }
 
         /// <summary>
@@ -328,6 +345,17 @@ namespace JavaToCPlusConverter
                 }
             }
 
+            // a C++ main function calls the Java main method, as chosen in the options
+            JavaTypeDeclaration mainType = JavaTypeConversion.AllTypes(model.Types).FirstOrDefault(t => t.Members.Any(IsMainMethod));
+            if (mainType != null && Options.CppOptions.GenerateMainFunction)
+            {
+                string stringType = StringTypeName;
+                StringBuilder target = separateHeaderAndImplementationFiles && mainType.TypeParameters.Length == 0 ? implementation : header;
+                target.Append((target.ToString().EndsWith("\r\n\r\n", StringComparison.Ordinal) ? "" : "\r\n") + "int main(int argc, char **argv)\r\n{\r\n\tstd::vector<" + stringType + "> args;\r\n\tfor (int i = 1; i < argc; i++)\r\n\t{\r\n");
+                target.Append(stringType == "std::string" ? "\t\targs.push_back(argv[i]);\r\n" : "\t\tstd::string arg = argv[i];\r\n\t\targs.push_back(" + stringType + "(arg.begin(), arg.end()));\r\n");
+                target.Append("\t}\r\n\r\n\t" + (model.PackageName.Length > 0 ? model.PackageName.Replace(".", "::") + "::" : "") + mainType.QualifiedName + "::main(args);\r\n}\r\n");
+            }
+
             if (model.Statements.Count > 0)
             {
                 string converted, unused;
@@ -338,6 +366,15 @@ namespace JavaToCPlusConverter
 
             headerCode = header.ToString();
             implementationCode = implementation.ToString();
+        }
+
+        /// <summary>
+        /// "public static void main(String[] args)"
+        /// </summary>
+        private static bool IsMainMethod(JavaMember member)
+        {
+            return member.Name == "main" && member.Type == "void" && member.HasModifier("static") && member.HasModifier("public") && member.Parameters.Count == 1
+                && BaseName(member.Parameters[0].Type) == "String" && member.Parameters[0].Type.EndsWith("[]", StringComparison.Ordinal);
         }
 
         /// <summary>
@@ -373,6 +410,11 @@ namespace JavaToCPlusConverter
         /// </summary>
         public static string ConvertObjectModelTextToCSharp(string code, bool isImplementationFile, string additionalHeaderSourceCode, bool includeComments)
         {
+            if (Options.CppOptions.ConvertToStdIntTypes)
+            {
+                code = code.Replace("TangibleCoreTempSignedChar", "std::int8_t").Replace("TangibleCoreTempShort", "std::int16_t")
+                           .Replace("TangibleCoreTempInt", "std::int32_t").Replace("TangibleCoreTempLong", "std::int64_t");
+            }
             code = code.Replace("TangibleCoreTempSignedChar", "signed char").Replace("TangibleCoreTempShort", "short")
                        .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long");
 
@@ -604,7 +646,9 @@ namespace JavaToCPlusConverter
                 }
 
                 string template = TemplateLine(member.TypeParameters);
-                string parameters = string.Join(", ", member.Parameters.Select(p => Declare(p.CppType, p.Name)));
+                // the parameter names of pure virtual methods are kept as chosen in the options
+                bool withNames = !member.IsPureVirtual || Options.CppOptions.KeepNamesForPureVirtualParameters;
+                string parameters = string.Join(", ", member.Parameters.Select(p => DeclareParameter(p, withNames)));
                 string name = member.IsConstructor ? type.Name : member.Name;
                 string returnType = member.IsConstructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
