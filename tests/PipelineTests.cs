@@ -88,6 +88,7 @@ class Circle implements Shape
     {
         Options.CppOptions.StringConversion = CPlusStringType.StdWString;
         Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = true;
+        Options.JavaToCPlusOptions.ThrowsConversion = ThrowsClauseConversion.RemoveClause;
     }
 
     static string[] Convert(string code, bool separateFiles, bool includeComments = true)
@@ -321,6 +322,27 @@ class Circle implements Shape
         finally
         {
             Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+        }
+    }
+
+    // The throws clause is left out, or becomes noexcept(false) or a dynamic exception
+    // specification, as chosen in the options.
+    [Theory]
+    [InlineData("RemoveClause", "void f();", "void T::f()")]
+    [InlineData("NoExcept", "void f() noexcept(false);", "void T::f() noexcept(false)")]
+    [InlineData("LegacyThrow", "void f() throw(IOException, std::invalid_argument);", "void T::f() throw(IOException, std::invalid_argument)")]
+    public void ThrowsClauseOption(string option, string declaration, string definition)
+    {
+        Options.JavaToCPlusOptions.ThrowsConversion = (ThrowsClauseConversion)Enum.Parse(typeof(ThrowsClauseConversion), option);
+        try
+        {
+            string[] result = Convert("class T\r\n{\r\n\tprivate void f() throws IOException, IllegalArgumentException\r\n\t{\r\n\t}\r\n}", true);
+            Assert.Contains(declaration, Lines(result[0]));
+            Assert.Contains(definition, Lines(result[1]));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.ThrowsConversion = ThrowsClauseConversion.RemoveClause;
         }
     }
 

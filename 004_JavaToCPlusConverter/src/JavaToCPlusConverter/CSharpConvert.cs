@@ -653,6 +653,18 @@ namespace JavaToCPlusConverter
                 string returnType = member.IsConstructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
                 string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride ? "virtual " : "");
+                // the throws clause as chosen in the options: a dynamic exception specification,
+                // noexcept(false) or nothing
+                string throws = "";
+                if (member.Throws.Count > 0 && Options.JavaToCPlusOptions.ThrowsConversion == ThrowsClauseConversion.LegacyThrow)
+                {
+                    throws = " throw(" + string.Join(", ", member.Throws.Select(ConvertTypeName)) + ")";
+                }
+                else if (member.Throws.Count > 0 && Options.JavaToCPlusOptions.ThrowsConversion == ThrowsClauseConversion.NoExcept)
+                {
+                    throws = " noexcept(false)";
+                }
+                declaration += throws;
                 string suffix = (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
 
                 if (template.Length > 0)
@@ -699,11 +711,11 @@ namespace JavaToCPlusConverter
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
 
                 bool inline = !separateFiles || inTemplate || template.Length > 0 || type.Kind == TypeKind.InterfaceType;
-                StringBuilder target2 = inline ? header : implementation;
+                StringBuilder definition = inline ? header : implementation;
                 string bodyIndent = inline ? indent : "";
                 if (inline)
                 {
-                    target2.Append(indent + prefix + declaration + suffix + initializers + "\r\n");
+                    definition.Append(indent + prefix + declaration + suffix + initializers + "\r\n");
                 }
                 else
                 {
@@ -713,20 +725,20 @@ namespace JavaToCPlusConverter
                         implementation.Append("\r\n");
                     }
                     string qualifiedName = isGlobal ? name : type.QualifiedName + "::" + name;
-                    target2.Append((returnType.Length > 0 ? Declare(returnType, qualifiedName) : qualifiedName) + "(" + parameters + ")" + initializers + "\r\n");
+                    definition.Append((returnType.Length > 0 ? Declare(returnType, qualifiedName) : qualifiedName) + "(" + parameters + ")" + throws + initializers + "\r\n");
                 }
-                target2.Append(bodyIndent + "{\r\n");
+                definition.Append(bodyIndent + "{\r\n");
                 foreach (string line in converted.Split(new[] { "\r\n" }, StringSplitOptions.None))
                 {
                     if (converted.Length > 0)
                     {
-                        target2.Append(line.Length > 0 ? bodyIndent + "\t" + line + "\r\n" : "\r\n");
+                        definition.Append(line.Length > 0 ? bodyIndent + "\t" + line + "\r\n" : "\r\n");
                     }
                 }
-                target2.Append(bodyIndent + "}" + trailingComment + "\r\n");
+                definition.Append(bodyIndent + "}" + trailingComment + "\r\n");
                 if (!inline || isGlobal)
                 {
-                    target2.Append("\r\n");
+                    definition.Append("\r\n");
                 }
             }
 

@@ -100,6 +100,11 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         public readonly List<JavaParameter> Parameters = new List<JavaParameter>();
 
         /// <summary>
+        /// The exception types of the throws clause.
+        /// </summary>
+        public readonly List<string> Throws = new List<string>();
+
+        /// <summary>
         /// Method body without its outer braces, or null for a declaration without a body.
         /// </summary>
         public string Body;

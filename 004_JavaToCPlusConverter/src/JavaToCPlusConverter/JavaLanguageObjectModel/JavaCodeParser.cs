@@ -748,7 +748,12 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                 {
                     member.Parameters.Add(ParseParameter(parameterText));
                 }
-                // a throws clause after the parameters is left out (C++ has no checked exceptions)
+                string after = close + 1 < header.Length ? header.Substring(close + 1) : "";
+                Match throwsMatch = Regex.Match(after, @"\bthrows\s+(.*)$");
+                if (throwsMatch.Success)
+                {
+                    member.Throws.AddRange(SplitTopLevel(throwsMatch.Groups[1].Value.Trim(), ','));
+                }
                 member.Kind = body != null ? DeclarationLineType.MethodHeader : member.HasModifier("native") ? DeclarationLineType.APIDeclaration : DeclarationLineType.AbstractMethodHeader;
             }
             else
