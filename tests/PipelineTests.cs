@@ -388,7 +388,7 @@ class Circle implements Shape
     [Fact]
     public void BracesAndSemicolonsInsideLiteralsAndCommentsDoNotEndMembers()
     {
-        string code = "class A\r\n{\r\n\tString s = \"};{\"; // }\r\n\tchar c = '{';\r\n\t/* } ; */\r\n\tvoid f() { String t = \"}\"; }\r\n\tint after;\r\n}";
+        string code = "class A\r\n{\r\n\tString s = \"};{\"; // }\r\n\tchar c = '{';\r\n\t/* } ; */\r\n\tvoid f() { String t = \"}\"; }\r\n\tint after;\r\n\t// last {\r\n}\r\n// end";
         int errors;
         JavaCodeParser.ConvertJavaCodeToObjectModel(code, out errors, true, true, "", false);
         JavaTypeDeclaration type = JavaCodeModel.Current.Types.Single();
@@ -403,6 +403,7 @@ class Circle implements Shape
         Assert.Contains("wchar_t c = L'{';", header);
         Assert.Contains("/* } ; */", header);
         Assert.Contains("std::wstring t = L\"}\";", header);
+        Assert.Equal(new[] { "// last {", "};", "", "// end" }, header.Skip(header.Length - 4));
     }
 
     [Fact]

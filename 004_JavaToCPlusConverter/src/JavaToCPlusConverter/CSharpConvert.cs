@@ -46,7 +46,9 @@ namespace JavaToCPlusConverter
             { "std::vector", "<vector>" }, { "std::list", "<list>" }, { "std::unordered_map", "<unordered_map>" }, { "std::map", "<map>" },
             { "std::unordered_set", "<unordered_set>" }, { "std::set", "<set>" }, { "std::stack", "<stack>" }, { "std::queue", "<queue>" },
             { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "std::thread", "<thread>" },
-            { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" }, { "std::int8_t", "<cstdint>" }, { "std::int16_t", "<cstdint>" }, { "std::int32_t", "<cstdint>" }, { "std::int64_t", "<cstdint>" }, { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
+            { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" },
+            { "std::int8_t", "<cstdint>" }, { "std::int16_t", "<cstdint>" }, { "std::int32_t", "<cstdint>" }, { "std::int64_t", "<cstdint>" },
+            { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
             { "std::cout", "<iostream>" }, { "std::wcout", "<iostream>" }, { "std::cerr", "<iostream>" }, { "std::wcerr", "<iostream>" },
             { "std::runtime_error", "<stdexcept>" }, { "std::invalid_argument", "<stdexcept>" }, { "std::out_of_range", "<stdexcept>" },
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
@@ -111,7 +113,7 @@ namespace JavaToCPlusConverter
 
         /// <summary>
         /// True for types held by pointer in C++: classes and interfaces that are neither
-        /// library value types nor functional interfaces, and arrays of nothing.
+        /// library value types nor functional interfaces. Arrays become vectors, held by value.
         /// </summary>
         public static bool IsReferenceType(string javaType)
         {
@@ -245,7 +247,7 @@ namespace JavaToCPlusConverter
 
         /// <summary>
         /// Declares name (with any declarator text after it) as type, with the pointer star next
-        /// to the name.
+        /// to the name or, as chosen in the options, to the type.
         /// </summary>
         public static string Declare(string cppType, string nameAndRest)
         {
@@ -344,6 +346,8 @@ namespace JavaToCPlusConverter
                     implementation.Insert(implementationStart, namespaceStart).Append("}\r\n").Replace("\r\n\r\n}\r\n", "\r\n}\r\n", implementation.Length - 7, 7);
                 }
             }
+
+            writer.WriteComments(model.TrailingComments, "");
 
             // a C++ main function calls the Java main method, as chosen in the options
             JavaTypeDeclaration mainType = JavaTypeConversion.AllTypes(model.Types).FirstOrDefault(t => t.Members.Any(IsMainMethod));
@@ -525,7 +529,7 @@ namespace JavaToCPlusConverter
                 return member.HasModifier("protected") ? "protected" : "public";
             }
 
-            private void WriteComments(IEnumerable<string> comments, string indent)
+            public void WriteComments(IEnumerable<string> comments, string indent)
             {
                 foreach (string comment in comments)
                 {
@@ -623,6 +627,7 @@ namespace JavaToCPlusConverter
                     }
                     WriteMember(member, type, indent + "\t", isTemplate);
                 }
+                WriteComments(type.TrailingComments, indent + "\t");
                 header.Append(indent + "};\r\n\r\n");
             }
 

@@ -37,6 +37,11 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         public readonly List<JavaTypeDeclaration> Types = new List<JavaTypeDeclaration>();
 
         /// <summary>
+        /// Comments after the last type or member.
+        /// </summary>
+        public readonly List<string> TrailingComments = new List<string>();
+
+        /// <summary>
         /// Every type of the unit, nested ones included, by simple name.
         /// </summary>
         public readonly Dictionary<string, JavaTypeDeclaration> TypesByName = new Dictionary<string, JavaTypeDeclaration>();
@@ -65,6 +70,11 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         public readonly List<JavaMember> Members = new List<JavaMember>();
         public readonly List<JavaTypeDeclaration> NestedTypes = new List<JavaTypeDeclaration>();
         public readonly List<string> EnumConstants = new List<string>();
+
+        /// <summary>
+        /// Comments after the last member.
+        /// </summary>
+        public readonly List<string> TrailingComments = new List<string>();
         public JavaTypeDeclaration Outer;
 
         // set by the conversion phases:

@@ -514,6 +514,12 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                     i = close + 1;
                 }
             }
+
+            // comments after the last member are kept at the end
+            if (comments.Count > 0)
+            {
+                (topLevel ? model.TrailingComments : owner.TrailingComments).AddRange(comments);
+            }
         }
 
         /// <summary>
