@@ -253,8 +253,9 @@ class Circle implements Shape
         string code = @"class T
 {
 	enum Mode { ON, OFF }
-	void f(java.util.ArrayList<String> names, Mode mode, int n)
+	void f(java.util.ArrayList<String> names, Mode mode, int n, java.util.Map<String, Mode> modes)
 	{
+		for (java.util.Map.Entry<String, Mode> e : modes.entrySet()) { use(e.getKey(), e.getValue()); }
 		int i;
 		for (i = 0; i < n; i++) { }
 		for (java.util.Iterator<String> it = names.iterator(); it.hasNext();)
@@ -276,6 +277,7 @@ class Circle implements Shape
 }";
         string[] implementation = Lines(Convert(code, true)[1]);
 
+        Assert.Contains("for (auto e : modes) { use(e.first, e.second); }", implementation);
         Assert.Contains("for (i = 0; i < n; i++) { }", implementation);
         Assert.Contains("for (std::vector<std::wstring>::const_iterator it = names.begin(); it != names.end(); ++it)", implementation);
         Assert.Contains("std::wstring s = *it;", implementation);

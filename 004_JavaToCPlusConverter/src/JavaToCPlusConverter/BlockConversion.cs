@@ -120,6 +120,10 @@ internal static class BlockConversion
             {
                 enumSwitchType = data.VariableTypes.TryGetValue(switchMatch.Groups[1].Value, out switchType) && JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(switchType), out enumType)
                     && enumType.Kind == TypeKind.EnumType ? CSharpConvert.ConvertTypeName(switchType) : null;
+                if (switchType != null && CSharpConvert.BaseName(switchType) == "String")
+                {
+                    result.Append(indent + CSharpConvert.ToDoComment + "C++ cannot switch on a string: use if/else comparisons:\r\n");
+                }
             }
             else if (enumSwitchType != null)
             {
@@ -168,6 +172,11 @@ internal static class BlockConversion
             if (Regex.IsMatch(text, @"^try\s*\("))
             {
                 result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");
+            }
+
+            if (Regex.IsMatch(text, @"^(break|continue)\s+[\w$]+\s*;"))
+            {
+                result.Append(indent + CSharpConvert.ToDoComment + "C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:\r\n");
             }
 
             if (Regex.IsMatch(text, @"^finally\b"))
@@ -282,9 +291,18 @@ internal static class BlockConversion
         {
             string javaType = forEachMatch.Groups[1].Value.Trim();
             string name = forEachMatch.Groups[2].Value;
+            string collection = forEachMatch.Groups[3].Value.Trim();
             data.VariableTypes[name] = javaType;
             string cppType = javaType == "var" ? "auto" : CSharpConvert.ConvertDeclarationType(javaType);
-            return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(forEachMatch.Groups[3].Value.Trim(), data, false) + ")" + ConvertExpression(forEachMatch.Groups[4].Value, data, false);
+            // the entries of a map are its key/value pairs
+            Match entrySet = Regex.Match(collection, @"^(.*)\.\s*entrySet\s*\(\s*\)$");
+            if (entrySet.Success && Regex.IsMatch(CSharpConvert.BaseName(javaType), @"^(Map\.)?Entry$"))
+            {
+                cppType = "auto";
+                collection = entrySet.Groups[1].Value.Trim();
+                data.VariableTypes[name] = "Map.Entry";
+            }
+            return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertExpression(forEachMatch.Groups[4].Value, data, false);
         }
 
         Match forMatch = Regex.Match(text, @"^for\s*\((.*)$");
@@ -815,6 +833,17 @@ internal static class BlockConversion
                         return target + ".substr(" + args[0] + ", " + (last - first).ToString() + ")";
                     }
                     return args.Count == 2 ? target + ".substr(" + args[0] + ", (" + args[1] + ") - (" + args[0] + "))" : target + ".substr(" + arguments + ")";
+            }
+            return null;
+        }
+        if (javaType == "Map.Entry")
+        {
+            switch (member)
+            {
+                case "getKey":
+                    return target + ".first";
+                case "getValue":
+                    return target + ".second";
             }
             return null;
         }
