@@ -286,7 +286,10 @@ internal static class BlockConversion
             return catchMatch.Groups[1].Value + "catch (const " + types + " &" + name + ")" + catchMatch.Groups[3].Value + note;
         }
 
-        Match forEachMatch = Regex.Match(text, @"^for\s*\(\s*(?:final\s+)?([^;:]+?)\s+([A-Za-z_$][\w$]*)\s*:(?!:)(.*)\)(.*)$");
+        // the loop header is what is inside the parentheses after "for"; the rest of the line follows
+        int headerOpen = text.IndexOf('(');
+        int headerClose = Regex.IsMatch(text, @"^for\s*\(") ? JavaCodeParser.FindMatchingBracket(text, headerOpen) : -1;
+        Match forEachMatch = headerClose < 0 ? Match.Empty : Regex.Match(text.Substring(headerOpen + 1, headerClose - headerOpen - 1), @"^\s*(?:final\s+)?([^;:]+?)\s+([A-Za-z_$][\w$]*)\s*:(?!:)(.*)$");
         if (forEachMatch.Success)
         {
             string javaType = forEachMatch.Groups[1].Value.Trim();
@@ -302,7 +305,7 @@ internal static class BlockConversion
                 collection = entrySet.Groups[1].Value.Trim();
                 data.VariableTypes[name] = "Map.Entry";
             }
-            return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertExpression(forEachMatch.Groups[4].Value, data, false);
+            return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertExpression(text.Substring(headerClose + 1), data, false);
         }
 
         Match forMatch = Regex.Match(text, @"^for\s*\((.*)$");
