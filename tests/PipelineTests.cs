@@ -465,7 +465,7 @@ class Circle implements Shape
     [Fact]
     public void GenericsBecomeTemplatesWithTheirArgumentsConverted()
     {
-        string code = "class Box<K, V extends Comparable<V>> extends Base<K> implements Holder<java.util.List<V>>\r\n{\r\n\tjava.util.Map<K, java.util.List<Integer>> items;\r\n\tpublic <T> T first(T[] all) { return all[0]; }\r\n}\r\ninterface Holder<X> { }\r\nclass Base<Y> { }";
+        string code = "class Box<K, V extends Comparable<V>> extends Base<K> implements Holder<java.util.List<V>>\r\n{\r\n\tjava.util.Map<K, java.util.List<Integer>> items;\r\n\tpublic <T> T first(T[] all) { return all[0]; }\r\n\tstatic class Counter { static int count; }\r\n}\r\ninterface Holder<X> { }\r\nclass Base<Y> { }";
         string[] result = Convert(code, true);
         string[] header = Lines(result[0]);
         JavaTypeDeclaration box = JavaCodeModel.Current.Types[0];
@@ -478,6 +478,8 @@ class Circle implements Shape
         Assert.Contains("std::unordered_map<K, std::vector<int>> items;", header);
         Assert.Contains("template<typename T>", header);
         Assert.Contains("virtual T first(std::vector<T> all)", header);
+        // a static field of a class inside a template is defined in the header
+        Assert.Contains("inline static int count;", header);
         Assert.Equal("", result[1]);
     }
 

@@ -641,7 +641,7 @@ namespace JavaToCPlusConverter
                 WriteComments(member.LeadingComments, indent);
                 if (member.Kind == DeclarationLineType.FieldDeclaration)
                 {
-                    WriteField(member, type, indent, isGlobal);
+                    WriteField(member, type, indent, isGlobal, inTemplate);
                     return;
                 }
                 if (member.IsInitializerBlock)
@@ -747,7 +747,7 @@ namespace JavaToCPlusConverter
                 }
             }
 
-            private void WriteField(JavaMember member, JavaTypeDeclaration type, string indent, bool isGlobal)
+            private void WriteField(JavaMember member, JavaTypeDeclaration type, string indent, bool isGlobal, bool inTemplate)
             {
                 bool isStatic = member.HasModifier("static");
                 bool isFinal = member.HasModifier("final");
@@ -796,7 +796,7 @@ namespace JavaToCPlusConverter
                     }
                     else if (isStatic && !isGlobal)
                     {
-                        if (separateFiles && type.TypeParameters.Length == 0)
+                        if (separateFiles && !inTemplate && type.TypeParameters.Length == 0)
                         {
                             header.Append(indent + "static " + constant + declaration + ";\r\n");
                             implementation.Append(constant + Declare(cppType, type.QualifiedName + "::" + name) + (initializer.Length > 0 ? " = " + initializer : "") + ";\r\n");
