@@ -8,7 +8,7 @@ internal static partial class UI
 {
     public static bool CommandLineMode;
 
-    public static Form MainForm;
+    public static frmMain MainForm;
 
     public static void ShowError(string message)
     {

@@ -126,7 +126,7 @@ namespace JavaToCPlusConverter
                   separateHeaderAndImplementationFiles);
 
                 // this is complicated to solve a minor problem caused by the Windows Forms Application not letting any code run on the main thread while busy:
-                if (MainForm.DebugMode)
+                if (App.Debugging)
                     bw_DoWork(null, new DoWorkEventArgs(args));
                 else
                 {
