@@ -119,6 +119,8 @@ class Circle implements Shape
         Assert.Equal("}", implementation.Last());
         Assert.Contains("class Counter : public Base", header);
         Assert.Contains("private:", header);
+        // Java fields start at zero
+        Assert.Contains("int count = 0;", header);
         Assert.Contains("std::wstring name = L\"counter {1}\";", header);
         Assert.Contains("std::vector<std::wstring> names;", header);
         Assert.Contains("static constexpr int MAX = 10;", header);
@@ -238,7 +240,7 @@ class Circle implements Shape
 
         Assert.Contains("std::vector<std::vector<Cell*>> cells;", header);
         Assert.Contains("std::vector<int> legacy;", header);
-        Assert.Contains("int plain;", header);
+        Assert.Contains("int plain = 0;", header);
         Assert.Contains("std::vector<std::vector<int>> grid = std::vector<std::vector<int>>(2, std::vector<int>(3));", implementation);
         Assert.Contains("std::vector<short> small = {1, 2};", implementation);
         Assert.Contains("int i = static_cast<int>(z);", implementation);
@@ -416,7 +418,7 @@ class Circle implements Shape
 
         Assert.DoesNotContain("note", header);
         Assert.DoesNotContain("inline", header);
-        Assert.Contains("int x;", header);
+        Assert.Contains("int x = 0;", header);
     }
 
     // Incomplete code (as while typing) converts as far as it goes; the stages are called one by

@@ -786,6 +786,12 @@ namespace JavaToCPlusConverter
                         initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
                     }
 
+                    // an instance field without a value starts, as in Java, at zero, false or null
+                    if (initializer.Length == 0 && !isStatic && !isFinal && cppType != "std::mutex")
+                    {
+                        initializer = javaType == "boolean" ? "false" : fundamentalTypes.Contains(javaType) ? "0" : IsReferenceType(javaType) ? "nullptr" : "";
+                    }
+
                     string declaration = Declare(cppType, name);
                     // a constant of a fundamental type is a compile-time constant; any other final
                     // field with a value is const
