@@ -269,6 +269,17 @@ class Circle implements Shape
 			case ON:
 				break;
 		}
+		String name = names.get(0);
+		switch (name)
+		{
+			default:
+				n = 0;
+				break;
+			case ""a"":
+			case ""b"":
+				n = 1;
+				break;
+		}
 		StringBuilder sb = new StringBuilder();
 		sb.append(n);
 		Runnable r = () ->
@@ -284,6 +295,10 @@ class Circle implements Shape
         Assert.Contains("for (std::vector<std::wstring>::const_iterator it = names.begin(); it != names.end(); ++it)", implementation);
         Assert.Contains("std::wstring s = *it;", implementation);
         Assert.Contains("case Mode::ON:", implementation);
+        // a switch on a string becomes an if/else chain, default last
+        int chain = Array.IndexOf(implementation, "if ((name == L\"a\") || (name == L\"b\"))");
+        Assert.True(chain > 0);
+        Assert.Equal(new[] { "{", "n = 1;", "}", "else", "{", "n = 0;", "}" }, implementation.Skip(chain + 1).Take(7));
         Assert.Contains("std::wstringstream sb;", implementation);
         Assert.Contains("sb << n;", implementation);
         int lambda = Array.IndexOf(implementation, "std::function<void()> r = [&] ()");

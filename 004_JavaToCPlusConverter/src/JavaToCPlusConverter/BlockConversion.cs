@@ -122,6 +122,12 @@ internal static class BlockConversion
                     && enumType.Kind == TypeKind.EnumType ? CSharpConvert.ConvertTypeName(switchType) : null;
                 if (switchType != null && CSharpConvert.BaseName(switchType) == "String")
                 {
+                    // C++ cannot switch on a string: the switch becomes an if/else chain of equals() tests
+                    if (ConvertStringSwitch(lines, i, switchMatch.Groups[1].Value))
+                    {
+                        i--;
+                        continue;
+                    }
                     result.Append(indent + CSharpConvert.ToDoComment + "C++ cannot switch on a string: use if/else comparisons:\r\n");
                 }
             }
@@ -198,6 +204,114 @@ internal static class BlockConversion
             result.Append(converted + "\r\n");
         }
         convertedCode = result.ToString().TrimEnd();
+    }
+
+    /// <summary>
+    /// Rewrites the switch on the string variable at lines[index] as an if/else chain: each case
+    /// group tests variable.equals(label) for its labels, with its final break left out; default
+    /// becomes the final else. Returns false, changing nothing, when the switch block is not
+    /// written with its closing brace on a line of its own. A group that falls through into the
+    /// next gets a to-do comment.
+    /// </summary>
+    private static bool ConvertStringSwitch(List<string> lines, int index, string variable)
+    {
+        int open = lines[index].TrimEnd().EndsWith("{", StringComparison.Ordinal) ? index : index + 1;
+        if (open >= lines.Count || (open > index && lines[open].Trim() != "{"))
+        {
+            return false;
+        }
+        int depth = 0;
+        int close = -1;
+        for (int j = open; j < lines.Count && close < 0; j++)
+        {
+            foreach (char c in lines[j])
+            {
+                depth += c == '{' ? 1 : c == '}' ? -1 : 0;
+            }
+            if (depth == 0)
+            {
+                close = lines[j].Trim() == "}" ? j : -2;
+            }
+        }
+        if (close < 0)
+        {
+            return false;
+        }
+
+        string indent = lines[index].Substring(0, lines[index].Length - lines[index].TrimStart().Length);
+        // each group: its test (null for default) and its body lines
+        var groups = new List<KeyValuePair<string, List<string>>>();
+        var labels = new List<string>();
+        bool isDefault = false;
+        for (int j = open + 1; j < close; j++)
+        {
+            string text = lines[j].Trim();
+            Match label = Regex.Match(text, @"^(?:case\s+(.+?)|default)\s*:(?!:)\s*(.*)$");
+            if (label.Success)
+            {
+                if (groups.Count > 0 && groups[groups.Count - 1].Value.Count == 0 && labels.Count == 0)
+                {
+                    // a label right after another label joins its group
+                    labels.AddRange(groups[groups.Count - 1].Key == null ? new string[0] : new[] { groups[groups.Count - 1].Key });
+                    isDefault = isDefault || groups[groups.Count - 1].Key == null;
+                    groups.RemoveAt(groups.Count - 1);
+                }
+                if (label.Groups[1].Success)
+                {
+                    labels.Add(variable + ".equals(" + label.Groups[1].Value + ")");
+                }
+                else
+                {
+                    isDefault = true;
+                }
+                groups.Add(new KeyValuePair<string, List<string>>(isDefault ? null : string.Join(" || ", labels), new List<string>()));
+                labels.Clear();
+                isDefault = false;
+                if (label.Groups[2].Value.Length > 0)
+                {
+                    groups[groups.Count - 1].Value.Add(label.Groups[2].Value);
+                }
+            }
+            else if (groups.Count > 0)
+            {
+                groups[groups.Count - 1].Value.Add(lines[j]);
+            }
+            else if (text.Length > 0)
+            {
+                return false;
+            }
+        }
+
+        // default is tested last
+        groups = groups.Where(g => g.Key != null).Concat(groups.Where(g => g.Key == null)).ToList();
+        var converted = new List<string>();
+        for (int g = 0; g < groups.Count; g++)
+        {
+            List<string> body = groups[g].Value;
+            while (body.Count > 0 && body[body.Count - 1].Trim().Length == 0)
+            {
+                body.RemoveAt(body.Count - 1);
+            }
+            string last = body.Count > 0 ? body[body.Count - 1].Trim() : "";
+            if (last == "break;")
+            {
+                body.RemoveAt(body.Count - 1);
+            }
+            else if (g < groups.Count - 1 && !Regex.IsMatch(last, @"^(return|throw|continue)\b"))
+            {
+                converted.Add(indent + CSharpConvert.ToDoComment + "This case falls through into the next in Java; it does not here:");
+            }
+            converted.Add(indent + (groups[g].Key == null ? (g == 0 ? "" : "else") : (g == 0 ? "if (" : "else if (") + groups[g].Key + ")"));
+            converted.Add(indent + "{");
+            if (body.Count > 0)
+            {
+                converted.AddRange(LayOut(string.Join("\n", body)).Split(new[] { "\r\n" }, StringSplitOptions.None).Select(l => l.Length > 0 ? indent + "\t" + l : l));
+            }
+            converted.Add(indent + "}");
+        }
+        lines.RemoveRange(index, close - index + 1);
+        lines.InsertRange(index, converted.Where((l, n) => l.Trim().Length > 0 || n > 0));
+        return true;
     }
 
     /// <summary>
