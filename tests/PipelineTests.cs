@@ -119,6 +119,8 @@ class Circle implements Shape
         Assert.Equal("}", implementation.Last());
         Assert.Contains("class Counter : public Base", header);
         Assert.Contains("private:", header);
+        // Java fields start at zero
+        Assert.Contains("int count = 0;", header);
         Assert.Contains("std::wstring name = L\"counter {1}\";", header);
         Assert.Contains("std::vector<std::wstring> names;", header);
         Assert.Contains("static constexpr int MAX = 10;", header);
@@ -238,7 +240,7 @@ class Circle implements Shape
 
         Assert.Contains("std::vector<std::vector<Cell*>> cells;", header);
         Assert.Contains("std::vector<int> legacy;", header);
-        Assert.Contains("int plain;", header);
+        Assert.Contains("int plain = 0;", header);
         Assert.Contains("std::vector<std::vector<int>> grid = std::vector<std::vector<int>>(2, std::vector<int>(3));", implementation);
         Assert.Contains("std::vector<short> small = {1, 2};", implementation);
         Assert.Contains("int i = static_cast<int>(z);", implementation);
@@ -267,6 +269,17 @@ class Circle implements Shape
 			case ON:
 				break;
 		}
+		String name = names.get(0);
+		switch (name)
+		{
+			default:
+				n = 0;
+				break;
+			case ""a"":
+			case ""b"":
+				n = 1;
+				break;
+		}
 		StringBuilder sb = new StringBuilder();
 		sb.append(n);
 		Runnable r = () ->
@@ -282,6 +295,10 @@ class Circle implements Shape
         Assert.Contains("for (std::vector<std::wstring>::const_iterator it = names.begin(); it != names.end(); ++it)", implementation);
         Assert.Contains("std::wstring s = *it;", implementation);
         Assert.Contains("case Mode::ON:", implementation);
+        // a switch on a string becomes an if/else chain, default last
+        int chain = Array.IndexOf(implementation, "if ((name == L\"a\") || (name == L\"b\"))");
+        Assert.True(chain > 0);
+        Assert.Equal(new[] { "{", "n = 1;", "}", "else", "{", "n = 0;", "}" }, implementation.Skip(chain + 1).Take(7));
         Assert.Contains("std::wstringstream sb;", implementation);
         Assert.Contains("sb << n;", implementation);
         int lambda = Array.IndexOf(implementation, "std::function<void()> r = [&] ()");
@@ -416,7 +433,7 @@ class Circle implements Shape
 
         Assert.DoesNotContain("note", header);
         Assert.DoesNotContain("inline", header);
-        Assert.Contains("int x;", header);
+        Assert.Contains("int x = 0;", header);
     }
 
     // Incomplete code (as while typing) converts as far as it goes; the stages are called one by
