@@ -1,4 +1,3 @@
-#nullable disable
 #pragma warning disable RCS1036, RCS1037
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -1,12 +1,5 @@
 namespace PhaseOne
 {
-	internal enum Scope
-	{
-		Local,
-		ClassLevel,
-		Global
-	}
-
 	/// <summary>
 	/// The kind of type a symbol represents.
 	/// </summary>

@@ -1,0 +1,9 @@
+namespace PhaseOne
+{
+	internal enum Scope
+	{
+		Local,
+		ClassLevel,
+		Global
+	}
+}

@@ -1,0 +1,28 @@
+/// <summary>
+/// The options a member match is made with (the second and seventh are false at every call).
+/// </summary>
+internal sealed class _g482
+{
+	public readonly bool IsStatic;
+	public readonly bool Flag2;
+	public readonly bool HasArguments;
+	public readonly bool IsGeneric;
+	public readonly int TypeParameterCount;
+	public readonly int ArgumentCount;
+	public readonly bool Flag7;
+	public readonly bool CheckBaseTypes;
+	public readonly bool StrictMatch;
+
+	public _g482(bool isStatic, bool flag2, bool hasArguments, bool isGeneric, int typeParameterCount, int argumentCount, bool flag7, bool checkBaseTypes, bool strictMatch)
+	{
+		IsStatic = isStatic;
+		Flag2 = flag2;
+		HasArguments = hasArguments;
+		IsGeneric = isGeneric;
+		TypeParameterCount = typeParameterCount;
+		ArgumentCount = argumentCount;
+		Flag7 = flag7;
+		CheckBaseTypes = checkBaseTypes;
+		StrictMatch = strictMatch;
+	}
+}
