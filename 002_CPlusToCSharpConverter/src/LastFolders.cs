@@ -9,28 +9,28 @@ internal static class LastFolders
 	{
 		// An empty string is returned when nothing has been stored yet, so callers must handle an
 		// empty folder path.
-		get {return TorbeLio.ReadValue(LastFolderKey, ""); }
-		set {TorbeLio.WriteValue(LastFolderKey, value); }
+		get {return TorbeLio.GetString(LastFolderKey, ""); }
+		set {TorbeLio.SetString(LastFolderKey, value); }
 	}
 
 	private const string LastCPPFileDirKey = "Last CPP File Dir";
 	public static string LastCPPFileDir
 	{
-		get {return TorbeLio.ReadValue(LastCPPFileDirKey, ""); }
-		set {TorbeLio.WriteValue(LastCPPFileDirKey, value); }
+		get {return TorbeLio.GetString(LastCPPFileDirKey, ""); }
+		set {TorbeLio.SetString(LastCPPFileDirKey, value); }
 	}
 
 	private const string LastHeaderFileDirKey = "Last Header File Dir";
 	public static string LastHeaderFileDir
 	{
-		get {return TorbeLio.ReadValue(LastHeaderFileDirKey, ""); }
-		set {TorbeLio.WriteValue(LastHeaderFileDirKey, value); }
+		get {return TorbeLio.GetString(LastHeaderFileDirKey, ""); }
+		set {TorbeLio.SetString(LastHeaderFileDirKey, value); }
 	}
 
 	private const string LastAddIncludeFolderKey = "Last Add Include Folder";
 	public static string LastAddIncludeFolder
 	{
-		get {return TorbeLio.ReadValue(LastAddIncludeFolderKey, ""); }
-		set {TorbeLio.WriteValue(LastAddIncludeFolderKey, value); }
+		get {return TorbeLio.GetString(LastAddIncludeFolderKey, ""); }
+		set {TorbeLio.SetString(LastAddIncludeFolderKey, value); }
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using Dorbevo;
 
 namespace Options {
 	/// <summary>
@@ -11,30 +10,30 @@ namespace Options {
 		private const String ConvertContractsKey = "convert_contracts";
 		public static bool ConvertContracts {
 			get {
-				return TorbeLio.get_bool(ConvertContractsKey, true);
+				return TorbeLio.GetBool(ConvertContractsKey, true);
 			}
 			set {
-				TorbeLio.set_bool(ConvertContractsKey, value);
+				TorbeLio.SetBool(ConvertContractsKey, value);
 			}
 		}
 
 		private const String ConvertPublicFieldsToAutoPropertiesKey = "convert_public_fields_to_auto_properties";
 		public static bool ConvertPublicFieldsToAutoProperties {
 			get {
-				return TorbeLio.get_bool(ConvertPublicFieldsToAutoPropertiesKey, false);
+				return TorbeLio.GetBool(ConvertPublicFieldsToAutoPropertiesKey, false);
 			}
 			set {
-				TorbeLio.set_bool(ConvertPublicFieldsToAutoPropertiesKey, value);
+				TorbeLio.SetBool(ConvertPublicFieldsToAutoPropertiesKey, value);
 			}
 		}
 
 		private const String CombineNestedNamespacesKey = "combine_nested_namespaces";
 		public static bool CombineNestedNamespaces {
 			get {
-				return TorbeLio.get_bool(CombineNestedNamespacesKey, false);
+				return TorbeLio.GetBool(CombineNestedNamespacesKey, false);
 			}
 			set {
-				TorbeLio.set_bool(CombineNestedNamespacesKey, value);
+				TorbeLio.SetBool(CombineNestedNamespacesKey, value);
 			}
 		}
 
@@ -44,27 +43,27 @@ namespace Options {
 				// Reads the older stored name as a string with "missing" as its default, so a
 				// stored value of exactly "missing" is never migrated. Convert.ToBoolean throws
 				// FormatException on text other than true or false.
-				var old_setting = TorbeLio.get_string("keep_global_members_in_a_single_file", "missing");
+				var old_setting = TorbeLio.GetString("keep_global_members_in_a_single_file", "missing");
 				if (old_setting != "missing") {
 					// The old entry is deleted before the new value is written, so the migration
 					// runs at most once.
-					TorbeLio.delete("keep_global_members_in_a_single_file");
-					TorbeLio.set_bool(KeepGlobalsInASingleFileKey, Convert.ToBoolean(old_setting));
+					TorbeLio.Remove("keep_global_members_in_a_single_file");
+					TorbeLio.SetBool(KeepGlobalsInASingleFileKey, Convert.ToBoolean(old_setting));
 				}
-				return TorbeLio.get_bool(KeepGlobalsInASingleFileKey, true);
+				return TorbeLio.GetBool(KeepGlobalsInASingleFileKey, true);
 			}
 			set {
-				TorbeLio.set_bool(KeepGlobalsInASingleFileKey, value);
+				TorbeLio.SetBool(KeepGlobalsInASingleFileKey, value);
 			}
 		}
 
 		private const String DefaultNamespaceKey = "default_namespace";
 		public static string DefaultNamespace {
 			get {
-				return TorbeLio.get_string(DefaultNamespaceKey, "");
+				return TorbeLio.GetString(DefaultNamespaceKey, "");
 			}
 			set {
-				TorbeLio.set_string(DefaultNamespaceKey, value);
+				TorbeLio.SetString(DefaultNamespaceKey, value);
 			}
 		}
 
