@@ -398,7 +398,8 @@ internal enum CPlusStringType
 	StdString,
 	StdWString,
 	StdU16String,
-	StdU32String
+	StdU32String,
+	StdU8String
 }
 
 /// <summary>

@@ -6,7 +6,7 @@ using System.Windows.Forms;
     /// Modal dialog for the standard-library choices. Values are loaded from Options when it opens
     /// and written back only on OK. Cancel leaves Options untouched.
     /// </summary>
-    internal class frmDotNetToStandardLibraryOptions : DialogFormBase {
+    internal class frmDotNetToStandardLibraryOptions : GradientBackgroundForm {
         private System.ComponentModel.IContainer components;
         private Button cmdCancel;
         private Button cmdOK;
@@ -34,34 +34,34 @@ using System.Windows.Forms;
 
             // If StringType matches none of these cases, no radio button starts checked. OK then
             // leaves StringType unchanged.
-            if (Options.StandardLibrary.StringType == StringType.StdWString)
+            if (Options.CppOptions.StringConversion == CPlusStringType.StdWString)
                 optWideCharacters.Checked = true;
-            else if (Options.StandardLibrary.StringType == StringType.StdString)
+            else if (Options.CppOptions.StringConversion == CPlusStringType.StdString)
                 optNarrowCharacters.Checked = true;
-            else if (Options.StandardLibrary.StringType == StringType.StdU8String)
+            else if (Options.CppOptions.StringConversion == CPlusStringType.StdU8String)
                 optU8Characters.Checked = true;
-            else if (Options.StandardLibrary.StringType == StringType.StdU16String)
+            else if (Options.CppOptions.StringConversion == CPlusStringType.StdU16String)
                 optU16Characters.Checked = true;
-            else if (Options.StandardLibrary.StringType == StringType.StdU32String)
+            else if (Options.CppOptions.StringConversion == CPlusStringType.StdU32String)
                 optU32Characters.Checked = true;
 
-            chkConvertArraysToVectors.Checked = Options.StandardLibrary.ConvertArraysToVectors;
+            chkConvertArraysToVectors.Checked = Options.CppOptions.ConvertArraysToVectors;
 
-            chkFixedWidthIntegerTypes.Checked = Options.StandardLibrary.UseFixedWidthIntegerTypes;
-            chkConvertObjectToStdAny.Checked = Options.StandardLibrary.ConvertObjectToStdAny;
-            chkStdScopedLock.Checked = Options.StandardLibrary.UseStdScopedLock;
+            chkFixedWidthIntegerTypes.Checked = Options.CppOptions.ConvertToStdIntTypes;
+            chkConvertObjectToStdAny.Checked = Options.CppOptions.ConvertObjectToStdAny;
+            chkStdScopedLock.Checked = Options.CppOptions.ConvertToStdScopedLock;
             // The lock and constraint captions depend on the input language because the keyword
             // spelling differs. The designer texts are only placeholders.
-            if (App.IsCSharpInput)
+            if (App.IsCSharp)
                 chkStdScopedLock.Text = "Convert \'lock\' blocks to std::scoped_lock (C++17)";
-            else if (App.IsVbInput)
+            else if (App.IsVB)
                 chkStdScopedLock.Text = "Convert \'SyncLock\' blocks to std::scoped_lock (C++17)";
-            chkConvertConstraintsUsingConcepts.Checked = Options.StandardLibrary.ConvertConstraintsUsingConcepts;
-            if (App.IsCSharpInput)
+            chkConvertConstraintsUsingConcepts.Checked = Options.CppOptions.ConvertConstraintsUsingConcepts;
+            if (App.IsCSharp)
                 chkConvertConstraintsUsingConcepts.Text = "Convert base class and \'new\' generic constraints using C++20 concepts";
-            else if (App.IsVbInput)
+            else if (App.IsVB)
                 chkConvertConstraintsUsingConcepts.Text = "Convert base class and \'New\' generic constraints using C++20 concepts";
-            chkUseMapContains.Checked = Options.StandardLibrary.UseMapContains;
+            chkUseMapContains.Checked = Options.CppOptions.UseMapContainsMethod;
             chkUseStringStartsWithEndsWithMethods.Checked = Options.StandardLibrary.UseStringStartsWithEndsWith;
             chkNumbersHeader.Checked = Options.StandardLibrary.UseNumbersHeader;
             chkUseStringContainsMethod.Checked = Options.StandardLibrary.UseStringContains;
@@ -71,23 +71,23 @@ using System.Windows.Forms;
             // The order matches the load order. At most one radio button in the group can be
             // checked, so the first match wins.
             if (optWideCharacters.Checked)
-                Options.StandardLibrary.StringType = StringType.StdWString;
+                Options.CppOptions.StringConversion = CPlusStringType.StdWString;
             else if (optNarrowCharacters.Checked)
-                Options.StandardLibrary.StringType = StringType.StdString;
+                Options.CppOptions.StringConversion = CPlusStringType.StdString;
             else if (optU8Characters.Checked)
-                Options.StandardLibrary.StringType = StringType.StdU8String;
+                Options.CppOptions.StringConversion = CPlusStringType.StdU8String;
             else if (optU16Characters.Checked)
-                Options.StandardLibrary.StringType = StringType.StdU16String;
+                Options.CppOptions.StringConversion = CPlusStringType.StdU16String;
             else if (optU32Characters.Checked)
-                Options.StandardLibrary.StringType = StringType.StdU32String;
+                Options.CppOptions.StringConversion = CPlusStringType.StdU32String;
 
-            Options.StandardLibrary.ConvertArraysToVectors = chkConvertArraysToVectors.Checked;
+            Options.CppOptions.ConvertArraysToVectors = chkConvertArraysToVectors.Checked;
 
-            Options.StandardLibrary.UseFixedWidthIntegerTypes = chkFixedWidthIntegerTypes.Checked;
-            Options.StandardLibrary.ConvertObjectToStdAny = chkConvertObjectToStdAny.Checked;
-            Options.StandardLibrary.UseStdScopedLock = chkStdScopedLock.Checked;
-            Options.StandardLibrary.ConvertConstraintsUsingConcepts = chkConvertConstraintsUsingConcepts.Checked;
-            Options.StandardLibrary.UseMapContains = chkUseMapContains.Checked;
+            Options.CppOptions.ConvertToStdIntTypes = chkFixedWidthIntegerTypes.Checked;
+            Options.CppOptions.ConvertObjectToStdAny = chkConvertObjectToStdAny.Checked;
+            Options.CppOptions.ConvertToStdScopedLock = chkStdScopedLock.Checked;
+            Options.CppOptions.ConvertConstraintsUsingConcepts = chkConvertConstraintsUsingConcepts.Checked;
+            Options.CppOptions.UseMapContainsMethod = chkUseMapContains.Checked;
             Options.StandardLibrary.UseStringStartsWithEndsWith = chkUseStringStartsWithEndsWithMethods.Checked;
             Options.StandardLibrary.UseNumbersHeader = chkNumbersHeader.Checked;
             Options.StandardLibrary.UseStringContains = chkUseStringContainsMethod.Checked;
@@ -112,7 +112,7 @@ using System.Windows.Forms;
         protected override void OnHelpButtonClicked(System.ComponentModel.CancelEventArgs e) {
             base.OnHelpButtonClicked(e);
 
-            HelpLauncher.ShowTopic("standard-library-options");
+            App.ShowHelp("standard-library-options");
             e.Cancel = true;
         }
 
