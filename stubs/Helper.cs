@@ -7,7 +7,7 @@ internal static class Helper
 {
     public static string UpgradeUri
     {
-        get { return OurSupport.PurchaseUrl; }
+        get { return ElvaLin.ProductWebSite.WebSitePageForOrder; }
     }
 
     public static string GitVersionCheck
