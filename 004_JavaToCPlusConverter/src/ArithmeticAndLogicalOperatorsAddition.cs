@@ -586,7 +586,7 @@ internal class ConvertedMethodInfo : _g595
                         }
                         if (isVarArgs)
                         {
-                            if (Options._g900.Copyright_LorriVik_g951)
+                            if (Options.CppOptions.ConvertArraysToVectors)
                                 convertedArguments += "std::vector<" + _g597[I]._g192 + "> { ";
                             else
                                 convertedArguments += Keywords.New + " " + _g597[I]._g192 + "[] {";

@@ -2,7 +2,7 @@
 /// Reads Java identifiers out of source text. A dotted name such as "java.util.List" counts as one
 /// identifier when it is read forwards.
 /// </summary>
-internal static class IdentifierHelper
+internal static partial class IdentifierHelper
 {
     /// <summary>
     /// The identifier (with any ".part" continuations that are not method calls) that starts at

@@ -76,7 +76,7 @@ internal class frmMessageActivation : GradientBackgroundForm
             if (MessageList.CheckedItems.Contains(b))
                 TorbeLio.RemoveSetting(ConversionMessage.GetSettingName(b.Id));
             else
-                TorbeLio.SetSetting(ConversionMessage.GetSettingName(b.Id), false);
+                TorbeLio.SetBool(ConversionMessage.GetSettingName(b.Id), false);
         }
 
         DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -281,9 +281,9 @@ internal class frmMessageActivation : GradientBackgroundForm
     {
         public ConversionMessage Message { get; private set; }
 
-        public ConversionMessageId Id { get; private set; }
+        public ConversionNoteType Id { get; private set; }
 
-        public MessageItem(ConversionMessage message, ConversionMessageId id)
+        public MessageItem(ConversionMessage message, ConversionNoteType id)
         {
             Message = message;
             Id = id;
