@@ -245,7 +245,7 @@ namespace Options
 		/// The names here must match the enum member names exactly, because SetEnum stores a value
 		/// that GetEnum has to look up again in this table.
 		/// </summary>
-		private static readonly Dictionary<string, CPlusStringType> StringConversionValues = new Dictionary<string, CPlusStringType>() { {"StdString", CPlusStringType.StdString}, {"StdWString", CPlusStringType.StdWString}, {"StdU16String", CPlusStringType.StdU16String}, {"StdU32String", CPlusStringType.StdU32String} };
+		private static readonly Dictionary<string, CPlusStringType> StringConversionValues = new Dictionary<string, CPlusStringType>() { {"StdString", CPlusStringType.StdString}, {"StdWString", CPlusStringType.StdWString}, {"StdU16String", CPlusStringType.StdU16String}, {"StdU32String", CPlusStringType.StdU32String}, {"StdU8String", CPlusStringType.StdU8String} };
 		public static CPlusStringType StringConversion
 		{
 			get
