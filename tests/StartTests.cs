@@ -50,6 +50,8 @@ public class StartTests
             Assert.Equal("/tmp/cpp-target", row.SubItems[1].Text);
             form.Close();
         }
+        // Closing the main window shuts the converter down (a cancel request); the next test starts afresh.
+        App.ResetOutput();
     }
 
     // Closing the window saves its place and size; the next start puts it back there.
@@ -69,5 +71,7 @@ public class StartTests
             Assert.Equal(640, form.Height);
             form.Close();
         }
+        // Closing the main window shuts the converter down (a cancel request); the next test starts afresh.
+        App.ResetOutput();
     }
 }

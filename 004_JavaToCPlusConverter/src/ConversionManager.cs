@@ -61,9 +61,9 @@ internal static class ConversionManager
                 string header, implementation;
                 App._g3 = Path.GetFileName(file);
                 Conversion.Convert(source, out header, out implementation);
-                App.IsConverting = true;
                 if (App.IsCancelled)
                     break;
+                App.IsConverting = true;
 
                 string relative = file.Substring(sourceFolder.Length).TrimStart('\\', '/');
                 string targetBase = Path.Combine(targetFolder, Path.ChangeExtension(relative, null));
