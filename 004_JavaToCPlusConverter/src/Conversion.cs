@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using JavaToCPlusConverter;
 
@@ -50,6 +51,23 @@ internal static class Conversion
     {
         OutputSettings.Update();
         ConvertJavaCodeToCSharp.ConvertCode(source, true, "", "", OutputSettings.SeparateImplementationFile, out header, out implementation);
+        if (OutputSettings.ModuleInterfaceUnits  &&  header.Trim().Length > 0)
+            header = ModuleInterfaceUnit(header);
+    }
+
+    /// <summary>
+    /// The header as a module interface unit: its includes go into the global module fragment,
+    /// then the module of the file's name (or the first class's) is declared and the rest exported.
+    /// </summary>
+    private static string ModuleInterfaceUnit(string header)
+    {
+        header = header.Replace("#pragma once\r\n\r\n", "");
+        string includes = Regex.Match(header, @"^(#.*\r?\n)*\s*").Value;
+        string name = Path.GetFileNameWithoutExtension(App._g3);
+        if (name.Length == 0)
+            name = Regex.Match(header, @"\b(?:class|struct)\s+(\w+)").Groups[1].Value;
+
+        return (includes.Length > 0 ? "module;\r\n\r\n" + includes : "") + "export module " + (name.Length > 0 ? name : "Snippet") + ";\r\n\r\nexport\r\n{\r\n" + header.Substring(includes.Length).TrimEnd() + "\r\n}";
     }
 
     /// <summary>
@@ -118,15 +136,16 @@ internal static class Conversion
 
     /// <summary>
     /// "note", "warning" or "todo" for a line holding the comment the converter writes for such a
-    /// message (the prefixes set in the Conversion Message Options), otherwise null.
+    /// message (the prefixes set in the Conversion Message Options), on its own line or after the
+    /// converted code, otherwise null.
     /// </summary>
     public static string MessageKind(string line)
     {
-        string text = line.TrimStart();
-        if (!text.StartsWith("//"))
+        int comment = line.IndexOf("//", StringComparison.Ordinal);
+        if (comment < 0)
             return null;
 
-        text = text.Substring(2).TrimStart();
+        string text = line.Substring(comment + 2).TrimStart();
         if (Options.Messages.ToDoPrefix.Length > 0  &&  text.StartsWith(Options.Messages.ToDoPrefix))
             return "todo";
         if (Options.Messages.WarningPrefix.Length > 0  &&  text.StartsWith(Options.Messages.WarningPrefix))

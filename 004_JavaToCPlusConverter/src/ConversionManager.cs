@@ -45,6 +45,7 @@ internal static class ConversionManager
         int lineCount = 0, notes = 0, warnings = 0, toDos = 0;
         App.ResetOutput();
         App.IsConverting = true;
+        form.ResultLinksEnabled = false;
         form.StartProgress(files.Length);
         form.SetPassText("Converting " + App.SourceLanguageName + " files");
 
@@ -86,6 +87,7 @@ internal static class ConversionManager
         TorbeLio._g3093(sourceFolder, targetFolder, notes, warnings, toDos);
         form.fillHistory();
         form.SetConvertedFolderPath(targetFolder);
+        form.ResultLinksEnabled = true;
 
         if (!repeatMultiple  &&  !fromCommandLine)
             form.ShowConversionResult(startTickCount, lineCount);

@@ -7,9 +7,20 @@ using System.IO;
 /// </summary>
 internal static partial class FileUtility
 {
+    /// <summary>
+    /// Opens the folder in the desktop's file manager; where there is none (Mono on a bare Linux
+    /// cannot start a folder) the user is told so.
+    /// </summary>
     public static void OpenFolder(string path)
     {
-        Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+        try
+        {
+            Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+        }
+        catch (System.ComponentModel.Win32Exception ex)
+        {
+            UI.ShowError("The folder " + path + " could not be opened: " + ex.Message);
+        }
     }
 
     public static void OpenProject(string path)

@@ -11,10 +11,14 @@ internal static partial class UI
     private const string SnippetSourceFontSetting = "Snippet Source Font";
     private const string SnippetTargetFontSetting = "Snippet Target Font";
 
+    /// <summary>
+    /// To the console, and in a box belonging to the (minimized) main window that closes by itself,
+    /// so a command line run with no one at the screen goes on.
+    /// </summary>
     public static void ShowCommandLineMessage(string message)
     {
         System.Console.WriteLine(message);
-        MessageBox.Show(MainForm, message, App.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        AutoClosingMessageBox.Show(MainForm, message);
     }
 
     /// <summary>
