@@ -22,10 +22,14 @@ public class FolderTests : IDisposable
         File.WriteAllText(Path.Combine(source, "Reader.java"), "public class Reader {\n    public void read() {\n        try {\n            open();\n        } catch (IllegalStateException | IllegalArgumentException e) {\n            close();\n        }\n        synchronized (this) {\n            close();\n        }\n    }\n    private void open() {}\n    private void close() {}\n}\n");
         File.WriteAllText(Path.Combine(source, "shapes", "Square.java"), "public class Square {\n    public static String name() {\n        return \"square\";\n    }\n}\n");
         TorbeLio.ClearHistory();
+        // The converter runs on the test's thread: xunit may run a test on another thread than the
+        // one whose message queue would deliver the background worker's completion.
+        App.Debugging = true;
     }
 
     public void Dispose()
     {
+        App.Debugging = false;
         UI.CommandLineMode = false;
         App.ResetOutput();
         TorbeLio.ClearHistory();
@@ -157,6 +161,8 @@ public class FolderTests : IDisposable
             Assert.Contains("export module Square;\r\n\r\nexport\r\n{\r\nclass Square", square);
             Assert.EndsWith("}\r\n", square);
             Assert.StartsWith("export module Counter;", Read("Counter.ixx"));
+            WithDialog<frmCompare>(() => ClickLink(form, "Compare_LinkClicked"), compare =>
+                Assert.Contains("export module", compare.Controls.OfType<SplitContainer>().Single().Panel2.Controls.OfType<RichTextBox>().Single().Text));
             form.Close();
         }
     }
@@ -207,8 +213,9 @@ public class FolderTests : IDisposable
         }
     }
 
-    // The history menu: double-click puts the paths back, Repeat converts them again, Remove and
-    // Clear empty the list.
+    // The history list: double-click puts the paths back, Repeat converts them again, a column
+    // header sorts by that column, Remove takes out the selected source's entries and Clear
+    // empties the list.
     [Fact]
     public void HistoryReloadsRepeatsRemovesAndClears()
     {
@@ -236,12 +243,22 @@ public class FolderTests : IDisposable
             Assert.True(File.Exists(Path.Combine(target, "shapes", "Square.h")));
             Assert.Equal(2, history.Items.Count);
 
+            // Entries are kept (and removed) by their source folder.
+            string source2 = Path.Combine(root, "java2");
+            Directory.CreateDirectory(source2);
+            File.Copy(Path.Combine(source, "Counter.java"), Path.Combine(source2, "Counter.java"));
+            Messages(() => ConvertFolder(form, source2, Path.Combine(root, "cpp3")));
+            Assert.Equal(3, history.Items.Count);
+            typeof(frmMain).GetMethod("History_ColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { history, new ColumnClickEventArgs(1) });
+            List<string> targets = history.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList();
+            List<string> sorted = targets.OrderBy(t => t, StringComparer.CurrentCultureIgnoreCase).ToList();
+            Assert.True(targets.SequenceEqual(sorted)  ||  targets.SequenceEqual(Enumerable.Reverse(sorted)), string.Join(", ", targets));
+            Assert.Equal(1, UserSettings.HistorySortColumn);
+            history.SelectedItems.Clear();
             history.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == other).Selected = true;
             Click(form, "DeleteFromList_Click");
-            Assert.Empty(history.Items);
+            Assert.Equal(source2, Assert.Single(history.Items.Cast<ListViewItem>()).SubItems[0].Text);
 
-            Messages(() => ConvertFolder(form, source, target));
-            Assert.Single(history.Items);
             Click(form, "ClearEntireList_Click");
             Assert.Empty(history.Items);
             Assert.Empty(TorbeLio.ConversionHistory);
@@ -306,7 +323,7 @@ public class FolderTests : IDisposable
     }
 
     // Starting with arguments in the Free Edition: the window refuses command-line conversion with
-    // its message (on the console, and in a box that closes by itself) and converts nothing.
+    // its message (on the console, and in a box that closes by itself), converts nothing and closes.
     [Fact]
     public void FreeEditionRefusesTheCommandLine()
     {
@@ -325,7 +342,8 @@ public class FolderTests : IDisposable
             {
                 form.Show();
                 Application.DoEvents();
-                form.Close();
+                // Once the window is shown, the command-line run is over and the program ends.
+                Assert.True(form.IsDisposed  ||  !form.Visible);
             }
             Assert.InRange((DateTime.Now - start).TotalSeconds, 0, 30);
         }

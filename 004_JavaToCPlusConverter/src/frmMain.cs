@@ -1010,6 +1010,11 @@ internal class frmMain : GradientBackgroundForm
 				FileUtility.TranslationNoticeShown = true;
 			}
 		}
+		else
+		{
+			// The command line's work (or its refusal) is done in OnLoad: the program ends.
+			Close();
+		}
 	}
 
 	public void ShowConvertedCode(string convertedCode)
@@ -1349,9 +1354,9 @@ internal class frmMain : GradientBackgroundForm
 					else if (App.IsJavaToCPlus)
 					{
 						// One Java file can produce both a header and a source file, so all .h and
-						// .cpp files are collected instead of mapping one-to-one. The two lists
-						// can then differ in length.
-						string[] targetExtensions = new string[] {".h", ".cpp"};
+						// .cpp files (and .ixx module interface units) are collected instead of
+						// mapping one-to-one. The two lists can then differ in length.
+						string[] targetExtensions = new string[] {".h", ".cpp", ".ixx"};
 						for (int index = 0; index < targetExtensions.Length; index++)
 						{
 							FileUtility.GetFiles(destinationDirectoryPath, "*" + targetExtensions[index], targetFiles);
