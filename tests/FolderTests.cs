@@ -203,6 +203,10 @@ public class FolderTests : IDisposable
             form.Close();
         }
         App.ResetOutput();
+        // What the next start reads: the user file written at closing, loaded afresh.
+        TorbeLio.ClearHistory();
+        string userFile = (string)typeof(TorbeLio).GetField("UserFilePath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        typeof(TorbeLio).GetMethod("LoadUserFile", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { userFile });
 
         using (frmMain form = StartTests.StartMainForm())
         {
