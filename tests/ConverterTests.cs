@@ -419,3 +419,78 @@ public class ConverterLambdaTests
         Assert.Equal("\r\nf(x ->\r\n{\r\n    one();\r\n}, y ->\r\n{\r\n    two();\r\n});", result.ToString());
     }
 }
+
+// Overload matching: whether the argument types of a call fit a method's parameter types.
+public class ConverterParameterMatchingTests
+{
+    private static ElvaLin_g3811 Arg(string type)
+    {
+        return new ElvaLin_g3811(type, type, _g3169._g3305(type));
+    }
+
+    private static readonly ElvaLin_g176 method = new ElvaLin_g176("f", 1, 3, false, false, new List<ElvaLin_g3811>());
+
+    // Java's widening conversions: int fits long, long does not fit int; a blank parameter type
+    // fits anything.
+    [Fact]
+    public void ArgumentsFitParametersTheyWidenTo()
+    {
+        Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "long", "String", "" }, 3, method, new List<ElvaLin_g3811> { Arg("int"), Arg("String"), Arg("double") }));
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "int" }, 1, method, new List<ElvaLin_g3811> { Arg("long") }));
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "char" }, 1, method, new List<ElvaLin_g3811> { Arg("int") }));
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "int[]" }, 1, method, new List<ElvaLin_g3811> { Arg("int") }));
+    }
+
+    // An int argument would widen to double, but an overload taking long lies between and fits
+    // better (Java picks f(long) for f(1)).
+    [Fact]
+    public void ACloserLinkedOverloadRefusesTheWiderConversion()
+    {
+        ElvaLin_g3811 argument = Arg("int");
+        Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "double" }, 1, method, new List<ElvaLin_g3811> { argument }));
+        argument._g555.Add(PrimitiveType.Long);
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "double" }, 1, method, new List<ElvaLin_g3811> { argument }));
+    }
+
+    // User types fit by name, by a qualified name, or as the base class or an implemented
+    // interface of the argument's declared type.
+    [Fact]
+    public void UserTypesFitTheirBaseClassAndInterfaces()
+    {
+        ElvaLin_g3921 shape = new ElvaLin_g3921("Shape", 0);
+        ElvaLin_g3921 circle = new ElvaLin_g3921("Circle", 0);
+        circle._g613 = new _g195("Shape");
+        circle._g614.Add(new _g195("Drawable"));
+        _g3980._g3857.Types["Shape"] = shape;
+        _g3980._g3857.Types["Circle"] = circle;
+        _g3980._g3857.Types["Drawable"] = new ElvaLin_g3921("Drawable", 0);
+        try
+        {
+            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Shape" }, 1, method, new List<ElvaLin_g3811> { Arg("Circle") }));
+            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Drawable" }, 1, method, new List<ElvaLin_g3811> { Arg("Circle") }));
+            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "List" }, 1, method, new List<ElvaLin_g3811> { Arg("java.util.List") }));
+            Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Circle" }, 1, method, new List<ElvaLin_g3811> { Arg("Shape") }));
+        }
+        finally
+        {
+            _g3980._g3857.Types.Clear();
+        }
+    }
+
+    // Overloads of one name declared in the current class are linked where their parameter types
+    // differ, so each parameter knows the other's type.
+    [Fact]
+    public void OverloadsOfOneNameAreLinkedParameterByParameter()
+    {
+        ElvaLin_g3901 first = new ElvaLin_g3901("f", 1, 3, false, false, new List<ElvaLin_g3811> { Arg("long") });
+        ElvaLin_g3901 second = new ElvaLin_g3901("f", 2, 5, true, false, new List<ElvaLin_g3811> { Arg("double") });
+        ElvaLin_g3901 other = new ElvaLin_g3901("g", 2, 5, false, false, new List<ElvaLin_g3811> { Arg("int") });
+        Copyright_LorriVik_g3856._g3857._g2719 = "Calc";
+        ParameterTypeMatcher.ReconcileOverlappingOverloads(first, new Dictionary<string, List<ElvaLin_g3901>> { { "Calc", new List<ElvaLin_g3901> { second, other } } });
+        Copyright_LorriVik_g3856._g3857._g2719 = "";
+        Assert.Equal(PrimitiveType.Double, Assert.Single(first._g597[0]._g555));
+        Assert.Equal(PrimitiveType.Long, Assert.Single(second._g597[0]._g555));
+        Assert.Empty(other._g597[0]._g555);
+        Assert.True(first.OverloadsDifferInStatic && second.OverloadsDifferInStatic);
+    }
+}

@@ -10,6 +10,9 @@ internal class Copyright_LorriVik_g3856
     public readonly HashSet<string> EnumTypes = new HashSet<string>();
     public readonly HashSet<string> InterfaceTypes = new HashSet<string>();
 
+    // The class being converted, qualified by the classes it is nested in ("Outer.Inner").
+    public string _g2719 = "";
+
     public bool _g2697(string typeName)
     {
         return EnumTypes.Contains(typeName);

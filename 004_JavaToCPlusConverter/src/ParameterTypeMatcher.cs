@@ -24,7 +24,7 @@ internal static class ParameterTypeMatcher
 						// start and end positions of the two methods.
 						if (field2._g597 != null && field2._g597.Count > 0 && field2.ElvaLin_g596 >= field._g183 && field2._g183 <= field.ElvaLin_g596)
 						{
-							if ((App._g25 && _g2758._g2780(field2.ElvaLin_g456, field.ElvaLin_g456)) || (!App._g25 && field2.ElvaLin_g456 == field.ElvaLin_g456))
+							if ((App._g25 && string.Equals(field2.ElvaLin_g456, field.ElvaLin_g456, StringComparison.OrdinalIgnoreCase)) || (!App._g25 && field2.ElvaLin_g456 == field.ElvaLin_g456))
 							{
 								bool missingParamFinalKeywords = false;
 								int i;
@@ -86,7 +86,7 @@ internal static class ParameterTypeMatcher
 					return true;
 				}
 
-				if (!argExpr._g552 && !argExpr._g553 && argExpr.ElvaLin_g556 != PrimitiveType.Void)
+				if (!argExpr._g552 && !argExpr._g553 && argExpr.ElvaLin_g556 != PrimitiveType.None)
 				{
 					if (argExpr.ElvaLin_g556 == PrimitiveType.Boolean)
 					{
@@ -118,9 +118,9 @@ internal static class ParameterTypeMatcher
 			}
 
 			string firstPart;
-			string trailingModifiers;
-			string genericParameter;
-			_g3169._g2873(parameterType, out firstPart, out trailingModifiers, out genericParameter, false, false);
+			string typeArguments;
+			string arraySuffix;
+			TypeParser.SplitType(parameterType, out firstPart, out typeArguments, out arraySuffix);
 			if (firstPart.Length == 0)
 			{
 				if (argExpr.ElvaLin_g556 == PrimitiveType.Object)
@@ -131,20 +131,20 @@ internal static class ParameterTypeMatcher
 				return false;
 			}
 
-			// A generic parameter needs a generic argument and the reverse, except for arguments
-			// with _g558 set. Likewise, only a parameter with trailing modifiers accepts an
+			// An array parameter needs an array argument and the reverse, except for arguments
+			// with _g558 set (null). Likewise, only a parameter with type arguments accepts an
 			// argument carrying them.
-			if (genericParameter.Length == 0 && argExpr._g553 && !argExpr._g558)
+			if (arraySuffix.Length == 0 && argExpr._g553 && !argExpr._g558)
 			{
 				return false;
 			}
 
-			if (genericParameter.Length > 0 && argExpr._g553 == false)
+			if (arraySuffix.Length > 0 && argExpr._g553 == false)
 			{
 				return false;
 			}
 
-			if (trailingModifiers.Length == 0 && argExpr._g552)
+			if (typeArguments.Length == 0 && argExpr._g552)
 			{
 				if (App._g34 || App._g39)
 				{
@@ -156,7 +156,7 @@ internal static class ParameterTypeMatcher
 				return false;
 			}
 
-			if (trailingModifiers.Length > 0 && argExpr._g552 == false)
+			if (typeArguments.Length > 0 && argExpr._g552 == false)
 			{
 				return false;
 			}
@@ -172,7 +172,7 @@ internal static class ParameterTypeMatcher
 				actualType = _g3169._g3305(argExpr._g192);
 			}
 
-			if (expectedType != PrimitiveType.Void && actualType != PrimitiveType.Void)
+			if (expectedType != PrimitiveType.None && actualType != PrimitiveType.None)
 			{
 				if (expectedType == actualType)
 				{
@@ -272,13 +272,13 @@ internal static class ParameterTypeMatcher
 					}
 				}
 			}
-			else if (expectedType == PrimitiveType.Void)
+			else if (expectedType == PrimitiveType.None)
 			{
 				if (actualType == PrimitiveType.Object)
 				{
 					return true;
 				}
-				if (actualType == PrimitiveType.Void)
+				if (actualType == PrimitiveType.None)
 				{
 					// These are user types. They match on the same name, on a qualified name whose
 					// last part is equal, or on a class, base class or implemented interface in
@@ -313,7 +313,7 @@ internal static class ParameterTypeMatcher
 						}
 					}
 
-					int packedModifiersCountSecond = _g2155._g2164(trailingModifiers);
+					int packedModifiersCountSecond = _g2155._g2164(typeArguments);
 					int packedModifiersCountFirst = _g2155._g2164(argExpr.ElvaLin_g551);
 					ElvaLin_g3921 refDecl = _g3980._g3857._g2855(firstPart, packedModifiersCountSecond);
 					if (refDecl != null)
@@ -326,16 +326,17 @@ internal static class ParameterTypeMatcher
 								return true;
 							}
 
-							if (refDecl._g613 != null && refDecl._g613._g198 == argDecl._g604)
+							// The argument's class extends or implements the parameter type.
+							if (argDecl._g613 != null && argDecl._g613._g198 == refDecl._g604)
 							{
 								return true;
 							}
 
-							if (refDecl._g614 != null)
+							if (argDecl._g614 != null)
 							{
-								foreach (_g195 implements in refDecl._g614)
+								foreach (_g195 implements in argDecl._g614)
 								{
-									if (implements._g198 == argDecl._g604)
+									if (implements._g198 == refDecl._g604)
 									{
 										return true;
 									}

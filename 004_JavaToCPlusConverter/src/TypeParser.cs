@@ -33,6 +33,14 @@ internal static class TypeParser
     }
 
     /// <summary>
+    /// The last part of a qualified name: "List" for "java.util.List".
+    /// </summary>
+    public static string _g2980(string qualifiedName)
+    {
+        return qualifiedName.Substring(qualifiedName.LastIndexOf('.') + 1);
+    }
+
+    /// <summary>
     /// The operand that follows the operator ending at index, untrimmed. With UnaryOps only a
     /// primary expression is read (a name or literal with its member accesses, calls and
     /// indexes); otherwise reading stops at a ',', ';', "&amp;&amp;", "||", '?' or ':' outside brackets, or

@@ -39,4 +39,63 @@ internal static class _g3169
     {
         return basicType != PrimitiveType.None && basicType != PrimitiveType.String && basicType != PrimitiveType.Object && basicType != PrimitiveType.Date;
     }
+
+    // Java's widening primitive conversions: a type converts to any type further along its row
+    // (byte, short, int, long, float, double; char joins at int). The unsigned types join where
+    // their values fit.
+    private static readonly Dictionary<PrimitiveType, PrimitiveType[]> widenings = new Dictionary<PrimitiveType, PrimitiveType[]>
+    {
+        { PrimitiveType.SByte, new[] { PrimitiveType.Short, PrimitiveType.Int, PrimitiveType.Long, PrimitiveType.Float, PrimitiveType.Double } },
+        { PrimitiveType.Byte, new[] { PrimitiveType.Short, PrimitiveType.UnsignedShort, PrimitiveType.Int, PrimitiveType.UnsignedInt, PrimitiveType.Long, PrimitiveType.UnsignedLong, PrimitiveType.Float, PrimitiveType.Double } },
+        { PrimitiveType.Short, new[] { PrimitiveType.Int, PrimitiveType.Long, PrimitiveType.Float, PrimitiveType.Double } },
+        { PrimitiveType.Char, new[] { PrimitiveType.Int, PrimitiveType.Long, PrimitiveType.Float, PrimitiveType.Double } },
+        { PrimitiveType.UnsignedShort, new[] { PrimitiveType.Int, PrimitiveType.UnsignedInt, PrimitiveType.Long, PrimitiveType.UnsignedLong, PrimitiveType.Float, PrimitiveType.Double } },
+        { PrimitiveType.Int, new[] { PrimitiveType.Long, PrimitiveType.Float, PrimitiveType.Double } },
+        { PrimitiveType.UnsignedInt, new[] { PrimitiveType.Long, PrimitiveType.UnsignedLong, PrimitiveType.Float, PrimitiveType.Double } },
+        { PrimitiveType.Long, new[] { PrimitiveType.Float, PrimitiveType.Double } },
+        { PrimitiveType.UnsignedLong, new[] { PrimitiveType.Float, PrimitiveType.Double } },
+        { PrimitiveType.Float, new[] { PrimitiveType.Double } }
+    };
+
+    /// <summary>
+    /// True when a value of type actual converts to expected without a cast (the same type
+    /// included).
+    /// </summary>
+    public static bool _g3325(PrimitiveType expected, PrimitiveType actual)
+    {
+        return expected == actual || (widenings.TryGetValue(actual, out PrimitiveType[] wider) && System.Array.IndexOf(wider, expected) > -1);
+    }
+
+    /// <summary>
+    /// The narrower of two basic types: the one that converts to the other (second when neither does).
+    /// </summary>
+    public static PrimitiveType _g3289(PrimitiveType first, PrimitiveType second)
+    {
+        return _g3325(second, first) ? first : second;
+    }
+
+    /// <summary>
+    /// True for the basic types that have no Java wrapper class, so they are not taken as an
+    /// Object.
+    /// </summary>
+    public static bool _g3299(PrimitiveType basicType)
+    {
+        return basicType == PrimitiveType.Decimal || basicType == PrimitiveType.UnsignedShort || basicType == PrimitiveType.UnsignedInt || basicType == PrimitiveType.UnsignedLong;
+    }
+
+    /// <summary>
+    /// True for a nullable wrapper, whose value has the type of its first type argument.
+    /// </summary>
+    public static bool _g3340(string typeName)
+    {
+        return typeName == "Nullable" || typeName == "System.Nullable";
+    }
+
+    /// <summary>
+    /// True when qualifiedName is name qualified: "java.util.List" and "List".
+    /// </summary>
+    public static bool _g3334(string name, string qualifiedName)
+    {
+        return qualifiedName.EndsWith("." + name);
+    }
 }

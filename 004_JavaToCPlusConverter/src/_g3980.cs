@@ -22,4 +22,18 @@ internal class _g3980
     {
         return NestedTypes.ContainsKey(typeName);
     }
+
+    // The classes and interfaces declared in the code being converted, by name.
+    public readonly Dictionary<string, ElvaLin_g3921> Types = new Dictionary<string, ElvaLin_g3921>();
+
+    /// <summary>
+    /// The declared type of that name with that many type parameters, or null.
+    /// </summary>
+    public ElvaLin_g3921 _g2855(string typeName, int typeArgumentCount)
+    {
+        ElvaLin_g3921 type;
+        if (Types.TryGetValue(typeName, out type) && type.TypeParameterCount == typeArgumentCount)
+            return type;
+        return null;
+    }
 }
