@@ -494,3 +494,41 @@ public class ConverterParameterMatchingTests
         Assert.True(first.OverloadsDifferInStatic && second.OverloadsDifferInStatic);
     }
 }
+
+// Name clashes between methods and fields or constants of the class being converted.
+public class ConverterNameConflictTests
+{
+    // A field whose name other code fixes (it overrides) keeps it: the reference gets the suffix
+    // instead. A renamable field is renamed; a qualifier naming the current class is dropped.
+    [Fact]
+    public void ClashingMembersAreRenamedUnlessTheirNameIsFixed()
+    {
+        ElvaLin_g3901 fixedField = new ElvaLin_g3901("count", 1, 1, false, false, null) { _g3904 = true };
+        ElvaLin_g3901 field = new ElvaLin_g3901("size", 2, 2, false, false, null);
+        _g3980._g3857.Fields["Box"] = new List<ElvaLin_g3901> { fixedField, field };
+        Copyright_LorriVik_g3856._g3857._g2719 = "Box";
+        Copyright_LorriVik_g3856._g3857.ElvaLin_g571 = "Box";
+        try
+        {
+            string qualifier = "";
+            NameConflictResolver.ResolveConstantNameConflict("count", ref qualifier, false);
+            Assert.Equal("count_conflictsWithMethodName", qualifier);
+            Assert.Equal("count", fixedField.NewName);
+
+            qualifier = "";
+            NameConflictResolver.ResolveConstantNameConflict("size", ref qualifier, false);
+            Assert.Equal("", qualifier);
+            Assert.Equal("size_conflictsWithMethodName", field.NewName);
+
+            qualifier = "Box";
+            NameConflictResolver.ResolveTypeNameConflict("size", ref qualifier);
+            Assert.Equal("", qualifier);
+        }
+        finally
+        {
+            _g3980._g3857.ClearMembers();
+            Copyright_LorriVik_g3856._g3857._g2719 = "";
+            Copyright_LorriVik_g3856._g3857.ElvaLin_g571 = "";
+        }
+    }
+}

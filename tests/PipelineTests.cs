@@ -515,4 +515,26 @@ class Circle implements Shape
         Assert.Contains("void a() override;", header);
         Assert.Contains("virtual void e();", header);
     }
+
+    // C++ allows no field and method of one class to share a name: the field is renamed, where
+    // its class uses it too (not where a parameter of that name hides it, nor the method calls).
+    [Fact]
+    public void AFieldNamedLikeAMethodIsRenamed()
+    {
+        string[] result = Convert(@"public class Box
+{
+	private int size;
+	public static final int MAX = 3;
+	public int size() { return size; }
+	public static int MAX() { return Box.MAX; }
+	public void setSize(int size) { this.size = size; int n = size(); }
+}", true);
+        Assert.Contains("int size_conflictsWithMethodName = 0;", result[0]);
+        Assert.Contains("virtual int size();", result[0]);
+        Assert.Contains("return size_conflictsWithMethodName;", result[1]);
+        Assert.Contains("this->size_conflictsWithMethodName = size;", result[1]);
+        Assert.Contains("int n = size();", result[1]);
+        Assert.Contains("static constexpr int MAX_conflictsWithMethodName = 3;", result[0]);
+        Assert.Contains("return Box::MAX_conflictsWithMethodName;", result[1]);
+    }
 }

@@ -13,6 +13,18 @@ internal class Copyright_LorriVik_g3856
     // The class being converted, qualified by the classes it is nested in ("Outer.Inner").
     public string _g2719 = "";
 
+    // Its simple name and its type parameters ("<T>").
+    public string ElvaLin_g571 = "";
+    public string ElvaLin_g2701 = "";
+
+    // The constant whose declaration is being converted; "" elsewhere.
+    public string CurrentConstant = "";
+
+    public string _g2710()
+    {
+        return CurrentConstant;
+    }
+
     public bool _g2697(string typeName)
     {
         return EnumTypes.Contains(typeName);

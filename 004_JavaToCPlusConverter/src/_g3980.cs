@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// What is known about the types of the code being converted. The parser fills it.
@@ -35,5 +36,190 @@ internal class _g3980
         if (Types.TryGetValue(typeName, out type) && type.TypeParameterCount == typeArgumentCount)
             return type;
         return null;
+    }
+
+    // The methods, fields and constants of each type, by the type's qualified name.
+    public readonly Dictionary<string, List<ElvaLin_g3901>> Methods = new Dictionary<string, List<ElvaLin_g3901>>();
+    public readonly Dictionary<string, List<ElvaLin_g3901>> Fields = new Dictionary<string, List<ElvaLin_g3901>>();
+    public readonly Dictionary<string, List<_g3925>> Constants = new Dictionary<string, List<_g3925>>();
+
+    public ElvaLin_g3921 _g2855(string typeName)
+    {
+        ElvaLin_g3921 type;
+        return Types.TryGetValue(typeName, out type) ? type : null;
+    }
+
+    public List<ElvaLin_g3901> _g2415(string typeKey)
+    {
+        List<ElvaLin_g3901> methods;
+        return Methods.TryGetValue(typeKey, out methods) ? methods : null;
+    }
+
+    /// <summary>
+    /// The names of the type's constants; false when it has none.
+    /// </summary>
+    public bool _g2417(string typeKey, out List<string> constantNames)
+    {
+        List<_g3925> constants;
+        constantNames = Constants.TryGetValue(typeKey, out constants) ? constants.ConvertAll(c => c.ElvaLin_g456) : null;
+        return constantNames != null && constantNames.Count > 0;
+    }
+
+    /// <summary>
+    /// Adds the classes and interfaces the type extends and implements, and theirs in turn, that
+    /// are declared in the code being converted. A type parameter of the type is no base type.
+    /// </summary>
+    public void _g2863(string typeKey, string typeParameters, HashSet<_g195> baseTypes)
+    {
+        ElvaLin_g3921 type = _g2855(TypeParser._g2980(typeKey));
+        if (type == null)
+            return;
+        List<_g195> direct = new List<_g195>(type._g614);
+        if (type._g613 != null)
+            direct.Insert(0, type._g613);
+        foreach (_g195 baseType in direct)
+        {
+            if (_g2164Contains(typeParameters, baseType._g198) || baseTypes.Any(b => b._g198 == baseType._g198))
+                continue;
+            baseTypes.Add(baseType);
+            _g2863(baseType._g198, "", baseTypes);
+        }
+    }
+
+    private static bool _g2164Contains(string typeParameters, string name)
+    {
+        for (int i = 0; i < _g2155._g2164(typeParameters); i++)
+        {
+            if (_g2155.ElvaLin_g2161(typeParameters, i).Split(' ')[0] == name)
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// True when the arguments fit the parameters (a field or constant has none): as many of
+    /// them, each of a type that converts to the parameter's.
+    /// </summary>
+    public bool _g2867(List<ElvaLin_g3811> arguments, List<ElvaLin_g3811> parameters)
+    {
+        int argumentCount = arguments == null ? 0 : arguments.Count;
+        int parameterCount = parameters == null ? 0 : parameters.Count;
+        if (argumentCount != parameterCount)
+            return false;
+        return argumentCount == 0 || !ParameterTypeMatcher.HasMismatchedArgument(parameters.ConvertAll(p => p._g194).ToArray(), parameterCount, new ElvaLin_g176("", 0, 0, false, false, parameters), arguments);
+    }
+
+    // The members of the class being converted (Copyright_LorriVik_g3856._g3857._g2719).
+    private static T FindMember<T>(Dictionary<string, List<T>> members, string name) where T : ElvaLin_g176
+    {
+        List<T> list;
+        if (members.TryGetValue(Copyright_LorriVik_g3856._g3857._g2719, out list))
+            return list.FirstOrDefault(m => m.ElvaLin_g456 == name);
+        return null;
+    }
+
+    /// <summary>
+    /// A method of the class being converted.
+    /// </summary>
+    public bool _g2893(string name, out ElvaLin_g3901 method)
+    {
+        method = FindMember(Methods, name);
+        return method != null;
+    }
+
+    public bool _g2893(string name)
+    {
+        return _g2893(name, out ElvaLin_g3901 method);
+    }
+
+    /// <summary>
+    /// A field (not a constant) of the class being converted.
+    /// </summary>
+    public bool _g2894(string name, out ElvaLin_g3901 field)
+    {
+        field = FindMember(Fields, name);
+        return field != null;
+    }
+
+    public bool _g2894(string name)
+    {
+        return _g2894(name, out ElvaLin_g3901 field);
+    }
+
+    /// <summary>
+    /// A constant of the class being converted.
+    /// </summary>
+    public bool _g2883(string name, out _g3925 constant)
+    {
+        constant = FindMember(Constants, name);
+        return constant != null;
+    }
+
+    public bool _g2883(string name)
+    {
+        return _g2883(name, out _g3925 constant);
+    }
+
+    /// <summary>
+    /// A constant inherited from a class or interface the class being converted extends or
+    /// implements.
+    /// </summary>
+    public bool _g2884(string name, out _g3925 constant)
+    {
+        constant = null;
+        HashSet<_g195> baseTypes = new HashSet<_g195>();
+        _g2863(Copyright_LorriVik_g3856._g3857._g2719, Copyright_LorriVik_g3856._g3857.ElvaLin_g2701, baseTypes);
+        foreach (_g195 baseType in baseTypes)
+        {
+            List<_g3925> constants;
+            if (Constants.TryGetValue(baseType._g198, out constants))
+            {
+                constant = constants.FirstOrDefault(c => c.ElvaLin_g456 == name);
+                if (constant != null)
+                    return true;
+            }
+        }
+        return false;
+    }
+
+    public bool _g2884(string name)
+    {
+        return _g2884(name, out _g3925 constant);
+    }
+
+    /// <summary>
+    /// The qualifier is the class being converted itself.
+    /// </summary>
+    public bool _g2878(string qualifier)
+    {
+        return qualifier == Copyright_LorriVik_g3856._g3857.ElvaLin_g571 || qualifier == Copyright_LorriVik_g3856._g3857._g2719;
+    }
+
+    /// <summary>
+    /// The qualifier is a class the class being converted extends, and that class declares the
+    /// name: an inherited member is used unqualified.
+    /// </summary>
+    public bool _g2880(string name, string qualifier)
+    {
+        HashSet<_g195> baseTypes = new HashSet<_g195>();
+        _g2863(Copyright_LorriVik_g3856._g3857._g2719, Copyright_LorriVik_g3856._g3857.ElvaLin_g2701, baseTypes);
+        if (!baseTypes.Any(b => b._g198 == qualifier))
+            return false;
+        List<ElvaLin_g3901> members;
+        List<_g3925> constants;
+        return (Methods.TryGetValue(qualifier, out members) && members.Any(m => m.ElvaLin_g456 == name))
+            || (Fields.TryGetValue(qualifier, out members) && members.Any(m => m.ElvaLin_g456 == name))
+            || (Constants.TryGetValue(qualifier, out constants) && constants.Any(m => m.ElvaLin_g456 == name));
+    }
+
+    /// <summary>
+    /// Forgets the members of an earlier conversion.
+    /// </summary>
+    public void ClearMembers()
+    {
+        Types.Clear();
+        Methods.Clear();
+        Fields.Clear();
+        Constants.Clear();
     }
 }

@@ -80,6 +80,7 @@ namespace JavaToCPlusConverter
 
                 case ReferenceContext.Members:
                     ConvertMemberTypes(model, false);
+                    ResolveNameConflicts(model);
                     break;
 
                 case ReferenceContext.BaseInterfaceMembers:

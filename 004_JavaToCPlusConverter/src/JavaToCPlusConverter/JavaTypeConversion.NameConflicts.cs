@@ -1,0 +1,106 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using JavaToCPlusConverter.JavaLanguageObjectModel;
+
+namespace JavaToCPlusConverter
+{
+    static partial class JavaTypeConversion
+    {
+        /// <summary>
+        /// Java lets a field and a method of one class share a name; C++ does not. The members of
+        /// every type are registered (_g3980) and NameConflictResolver settles each such pair: the
+        /// field (or constant) is renamed, in its declaration and in the code of its class.
+        /// </summary>
+        private static void ResolveNameConflicts(JavaCodeModel model)
+        {
+            List<JavaTypeDeclaration> types = AllTypes(model.Types).ToList();
+            _g3980 members = _g3980._g3857;
+            members.ClearMembers();
+            foreach (JavaTypeDeclaration type in types)
+            {
+                var declaration = new ElvaLin_g3921(type.Name, _g2155._g2164(type.TypeParameters));
+                declaration._g613 = type.BaseClass.Length > 0 ? new _g195(CSharpConvert.BaseName(type.BaseClass)) : null;
+                declaration._g614.AddRange(type.Interfaces.Select(i => new _g195(CSharpConvert.BaseName(i))));
+                members.Types[type.Name] = declaration;
+                members.Methods[type.QualifiedName] = new List<ElvaLin_g3901>();
+                members.Fields[type.QualifiedName] = new List<ElvaLin_g3901>();
+                members.Constants[type.QualifiedName] = new List<_g3925>();
+                foreach (JavaMember member in type.Members.Where(m => !m.IsInitializerBlock && !m.IsConstructor))
+                {
+                    if (member.Kind != DeclarationLineType.FieldDeclaration)
+                    {
+                        var method = new ElvaLin_g3901(member.Name, 0, 0, member.HasModifier("static"), member.Parameters.Any(p => p.Type.EndsWith("...")),
+                            member.Parameters.Select(p => new ElvaLin_g3811(p.Type, p.Type, _g3169._g3305(p.Type))).ToList());
+                        method.ElvaLin_g586 = member.HasModifier("private");
+                        method._g3904 = member.IsOverride;
+                        members.Methods[type.QualifiedName].Add(method);
+                        declaration.ElvaLin_g621.Add(method);
+                        continue;
+                    }
+                    foreach (string declarator in JavaCodeParser.SplitTopLevel(member.Declarators, ','))
+                    {
+                        string name = JavaCodeParser.WordAt(declarator, 0);
+                        if (member.HasModifier("static") && member.HasModifier("final"))
+                        {
+                            members.Constants[type.QualifiedName].Add(new _g3925(name, 0, 0) { ElvaLin_g586 = member.HasModifier("private") });
+                        }
+                        else
+                        {
+                            members.Fields[type.QualifiedName].Add(new ElvaLin_g3901(name, 0, 0, member.HasModifier("static"), false, null) { ElvaLin_g586 = member.HasModifier("private") });
+                        }
+                    }
+                }
+            }
+
+            Copyright_LorriVik_g3856 current = Copyright_LorriVik_g3856._g3857;
+            foreach (JavaTypeDeclaration type in types)
+            {
+                current._g2719 = type.QualifiedName;
+                current.ElvaLin_g571 = type.Name;
+                current.ElvaLin_g2701 = type.TypeParameters;
+                IEnumerable<ElvaLin_g176> variables = members.Fields[type.QualifiedName].Cast<ElvaLin_g176>().Concat(members.Constants[type.QualifiedName]);
+                foreach (ElvaLin_g176 variable in variables.Where(v => members._g2893(v.ElvaLin_g456)).ToList())
+                {
+                    string qualifier = "";
+                    NameConflictResolver.ResolveMethodNameConflict(variable.ElvaLin_g456, ref qualifier, false, false, false, true, false, 0, null);
+                    if (variable.NewName != variable.ElvaLin_g456)
+                    {
+                        RenameField(type, variable.ElvaLin_g456, variable.NewName);
+                    }
+                }
+            }
+            current._g2719 = "";
+            current.ElvaLin_g571 = "";
+            current.ElvaLin_g2701 = "";
+        }
+
+        /// <summary>
+        /// Renames the field in its declarator and where the code of its class uses it: as
+        /// "this.name", and as the bare name in initializers and in methods that declare no
+        /// parameter or local variable of that name. A name followed by '(' is the method.
+        /// </summary>
+        private static void RenameField(JavaTypeDeclaration type, string name, string newName)
+        {
+            var bare = new Regex(@"(?<![\w.$])" + Regex.Escape(name) + @"\b(?!\s*\()");
+            var qualified = new Regex(@"\b(this|" + Regex.Escape(type.Name) + @")\s*\.\s*" + Regex.Escape(name) + @"\b(?!\s*\()");
+            // a declaration: a type (not a keyword such as return) before the name
+            var local = new Regex(@"(?<![\w$.])(?!(?:return|throw|case|new|else|instanceof)\b)[\w$.]+(?:<[^;()]*>)?(?:\[\])*\s+" + Regex.Escape(name) + @"\s*(=|;|,|:|\))");
+            foreach (JavaMember member in type.Members)
+            {
+                if (member.Kind == DeclarationLineType.FieldDeclaration)
+                {
+                    member.Declarators = bare.Replace(member.Declarators, newName);
+                }
+                else if (member.Body != null)
+                {
+                    member.Body = qualified.Replace(member.Body, "$1." + newName);
+                    if (!member.Parameters.Any(p => p.Name == name) && !local.IsMatch(member.Body))
+                    {
+                        member.Body = bare.Replace(member.Body, newName);
+                    }
+                }
+            }
+        }
+    }
+}

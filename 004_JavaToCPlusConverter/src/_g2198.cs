@@ -1,0 +1,15 @@
+/// <summary>
+/// Splits qualified names.
+/// </summary>
+internal static class _g2198
+{
+    /// <summary>
+    /// The part before the last '.' of a qualified name ("Color" for "Color.RED"); "" for a
+    /// simple name.
+    /// </summary>
+    public static void _g2239(string name, out string typePart)
+    {
+        int dot = name.LastIndexOf('.');
+        typePart = dot > 0 ? name.Substring(0, dot) : "";
+    }
+}
