@@ -92,6 +92,29 @@ public class ConverterDeclarationTests
                      JavaToCPlusConverter.JavaTypeConversion.ReplaceJavaTypes("boolean intFlag; int n = \"int\".length();"));
     }
 
+    // Object becomes std::any and Optional std::optional only as chosen in the options.
+    [Fact]
+    public void ObjectAndOptionalFollowTheirOptions()
+    {
+        bool any = Options.CppOptions.ConvertObjectToStdAny, optional = Options.CppOptions.UseStdOptional;
+        try
+        {
+            Options.CppOptions.ConvertObjectToStdAny = false;
+            Options.CppOptions.UseStdOptional = false;
+            Assert.Equal("Object", JavaToCPlusConverter.JavaTypeConversion.ConvertType("Object"));
+            Assert.Equal("Optional", JavaToCPlusConverter.JavaTypeConversion.ConvertType("Optional"));
+            Options.CppOptions.ConvertObjectToStdAny = true;
+            Options.CppOptions.UseStdOptional = true;
+            Assert.Equal("std::any", JavaToCPlusConverter.JavaTypeConversion.ConvertType("Object"));
+            Assert.Equal("std::optional", JavaToCPlusConverter.JavaTypeConversion.ConvertType("java.util.Optional"));
+        }
+        finally
+        {
+            Options.CppOptions.ConvertObjectToStdAny = any;
+            Options.CppOptions.UseStdOptional = optional;
+        }
+    }
+
     [Fact]
     public void DeclarationTypeSplitsIntoNameGenericArrayAndRemainder()
     {
@@ -107,6 +130,13 @@ public class ConverterDeclarationTests
         Assert.True(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("List<String>.length x", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
         Assert.Equal("<String>.length", genericPart);
         Assert.Equal(" x", remainder);
+
+        // Every pair of array brackets; an unclosed generic part is no declaration.
+        Assert.True(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("int[][] grid = null", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
+        Assert.Equal("[][]", arrayPart);
+        Assert.Equal(" grid = null", remainder);
+        Assert.False(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("List<String x", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
+        Assert.Equal("", convertedType);
 
         // No space or array after the name: no declaration.
         Assert.False(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("foo(x)", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
@@ -324,10 +354,35 @@ public class ConverterIteratorLoopTests
         JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
         scope.Variables.Clear();
         Assert.Equal("while (it != list.end())", line);
-        Assert.Equal("    s = *it; // it.next()", lines[2]);
+        // next() advances the iterator, or the loop would never end.
+        Assert.Equal("    s = *it++; // it.next()", lines[2]);
         Assert.Equal("    g(*it, \"it.next()\");", lines[3]);
         Assert.Equal("    // it.next()", lines[4]);
         Assert.Equal("it.next();", lines[6]);
+    }
+
+    // A map entry taken in a while loop advances the iterator too; a loop header with no line
+    // after it (no body) is left as it is.
+    [Fact]
+    public void WhileLoopOverMapEntriesAdvancesOnNextAndALoopWithoutBodyIsLeft()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("it", "std::unordered_map<std::wstring, int>::const_iterator", "", "= map.entrySet().iterator()"));
+        var lines = new List<string> { "while (it.hasNext())", "    k = it.next().getKey();" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        Assert.Equal("    k = (it++)=>first;", lines[1]);
+
+        lines = new List<string> { "while (it.hasNext())" };
+        line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        Assert.Equal("while (it.hasNext())", line);
+        lines = new List<string> { "for (; it.hasNext(); )", "// the end" };
+        line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertForCondition(ref line, lines, 0, false);
+        Assert.Equal("for (; it.hasNext(); )", line);
+        scope.Variables.Clear();
     }
 
     [Fact]

@@ -537,4 +537,24 @@ class Circle implements Shape
         Assert.Contains("static constexpr int MAX_conflictsWithMethodName = 3;", result[0]);
         Assert.Contains("return Box::MAX_conflictsWithMethodName;", result[1]);
     }
+
+    // A while loop on an iterator runs up to end(), each next() advancing it.
+    [Fact]
+    public void IteratorWhileLoopAdvancesOnNext()
+    {
+        string implementation = Convert(@"import java.util.*;
+public class Walk
+{
+	public void run(ArrayList<String> list)
+	{
+		Iterator<String> it = list.iterator();
+		while (it.hasNext())
+		{
+			String s = it.next();
+		}
+	}
+}", true)[1];
+        Assert.Contains("while (it != list.end())", implementation);
+        Assert.Contains("std::wstring s = *it++;", implementation);
+    }
 }

@@ -8,7 +8,7 @@ internal static class _g3732
 {
     private static readonly Dictionary<string, string> nativeTypes = new Dictionary<string, string>
     {
-        { "String", "std::wstring" }, { "Object", "std::any" },
+        { "String", "std::wstring" },
         { "Integer", "TangibleCoreTempInt" }, { "Long", "TangibleCoreTempLong" }, { "Short", "TangibleCoreTempShort" }, { "Byte", "TangibleCoreTempSignedChar" },
         { "Character", "wchar_t" }, { "Boolean", "bool" }, { "Double", "double" }, { "Float", "float" },
         { "List", "std::vector" }, { "ArrayList", "std::vector" }, { "LinkedList", "std::vector" }, { "Vector", "std::vector" },
@@ -16,8 +16,7 @@ internal static class _g3732
         { "TreeMap", "std::map" }, { "SortedMap", "std::map" },
         { "Set", "std::unordered_set" }, { "HashSet", "std::unordered_set" }, { "LinkedHashSet", "std::unordered_set" },
         { "TreeSet", "std::set" }, { "SortedSet", "std::set" },
-        { "Deque", "std::deque" }, { "ArrayDeque", "std::deque" }, { "Queue", "std::queue" }, { "Stack", "std::stack" },
-        { "Optional", "std::optional" }
+        { "Deque", "std::deque" }, { "ArrayDeque", "std::deque" }, { "Queue", "std::queue" }, { "Stack", "std::stack" }
     };
 
     /// <summary>
@@ -31,7 +30,12 @@ internal static class _g3732
         {
             name = name.Substring(10);
         }
-        return nativeTypes.TryGetValue(name, out string nativeType) ? nativeType : "";
+        // Object and Optional as chosen in the options
+        if (nativeTypes.TryGetValue(name, out string nativeType) || JavaToCPlusConverter.TypeMappings.Mappings.TryGetValue(name, out nativeType))
+        {
+            return nativeType;
+        }
+        return "";
     }
 
     /// <summary>

@@ -428,8 +428,7 @@ internal static class BlockConversion
             string header = forMatch.Groups[1].Value;
             int initEnd = header.IndexOf(';');
             string init = initEnd > 0 && header.Contains(".hasNext()") ? ConvertDeclaration(header.Substring(0, initEnd + 1), data) : null;
-            // (only with a loop body to convert)
-            if (init != null && VariableScope.Current.FindVariable(JavaCodeParser.WordAt(header.Substring(initEnd + 1).Trim(), 0)) != null && lines.Skip(lineIndex + 1).Any(l => l.Trim().Length > 0))
+            if (init != null && VariableScope.Current.FindVariable(JavaCodeParser.WordAt(header.Substring(initEnd + 1).Trim(), 0)) != null)
             {
                 // a hasNext() loop over an iterator declared in the header becomes a begin/end loop
                 string loop = "for (" + init + header.Substring(initEnd + 1);
@@ -437,6 +436,18 @@ internal static class BlockConversion
                 return loop;
             }
             return "for (" + (ConvertDeclaration(header, data) ?? ConvertExpression(header, data, false));
+        }
+
+        // a while loop on hasNext() of an iterator variable becomes a loop up to end(), in which
+        // next() also advances the iterator
+        if (Regex.IsMatch(text, @"^while\s*\(\s*[A-Za-z_$][\w$]*\.(hasNext|hasMoreElements)\(\)\s*\)\s*\{?$"))
+        {
+            string loop = text;
+            IteratorLoopConverter.ConvertHasNextCondition(ref loop, lines, lineIndex);
+            if (loop != text)
+            {
+                return loop;
+            }
         }
 
         string declaration = ConvertDeclaration(text, data);

@@ -755,10 +755,7 @@ namespace JavaToCPlusConverter
                 string modifiers, convertedType, arraySuffix, templateArguments, convertedTemplateArguments, typeName;
                 List<string> names, initializers, arraySuffixes;
                 bool hasInitializer, hasLocalModifier, isTransient, hasArrayAfterName, isVar;
-                // the array brackets of the type are put back below, as DeclarationParser reads
-                // only one pair of them
-                string elementType = Regex.Replace(member.Type, @"(\[\])+$", "");
-                if (member.Name.Length == 0 || !DeclarationParser.ParseVariableDeclaration(elementType + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
+                if (member.Name.Length == 0 || !DeclarationParser.ParseVariableDeclaration(member.Type + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
                     out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar))
                 {
                     header.Append(indent + ToDoComment + "This declaration was not converted: " + member.Type + " " + member.Declarators + ";\r\n");

@@ -63,10 +63,11 @@ namespace JavaToCPlusConverter
                 }
                 else
                 {
-                    // Without braces, the body is the single next code line.
+                    // Without braces, the body is the single next code line (none at the end of
+                    // the code).
                     firstLine = LineHelper.NextCodeLine(lines, lineIndex + 1);
                     lastLine = firstLine;
-                    foundBody = true;
+                    foundBody = firstLine > -1;
                 }
                 if (foundBody)
                 {
@@ -74,7 +75,7 @@ namespace JavaToCPlusConverter
                     // ".hasMoreElements(" finds no text to replace in the condition, but the body
                     // is still converted.
                     line = CodeText.ReplaceText(line, iteratorName + ".hasNext()", iteratorName + " != " + variable.Type.IteratedCollection + ".end()", true, false, true);
-                    IteratorLoopConverter.ConvertIteratorUses(lines, firstLine, lastLine, iteratorName, true, variable, false);
+                    IteratorLoopConverter.ConvertIteratorUses(lines, firstLine, lastLine, iteratorName, true, variable, false, true);
                 }
             }
         }
@@ -161,7 +162,7 @@ namespace JavaToCPlusConverter
             {
                 firstLine = LineHelper.NextCodeLine(lines, lineIndex + 1);
                 lastLine = firstLine;
-                foundBody = true;
+                foundBody = firstLine > -1;
             }
             if (!foundBody)
             {
@@ -214,10 +215,16 @@ namespace JavaToCPlusConverter
             }
             // This runs even when the condition was not rewritten, for example an existing
             // ".end()" condition, so body uses are still converted.
-            IteratorLoopConverter.ConvertIteratorUses(lines, firstLine, lastLine, iteratorName, true, variable, allowEndCondition);
+            IteratorLoopConverter.ConvertIteratorUses(lines, firstLine, lastLine, iteratorName, true, variable, allowEndCondition, false);
         }
-        private static void ConvertIteratorUses(List<string> lines, int firstLine, int lastLine, string iteratorName, bool convertNextCalls, VariableInfo variable, bool useDotAccess)
+        /// <summary>
+        /// advanceOnNext: a while loop has no increment in its header, so each next() call also
+        /// advances the iterator ("*it++", "(it++)=>first"), as next() does in Java.
+        /// </summary>
+        private static void ConvertIteratorUses(List<string> lines, int firstLine, int lastLine, string iteratorName, bool convertNextCalls, VariableInfo variable, bool useDotAccess, bool advanceOnNext)
         {
+            // Stand-ins for the advancing next() forms while the other uses are rewritten.
+            const string NextValue = "\u0001", NextKey = "\u0002", NextMapValue = "\u0003";
             for (int i = firstLine; i <= lastLine; i++)
             {
                 // Lines that are entirely comments are skipped. A trailing comment is split off so
@@ -231,12 +238,12 @@ namespace JavaToCPlusConverter
                         // The getKey and getValue chains are replaced before the plain next()
                         // forms. Otherwise "it.next()" would be rewritten first and the longer
                         // chains would no longer match.
-                        text = CodeText.ReplaceWord(text, iteratorName + ".next().getKey()", iteratorName + "=>first", true, true);
-                        text = CodeText.ReplaceWord(text, iteratorName + ".nextElement().getKey()", iteratorName + "=>first", true, true);
-                        text = CodeText.ReplaceWord(text, iteratorName + ".next().getValue()", iteratorName + "=>second", true, true);
-                        text = CodeText.ReplaceWord(text, iteratorName + ".nextElement().getValue()", iteratorName + "=>second", true, true);
-                        text = CodeText.ReplaceWord(text, iteratorName + ".next()", "*" + iteratorName, true, true);
-                        text = CodeText.ReplaceWord(text, iteratorName + ".nextElement()", "*" + iteratorName, true, true);
+                        text = CodeText.ReplaceWord(text, iteratorName + ".next().getKey()", advanceOnNext ? NextKey : iteratorName + "=>first", true, true);
+                        text = CodeText.ReplaceWord(text, iteratorName + ".nextElement().getKey()", advanceOnNext ? NextKey : iteratorName + "=>first", true, true);
+                        text = CodeText.ReplaceWord(text, iteratorName + ".next().getValue()", advanceOnNext ? NextMapValue : iteratorName + "=>second", true, true);
+                        text = CodeText.ReplaceWord(text, iteratorName + ".nextElement().getValue()", advanceOnNext ? NextMapValue : iteratorName + "=>second", true, true);
+                        text = CodeText.ReplaceWord(text, iteratorName + ".next()", advanceOnNext ? NextValue : "*" + iteratorName, true, true);
+                        text = CodeText.ReplaceWord(text, iteratorName + ".nextElement()", advanceOnNext ? NextValue : "*" + iteratorName, true, true);
                         bool isDictionaryIterator = false;
                         if (variable.Type.CollectionType == CollectionTypeKind.DictionaryType)
                         {
@@ -320,6 +327,13 @@ namespace JavaToCPlusConverter
                                     }
                                 }
                             }
+                        }
+                        if (advanceOnNext)
+                        {
+                            string advanced = "(" + iteratorName + "++)";
+                            string value = variable.Type.CollectionType == CollectionTypeKind.DictionaryKeyCollectionType ? advanced + "=>first"
+                                : variable.Type.CollectionType == CollectionTypeKind.DictionaryValueCollectionType ? advanced + "=>second" : "*" + iteratorName + "++";
+                            text = text.Replace(NextKey, advanced + "=>first").Replace(NextMapValue, advanced + "=>second").Replace(NextValue, value);
                         }
                         if (useDotAccess)
                         {

@@ -123,6 +123,11 @@ namespace JavaToCPlusConverter
                 if (openPos > -1)
                 {
                     int closePos = BracketHelper.FindClosingAngleBracket(remainder, openPos);
+                    if (closePos == -1)
+                    {
+                        // an unclosed generic part, e.g. "List<String x"
+                        return false;
+                    }
                     // Example: remainder "<String> x" with openPos 0 and closePos 7 gives a length
                     // of 8 and genericPart "<String>".
                     int genericLength = closePos - openPos + 1;
@@ -147,12 +152,17 @@ namespace JavaToCPlusConverter
 
             if (CodeText.StartsWithAt(remainder, 0, '[', true))
             {
-                int openBracketPos = remainder.IndexOf('[');
-                int closeBracketPos = BracketHelper.FindClosingSquareBracket(remainder, openBracketPos);
-
-                if (closeBracketPos > -1)
+                // every pair of brackets, as in "int[][] grid"
+                while (CodeText.StartsWithAt(remainder, 0, '[', true))
                 {
-                    arrayPart = remainder.Substring(openBracketPos, 1 + closeBracketPos - openBracketPos);
+                    int openBracketPos = remainder.IndexOf('[');
+                    int closeBracketPos = BracketHelper.FindClosingSquareBracket(remainder, openBracketPos);
+
+                    if (closeBracketPos == -1)
+                    {
+                        break;
+                    }
+                    arrayPart += remainder.Substring(openBracketPos, 1 + closeBracketPos - openBracketPos);
                     remainder = remainder.Substring(closeBracketPos + 1);
                 }
             }
