@@ -557,4 +557,43 @@ public class Walk
         Assert.Contains("while (it != list.end())", implementation);
         Assert.Contains("std::wstring s = *it++;", implementation);
     }
+
+    // Java names that are C++ keywords are renamed with the keyword renaming tag, as a suffix or
+    // a prefix as chosen, wherever they are used; Java's own keywords and library names stay.
+    [Fact]
+    public void NamesThatAreCppKeywordsAreRenamed()
+    {
+        const string code = @"public class union
+{
+	private int delete = 3;
+	public void grow(int register)
+	{
+		int auto = register + delete;
+		this.delete = auto;
+		union u = this;
+	}
+}";
+        bool suffix = Options.KeywordRenaming.UseSuffix;
+        string tag = Options.KeywordRenaming.Token;
+        try
+        {
+            Options.KeywordRenaming.Token = "_Keyword";
+            Options.KeywordRenaming.UseSuffix = true;
+            string[] result = Convert(code, true);
+            Assert.Contains("class union_Keyword", result[0]);
+            Assert.Contains("int delete_Keyword = 3;", result[0]);
+            Assert.Contains("void union_Keyword::grow(int register_Keyword)", result[1]);
+            Assert.Contains("int auto_Keyword = register_Keyword + delete_Keyword;", result[1]);
+            Assert.Contains("this->delete_Keyword = auto_Keyword;", result[1]);
+            Assert.Contains("union_Keyword *u = this;", result[1]);
+
+            Options.KeywordRenaming.UseSuffix = false;
+            Assert.Contains("int _Keyworddelete = 3;", Convert(code, true)[0]);
+        }
+        finally
+        {
+            Options.KeywordRenaming.UseSuffix = suffix;
+            Options.KeywordRenaming.Token = tag;
+        }
+    }
 }

@@ -29,6 +29,7 @@ namespace JavaToCPlusConverter
             switch (phase)
             {
                 case ReferenceContext.TypesAndStaticMembers:
+                    RenameKeywordIdentifiers(model);
                     foreach (JavaTypeDeclaration type in types)
                     {
                         // the fields of an interface are constants

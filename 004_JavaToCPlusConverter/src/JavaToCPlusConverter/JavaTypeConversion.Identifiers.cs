@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -100,6 +101,101 @@ namespace JavaToCPlusConverter
                         member.Body = bare.Replace(member.Body, newName);
                     }
                 }
+            }
+        }
+    
+        // Java's reserved words and literals: the C++ keywords among them are no Java names.
+        private static readonly HashSet<string> javaReservedWords = new HashSet<string> { "abstract", "assert", "boolean", "break", "byte", "case", "catch", "char", "class", "const", "continue", "default", "do", "double", "else", "enum", "extends", "final", "finally", "float", "for", "goto", "if", "implements", "import", "instanceof", "int", "interface", "long", "native", "new", "package", "private", "protected", "public", "return", "short", "static", "strictfp", "super", "switch", "synchronized", "this", "throw", "throws", "transient", "try", "void", "volatile", "while", "true", "false", "null" };
+
+        /// <summary>
+        /// A Java name that is a C++ keyword ("delete", "register", "union") gets its C++
+        /// identifier from TypeNames, by the kind of its declaration, wherever the unit uses it.
+        /// </summary>
+        private static void RenameKeywordIdentifiers(JavaCodeModel model)
+        {
+            string[] keywords = App.TargetKeywords.Where(k => !javaReservedWords.Contains(k)).ToArray();
+            var word = new Regex(@"(?<![\w$])(" + string.Join("|", keywords) + @")(?![\w$])");
+            var renames = new Dictionary<string, string>();
+            List<JavaTypeDeclaration> types = AllTypes(model.Types).ToList();
+            foreach (JavaTypeDeclaration type in types)
+            {
+                string cleaned;
+                if (TypeNames.TryCleanIdentifier(type.Name, out cleaned))
+                {
+                    renames[type.Name] = cleaned;
+                }
+            }
+            foreach (JavaMember member in types.Concat(new[] { model.GlobalMembers }).SelectMany(t => t.Members))
+            {
+                if (member.Kind == DeclarationLineType.FieldDeclaration)
+                {
+                    foreach (string declarator in JavaCodeParser.SplitTopLevel(member.Declarators, ','))
+                    {
+                        string name = JavaCodeParser.WordAt(declarator, 0);
+                        AddRename(renames, name, TypeNames.GetFieldIdentifier(name, member.HasModifier("final"), member.HasModifier("static")));
+                    }
+                }
+                else if (!member.IsConstructor)
+                {
+                    AddRename(renames, member.Name, TypeNames.GetMethodIdentifier(member.Name));
+                }
+            }
+            // the other names are parameters and local variables
+            MatchEvaluator rename = m =>
+            {
+                string renamed;
+                if (!renames.TryGetValue(m.Value, out renamed))
+                {
+                    renamed = TypeNames.GetLocalVariableIdentifier(m.Value, false);
+                    renames[m.Value] = renamed;
+                }
+                return renamed;
+            };
+            Func<string, string> apply = text => text == null ? null : word.Replace(text, rename);
+
+            foreach (JavaTypeDeclaration type in types.Concat(new[] { model.GlobalMembers }))
+            {
+                type.Name = apply(type.Name);
+                type.BaseClass = apply(type.BaseClass);
+                type.TypeParameters = apply(type.TypeParameters);
+                ApplyToAll(type.Interfaces, apply);
+                ApplyToAll(type.EnumConstants, apply);
+                foreach (JavaMember member in type.Members)
+                {
+                    member.Type = apply(member.Type);
+                    member.Name = apply(member.Name);
+                    member.TypeParameters = apply(member.TypeParameters);
+                    member.Declarators = apply(member.Declarators);
+                    member.Body = apply(member.Body);
+                    ApplyToAll(member.Throws, apply);
+                    foreach (JavaParameter parameter in member.Parameters)
+                    {
+                        parameter.Type = apply(parameter.Type);
+                        parameter.Name = apply(parameter.Name);
+                    }
+                }
+            }
+            ApplyToAll(model.Statements, apply);
+            foreach (KeyValuePair<string, string> renamed in renames.Where(r => r.Value.Length > 0 && model.TypesByName.ContainsKey(r.Key)).ToList())
+            {
+                model.TypesByName[renamed.Value] = model.TypesByName[renamed.Key];
+                model.TypesByName.Remove(renamed.Key);
+            }
+        }
+
+        private static void AddRename(Dictionary<string, string> renames, string name, string identifier)
+        {
+            if (identifier.Length > 0 && !renames.ContainsKey(name))
+            {
+                renames[name] = identifier;
+            }
+        }
+
+        private static void ApplyToAll(List<string> texts, Func<string, string> apply)
+        {
+            for (int i = 0; i < texts.Count; i++)
+            {
+                texts[i] = apply(texts[i]);
             }
         }
     }
