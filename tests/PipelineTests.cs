@@ -563,7 +563,8 @@ public class Walk
     [Fact]
     public void NamesThatAreCppKeywordsAreRenamed()
     {
-        const string code = @"public class union
+        const string code = @"package app.export;
+public class union
 {
 	private int delete = 3;
 	public void grow(int register)
@@ -580,6 +581,7 @@ public class Walk
             Options.KeywordRenaming.Token = "_Keyword";
             Options.KeywordRenaming.UseSuffix = true;
             string[] result = Convert(code, true);
+            Assert.Contains("namespace app::export_Keyword", result[0]);
             Assert.Contains("class union_Keyword", result[0]);
             Assert.Contains("int delete_Keyword = 3;", result[0]);
             Assert.Contains("void union_Keyword::grow(int register_Keyword)", result[1]);

@@ -176,6 +176,7 @@ namespace JavaToCPlusConverter
                 }
             }
             ApplyToAll(model.Statements, apply);
+            model.PackageName = apply(model.PackageName);
             foreach (KeyValuePair<string, string> renamed in renames.Where(r => r.Value.Length > 0 && model.TypesByName.ContainsKey(r.Key)).ToList())
             {
                 model.TypesByName[renamed.Value] = model.TypesByName[renamed.Key];
