@@ -516,6 +516,19 @@ class Circle implements Shape
         Assert.Contains("virtual void e();", header);
     }
 
+    // A method overrides only one of the same parameter types: f(long) does not override
+    // f(int), a parameter of a type parameter's type takes the type argument.
+    [Fact]
+    public void OverridingNeedsTheSameParameterTypes()
+    {
+        string code = "class B<T>\r\n{\r\n\tvoid f(int x) { }\r\n\tvoid g(String s, int[] a) { }\r\n\tvoid h(T t) { }\r\n}\r\nclass D extends B<String>\r\n{\r\n\tvoid f(long x) { }\r\n\tvoid g(String s, int[] a) { }\r\n\tvoid h(String t) { }\r\n}";
+        string[] header = Lines(Convert(code, true)[0]);
+
+        Assert.Contains("virtual void f(long long x);", header);
+        Assert.Contains("void g(const std::wstring &s, std::vector<int> a) override;", header);
+        Assert.Contains("void h(const std::wstring &t) override;", header);
+    }
+
     // C++ allows no field and method of one class to share a name: the field is renamed, where
     // its class uses it too (not where a parameter of that name hides it, nor the method calls).
     [Fact]

@@ -199,5 +199,31 @@ namespace JavaToCPlusConverter
                 texts[i] = apply(texts[i]);
             }
         }
-    }
+    
+        /// <summary>
+        /// True when the two methods take the same parameter types: the types of each fit the
+        /// other's (ParameterTypeMatcher). A parameter whose type is a type parameter on either
+        /// side fits, as it stands for the type argument.
+        /// </summary>
+        private static bool HaveSameParameterTypes(JavaCodeModel model, JavaMember first, JavaMember second)
+        {
+            int count = first.Parameters.Count;
+            if (second.Parameters.Count != count)
+            {
+                return false;
+            }
+            var firstTypes = new string[count];
+            var secondTypes = new string[count];
+            for (int i = 0; i < count; i++)
+            {
+                bool generic = model.TypeParameterNames.Contains(CSharpConvert.BaseName(first.Parameters[i].Type)) || model.TypeParameterNames.Contains(CSharpConvert.BaseName(second.Parameters[i].Type));
+                firstTypes[i] = generic ? "" : first.Parameters[i].Type;
+                secondTypes[i] = generic ? "" : second.Parameters[i].Type;
+            }
+            Func<string[], List<ElvaLin_g3811>> arguments = types => types.Select(t => new ElvaLin_g3811(t, t, _g3169._g3305(t))).ToList();
+            var method = new ElvaLin_g176(first.Name, 0, 0, false, false, null);
+            return !ParameterTypeMatcher.HasMismatchedArgument(firstTypes, count, method, arguments(secondTypes))
+                && !ParameterTypeMatcher.HasMismatchedArgument(secondTypes, count, method, arguments(firstTypes));
+        }
+}
 }

@@ -179,7 +179,7 @@ namespace JavaToCPlusConverter
 
         /// <summary>
         /// True if the type named typeName (or one of its bases) in the model declares a method
-        /// with the name and parameter count of method.
+        /// with the name and parameter types of method.
         /// </summary>
         private static bool DeclaresMethod(JavaCodeModel model, string typeName, JavaMember method, HashSet<string> visited)
         {
@@ -189,7 +189,7 @@ namespace JavaToCPlusConverter
             {
                 return false;
             }
-            if (type.Members.Any(m => IsMethod(m) && m.Name == method.Name && m.Parameters.Count == method.Parameters.Count && !m.HasModifier("static") && !m.HasModifier("private")))
+            if (type.Members.Any(m => IsMethod(m) && m.Name == method.Name && HaveSameParameterTypes(model, m, method) && !m.HasModifier("static") && !m.HasModifier("private")))
             {
                 return true;
             }
