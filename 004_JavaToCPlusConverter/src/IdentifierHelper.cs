@@ -2,8 +2,23 @@
 /// Reads Java identifiers out of source text. A dotted name such as "java.util.List" counts as one
 /// identifier when it is read forwards.
 /// </summary>
-internal static partial class IdentifierHelper
+internal static class IdentifierHelper
 {
+    /// <summary>
+    /// True for a Java/C++ identifier: a letter or '_' first, then letters, digits or '_'.
+    /// </summary>
+    public static bool IsValidIdentifier(string text)
+    {
+        if (text.Length == 0 || !(char.IsLetter(text[0]) || text[0] == '_'))
+            return false;
+        foreach (char c in text)
+        {
+            if (!(char.IsLetterOrDigit(c) || c == '_'))
+                return false;
+        }
+        return true;
+    }
+
     /// <summary>
     /// The identifier (with any ".part" continuations that are not method calls) that starts at
     /// index, or "" when none starts there: "it" for "it.hasNext()".
