@@ -515,4 +515,100 @@ class Circle implements Shape
         Assert.Contains("void a() override;", header);
         Assert.Contains("virtual void e();", header);
     }
+
+    // A method overrides only one of the same parameter types: f(long) does not override
+    // f(int), a parameter of a type parameter's type takes the type argument.
+    [Fact]
+    public void OverridingNeedsTheSameParameterTypes()
+    {
+        string code = "class B<T>\r\n{\r\n\tvoid f(int x) { }\r\n\tvoid g(String s, int[] a) { }\r\n\tvoid h(T t) { }\r\n}\r\nclass D extends B<String>\r\n{\r\n\tvoid f(long x) { }\r\n\tvoid g(String s, int[] a) { }\r\n\tvoid h(String t) { }\r\n}";
+        string[] header = Lines(Convert(code, true)[0]);
+
+        Assert.Contains("virtual void f(long long x);", header);
+        Assert.Contains("void g(const std::wstring &s, std::vector<int> a) override;", header);
+        Assert.Contains("void h(const std::wstring &t) override;", header);
+    }
+
+    // C++ allows no field and method of one class to share a name: the field is renamed, where
+    // its class uses it too (not where a parameter of that name hides it, nor the method calls).
+    [Fact]
+    public void AFieldNamedLikeAMethodIsRenamed()
+    {
+        string[] result = Convert(@"public class Box
+{
+	private int size;
+	public static final int MAX = 3;
+	public int size() { return size; }
+	public static int MAX() { return Box.MAX; }
+	public void setSize(int size) { this.size = size; int n = size(); }
+}", true);
+        Assert.Contains("int size_conflictsWithMethodName = 0;", result[0]);
+        Assert.Contains("virtual int size();", result[0]);
+        Assert.Contains("return size_conflictsWithMethodName;", result[1]);
+        Assert.Contains("this->size_conflictsWithMethodName = size;", result[1]);
+        Assert.Contains("int n = size();", result[1]);
+        Assert.Contains("static constexpr int MAX_conflictsWithMethodName = 3;", result[0]);
+        Assert.Contains("return Box::MAX_conflictsWithMethodName;", result[1]);
+    }
+
+    // A while loop on an iterator runs up to end(), each next() advancing it.
+    [Fact]
+    public void IteratorWhileLoopAdvancesOnNext()
+    {
+        string implementation = Convert(@"import java.util.*;
+public class Walk
+{
+	public void run(ArrayList<String> list)
+	{
+		Iterator<String> it = list.iterator();
+		while (it.hasNext())
+		{
+			String s = it.next();
+		}
+	}
+}", true)[1];
+        Assert.Contains("while (it != list.end())", implementation);
+        Assert.Contains("std::wstring s = *it++;", implementation);
+    }
+
+    // Java names that are C++ keywords are renamed with the keyword renaming tag, as a suffix or
+    // a prefix as chosen, wherever they are used; Java's own keywords and library names stay.
+    [Fact]
+    public void NamesThatAreCppKeywordsAreRenamed()
+    {
+        const string code = @"package app.export;
+public class union
+{
+	private int delete = 3;
+	public void grow(int register)
+	{
+		int auto = register + delete;
+		this.delete = auto;
+		union u = this;
+	}
+}";
+        bool suffix = Options.KeywordRenaming.UseSuffix;
+        string tag = Options.KeywordRenaming.Token;
+        try
+        {
+            Options.KeywordRenaming.Token = "_Keyword";
+            Options.KeywordRenaming.UseSuffix = true;
+            string[] result = Convert(code, true);
+            Assert.Contains("namespace app::export_Keyword", result[0]);
+            Assert.Contains("class union_Keyword", result[0]);
+            Assert.Contains("int delete_Keyword = 3;", result[0]);
+            Assert.Contains("void union_Keyword::grow(int register_Keyword)", result[1]);
+            Assert.Contains("int auto_Keyword = register_Keyword + delete_Keyword;", result[1]);
+            Assert.Contains("this->delete_Keyword = auto_Keyword;", result[1]);
+            Assert.Contains("union_Keyword *u = this;", result[1]);
+
+            Options.KeywordRenaming.UseSuffix = false;
+            Assert.Contains("int _Keyworddelete = 3;", Convert(code, true)[0]);
+        }
+        finally
+        {
+            Options.KeywordRenaming.UseSuffix = suffix;
+            Options.KeywordRenaming.Token = tag;
+        }
+    }
 }
