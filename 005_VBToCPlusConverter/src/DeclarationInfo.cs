@@ -1,0 +1,13 @@
+/// <summary>
+/// Base of the declaration records (DelegateDeclaration).
+/// </summary>
+internal class DeclarationInfo
+{
+}
+
+/// <summary>
+/// One parameter of a declaration.
+/// </summary>
+internal sealed class ParameterDeclaration
+{
+}
