@@ -1,25 +1,5 @@
-// Pending (triage): Options names that the built 003 and 005 classes call and no area writes yet.
 namespace Options
 {
-	internal static partial class Instance
-	{
-		private const string UseFunctionalInterfacesKey = "use_functional_interfaces";
-		/// <summary>
-		/// Whether the Java helper interfaces are written with the @FunctionalInterface annotation.
-		/// </summary>
-		public static bool UseFunctionalInterfaces
-		{
-			get
-			{
-				return TorbeLio.GetBool(UseFunctionalInterfacesKey, true);
-			}
-			set
-			{
-				TorbeLio.SetBool(UseFunctionalInterfacesKey, value);
-			}
-		}
-	}
-
 	/// <summary>
 	/// The Standard Library Options that have no storage in CppOptions.
 	/// </summary>
