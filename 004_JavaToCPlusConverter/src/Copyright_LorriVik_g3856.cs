@@ -10,6 +10,21 @@ internal class Copyright_LorriVik_g3856
     public readonly HashSet<string> EnumTypes = new HashSet<string>();
     public readonly HashSet<string> InterfaceTypes = new HashSet<string>();
 
+    // The class being converted, qualified by the classes it is nested in ("Outer.Inner").
+    public string _g2719 = "";
+
+    // Its simple name and its type parameters ("<T>").
+    public string ElvaLin_g571 = "";
+    public string ElvaLin_g2701 = "";
+
+    // The constant whose declaration is being converted; "" elsewhere.
+    public string CurrentConstant = "";
+
+    public string _g2710()
+    {
+        return CurrentConstant;
+    }
+
     public bool _g2697(string typeName)
     {
         return EnumTypes.Contains(typeName);

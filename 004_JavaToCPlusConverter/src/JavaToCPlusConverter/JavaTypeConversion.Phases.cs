@@ -29,6 +29,7 @@ namespace JavaToCPlusConverter
             switch (phase)
             {
                 case ReferenceContext.TypesAndStaticMembers:
+                    RenameKeywordIdentifiers(model);
                     foreach (JavaTypeDeclaration type in types)
                     {
                         // the fields of an interface are constants
@@ -80,6 +81,7 @@ namespace JavaToCPlusConverter
 
                 case ReferenceContext.Members:
                     ConvertMemberTypes(model, false);
+                    ResolveNameConflicts(model);
                     break;
 
                 case ReferenceContext.BaseInterfaceMembers:
@@ -177,7 +179,7 @@ namespace JavaToCPlusConverter
 
         /// <summary>
         /// True if the type named typeName (or one of its bases) in the model declares a method
-        /// with the name and parameter count of method.
+        /// with the name and parameter types of method.
         /// </summary>
         private static bool DeclaresMethod(JavaCodeModel model, string typeName, JavaMember method, HashSet<string> visited)
         {
@@ -187,7 +189,7 @@ namespace JavaToCPlusConverter
             {
                 return false;
             }
-            if (type.Members.Any(m => IsMethod(m) && m.Name == method.Name && m.Parameters.Count == method.Parameters.Count && !m.HasModifier("static") && !m.HasModifier("private")))
+            if (type.Members.Any(m => IsMethod(m) && m.Name == method.Name && HaveSameParameterTypes(model, m, method) && !m.HasModifier("static") && !m.HasModifier("private")))
             {
                 return true;
             }
