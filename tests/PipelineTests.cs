@@ -216,6 +216,68 @@ class Circle implements Shape
         Assert.Contains("NonFunctional *localVar = new NonFunctionalAnonymousInnerClass1();", implementation);
     }
 
+    // An inner class holds its outer instance and reaches the outer instance fields through it;
+    // a static nested class does not.
+    [Fact]
+    public void InnerClassesReachOuterFieldsThroughTheOuterInstance()
+    {
+        string code = @"public class Outer
+{
+	private int count;
+	private String name = ""x"";
+	private static int total;
+	private Inner first = new Inner();
+	public void make()
+	{
+		Inner in = new Inner(3);
+	}
+	class Inner
+	{
+		private int own;
+		public Inner(int own)
+		{
+			this.own = own;
+			count = own;
+		}
+		public void work(int n)
+		{
+			int count = n;
+			own = count + total + n;
+			System.out.println(name);
+		}
+		class Deeper
+		{
+			void go() { count = own; }
+		}
+	}
+	static class Nested
+	{
+		int k;
+		void f() { total = k; }
+	}
+}";
+        string[] result = Convert(code, true);
+        string[] header = Lines(result[0]);
+        string[] implementation = Lines(result[1]);
+
+        Assert.Contains("Outer *outerInstance;", header);
+        Assert.Contains("Inner(Outer *outerInstance, int own);", header);
+        Assert.Contains("Inner *outerInstance;", header);
+        Assert.Contains("Deeper(Inner *outerInstance);", header);
+        Assert.Contains("Inner *first = new Inner(this);", header);
+        Assert.DoesNotContain("Nested(", result[0]);
+
+        Assert.Contains("Outer::Inner::Inner(Outer *outerInstance, int own) : outerInstance(outerInstance)", implementation);
+        Assert.Contains("outerInstance->count = own;", implementation);
+        Assert.Contains("int count = n;", implementation);
+        Assert.Contains("own = count + total + n;", implementation);
+        Assert.Contains("std::wcout << outerInstance->name << std::endl;", implementation);
+        Assert.Contains("Outer::Inner::Deeper::Deeper(Inner *outerInstance) : outerInstance(outerInstance)", implementation);
+        Assert.Contains("outerInstance->outerInstance->count = outerInstance->own;", implementation);
+        Assert.Contains("total = k;", implementation);
+        Assert.Contains("Inner *in = new Inner(this, 3);", implementation);
+    }
+
     [Fact]
     public void ArraysCastsAndCollectionCalls()
     {

@@ -117,6 +117,19 @@ internal static class CodeText
         return '\0';
     }
 
+    /// <summary>
+    /// text written count times ("" for a count of 0 or less).
+    /// </summary>
+    public static string Repeat(int count, string text)
+    {
+        var result = new System.Text.StringBuilder();
+        for (int i = 0; i < count; i++)
+        {
+            result.Append(text);
+        }
+        return result.ToString();
+    }
+
     public static string GetIndentation(string line)
     {
         return line.Substring(0, line.Length - line.TrimStart().Length);

@@ -10,7 +10,7 @@ internal class VariableNode : CSharpNode
 {
     public JavaToCPlusConverter.TypeInfo VariableType { get; private set; }
 
-    public ClassInfo DeclaringClass { get; private set; }
+    public ElvaLin_g3921 DeclaringClass { get; private set; }
 
     public string QualifyingClass { get; private set; }
 
@@ -20,7 +20,7 @@ internal class VariableNode : CSharpNode
 
     public UsageTracker UsageTracker { get; private set; }
 
-    public VariableNode(string name, bool isFinal, string className, string cppTypeName, ClassInfo declaringClass,
+    public VariableNode(string name, bool isFinal, string className, string cppTypeName, ElvaLin_g3921 declaringClass,
             int nestingDepth, bool isField, bool isGlobal, bool isParameter, string typeModifiers, string typeSuffix,
             bool isPrimitive, string typeName, bool isArray, bool isGeneric, bool isValueType, string qualifyingClass,
             bool qualifyWithOwnClass, bool isSynthetic, bool isStatic, bool isInterface)
@@ -89,7 +89,7 @@ internal class VariableNode : CSharpNode
         }
     }
 
-    public void SetDeclaringClass(ClassInfo declaringClass, string qualifyingClass)
+    public void SetDeclaringClass(ElvaLin_g3921 declaringClass, string qualifyingClass)
     {
         DeclaringClass = declaringClass;
         QualifyingClass = qualifyingClass;
@@ -128,10 +128,10 @@ internal class VariableNode : CSharpNode
         bool isStatement, List<MemberReference> references)
     {
         // Ignored and macro names are left untouched in outer scopes.
-        if (ClassRegistry.Current.IsIgnoredName(Name))
+        if (_g3980._g3857._g2892(Name))
             return;
 
-        if (ClassRegistry.Current.IsMacroName(Name))
+        if (_g3980._g3857.IsMacroName(Name))
             return;
 
         if (IsStatic)
@@ -146,9 +146,9 @@ internal class VariableNode : CSharpNode
             if (IsGlobal && CodeText.IndexOfOutsideStrings(code, Name, 0, false, true) > -1)
                 QualifyReferences(ref code, Scope.Global, globalContext, isStatement, false, 0, references);
 
-            // "this" and "base" are never qualified as class-level names, and only occurrences not
-            // already qualified start this pass.
-            if (Name != Keywords.This && Name != "base" && StringMethods.IndexOfUnqualifiedWord(code, Name, 0, true) > -1)
+            // "this" and "base" are never qualified as class-level names; occurrences already
+            // qualified are passed over by the reference check.
+            if (Name != Keywords.This && Name != "base" && CodeText.IndexOfText(code, Name, 0, true) > -1)
                 QualifyReferences(ref code, Scope.ClassLevel, classContext, isStatement, true, nestingDepth, references);
         }
     }
@@ -183,8 +183,8 @@ internal class VariableNode : CSharpNode
                 // After an unqualified class-level match that still stands bare at position,
                 // inherited-member qualification gets a chance to add its own prefix.
                 if (qualifier.Length == 0 && scope == Scope.ClassLevel && Name != "this" && Name != "base" &&
-                    position < code.Length && StringMethods.IsUnqualifiedWordAt(code, position, Name, false, true, true))
-                    ClassRegistry.Current.QualifyInheritedReference(ref code, position, context, isStatement);
+                    position < code.Length && CodeText.StartsWithAt(code, position, Name, false, true, true))
+                    _g3980._g3857._g3998(ref code, position, context, isStatement);
             }
         }
     }
@@ -203,7 +203,7 @@ internal class VariableNode : CSharpNode
 
         // The name must still stand unqualified at position; if the type conversion already
         // qualified it, no outer-instance chain or member qualifier is added.
-        if (position < code.Length && StringMethods.IsUnqualifiedWordAt(code, position, Name, false, true, true))
+        if (position < code.Length && CodeText.StartsWithAt(code, position, Name, false, true, true))
         {
             // References from inner classes go through the chain of outer instances:
             if (addOuterInstance && Name != ConverterNames.OuterInstance && qualifier != ConverterNames.OuterInstance)
@@ -211,7 +211,7 @@ internal class VariableNode : CSharpNode
                 // One outer-instance hop per nesting level; with nestingDepth 2 the prefix is the
                 // outer-instance name followed by "->", written twice, and a depth of 0 gives an
                 // empty prefix.
-                string prefix = StringMethods.Repeat(nestingDepth, ConverterNames.OuterInstance + "->");
+                string prefix = CodeText.Repeat(nestingDepth, ConverterNames.OuterInstance + "->");
                 code = code.Insert(position, prefix);
                 position = position + prefix.Length;
                 end = end + prefix.Length;
@@ -221,14 +221,14 @@ internal class VariableNode : CSharpNode
             }
         }
 
-        if (position < code.Length && StringMethods.IsUnqualifiedWordAt(code, position, Name, false, true, true))
+        if (position < code.Length && CodeText.StartsWithAt(code, position, Name, false, true, true))
         {
             string memberQualifier = "";
             if (QualifyingClass.Length > 0)
             {
                 if (IsField && qualifier.Length == 0 &&
-                    (ClassRegistry.Current.IsNestedClass(QualifyingClass) ||
-                     ClassRegistry.Current.IsInheritedMember(Name, QualifyingClass)))
+                    (_g3980._g3857._g2878(QualifyingClass) ||
+                     _g3980._g3857._g2880(Name, QualifyingClass)))
                 {
                     if (IsStatic)
                         memberQualifier = ClassName;
@@ -245,7 +245,7 @@ internal class VariableNode : CSharpNode
                     references.Add(new MemberReference(qualifier, Name, QualifyingClass, false));
                 }
             }
-            else if (IsField && qualifier.Length == 0 && ClassRegistry.Current.IsKnownMember(Name))
+            else if (IsField && qualifier.Length == 0 && _g3980._g3857._g2879(Name))
             {
                 if (IsStatic)
                     memberQualifier = ClassName;

@@ -213,6 +213,41 @@ internal class _g3980
     }
 
     /// <summary>
+    /// A method, field or constant of the class being converted.
+    /// </summary>
+    public bool _g2879(string name)
+    {
+        return _g2893(name) || _g2894(name) || _g2884(name);
+    }
+
+    /// <summary>
+    /// A member of a generic class inherited from one of its bases is looked up in C++ only when
+    /// reached through "this->": the bare name at index gets that prefix.
+    /// </summary>
+    public void _g3998(ref string code, int index, string context, bool isStatement)
+    {
+        Copyright_LorriVik_g3856 current = Copyright_LorriVik_g3856._g3857;
+        if (current.ElvaLin_g2701.Length == 0 || index < 0 || index >= code.Length)
+            return;
+        char before = CodeText.PreviousNonSpaceChar(code, index - 1);
+        if (before == '.' || before == '>' || before == ':')
+            return;
+        string name = IdentifierHelper.GetIdentifierAt(code, index).Split('.')[0];
+        HashSet<_g195> baseTypes = new HashSet<_g195>();
+        _g2863(current._g2719, current.ElvaLin_g2701, baseTypes);
+        if (name.Length > 0 && baseTypes.Any(b => _g2880(name, b._g198)))
+            code = code.Insert(index, Keywords.This + "->");
+    }
+
+    // Names the converted code defines as preprocessor macros; Java code declares none.
+    public readonly HashSet<string> MacroNames = new HashSet<string>();
+
+    public bool IsMacroName(string name)
+    {
+        return MacroNames.Contains(name);
+    }
+
+    /// <summary>
     /// Forgets the members of an earlier conversion.
     /// </summary>
     public void ClearMembers()

@@ -373,6 +373,74 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// An inner class: a class nested in a class without being static, whose instances belong
+        /// to an instance of the outer class.
+        /// </summary>
+        public static bool IsInnerClass(JavaTypeDeclaration type)
+        {
+            return type.Outer != null && type.Kind == TypeKind.ClassType && !type.HasModifier("static")
+                && type.Outer.Kind == TypeKind.ClassType;
+        }
+
+        /// <summary>
+        /// In the converted code of a member of an inner class, the instance fields of the outer
+        /// classes are reached through the outer instance ("outerInstance->count", one hop per
+        /// level of nesting). Names declared nearer (fields of the class itself or of a class in
+        /// between, parameters) hide those further out.
+        /// </summary>
+        private static string QualifyOuterInstanceFields(string code, JavaMember member, JavaTypeDeclaration type)
+        {
+            // an inner class is created with the instance it belongs to
+            foreach (JavaTypeDeclaration inner in type.NestedTypes.Where(IsInnerClass))
+            {
+                if (!member.HasModifier("static"))
+                {
+                    code = Regex.Replace(code, @"(?<![\w$])(new\s+(?:[\w$]+::)*" + Regex.Escape(inner.Name) + @"\s*\()(\s*\))?",
+                        m => m.Groups[1].Value + Keywords.This + (m.Groups[2].Success ? m.Groups[2].Value : ", "));
+                }
+            }
+
+            var hidden = new HashSet<string>(member.Parameters.Select(p => p.Name));
+            var references = new List<MemberReference>();
+            int depth = 0;
+            for (JavaTypeDeclaration inner = type; IsInnerClass(inner) && !member.HasModifier("static"); inner = inner.Outer)
+            {
+                hidden.UnionWith(FieldNames(inner).Keys);
+                depth++;
+                foreach (KeyValuePair<string, JavaMember> field in FieldNames(inner.Outer))
+                {
+                    if (field.Value.HasModifier("static") || hidden.Contains(field.Key))
+                    {
+                        continue;
+                    }
+                    string typeName, typeArguments, arraySuffix;
+                    TypeParser.SplitType(field.Value.Type, out typeName, out typeArguments, out arraySuffix);
+                    var node = new VariableNode(field.Key, field.Value.HasModifier("final"), inner.Outer.QualifiedName, field.Value.CppType, null, 0, true, false, false,
+                        typeArguments, arraySuffix, primitiveTypes.Contains(typeName) && arraySuffix.Length == 0, typeName, arraySuffix.Length > 0, typeArguments.Length > 0,
+                        !IsReferenceType(field.Value.Type), inner.Outer.QualifiedName, true, false, false, false);
+                    node.QualifyOuterReferences(ref code, "", type.QualifiedName, depth, true, references);
+                }
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// The fields a type declares, by name.
+        /// </summary>
+        private static Dictionary<string, JavaMember> FieldNames(JavaTypeDeclaration type)
+        {
+            var fields = new Dictionary<string, JavaMember>();
+            foreach (JavaMember field in type.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration))
+            {
+                foreach (string declarator in JavaCodeParser.SplitTopLevel(field.Declarators, ','))
+                {
+                    fields[JavaCodeParser.WordAt(declarator, 0)] = field;
+                }
+            }
+            return fields;
+        }
+
+        /// <summary>
         /// "public static void main(String[] args)"
         /// </summary>
         private static bool IsMainMethod(JavaMember member)
@@ -617,7 +685,22 @@ namespace JavaToCPlusConverter
                     }
                     WriteType(nested, indent + "\t", isTemplate);
                 }
-                foreach (JavaMember member in type.Members)
+                // an inner class holds the instance of its outer class that it belongs to, and
+                // every constructor takes it
+                List<JavaMember> members = type.Members;
+                if (IsInnerClass(type))
+                {
+                    header.Append(access == "private" ? "" : indent + "private:\r\n");
+                    access = "private";
+                    header.Append(indent + "\t" + Declare(type.Outer.Name + "*", ConverterNames.OuterInstance) + ";\r\n\r\n");
+                    if (!members.Any(m => m.IsConstructor))
+                    {
+                        var constructor = new JavaMember { Kind = DeclarationLineType.MethodHeader, IsConstructor = true, Name = type.Name, Body = "" };
+                        members = new List<JavaMember>(members);
+                        members.Insert(0, constructor);
+                    }
+                }
+                foreach (JavaMember member in members)
                 {
                     string memberAccess = AccessOf(member, type);
                     if (memberAccess != access)
@@ -654,6 +737,11 @@ namespace JavaToCPlusConverter
                 // the parameter names of pure virtual methods are kept as chosen in the options
                 bool withNames = !member.IsPureVirtual || Options.CppOptions.KeepNamesForPureVirtualParameters;
                 string parameters = string.Join(", ", member.Parameters.Select(p => DeclareParameter(p, withNames)));
+                bool takesOuterInstance = member.IsConstructor && IsInnerClass(type);
+                if (takesOuterInstance)
+                {
+                    parameters = Declare(type.Outer.Name + "*", ConverterNames.OuterInstance) + (parameters.Length > 0 ? ", " + parameters : "");
+                }
                 string name = member.IsConstructor ? type.Name : member.Name;
                 string returnType = member.IsConstructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
@@ -712,8 +800,18 @@ namespace JavaToCPlusConverter
                     }
                 }
 
+                if (takesOuterInstance)
+                {
+                    // this(...) passes the outer instance on; otherwise the constructor stores it
+                    string delegation = " : " + type.Name + "(";
+                    initializers = initializers.StartsWith(delegation, StringComparison.Ordinal)
+                        ? delegation + ConverterNames.OuterInstance + (initializers.Length > delegation.Length + 1 ? ", " : "") + initializers.Substring(delegation.Length)
+                        : initializers + (initializers.Length > 0 ? ", " : " : ") + ConverterNames.OuterInstance + "(" + ConverterNames.OuterInstance + ")";
+                }
+
                 string converted, unused;
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
+                converted = QualifyOuterInstanceFields(converted, member, type);
 
                 bool inline = !separateFiles || inTemplate || template.Length > 0 || type.Kind == TypeKind.InterfaceType;
                 StringBuilder definition = inline ? header : implementation;
@@ -781,6 +879,7 @@ namespace JavaToCPlusConverter
                     else if (initializer.Length > 0)
                     {
                         initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
+                        initializer = isGlobal ? initializer : QualifyOuterInstanceFields(initializer, member, type);
                     }
 
                     // an instance field without a value starts, as in Java, at zero, false or null
