@@ -58,3 +58,70 @@ public class Core3VariableNodeTests
         Assert.Equal("outerInstance = nullptr;", Qualify("outerInstance = nullptr;", 1, "Outer::Inner", OuterField(false, "outerInstance")));
     }
 }
+
+// ConvertedMethodInfo: how calls of a method of an outer class are found and converted in the
+// converted code of an inner class.
+public class Core3ConvertedMethodInfoTests
+{
+    // A method of Outer with parameters of the given C++ types (the last one "...": varargs).
+    static ConvertedMethodInfo OuterMethod(string name, bool isStatic, params string[] parameterTypes)
+    {
+        var parameters = new List<ParameterInfo>();
+        for (int i = 0; i < parameterTypes.Length; i++)
+        {
+            bool varArgs = parameterTypes[i].EndsWith("...");
+            string type = parameterTypes[i].TrimEnd('.');
+            parameters.Add(new ParameterInfo("p" + i, type, "", varArgs ? "..." : "", new TypeDetails(type, ""), false));
+        }
+        ClassStack.Instance.PushClass("Outer", new List<string>(), null, TypeKind.ClassType, "", false, false, false, new List<string>());
+        try
+        {
+            return new ConvertedMethodInfo(name, "Outer", isStatic, "int", "", "", true, false, false, _g3979.Declared, 0, 0, parameters,
+                true, "int", "Outer", false, false, false);
+        }
+        finally
+        {
+            ClassStack.Instance.PopClass();
+        }
+    }
+
+    static string Convert(ConvertedMethodInfo method, string code, int depth = 1)
+    {
+        method.ConvertCalls(ref code, "", "Outer::Inner", depth, true, new List<MemberReference>());
+        return code;
+    }
+
+    [Fact]
+    public void CallsGoThroughTheOuterInstanceWhenTheArgumentsFit()
+    {
+        ConvertedMethodInfo add = OuterMethod("add", false, "int", "int");
+        Assert.Equal("x = outerInstance->add(1, f(2, 3)) + add(1);", Convert(add, "x = add(1, f(2, 3)) + add(1);"));
+        Assert.Equal("outerInstance->outerInstance->add(a, b);", Convert(add, "add(a, b);", 2));
+        Assert.Equal("this->add(a, b); o->add(a, b); int add = 1;", Convert(add, "this->add(a, b); o->add(a, b); int add = 1;"));
+    }
+
+    [Fact]
+    public void StaticMethodsNeedNoOuterInstance()
+    {
+        Assert.Equal("twice(3);", Convert(OuterMethod("twice", true, "int"), "twice(3);"));
+    }
+
+    // Arguments for the variable part of a varargs parameter are passed in one vector; an argument
+    // that already is one is passed as it is.
+    [Fact]
+    public void VarArgsArePackedUnlessAVectorIsPassed()
+    {
+        bool vectors = Options.CppOptions.ConvertArraysToVectors;
+        try
+        {
+            Options.CppOptions.ConvertArraysToVectors = true;
+            ConvertedMethodInfo sum = OuterMethod("sum", false, "int...");
+            Assert.Equal("outerInstance->sum(std::vector<int> { 1, 2, 3 });", Convert(sum, "sum(1, 2, 3);"));
+            Assert.Equal("outerInstance->sum(std::vector<int>(3));", Convert(sum, "sum(std::vector<int>(3));"));
+        }
+        finally
+        {
+            Options.CppOptions.ConvertArraysToVectors = vectors;
+        }
+    }
+}

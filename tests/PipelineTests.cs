@@ -216,8 +216,8 @@ class Circle implements Shape
         Assert.Contains("NonFunctional *localVar = new NonFunctionalAnonymousInnerClass1();", implementation);
     }
 
-    // An inner class holds its outer instance and reaches the outer instance fields through it;
-    // a static nested class does not.
+    // An inner class holds its outer instance and reaches the outer instance fields and methods
+    // through it; a static nested class does not.
     [Fact]
     public void InnerClassesReachOuterFieldsThroughTheOuterInstance()
     {
@@ -231,6 +231,8 @@ class Circle implements Shape
 	{
 		Inner in = new Inner(3);
 	}
+	public String label() { return name; }
+	public static int twice(int v) { return v * 2; }
 	class Inner
 	{
 		private int own;
@@ -244,10 +246,15 @@ class Circle implements Shape
 			int count = n;
 			own = count + total + n;
 			System.out.println(name);
+			int len = label().length() + twice(n);
+			make();
+			this.other();
 		}
+		void other() { }
+		void make() { }
 		class Deeper
 		{
-			void go() { count = own; }
+			void go() { count = own; other(); label(); }
 		}
 	}
 	static class Nested
@@ -273,7 +280,10 @@ class Circle implements Shape
         Assert.Contains("own = count + total + n;", implementation);
         Assert.Contains("std::wcout << outerInstance->name << std::endl;", implementation);
         Assert.Contains("Outer::Inner::Deeper::Deeper(Inner *outerInstance) : outerInstance(outerInstance)", implementation);
-        Assert.Contains("outerInstance->outerInstance->count = outerInstance->own;", implementation);
+        Assert.Contains("int len = outerInstance->label().length() + twice(n);", implementation);
+        Assert.Contains("make();", implementation);
+        Assert.Contains("this->other();", implementation);
+        Assert.Contains("outerInstance->outerInstance->count = outerInstance->own; outerInstance->other(); outerInstance->outerInstance->label();", implementation);
         Assert.Contains("total = k;", implementation);
         Assert.Contains("Inner *in = new Inner(this, 3);", implementation);
     }

@@ -6,7 +6,7 @@ internal class ParameterInfo : _g557
         get;
         private set;
     }
-    public ParameterInfo(string name, string typeName, string typeArguments, string arraySuffix, Copyright_LorriVik_g426 typeDetails, bool isFinal) : base(name, isFinal, typeName, typeArguments, arraySuffix, typeDetails)
+    public ParameterInfo(string name, string typeName, string typeArguments, string arraySuffix, TypeDetails typeDetails, bool isFinal) : base(name, isFinal, typeName, typeArguments, arraySuffix, typeDetails)
     {
         UpdateParameterType();
     }
@@ -62,7 +62,7 @@ internal class ClassStack : _g560
     private ClassStack()
     {
     }
-    public void PushClass(string className, List<string> typeParameters, Dictionary<string, List<string>> typeParameterBounds, _g173 kind, string templateHeader, bool isInterface, bool isStatic, bool isEnum, List<string> baseTypes)
+    public void PushClass(string className, List<string> typeParameters, Dictionary<string, List<string>> typeParameterBounds, TypeKind kind, string templateHeader, bool isInterface, bool isStatic, bool isEnum, List<string> baseTypes)
     {
         if (_g2683.Count > 0 && _g2683.Peek()._g273 == className)
             return;
@@ -131,7 +131,7 @@ internal class ClassStack : _g560
                                 if (indexClosingBracket > -1)
                                 {
                                     // Only the bracketed part of the header is used, from the
-                                    // first '<' to the index _g165 returns; the rest of the header
+                                    // first '<' to the index FindClosingAngleBracket returns; the rest of the header
                                     // is dropped.
                                     string templateArguments = Stack_Info[I].TemplateHeader.Substring(indexLessThanSign, 1 + indexClosingBracket - indexLessThanSign);
                                     templateArguments = CodeText.ReplaceWord(templateArguments, "typename ", "", true, true);
@@ -270,7 +270,7 @@ internal class ClassStack : _g560
             get;
             private set;
         }
-        public ClassContext(string className, List<string> typeParameters, _g173 kind, string templateHeader, bool isInterface, bool isStatic, bool isEnum, List<string> baseTypes) : base(className, typeParameters, kind)
+        public ClassContext(string className, List<string> typeParameters, TypeKind kind, string templateHeader, bool isInterface, bool isStatic, bool isEnum, List<string> baseTypes) : base(className, typeParameters, kind)
         {
             IsMarked = false;
             TemplateHeader = templateHeader;
@@ -327,7 +327,7 @@ internal class MethodRegistryEntry
 
 internal class ConvertedMethodInfo : _g595
 {
-    public JavaToCPlusConverter._g3934 ReturnType {
+    public JavaToCPlusConverter.TypeInfo ReturnType {
         get;
         private set;
     }
@@ -369,7 +369,7 @@ internal class ConvertedMethodInfo : _g595
         IsDefault = isDefault;
         IsSynchronized = isSynchronized;
         if (_g177)
-            ReturnType = new JavaToCPlusConverter._g3934(javaReturnType, returnTypeName, returnTypeArguments, returnArraySuffix, false, false, false, false, new Copyright_LorriVik_g426(returnTypeName, returnTypeArguments), false);
+            ReturnType = new JavaToCPlusConverter.TypeInfo(javaReturnType, returnTypeName, returnTypeArguments, returnArraySuffix, false, false, false, false, new TypeDetails(returnTypeName, returnTypeArguments), false);
     }
     public void ClearDeclaringTypeName()
     {
@@ -391,18 +391,18 @@ internal class ConvertedMethodInfo : _g595
     }
     public override bool Copyright_LorriVik_g546(string text, bool flag, out string typeName, out string typeArguments, out string arraySuffix, bool option = false)
     {
-        return ReturnType.Copyright_LorriVik_g546(text, flag, out typeName, out typeArguments, out arraySuffix, option);
+        return ReturnType.GetDeclaration(text, flag, out typeName, out typeArguments, out arraySuffix, option);
     }
     public override bool _g590(string text, out string typeName, out string typeArguments, out string arraySuffix, bool option = false)
     {
-        return ReturnType._g590(text, out typeName, out typeArguments, out arraySuffix, option);
+        return ReturnType.GetConvertedCode(text, out typeName, out typeArguments, out arraySuffix, option);
     }
     public void SetKind(_g3979 kind, string declaringTypeName)
     {
         Kind = kind;
         DeclaringTypeName = declaringTypeName;
     }
-    public bool ConvertGlobalCall(ref string line, string context, ref int position, bool flag, List<_g454> qualifiedCalls)
+    public bool ConvertGlobalCall(ref string line, string context, ref int position, bool flag, List<MemberReference> qualifiedCalls)
     {
         if (!_g178 && _g273.Length > 0)
         {
@@ -418,12 +418,12 @@ internal class ConvertedMethodInfo : _g595
         }
         return false;
     }
-    public void ConvertClassLevelCalls(ref string line, string context, bool flag, List<_g454> qualifiedCalls)
+    public void ConvertClassLevelCalls(ref string line, string context, bool flag, List<MemberReference> qualifiedCalls)
     {
         if (CodeText.IndexOfOutsideStrings(line, Copyright_LorriVik_g456, 0, false, true) > -1)
             ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.ClassLevel, context, flag, false, 0, qualifiedCalls);
     }
-    public void ConvertCalls(ref string line, string globalContext, string classContext, int nestingLevel, bool flag, List<_g454> qualifiedCalls)
+    public void ConvertCalls(ref string line, string globalContext, string classContext, int nestingLevel, bool flag, List<MemberReference> qualifiedCalls)
     {
         if (_g178)
             return;
@@ -445,7 +445,7 @@ internal class ConvertedMethodInfo : _g595
                 ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.ClassLevel, classContext, flag, true, nestingLevel, qualifiedCalls);
         }
     }
-    public bool ConvertThisCall(ref string line, string context, bool flag, List<_g454> qualifiedCalls)
+    public bool ConvertThisCall(ref string line, string context, bool flag, List<MemberReference> qualifiedCalls)
     {
         // The match requires Keywords.This to be followed directly by "(".
         int index = CodeText.IndexOfText(line, Keywords.This + "(", 0, true);
@@ -463,7 +463,7 @@ internal class ConvertedMethodInfo : _g595
         }
         return false;
     }
-    public bool ConvertBaseConstructorCall(ref string line, string context, string className, bool flag, int position, List<_g454> qualifiedCalls)
+    public bool ConvertBaseConstructorCall(ref string line, string context, string className, bool flag, int position, List<MemberReference> qualifiedCalls)
     {
         // This applies only to a _g178 method whose _g279 equals className.
         if (_g178 && _g279 == className)
@@ -480,7 +480,7 @@ internal class ConvertedMethodInfo : _g595
         }
         return false;
     }
-    public bool ConvertConstructorCall(ref string line, string context, string name, int startIndex, bool flag, List<_g454> qualifiedCalls)
+    public bool ConvertConstructorCall(ref string line, string context, string name, int startIndex, bool flag, List<MemberReference> qualifiedCalls)
     {
         if (_g178 && _g273.Length > 0)
         {
@@ -497,15 +497,15 @@ internal class ConvertedMethodInfo : _g595
         }
         return false;
     }
-    private void ConvertOccurrences(ref string line, string methodName, Copyright_LorriVik_g171 scope, string context, bool flag, bool addOuterQualifier, int nestingLevel, List<_g454> qualifiedCalls)
+    private void ConvertOccurrences(ref string line, string methodName, Scope scope, string context, bool flag, bool addOuterQualifier, int nestingLevel, List<MemberReference> qualifiedCalls)
     {
         int index = -1;
         // ConvertCall moves index past any text it inserts in front of the name, so searching
-        // again from index + 1 never matches the same call twice. App._g79 is checked on every
+        // again from index + 1 never matches the same call twice. App.IsCancelled is checked on every
         // pass so a long line can be abandoned.
         while ((index = CodeText.IndexOfOutsideStrings(line, methodName, index + 1, false, true)) > -1)
         {
-            if (App._g79)
+            if (App.IsCancelled)
                 return;
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
@@ -521,7 +521,7 @@ internal class ConvertedMethodInfo : _g595
             }
         }
     }
-    private bool ConvertCall(ref string line, string methodName, string qualifier, string typeArguments, bool addOuterQualifier, int nestingLevel, ref int qualifierStart, ref int index, ref int callEnd, List<_g454> qualifiedCalls)
+    private bool ConvertCall(ref string line, string methodName, string qualifier, string typeArguments, bool addOuterQualifier, int nestingLevel, ref int qualifierStart, ref int index, ref int callEnd, List<MemberReference> qualifiedCalls)
     {
         if (ReturnType != null)
         {
@@ -531,16 +531,16 @@ internal class ConvertedMethodInfo : _g595
             // as qualifierStart did: if qualifierStart goes from 10 to 14, four characters were
             // inserted and index also moves by 4.
             int originalQualifierStart = qualifierStart;
-            ReturnType._g3967(ref line, qualifier, ref qualifierStart, ref callEnd, typeArguments);
+            ReturnType.ConvertReference(ref line, qualifier, ref qualifierStart, ref callEnd, typeArguments);
             index = index + (qualifierStart - originalQualifierStart);
         }
         // Each later stage first checks that methodName still sits at index, because earlier edits
         // may have moved the text.
         if (index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
         {
-            if (addOuterQualifier && qualifier != _g2275._g2283)
+            if (addOuterQualifier && qualifier != ConverterNames.OuterInstance)
             {
-                string outerQualifier = _g2758._g2827(nestingLevel, _g2275._g2283 + "->");
+                string outerQualifier = CodeText.Repeat(nestingLevel, ConverterNames.OuterInstance + "->");
                 line = line.Insert(index, outerQualifier);
                 // Index and callEnd both shift by the inserted length, so they keep pointing at
                 // the name and at the end of the call.
@@ -623,7 +623,7 @@ internal class ConvertedMethodInfo : _g595
                 // was converted or packed. Otherwise the original text, spacing included, is kept.
                 if (hasConverterAnno)
                 {
-                    int indexClosingParen = Copyright_LorriVik_g136._g144(line, indexLeftParen);
+                    int indexClosingParen = JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeParser.FindMatchingBracket(line, indexLeftParen);
                     // If no closing parenthesis is found, the line is left unchanged even though
                     // arguments were converted.
                     if (indexClosingParen > -1)
@@ -642,12 +642,12 @@ internal class ConvertedMethodInfo : _g595
                         addedQualifier = _g273;
                     else
                         addedQualifier = Keywords.This;
-                    _g463._g464(Copyright_LorriVik_g456, addedQualifier, qualifiedCalls);
-                    qualifiedCalls.Add(new _g454(addedQualifier, Copyright_LorriVik_g456, DeclaringTypeName, true));
+                    ReferenceList.Remove(Copyright_LorriVik_g456, addedQualifier, qualifiedCalls);
+                    qualifiedCalls.Add(new MemberReference(addedQualifier, Copyright_LorriVik_g456, DeclaringTypeName, true));
                 }
                 else
                 {
-                    qualifiedCalls.Add(new _g454(qualifier, Copyright_LorriVik_g456, DeclaringTypeName, true));
+                    qualifiedCalls.Add(new MemberReference(qualifier, Copyright_LorriVik_g456, DeclaringTypeName, true));
                 }
             }
             else if (qualifier.Length == 0 && _g3980._g3857._g2879(Copyright_LorriVik_g456))
@@ -718,12 +718,12 @@ internal class ConvertedMethodInfo : _g595
         {
             for (int I = 0; I < typeParameterNames.Count; I++)
             {
-                if (ReturnType._g192 == typeParameterNames[I])
+                if (ReturnType.TypeName == typeParameterNames[I])
                 {
                     string javaTypeName, typeArguments, arraySuffix;
                     TypeParser.SplitType(typeArgumentValues[I], out javaTypeName, out typeArguments, out arraySuffix);
                     string cppTypeName = JavaToCPlusConverter.JavaTypeConversion.ConvertType(javaTypeName);
-                    ReturnType = new JavaToCPlusConverter._g3934(javaTypeName, cppTypeName, typeArguments, arraySuffix, false, false, false, false, new Copyright_LorriVik_g426(), false);
+                    ReturnType = new JavaToCPlusConverter.TypeInfo(javaTypeName, cppTypeName, typeArguments, arraySuffix, false, false, false, false, new TypeDetails(), false);
                     return;
                 }
             }
@@ -737,7 +737,7 @@ internal class ClassBodyInfo : _g612
         get;
         private set;
     }
-    public ClassBodyInfo(string name, string parentName, _g173 kind, List<string> typeParameters, bool isStatic, bool isAbstract) : base(name, parentName, kind, typeParameters, isStatic, isAbstract)
+    public ClassBodyInfo(string name, string parentName, TypeKind kind, List<string> typeParameters, bool isStatic, bool isAbstract) : base(name, parentName, kind, typeParameters, isStatic, isAbstract)
     {
     }
     public void CheckLinesForSelfReference(List<string> lines, int startLine)
@@ -745,7 +745,7 @@ internal class ClassBodyInfo : _g612
         int foundIndex;
         // The search looks for Keywords.Synchronized + "(this)" from startLine on. HasSelfReference is only
         // ever set to true, never cleared.
-        if (_g288._g295(lines, Keywords.Synchronized + "(this)", startLine, true, false, out foundIndex, "", false))
+        if (BlockHelper.FindLine(lines, Keywords.Synchronized + "(this)", startLine, true, false, out foundIndex, "", false))
         {
             HasSelfReference = true;
         }

@@ -32,8 +32,9 @@ internal static class ReferenceFinder
             return false;
 
         // a call of a method of the same name, or a name that qualifies another (Name::x)
-        char next = CodeText.NextNonSpaceChar(code, end);
-        if ((next == '(') != isCall || (next == ':' && CodeText.StartsWithAt(code, end, "::", true, true, false)))
+        string typeArguments;
+        bool called = TypeParser._g2968(code, position, name, out typeArguments) > -1;
+        if (called != isCall || CodeText.StartsWithAt(code, end, "::", true, true, false))
             return false;
 
         if (scope == Scope.Local)

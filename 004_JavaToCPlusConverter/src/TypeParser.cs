@@ -33,6 +33,29 @@ internal static class TypeParser
     }
 
     /// <summary>
+    /// The index of the '(' that opens the call of name at index, past any type arguments
+    /// ("f&lt;int&gt; (x)"), which are given; -1 when name at index is not called.
+    /// </summary>
+    public static int _g2968(string line, int index, string name, out string typeArguments)
+    {
+        typeArguments = "";
+        int next = index + name.Length;
+        while (next < line.Length && char.IsWhiteSpace(line[next]))
+            next++;
+        if (next < line.Length && line[next] == '<')
+        {
+            int close = BracketHelper.FindClosingAngleBracket(line, next);
+            if (close < 0)
+                return -1;
+            typeArguments = line.Substring(next, close - next + 1);
+            next = close + 1;
+            while (next < line.Length && char.IsWhiteSpace(line[next]))
+                next++;
+        }
+        return next < line.Length && line[next] == '(' ? next : -1;
+    }
+
+    /// <summary>
     /// The last part of a qualified name: "List" for "java.util.List".
     /// </summary>
     public static string _g2980(string qualifiedName)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Reads the type arguments of a generic type ("&lt;K, V&gt;").
 /// </summary>
@@ -15,6 +17,36 @@ internal static class _g2155
     public static int _g2164(string typeArguments)
     {
         return SplitTypeArguments(typeArguments).Length;
+    }
+
+    /// <summary>
+    /// The type arguments of a call of a generic method: those written between the name at index
+    /// and its '(' ("f&lt;int&gt;(x)"), else "" as C++ deduces them from the arguments just as
+    /// Java infers them.
+    /// </summary>
+    public static string _g2158(string line, int index, int callEnd, List<ParameterInfo> parameters)
+    {
+        string typeArguments;
+        int nameEnd = index;
+        while (nameEnd < line.Length && CodeText.IsWordChar(line[nameEnd]))
+            nameEnd++;
+        return TypeParser._g2968(line, index, line.Substring(index, nameEnd - index), out typeArguments) > -1 ? typeArguments : "";
+    }
+
+    /// <summary>
+    /// The type a parameter of a type parameter's type ("T") takes in a call with the type
+    /// arguments callTypeArguments: with one type argument, that one. False when the parameter's
+    /// type is not open or the call does not settle it.
+    /// </summary>
+    public static bool _g2159(string callTypeArguments, TypeDetails details, string qualifier, ref string typeName,
+        ref string typeArguments, ref string arraySuffix, bool isReturnType)
+    {
+        if (!details._g433 || _g2164(callTypeArguments) != 1)
+            return false;
+        string argumentSuffix;
+        TypeParser.SplitType(ElvaLin_g2161(callTypeArguments, 0), out typeName, out typeArguments, out argumentSuffix);
+        arraySuffix = argumentSuffix + arraySuffix;
+        return typeName.Length > 0;
     }
 
     private static string[] SplitTypeArguments(string typeArguments)

@@ -84,6 +84,30 @@ internal static class _g3169
     }
 
     /// <summary>
+    /// The type of an argument when it shows in the converted expression: a variable of the
+    /// current scope, or a created array or vector ("new int[3]", "std::vector&lt;int&gt;(3)").
+    /// </summary>
+    public static bool _g2873(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool allowPointers, bool javaTypes)
+    {
+        typeName = typeArguments = arraySuffix = "";
+        string text = expression.Trim();
+        JavaToCPlusConverter.VariableInfo variable = JavaToCPlusConverter.VariableScope.Current.FindVariable(text);
+        if (variable != null)
+        {
+            TypeParser.SplitType(variable.Type.TypeString + variable.Type.TemplateArguments, out typeName, out typeArguments, out arraySuffix);
+            return typeName.Length > 0;
+        }
+        System.Text.RegularExpressions.Match created = System.Text.RegularExpressions.Regex.Match(text,
+            @"^(?:new\s+([\w:]+)\s*(\[.*\])$|(std::vector)\s*(<.*>)\s*[({])");
+        if (!created.Success)
+            return false;
+        typeName = created.Groups[1].Success && created.Groups[1].Length > 0 ? created.Groups[1].Value : created.Groups[3].Value;
+        typeArguments = created.Groups[4].Value;
+        arraySuffix = created.Groups[2].Success && created.Groups[2].Length > 0 ? "[]" : "";
+        return true;
+    }
+
+    /// <summary>
     /// True for a nullable wrapper, whose value has the type of its first type argument.
     /// </summary>
     public static bool _g3340(string typeName)

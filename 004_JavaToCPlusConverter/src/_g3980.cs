@@ -239,6 +239,15 @@ internal class _g3980
             code = code.Insert(index, Keywords.This + "->");
     }
 
+    // The methods of each class (by type name) as the call conversion knows them.
+    public readonly Dictionary<string, List<ConvertedMethodInfo>> MethodInfos = new Dictionary<string, List<ConvertedMethodInfo>>();
+
+    public List<ConvertedMethodInfo> _g4000(string typeName)
+    {
+        List<ConvertedMethodInfo> methods;
+        return MethodInfos.TryGetValue(typeName, out methods) ? methods : new List<ConvertedMethodInfo>();
+    }
+
     // Names the converted code defines as preprocessor macros; Java code declares none.
     public readonly HashSet<string> MacroNames = new HashSet<string>();
 
@@ -256,5 +265,6 @@ internal class _g3980
         Methods.Clear();
         Fields.Clear();
         Constants.Clear();
+        MethodInfos.Clear();
     }
 }

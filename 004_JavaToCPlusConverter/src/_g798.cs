@@ -3,6 +3,9 @@
 /// </summary>
 internal static class _g798
 {
+    // The global namespace, which qualifies a name outside of any class as "::name".
+    public const string Copyright_LorriVik_g856 = "";
+
     // java.util.Optional, which converts to the value type std::optional.
     public const string _g869 = "Optional";
 
@@ -50,12 +53,12 @@ internal static class _g798
 
     /// <summary>
     /// Turns an array declaration into a vector one: "int" with "[][]" becomes "std::vector" with
-    /// "&lt;std::vector&lt;int&gt;&gt;" and no array suffix.
+    /// "&lt;std::vector&lt;int&gt;&gt;" and no array suffix. A varargs "..." is one array level.
     /// </summary>
     public static void Copyright_LorriVik_g866(ref string arraySuffix, ref string typeName, ref string genericArguments)
     {
         string element = typeName + genericArguments;
-        foreach (char c in arraySuffix)
+        foreach (char c in arraySuffix.Replace("...", "[]"))
         {
             if (c == '[')
             {

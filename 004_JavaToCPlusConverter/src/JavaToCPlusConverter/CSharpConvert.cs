@@ -383,12 +383,12 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
-        /// In the converted code of a member of an inner class, the instance fields of the outer
-        /// classes are reached through the outer instance ("outerInstance->count", one hop per
-        /// level of nesting). Names declared nearer (fields of the class itself or of a class in
-        /// between, parameters) hide those further out.
+        /// In the converted code of a member of an inner class, the instance fields and methods of
+        /// the outer classes are reached through the outer instance ("outerInstance->count", one
+        /// hop per level of nesting). Names declared nearer (members of the class itself or of a
+        /// class in between, parameters) hide those further out.
         /// </summary>
-        private static string QualifyOuterInstanceFields(string code, JavaMember member, JavaTypeDeclaration type)
+        private static string QualifyOuterInstanceMembers(string code, JavaMember member, JavaTypeDeclaration type)
         {
             // an inner class is created with the instance it belongs to
             foreach (JavaTypeDeclaration inner in type.NestedTypes.Where(IsInnerClass))
@@ -401,12 +401,18 @@ namespace JavaToCPlusConverter
             }
 
             var hidden = new HashSet<string>(member.Parameters.Select(p => p.Name));
+            var hiddenMethods = new HashSet<string>();
             var references = new List<MemberReference>();
             int depth = 0;
             for (JavaTypeDeclaration inner = type; IsInnerClass(inner) && !member.HasModifier("static"); inner = inner.Outer)
             {
                 hidden.UnionWith(FieldNames(inner).Keys);
+                hiddenMethods.UnionWith(inner.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration).Select(m => m.Name));
                 depth++;
+                foreach (ConvertedMethodInfo method in MethodInfos(inner.Outer).Where(m => !m._g180 && !m._g178 && !hiddenMethods.Contains(m.Copyright_LorriVik_g456)))
+                {
+                    method.ConvertCalls(ref code, "", type.QualifiedName, depth, true, references);
+                }
                 foreach (KeyValuePair<string, JavaMember> field in FieldNames(inner.Outer))
                 {
                     if (field.Value.HasModifier("static") || hidden.Contains(field.Key))
@@ -422,6 +428,51 @@ namespace JavaToCPlusConverter
                 }
             }
             return code;
+        }
+
+        /// <summary>
+        /// The methods of a type as the call conversion knows them, made once per conversion while
+        /// the type and its outer types are on the class stack.
+        /// </summary>
+        private static List<ConvertedMethodInfo> MethodInfos(JavaTypeDeclaration type)
+        {
+            List<ConvertedMethodInfo> methods = _g3980._g3857._g4000(type.QualifiedName);
+            if (methods.Count > 0 || _g3980._g3857.MethodInfos.ContainsKey(type.QualifiedName))
+            {
+                return methods;
+            }
+            var chain = new List<JavaTypeDeclaration>();
+            for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+            {
+                chain.Insert(0, scope);
+            }
+            foreach (JavaTypeDeclaration scope in chain)
+            {
+                ClassStack.Instance.PushClass(scope.Name, GenericArguments(scope.TypeParameters), null, scope.Kind, scope.TypeParameters,
+                    scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, scope.CppBaseTypes);
+            }
+            foreach (JavaMember method in type.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration && !m.IsInitializerBlock))
+            {
+                var parameters = method.Parameters.Select(p =>
+                {
+                    string typeName, typeArguments, arraySuffix;
+                    TypeParser.SplitType(p.Type.EndsWith("...", StringComparison.Ordinal) ? p.Type.Substring(0, p.Type.Length - 3) : p.Type, out typeName, out typeArguments, out arraySuffix);
+                    string cppName, cppArguments, cppSuffix;
+                    TypeParser.SplitType(ConvertDeclarationType(typeName + typeArguments), out cppName, out cppArguments, out cppSuffix);
+                    return new ParameterInfo(p.Name, cppName, cppArguments, p.Type.EndsWith("...", StringComparison.Ordinal) ? "..." : arraySuffix, new TypeDetails(typeName, typeArguments), false);
+                }).ToList();
+                string returnType = method.IsConstructor ? "" : method.CppType;
+                methods.Add(new ConvertedMethodInfo(method.IsConstructor ? type.Name : method.Name, type.Name, method.HasModifier("static"), returnType, "", "",
+                    !method.HasModifier("private") && !method.HasModifier("protected"), method.HasModifier("private"), method.IsConstructor, _g3979.Declared, 0, 0,
+                    parameters, method.Body != null, method.Type, type.QualifiedName, method.HasModifier("abstract"), method.HasModifier("default"),
+                    method.HasModifier("synchronized")));
+            }
+            foreach (JavaTypeDeclaration scope in chain)
+            {
+                ClassStack.Instance.PopClass();
+            }
+            _g3980._g3857.MethodInfos[type.QualifiedName] = methods;
+            return methods;
         }
 
         /// <summary>
@@ -811,7 +862,7 @@ namespace JavaToCPlusConverter
 
                 string converted, unused;
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
-                converted = QualifyOuterInstanceFields(converted, member, type);
+                converted = QualifyOuterInstanceMembers(converted, member, type);
 
                 bool inline = !separateFiles || inTemplate || template.Length > 0 || type.Kind == TypeKind.InterfaceType;
                 StringBuilder definition = inline ? header : implementation;
@@ -879,7 +930,7 @@ namespace JavaToCPlusConverter
                     else if (initializer.Length > 0)
                     {
                         initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
-                        initializer = isGlobal ? initializer : QualifyOuterInstanceFields(initializer, member, type);
+                        initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }
 
                     // an instance field without a value starts, as in Java, at zero, false or null

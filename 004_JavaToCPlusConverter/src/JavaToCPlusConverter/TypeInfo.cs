@@ -83,21 +83,25 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
-        /// Converts the reference between start and end to a use of this type: a member of a
-        /// pointer is reached with "->" instead of ".". end moves with the text; start is left
-        /// where it is, as nothing is inserted before the name.
+        /// Converts the reference between start and end (its qualifier and the name): a Java
+        /// member access left between them becomes the C++ one, "this.x" "this->x" and
+        /// "Outer.x" "Outer::x". start and end move by the characters added in front of the
+        /// name, so callers can follow the name by the move of start.
         /// </summary>
         public void ConvertReference(ref string code, string qualifier, ref int start, ref int end, string typeArguments)
         {
-            if (!IsPointer || end < 0 || end > code.Length)
+            if (qualifier.Length == 0 || start < 0 || start + qualifier.Length > code.Length)
                 return;
 
-            int dot = end;
-            while (dot < code.Length && (code[dot] == ' ' || code[dot] == '\t'))
+            int dot = start + qualifier.Length;
+            while (dot < end && char.IsWhiteSpace(code[dot]))
                 dot++;
-            if (dot < code.Length && code[dot] == '.' && (dot + 1 >= code.Length || !char.IsDigit(code[dot + 1])))
+            if (dot < end && code[dot] == '.')
             {
-                code = CodeText.ReplaceAt(code, dot, 1, "->");
+                string access = qualifier == Keywords.This ? "->" : "::";
+                code = CodeText.ReplaceAt(code, dot, 1, access);
+                start += access.Length - 1;
+                end += access.Length - 1;
             }
         }
     }
