@@ -262,6 +262,15 @@ class Circle implements Shape
 		int k;
 		void f() { total = k; }
 	}
+	class Base
+	{
+		int name;
+		Base(int b) { name = b + count; }
+	}
+	class Derived extends Base
+	{
+		Derived() { super(2); name = count; }
+	}
 }";
         string[] result = Convert(code, true);
         string[] header = Lines(result[0]);
@@ -286,6 +295,10 @@ class Circle implements Shape
         Assert.Contains("outerInstance->outerInstance->count = outerInstance->own; outerInstance->other(); outerInstance->outerInstance->label();", implementation);
         Assert.Contains("total = k;", implementation);
         Assert.Contains("Inner *in = new Inner(this, 3);", implementation);
+
+        // an inner base class gets the outer instance too; inherited fields hide outer ones
+        Assert.Contains("Outer::Derived::Derived(Outer *outerInstance) : Base(outerInstance, 2), outerInstance(outerInstance)", implementation);
+        Assert.Contains("name = outerInstance->count;", implementation);
     }
 
     [Fact]

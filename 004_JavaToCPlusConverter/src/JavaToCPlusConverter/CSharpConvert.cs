@@ -406,8 +406,14 @@ namespace JavaToCPlusConverter
             int depth = 0;
             for (JavaTypeDeclaration inner = type; IsInnerClass(inner) && !member.HasModifier("static"); inner = inner.Outer)
             {
-                hidden.UnionWith(FieldNames(inner).Keys);
-                hiddenMethods.UnionWith(inner.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration).Select(m => m.Name));
+                // the class's own members and those it inherits from classes of the unit
+                JavaTypeDeclaration declaring = inner;
+                for (int level = 0; declaring != null && level < 32; level++)
+                {
+                    hidden.UnionWith(FieldNames(declaring).Keys);
+                    hiddenMethods.UnionWith(declaring.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration).Select(m => m.Name));
+                    JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(declaring.BaseClass), out declaring);
+                }
                 depth++;
                 foreach (ConvertedMethodInfo method in MethodInfos(inner.Outer).Where(m => !m._g180 && !m._g178 && !hiddenMethods.Contains(m.Copyright_LorriVik_g456)))
                 {
@@ -853,6 +859,16 @@ namespace JavaToCPlusConverter
 
                 if (takesOuterInstance)
                 {
+                    // an inner base class of the same outer class is given the outer instance too
+                    JavaTypeDeclaration baseType;
+                    string baseCall = " : " + ConvertTypeName(type.BaseClass) + "(";
+                    if (type.BaseClass.Length > 0 && JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out baseType) && IsInnerClass(baseType)
+                        && baseType.Outer == type.Outer && !initializers.StartsWith(" : " + type.Name + "(", StringComparison.Ordinal))
+                    {
+                        initializers = initializers.StartsWith(baseCall, StringComparison.Ordinal)
+                            ? baseCall + ConverterNames.OuterInstance + (initializers.Length > baseCall.Length + 1 ? ", " : "") + initializers.Substring(baseCall.Length)
+                            : baseCall + ConverterNames.OuterInstance + ")";
+                    }
                     // this(...) passes the outer instance on; otherwise the constructor stores it
                     string delegation = " : " + type.Name + "(";
                     initializers = initializers.StartsWith(delegation, StringComparison.Ordinal)
