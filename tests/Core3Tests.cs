@@ -125,3 +125,33 @@ public class Core3ConvertedMethodInfoTests
         }
     }
 }
+
+// TypeExpressionBase: the type of an element of a typed expression, one level per index.
+public class Core3TypeExpressionTests
+{
+    static string Element(JavaToCPlusConverter.TypeInfo type, string expression)
+    {
+        string typeName, typeArguments, arraySuffix;
+        return type.GetInnerTypeParts(expression, false, out typeName, out typeArguments, out arraySuffix)
+            ? typeName + typeArguments + arraySuffix : null;
+    }
+
+    [Fact]
+    public void EachIndexStripsOneGenericLevel()
+    {
+        var grid = new JavaToCPlusConverter.TypeInfo("Cell", "std::vector", "<std::vector<Cell*>>", "", false, false, true, false, null, false);
+        Assert.Equal("std::vector<Cell*>", Element(grid, "cells[0]"));
+        Assert.Equal("Cell*", Element(grid, "cells[i][j + 1]"));
+        var map = new JavaToCPlusConverter.TypeInfo("HashMap", "std::unordered_map", "<std::wstring, Cell*>", "", false, false, true, false, null, false);
+        Assert.Equal("Cell*", Element(map, "m[key]"));
+    }
+
+    [Fact]
+    public void ArraysGiveTheirElementAndPlainTypesNone()
+    {
+        var array = new JavaToCPlusConverter.TypeInfo("Cell", "Cell*", "", "[]", false, true, false, false, null, false);
+        Assert.Equal("Cell*", Element(array, "row[2]"));
+        var plain = new JavaToCPlusConverter.TypeInfo("Cell", "Cell*", "", "", false, false, false, false, null, false);
+        Assert.Null(Element(plain, "c"));
+    }
+}

@@ -301,6 +301,7 @@ class Circle implements Shape
         Assert.Contains("name = outerInstance->count;", implementation);
     }
 
+    // Members of array elements are reached by the element type ("->" for pointers).
     [Fact]
     public void ArraysCastsAndCollectionCalls()
     {
@@ -309,7 +310,8 @@ class Circle implements Shape
 	private int[] values;
 	private Cell[][] cells;
 	int legacy[], plain;
-	void f(java.util.HashMap<String, Integer> map, double z)
+	java.util.ArrayList<String>[] lists;
+	void f(java.util.HashMap<String, Integer> map, double z, Cell[] row)
 	{
 		int[][] grid = new int[2][3];
 		short[] small = {1, 2};
@@ -317,6 +319,7 @@ class Circle implements Shape
 		int n = values.length;
 		map.put(""a"", i);
 		if (map.containsKey(""a"")) { n = map.get(""a""); }
+		cells[0][1].reset(); row[2].reset(); n = cells[0].length; lists[0].add(""x"");
 	}
 }";
         string[] result = Convert(code, true);
@@ -330,6 +333,7 @@ class Circle implements Shape
         Assert.Contains("std::vector<short> small = {1, 2};", implementation);
         Assert.Contains("int i = static_cast<int>(z);", implementation);
         Assert.Contains("int n = values.size();", implementation);
+        Assert.Contains("cells[0][1]->reset(); row[2]->reset(); n = cells[0].size(); lists[0].push_back(L\"x\");", implementation);
         Assert.Contains("map[L\"a\"] = i;", implementation);
         Assert.Contains("if (map.find(L\"a\") != map.end()) { n = map[L\"a\"]; }", implementation);
     }

@@ -118,6 +118,20 @@ internal static class CodeText
     }
 
     /// <summary>
+    /// How often value occurs in text (occurrences do not overlap).
+    /// </summary>
+    public static int CountOccurrences(string text, string value)
+    {
+        int count = 0;
+        for (int index = text.IndexOf(value, StringComparison.Ordinal); index > -1 && value.Length > 0;
+             index = text.IndexOf(value, index + value.Length, StringComparison.Ordinal))
+        {
+            count++;
+        }
+        return count;
+    }
+
+    /// <summary>
     /// text written count times ("" for a count of 0 or less).
     /// </summary>
     public static string Repeat(int count, string text)

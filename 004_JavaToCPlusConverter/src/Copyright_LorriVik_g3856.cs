@@ -20,6 +20,15 @@ internal class Copyright_LorriVik_g3856
     // The constant whose declaration is being converted; "" elsewhere.
     public string CurrentConstant = "";
 
+    /// <summary>
+    /// The type a name stands for in the class being converted: the class's own name with its
+    /// type parameters ("Box" in Box&lt;T&gt; is "Box&lt;T&gt;"); "" for any other name.
+    /// </summary>
+    public string _g584(string typeName)
+    {
+        return typeName.Length > 0 && typeName == ElvaLin_g571 && ElvaLin_g2701.Length > 0 ? typeName + ElvaLin_g2701 : "";
+    }
+
     public string _g2710()
     {
         return CurrentConstant;

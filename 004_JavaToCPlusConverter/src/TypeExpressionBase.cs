@@ -55,7 +55,7 @@ internal abstract class TypeExpressionBase : _g3158
 							if (argsIndex > -1)
 							{
 								string trailingBrackets = typeText.Substring(argsIndex);
-								rightBracketCount = 1 + _g2758.ElvaLin_g2816(trailingBrackets, "][");
+								rightBracketCount = 1 + CodeText.CountOccurrences(trailingBrackets, "][");
 							}
 						}
 

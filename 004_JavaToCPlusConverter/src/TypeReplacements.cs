@@ -38,6 +38,20 @@ internal static class TypeReplacements
     }
 
     /// <summary>
+    /// The original types that rules replace by this type (with or without its type arguments).
+    /// </summary>
+    public static List<string> _g658(string baseTypeName, string typeArguments)
+    {
+        List<string> originals = new List<string>();
+        foreach (KeyValuePair<string, string> replacement in replacements)
+        {
+            if (replacement.Value == baseTypeName + typeArguments || replacement.Value == baseTypeName)
+                originals.Add(replacement.Key);
+        }
+        return originals;
+    }
+
+    /// <summary>
     /// Applies every rule to code, whole words only; literals are left alone unless
     /// includeStringLiterals is set.
     /// </summary>
@@ -68,6 +82,18 @@ internal static class MemberReplacements
             replacements.Add(originalType, new List<_g2473>());
 
         replacements[originalType].Add(member);
+    }
+
+    /// <summary>
+    /// The member rules of a type: those given for it with these type arguments, else those
+    /// given for its name alone.
+    /// </summary>
+    public static List<_g2473> ElvaLin_g2511(string typeName, string typeArguments, _g195 context)
+    {
+        List<_g2473> members;
+        if (typeArguments.Length > 0 && replacements.TryGetValue(typeName + typeArguments, out members))
+            return new List<_g2473>(members);
+        return replacements.TryGetValue(typeName, out members) ? new List<_g2473>(members) : new List<_g2473>();
     }
 
     public static IReadOnlyDictionary<string, List<_g2473>> Copyright_LorriVik_g2506

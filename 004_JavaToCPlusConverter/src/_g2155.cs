@@ -49,6 +49,29 @@ internal static class _g2155
         return typeName.Length > 0;
     }
 
+    /// <summary>
+    /// The type arguments in one spelling: "&lt;K,V &gt;" becomes "&lt;K, V&gt;".
+    /// </summary>
+    public static string _g2168(string typeArguments)
+    {
+        string[] arguments = SplitTypeArguments(typeArguments);
+        if (arguments.Length == 0)
+            return typeArguments.Trim();
+        for (int i = 0; i < arguments.Length; i++)
+            arguments[i] = arguments[i].Trim();
+        return "<" + string.Join(", ", arguments) + ">";
+    }
+
+    /// <summary>
+    /// The type of the elements of a generic type with these type arguments: the last one
+    /// ("V" for "&lt;K, V&gt;"); "" when there are none.
+    /// </summary>
+    public static string _g2170(string typeArguments)
+    {
+        string[] arguments = SplitTypeArguments(typeArguments);
+        return arguments.Length > 0 ? arguments[arguments.Length - 1].Trim() : "";
+    }
+
     private static string[] SplitTypeArguments(string typeArguments)
     {
         string text = typeArguments.Trim();

@@ -239,6 +239,15 @@ internal class _g3980
             code = code.Insert(index, Keywords.This + "->");
     }
 
+    /// <summary>
+    /// The declared class or interface of that name with that many type parameters.
+    /// </summary>
+    public bool _g2857(string typeName, int typeArgumentCount, out ElvaLin_g3921 type)
+    {
+        type = _g2855(typeName, typeArgumentCount);
+        return type != null;
+    }
+
     // The methods of each class (by type name) as the call conversion knows them.
     public readonly Dictionary<string, List<ConvertedMethodInfo>> MethodInfos = new Dictionary<string, List<ConvertedMethodInfo>>();
 

@@ -38,7 +38,7 @@ internal static class BlockConversion
 
     private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$]*)\s*\)\s*(?=[\w$(""'])");
     private static readonly HashSet<string> primitiveCasts = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
-    private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*)\s*\.\s*([A-Za-z_$][\w$]*)");
+    private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*(?:\s*\[[^\[\].]*\])*)\s*\.\s*([A-Za-z_$][\w$]*)");
 
     private static readonly Dictionary<string, string> staticCalls = new Dictionary<string, string>
     {
@@ -872,7 +872,33 @@ internal static class BlockConversion
             string replacement = null;
             int end = match.Index + match.Length;
             string javaType;
-            if (data.VariableTypes.TryGetValue(variable, out javaType))
+            // an element of an array ("cells[i][j].reset()") has the type of the elements
+            int indexes = variable.IndexOf('[');
+            if (indexes > 0 && data.VariableTypes.TryGetValue(variable.Substring(0, indexes).TrimEnd(), out javaType) && javaType.EndsWith("]", StringComparison.Ordinal))
+            {
+                string elementType;
+                javaType = ElementType(javaType, variable.Substring(indexes), out elementType);
+                int open = JavaCodeParser.SkipWhitespace(text, end);
+                bool isCall = open < text.Length && text[open] == '(';
+                int close = isCall ? JavaCodeParser.FindMatchingBracket(text, open) : -1;
+                isCall = isCall && close > 0;
+                string arguments = isCall ? ConvertMemberAccess(text.Substring(open + 1, close - open - 1).Trim(), data) : "";
+                replacement = javaType.Length == 0 ? null : ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
+                if (replacement != null && isCall)
+                {
+                    end = close + 1;
+                }
+                else if (replacement == null && elementType.Length > 0)
+                {
+                    replacement = target + (elementType.EndsWith("*", StringComparison.Ordinal) ? "->" : ".") + member;
+                }
+            }
+            else if (indexes > 0)
+            {
+                start = match.Index + indexes;
+                continue;
+            }
+            else if (data.VariableTypes.TryGetValue(variable, out javaType))
             {
                 int open = JavaCodeParser.SkipWhitespace(text, end);
                 bool isCall = open < text.Length && text[open] == '(';
@@ -916,6 +942,33 @@ internal static class BlockConversion
             start = match.Index + replacement.Length;
         }
         return text;
+    }
+
+    /// <summary>
+    /// The Java type of an element of an array of javaType reached through indexes ("[i][j]"), ""
+    /// when the indexes go deeper than the array; elementType is its C++ type, as the type
+    /// expression of the converted array type gives it.
+    /// </summary>
+    private static string ElementType(string javaType, string indexes, out string elementType)
+    {
+        string cppName, cppArguments, cppSuffix, elementArguments, elementSuffix;
+        TypeParser.SplitType(CSharpConvert.ConvertDeclarationType(javaType), out cppName, out cppArguments, out cppSuffix);
+        var type = new TypeInfo(CSharpConvert.BaseName(javaType), cppName, cppArguments, cppSuffix, false, cppSuffix.Length > 0, cppArguments.Length > 0, false, null, false);
+        if (!type.GetInnerTypeParts(indexes, false, out elementType, out elementArguments, out elementSuffix))
+        {
+            elementType = "";
+        }
+        elementType += elementArguments + elementSuffix;
+        int depth = Regex.Matches(indexes, @"\[").Count;
+        for (int i = 0; i < depth; i++)
+        {
+            if (!javaType.EndsWith("[]", StringComparison.Ordinal))
+            {
+                return "";
+            }
+            javaType = javaType.Substring(0, javaType.Length - 2).TrimEnd();
+        }
+        return javaType;
     }
 
     private static string ConvertMemberOfVariable(string target, string javaType, string member, bool isCall, string arguments)

@@ -2,9 +2,9 @@ namespace JavaToCPlusConverter
 {
     /// <summary>
     /// The type of a declared name: the Java type, the C++ type it converts to and what kind of
-    /// type that is.
+    /// type that is. As a type expression it gives the type of its elements (GetInnerTypeParts).
     /// </summary>
-    internal class TypeInfo
+    internal class TypeInfo : TypeExpressionBase
     {
         /// <summary>
         /// The Java type name without type arguments and array suffix.
@@ -56,6 +56,14 @@ namespace JavaToCPlusConverter
             IsValueType = isValueType;
             Details = details ?? new TypeDetails();
             IsInterface = isInterface;
+
+            ElvaLin_g3166 = TypeName;
+            _g3168 = TypeArguments;
+            _g192 = CppTypeName;
+            _g3159 = TypeArguments;
+            _g3160 = isArray;
+            _g3164 = isGeneric;
+            ElvaLin_g201 = _g2155._g2164(TypeArguments);
         }
 
         /// <summary>
