@@ -249,12 +249,13 @@ class Circle implements Shape
 			int len = label().length() + twice(n);
 			make();
 			this.other();
+			Outer self = Outer.this;
 		}
 		void other() { }
 		void make() { }
 		class Deeper
 		{
-			void go() { count = own; other(); label(); }
+			void go() { count = own; other(); label(); Outer.this.count = Inner.this.own; }
 		}
 	}
 	static class Nested
@@ -292,7 +293,9 @@ class Circle implements Shape
         Assert.Contains("int len = outerInstance->label().length() + twice(n);", implementation);
         Assert.Contains("make();", implementation);
         Assert.Contains("this->other();", implementation);
-        Assert.Contains("outerInstance->outerInstance->count = outerInstance->own; outerInstance->other(); outerInstance->outerInstance->label();", implementation);
+        Assert.Contains("Outer *self = outerInstance;", implementation);
+        Assert.Contains("outerInstance->outerInstance->count = outerInstance->own; outerInstance->other(); outerInstance->outerInstance->label(); "
+            + "outerInstance->outerInstance->count = outerInstance->own;", implementation);
         Assert.Contains("total = k;", implementation);
         Assert.Contains("Inner *in = new Inner(this, 3);", implementation);
 

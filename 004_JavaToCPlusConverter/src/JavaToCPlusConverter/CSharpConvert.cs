@@ -415,6 +415,9 @@ namespace JavaToCPlusConverter
                     JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(declaring.BaseClass), out declaring);
                 }
                 depth++;
+                // "Outer.this" is the outer instance itself
+                string chain = CodeText.Repeat(depth, ConverterNames.OuterInstance + "->");
+                code = Regex.Replace(code, @"(?<![\w$:])(?:[\w$]+::)*" + Regex.Escape(inner.Outer.Name) + @"\s*::\s*this(?![\w$])", chain.Substring(0, chain.Length - 2));
                 foreach (ConvertedMethodInfo method in MethodInfos(inner.Outer).Where(m => !m._g180 && !m._g178 && !hiddenMethods.Contains(m.Copyright_LorriVik_g456)))
                 {
                     method.ConvertCalls(ref code, "", type.QualifiedName, depth, true, references);
