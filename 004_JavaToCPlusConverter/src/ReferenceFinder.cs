@@ -12,9 +12,10 @@ internal static class ReferenceFinder
     };
 
     /// <summary>
-    /// True when the name at position refers to the variable: it stands as a whole word, is not a
-    /// call, is not reached through another object, and no local declaration of the same name
-    /// hides it. Scope.Local: the position lies within declarationStart and declarationEnd (-1:
+    /// True when the name at position refers to the variable: it stands as a whole word, is a call
+    /// only when isCall is set, is not reached through another object, and is not declared
+    /// anywhere before it in the code (a local of the same name hides it; blocks are not told
+    /// apart). Scope.Local: the position lies within declarationStart and declarationEnd (-1:
     /// to the end). Scope.ClassLevel: context is the class whose code this is, and it must be the
     /// class referenceClassName or one nested in it. qualifier is what the name is already
     /// reached through ("this" or the class of a static member; "" for a bare name); start and

@@ -301,6 +301,7 @@ namespace JavaToCPlusConverter
             // lambda bodies and iterators set aside by an earlier conversion are not this code's
             LambdaFunctions.Reset();
             VariableScope.Current.Variables.Clear();
+            _g3980._g3857.MethodInfos.Clear();
 
             var header = new StringBuilder();
             var implementation = new StringBuilder();
