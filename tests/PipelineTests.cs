@@ -304,6 +304,31 @@ class Circle implements Shape
         Assert.Contains("name = outerInstance->count;", implementation);
     }
 
+    // A class that locks on its instance (synchronized methods, "synchronized (this)") gets a
+    // mutex of its own to lock; locking on the class or on another object does not.
+    [Fact]
+    public void LockingOnTheInstanceLocksAMutexMember()
+    {
+        string source;
+        Samples.GetSource("Locking", out source, false);
+        string[] result = Convert(source, true);
+        string[] header = Lines(result[0]);
+        string[] implementation = Lines(result[1]);
+
+        Assert.Contains("std::mutex lockObject;", header);
+        Assert.Equal(2, implementation.Count(l => l == "std::scoped_lock<std::mutex> lock(lockObject);"));
+        Assert.Contains("std::scoped_lock<std::mutex> lock(myInstanceObject);", implementation);
+        Assert.DoesNotContain("lock(this)", result[1]);
+
+        string other = @"class T
+{
+	private Object guard = new Object();
+	static synchronized void f() { }
+	void g() { synchronized (guard) { } }
+}";
+        Assert.DoesNotContain("lockObject", string.Join("", Convert(other, true)));
+    }
+
     // Members of array elements are reached by the element type ("->" for pointers).
     [Fact]
     public void ArraysCastsAndCollectionCalls()

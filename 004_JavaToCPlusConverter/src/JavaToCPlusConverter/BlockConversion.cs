@@ -162,6 +162,10 @@ internal static class BlockConversion
             if (syncMatch.Success)
             {
                 string lockObject = ConvertExpression(syncMatch.Groups[1].Value.Trim(), data, false);
+                if (lockObject == "this" && CSharpConvert.LocksOnItself(data.CurrentType))
+                {
+                    lockObject = ConverterNames.LockObject;
+                }
                 pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + lockObject + ");";
                 if (lockObject == "this")
                 {

@@ -441,6 +441,26 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// A class whose code locks on its instance: a synchronized method or a
+        /// "synchronized (this)" block (ClassBodyInfo).
+        /// </summary>
+        public static bool LocksOnItself(JavaTypeDeclaration type)
+        {
+            if (type == null || type.Kind != TypeKind.ClassType)
+            {
+                return false;
+            }
+            var body = new ClassBodyInfo(type.Name, type.Outer == null ? "" : type.Outer.Name, type.Kind, GenericArguments(type.TypeParameters), type.HasModifier("static"), type.HasModifier("abstract"));
+            foreach (JavaMember member in type.Members.Where(m => m.Body != null))
+            {
+                // a static synchronized method locks on the class, not on an instance
+                body.CheckTextForSelfReference(string.Join(" ", member.Modifiers), member.HasModifier("static"));
+                body.CheckLinesForSelfReference(member.Body.Split('\n').Select(StringHelper.RemoveSpaces).ToList(), 0);
+            }
+            return body.HasSelfReference;
+        }
+
+        /// <summary>
         /// The methods of a type as the call conversion knows them, made once per conversion while
         /// the type and its outer types are on the class stack.
         /// </summary>
@@ -761,6 +781,13 @@ namespace JavaToCPlusConverter
                         members.Insert(0, constructor);
                     }
                 }
+                // a class that locks on itself locks a mutex of its own instead
+                if (LocksOnItself(type))
+                {
+                    header.Append(access == "private" ? "" : indent + "private:\r\n");
+                    access = "private";
+                    header.Append(indent + "\tstd::mutex " + ConverterNames.LockObject + ";\r\n\r\n");
+                }
                 foreach (JavaMember member in members)
                 {
                     string memberAccess = AccessOf(member, type);
@@ -883,6 +910,11 @@ namespace JavaToCPlusConverter
                 string converted, unused;
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
                 converted = QualifyOuterInstanceMembers(converted, member, type);
+                if (member.HasModifier("synchronized") && !member.HasModifier("static") && LocksOnItself(type))
+                {
+                    converted = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + ConverterNames.LockObject + ");"
+                        + (converted.Length > 0 ? "\r\n" + converted : "");
+                }
 
                 bool inline = !separateFiles || inTemplate || template.Length > 0 || type.Kind == TypeKind.InterfaceType;
                 StringBuilder definition = inline ? header : implementation;
