@@ -250,6 +250,8 @@ class Circle implements Shape
 			make();
 			this.other();
 			Outer self = Outer.this;
+			Inner copy = new Inner(own);
+			Deeper deeper = new Deeper();
 		}
 		void other() { }
 		void make() { }
@@ -294,6 +296,8 @@ class Circle implements Shape
         Assert.Contains("make();", implementation);
         Assert.Contains("this->other();", implementation);
         Assert.Contains("Outer *self = outerInstance;", implementation);
+        Assert.Contains("Inner *copy = new Inner(outerInstance, own);", implementation);
+        Assert.Contains("Deeper *deeper = new Deeper(this);", implementation);
         Assert.Contains("outerInstance->outerInstance->count = outerInstance->own; outerInstance->other(); outerInstance->outerInstance->label(); "
             + "outerInstance->outerInstance->count = outerInstance->own;", implementation);
         Assert.Contains("total = k;", implementation);

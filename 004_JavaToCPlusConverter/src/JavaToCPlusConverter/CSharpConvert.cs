@@ -391,14 +391,18 @@ namespace JavaToCPlusConverter
         /// </summary>
         private static string QualifyOuterInstanceMembers(string code, JavaMember member, JavaTypeDeclaration type)
         {
-            // an inner class is created with the instance it belongs to
-            foreach (JavaTypeDeclaration inner in type.NestedTypes.Where(IsInnerClass))
+            // an inner class is created with the instance it belongs to: this, or the outer
+            // instance reached from here when it belongs to an outer class
+            int levels = 0;
+            for (JavaTypeDeclaration scope = type; scope != null && !member.HasModifier("static"); scope = IsInnerClass(scope) ? scope.Outer : null)
             {
-                if (!member.HasModifier("static"))
+                string instance = levels == 0 ? Keywords.This : CodeText.Repeat(levels, ConverterNames.OuterInstance + "->").TrimEnd('>').TrimEnd('-');
+                foreach (JavaTypeDeclaration inner in scope.NestedTypes.Where(IsInnerClass))
                 {
                     code = Regex.Replace(code, @"(?<![\w$])(new\s+(?:[\w$]+::)*" + Regex.Escape(inner.Name) + @"\s*\()(\s*\))?",
-                        m => m.Groups[1].Value + Keywords.This + (m.Groups[2].Success ? m.Groups[2].Value : ", "));
+                        m => m.Groups[1].Value + instance + (m.Groups[2].Success ? m.Groups[2].Value : ", "));
                 }
+                levels++;
             }
 
             var hidden = new HashSet<string>(member.Parameters.Select(p => p.Name));
