@@ -19,7 +19,7 @@ public class FolderTests : IDisposable
         target = Path.Combine(root, "cpp");
         Directory.CreateDirectory(Path.Combine(source, "shapes"));
         File.WriteAllText(Path.Combine(source, "Counter.java"), "public class Counter {\n    private int count;\n    public int next() {\n        return ++count;\n    }\n}\n");
-        File.WriteAllText(Path.Combine(source, "Reader.java"), "public class Reader {\n    public void read() {\n        try {\n            open();\n        } catch (IllegalStateException | IllegalArgumentException e) {\n            close();\n        }\n        synchronized (this) {\n            close();\n        }\n    }\n    private void open() {}\n    private void close() {}\n}\n");
+        File.WriteAllText(Path.Combine(source, "Reader.java"), "public class Reader {\n    public void read() {\n        try {\n            open();\n        } catch (IllegalStateException | IllegalArgumentException e) {\n            close();\n        }\n        try (java.io.StringReader text = new java.io.StringReader(\"x\")) {\n            close();\n        }\n    }\n    private void open() {}\n    private void close() {}\n}\n");
         File.WriteAllText(Path.Combine(source, "shapes", "Square.java"), "public class Square {\n    public static String name() {\n        return \"square\";\n    }\n}\n");
         TorbeLio.ClearHistory();
         // The converter runs on the test's thread: xunit may run a test on another thread than the
@@ -297,7 +297,7 @@ public class FolderTests : IDisposable
                 Assert.Equal(2, lines.Length);
                 Assert.All(lines, l => Assert.StartsWith("Reader.cpp (", l));
                 Assert.Contains(lines, l => l.Contains("//TODO: C++ has no multi-catch"));
-                Assert.Contains(lines, l => l.Contains("//TODO: A C++ object cannot be locked"));
+                Assert.Contains(lines, l => l.Contains("//TODO: C++ has no try-with-resources"));
             });
 
             string opened = Messages(() => ClickLink(form, "ViewTargetFolder_LinkClicked"));
