@@ -94,6 +94,9 @@ class Circle implements Shape
     static string[] Convert(string code, bool separateFiles, bool includeComments = true)
     {
         string header, implementation;
+        // On the test's own thread: the worker's completion is delivered through the message queue
+        // of the thread that started it, which an xunit thread need not pump.
+        App.Debugging = true;
         ConvertJavaCodeToCSharp.ConvertCode(code, includeComments, "", "", separateFiles, out header, out implementation);
         return new[] { header, implementation };
     }

@@ -17,6 +17,7 @@ public class StartTests
         UI.CommandLineMode = false;
         FileUtility.TranslationNoticeShown = true;
         App.ResetOutput();
+        App.Debugging = true;
         typeof(frmMain).GetField("commandLineArgs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new string[0]);
         frmMain form = new frmMain();
         form.Show();
