@@ -57,7 +57,7 @@ internal class ParameterInfo : _g557
     }
 }
 
-internal class ClassStack : _g560
+internal partial class ClassStack : _g560
 {
     private ClassStack()
     {
@@ -325,7 +325,7 @@ internal class MethodRegistryEntry
     }
 }
 
-internal class ConvertedMethodInfo : _g595
+internal partial class ConvertedMethodInfo : _g595
 {
     public JavaToCPlusConverter.TypeInfo ReturnType {
         get;

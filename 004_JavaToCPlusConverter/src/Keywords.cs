@@ -23,6 +23,10 @@ internal static class Keywords
     public const string Throw = "throw";
     public const string Try = "try";
 
+    // C++ words a declaration carries once it is converted.
+    public const string Operator = "operator";
+    public const string Virtual = "virtual";
+
     // The one modifier Java allows on a local variable declaration.
     public const string LocalVariableModifier = Final;
 }

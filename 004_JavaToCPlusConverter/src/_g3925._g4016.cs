@@ -6,7 +6,7 @@ using System.Linq;
 /// The VariableNode class stores information about a declared variable, such as its type and the class
 /// that qualifies it, and qualifies references to the variable found in converted code.
 /// </summary>
-internal class VariableNode : CSharpNode
+internal partial class VariableNode : CSharpNode
 {
     public JavaToCPlusConverter.TypeInfo VariableType { get; private set; }
 

@@ -35,26 +35,26 @@ namespace JavaToCSharpConverter
             if (classMembers != null)
                 classMembers.RegisterField(fieldName, false, CodeOrigin.UserCode);
 
-            VariableData data = new VariableData(fieldName, false, typeName, typeName, NameConflict.None, 0,
+            VariableNode data = new VariableNode(fieldName, false, typeName, typeName, NameConflict.None, 0,
                 true, true, false, "", "", false, typeName, false,
                 false, false, fieldNameCS, true, false, true, false);
 
-            List<VariableData> fieldList;
-            // The same VariableData object goes into both the per-type and the per-name lists, so
+            List<VariableNode> fieldList;
+            // The same VariableNode object goes into both the per-type and the per-name lists, so
             // a later change through one list shows in the other.
             if (Fields.TryGetValue(typeName, out fieldList))
                 fieldList.Add(data);
             else
-                Fields.Add(typeName, new List<VariableData>{data});
+                Fields.Add(typeName, new List<VariableNode>{data});
 
-            List<VariableData> sameNameList;
+            List<VariableNode> sameNameList;
             if (FieldsByName.TryGetValue(fieldName, out sameNameList))
                 sameNameList.Add(data);
             else
-                FieldsByName.Add(fieldName, new List<VariableData>{data});
+                FieldsByName.Add(fieldName, new List<VariableNode>{data});
         }
 
-        public VariableData AddLocalVariable(string name, string typeName, int braceCount, bool isConstant, string modifiers, string typeArguments,
+        public VariableNode AddLocalVariable(string name, string typeName, int braceCount, bool isConstant, string modifiers, string typeArguments,
                                              bool isArray, string initializer, bool isParameter, bool isLoopVariable, bool isCatchVariable,
                                              bool isPatternVariable, bool isHeapAllocated)
         {
@@ -79,7 +79,7 @@ namespace JavaToCSharpConverter
             if (conflict != NameConflict.None)
                 ReportNameConflict(name, conflict);
 
-            VariableData variable = new VariableData(name, false, "", typeName, conflict, braceCount,
+            VariableNode variable = new VariableNode(name, false, "", typeName, conflict, braceCount,
                 isConstant, false, false, modifiers, typeArguments, isArray, initializer,
                 isParameter, isLoopVariable, isCatchVariable, uniqueName, false, isPatternVariable, false, isHeapAllocated);
 
@@ -90,7 +90,7 @@ namespace JavaToCSharpConverter
             return variable;
         }
 
-        public VariableData AddField(string name, bool isStatic, string enclosingTypeName, string typeName, bool isConstant, bool isReadOnly,
+        public VariableNode AddField(string name, bool isStatic, string enclosingTypeName, string typeName, bool isConstant, bool isReadOnly,
                                      bool isVolatile, string modifiers, string typeArguments, bool isArray, string initializer)
         {
             if (name.Length == 0)
@@ -114,7 +114,7 @@ namespace JavaToCSharpConverter
             else
                 enclosingTypeIdentifier = enclosingTypeName;
 
-            string classKey = ClassScope.Instance.ClassKey;
+            string classKey = ClassStack.Instance._g2719;
 
             // Leading '@' is ignored in the comparison, so a field "@Foo" still clashes with an
             // enclosing type "Foo".
@@ -122,13 +122,13 @@ namespace JavaToCSharpConverter
                 conflict = NameConflict.MemberSameNameAsEnclosingType;
             else if (Methods.Count > 0 && Methods.ContainsKey(classKey))
             {
-                List<MethodData> classMethods = Methods[classKey];
+                List<ConvertedMethodInfo> classMethods = Methods[classKey];
                 for (int i = 0; i < classMethods.Count; i++)
                 {
-                    MethodData method = classMethods[i];
+                    ConvertedMethodInfo method = classMethods[i];
                     // Constructors are skipped because they always share the type's name, which is
                     // not a field clash.
-                    if (method.IsConstructor)
+                    if (method._g178)
                         continue;
 
                     // A method that has already been renamed is compared by its new name, because
@@ -141,7 +141,7 @@ namespace JavaToCSharpConverter
                             break;
                         }
                     }
-                    else if (effectiveName.TrimStart('@') == method.Name.TrimStart('@'))
+                    else if (effectiveName.TrimStart('@') == method.Copyright_LorriVik_g456.TrimStart('@'))
                     {
                         conflict = NameConflict.FieldSameNameAsClassMethod;
                         break;
@@ -151,25 +151,25 @@ namespace JavaToCSharpConverter
 
             string uniqueName = Options.Naming.GetFieldName(name, cppName, isStatic, conflict != NameConflict.None);
 
-            VariableData field = new VariableData(name, isStatic, enclosingTypeName, typeName, conflict, 0,
+            VariableNode field = new VariableNode(name, isStatic, enclosingTypeName, typeName, conflict, 0,
                 isConstant, isReadOnly, isVolatile, modifiers, typeArguments, isArray, initializer,
                 false, false, false, uniqueName, false, false, true, false);
 
             // Fields are filed under the current class key, not under the enclosing type name that
             // was passed in.
             if (!Fields.ContainsKey(classKey))
-                Fields.Add(classKey, new List<VariableData>());
+                Fields.Add(classKey, new List<VariableNode>());
             Fields[classKey].Add(field);
 
             // Static fields are kept out of the by-name index, so qualified-reference renaming
             // only visits instance fields.
             if (!isStatic)
             {
-                List<VariableData> sameNameList;
+                List<VariableNode> sameNameList;
                 if (FieldsByName.TryGetValue(name, out sameNameList))
                     sameNameList.Add(field);
                 else
-                    FieldsByName.Add(name, new List<VariableData>{field});
+                    FieldsByName.Add(name, new List<VariableNode>{field});
             }
 
             return field;
@@ -178,7 +178,7 @@ namespace JavaToCSharpConverter
         public void AddMethod(string declaration, string typeName, bool isStatic, bool isInterface, bool isOverride)
         {
             // Declarations ending in ']' are not registered as methods.
-            if (TextHelper.EndsWithChar(declaration, ']'))
+            if (StringHelper.EndsWithChar(declaration, ']'))
                 return;
 
             bool hasStaticKeyword = CodeText.IndexOfWord(declaration, Keywords.Static, 0, true) > -1;
@@ -196,18 +196,18 @@ namespace JavaToCSharpConverter
                 else
                 {
                     string accessModifier = Declaration.GetAccessModifier(declaration);
-                    if (CodeText.MatchesAt(declaration, 0, accessModifier + " " + methodName + "(", true, true, true) ||
-                        CodeText.MatchesAt(declaration, 0, Keywords.Static + " " + methodName + "(", true, true, true))
+                    if (CodeText.StartsWithAt(declaration, 0, accessModifier + " " + methodName + "(", true, true, true) ||
+                        CodeText.StartsWithAt(declaration, 0, Keywords.Static + " " + methodName + "(", true, true, true))
                         isConstructor = true;
                 }
             }
 
             bool isOrdinaryMethod = !isConstructor && !isOperator;
-            string classKey = ClassScope.Instance.ClassKey;
+            string classKey = ClassStack.Instance._g2719;
 
             int parameterCount;
             int minimumParameterCount;
-            List<ParameterData> parameters;
+            List<ParameterInfo> parameters;
             bool hasParameterArray;
             GetParameterInfo(declaration, out parameterCount, out minimumParameterCount, out parameters, out hasParameterArray);
 
@@ -248,10 +248,10 @@ namespace JavaToCSharpConverter
                     conflict = NameConflict.MemberSameNameAsEnclosingType;
                 else if (Fields.ContainsKey(classKey))
                 {
-                    List<VariableData> classFields = Fields[classKey];
+                    List<VariableNode> classFields = Fields[classKey];
                     for (int i = 0; i < classFields.Count; i++)
                     {
-                        VariableData field = classFields[i];
+                        VariableNode field = classFields[i];
                         IdentifierKind kind = field.IsPrivate ? IdentifierKind.PrivateField : IdentifierKind.NonPrivateField;
 
                         if (field.NewName.Length > 0)
@@ -292,9 +292,9 @@ namespace JavaToCSharpConverter
                 // Trailing array brackets are cut off first so that generic arguments can then be
                 // found at the end of the remaining type. For "List<String>[]" this gives the type
                 // "List", the arguments "<String>" and the brackets "[]".
-                if (TextHelper.EndsWithChar(fullReturnType, ']'))
+                if (StringHelper.EndsWithChar(fullReturnType, ']'))
                 {
-                    int openBracket = Brackets.FindOpeningSquareBracket(fullReturnType, fullReturnType.Length - 1);
+                    int openBracket = BracketHelper.FindArrayStart(fullReturnType, fullReturnType.Length - 1);
                     if (openBracket > -1)
                     {
                         returnArrayBrackets = fullReturnType.Substring(openBracket);
@@ -306,7 +306,7 @@ namespace JavaToCSharpConverter
                 else
                     returnType = fullReturnType;
 
-                if (TextHelper.EndsWithChar(returnType, '>'))
+                if (StringHelper.EndsWithChar(returnType, '>'))
                 {
                     int openAngle = BracketHelper.FindOpeningAngleBracket(returnType, returnType.Length - 1);
                     if (openAngle > -1)
@@ -319,7 +319,7 @@ namespace JavaToCSharpConverter
                 convertedReturnType = JavaToCPlusConverter.JavaTypeConversion.ConvertType(returnType);
             }
 
-            MethodData method = new MethodData(methodName, typeName, isStatic, convertedReturnType, returnTypeArguments, returnArrayBrackets,
+            ConvertedMethodInfo method = new ConvertedMethodInfo(methodName, typeName, isStatic, convertedReturnType, returnTypeArguments, returnArrayBrackets,
                 isOrdinaryMethod, isConstructor, hasStaticKeyword, conflict, parameterCount, minimumParameterCount, parameters,
                 hasParameterArray, returnType, uniqueName, needsRename, isNonVirtual, isAbstract);
 
@@ -329,22 +329,22 @@ namespace JavaToCSharpConverter
             MethodOverloads.Register(method, Methods);
 
             if (!Methods.ContainsKey(classKey))
-                Methods.Add(classKey, new List<MethodData>());
+                Methods.Add(classKey, new List<ConvertedMethodInfo>());
             Methods[classKey].Add(method);
 
             // Static methods are kept out of the by-name index, so qualified-call renaming never
             // looks at them.
             if (!isStatic)
             {
-                List<MethodData> sameNameList;
-                if (MethodsByName.TryGetValue(method.Name, out sameNameList))
+                List<ConvertedMethodInfo> sameNameList;
+                if (MethodsByName.TryGetValue(method.Copyright_LorriVik_g456, out sameNameList))
                     sameNameList.Add(method);
                 else
-                    MethodsByName.Add(method.Name, new List<MethodData>{method});
+                    MethodsByName.Add(method.Copyright_LorriVik_g456, new List<ConvertedMethodInfo>{method});
             }
         }
 
-        public void GetParameterInfo(string declaration, out int parameterCount, out int minimumParameterCount, out List<ParameterData> parameters, out bool hasParameterArray)
+        public void GetParameterInfo(string declaration, out int parameterCount, out int minimumParameterCount, out List<ParameterInfo> parameters, out bool hasParameterArray)
         {
             parameterCount = 0;
             minimumParameterCount = 0;
@@ -362,21 +362,21 @@ namespace JavaToCSharpConverter
             string[] parameterParts = CodeText.SplitOutsideBrackets(parameterText, ',', false);
             parameterCount = parameterParts.Length;
             minimumParameterCount = parameterCount;
-            parameters = new List<ParameterData>();
+            parameters = new List<ParameterInfo>();
 
             for (int i = 0; i < parameterParts.Length; i++)
             {
                 string parameter = parameterParts[i].Trim();
                 string parameterName;
-                string parameterTypeName;
-                string baseTypeName;
-                string defaultValue;
+                string convertedType;
+                string arraySuffix;
                 string typeArguments;
-                string modifier;
+                string convertedTypeArguments;
+                string typeName;
                 bool isParameterArray;
                 bool isFinal;
-                JavaToCPlusConverter.DeclarationParser.ParseParameter(ref parameter, out parameterName, out parameterTypeName, out baseTypeName,
-                    out defaultValue, out typeArguments, out modifier, out isParameterArray, out isFinal);
+                JavaToCPlusConverter.DeclarationParser.ParseParameter(ref parameter, out parameterName, out convertedType, out arraySuffix,
+                    out typeArguments, out convertedTypeArguments, out typeName, out isParameterArray, out isFinal);
 
                 if (isParameterArray)
                 {
@@ -387,8 +387,8 @@ namespace JavaToCSharpConverter
                     minimumParameterCount = i;
                 }
 
-                CodeType parameterType = new CodeType(parameterTypeName, typeArguments);
-                parameters.Add(new ParameterData(parameterName, parameterTypeName, baseTypeName, typeArguments, parameterType, isParameterArray));
+                TypeDetails parameterType = new TypeDetails(typeName, typeArguments);
+                parameters.Add(new ParameterInfo(parameterName, convertedType, convertedTypeArguments, isParameterArray ? "..." : arraySuffix, parameterType, isFinal));
             }
         }
 
@@ -399,8 +399,8 @@ namespace JavaToCSharpConverter
             // declaration.
             for (int i = LocalVariables.Count - 1; i >= 0; i--)
             {
-                VariableData variable = LocalVariables[i];
-                if (variable.Destructor == null)
+                VariableNode variable = LocalVariables[i];
+                if (variable.UsageTracker == null)
                     continue;
 
                 // On a method exit every local with a destructor is cleaned up whatever its depth,
@@ -408,11 +408,11 @@ namespace JavaToCSharpConverter
                 // locals at this depth or deeper are cleaned up, and outer locals have their
                 // destructor state reset.
                 if (isMethodExit)
-                    variable.Destructor.AppendDestruction(output, variable.Name, variable.Type.IsArray, ref cleanupWritten, isMethodExit, returnedVariable, false, braceCount);
-                else if (variable.BraceCount >= braceCount)
-                    variable.Destructor.AppendDestruction(output, variable.Name, variable.Type.IsArray, ref cleanupWritten, false, "", isJump, braceCount);
+                    variable.UsageTracker.AppendDestruction(output, variable.Name, variable.VariableType.IsArray, ref cleanupWritten, isMethodExit, returnedVariable, false, braceCount);
+                else if (variable.NestingDepth >= braceCount)
+                    variable.UsageTracker.AppendDestruction(output, variable.Name, variable.VariableType.IsArray, ref cleanupWritten, false, "", isJump, braceCount);
                 else
-                    variable.Destructor.Reset();
+                    variable.UsageTracker.Reset();
             }
         }
 
@@ -534,21 +534,21 @@ namespace JavaToCSharpConverter
             {
                 string parameter = parameterParts[i].Trim();
                 string parameterName;
-                string parameterTypeName;
-                string baseTypeName;
-                string defaultValue;
+                string convertedType;
+                string arraySuffix;
                 string typeArguments;
-                string modifier;
+                string convertedTypeArguments;
+                string typeName;
                 bool isParameterArray;
                 bool isFinal;
-                JavaToCPlusConverter.DeclarationParser.ParseParameter(ref parameter, out parameterName, out parameterTypeName, out baseTypeName,
-                    out defaultValue, out typeArguments, out modifier, out isParameterArray, out isFinal);
+                JavaToCPlusConverter.DeclarationParser.ParseParameter(ref parameter, out parameterName, out convertedType, out arraySuffix,
+                    out typeArguments, out convertedTypeArguments, out typeName, out isParameterArray, out isFinal);
 
-                // Each parameter adds its modifier and base type name, plus a backtick when it has
+                // Each parameter adds its type name and array suffix, plus a backtick when it has
                 // type arguments, so "List<String> a, int b" yields "List`int" with the generic
                 // arguments themselves left out. HasMethodInHierarchy must build its signature the
                 // same way or lookups will miss.
-                string parameterSignature = modifier + baseTypeName;
+                string parameterSignature = typeName + arraySuffix;
                 if (typeArguments.Length > 0)
                     parameterSignature += "`";
                 signature += parameterSignature;
@@ -629,12 +629,12 @@ namespace JavaToCSharpConverter
                 if (Fields.Count == 0)
                     return null;
 
-                string classKey = ClassScope.Instance.ClassKey;
+                string classKey = ClassStack.Instance._g2719;
                 if (!Fields.ContainsKey(classKey))
                     return null;
 
                 List<string> statements = new List<string>();
-                foreach (VariableData field in Fields[classKey])
+                foreach (VariableNode field in Fields[classKey])
                 {
                     // Static fields, the pseudo-fields "this" and "base", and fields that have
                     // aliases get no delete statement.
@@ -642,14 +642,14 @@ namespace JavaToCSharpConverter
                         continue;
 
                     string fieldName = field.NewName.Length > 0 ? field.NewName : field.Name;
-                    if (field.Type.IsArray)
+                    if (field.VariableType.IsArray)
                     {
                         // When arrays are mapped to vectors, array fields get no delete statement
                         // because the vector owns its storage.
                         if (!Options.CppOptions.ConvertArraysToVectors)
                             statements.Add("delete[] " + fieldName + ";");
                     }
-                    else if (HeapTypes.GetPointerType(field.Type.TypeName, false).Length > 0)
+                    else if (field.VariableType.IsPointer)
                     {
                         statements.Add("delete " + fieldName + ";");
                     }
@@ -658,41 +658,41 @@ namespace JavaToCSharpConverter
             }
         }
 
-        public void RenameMethodCalls(ref string sourceCode, string fileName, bool noTextErase, List<UsingData> nameSpacesInFile)
+        public void RenameMethodCalls(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
         {
             if (Methods.Count == 0)
                 return;
 
-            List<MethodData> classMethods;
-            if (Methods.TryGetValue(ClassScope.Instance.ClassKey, out classMethods))
+            List<ConvertedMethodInfo> classMethods;
+            if (Methods.TryGetValue(ClassStack.Instance._g2719, out classMethods))
             {
-                foreach (MethodData method in classMethods)
+                foreach (ConvertedMethodInfo method in classMethods)
                 {
-                    if (!method.IsConstructor)
+                    if (!method._g178)
                         method.RenameMethodCalls(ref sourceCode, fileName, noTextErase, nameSpacesInFile);
                 }
             }
         }
 
-        public void RenameOuterClassMethodCalls(ref string sourceCode, string fileName, bool noTextErase, List<UsingData> nameSpacesInFile)
+        public void RenameOuterClassMethodCalls(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
         {
             if (Methods.Count == 0)
                 return;
 
             // A class name without a dot has no outer class, so there is nothing to rename.
-            if (ClassScope.Instance.ClassName.IndexOf('.') == -1)
+            if (ClassStack.Instance._g2719.IndexOf("::") == -1)
                 return;
 
             int level = 0;
-            foreach (string outerClassKey in ClassScope.Instance.OuterClassKeys)
+            foreach (string outerClassKey in ClassStack.Instance.OuterClassKeys)
             {
                 // The level counts outward from the current class, starting at 1 for the nearest
                 // outer class. It is passed on to say how far out the member lives.
                 level++;
-                List<MethodData> outerMethods;
+                List<ConvertedMethodInfo> outerMethods;
                 if (Methods.TryGetValue(outerClassKey, out outerMethods))
                 {
-                    foreach (MethodData method in outerMethods)
+                    foreach (ConvertedMethodInfo method in outerMethods)
                     {
                         method.RenameOuterClassMethodCalls(ref sourceCode, fileName, outerClassKey, level, noTextErase, nameSpacesInFile);
                     }
@@ -700,23 +700,23 @@ namespace JavaToCSharpConverter
             }
         }
 
-        public void RenameConstructorCalls(ref string sourceCode, string fileName, bool noTextErase, List<UsingData> nameSpacesInFile)
+        public void RenameConstructorCalls(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
         {
-            string baseClassName = ClassScope.Instance.BaseClassName;
+            string baseClassName = ClassStack.Instance.BaseClassName;
 
-            List<MethodData> classMethods;
-            if (Methods.Count > 0 && Methods.TryGetValue(ClassScope.Instance.ClassKey, out classMethods))
+            List<ConvertedMethodInfo> classMethods;
+            if (Methods.Count > 0 && Methods.TryGetValue(ClassStack.Instance._g2719, out classMethods))
             {
-                foreach (MethodData method in classMethods)
+                foreach (ConvertedMethodInfo method in classMethods)
                 {
                     // At most one constructor call is renamed per call, namely the first
                     // constructor that reports a match.
-                    if (method.IsConstructor && method.RenameConstructorCall(ref sourceCode, fileName, noTextErase, nameSpacesInFile))
+                    if (method._g178 && method.RenameConstructorCall(ref sourceCode, fileName, noTextErase, nameSpacesInFile))
                         break;
                 }
             }
 
-            List<MethodData> baseConstructors;
+            List<ConvertedMethodInfo> baseConstructors;
             if (MethodsByName.Count > 0 && baseClassName.Length > 0 && MethodsByName.TryGetValue(baseClassName, out baseConstructors))
             {
                 // Only the first "base(" in the text is passed on. The first base constructor that
@@ -724,9 +724,9 @@ namespace JavaToCSharpConverter
                 int baseCallIndex = CodeText.IndexOfWord(sourceCode, "base(", 0, true);
                 if (baseCallIndex > -1)
                 {
-                    foreach (MethodData constructor in baseConstructors)
+                    foreach (ConvertedMethodInfo constructor in baseConstructors)
                     {
-                        if (constructor.RenameBaseConstructorCall(ref sourceCode, fileName, ClassScope.Instance.BaseClassKey, noTextErase, baseCallIndex, nameSpacesInFile))
+                        if (constructor.RenameBaseConstructorCall(ref sourceCode, fileName, ClassStack.Instance.BaseClassKey, noTextErase, baseCallIndex, nameSpacesInFile))
                             break;
                     }
                 }
@@ -737,7 +737,7 @@ namespace JavaToCSharpConverter
             // visited once even when a rename changes the text.
             while ((newIndex = CodeText.IndexOfWord(sourceCode, Keywords.New, newIndex + 1, true)) > -1)
             {
-                if (App.CancelRequested)
+                if (App.IsCancelled)
                     return;
 
                 int typeStart = newIndex + Keywords.New.Length;
@@ -747,13 +747,13 @@ namespace JavaToCSharpConverter
 
                 string typeKey = TypeKeys.GetKey(createdType);
 
-                List<MethodData> constructors;
+                List<ConvertedMethodInfo> constructors;
                 // Constructors of the created type are tried first. Methods whose name equals the
                 // type key are used only when no constructor renamed the creation.
                 if (Methods.TryGetValue(typeKey, out constructors))
                 {
                     bool renamed = false;
-                    foreach (MethodData constructor in constructors)
+                    foreach (ConvertedMethodInfo constructor in constructors)
                     {
                         if (constructor.RenameCreation(ref sourceCode, fileName, typeKey, typeStart, noTextErase, nameSpacesInFile))
                         {
@@ -765,10 +765,10 @@ namespace JavaToCSharpConverter
                         continue;
                 }
 
-                List<MethodData> sameNameMethods;
+                List<ConvertedMethodInfo> sameNameMethods;
                 if (MethodsByName.TryGetValue(typeKey, out sameNameMethods))
                 {
-                    foreach (MethodData method in sameNameMethods)
+                    foreach (ConvertedMethodInfo method in sameNameMethods)
                     {
                         if (method.RenameCreation(ref sourceCode, fileName, typeKey, typeStart, noTextErase, nameSpacesInFile))
                             break;
@@ -777,15 +777,15 @@ namespace JavaToCSharpConverter
             }
         }
 
-        public void RenameQualifiedMethodCalls(ref string sourceCode, string fileName, bool noTextErase, List<UsingData> nameSpacesInFile)
+        public void RenameQualifiedMethodCalls(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
         {
             if (MethodsByName.Count == 0)
                 return;
 
             int dotIndex = -1;
-            while ((dotIndex = CodeText.IndexOfChar(sourceCode, '.', dotIndex + 1)) > -1)
+            while ((dotIndex = CodeText.IndexOfOutsideStrings(sourceCode, '.', dotIndex + 1)) > -1)
             {
-                if (App.CancelRequested)
+                if (App.IsCancelled)
                     return;
 
                 int nameStart = dotIndex + 1;
@@ -794,15 +794,15 @@ namespace JavaToCSharpConverter
                     continue;
                 // Calls made through "this." or "base." are left to the class-level and
                 // constructor renames, so they are skipped here.
-                if (CodeText.WordEndsAt(sourceCode, dotIndex - 1, Keywords.This, false, false, true) ||
-                    CodeText.WordEndsAt(sourceCode, dotIndex - 1, "base", false, false, true))
+                if (CodeText.EndsWithAt(sourceCode, dotIndex - 1, Keywords.This, false, false, true) ||
+                    CodeText.EndsWithAt(sourceCode, dotIndex - 1, "base", false, false, true))
                     continue;
 
-                List<MethodData> methods;
+                List<ConvertedMethodInfo> methods;
                 if (!MethodsByName.TryGetValue(memberName, out methods))
                     continue;
 
-                foreach (MethodData method in methods)
+                foreach (ConvertedMethodInfo method in methods)
                 {
                     if (method.RenameQualifiedCall(ref sourceCode, fileName, ref nameStart, noTextErase, nameSpacesInFile))
                     {
@@ -815,15 +815,15 @@ namespace JavaToCSharpConverter
             }
         }
 
-        public void RenameFieldReferences(ref string sourceCode, string fileName, bool noTextErase, List<UsingData> nameSpacesInFile)
+        public void RenameFieldReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
         {
             if (Fields.Count == 0)
                 return;
 
-            List<VariableData> classFields;
-            if (Fields.TryGetValue(ClassScope.Instance.ClassKey, out classFields))
+            List<VariableNode> classFields;
+            if (Fields.TryGetValue(ClassStack.Instance._g2719, out classFields))
             {
-                foreach (VariableData field in classFields)
+                foreach (VariableNode field in classFields)
                 {
                     field.RenameFieldReferences(ref sourceCode, fileName, noTextErase, nameSpacesInFile);
                 }
@@ -835,11 +835,11 @@ namespace JavaToCSharpConverter
             if (Fields.Count == 0)
                 return;
 
-            List<VariableData> classFields;
-            if (!Fields.TryGetValue(ClassScope.Instance.ClassKey, out classFields))
+            List<VariableNode> classFields;
+            if (!Fields.TryGetValue(ClassStack.Instance._g2719, out classFields))
                 return;
 
-            foreach (VariableData field in classFields)
+            foreach (VariableNode field in classFields)
             {
                 // Only a field literally named "this" is handled here. The method returns after
                 // the first one.
@@ -851,30 +851,30 @@ namespace JavaToCSharpConverter
                 // same index, so text the rename changed is kept.
                 sourceCode = sourceCode.Insert(index, "this.");
                 field.RenameFieldReferences(ref sourceCode, fileName, noTextErase, null);
-                if (index < sourceCode.Length && CodeText.MatchesAt(sourceCode, index, "this.", false, true, true))
+                if (index < sourceCode.Length && CodeText.StartsWithAt(sourceCode, index, "this.", false, true, true))
                     sourceCode = sourceCode.Remove(index, "this.".Length);
                 return;
             }
         }
 
-        public void RenameOuterClassFieldReferences(ref string sourceCode, string fileName, bool noTextErase, List<UsingData> nameSpacesInFile)
+        public void RenameOuterClassFieldReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
         {
             if (Fields.Count == 0)
                 return;
 
-            if (ClassScope.Instance.ClassName.IndexOf('.') == -1)
+            if (ClassStack.Instance._g2719.IndexOf("::") == -1)
                 return;
 
             int level = 0;
-            foreach (string outerClassKey in ClassScope.Instance.OuterClassKeys)
+            foreach (string outerClassKey in ClassStack.Instance.OuterClassKeys)
             {
                 // The level counts outward from the current class, starting at 1 for the nearest
                 // outer class.
                 level++;
-                List<VariableData> outerFields;
+                List<VariableNode> outerFields;
                 if (Fields.TryGetValue(outerClassKey, out outerFields))
                 {
-                    foreach (VariableData field in outerFields)
+                    foreach (VariableNode field in outerFields)
                     {
                         field.RenameOuterClassFieldReferences(ref sourceCode, fileName, outerClassKey, level, noTextErase, nameSpacesInFile);
                     }
@@ -882,9 +882,9 @@ namespace JavaToCSharpConverter
             }
         }
 
-        public void RenameLocalVariableReferences(ref string sourceCode, string fileName, bool noTextErase, List<UsingData> nameSpacesInFile)
+        public void RenameLocalVariableReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
         {
-            foreach (VariableData variable in LocalVariables)
+            foreach (VariableNode variable in LocalVariables)
             {
                 // The cheap whole-word search skips locals that do not occur in the text before
                 // the full rename is run.
@@ -893,15 +893,15 @@ namespace JavaToCSharpConverter
             }
         }
 
-        public void RenameQualifiedFieldReferences(ref string sourceCode, string fileName, bool noTextErase, List<UsingData> nameSpacesInFile)
+        public void RenameQualifiedFieldReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
         {
             if (FieldsByName.Count == 0)
                 return;
 
             int dotIndex = -1;
-            while ((dotIndex = CodeText.IndexOfChar(sourceCode, '.', dotIndex + 1)) > -1)
+            while ((dotIndex = CodeText.IndexOfOutsideStrings(sourceCode, '.', dotIndex + 1)) > -1)
             {
-                if (App.CancelRequested)
+                if (App.IsCancelled)
                     return;
 
                 int nameStart = dotIndex + 1;
@@ -910,15 +910,15 @@ namespace JavaToCSharpConverter
                     continue;
                 // References made through "this." or "base." are handled by the class-level
                 // renames, so they are skipped here.
-                if (CodeText.WordEndsAt(sourceCode, dotIndex - 1, Keywords.This, false, false, true) ||
-                    CodeText.WordEndsAt(sourceCode, dotIndex - 1, "base", false, false, true))
+                if (CodeText.EndsWithAt(sourceCode, dotIndex - 1, Keywords.This, false, false, true) ||
+                    CodeText.EndsWithAt(sourceCode, dotIndex - 1, "base", false, false, true))
                     continue;
 
-                List<VariableData> fields;
+                List<VariableNode> fields;
                 if (!FieldsByName.TryGetValue(memberName, out fields))
                     continue;
 
-                foreach (VariableData field in fields)
+                foreach (VariableNode field in fields)
                 {
                     if (field.RenameQualifiedReference(ref sourceCode, fileName, ref nameStart, noTextErase, nameSpacesInFile))
                     {
@@ -931,23 +931,23 @@ namespace JavaToCSharpConverter
             }
         }
 
-        public List<MethodData> GetMethodsOfType(string typeName)
+        public List<ConvertedMethodInfo> GetMethodsOfType(string typeName)
         {
             // Generic arguments are removed first, so "Map<K,V>" is matched as "Map".
             string name = typeName.IndexOf('<') > -1 ? Identifiers.ReadTypeName(typeName, 0) : typeName;
             bool isQualified = name.IndexOf('.') > -1;
 
-            List<MethodData> result = new List<MethodData>();
+            List<ConvertedMethodInfo> result = new List<ConvertedMethodInfo>();
             foreach (string key in MethodsByName.Keys)
             {
-                foreach (MethodData method in MethodsByName[key])
+                foreach (ConvertedMethodInfo method in MethodsByName[key])
                 {
                     if (isQualified)
                     {
-                        if (QualifiedNames.Matches(name, method.TypeName))
+                        if (QualifiedNames.Matches(name, method._g273))
                             result.Add(method);
                     }
-                    else if (method.SimpleTypeName == name && QualifiedNames.Matches(name, method.TypeName))
+                    else if (method.SimpleTypeName == name && QualifiedNames.Matches(name, method._g273))
                     {
                         result.Add(method);
                     }
@@ -971,7 +971,7 @@ namespace JavaToCSharpConverter
 
         public bool TryGetVariableRename(string name, out string newName, out NameConflict conflict)
         {
-            VariableData variable = FindVariable(name);
+            VariableNode variable = FindVariable(name);
             if (variable != null)
             {
                 conflict = variable.Conflict;
@@ -988,7 +988,7 @@ namespace JavaToCSharpConverter
 
         public bool TryGetCurrentMethodRename(out string newName, out NameConflict conflict)
         {
-            MethodData method = CurrentMethod;
+            ConvertedMethodInfo method = CurrentMethod;
             if (method != null && method.NewName.Length > 0)
             {
                 newName = method.NewName;

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using JavaToCSharpConverter.FindReplace;
+
+/// <summary>
+/// A variable as TypeSearch records it: a local variable or field of the code being converted
+/// with the C++ name it is given ("" when it keeps its name) and the naming conflict that gave it.
+/// </summary>
+internal partial class VariableNode
+{
+    public string NewName { get; private set; }
+
+    public NameConflict Conflict { get; private set; }
+
+    public bool IsPrivate { get; private set; }
+
+    /// <summary>
+    /// Other names the variable is known by; a field with aliases does not own what it points at.
+    /// </summary>
+    public List<string> Aliases { get; private set; } = new List<string>();
+
+    public VariableNode(string name, bool isStatic, string className, string typeName, NameConflict conflict,
+            int braceCount, bool isConstant, bool isReadOnly, bool isVolatile, string modifiers, string typeArguments,
+            bool isArray, string initializer, bool isParameter, bool isLoopVariable, bool isCatchVariable, string newName,
+            bool qualifyWithOwnClass, bool isPatternVariable, bool isField, bool isHeapAllocated)
+        : this(name, isConstant || isReadOnly, className, JavaToCPlusConverter.JavaTypeConversion.ConvertType(typeName), null,
+            braceCount, isField, false, isParameter, typeArguments, isArray ? "[]" : "",
+            _g3169._g3305(typeName) != PrimitiveType.None, typeName, isArray, typeArguments.Length > 0, false, "",
+            qualifyWithOwnClass, false, isStatic, false)
+    {
+        Conflict = conflict;
+        NewName = newName ?? "";
+        IsPrivate = CodeText.IndexOfWord(modifiers ?? "", Keywords.Private, 0, true) > -1;
+        // Only a local variable allocated on the heap is destroyed at the end of its scope.
+        UsageTracker = isHeapAllocated && !isField ? (UsageTracker ?? new UsageTracker()) : null;
+    }
+
+    /// <summary>
+    /// The variable is renamed because of a conflict found after it was recorded.
+    /// </summary>
+    public void SetConflict(NameConflict conflict, string newName)
+    {
+        Conflict = conflict;
+        NewName = newName;
+    }
+
+    public void RenameFieldReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
+    {
+        if (NewName.Length > 0)
+            sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, false);
+    }
+
+    public void RenameOuterClassFieldReferences(ref string sourceCode, string fileName, string outerClassKey, int level, bool noTextErase, List<string> nameSpacesInFile)
+    {
+        // References from an inner class are bare or go through "Outer.this.".
+        if (NewName.Length > 0)
+            sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, false);
+    }
+
+    public void RenameLocalVariableReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
+    {
+        if (NewName.Length > 0)
+            sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, false);
+    }
+
+    /// <summary>
+    /// Renames the member access whose name starts at nameStart; nameStart is moved to the end of
+    /// the new name. False when the variable keeps its name or the name there is a call.
+    /// </summary>
+    public bool RenameQualifiedReference(ref string sourceCode, string fileName, ref int nameStart, bool noTextErase, List<string> nameSpacesInFile)
+    {
+        if (NewName.Length == 0 || !Identifiers.IsReferenceAt(sourceCode, nameStart, Name, false))
+            return false;
+        sourceCode = CodeText.ReplaceAt(sourceCode, nameStart, Name.Length, NewName);
+        nameStart += NewName.Length;
+        return true;
+    }
+}
