@@ -16,6 +16,7 @@ namespace JavaToCPlusConverter
         private static void ResolveNameConflicts(JavaCodeModel model)
         {
             List<JavaTypeDeclaration> types = AllTypes(model.Types).ToList();
+            RecordMembers(types);
             _g3980 members = _g3980._g3857;
             members.ClearMembers();
             foreach (JavaTypeDeclaration type in types)
@@ -74,6 +75,76 @@ namespace JavaToCPlusConverter
             current._g2719 = "";
             current.ElvaLin_g571 = "";
             current.ElvaLin_g2701 = "";
+        }
+
+        /// <summary>
+        /// Records the fields and methods of every type in TypeSearch, which gives the C++ names
+        /// of the fields that clash there: a field named like its class, or like a name the
+        /// converter gives its own members, is renamed; each conflict is noted above the field
+        /// (a field named like a method is renamed by NameConflictResolver in ResolveNameConflicts).
+        /// </summary>
+        private static void RecordMembers(List<JavaTypeDeclaration> types)
+        {
+            JavaToCSharpConverter.TypeSearch search = JavaToCSharpConverter.TypeSearch.Instance;
+            search.InitializeNamespaceHelpers();
+            var fieldMembers = new Dictionary<VariableNode, JavaMember>();
+            foreach (JavaTypeDeclaration type in types)
+            {
+                var chain = new List<JavaTypeDeclaration>();
+                for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+                {
+                    chain.Insert(0, scope);
+                }
+                foreach (JavaTypeDeclaration scope in chain)
+                {
+                    string typeParameters = scope.TypeParameters.Trim().TrimStart('<').TrimEnd('>');
+                    ClassStack.Instance.PushClass(scope.Name, typeParameters.Length > 0 ? JavaCodeParser.SplitTopLevel(typeParameters, ',') : new List<string>(), null, scope.Kind, scope.TypeParameters,
+                        scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, new List<string> { scope.BaseClass });
+                }
+                foreach (JavaMember member in type.Members.Where(m => !m.IsInitializerBlock))
+                {
+                    if (member.Kind != DeclarationLineType.FieldDeclaration)
+                    {
+                        string parameters = string.Join(", ", member.Parameters.Select(p => p.Type + " " + p.Name));
+                        string declaration = string.Join(" ", member.Modifiers.Concat(new[] { member.TypeParameters, member.IsConstructor ? "" : member.Type, member.Name }).Where(w => w.Length > 0));
+                        search.AddMethod(declaration + "(" + parameters + ")", type.Name, member.HasModifier("static"), type.Kind == TypeKind.InterfaceType, member.IsOverride);
+                        continue;
+                    }
+                    string typeName, typeArguments, arraySuffix;
+                    TypeParser.SplitType(member.Type, out typeName, out typeArguments, out arraySuffix);
+                    foreach (string declarator in JavaCodeParser.SplitTopLevel(member.Declarators, ','))
+                    {
+                        int equals = declarator.IndexOf('=');
+                        string initializer = equals > -1 ? declarator.Substring(equals + 1).Trim() : "";
+                        bool isArray = arraySuffix.Length > 0 || (equals > -1 ? declarator.Substring(0, equals) : declarator).Contains("[");
+                        VariableNode field = search.AddField(JavaCodeParser.WordAt(declarator, 0), member.HasModifier("static"), type.Name, typeName,
+                            member.HasModifier("static") && member.HasModifier("final"), member.HasModifier("final"), member.HasModifier("volatile"),
+                            string.Join(" ", member.Modifiers), typeArguments, isArray, initializer);
+                        if (field != null)
+                        {
+                            fieldMembers[field] = member;
+                        }
+                    }
+                }
+                foreach (JavaTypeDeclaration scope in chain)
+                {
+                    ClassStack.Instance.PopClass();
+                }
+            }
+
+            foreach (KeyValuePair<VariableNode, JavaMember> recorded in fieldMembers)
+            {
+                VariableNode field = recorded.Key;
+                search.ReportNameConflict(field.Name, field.Conflict);
+                foreach (string comment in JavaToCSharpConverter.Messages.TakeComments().Where(c => !recorded.Value.LeadingComments.Contains(c)))
+                {
+                    recorded.Value.LeadingComments.Add(comment);
+                }
+                if (field.NewName.Length > 0 && field.Conflict != NameConflict.FieldSameNameAsClassMethod)
+                {
+                    RenameField(types.First(t => t.Members.Contains(recorded.Value)), field.Name, field.NewName);
+                }
+            }
         }
 
         /// <summary>
