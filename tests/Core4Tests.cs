@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using JavaToCPlusConverter;
+using JavaToCSharpConverter;
+using Xunit;
+
+// TypeSearch: the fields and methods of each class and the C++ names of the fields that clash
+// there, as the conversion uses them.
+public class Core4TypeSearchTests
+{
+    public Core4TypeSearchTests()
+    {
+        Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+        Options.General.ConflictRenamingTag = "_Renamed";
+        Options.General.ConflictRenamingTagIsSuffix = true;
+    }
+
+    static string[] Convert(string code)
+    {
+        string header, implementation;
+        ConvertJavaCodeToCSharp.ConvertCode(code, true, "", "", true, out header, out implementation);
+        return new[] { header, implementation };
+    }
+
+    static string[] Lines(string code)
+    {
+        return code.Split(new[] { "\r\n" }, StringSplitOptions.None).Select(l => l.Trim()).ToArray();
+    }
+
+    const string PointCode = @"public class Point {
+    private int Point = 1;
+    private int size = 0;
+    public int size() { return size; }
+    public Point() { this.Point = 2; }
+    public int get() { return Point + size; }
+}";
+
+    [Fact]
+    public void FieldNamedLikeItsClassIsRenamedWithANote()
+    {
+        string[] result = Convert(PointCode);
+        string[] header = Lines(result[0]);
+        string[] implementation = Lines(result[1]);
+
+        int field = Array.IndexOf(header, "int Point_Renamed = 1;");
+        Assert.True(field > 0);
+        Assert.Equal("//NOTE: This member was renamed since members cannot have the same name as their enclosing type in C++:", header[field - 1]);
+        Assert.Contains("this->Point_Renamed = 2;", implementation);
+        Assert.Contains("return Point_Renamed + size_conflictsWithMethodName;", implementation);
+        // the constructor keeps the class name
+        Assert.Contains("Point();", header);
+    }
+
+    [Fact]
+    public void FieldNamedLikeAMethodGetsItsNote()
+    {
+        string[] header = Lines(Convert(PointCode)[0]);
+
+        int field = Array.IndexOf(header, "int size_conflictsWithMethodName = 0;");
+        Assert.Equal("//NOTE: This field was renamed since a field cannot have the same name as a method in C++:", header[field - 1]);
+        Assert.Contains("virtual int size();", header);
+    }
+
+    // The mutex member of a class that locks on its instance is "lockObject": a Java field of that
+    // name is renamed so the two do not clash.
+    [Fact]
+    public void FieldNamedLikeAConverterMemberIsRenamed()
+    {
+        string code = @"public class Account {
+    private Object lockObject;
+    public synchronized void reset() { lockObject = null; }
+}";
+        string[] result = Convert(code);
+        string[] header = Lines(result[0]);
+
+        Assert.Contains("std::mutex lockObject;", header);
+        Assert.Contains("std::any lockObject_Renamed;", header);
+        Assert.Contains("lockObject_Renamed = nullptr;", Lines(result[1]));
+        Assert.DoesNotContain(header, l => l.StartsWith("//NOTE:"));
+    }
+
+    // A message switched off in Conversion Message Options is not written; the rename stays.
+    [Fact]
+    public void SwitchedOffMessageIsNotWritten()
+    {
+        string setting = ConversionMessage.GetSettingName(ConversionNoteType.MembersCannotBeNamedSameAsEnclosingType_JavaToCPlus);
+        TorbeLio.SetBool(setting, false);
+        try
+        {
+            string[] header = Lines(Convert(PointCode)[0]);
+            int field = Array.IndexOf(header, "int Point_Renamed = 1;");
+            Assert.True(field > 0);
+            Assert.False(header[field - 1].StartsWith("//NOTE: This member"));
+        }
+        finally
+        {
+            TorbeLio.RemoveSetting(setting);
+        }
+    }
+
+    // Within one class; a field met after the method, or a method met after the field, is the
+    // field that is renamed; a constructor shares the class name without clashing, and the same
+    // names in another class do not clash.
+    [Fact]
+    public void ConflictsAreFoundInEitherOrderWithinOneClass()
+    {
+        TypeSearch search = TypeSearch.Instance;
+        search.InitializeNamespaceHelpers();
+        ClassStack.Instance.PushClass("Box", new List<string>(), null, TypeKind.ClassType, "", false, false, false, new List<string>());
+        try
+        {
+            VariableNode early = search.AddField("width", false, "Box", "int", false, false, false, "private", "", false, "");
+            search.AddMethod("public Box(int width)", "Box", false, false, false);
+            search.AddMethod("public int width()", "Box", false, false, false);
+            search.AddMethod("public int height()", "Box", false, false, false);
+            VariableNode late = search.AddField("height", false, "Box", "int", false, false, false, "private", "", false, "");
+            VariableNode box = search.AddField("Box", true, "Box", "int", false, false, false, "static", "", false, "");
+            VariableNode free = search.AddField("depth", false, "Box", "int", false, false, false, "", "", false, "");
+
+            Assert.Equal(NameConflict.FieldSameNameAsClassMethod, early.Conflict);
+            Assert.Equal("width_Renamed", early.NewName);
+            Assert.Equal(NameConflict.FieldSameNameAsClassMethod, late.Conflict);
+            Assert.Equal("height_Renamed", late.NewName);
+            Assert.Equal(NameConflict.MemberSameNameAsEnclosingType, box.Conflict);
+            Assert.Equal(NameConflict.None, free.Conflict);
+            Assert.Equal("", free.NewName);
+            Assert.True(search.Methods["Box"].Single(m => m.Copyright_LorriVik_g456 == "Box")._g178);
+        }
+        finally
+        {
+            ClassStack.Instance.PopClass();
+        }
+
+        ClassStack.Instance.PushClass("Other", new List<string>(), null, TypeKind.ClassType, "", false, false, false, new List<string>());
+        try
+        {
+            VariableNode other = search.AddField("width", false, "Other", "int", false, false, false, "", "", false, "");
+            Assert.Equal(NameConflict.None, other.Conflict);
+        }
+        finally
+        {
+            ClassStack.Instance.PopClass();
+        }
+    }
+}
