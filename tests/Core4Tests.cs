@@ -34,6 +34,11 @@ public class Core4TypeSearchTests
     public int size() { return size; }
     public Point() { this.Point = 2; }
     public int get() { return Point + size; }
+    public Point copy() {
+        Point p = new Point();
+        p.Point = Point;
+        return (Point) p;
+    }
 }";
 
     [Fact]
@@ -48,8 +53,11 @@ public class Core4TypeSearchTests
         Assert.Equal("//NOTE: This member was renamed since members cannot have the same name as their enclosing type in C++:", header[field - 1]);
         Assert.Contains("this->Point_Renamed = 2;", implementation);
         Assert.Contains("return Point_Renamed + size_conflictsWithMethodName;", implementation);
-        // the constructor keeps the class name
+        // the constructor and the uses of the class as a type keep the class name
         Assert.Contains("Point();", header);
+        Assert.Contains("Point *p = new Point();", implementation);
+        Assert.Contains("p->Point_Renamed = Point_Renamed;", implementation);
+        Assert.Contains("return dynamic_cast<Point*>(p);", implementation);
     }
 
     [Fact]

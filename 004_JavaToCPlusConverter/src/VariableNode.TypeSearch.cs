@@ -64,11 +64,11 @@ internal partial class VariableNode
 
     /// <summary>
     /// Renames the member access whose name starts at nameStart; nameStart is moved to the end of
-    /// the new name. False when the variable keeps its name or the name there is a call.
+    /// the new name. False when the variable keeps its name or the name there is a call or a type.
     /// </summary>
     public bool RenameQualifiedReference(ref string sourceCode, string fileName, ref int nameStart, bool noTextErase, List<string> nameSpacesInFile)
     {
-        if (NewName.Length == 0 || !Identifiers.IsReferenceAt(sourceCode, nameStart, Name, false))
+        if (NewName.Length == 0 || !Identifiers.IsReferenceAt(sourceCode, nameStart, Name, false) || Identifiers.IsTypeUseAt(sourceCode, nameStart, Name))
             return false;
         sourceCode = CodeText.ReplaceAt(sourceCode, nameStart, Name.Length, NewName);
         nameStart += NewName.Length;

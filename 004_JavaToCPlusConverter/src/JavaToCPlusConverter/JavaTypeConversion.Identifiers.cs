@@ -140,11 +140,63 @@ namespace JavaToCPlusConverter
                 {
                     recorded.Value.LeadingComments.Add(comment);
                 }
-                if (field.NewName.Length > 0 && field.Conflict != NameConflict.FieldSameNameAsClassMethod)
+                // NameConflictResolver gives a field named like a method its new name (below).
+                if (field.Conflict == NameConflict.FieldSameNameAsClassMethod)
                 {
-                    RenameField(types.First(t => t.Members.Contains(recorded.Value)), field.Name, field.NewName);
+                    field.SetConflict(field.Conflict, "");
                 }
             }
+            if (!fieldMembers.Keys.Any(f => f.NewName.Length > 0))
+            {
+                return;
+            }
+
+            // The renamed fields of a type and of its outer types are renamed where its code uses
+            // them (bare or after "this."), unless a parameter or local variable of the name hides
+            // them; "x.name" is renamed everywhere.
+            foreach (JavaTypeDeclaration type in types)
+            {
+                var renamedFields = new List<VariableNode>();
+                for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+                {
+                    List<VariableNode> scopeFields;
+                    if (search.Fields.TryGetValue(scope.QualifiedName, out scopeFields))
+                    {
+                        renamedFields.AddRange(scopeFields.Where(f => f.NewName.Length > 0));
+                    }
+                }
+                foreach (JavaMember member in type.Members)
+                {
+                    string code = member.Kind == DeclarationLineType.FieldDeclaration ? member.Declarators : member.Body;
+                    if (code == null)
+                    {
+                        continue;
+                    }
+                    foreach (VariableNode field in renamedFields.Where(f => !member.Parameters.Any(p => p.Name == f.Name) && !DeclaresLocal(member, f.Name)))
+                    {
+                        field.RenameFieldReferences(ref code, "", false, null);
+                    }
+                    search.RenameQualifiedFieldReferences(ref code, "", false, null);
+                    if (member.Kind == DeclarationLineType.FieldDeclaration)
+                    {
+                        member.Declarators = code;
+                    }
+                    else
+                    {
+                        member.Body = code;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when the body of a method declares a local variable of the name: a type (not a
+        /// keyword such as return) before the name.
+        /// </summary>
+        private static bool DeclaresLocal(JavaMember member, string name)
+        {
+            var local = new Regex(@"(?<![\w$.])(?!(?:return|throw|case|new|else|instanceof)\b)[\w$.]+(?:<[^;()]*>)?(?:\[\])*\s+" + Regex.Escape(name) + @"\s*(=|;|,|:|\))");
+            return member.Kind != DeclarationLineType.FieldDeclaration && member.Body != null && local.IsMatch(member.Body);
         }
 
         /// <summary>
@@ -156,8 +208,6 @@ namespace JavaToCPlusConverter
         {
             var bare = new Regex(@"(?<![\w.$])" + Regex.Escape(name) + @"\b(?!\s*\()");
             var qualified = new Regex(@"\b(this|" + Regex.Escape(type.Name) + @")\s*\.\s*" + Regex.Escape(name) + @"\b(?!\s*\()");
-            // a declaration: a type (not a keyword such as return) before the name
-            var local = new Regex(@"(?<![\w$.])(?!(?:return|throw|case|new|else|instanceof)\b)[\w$.]+(?:<[^;()]*>)?(?:\[\])*\s+" + Regex.Escape(name) + @"\s*(=|;|,|:|\))");
             foreach (JavaMember member in type.Members)
             {
                 if (member.Kind == DeclarationLineType.FieldDeclaration)
@@ -167,7 +217,7 @@ namespace JavaToCPlusConverter
                 else if (member.Body != null)
                 {
                     member.Body = qualified.Replace(member.Body, "$1." + newName);
-                    if (!member.Parameters.Any(p => p.Name == name) && !local.IsMatch(member.Body))
+                    if (!member.Parameters.Any(p => p.Name == name) && !DeclaresLocal(member, name))
                     {
                         member.Body = bare.Replace(member.Body, newName);
                     }

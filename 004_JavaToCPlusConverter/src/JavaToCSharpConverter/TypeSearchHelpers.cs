@@ -355,16 +355,44 @@ namespace JavaToCSharpConverter.FindReplace
         }
 
         /// <summary>
+        /// True when name at index stands for a type, as a variable named like its class does not:
+        /// after "new", before a declared name or "[]", in a cast, as "Name.class" or "Name::".
+        /// </summary>
+        public static bool IsTypeUseAt(string text, int index, string name)
+        {
+            int end = index + name.Length;
+            char next = CodeText.NextNonSpaceChar(text, end);
+            if (CodeText.EndsWithAt(text, index - 1, Keywords.New, true, true, true))
+                return true;
+            if (char.IsLetter(next) || next == '_' || next == '$')
+                return true;
+            int nextIndex = text.IndexOf(next, end);
+            if (next == '[' && CodeText.NextNonSpaceChar(text, nextIndex + 1) == ']')
+                return true;
+            if (next == '.' && CodeText.StartsWithAt(text, nextIndex + 1, "class", true, true, true))
+                return true;
+            if (next == ':' && CodeText.StartsWithAt(text, nextIndex, "::", false, true, false))
+                return true;
+            // a cast: "(Name) value"
+            if (next == ')' && CodeText.PreviousNonSpaceChar(text, index - 1) == '(')
+            {
+                char afterCast = CodeText.NextNonSpaceChar(text, nextIndex + 1);
+                return char.IsLetterOrDigit(afterCast) || afterCast == '_' || afterCast == '$' || afterCast == '(' || afterCast == '"';
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Renames the uses of a member or local name: bare or after "this.", not after another
         /// qualifier; a method only where it is called (not created with "new"), a variable only
-        /// where it is not called.
+        /// where it is not called and does not stand for a type of the same name.
         /// </summary>
         public static string RenameReferences(string text, string name, string newName, bool isCall)
         {
             int index = -1;
             while ((index = CodeText.IndexOfOutsideStrings(text, name, index + 1, false, true)) > -1)
             {
-                if (!IsReferenceAt(text, index, name, isCall))
+                if (!IsReferenceAt(text, index, name, isCall) || !isCall && IsTypeUseAt(text, index, name))
                     continue;
                 char previous = CodeText.PreviousNonSpaceChar(text, index - 1);
                 if (previous == '.')
