@@ -16,6 +16,7 @@ namespace JavaToCPlusConverter
         private static void ResolveNameConflicts(JavaCodeModel model)
         {
             List<JavaTypeDeclaration> types = AllTypes(model.Types).ToList();
+            RecordMembers(types);
             _g3980 members = _g3980._g3857;
             members.ClearMembers();
             foreach (JavaTypeDeclaration type in types)
@@ -77,6 +78,128 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// Records the fields and methods of every type in TypeSearch, which gives the C++ names
+        /// of the fields that clash there: a field named like its class, or like a name the
+        /// converter gives its own members, is renamed; each conflict is noted above the field
+        /// (a field named like a method is renamed by NameConflictResolver in ResolveNameConflicts).
+        /// </summary>
+        private static void RecordMembers(List<JavaTypeDeclaration> types)
+        {
+            JavaToCSharpConverter.TypeSearch search = JavaToCSharpConverter.TypeSearch.Instance;
+            search.InitializeNamespaceHelpers();
+            var fieldMembers = new Dictionary<VariableNode, JavaMember>();
+            foreach (JavaTypeDeclaration type in types)
+            {
+                var chain = new List<JavaTypeDeclaration>();
+                for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+                {
+                    chain.Insert(0, scope);
+                }
+                foreach (JavaTypeDeclaration scope in chain)
+                {
+                    string typeParameters = scope.TypeParameters.Trim().TrimStart('<').TrimEnd('>');
+                    ClassStack.Instance.PushClass(scope.Name, typeParameters.Length > 0 ? JavaCodeParser.SplitTopLevel(typeParameters, ',') : new List<string>(), null, scope.Kind, scope.TypeParameters,
+                        scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, new List<string> { scope.BaseClass });
+                }
+                foreach (JavaMember member in type.Members.Where(m => !m.IsInitializerBlock))
+                {
+                    if (member.Kind != DeclarationLineType.FieldDeclaration)
+                    {
+                        string parameters = string.Join(", ", member.Parameters.Select(p => p.Type + " " + p.Name));
+                        string declaration = string.Join(" ", member.Modifiers.Concat(new[] { member.TypeParameters, member.IsConstructor ? "" : member.Type, member.Name }).Where(w => w.Length > 0));
+                        search.AddMethod(declaration + "(" + parameters + ")", type.Name, member.HasModifier("static"), type.Kind == TypeKind.InterfaceType, member.IsOverride);
+                        continue;
+                    }
+                    string typeName, typeArguments, arraySuffix;
+                    TypeParser.SplitType(member.Type, out typeName, out typeArguments, out arraySuffix);
+                    foreach (string declarator in JavaCodeParser.SplitTopLevel(member.Declarators, ','))
+                    {
+                        int equals = declarator.IndexOf('=');
+                        string initializer = equals > -1 ? declarator.Substring(equals + 1).Trim() : "";
+                        bool isArray = arraySuffix.Length > 0 || (equals > -1 ? declarator.Substring(0, equals) : declarator).Contains("[");
+                        VariableNode field = search.AddField(JavaCodeParser.WordAt(declarator, 0), member.HasModifier("static"), type.Name, typeName,
+                            member.HasModifier("static") && member.HasModifier("final"), member.HasModifier("final"), member.HasModifier("volatile"),
+                            string.Join(" ", member.Modifiers), typeArguments, isArray, initializer);
+                        if (field != null)
+                        {
+                            fieldMembers[field] = member;
+                        }
+                    }
+                }
+                foreach (JavaTypeDeclaration scope in chain)
+                {
+                    ClassStack.Instance.PopClass();
+                }
+            }
+
+            foreach (KeyValuePair<VariableNode, JavaMember> recorded in fieldMembers)
+            {
+                VariableNode field = recorded.Key;
+                search.ReportNameConflict(field.Name, field.Conflict);
+                foreach (string comment in JavaToCSharpConverter.Messages.TakeComments().Where(c => !recorded.Value.LeadingComments.Contains(c)))
+                {
+                    recorded.Value.LeadingComments.Add(comment);
+                }
+                // NameConflictResolver gives a field named like a method its new name (below).
+                if (field.Conflict == NameConflict.FieldSameNameAsClassMethod)
+                {
+                    field.SetConflict(field.Conflict, "");
+                }
+            }
+            if (!fieldMembers.Keys.Any(f => f.NewName.Length > 0))
+            {
+                return;
+            }
+
+            // The renamed fields of a type and of its outer types are renamed where its code uses
+            // them (bare or after "this."), unless a parameter or local variable of the name hides
+            // them; "x.name" is renamed everywhere.
+            foreach (JavaTypeDeclaration type in types)
+            {
+                var renamedFields = new List<VariableNode>();
+                for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+                {
+                    List<VariableNode> scopeFields;
+                    if (search.Fields.TryGetValue(scope.QualifiedName, out scopeFields))
+                    {
+                        renamedFields.AddRange(scopeFields.Where(f => f.NewName.Length > 0));
+                    }
+                }
+                foreach (JavaMember member in type.Members)
+                {
+                    string code = member.Kind == DeclarationLineType.FieldDeclaration ? member.Declarators : member.Body;
+                    if (code == null)
+                    {
+                        continue;
+                    }
+                    foreach (VariableNode field in renamedFields.Where(f => !member.Parameters.Any(p => p.Name == f.Name) && !DeclaresLocal(member, f.Name)))
+                    {
+                        field.RenameFieldReferences(ref code, "", false, null);
+                    }
+                    search.RenameQualifiedFieldReferences(ref code, "", false, null);
+                    if (member.Kind == DeclarationLineType.FieldDeclaration)
+                    {
+                        member.Declarators = code;
+                    }
+                    else
+                    {
+                        member.Body = code;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when the body of a method declares a local variable of the name: a type (not a
+        /// keyword such as return) before the name.
+        /// </summary>
+        private static bool DeclaresLocal(JavaMember member, string name)
+        {
+            var local = new Regex(@"(?<![\w$.])(?!(?:return|throw|case|new|else|instanceof)\b)[\w$.]+(?:<[^;()]*>)?(?:\[\])*\s+" + Regex.Escape(name) + @"\s*(=|;|,|:|\))");
+            return member.Kind != DeclarationLineType.FieldDeclaration && member.Body != null && local.IsMatch(member.Body);
+        }
+
+        /// <summary>
         /// Renames the field in its declarator and where the code of its class uses it: as
         /// "this.name", and as the bare name in initializers and in methods that declare no
         /// parameter or local variable of that name. A name followed by '(' is the method.
@@ -85,8 +208,6 @@ namespace JavaToCPlusConverter
         {
             var bare = new Regex(@"(?<![\w.$])" + Regex.Escape(name) + @"\b(?!\s*\()");
             var qualified = new Regex(@"\b(this|" + Regex.Escape(type.Name) + @")\s*\.\s*" + Regex.Escape(name) + @"\b(?!\s*\()");
-            // a declaration: a type (not a keyword such as return) before the name
-            var local = new Regex(@"(?<![\w$.])(?!(?:return|throw|case|new|else|instanceof)\b)[\w$.]+(?:<[^;()]*>)?(?:\[\])*\s+" + Regex.Escape(name) + @"\s*(=|;|,|:|\))");
             foreach (JavaMember member in type.Members)
             {
                 if (member.Kind == DeclarationLineType.FieldDeclaration)
@@ -96,7 +217,7 @@ namespace JavaToCPlusConverter
                 else if (member.Body != null)
                 {
                     member.Body = qualified.Replace(member.Body, "$1." + newName);
-                    if (!member.Parameters.Any(p => p.Name == name) && !local.IsMatch(member.Body))
+                    if (!member.Parameters.Any(p => p.Name == name) && !DeclaresLocal(member, name))
                     {
                         member.Body = bare.Replace(member.Body, newName);
                     }
