@@ -9,7 +9,12 @@ using Xunit;
 // user does: menu items are clicked and the modal dialogs they open are answered from a timer.
 public class OptionsFlowTests
 {
-    const string JavaSnippet = "public class Person\n{\n    private String name = \"x\";\n    public String getName()\n    {\n        return name;\n    }\n}\n";
+    const string JavaSnippet = "public class Person\n{\n    private String name = \"x\";\n    private long count = 5;\n    public String getName()\n    {\n        synchronized (this)\n        {\n            count++;\n        }\n        return name;\n    }\n}\n";
+
+    static string ProfileOptionsFile
+    {
+        get { return System.IO.File.ReadAllText(System.IO.Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName.Replace('/', ' ') + ".opt")); }
+    }
 
     // Answers the modal dialogs that open while it is in use, one step per dialog in the order
     // they open. A step runs after the timer tick, so it may open a dialog of its own. A dialog no
@@ -157,6 +162,7 @@ public class OptionsFlowTests
                 ClickMenu(form, "mnuOptionsHeader", "Miscellaneous Options...");
             Assert.Contains("std::string", form.ConvertedCode);
             Assert.DoesNotContain("std::wstring", form.ConvertedCode);
+            Assert.Contains("<string_conversion>StdString</string_conversion>", ProfileOptionsFile);
 
             form = Restart(form);
             Assert.Equal(CPlusStringType.StdString, Options.CppOptions.StringConversion);
@@ -168,5 +174,144 @@ public class OptionsFlowTests
             form.Close();
             App.ResetOutput();
         }
+    }
+
+    [Fact]
+    public void ModernCPlusAndMessageOptionsChangeTheSnippetOnOkAndSurviveARestart()
+    {
+        frmMain form = StartTests.StartMainForm();
+        try
+        {
+            string code = ConvertSnippet(form, JavaSnippet);
+            Assert.Contains("long long count", code);
+            Assert.Contains("//TODO: A C++ object cannot be locked", code);
+
+            using (new DialogAnswers().Then("Modern C++ Options", dialog =>
+            {
+                Control<CheckBox>(dialog, "chkFixedWidthIntegerTypes").Checked = true;
+                Click(dialog, "cmdOK");
+            }))
+                ClickMenu(form, "mnuOptionsHeader", "Modern C++ Options...");
+            Assert.Contains("std::int64_t count", form.ConvertedCode);
+
+            using (new DialogAnswers().Then("Conversion Message Options", dialog =>
+            {
+                Control<TextBox>(dialog, "txtToDoPrefix").Text = "TASK: ";
+                Click(dialog, "cmdOK");
+            }))
+                ClickMenu(form, "mnuOptionsHeader", "Conversion Message Options...");
+            Assert.Contains("//TASK: A C++ object cannot be locked", form.ConvertedCode);
+
+            form = Restart(form);
+            code = ConvertSnippet(form, JavaSnippet);
+            Assert.Contains("std::int64_t count", code);
+            Assert.Contains("//TASK: A C++ object cannot be locked", code);
+        }
+        finally
+        {
+            Options.CppOptions.ConvertToStdIntTypes = false;
+            Options.Messages.ToDoPrefix = "TODO: ";
+            form.Close();
+            App.ResetOutput();
+        }
+    }
+
+    // The options as saved, without the dialogs' window places, which are kept on Cancel too.
+    static string OptionsXml
+    {
+        get
+        {
+            string options = (string)typeof(TorbeLio).GetProperty("OptionsXml", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return string.Join("\n", options.Split('\n').Where(line => !System.Text.RegularExpressions.Regex.IsMatch(line, "<frm[a-z]+_(left|top|width|height)>")));
+        }
+    }
+
+    // Every control of every option dialog is changed, then Cancel is clicked: the options and the
+    // snippet colours stay as they were.
+    [Fact]
+    public void EveryOptionDialogOpensFromTheOptionsMenuAndCancelChangesNothing()
+    {
+        TorbeLio._g3064(SnippetColorItem.KeywordItems, System.Drawing.Color.Red);
+        string options = OptionsXml;
+        List<Type> opened = new List<Type>();
+        using (frmMain form = StartTests.StartMainForm())
+        {
+            foreach (string name in OptionDialog.OptionDialogNames)
+            {
+                DialogAnswers answers = new DialogAnswers().Then(name, dialog =>
+                {
+                    opened.Add(dialog.GetType());
+                    foreach (CheckBox check in AllControls(dialog).OfType<CheckBox>())
+                        check.Checked = !check.Checked;
+                    foreach (RadioButton option in AllControls(dialog).OfType<RadioButton>().Where(o => !o.Checked))
+                        option.Checked = true;
+                    foreach (TextBox text in AllControls(dialog).OfType<TextBox>())
+                        text.Text = "_changed";
+                    foreach (string button in new[] { "cmdDefault", "cmdMessagesDisplayNone", "cmdSourceFont" })
+                    {
+                        if (AllControls(dialog).Any(c => c.Name == button))
+                            Click(dialog, button);
+                    }
+                    Click(dialog, "cmdCancel");
+                });
+                if (name == "Snippet Fonts")
+                    answers.Then("Font", ChooseFont("DejaVu Sans Mono", 14));
+                using (answers)
+                    ClickMenu(form, "mnuOptionsHeader", name + "...");
+            }
+            Assert.Equal(OptionDialog.OptionDialogNames.Select(name => OptionDialog.Create(name, -1).GetType()), opened);
+            Assert.Equal(options, OptionsXml);
+            Assert.Equal(System.Drawing.Color.Red, TorbeLio._g3063(SnippetColorItem.KeywordItems));
+            form.Close();
+        }
+        TorbeLio._g3062(SnippetColorItem.KeywordItems);
+        App.ResetOutput();
+    }
+
+    // Mono's font dialog: the family and size are chosen in its lists.
+    static Action<Form> ChooseFont(string family, int size)
+    {
+        return dialog =>
+        {
+            List<ListBox> lists = AllControls(dialog).OfType<ListBox>().ToList();
+            lists.First(l => l.Items.Contains(size.ToString())).SelectedItem = size.ToString();
+            ListBox families = lists.First(l => l.FindStringExact(family) >= 0);
+            families.SelectedIndex = families.FindStringExact(family);
+            Click(dialog, "OK");
+        };
+    }
+
+    // The check runs on OK: the dialog stays open with a message, and nothing is written, not
+    // even the valid conflict tag entered beside the refused token.
+    [Fact]
+    public void InvalidKeywordRenamingTokenIsRefused()
+    {
+        Options.KeywordRenaming.Token = "_Keyword";
+        Options.General.ConflictRenamingTag = "_Renamed";
+        using (frmMain form = StartTests.StartMainForm())
+        {
+            bool stillOpen = false;
+            using (new DialogAnswers()
+                .Then("Miscellaneous Options", dialog =>
+                {
+                    Control<TextBox>(dialog, "txtConflictRenamingTag").Text = "_Clash";
+                    foreach (string token in new[] { "1st", "a-b", "_Clash" })
+                    {
+                        Control<TextBox>(dialog, "txtKeywordRenamingTag").Text = token;
+                        Click(dialog, "cmdOK");
+                    }
+                    stillOpen = dialog.Visible;
+                    Click(dialog, "cmdCancel");
+                })
+                .Then(m => m.Text == App.ProductName && AllControls(m).Any(c => c.Text == "Enter a keyword renaming tag."), m => Click(m, "OK"))
+                .Then(m => m.Text == App.ProductName && AllControls(m).Any(c => c.Text == "Enter a keyword renaming tag."), m => Click(m, "OK"))
+                .Then(m => m.Text == App.ProductName && AllControls(m).Any(c => c.Text == "The keyword renaming tag cannot be identical to the conflict renaming tag."), m => Click(m, "OK")))
+                ClickMenu(form, "mnuOptionsHeader", "Miscellaneous Options...");
+            Assert.True(stillOpen);
+            Assert.Equal("_Keyword", Options.KeywordRenaming.Token);
+            Assert.Equal("_Renamed", Options.General.ConflictRenamingTag);
+            form.Close();
+        }
+        App.ResetOutput();
     }
 }

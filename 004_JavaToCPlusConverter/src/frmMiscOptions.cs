@@ -123,14 +123,9 @@ e.Cancel = true;
 
     private void cmdOK_Click(object sender, System.EventArgs e)
     {
-// This check runs first and writes the conflict tag before the keyword tag is checked. The keyword
-// check then compares against the same trimmed text box value.
-if (Options.General.IsValidConflictRenamingTag(txtConflictRenamingTag.Text.Trim()))
-{
-    Options.General.ConflictRenamingTag = txtConflictRenamingTag.Text.Trim();
-    Options.General.ConflictRenamingTagIsSuffix = optConflictRenamingSuffix.Checked;
-}
-else
+// Both tags are checked before either is written, so a refused OK leaves the options as they were.
+// The keyword check compares against the same trimmed text box value.
+if (!Options.General.IsValidConflictRenamingTag(txtConflictRenamingTag.Text.Trim()))
 {
     AutoClosingMessageBox.Show(this, "Enter a conflict renaming tag.");
     txtConflictRenamingTag.Focus();
@@ -144,6 +139,8 @@ bool c;
 // Both tags are trimmed before comparing, so "_x" and " _x " count as identical.
 if (Options.KeywordRenaming.IsValidRenaming(txtKeywordRenamingTag.Text.Trim(), txtConflictRenamingTag.Text.Trim(), out c))
 {
+    Options.General.ConflictRenamingTag = txtConflictRenamingTag.Text.Trim();
+    Options.General.ConflictRenamingTagIsSuffix = optConflictRenamingSuffix.Checked;
     Options.KeywordRenaming.Token = txtKeywordRenamingTag.Text.Trim();
     Options.KeywordRenaming.UseSuffix = optKeywordRenamingSuffix.Checked;
 }
