@@ -314,4 +314,50 @@ public class OptionsFlowTests
         }
         App.ResetOutput();
     }
+
+    // Snippet Fonts changes only the font chosen in it; Font... in a pane's menu changes that pane.
+    // Both are saved and shown again after a restart.
+    [Fact]
+    public void SnippetFontsAndPaneFontsAreSavedAndShownAfterARestart()
+    {
+        TorbeLio.RemoveSetting("Snippet Source Font");
+        TorbeLio.RemoveSetting("Snippet Target Font");
+        frmMain form = StartTests.StartMainForm();
+        try
+        {
+            System.Drawing.Font designerFont = StartTests.Field<RichTextBox>(form, "txtSourceCode").Font;
+            using (new DialogAnswers()
+                .Then("Snippet Fonts", dialog =>
+                {
+                    Click(dialog, "cmdTargetFont");
+                    Click(dialog, "cmdOK");
+                })
+                .Then("Font", ChooseFont("DejaVu Serif", 12)))
+                ClickMenu(form, "mnuOptionsHeader", "Snippet Fonts...");
+            Assert.Equal("DejaVu Serif", StartTests.Field<RichTextBox>(form, "txtTargetCode").Font.Name);
+            Assert.Equal(designerFont, StartTests.Field<RichTextBox>(form, "txtSourceCode").Font);
+
+            using (new DialogAnswers().Then("Font", ChooseFont("DejaVu Sans Mono", 14)))
+            {
+                StartTests.Field<ToolStripMenuItem>(form, "mnuSourceFont").PerformClick();
+                WaitForDialogs();
+            }
+            Assert.Equal("DejaVu Sans Mono", StartTests.Field<RichTextBox>(form, "txtSourceCode").Font.Name);
+
+            form = Restart(form);
+            System.Drawing.Font source = StartTests.Field<RichTextBox>(form, "txtSourceCode").Font;
+            System.Drawing.Font target = StartTests.Field<RichTextBox>(form, "txtTargetCode").Font;
+            Assert.Equal("DejaVu Sans Mono", source.Name);
+            Assert.Equal(14, source.SizeInPoints);
+            Assert.Equal("DejaVu Serif", target.Name);
+            Assert.Equal(12, target.SizeInPoints);
+        }
+        finally
+        {
+            TorbeLio.RemoveSetting("Snippet Source Font");
+            TorbeLio.RemoveSetting("Snippet Target Font");
+            form.Close();
+            App.ResetOutput();
+        }
+    }
 }

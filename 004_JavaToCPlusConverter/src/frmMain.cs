@@ -203,8 +203,9 @@ internal class frmMain : GradientBackgroundForm
 		}
 		else if (optionDialogName == "Snippet Fonts")
 		{
-			txtSourceCode.Font = UI.SnippetSourceFont;
-			txtTargetCode.Font = UI.SnippetTargetFont;
+			// A font never saved (null) leaves the box its own font.
+			txtSourceCode.Font = UI.SnippetSourceFont ?? txtSourceCode.Font;
+			txtTargetCode.Font = UI.SnippetTargetFont ?? txtTargetCode.Font;
 			if (txtTargetCode.Text.Length > 0)
 			{
 				ShowColoredCode(txtTargetCode.Text);
