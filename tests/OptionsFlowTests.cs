@@ -360,4 +360,58 @@ public class OptionsFlowTests
             App.ResetOutput();
         }
     }
+
+    static System.Drawing.Color KeywordColourShown(frmMain form)
+    {
+        RichTextBox box = StartTests.Field<RichTextBox>(form, "txtTargetCode");
+        box.Select(box.Text.IndexOf("class Person"), 5);
+        return box.SelectionColor;
+    }
+
+    // Mono's colour dialog: one of its basic colours is clicked.
+    static Action<Form> ChooseColour(System.Drawing.Color colour)
+    {
+        return dialog =>
+        {
+            FieldInfo colourField = null;
+            Control basic = AllControls(dialog).First(c => c.GetType().Name == "SmallColorControl" && ((System.Drawing.Color)(colourField = c.GetType().GetField("internalcolor", BindingFlags.NonPublic | BindingFlags.Instance)).GetValue(c)).ToArgb() == colour.ToArgb());
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(basic, new object[] { EventArgs.Empty });
+            Click(dialog, "OK");
+        };
+    }
+
+    // A colour without a name (most of those the colour dialog offers) colours the converted code
+    // at once and after a restart.
+    [Fact]
+    public void SnippetColoursChosenAreUsedForTheConvertedCodeAfterARestart()
+    {
+        System.Drawing.Color orange = System.Drawing.Color.FromArgb(255, 128, 0);
+        frmMain form = StartTests.StartMainForm();
+        try
+        {
+            ConvertSnippet(form, JavaSnippet);
+            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), KeywordColourShown(form).ToArgb());
+
+            using (new DialogAnswers()
+                .Then("Snippet Syntax Coloring", dialog =>
+                {
+                    Control<ListBox>(dialog, "lstItems").SelectedItem = SnippetColorItem.KeywordItems;
+                    Click(dialog, "cmdColor");
+                    Click(dialog, "cmdOK");
+                })
+                .Then("Color", ChooseColour(orange)))
+                ClickMenu(form, "mnuOptionsHeader", "Snippet Syntax Coloring...");
+            Assert.Equal(orange.ToArgb(), KeywordColourShown(form).ToArgb());
+
+            form = Restart(form);
+            ConvertSnippet(form, JavaSnippet);
+            Assert.Equal(orange.ToArgb(), KeywordColourShown(form).ToArgb());
+        }
+        finally
+        {
+            TorbeLio._g3062(SnippetColorItem.KeywordItems);
+            form.Close();
+            App.ResetOutput();
+        }
+    }
 }

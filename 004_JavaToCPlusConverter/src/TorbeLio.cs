@@ -621,8 +621,8 @@ internal static class TorbeLio
 	{
 		if (_TangibleUser.SnippetColorCodings.ContainsKey(item))
 		{
-			// Stored by name, so a colour without a known name may not come back the same.
-			return System.Drawing.Color.FromName(_TangibleUser.SnippetColorCodings[item]);
+			// Stored by name, or as "#RRGGBB" for a colour without a known name.
+			return System.Drawing.ColorTranslator.FromHtml(_TangibleUser.SnippetColorCodings[item]);
 		}
 
 		return Copyright_LorriVik_g3061(item);
@@ -632,11 +632,11 @@ internal static class TorbeLio
 	{
 		if (_TangibleUser.SnippetColorCodings.ContainsKey(item))
 		{
-			_TangibleUser.SnippetColorCodings[item] = color.Name;
+			_TangibleUser.SnippetColorCodings[item] = System.Drawing.ColorTranslator.ToHtml(color);
 		}
 		else
 		{
-			_TangibleUser.SnippetColorCodings.Add(item, color.Name);
+			_TangibleUser.SnippetColorCodings.Add(item, System.Drawing.ColorTranslator.ToHtml(color));
 		}
 	}
 
