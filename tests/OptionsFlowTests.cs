@@ -56,7 +56,7 @@ public class OptionsFlowTests
             }
             else if (++waited > 50)
             {
-                unexpected.Add(form.Text);
+                unexpected.Add(form.Text + " (" + string.Join(" | ", AllControls(form).Select(c => c.Text).Where(t => t.Length > 0)) + ")");
                 waited = 0;
                 form.Close();
             }
@@ -65,7 +65,7 @@ public class OptionsFlowTests
         public void Dispose()
         {
             timer.Dispose();
-            Assert.Empty(unexpected);
+            Assert.True(unexpected.Count == 0, "Dialogs not expected: " + string.Join(", ", unexpected));
             Assert.Empty(steps);
         }
     }
@@ -102,9 +102,17 @@ public class OptionsFlowTests
         return form.GetType().Name == "MessageBoxForm";
     }
 
-    // Converts the snippet as the Convert menu item does and closes the message that reports it.
+    // Mono's message box draws its text itself.
+    static bool IsMessage(Form form, string text)
+    {
+        return IsMessage(form) && (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form) == text;
+    }
+
+    // Converts the snippet on the snippet tab as the Convert menu item does and closes the message
+    // that reports it.
     static string ConvertSnippet(frmMain form, string code)
     {
+        StartTests.Field<TabControl>(form, "tabMain").SelectedIndex = 1;
         StartTests.Field<RichTextBox>(form, "txtSourceCode").Text = code;
         using (new DialogAnswers().Then(IsMessage, message => Click(message, "OK")))
         {
@@ -413,5 +421,72 @@ public class OptionsFlowTests
             form.Close();
             App.ResetOutput();
         }
+    }
+
+    static Action<Form> FindText(string text)
+    {
+        return dialog =>
+        {
+            AllControls(dialog).OfType<TextBox>().Single().Text = text;
+            Click(dialog, "Find");
+        };
+    }
+
+    static List<int> Occurrences(string text, string word)
+    {
+        List<int> found = new List<int>();
+        for (int i = text.IndexOf(word); i >= 0; i = text.IndexOf(word, i + 1))
+            found.Add(i);
+        return found;
+    }
+
+    // Edit > Find in the original code, the converted code's Find... and Find Again, which moves
+    // on to the next match and round to the first; text not there is reported.
+    [Fact]
+    public void FindLocatesTextInEitherPaneAndFindAgainMovesOn()
+    {
+        using (frmMain form = StartTests.StartMainForm())
+        {
+            ConvertSnippet(form, JavaSnippet);
+            RichTextBox source = StartTests.Field<RichTextBox>(form, "txtSourceCode");
+            RichTextBox target = StartTests.Field<RichTextBox>(form, "txtTargetCode");
+            ToolStripMenuItem findAgain = StartTests.Field<ToolStripMenuItem>(form, "mnuFindAgain");
+
+            source.Focus();
+            using (new DialogAnswers().Then("Find in Original Code", FindText("count")))
+            {
+                StartTests.Field<ToolStripMenuItem>(form, "mnuFind").PerformClick();
+                WaitForDialogs();
+            }
+            List<int> inSource = Occurrences(source.Text, "count");
+            Assert.Equal(inSource[0], source.SelectionStart);
+            Assert.Equal(5, source.SelectionLength);
+            Assert.True(findAgain.Enabled);
+            findAgain.PerformClick();
+            Assert.Equal(inSource[1], source.SelectionStart);
+
+            using (new DialogAnswers().Then("Find in Converted Code", FindText("count")))
+            {
+                StartTests.Field<ToolStripMenuItem>(form, "mnuTargetFind").PerformClick();
+                WaitForDialogs();
+            }
+            List<int> inTarget = Occurrences(target.Text, "count");
+            Assert.Equal(inTarget[0], target.SelectionStart);
+            foreach (int next in inTarget.Skip(1).Concat(inTarget.Take(1)))
+            {
+                findAgain.PerformClick();
+                Assert.Equal(next, target.SelectionStart);
+            }
+
+            using (new DialogAnswers()
+                .Then("Find in Converted Code", FindText("nowhere"))
+                .Then(m => IsMessage(m, "The text \"nowhere\" was not found."), m => Click(m, "OK")))
+            {
+                StartTests.Field<ToolStripMenuItem>(form, "mnuTargetFind").PerformClick();
+                WaitForDialogs();
+            }
+            form.Close();
+        }
+        App.ResetOutput();
     }
 }
