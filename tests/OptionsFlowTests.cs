@@ -489,4 +489,67 @@ public class OptionsFlowTests
         }
         App.ResetOutput();
     }
+
+    // Mono's file dialog: the path is typed as the file name.
+    static Action<Form> ChooseFile(string path, string button)
+    {
+        return dialog =>
+        {
+            AllControls(dialog).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            Click(dialog, button);
+        };
+    }
+
+    // The file dialogs open in the options folder used last, here an empty folder of the test's.
+    [Fact]
+    public void ExportThenResetThenImportBringsTheOptionsBack()
+    {
+        string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "options-flow-" + Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(folder);
+        _g679._g685 = folder;
+        string exported = System.IO.Path.Combine(folder, "exported.opt");
+        string backup = System.IO.Path.Combine(folder, "backup.opt");
+        Options.CppOptions.StringConversion = CPlusStringType.StdU16String;
+        Options.KeywordRenaming.Token = "_kw";
+        frmMain form = StartTests.StartMainForm();
+        try
+        {
+            using (new DialogAnswers().Then("Save " + App.ProductName + " Options", ChooseFile(exported, "Save")))
+                ClickMenu(form, "mnuOptionsHeader", "&Export Options to XML File...");
+            Assert.Contains("<string_conversion>StdU16String</string_conversion>", System.IO.File.ReadAllText(exported));
+
+            // The backup is required: without it nothing is reset.
+            using (new DialogAnswers()
+                .Then("Save Existing " + App.ProductName + " Options", dialog => Click(dialog, "Cancel"))
+                .Then(m => IsMessage(m, "You must save your existing options before restoring the default settings."), m => Click(m, "OK")))
+                ClickMenu(form, "mnuOptionsHeader", "&Backup && Reset Options to Default...");
+            Assert.Equal(CPlusStringType.StdU16String, Options.CppOptions.StringConversion);
+
+            using (new DialogAnswers().Then("Save Existing " + App.ProductName + " Options", ChooseFile(backup, "Save")))
+                ClickMenu(form, "mnuOptionsHeader", "&Backup && Reset Options to Default...");
+            Assert.Equal(CPlusStringType.StdWString, Options.CppOptions.StringConversion);
+            Assert.Equal("_Keyword", Options.KeywordRenaming.Token);
+            Assert.Contains("<string_conversion>StdU16String</string_conversion>", System.IO.File.ReadAllText(backup));
+            Assert.DoesNotContain("string_conversion", ProfileOptionsFile);
+
+            using (new DialogAnswers()
+                .Then("Import from " + App.ProductName + " Options File", ChooseFile(exported, "Open"))
+                .Then(m => IsMessage(m, "The existing options will be overwritten - continue?"), m => Click(m, "Yes")))
+                ClickMenu(form, "mnuOptionsHeader", "&Import Options from XML File...");
+            Assert.Equal(CPlusStringType.StdU16String, Options.CppOptions.StringConversion);
+            Assert.Equal("_kw", Options.KeywordRenaming.Token);
+
+            form = Restart(form);
+            Assert.Equal(CPlusStringType.StdU16String, Options.CppOptions.StringConversion);
+            Assert.Equal("_kw", Options.KeywordRenaming.Token);
+        }
+        finally
+        {
+            Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+            Options.KeywordRenaming.Token = "_Keyword";
+            form.Close();
+            App.ResetOutput();
+            System.IO.Directory.Delete(folder, true);
+        }
+    }
 }
