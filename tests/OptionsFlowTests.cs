@@ -552,4 +552,45 @@ public class OptionsFlowTests
             System.IO.Directory.Delete(folder, true);
         }
     }
+
+    // Find in Option Dialogs opens the dialog of the option found with that option focused; its
+    // changes are applied when the search is closed, as after the dialog itself.
+    [Fact]
+    public void FindInOptionDialogsOpensTheFoundOptionAndAppliesItsChanges()
+    {
+        frmMain form = StartTests.StartMainForm();
+        try
+        {
+            Assert.Contains("long long count", ConvertSnippet(form, JavaSnippet));
+            bool focused = false;
+            string found = "";
+            using (new DialogAnswers()
+                .Then("Find in Option Dialogs", search =>
+                {
+                    Control<TextBox>(search, "txtSearch").Text = "fixed-width";
+                    Click(search, "cmdFind");
+                    found = Control<ListBox>(search, "lstResults").SelectedItem.ToString();
+                    Click(search, "cmdOpen");
+                    Click(search, "cmdClose");
+                })
+                .Then("Modern C++ Options", dialog =>
+                {
+                    CheckBox option = Control<CheckBox>(dialog, "chkFixedWidthIntegerTypes");
+                    focused = option.Focused;
+                    option.Checked = true;
+                    Click(dialog, "cmdOK");
+                }))
+                ClickMenu(form, "mnuOptionsHeader", "&Find in Option Dialogs...");
+            Assert.Equal("Modern C++ Options: Convert to fixed-width integer types (C++11)", found);
+            Assert.True(focused);
+            Assert.Contains("std::int64_t count", form.ConvertedCode);
+            Assert.Contains("<convert_to_stdint_types>true</convert_to_stdint_types>", ProfileOptionsFile);
+        }
+        finally
+        {
+            Options.CppOptions.ConvertToStdIntTypes = false;
+            form.Close();
+            App.ResetOutput();
+        }
+    }
 }
