@@ -7,8 +7,21 @@ using Xunit;
 
 // The Options menu, the option dialogs and the code pane tools, used from the main window as a
 // user does: menu items are clicked and the modal dialogs they open are answered from a timer.
-public class OptionsFlowTests
+public class OptionsFlowTests : IDisposable
 {
+    // Conversions run on the test's thread. Through the background worker, a conversion started
+    // from a test now and then never ended (the worker's end is reported through the thread's
+    // synchronization context, which in the test runner is not always this thread's loop).
+    public OptionsFlowTests()
+    {
+        App.Debugging = true;
+    }
+
+    public void Dispose()
+    {
+        App.Debugging = false;
+    }
+
     const string JavaSnippet = "public class Person\n{\n    private String name = \"x\";\n    private long count = 5;\n    public String getName()\n    {\n        synchronized (this)\n        {\n            count++;\n        }\n        return name;\n    }\n}\n";
 
     static string ProfileOptionsFile
