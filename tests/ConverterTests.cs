@@ -92,6 +92,29 @@ public class ConverterDeclarationTests
                      JavaToCPlusConverter.JavaTypeConversion.ReplaceJavaTypes("boolean intFlag; int n = \"int\".length();"));
     }
 
+    // Object becomes std::any and Optional std::optional only as chosen in the options.
+    [Fact]
+    public void ObjectAndOptionalFollowTheirOptions()
+    {
+        bool any = Options.CppOptions.ConvertObjectToStdAny, optional = Options.CppOptions.UseStdOptional;
+        try
+        {
+            Options.CppOptions.ConvertObjectToStdAny = false;
+            Options.CppOptions.UseStdOptional = false;
+            Assert.Equal("Object", JavaToCPlusConverter.JavaTypeConversion.ConvertType("Object"));
+            Assert.Equal("Optional", JavaToCPlusConverter.JavaTypeConversion.ConvertType("Optional"));
+            Options.CppOptions.ConvertObjectToStdAny = true;
+            Options.CppOptions.UseStdOptional = true;
+            Assert.Equal("std::any", JavaToCPlusConverter.JavaTypeConversion.ConvertType("Object"));
+            Assert.Equal("std::optional", JavaToCPlusConverter.JavaTypeConversion.ConvertType("java.util.Optional"));
+        }
+        finally
+        {
+            Options.CppOptions.ConvertObjectToStdAny = any;
+            Options.CppOptions.UseStdOptional = optional;
+        }
+    }
+
     [Fact]
     public void DeclarationTypeSplitsIntoNameGenericArrayAndRemainder()
     {
@@ -107,6 +130,13 @@ public class ConverterDeclarationTests
         Assert.True(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("List<String>.length x", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
         Assert.Equal("<String>.length", genericPart);
         Assert.Equal(" x", remainder);
+
+        // Every pair of array brackets; an unclosed generic part is no declaration.
+        Assert.True(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("int[][] grid = null", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
+        Assert.Equal("[][]", arrayPart);
+        Assert.Equal(" grid = null", remainder);
+        Assert.False(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("List<String x", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
+        Assert.Equal("", convertedType);
 
         // No space or array after the name: no declaration.
         Assert.False(JavaToCPlusConverter.JavaTypeConversion.TryParseDeclarationType("foo(x)", out javaType, out convertedType, out genericPart, out convertedGenericPart, out arrayPart, out remainder));
@@ -324,10 +354,35 @@ public class ConverterIteratorLoopTests
         JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
         scope.Variables.Clear();
         Assert.Equal("while (it != list.end())", line);
-        Assert.Equal("    s = *it; // it.next()", lines[2]);
+        // next() advances the iterator, or the loop would never end.
+        Assert.Equal("    s = *it++; // it.next()", lines[2]);
         Assert.Equal("    g(*it, \"it.next()\");", lines[3]);
         Assert.Equal("    // it.next()", lines[4]);
         Assert.Equal("it.next();", lines[6]);
+    }
+
+    // A map entry taken in a while loop advances the iterator too; a loop header with no line
+    // after it (no body) is left as it is.
+    [Fact]
+    public void WhileLoopOverMapEntriesAdvancesOnNextAndALoopWithoutBodyIsLeft()
+    {
+        var scope = JavaToCPlusConverter.VariableScope.Current;
+        scope.Variables.Clear();
+        scope.Variables.Add(new JavaToCPlusConverter.VariableInfo("it", "std::unordered_map<std::wstring, int>::const_iterator", "", "= map.entrySet().iterator()"));
+        var lines = new List<string> { "while (it.hasNext())", "    k = it.next().getKey();" };
+        string line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        Assert.Equal("    k = (it++)=>first;", lines[1]);
+
+        lines = new List<string> { "while (it.hasNext())" };
+        line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertHasNextCondition(ref line, lines, 0);
+        Assert.Equal("while (it.hasNext())", line);
+        lines = new List<string> { "for (; it.hasNext(); )", "// the end" };
+        line = lines[0];
+        JavaToCPlusConverter.IteratorLoopConverter.ConvertForCondition(ref line, lines, 0, false);
+        Assert.Equal("for (; it.hasNext(); )", line);
+        scope.Variables.Clear();
     }
 
     [Fact]
@@ -417,5 +472,118 @@ public class ConverterLambdaTests
         var result = new System.Text.StringBuilder();
         Assert.True(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
         Assert.Equal("\r\nf(x ->\r\n{\r\n    one();\r\n}, y ->\r\n{\r\n    two();\r\n});", result.ToString());
+    }
+}
+
+// Overload matching: whether the argument types of a call fit a method's parameter types.
+public class ConverterParameterMatchingTests
+{
+    private static ElvaLin_g3811 Arg(string type)
+    {
+        return new ElvaLin_g3811(type, type, _g3169._g3305(type));
+    }
+
+    private static readonly ElvaLin_g176 method = new ElvaLin_g176("f", 1, 3, false, false, new List<ElvaLin_g3811>());
+
+    // Java's widening conversions: int fits long, long does not fit int; a blank parameter type
+    // fits anything.
+    [Fact]
+    public void ArgumentsFitParametersTheyWidenTo()
+    {
+        Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "long", "String", "" }, 3, method, new List<ElvaLin_g3811> { Arg("int"), Arg("String"), Arg("double") }));
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "int" }, 1, method, new List<ElvaLin_g3811> { Arg("long") }));
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "char" }, 1, method, new List<ElvaLin_g3811> { Arg("int") }));
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "int[]" }, 1, method, new List<ElvaLin_g3811> { Arg("int") }));
+    }
+
+    // An int argument would widen to double, but an overload taking long lies between and fits
+    // better (Java picks f(long) for f(1)).
+    [Fact]
+    public void ACloserLinkedOverloadRefusesTheWiderConversion()
+    {
+        ElvaLin_g3811 argument = Arg("int");
+        Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "double" }, 1, method, new List<ElvaLin_g3811> { argument }));
+        argument._g555.Add(PrimitiveType.Long);
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "double" }, 1, method, new List<ElvaLin_g3811> { argument }));
+    }
+
+    // User types fit by name, by a qualified name, or as the base class or an implemented
+    // interface of the argument's declared type.
+    [Fact]
+    public void UserTypesFitTheirBaseClassAndInterfaces()
+    {
+        ElvaLin_g3921 shape = new ElvaLin_g3921("Shape", 0);
+        ElvaLin_g3921 circle = new ElvaLin_g3921("Circle", 0);
+        circle._g613 = new _g195("Shape");
+        circle._g614.Add(new _g195("Drawable"));
+        _g3980._g3857.Types["Shape"] = shape;
+        _g3980._g3857.Types["Circle"] = circle;
+        _g3980._g3857.Types["Drawable"] = new ElvaLin_g3921("Drawable", 0);
+        try
+        {
+            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Shape" }, 1, method, new List<ElvaLin_g3811> { Arg("Circle") }));
+            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Drawable" }, 1, method, new List<ElvaLin_g3811> { Arg("Circle") }));
+            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "List" }, 1, method, new List<ElvaLin_g3811> { Arg("java.util.List") }));
+            Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Circle" }, 1, method, new List<ElvaLin_g3811> { Arg("Shape") }));
+        }
+        finally
+        {
+            _g3980._g3857.Types.Clear();
+        }
+    }
+
+    // Overloads of one name declared in the current class are linked where their parameter types
+    // differ, so each parameter knows the other's type.
+    [Fact]
+    public void OverloadsOfOneNameAreLinkedParameterByParameter()
+    {
+        ElvaLin_g3901 first = new ElvaLin_g3901("f", 1, 3, false, false, new List<ElvaLin_g3811> { Arg("long") });
+        ElvaLin_g3901 second = new ElvaLin_g3901("f", 2, 5, true, false, new List<ElvaLin_g3811> { Arg("double") });
+        ElvaLin_g3901 other = new ElvaLin_g3901("g", 2, 5, false, false, new List<ElvaLin_g3811> { Arg("int") });
+        Copyright_LorriVik_g3856._g3857._g2719 = "Calc";
+        ParameterTypeMatcher.ReconcileOverlappingOverloads(first, new Dictionary<string, List<ElvaLin_g3901>> { { "Calc", new List<ElvaLin_g3901> { second, other } } });
+        Copyright_LorriVik_g3856._g3857._g2719 = "";
+        Assert.Equal(PrimitiveType.Double, Assert.Single(first._g597[0]._g555));
+        Assert.Equal(PrimitiveType.Long, Assert.Single(second._g597[0]._g555));
+        Assert.Empty(other._g597[0]._g555);
+        Assert.True(first.OverloadsDifferInStatic && second.OverloadsDifferInStatic);
+    }
+}
+
+// Name clashes between methods and fields or constants of the class being converted.
+public class ConverterNameConflictTests
+{
+    // A field whose name other code fixes (it overrides) keeps it: the reference gets the suffix
+    // instead. A renamable field is renamed; a qualifier naming the current class is dropped.
+    [Fact]
+    public void ClashingMembersAreRenamedUnlessTheirNameIsFixed()
+    {
+        ElvaLin_g3901 fixedField = new ElvaLin_g3901("count", 1, 1, false, false, null) { _g3904 = true };
+        ElvaLin_g3901 field = new ElvaLin_g3901("size", 2, 2, false, false, null);
+        _g3980._g3857.Fields["Box"] = new List<ElvaLin_g3901> { fixedField, field };
+        Copyright_LorriVik_g3856._g3857._g2719 = "Box";
+        Copyright_LorriVik_g3856._g3857.ElvaLin_g571 = "Box";
+        try
+        {
+            string qualifier = "";
+            NameConflictResolver.ResolveConstantNameConflict("count", ref qualifier, false);
+            Assert.Equal("count_conflictsWithMethodName", qualifier);
+            Assert.Equal("count", fixedField.NewName);
+
+            qualifier = "";
+            NameConflictResolver.ResolveConstantNameConflict("size", ref qualifier, false);
+            Assert.Equal("", qualifier);
+            Assert.Equal("size_conflictsWithMethodName", field.NewName);
+
+            qualifier = "Box";
+            NameConflictResolver.ResolveTypeNameConflict("size", ref qualifier);
+            Assert.Equal("", qualifier);
+        }
+        finally
+        {
+            _g3980._g3857.ClearMembers();
+            Copyright_LorriVik_g3856._g3857._g2719 = "";
+            Copyright_LorriVik_g3856._g3857.ElvaLin_g571 = "";
+        }
     }
 }

@@ -94,6 +94,9 @@ class Circle implements Shape
     static string[] Convert(string code, bool separateFiles, bool includeComments = true)
     {
         string header, implementation;
+        // On the test's own thread: the worker's completion is delivered through the message queue
+        // of the thread that started it, which an xunit thread need not pump.
+        App.Debugging = true;
         ConvertJavaCodeToCSharp.ConvertCode(code, includeComments, "", "", separateFiles, out header, out implementation);
         return new[] { header, implementation };
     }
@@ -216,6 +219,124 @@ class Circle implements Shape
         Assert.Contains("NonFunctional *localVar = new NonFunctionalAnonymousInnerClass1();", implementation);
     }
 
+    // An inner class holds its outer instance and reaches the outer instance fields and methods
+    // through it; a static nested class does not.
+    [Fact]
+    public void InnerClassesReachOuterFieldsThroughTheOuterInstance()
+    {
+        string code = @"public class Outer
+{
+	private int count;
+	private String name = ""x"";
+	private static int total;
+	private Inner first = new Inner();
+	public void make()
+	{
+		Inner in = new Inner(3);
+	}
+	public String label() { return name; }
+	public static int twice(int v) { return v * 2; }
+	class Inner
+	{
+		private int own;
+		public Inner(int own)
+		{
+			this.own = own;
+			count = own;
+		}
+		public void work(int n)
+		{
+			int count = n;
+			own = count + total + n;
+			System.out.println(name);
+			int len = label().length() + twice(n);
+			make();
+			this.other();
+			Outer self = Outer.this;
+			Inner copy = new Inner(own);
+			Deeper deeper = new Deeper();
+		}
+		void other() { }
+		void make() { }
+		class Deeper
+		{
+			void go() { count = own; other(); label(); Outer.this.count = Inner.this.own; }
+		}
+	}
+	static class Nested
+	{
+		int k;
+		void f() { total = k; }
+	}
+	class Base
+	{
+		int name;
+		Base(int b) { name = b + count; }
+	}
+	class Derived extends Base
+	{
+		Derived() { super(2); name = count; }
+	}
+}";
+        string[] result = Convert(code, true);
+        string[] header = Lines(result[0]);
+        string[] implementation = Lines(result[1]);
+
+        Assert.Contains("Outer *outerInstance;", header);
+        Assert.Contains("Inner(Outer *outerInstance, int own);", header);
+        Assert.Contains("Inner *outerInstance;", header);
+        Assert.Contains("Deeper(Inner *outerInstance);", header);
+        Assert.Contains("Inner *first = new Inner(this);", header);
+        Assert.DoesNotContain("Nested(", result[0]);
+
+        Assert.Contains("Outer::Inner::Inner(Outer *outerInstance, int own) : outerInstance(outerInstance)", implementation);
+        Assert.Contains("outerInstance->count = own;", implementation);
+        Assert.Contains("int count = n;", implementation);
+        Assert.Contains("own = count + total + n;", implementation);
+        Assert.Contains("std::wcout << outerInstance->name << std::endl;", implementation);
+        Assert.Contains("Outer::Inner::Deeper::Deeper(Inner *outerInstance) : outerInstance(outerInstance)", implementation);
+        Assert.Contains("int len = outerInstance->label().length() + twice(n);", implementation);
+        Assert.Contains("make();", implementation);
+        Assert.Contains("this->other();", implementation);
+        Assert.Contains("Outer *self = outerInstance;", implementation);
+        Assert.Contains("Inner *copy = new Inner(outerInstance, own);", implementation);
+        Assert.Contains("Deeper *deeper = new Deeper(this);", implementation);
+        Assert.Contains("outerInstance->outerInstance->count = outerInstance->own; outerInstance->other(); outerInstance->outerInstance->label(); "
+            + "outerInstance->outerInstance->count = outerInstance->own;", implementation);
+        Assert.Contains("total = k;", implementation);
+        Assert.Contains("Inner *in = new Inner(this, 3);", implementation);
+
+        // an inner base class gets the outer instance too; inherited fields hide outer ones
+        Assert.Contains("Outer::Derived::Derived(Outer *outerInstance) : Base(outerInstance, 2), outerInstance(outerInstance)", implementation);
+        Assert.Contains("name = outerInstance->count;", implementation);
+    }
+
+    // A class that locks on its instance (synchronized methods, "synchronized (this)") gets a
+    // mutex of its own to lock; locking on the class or on another object does not.
+    [Fact]
+    public void LockingOnTheInstanceLocksAMutexMember()
+    {
+        string source;
+        Samples.GetSource("Locking", out source, false);
+        string[] result = Convert(source, true);
+        string[] header = Lines(result[0]);
+        string[] implementation = Lines(result[1]);
+
+        Assert.Contains("std::mutex lockObject;", header);
+        Assert.Equal(2, implementation.Count(l => l == "std::scoped_lock<std::mutex> lock(lockObject);"));
+        Assert.Contains("std::scoped_lock<std::mutex> lock(myInstanceObject);", implementation);
+        Assert.DoesNotContain("lock(this)", result[1]);
+
+        string other = @"class T
+{
+	private Object guard = new Object();
+	static synchronized void f() { }
+	void g() { synchronized (guard) { } }
+}";
+        Assert.DoesNotContain("lockObject", string.Join("", Convert(other, true)));
+    }
+
+    // Members of array elements are reached by the element type ("->" for pointers).
     [Fact]
     public void ArraysCastsAndCollectionCalls()
     {
@@ -224,7 +345,8 @@ class Circle implements Shape
 	private int[] values;
 	private Cell[][] cells;
 	int legacy[], plain;
-	void f(java.util.HashMap<String, Integer> map, double z)
+	java.util.ArrayList<String>[] lists;
+	void f(java.util.HashMap<String, Integer> map, double z, Cell[] row)
 	{
 		int[][] grid = new int[2][3];
 		short[] small = {1, 2};
@@ -232,6 +354,7 @@ class Circle implements Shape
 		int n = values.length;
 		map.put(""a"", i);
 		if (map.containsKey(""a"")) { n = map.get(""a""); }
+		cells[0][1].reset(); row[2].reset(); n = cells[0].length; lists[0].add(""x"");
 	}
 }";
         string[] result = Convert(code, true);
@@ -245,6 +368,7 @@ class Circle implements Shape
         Assert.Contains("std::vector<short> small = {1, 2};", implementation);
         Assert.Contains("int i = static_cast<int>(z);", implementation);
         Assert.Contains("int n = values.size();", implementation);
+        Assert.Contains("cells[0][1]->reset(); row[2]->reset(); n = cells[0].size(); lists[0].push_back(L\"x\");", implementation);
         Assert.Contains("map[L\"a\"] = i;", implementation);
         Assert.Contains("if (map.find(L\"a\") != map.end()) { n = map[L\"a\"]; }", implementation);
     }
@@ -514,5 +638,101 @@ class Circle implements Shape
         Assert.Contains("class D : public B", header);
         Assert.Contains("void a() override;", header);
         Assert.Contains("virtual void e();", header);
+    }
+
+    // A method overrides only one of the same parameter types: f(long) does not override
+    // f(int), a parameter of a type parameter's type takes the type argument.
+    [Fact]
+    public void OverridingNeedsTheSameParameterTypes()
+    {
+        string code = "class B<T>\r\n{\r\n\tvoid f(int x) { }\r\n\tvoid g(String s, int[] a) { }\r\n\tvoid h(T t) { }\r\n}\r\nclass D extends B<String>\r\n{\r\n\tvoid f(long x) { }\r\n\tvoid g(String s, int[] a) { }\r\n\tvoid h(String t) { }\r\n}";
+        string[] header = Lines(Convert(code, true)[0]);
+
+        Assert.Contains("virtual void f(long long x);", header);
+        Assert.Contains("void g(const std::wstring &s, std::vector<int> a) override;", header);
+        Assert.Contains("void h(const std::wstring &t) override;", header);
+    }
+
+    // C++ allows no field and method of one class to share a name: the field is renamed, where
+    // its class uses it too (not where a parameter of that name hides it, nor the method calls).
+    [Fact]
+    public void AFieldNamedLikeAMethodIsRenamed()
+    {
+        string[] result = Convert(@"public class Box
+{
+	private int size;
+	public static final int MAX = 3;
+	public int size() { return size; }
+	public static int MAX() { return Box.MAX; }
+	public void setSize(int size) { this.size = size; int n = size(); }
+}", true);
+        Assert.Contains("int size_conflictsWithMethodName = 0;", result[0]);
+        Assert.Contains("virtual int size();", result[0]);
+        Assert.Contains("return size_conflictsWithMethodName;", result[1]);
+        Assert.Contains("this->size_conflictsWithMethodName = size;", result[1]);
+        Assert.Contains("int n = size();", result[1]);
+        Assert.Contains("static constexpr int MAX_conflictsWithMethodName = 3;", result[0]);
+        Assert.Contains("return Box::MAX_conflictsWithMethodName;", result[1]);
+    }
+
+    // A while loop on an iterator runs up to end(), each next() advancing it.
+    [Fact]
+    public void IteratorWhileLoopAdvancesOnNext()
+    {
+        string implementation = Convert(@"import java.util.*;
+public class Walk
+{
+	public void run(ArrayList<String> list)
+	{
+		Iterator<String> it = list.iterator();
+		while (it.hasNext())
+		{
+			String s = it.next();
+		}
+	}
+}", true)[1];
+        Assert.Contains("while (it != list.end())", implementation);
+        Assert.Contains("std::wstring s = *it++;", implementation);
+    }
+
+    // Java names that are C++ keywords are renamed with the keyword renaming tag, as a suffix or
+    // a prefix as chosen, wherever they are used; Java's own keywords and library names stay.
+    [Fact]
+    public void NamesThatAreCppKeywordsAreRenamed()
+    {
+        const string code = @"package app.export;
+public class union
+{
+	private int delete = 3;
+	public void grow(int register)
+	{
+		int auto = register + delete;
+		this.delete = auto;
+		union u = this;
+	}
+}";
+        bool suffix = Options.KeywordRenaming.UseSuffix;
+        string tag = Options.KeywordRenaming.Token;
+        try
+        {
+            Options.KeywordRenaming.Token = "_Keyword";
+            Options.KeywordRenaming.UseSuffix = true;
+            string[] result = Convert(code, true);
+            Assert.Contains("namespace app::export_Keyword", result[0]);
+            Assert.Contains("class union_Keyword", result[0]);
+            Assert.Contains("int delete_Keyword = 3;", result[0]);
+            Assert.Contains("void union_Keyword::grow(int register_Keyword)", result[1]);
+            Assert.Contains("int auto_Keyword = register_Keyword + delete_Keyword;", result[1]);
+            Assert.Contains("this->delete_Keyword = auto_Keyword;", result[1]);
+            Assert.Contains("union_Keyword *u = this;", result[1]);
+
+            Options.KeywordRenaming.UseSuffix = false;
+            Assert.Contains("int _Keyworddelete = 3;", Convert(code, true)[0]);
+        }
+        finally
+        {
+            Options.KeywordRenaming.UseSuffix = suffix;
+            Options.KeywordRenaming.Token = tag;
+        }
     }
 }

@@ -117,6 +117,33 @@ internal static class CodeText
         return '\0';
     }
 
+    /// <summary>
+    /// How often value occurs in text (occurrences do not overlap).
+    /// </summary>
+    public static int CountOccurrences(string text, string value)
+    {
+        int count = 0;
+        for (int index = text.IndexOf(value, StringComparison.Ordinal); index > -1 && value.Length > 0;
+             index = text.IndexOf(value, index + value.Length, StringComparison.Ordinal))
+        {
+            count++;
+        }
+        return count;
+    }
+
+    /// <summary>
+    /// text written count times ("" for a count of 0 or less).
+    /// </summary>
+    public static string Repeat(int count, string text)
+    {
+        var result = new System.Text.StringBuilder();
+        for (int i = 0; i < count; i++)
+        {
+            result.Append(text);
+        }
+        return result.ToString();
+    }
+
     public static string GetIndentation(string line)
     {
         return line.Substring(0, line.Length - line.TrimStart().Length);

@@ -301,6 +301,7 @@ namespace JavaToCPlusConverter
             // lambda bodies and iterators set aside by an earlier conversion are not this code's
             LambdaFunctions.Reset();
             VariableScope.Current.Variables.Clear();
+            _g3980._g3857.MethodInfos.Clear();
 
             var header = new StringBuilder();
             var implementation = new StringBuilder();
@@ -370,6 +371,158 @@ namespace JavaToCPlusConverter
 
             headerCode = header.ToString();
             implementationCode = implementation.ToString();
+        }
+
+        /// <summary>
+        /// An inner class: a class nested in a class without being static, whose instances belong
+        /// to an instance of the outer class.
+        /// </summary>
+        public static bool IsInnerClass(JavaTypeDeclaration type)
+        {
+            return type.Outer != null && type.Kind == TypeKind.ClassType && !type.HasModifier("static")
+                && type.Outer.Kind == TypeKind.ClassType;
+        }
+
+        /// <summary>
+        /// In the converted code of a member of an inner class, the instance fields and methods of
+        /// the outer classes are reached through the outer instance ("outerInstance->count", one
+        /// hop per level of nesting). Names declared nearer (members of the class itself or of a
+        /// class in between, parameters) hide those further out.
+        /// </summary>
+        private static string QualifyOuterInstanceMembers(string code, JavaMember member, JavaTypeDeclaration type)
+        {
+            // an inner class is created with the instance it belongs to: this, or the outer
+            // instance reached from here when it belongs to an outer class
+            int levels = 0;
+            for (JavaTypeDeclaration scope = type; scope != null && !member.HasModifier("static"); scope = IsInnerClass(scope) ? scope.Outer : null)
+            {
+                string instance = levels == 0 ? Keywords.This : CodeText.Repeat(levels, ConverterNames.OuterInstance + "->").TrimEnd('>').TrimEnd('-');
+                foreach (JavaTypeDeclaration inner in scope.NestedTypes.Where(IsInnerClass))
+                {
+                    code = Regex.Replace(code, @"(?<![\w$])(new\s+(?:[\w$]+::)*" + Regex.Escape(inner.Name) + @"\s*\()(\s*\))?",
+                        m => m.Groups[1].Value + instance + (m.Groups[2].Success ? m.Groups[2].Value : ", "));
+                }
+                levels++;
+            }
+
+            var hidden = new HashSet<string>(member.Parameters.Select(p => p.Name));
+            var hiddenMethods = new HashSet<string>();
+            var references = new List<MemberReference>();
+            int depth = 0;
+            for (JavaTypeDeclaration inner = type; IsInnerClass(inner) && !member.HasModifier("static"); inner = inner.Outer)
+            {
+                // the class's own members and those it inherits from classes of the unit
+                JavaTypeDeclaration declaring = inner;
+                for (int level = 0; declaring != null && level < 32; level++)
+                {
+                    hidden.UnionWith(FieldNames(declaring).Keys);
+                    hiddenMethods.UnionWith(declaring.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration).Select(m => m.Name));
+                    JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(declaring.BaseClass), out declaring);
+                }
+                depth++;
+                // "Outer.this" is the outer instance itself
+                string chain = CodeText.Repeat(depth, ConverterNames.OuterInstance + "->");
+                code = Regex.Replace(code, @"(?<![\w$:])(?:[\w$]+::)*" + Regex.Escape(inner.Outer.Name) + @"\s*::\s*this(?![\w$])", chain.Substring(0, chain.Length - 2));
+                foreach (ConvertedMethodInfo method in MethodInfos(inner.Outer).Where(m => !m._g180 && !m._g178 && !hiddenMethods.Contains(m.Copyright_LorriVik_g456)))
+                {
+                    method.ConvertCalls(ref code, "", type.QualifiedName, depth, true, references);
+                }
+                foreach (KeyValuePair<string, JavaMember> field in FieldNames(inner.Outer))
+                {
+                    if (field.Value.HasModifier("static") || hidden.Contains(field.Key))
+                    {
+                        continue;
+                    }
+                    string typeName, typeArguments, arraySuffix;
+                    TypeParser.SplitType(field.Value.Type, out typeName, out typeArguments, out arraySuffix);
+                    var node = new VariableNode(field.Key, field.Value.HasModifier("final"), inner.Outer.QualifiedName, field.Value.CppType, null, 0, true, false, false,
+                        typeArguments, arraySuffix, primitiveTypes.Contains(typeName) && arraySuffix.Length == 0, typeName, arraySuffix.Length > 0, typeArguments.Length > 0,
+                        !IsReferenceType(field.Value.Type), inner.Outer.QualifiedName, true, false, false, false);
+                    node.QualifyOuterReferences(ref code, "", type.QualifiedName, depth, true, references);
+                }
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// A class whose code locks on its instance: a synchronized method or a
+        /// "synchronized (this)" block (ClassBodyInfo).
+        /// </summary>
+        public static bool LocksOnItself(JavaTypeDeclaration type)
+        {
+            if (type == null || type.Kind != TypeKind.ClassType)
+            {
+                return false;
+            }
+            var body = new ClassBodyInfo(type.Name, type.Outer == null ? "" : type.Outer.Name, type.Kind, GenericArguments(type.TypeParameters), type.HasModifier("static"), type.HasModifier("abstract"));
+            foreach (JavaMember member in type.Members.Where(m => m.Body != null))
+            {
+                // a static synchronized method locks on the class, not on an instance
+                body.CheckTextForSelfReference(string.Join(" ", member.Modifiers), member.HasModifier("static"));
+                body.CheckLinesForSelfReference(member.Body.Split('\n').Select(StringHelper.RemoveSpaces).ToList(), 0);
+            }
+            return body.HasSelfReference;
+        }
+
+        /// <summary>
+        /// The methods of a type as the call conversion knows them, made once per conversion while
+        /// the type and its outer types are on the class stack.
+        /// </summary>
+        private static List<ConvertedMethodInfo> MethodInfos(JavaTypeDeclaration type)
+        {
+            List<ConvertedMethodInfo> methods = _g3980._g3857._g4000(type.QualifiedName);
+            if (methods.Count > 0 || _g3980._g3857.MethodInfos.ContainsKey(type.QualifiedName))
+            {
+                return methods;
+            }
+            var chain = new List<JavaTypeDeclaration>();
+            for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+            {
+                chain.Insert(0, scope);
+            }
+            foreach (JavaTypeDeclaration scope in chain)
+            {
+                ClassStack.Instance.PushClass(scope.Name, GenericArguments(scope.TypeParameters), null, scope.Kind, scope.TypeParameters,
+                    scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, scope.CppBaseTypes);
+            }
+            foreach (JavaMember method in type.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration && !m.IsInitializerBlock))
+            {
+                var parameters = method.Parameters.Select(p =>
+                {
+                    string typeName, typeArguments, arraySuffix;
+                    TypeParser.SplitType(p.Type.EndsWith("...", StringComparison.Ordinal) ? p.Type.Substring(0, p.Type.Length - 3) : p.Type, out typeName, out typeArguments, out arraySuffix);
+                    string cppName, cppArguments, cppSuffix;
+                    TypeParser.SplitType(ConvertDeclarationType(typeName + typeArguments), out cppName, out cppArguments, out cppSuffix);
+                    return new ParameterInfo(p.Name, cppName, cppArguments, p.Type.EndsWith("...", StringComparison.Ordinal) ? "..." : arraySuffix, new TypeDetails(typeName, typeArguments), false);
+                }).ToList();
+                string returnType = method.IsConstructor ? "" : method.CppType;
+                methods.Add(new ConvertedMethodInfo(method.IsConstructor ? type.Name : method.Name, type.Name, method.HasModifier("static"), returnType, "", "",
+                    !method.HasModifier("private") && !method.HasModifier("protected"), method.HasModifier("private"), method.IsConstructor, _g3979.Declared, 0, 0,
+                    parameters, method.Body != null, method.Type, type.QualifiedName, method.HasModifier("abstract"), method.HasModifier("default"),
+                    method.HasModifier("synchronized")));
+            }
+            foreach (JavaTypeDeclaration scope in chain)
+            {
+                ClassStack.Instance.PopClass();
+            }
+            _g3980._g3857.MethodInfos[type.QualifiedName] = methods;
+            return methods;
+        }
+
+        /// <summary>
+        /// The fields a type declares, by name.
+        /// </summary>
+        private static Dictionary<string, JavaMember> FieldNames(JavaTypeDeclaration type)
+        {
+            var fields = new Dictionary<string, JavaMember>();
+            foreach (JavaMember field in type.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration))
+            {
+                foreach (string declarator in JavaCodeParser.SplitTopLevel(field.Declarators, ','))
+                {
+                    fields[JavaCodeParser.WordAt(declarator, 0)] = field;
+                }
+            }
+            return fields;
         }
 
         /// <summary>
@@ -617,7 +770,29 @@ namespace JavaToCPlusConverter
                     }
                     WriteType(nested, indent + "\t", isTemplate);
                 }
-                foreach (JavaMember member in type.Members)
+                // an inner class holds the instance of its outer class that it belongs to, and
+                // every constructor takes it
+                List<JavaMember> members = type.Members;
+                if (IsInnerClass(type))
+                {
+                    header.Append(access == "private" ? "" : indent + "private:\r\n");
+                    access = "private";
+                    header.Append(indent + "\t" + Declare(type.Outer.Name + "*", ConverterNames.OuterInstance) + ";\r\n\r\n");
+                    if (!members.Any(m => m.IsConstructor))
+                    {
+                        var constructor = new JavaMember { Kind = DeclarationLineType.MethodHeader, IsConstructor = true, Name = type.Name, Body = "" };
+                        members = new List<JavaMember>(members);
+                        members.Insert(0, constructor);
+                    }
+                }
+                // a class that locks on itself locks a mutex of its own instead
+                if (LocksOnItself(type))
+                {
+                    header.Append(access == "private" ? "" : indent + "private:\r\n");
+                    access = "private";
+                    header.Append(indent + "\tstd::mutex " + ConverterNames.LockObject + ";\r\n\r\n");
+                }
+                foreach (JavaMember member in members)
                 {
                     string memberAccess = AccessOf(member, type);
                     if (memberAccess != access)
@@ -654,6 +829,11 @@ namespace JavaToCPlusConverter
                 // the parameter names of pure virtual methods are kept as chosen in the options
                 bool withNames = !member.IsPureVirtual || Options.CppOptions.KeepNamesForPureVirtualParameters;
                 string parameters = string.Join(", ", member.Parameters.Select(p => DeclareParameter(p, withNames)));
+                bool takesOuterInstance = member.IsConstructor && IsInnerClass(type);
+                if (takesOuterInstance)
+                {
+                    parameters = Declare(type.Outer.Name + "*", ConverterNames.OuterInstance) + (parameters.Length > 0 ? ", " + parameters : "");
+                }
                 string name = member.IsConstructor ? type.Name : member.Name;
                 string returnType = member.IsConstructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
@@ -712,8 +892,33 @@ namespace JavaToCPlusConverter
                     }
                 }
 
+                if (takesOuterInstance)
+                {
+                    // an inner base class of the same outer class is given the outer instance too
+                    JavaTypeDeclaration baseType;
+                    string baseCall = " : " + ConvertTypeName(type.BaseClass) + "(";
+                    if (type.BaseClass.Length > 0 && JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out baseType) && IsInnerClass(baseType)
+                        && baseType.Outer == type.Outer && !initializers.StartsWith(" : " + type.Name + "(", StringComparison.Ordinal))
+                    {
+                        initializers = initializers.StartsWith(baseCall, StringComparison.Ordinal)
+                            ? baseCall + ConverterNames.OuterInstance + (initializers.Length > baseCall.Length + 1 ? ", " : "") + initializers.Substring(baseCall.Length)
+                            : baseCall + ConverterNames.OuterInstance + ")";
+                    }
+                    // this(...) passes the outer instance on; otherwise the constructor stores it
+                    string delegation = " : " + type.Name + "(";
+                    initializers = initializers.StartsWith(delegation, StringComparison.Ordinal)
+                        ? delegation + ConverterNames.OuterInstance + (initializers.Length > delegation.Length + 1 ? ", " : "") + initializers.Substring(delegation.Length)
+                        : initializers + (initializers.Length > 0 ? ", " : " : ") + ConverterNames.OuterInstance + "(" + ConverterNames.OuterInstance + ")";
+                }
+
                 string converted, unused;
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
+                converted = QualifyOuterInstanceMembers(converted, member, type);
+                if (member.HasModifier("synchronized") && !member.HasModifier("static") && LocksOnItself(type))
+                {
+                    converted = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + ConverterNames.LockObject + ");"
+                        + (converted.Length > 0 ? "\r\n" + converted : "");
+                }
 
                 bool inline = !separateFiles || inTemplate || template.Length > 0 || type.Kind == TypeKind.InterfaceType;
                 StringBuilder definition = inline ? header : implementation;
@@ -755,10 +960,7 @@ namespace JavaToCPlusConverter
                 string modifiers, convertedType, arraySuffix, templateArguments, convertedTemplateArguments, typeName;
                 List<string> names, initializers, arraySuffixes;
                 bool hasInitializer, hasLocalModifier, isTransient, hasArrayAfterName, isVar;
-                // the array brackets of the type are put back below, as DeclarationParser reads
-                // only one pair of them
-                string elementType = Regex.Replace(member.Type, @"(\[\])+$", "");
-                if (member.Name.Length == 0 || !DeclarationParser.ParseVariableDeclaration(elementType + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
+                if (member.Name.Length == 0 || !DeclarationParser.ParseVariableDeclaration(member.Type + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
                     out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar))
                 {
                     header.Append(indent + ToDoComment + "This declaration was not converted: " + member.Type + " " + member.Declarators + ";\r\n");
@@ -784,6 +986,7 @@ namespace JavaToCPlusConverter
                     else if (initializer.Length > 0)
                     {
                         initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
+                        initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }
 
                     // an instance field without a value starts, as in Java, at zero, false or null
