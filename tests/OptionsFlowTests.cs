@@ -7,22 +7,9 @@ using Xunit;
 
 // The Options menu, the option dialogs and the code pane tools, used from the main window as a
 // user does: menu items are clicked and the modal dialogs they open are answered from a timer.
-public class OptionsFlowTests : IDisposable
+public class OptionsFlowTests
 {
-    // Conversions run on the test's thread. Through the background worker, a conversion started
-    // from a test now and then never ended (the worker's end is reported through the thread's
-    // synchronization context, which in the test runner is not always this thread's loop).
-    public OptionsFlowTests()
-    {
-        App.Debugging = true;
-    }
-
-    public void Dispose()
-    {
-        App.Debugging = false;
-    }
-
-    const string JavaSnippet = "public class Person\n{\n    private String name = \"x\";\n    private long count = 5;\n    public String getName()\n    {\n        synchronized (this)\n        {\n            count++;\n        }\n        return name;\n    }\n}\n";
+    const string JavaSnippet = "public class Person\n{\n    private String name = \"x\";\n    private long count = 5;\n    public String getName()\n    {\n        try (java.io.StringReader text = new java.io.StringReader(\"x\"))\n        {\n            count++;\n        }\n        return name;\n    }\n}\n";
 
     static string ProfileOptionsFile
     {
@@ -205,7 +192,7 @@ public class OptionsFlowTests : IDisposable
         {
             string code = ConvertSnippet(form, JavaSnippet);
             Assert.Contains("long long count", code);
-            Assert.Contains("//TODO: A C++ object cannot be locked", code);
+            Assert.Contains("//TODO: C++ has no try-with-resources", code);
 
             using (new DialogAnswers().Then("Modern C++ Options", dialog =>
             {
@@ -221,12 +208,12 @@ public class OptionsFlowTests : IDisposable
                 Click(dialog, "cmdOK");
             }))
                 ClickMenu(form, "mnuOptionsHeader", "Conversion Message Options...");
-            Assert.Contains("//TASK: A C++ object cannot be locked", form.ConvertedCode);
+            Assert.Contains("//TASK: C++ has no try-with-resources", form.ConvertedCode);
 
             form = Restart(form);
             code = ConvertSnippet(form, JavaSnippet);
             Assert.Contains("std::int64_t count", code);
-            Assert.Contains("//TASK: A C++ object cannot be locked", code);
+            Assert.Contains("//TASK: C++ has no try-with-resources", code);
         }
         finally
         {
