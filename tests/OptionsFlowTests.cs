@@ -132,8 +132,8 @@ public class OptionsFlowTests
         }
     }
 
-    // The program's start: the settings files are read again as the first use of TorbeLio reads
-    // them, then the main window opens.
+    // Closing the window saves the settings; at the program's start they are read from the files
+    // by TorbeLio's first use (run again here), then the main window opens.
     static frmMain Restart(frmMain form)
     {
         form.Close();
