@@ -9,7 +9,7 @@ using Xunit;
 // user does: menu items are clicked and the modal dialogs they open are answered from a timer.
 public class OptionsFlowTests
 {
-    const string JavaSnippet = "public class Person\n{\n    private String name = \"x\";\n    private long count = 5;\n    public String getName()\n    {\n        try (java.io.StringReader text = new java.io.StringReader(\"x\"))\n        {\n            count++;\n        }\n        return name;\n    }\n}\n";
+    const string JavaSnippet = "public class Person\n{\n    private String name = \"x\";\n    private long count = 5;\n    private int Person = 1;\n    public String getName()\n    {\n        try (java.io.StringReader text = new java.io.StringReader(\"x\"))\n        {\n            count++;\n        }\n        return name;\n    }\n}\n";
 
     static string ProfileOptionsFile
     {
@@ -184,15 +184,20 @@ public class OptionsFlowTests
         }
     }
 
+    // The Modern C++ and message options: a to-do prefix, and a message switched off is no longer
+    // written above the member it is about.
     [Fact]
     public void ModernCPlusAndMessageOptionsChangeTheSnippetOnOkAndSurviveARestart()
     {
+        ConversionNoteType renamed = ConversionNoteType.MembersCannotBeNamedSameAsEnclosingType_JavaToCPlus;
+        string renamedNote = "//NOTE: " + ConversionMessages.All[renamed].Text;
         frmMain form = StartTests.StartMainForm();
         try
         {
             string code = ConvertSnippet(form, JavaSnippet);
             Assert.Contains("long long count", code);
             Assert.Contains("//TODO: C++ has no try-with-resources", code);
+            Assert.Contains(renamedNote, code);
 
             using (new DialogAnswers().Then("Modern C++ Options", dialog =>
             {
@@ -204,21 +209,27 @@ public class OptionsFlowTests
 
             using (new DialogAnswers().Then("Conversion Message Options", dialog =>
             {
+                CheckedListBox messages = Control<CheckedListBox>(dialog, "MessageList");
+                messages.SetItemChecked(messages.Items.Cast<object>().ToList().FindIndex(item => item.ToString() == ConversionMessages.All[renamed].Text), false);
                 Control<TextBox>(dialog, "txtToDoPrefix").Text = "TASK: ";
                 Click(dialog, "cmdOK");
             }))
                 ClickMenu(form, "mnuOptionsHeader", "Conversion Message Options...");
             Assert.Contains("//TASK: C++ has no try-with-resources", form.ConvertedCode);
+            Assert.DoesNotContain(renamedNote, form.ConvertedCode);
+            Assert.Contains("Person_Renamed", form.ConvertedCode);
 
             form = Restart(form);
             code = ConvertSnippet(form, JavaSnippet);
             Assert.Contains("std::int64_t count", code);
             Assert.Contains("//TASK: C++ has no try-with-resources", code);
+            Assert.DoesNotContain(renamedNote, code);
         }
         finally
         {
             Options.CppOptions.ConvertToStdIntTypes = false;
             Options.Messages.ToDoPrefix = "TODO: ";
+            TorbeLio.RemoveSetting(ConversionMessage.GetSettingName(renamed));
             form.Close();
             App.ResetOutput();
         }
