@@ -430,6 +430,18 @@ class Circle implements Shape
         Assert.Equal(new[] { "{", "go(sb.str());", "};" }, implementation.Skip(lambda + 1).Take(3));
     }
 
+    // A finally after the closing brace of a try or catch block gets its to-do, the brace
+    // staying before it.
+    [Fact]
+    public void FinallyAfterAClosingBraceGetsTheToDo()
+    {
+        string code = "class Res\r\n{\r\n\tvoid f()\r\n\t{\r\n\t\ttry {\r\n\t\t\tg();\r\n\t\t} catch (Exception e) {\r\n\t\t\tg();\r\n\t\t} finally {\r\n\t\t\tg();\r\n\t\t}\r\n\t}\r\n\tvoid g() { }\r\n}";
+        string[] implementation = Lines(Convert(code, true)[1]);
+
+        int end = Array.IndexOf(implementation, "} catch (const std::runtime_error &e) {") + 2;
+        Assert.Equal(new[] { "}", "//TODO: There is no C++ equivalent to the exception 'finally' clause:", "{", "g();", "}" }, implementation.Skip(end).Take(5));
+    }
+
     // Static finals of fundamental types are compile-time constants, other finals are const; the
     // fields of an interface are static finals.
     [Fact]

@@ -189,10 +189,13 @@ internal static class BlockConversion
                 result.Append(indent + CSharpConvert.ToDoComment + "C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:\r\n");
             }
 
-            if (Regex.IsMatch(text, @"^finally\b"))
+            Match finallyMatch = Regex.Match(text, @"^(\}\s*)?finally\b");
+            if (finallyMatch.Success)
             {
+                // "} finally {": the brace ending the try or catch block goes on its own line
+                result.Append(finallyMatch.Groups[1].Success ? indent + "}\r\n" : "");
                 result.Append(indent + CSharpConvert.ToDoComment + "There is no C++ equivalent to the exception 'finally' clause:\r\n");
-                text = text.Substring("finally".Length).Trim();
+                text = text.Substring(finallyMatch.Length).Trim();
                 if (text.Length == 0)
                 {
                     continue;
