@@ -430,6 +430,30 @@ class Circle implements Shape
         Assert.Equal(new[] { "{", "go(sb.str());", "};" }, implementation.Skip(lambda + 1).Take(3));
     }
 
+    // Each statement of a line is converted on its own: a declaration after another statement,
+    // after a loop header or in a block on the line is a declaration too.
+    [Fact]
+    public void StatementsSharingALineAreEachConverted()
+    {
+        string code = @"class Boxy
+{
+	void f(int k)
+	{
+		k = 1; Boxy u = this;
+		for (int i = 0; i < k; i++) { Boxy[] all = new Boxy[2]; }
+		if (k > 0) { Boxy y = this; } else { int[][] deep = {{1}, {2, 3}}; Boxy z = this; }
+		try { g(); } catch (Exception e) { g(); }
+	}
+	void g() { }
+}";
+        string[] implementation = Lines(Convert(code, true)[1]);
+
+        Assert.Contains("k = 1; Boxy *u = this;", implementation);
+        Assert.Contains("for (int i = 0; i < k; i++) { std::vector<Boxy*> all = std::vector<Boxy*>(2); }", implementation);
+        Assert.Contains("if (k > 0) { Boxy *y = this; } else { std::vector<std::vector<int>> deep = {{1}, {2, 3}}; Boxy *z = this; }", implementation);
+        Assert.Contains("try { g(); } catch (const std::runtime_error &e) { g(); }", implementation);
+    }
+
     // A finally after the closing brace of a try or catch block gets its to-do, the brace
     // staying before it.
     [Fact]

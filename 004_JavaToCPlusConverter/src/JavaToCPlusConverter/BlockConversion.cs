@@ -382,7 +382,7 @@ internal static class BlockConversion
     /// </summary>
     private static string ConvertStatement(string text, TempConversionData data, List<string> lines, int lineIndex)
     {
-        Match catchMatch = Regex.Match(text, @"^(\}?\s*)catch\s*\((.*)\)(.*)$");
+        Match catchMatch = Regex.Match(text, @"^(\}?\s*)catch\s*\((.*?)\)(.*)$");
         if (catchMatch.Success)
         {
             string parameter = catchMatch.Groups[2].Value.Trim();
@@ -426,7 +426,7 @@ internal static class BlockConversion
                 collection = entrySet.Groups[1].Value.Trim();
                 data.VariableTypes[name] = "Map.Entry";
             }
-            return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertExpression(text.Substring(headerClose + 1), data, false);
+            return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertFollowing(text.Substring(headerClose + 1), data, lines, lineIndex);
         }
 
         Match forMatch = Regex.Match(text, @"^for\s*\((.*)$");
@@ -442,7 +442,9 @@ internal static class BlockConversion
                 IteratorLoopConverter.ConvertForCondition(ref loop, lines, lineIndex, false);
                 return loop;
             }
-            return "for (" + (ConvertDeclaration(header, data) ?? ConvertExpression(header, data, false));
+            string body = headerClose > 0 ? text.Substring(headerClose + 1) : "";
+            header = header.Substring(0, header.Length - body.Length);
+            return "for (" + (ConvertDeclaration(header, data) ?? ConvertExpression(header, data, false)) + ConvertFollowing(body, data, lines, lineIndex);
         }
 
         // a while loop on hasNext() of an iterator variable becomes a loop up to end(), in which
@@ -457,12 +459,51 @@ internal static class BlockConversion
             }
         }
 
+        // the statements and block braces sharing a line are converted one by one
+        int end = FirstStatementEnd(text);
+        if (end > 0)
+        {
+            return ConvertStatement(text.Substring(0, end), data, lines, lineIndex) + ConvertFollowing(text.Substring(end), data, lines, lineIndex);
+        }
+
         string declaration = ConvertDeclaration(text, data);
         if (declaration != null)
         {
             return declaration;
         }
         return ConvertExpression(text, data, false);
+    }
+
+    /// <summary>
+    /// Index after the first statement in text (its ';', or a '{' or '}' of a block, outside
+    /// parentheses and array initializers), or -1 if nothing follows it.
+    /// </summary>
+    private static int FirstStatementEnd(string text)
+    {
+        int depth = 0;
+        for (int i = 0; i < text.Length && i >= 0; i++)
+        {
+            char c = text[i];
+            depth += c == '(' ? 1 : c == ')' ? -1 : 0;
+            if (depth == 0 && c == '{' && Regex.IsMatch(text.Substring(0, i), @"[=,\]]\s*$"))
+            {
+                i = JavaCodeParser.FindMatchingBracket(text, i);
+            }
+            else if (depth == 0 && (c == ';' || c == '{' || c == '}'))
+            {
+                return text.Substring(i + 1).Trim().Length > 0 ? i + 1 : -1;
+            }
+        }
+        return -1;
+    }
+
+    /// <summary>
+    /// Converts the statements in text that follow another on its line, keeping the space before them.
+    /// </summary>
+    private static string ConvertFollowing(string text, TempConversionData data, List<string> lines, int lineIndex)
+    {
+        string statement = text.TrimStart();
+        return statement.Length == 0 ? text : text.Substring(0, text.Length - statement.Length) + ConvertStatement(statement, data, lines, lineIndex);
     }
 
     /// <summary>
