@@ -373,6 +373,28 @@ class Circle implements Shape
         Assert.Contains("if (map.find(L\"a\") != map.end()) { n = map[L\"a\"]; }", implementation);
     }
 
+    // Variable arguments are a vector parameter: the arguments of a call are packed into its
+    // initializer, an array passed in their place is passed as it is.
+    [Fact]
+    public void VariableArgumentsArePackedIntoTheVector()
+    {
+        string[] result = Convert(@"class Calc
+{
+	static int sum(int... values) { return values.length; }
+	static String join(String sep, String... parts) { return sep; }
+	int run(int[] some)
+	{
+		String s = join("","", ""a"", ""b"");
+		return sum(1, 2, 3) + sum() + sum(some) + sum(new int[] {4, 5});
+	}
+}", true);
+        Assert.Contains("static std::wstring join(const std::wstring &sep, std::vector<std::wstring> parts);", Lines(result[0]));
+        string[] implementation = Lines(result[1]);
+        Assert.Contains("return values.size();", implementation);
+        Assert.Contains("std::wstring s = join(L\",\", {L\"a\", L\"b\"});", implementation);
+        Assert.Contains("return sum({1, 2, 3}) + sum({}) + sum(some) + sum(std::vector<int> {4, 5});", implementation);
+    }
+
     [Fact]
     public void LoopsSwitchesOnEnumsAndBlockLambdas()
     {

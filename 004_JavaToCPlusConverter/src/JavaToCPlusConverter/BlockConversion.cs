@@ -604,6 +604,7 @@ internal static class BlockConversion
     public static string ConvertExpression(string text, TempConversionData data, bool voidLambda)
     {
         text = ConvertLambdas(text, data, voidLambda);
+        text = PackVariableArguments(text, data);
         text = ConvertArrayCreation(text);
         text = ConvertCasts(text);
         text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
@@ -795,6 +796,35 @@ internal static class BlockConversion
             }
         }
         return i;
+    }
+
+    /// <summary>
+    /// The variable arguments of a call to a method of the unit become the initializer of the
+    /// vector its last parameter is: sum(1, 2, 3) is sum({1, 2, 3}). An array passed in their
+    /// place stays, and so does a call that an overload without variable arguments takes.
+    /// </summary>
+    private static string PackVariableArguments(string text, TempConversionData data)
+    {
+        List<JavaMember> methods = JavaCodeModel.Current.TypesByName.Values.SelectMany(t => t.Members).Where(m => m.Kind != DeclarationLineType.FieldDeclaration).ToList();
+        foreach (JavaMember method in methods.Where(m => m.Parameters.Count > 0 && m.Parameters.Last().Type.EndsWith("...", StringComparison.Ordinal)))
+        {
+            int count = method.Parameters.Count;
+            foreach (Match call in Regex.Matches(text, @"(?<![\w$])" + Regex.Escape(method.Name) + @"\s*\(").Cast<Match>().Reverse())
+            {
+                int close = JavaCodeParser.FindMatchingBracket(text, call.Index + call.Length - 1);
+                string inner = close < 0 ? "" : text.Substring(call.Index + call.Length, close - call.Index - call.Length);
+                List<string> arguments = inner.Trim().Length == 0 ? new List<string>() : CodeText.SplitOutsideBrackets(inner, ',', false).Select(a => a.Trim()).ToList();
+                string last = arguments.Count == count ? arguments[count - 1] : "";
+                string lastType;
+                if (close < 0 || arguments.Count < count - 1 || methods.Any(m => m.Name == method.Name && m.Parameters.Count == arguments.Count && m != method)
+                    || Regex.IsMatch(last, @"^new\s+[\w.<>\s]+\[") || (data.VariableTypes.TryGetValue(last, out lastType) && Regex.IsMatch(lastType, @"(\]|\.\.\.)$")))
+                {
+                    continue;
+                }
+                text = text.Substring(0, call.Index + call.Length) + string.Join(", ", arguments.Take(count - 1).Concat(new[] { "{" + string.Join(", ", arguments.Skip(count - 1)) + "}" })) + text.Substring(close);
+            }
+        }
+        return text;
     }
 
     /// <summary>

@@ -266,7 +266,7 @@ namespace JavaToCPlusConverter
         {
             string name = withName ? parameter.Name : "";
             string baseName = BaseName(parameter.Type);
-            bool isArray = parameter.Type.EndsWith("]", StringComparison.Ordinal);
+            bool isArray = parameter.Type.EndsWith("]", StringComparison.Ordinal) || parameter.Type.EndsWith("...", StringComparison.Ordinal);
             if (!isArray && ((baseName == "String" && Options.CppOptions.ConvertStringParamsToConstReferences)
                 || (fundamentalTypes.Contains(parameter.Type) && Options.CppOptions.ConvertFundamentalTypeParamsToConstReferences)))
             {
@@ -531,7 +531,7 @@ namespace JavaToCPlusConverter
         private static bool IsMainMethod(JavaMember member)
         {
             return member.Name == "main" && member.Type == "void" && member.HasModifier("static") && member.HasModifier("public") && member.Parameters.Count == 1
-                && BaseName(member.Parameters[0].Type) == "String" && member.Parameters[0].Type.EndsWith("[]", StringComparison.Ordinal);
+                && BaseName(member.Parameters[0].Type) == "String" && Regex.IsMatch(member.Parameters[0].Type, @"(\[\]|\.\.\.)$");
         }
 
         /// <summary>
@@ -866,7 +866,8 @@ namespace JavaToCPlusConverter
                 BlockConversion.TempConversionData data = ConversionDataFor(type, isGlobal);
                 foreach (JavaParameter parameter in member.Parameters)
                 {
-                    data.VariableTypes[parameter.Name] = parameter.Type;
+                    // variable arguments are a vector in the method
+                    data.VariableTypes[parameter.Name] = Regex.Replace(parameter.Type, @"\s*\.\.\.$", "[]");
                 }
 
                 string body = member.Body;

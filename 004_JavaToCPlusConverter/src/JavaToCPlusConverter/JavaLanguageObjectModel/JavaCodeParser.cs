@@ -782,11 +782,6 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             // "final" and annotations are left out
             ReadModifiers(text, ref pos, new List<string>(), new List<string>());
             parameter.Type = ReadType(text, ref pos);
-            if (parameter.Type.EndsWith("...", StringComparison.Ordinal))
-            {
-                // variable arguments are passed as an array
-                parameter.Type = parameter.Type.Substring(0, parameter.Type.Length - 3).Trim() + "[]";
-            }
             pos = SkipWhitespace(text, pos);
             parameter.Name = WordAt(text, pos);
             // C-style array brackets after the name
