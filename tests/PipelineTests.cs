@@ -661,6 +661,19 @@ class Circle implements Shape
         Assert.Contains("class Deepest", Lines(result[0]));
     }
 
+    // An annotation with arguments before a nested type leaves it a type, not a member.
+    [Fact]
+    public void AnnotatedNestedTypesStayTypes()
+    {
+        string code = "public abstract class Box<T>\r\n{\r\n\t@SuppressWarnings(\"unchecked\")\r\n\tstatic class Leaf { int n; }\r\n\t@Deprecated(since = \"9\") interface Cb { void g(); }\r\n\tabstract T get();\r\n}";
+        string[] header = Lines(Convert(code, true)[0]);
+
+        Assert.Equal(new[] { "Leaf", "Cb" }, JavaCodeModel.Current.Types.Single().NestedTypes.Select(t => t.Name));
+        Assert.Contains("class Leaf", header);
+        Assert.Contains("class Cb", header);
+        Assert.Contains("virtual void g() = 0;", header);
+    }
+
     [Fact]
     public void GenericsBecomeTemplatesWithTheirArgumentsConverted()
     {

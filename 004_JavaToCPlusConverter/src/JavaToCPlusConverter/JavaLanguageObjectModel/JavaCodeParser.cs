@@ -490,7 +490,9 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                         close = text.Length;
                     }
                     string body = text.Substring(end + 1, Math.Max(0, close - end - 1));
-                    if (typeHeaderRegex.IsMatch(" " + header) && header.IndexOf('(') < 0)
+                    // the arguments of an annotation do not make a type a method
+                    string unannotated = Regex.Replace(header, @"@[\w$.]+\s*\([^()]*\)", "");
+                    if (typeHeaderRegex.IsMatch(" " + unannotated) && unannotated.IndexOf('(') < 0)
                     {
                         JavaTypeDeclaration type = ParseTypeHeader(header);
                         type.LeadingComments.AddRange(comments);
