@@ -373,6 +373,28 @@ class Circle implements Shape
         Assert.Contains("if (map.find(L\"a\") != map.end()) { n = map[L\"a\"]; }", implementation);
     }
 
+    // Variable arguments are a vector parameter: the arguments of a call are packed into its
+    // initializer, an array passed in their place is passed as it is.
+    [Fact]
+    public void VariableArgumentsArePackedIntoTheVector()
+    {
+        string[] result = Convert(@"class Calc
+{
+	static int sum(int... values) { return values.length; }
+	static String join(String sep, String... parts) { return sep; }
+	int run(int[] some)
+	{
+		String s = join("","", ""a"", ""b"");
+		return sum(1, 2, 3) + sum() + sum(some) + sum(new int[] {4, 5});
+	}
+}", true);
+        Assert.Contains("static std::wstring join(const std::wstring &sep, std::vector<std::wstring> parts);", Lines(result[0]));
+        string[] implementation = Lines(result[1]);
+        Assert.Contains("return values.size();", implementation);
+        Assert.Contains("std::wstring s = join(L\",\", {L\"a\", L\"b\"});", implementation);
+        Assert.Contains("return sum({1, 2, 3}) + sum({}) + sum(some) + sum(std::vector<int> {4, 5});", implementation);
+    }
+
     [Fact]
     public void LoopsSwitchesOnEnumsAndBlockLambdas()
     {
@@ -428,6 +450,42 @@ class Circle implements Shape
         int lambda = Array.IndexOf(implementation, "std::function<void()> r = [&] ()");
         Assert.True(lambda > 0);
         Assert.Equal(new[] { "{", "go(sb.str());", "};" }, implementation.Skip(lambda + 1).Take(3));
+    }
+
+    // Each statement of a line is converted on its own: a declaration after another statement,
+    // after a loop header or in a block on the line is a declaration too.
+    [Fact]
+    public void StatementsSharingALineAreEachConverted()
+    {
+        string code = @"class Boxy
+{
+	void f(int k)
+	{
+		k = 1; Boxy u = this;
+		for (int i = 0; i < k; i++) { Boxy[] all = new Boxy[2]; }
+		if (k > 0) { Boxy y = this; } else { int[][] deep = {{1}, {2, 3}}; Boxy z = this; }
+		try { g(); } catch (Exception e) { g(); }
+	}
+	void g() { }
+}";
+        string[] implementation = Lines(Convert(code, true)[1]);
+
+        Assert.Contains("k = 1; Boxy *u = this;", implementation);
+        Assert.Contains("for (int i = 0; i < k; i++) { std::vector<Boxy*> all = std::vector<Boxy*>(2); }", implementation);
+        Assert.Contains("if (k > 0) { Boxy *y = this; } else { std::vector<std::vector<int>> deep = {{1}, {2, 3}}; Boxy *z = this; }", implementation);
+        Assert.Contains("try { g(); } catch (const std::runtime_error &e) { g(); }", implementation);
+    }
+
+    // A finally after the closing brace of a try or catch block gets its to-do, the brace
+    // staying before it.
+    [Fact]
+    public void FinallyAfterAClosingBraceGetsTheToDo()
+    {
+        string code = "class Res\r\n{\r\n\tvoid f()\r\n\t{\r\n\t\ttry {\r\n\t\t\tg();\r\n\t\t} catch (Exception e) {\r\n\t\t\tg();\r\n\t\t} finally {\r\n\t\t\tg();\r\n\t\t}\r\n\t}\r\n\tvoid g() { }\r\n}";
+        string[] implementation = Lines(Convert(code, true)[1]);
+
+        int end = Array.IndexOf(implementation, "} catch (const std::runtime_error &e) {") + 2;
+        Assert.Equal(new[] { "}", "//TODO: There is no C++ equivalent to the exception 'finally' clause:", "{", "g();", "}" }, implementation.Skip(end).Take(5));
     }
 
     // Static finals of fundamental types are compile-time constants, other finals are const; the
@@ -601,6 +659,19 @@ class Circle implements Shape
         Assert.Contains("void Outer::Inner::Deepest::run()", Lines(result[1]));
         Assert.Contains("Inner *Outer::make()", Lines(result[1]));
         Assert.Contains("class Deepest", Lines(result[0]));
+    }
+
+    // An annotation with arguments before a nested type leaves it a type, not a member.
+    [Fact]
+    public void AnnotatedNestedTypesStayTypes()
+    {
+        string code = "public abstract class Box<T>\r\n{\r\n\t@SuppressWarnings(\"unchecked\")\r\n\tstatic class Leaf { int n; }\r\n\t@Deprecated(since = \"9\") interface Cb { void g(); }\r\n\tabstract T get();\r\n}";
+        string[] header = Lines(Convert(code, true)[0]);
+
+        Assert.Equal(new[] { "Leaf", "Cb" }, JavaCodeModel.Current.Types.Single().NestedTypes.Select(t => t.Name));
+        Assert.Contains("class Leaf", header);
+        Assert.Contains("class Cb", header);
+        Assert.Contains("virtual void g() = 0;", header);
     }
 
     [Fact]

@@ -189,10 +189,13 @@ internal static class BlockConversion
                 result.Append(indent + CSharpConvert.ToDoComment + "C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:\r\n");
             }
 
-            if (Regex.IsMatch(text, @"^finally\b"))
+            Match finallyMatch = Regex.Match(text, @"^(\}\s*)?finally\b");
+            if (finallyMatch.Success)
             {
+                // "} finally {": the brace ending the try or catch block goes on its own line
+                result.Append(finallyMatch.Groups[1].Success ? indent + "}\r\n" : "");
                 result.Append(indent + CSharpConvert.ToDoComment + "There is no C++ equivalent to the exception 'finally' clause:\r\n");
-                text = text.Substring("finally".Length).Trim();
+                text = text.Substring(finallyMatch.Length).Trim();
                 if (text.Length == 0)
                 {
                     continue;
@@ -379,7 +382,7 @@ internal static class BlockConversion
     /// </summary>
     private static string ConvertStatement(string text, TempConversionData data, List<string> lines, int lineIndex)
     {
-        Match catchMatch = Regex.Match(text, @"^(\}?\s*)catch\s*\((.*)\)(.*)$");
+        Match catchMatch = Regex.Match(text, @"^(\}?\s*)catch\s*\((.*?)\)(.*)$");
         if (catchMatch.Success)
         {
             string parameter = catchMatch.Groups[2].Value.Trim();
@@ -423,7 +426,7 @@ internal static class BlockConversion
                 collection = entrySet.Groups[1].Value.Trim();
                 data.VariableTypes[name] = "Map.Entry";
             }
-            return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertExpression(text.Substring(headerClose + 1), data, false);
+            return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertFollowing(text.Substring(headerClose + 1), data, lines, lineIndex);
         }
 
         Match forMatch = Regex.Match(text, @"^for\s*\((.*)$");
@@ -439,7 +442,9 @@ internal static class BlockConversion
                 IteratorLoopConverter.ConvertForCondition(ref loop, lines, lineIndex, false);
                 return loop;
             }
-            return "for (" + (ConvertDeclaration(header, data) ?? ConvertExpression(header, data, false));
+            string body = headerClose > 0 ? text.Substring(headerClose + 1) : "";
+            header = header.Substring(0, header.Length - body.Length);
+            return "for (" + (ConvertDeclaration(header, data) ?? ConvertExpression(header, data, false)) + ConvertFollowing(body, data, lines, lineIndex);
         }
 
         // a while loop on hasNext() of an iterator variable becomes a loop up to end(), in which
@@ -454,12 +459,51 @@ internal static class BlockConversion
             }
         }
 
+        // the statements and block braces sharing a line are converted one by one
+        int end = FirstStatementEnd(text);
+        if (end > 0)
+        {
+            return ConvertStatement(text.Substring(0, end), data, lines, lineIndex) + ConvertFollowing(text.Substring(end), data, lines, lineIndex);
+        }
+
         string declaration = ConvertDeclaration(text, data);
         if (declaration != null)
         {
             return declaration;
         }
         return ConvertExpression(text, data, false);
+    }
+
+    /// <summary>
+    /// Index after the first statement in text (its ';', or a '{' or '}' of a block, outside
+    /// parentheses and array initializers), or -1 if nothing follows it.
+    /// </summary>
+    private static int FirstStatementEnd(string text)
+    {
+        int depth = 0;
+        for (int i = 0; i < text.Length && i >= 0; i++)
+        {
+            char c = text[i];
+            depth += c == '(' ? 1 : c == ')' ? -1 : 0;
+            if (depth == 0 && c == '{' && Regex.IsMatch(text.Substring(0, i), @"[=,\]]\s*$"))
+            {
+                i = JavaCodeParser.FindMatchingBracket(text, i);
+            }
+            else if (depth == 0 && (c == ';' || c == '{' || c == '}'))
+            {
+                return text.Substring(i + 1).Trim().Length > 0 ? i + 1 : -1;
+            }
+        }
+        return -1;
+    }
+
+    /// <summary>
+    /// Converts the statements in text that follow another on its line, keeping the space before them.
+    /// </summary>
+    private static string ConvertFollowing(string text, TempConversionData data, List<string> lines, int lineIndex)
+    {
+        string statement = text.TrimStart();
+        return statement.Length == 0 ? text : text.Substring(0, text.Length - statement.Length) + ConvertStatement(statement, data, lines, lineIndex);
     }
 
     /// <summary>
@@ -560,6 +604,7 @@ internal static class BlockConversion
     public static string ConvertExpression(string text, TempConversionData data, bool voidLambda)
     {
         text = ConvertLambdas(text, data, voidLambda);
+        text = PackVariableArguments(text, data);
         text = ConvertArrayCreation(text);
         text = ConvertCasts(text);
         text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
@@ -751,6 +796,35 @@ internal static class BlockConversion
             }
         }
         return i;
+    }
+
+    /// <summary>
+    /// The variable arguments of a call to a method of the unit become the initializer of the
+    /// vector its last parameter is: sum(1, 2, 3) is sum({1, 2, 3}). An array passed in their
+    /// place stays, and so does a call that an overload without variable arguments takes.
+    /// </summary>
+    private static string PackVariableArguments(string text, TempConversionData data)
+    {
+        List<JavaMember> methods = JavaCodeModel.Current.TypesByName.Values.SelectMany(t => t.Members).Where(m => m.Kind != DeclarationLineType.FieldDeclaration).ToList();
+        foreach (JavaMember method in methods.Where(m => m.Parameters.Count > 0 && m.Parameters.Last().Type.EndsWith("...", StringComparison.Ordinal)))
+        {
+            int count = method.Parameters.Count;
+            foreach (Match call in Regex.Matches(text, @"(?<![\w$])" + Regex.Escape(method.Name) + @"\s*\(").Cast<Match>().Reverse())
+            {
+                int close = JavaCodeParser.FindMatchingBracket(text, call.Index + call.Length - 1);
+                string inner = close < 0 ? "" : text.Substring(call.Index + call.Length, close - call.Index - call.Length);
+                List<string> arguments = inner.Trim().Length == 0 ? new List<string>() : CodeText.SplitOutsideBrackets(inner, ',', false).Select(a => a.Trim()).ToList();
+                string last = arguments.Count == count ? arguments[count - 1] : "";
+                string lastType;
+                if (close < 0 || arguments.Count < count - 1 || methods.Any(m => m.Name == method.Name && m.Parameters.Count == arguments.Count && m != method)
+                    || Regex.IsMatch(last, @"^new\s+[\w.<>\s]+\[") || (data.VariableTypes.TryGetValue(last, out lastType) && Regex.IsMatch(lastType, @"(\]|\.\.\.)$")))
+                {
+                    continue;
+                }
+                text = text.Substring(0, call.Index + call.Length) + string.Join(", ", arguments.Take(count - 1).Concat(new[] { "{" + string.Join(", ", arguments.Skip(count - 1)) + "}" })) + text.Substring(close);
+            }
+        }
+        return text;
     }
 
     /// <summary>

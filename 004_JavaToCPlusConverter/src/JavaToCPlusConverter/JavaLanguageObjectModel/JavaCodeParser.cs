@@ -490,7 +490,9 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                         close = text.Length;
                     }
                     string body = text.Substring(end + 1, Math.Max(0, close - end - 1));
-                    if (typeHeaderRegex.IsMatch(" " + header) && header.IndexOf('(') < 0)
+                    // the arguments of an annotation do not make a type a method
+                    string unannotated = Regex.Replace(header, @"@[\w$.]+\s*\([^()]*\)", "");
+                    if (typeHeaderRegex.IsMatch(" " + unannotated) && unannotated.IndexOf('(') < 0)
                     {
                         JavaTypeDeclaration type = ParseTypeHeader(header);
                         type.LeadingComments.AddRange(comments);
@@ -782,11 +784,6 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             // "final" and annotations are left out
             ReadModifiers(text, ref pos, new List<string>(), new List<string>());
             parameter.Type = ReadType(text, ref pos);
-            if (parameter.Type.EndsWith("...", StringComparison.Ordinal))
-            {
-                // variable arguments are passed as an array
-                parameter.Type = parameter.Type.Substring(0, parameter.Type.Length - 3).Trim() + "[]";
-            }
             pos = SkipWhitespace(text, pos);
             parameter.Name = WordAt(text, pos);
             // C-style array brackets after the name
