@@ -194,7 +194,8 @@ internal static class BlockConversion
             {
                 // "} finally {": the brace ending the try or catch block goes on its own line
                 result.Append(finallyMatch.Groups[1].Success ? indent + "}\r\n" : "");
-                result.Append(indent + CSharpConvert.ToDoComment + "There is no C++ equivalent to the exception 'finally' clause:\r\n");
+                string comment = CSharpConvert.Comment(ConversionNoteType.NoEquivalentToFinallyClause_CPlusTarget, "");
+                result.Append(comment.Length > 0 ? indent + comment + "\r\n" : "");
                 text = text.Substring(finallyMatch.Length).Trim();
                 if (text.Length == 0)
                 {

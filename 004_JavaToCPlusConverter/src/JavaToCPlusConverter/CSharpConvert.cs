@@ -86,6 +86,18 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// The comment of a conversion message ("//" + its kind's prefix + its text + the detail), or ""
+        /// when the message is switched off in the Conversion Message Options.
+        /// </summary>
+        public static string Comment(ConversionNoteType id, string detail)
+        {
+            if (!ConversionMessages.IsEnabled(id))
+                return "";
+            ConversionMessage message = ConversionMessages.All[id];
+            return "//" + (message.Kind == CommentKind.Note ? Options.Messages.NotePrefix : message.Kind == CommentKind.Warning ? Options.Messages.WarningPrefix : Options.Messages.ToDoPrefix) + message.Text + detail;
+        }
+
+        /// <summary>
         /// The type name without package, generic arguments and array brackets.
         /// </summary>
         public static string BaseName(string javaType)
@@ -737,7 +749,8 @@ namespace JavaToCPlusConverter
                 }
                 if (type.Annotations.Contains("@interface"))
                 {
-                    header.Append(indent + ToDoComment + "Annotation type '" + type.Name + "' has no C++ equivalent\r\n\r\n");
+                    string comment = Comment(ConversionNoteType.AnnotationDefinitions_JavaToCPlus, " @interface " + type.Name);
+                    header.Append(comment.Length > 0 ? indent + comment + "\r\n\r\n" : "");
                     return;
                 }
 
