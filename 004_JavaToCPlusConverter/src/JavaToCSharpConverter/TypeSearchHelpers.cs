@@ -289,10 +289,7 @@ namespace JavaToCSharpConverter
             var comments = new List<string>();
             foreach (ConversionNoteType id in pending)
             {
-                ConversionMessage message = ConversionMessages.All[id];
-                string prefix = message.Kind == CommentKind.Note ? Options.Messages.NotePrefix
-                    : message.Kind == CommentKind.Warning ? Options.Messages.WarningPrefix : Options.Messages.ToDoPrefix;
-                comments.Add("//" + prefix + message.Text);
+                comments.Add(JavaToCPlusConverter.CSharpConvert.Comment(id, ""));
             }
             pending.Clear();
             return comments;
