@@ -827,4 +827,17 @@ public class union
             Options.KeywordRenaming.Token = tag;
         }
     }
+
+    // A nested class's own type parameter of the outer's name is another parameter: C++ lets no
+    // template parameter shadow the outer's, so the nested class's one is renamed.
+    [Fact]
+    public void NestedGenericClassRenamesATypeParameterOfTheOutersName()
+    {
+        string[] header = Lines(Convert("public class Tree<T>\r\n{\r\n\tprivate Leaf<T> root;\r\n\tstatic class Leaf<T>\r\n\t{\r\n\t\tLeaf<T> next;\r\n\t\tT get(T v) { T w = v; return w; }\r\n\t}\r\n}", true)[0]);
+        Assert.Equal(new[] { "template<typename T>", "class Tree", "{", "public:", "template<typename T1>", "class Leaf" }, header.Skip(2).Take(6));
+        Assert.Contains("Leaf<T1> *next = nullptr;", header);
+        Assert.Contains("virtual T1 get(T1 v)", header);
+        Assert.Contains("T1 w = v; return w;", header);
+        Assert.Contains("Leaf<T> *root = nullptr;", header);
+    }
 }

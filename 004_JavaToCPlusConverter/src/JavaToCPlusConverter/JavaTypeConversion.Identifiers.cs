@@ -305,6 +305,32 @@ namespace JavaToCPlusConverter
             }
         }
 
+        /// <summary>
+        /// Renames the name wherever the type and the types nested in it use it.
+        /// </summary>
+        private static void RenameInType(JavaTypeDeclaration type, string name, string newName)
+        {
+            var word = new Regex(@"(?<![\w$])" + Regex.Escape(name) + @"(?![\w$])");
+            Func<string, string> apply = text => text == null ? null : word.Replace(text, newName);
+            foreach (JavaTypeDeclaration nested in AllTypes(new[] { type }))
+            {
+                nested.TypeParameters = apply(nested.TypeParameters);
+                nested.BaseClass = apply(nested.BaseClass);
+                ApplyToAll(nested.Interfaces, apply);
+                foreach (JavaMember member in nested.Members)
+                {
+                    member.Type = apply(member.Type);
+                    member.TypeParameters = apply(member.TypeParameters);
+                    member.Declarators = apply(member.Declarators);
+                    member.Body = apply(member.Body);
+                    foreach (JavaParameter parameter in member.Parameters)
+                    {
+                        parameter.Type = apply(parameter.Type);
+                    }
+                }
+            }
+        }
+
         private static void AddRename(Dictionary<string, string> renames, string name, string identifier)
         {
             if (identifier.Length > 0 && !renames.ContainsKey(name))

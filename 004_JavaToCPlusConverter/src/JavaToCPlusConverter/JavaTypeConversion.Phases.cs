@@ -38,6 +38,15 @@ namespace JavaToCPlusConverter
                             field.Modifiers.AddRange(new[] { "static", "final" }.Except(field.Modifiers).ToList());
                         }
                         type.QualifiedName = type.Outer == null ? type.Name : type.Outer.QualifiedName + "::" + type.Name;
+                        // a nested type's own type parameter named as one of an enclosing type is another
+                        // parameter, which C++ does not let shadow the enclosing one: it is renamed
+                        for (JavaTypeDeclaration outer = type.Outer; outer != null; outer = outer.Outer)
+                        {
+                            foreach (string name in TypeParameterNames(outer.TypeParameters).Intersect(TypeParameterNames(type.TypeParameters)))
+                            {
+                                RenameInType(type, name, name + "1");
+                            }
+                        }
                         AddTypeParameterNames(model, type.TypeParameters);
                         type.IsFunctionalInterface = type.Kind == TypeKind.InterfaceType && !type.Annotations.Contains("@interface") && type.Interfaces.Count == 0
                             && (type.Annotations.Contains("@FunctionalInterface") || type.Members.Count(m => m.Kind == DeclarationLineType.AbstractMethodHeader && !m.HasModifier("static")) == 1);
@@ -150,13 +159,12 @@ namespace JavaToCPlusConverter
 
         private static void AddTypeParameterNames(JavaCodeModel model, string typeParameters)
         {
-            if (typeParameters.Length > 2)
-            {
-                foreach (string parameter in JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ','))
-                {
-                    model.TypeParameterNames.Add(JavaCodeParser.WordAt(parameter, 0));
-                }
-            }
+            model.TypeParameterNames.UnionWith(TypeParameterNames(typeParameters));
+        }
+
+        private static IEnumerable<string> TypeParameterNames(string typeParameters)
+        {
+            return typeParameters.Length > 2 ? JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => JavaCodeParser.WordAt(p, 0)) : new string[0];
         }
 
         /// <summary>
