@@ -840,4 +840,14 @@ public class union
         Assert.Contains("T1 w = v; return w;", header);
         Assert.Contains("Leaf<T> *root = nullptr;", header);
     }
+
+    // Brackets after a local variable's name (C style) make it an array as brackets after the type do.
+    [Fact]
+    public void ArrayBracketsAfterALocalVariablesNameBelongToItsType()
+    {
+        string[] implementation = Lines(Convert("class Point { }\r\nclass Arr\r\n{\r\n\tvoid f()\r\n\t{\r\n\t\tPoint all[] = new Point[2];\r\n\t\tint nums [] = {1, 2};\r\n\t\tint n = all.length;\r\n\t}\r\n}", true)[1]);
+        Assert.Contains("std::vector<Point*> all = std::vector<Point*>(2);", implementation);
+        Assert.Contains("std::vector<int> nums = {1, 2};", implementation);
+        Assert.Contains("int n = all.size();", implementation);
+    }
 }

@@ -534,6 +534,13 @@ internal static class BlockConversion
             return null;
         }
 
+        // C-style brackets after the name of the one variable declared ("Point all[]") belong to its type
+        Match brackets = Regex.Match(text.Substring(nameStart + name.Length), @"^(\s*\[\s*\])+");
+        if (brackets.Success && JavaCodeParser.SplitTopLevel(text.Substring(nameStart).TrimEnd(';'), ',').Count == 1)
+        {
+            javaType += Regex.Replace(brackets.Value, @"\s", "");
+            text = text.Remove(nameStart + name.Length, brackets.Length);
+        }
         string rest = text.Substring(nameStart);
         // the names declared, to know their types further on
         foreach (string declarator in JavaCodeParser.SplitTopLevel(rest.TrimEnd(';'), ','))
