@@ -850,4 +850,13 @@ public class union
         Assert.Contains("std::vector<int> nums = {1, 2};", implementation);
         Assert.Contains("int n = all.size();", implementation);
     }
+
+    // Iterable has no C++ counterpart but the container type its variables become: it is no base class.
+    [Fact]
+    public void ImplementingIterableGivesNoContainerBaseClass()
+    {
+        string[] header = Lines(Convert("interface Shape { }\r\nclass Bag<T> implements Iterable<T>, Shape\r\n{\r\n\tpublic java.util.Iterator<T> iterator() { return null; }\r\n}", true)[0]);
+        Assert.Contains("//TODO: The implemented interface Iterable<T> is not converted to C++", header);
+        Assert.Contains("class Bag : public Shape", header);
+    }
 }

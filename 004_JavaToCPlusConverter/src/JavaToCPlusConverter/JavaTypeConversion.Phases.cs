@@ -83,7 +83,15 @@ namespace JavaToCPlusConverter
                         }
                         foreach (string baseInterface in type.Interfaces)
                         {
-                            type.CppBaseTypes.Add("public " + CSharpConvert.ConvertBaseTypeName(baseInterface));
+                            string cppBase = CSharpConvert.ConvertBaseTypeName(baseInterface);
+                            // a library interface (Iterable) that C++ has only as a container type is no base class
+                            string comment = CSharpConvert.ToDoComment + "The implemented interface " + baseInterface + " is not converted to C++";
+                            if (cppBase.StartsWith("std::vector<", System.StringComparison.Ordinal))
+                            {
+                                type.LeadingComments.AddRange(type.LeadingComments.Contains(comment) ? new string[0] : new[] { comment });
+                                continue;
+                            }
+                            type.CppBaseTypes.Add("public " + cppBase);
                         }
                     }
                     break;
