@@ -16,18 +16,6 @@ public class Core4TypeSearchTests
         Options.General.ConflictRenamingTagIsSuffix = true;
     }
 
-    static string[] Convert(string code)
-    {
-        string header, implementation;
-        ConvertJavaCodeToCSharp.ConvertCode(code, true, "", "", true, out header, out implementation);
-        return new[] { header, implementation };
-    }
-
-    static string[] Lines(string code)
-    {
-        return code.Split(new[] { "\r\n" }, StringSplitOptions.None).Select(l => l.Trim()).ToArray();
-    }
-
     const string PointCode = @"public class Point {
     private int Point = 1;
     private int size = 0;
@@ -44,9 +32,9 @@ public class Core4TypeSearchTests
     [Fact]
     public void FieldNamedLikeItsClassIsRenamedWithANote()
     {
-        string[] result = Convert(PointCode);
-        string[] header = Lines(result[0]);
-        string[] implementation = Lines(result[1]);
+        string[] result = PipelineTests.Convert(PointCode, true);
+        string[] header = PipelineTests.Lines(result[0]);
+        string[] implementation = PipelineTests.Lines(result[1]);
 
         int field = Array.IndexOf(header, "int Point_Renamed = 1;");
         Assert.True(field > 0);
@@ -63,7 +51,7 @@ public class Core4TypeSearchTests
     [Fact]
     public void FieldNamedLikeAMethodGetsItsNote()
     {
-        string[] header = Lines(Convert(PointCode)[0]);
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(PointCode, true)[0]);
 
         int field = Array.IndexOf(header, "int size_conflictsWithMethodName = 0;");
         Assert.Equal("//NOTE: This field was renamed since a field cannot have the same name as a method in C++:", header[field - 1]);
@@ -79,12 +67,12 @@ public class Core4TypeSearchTests
     private Object lockObject;
     public synchronized void reset() { lockObject = null; }
 }";
-        string[] result = Convert(code);
-        string[] header = Lines(result[0]);
+        string[] result = PipelineTests.Convert(code, true);
+        string[] header = PipelineTests.Lines(result[0]);
 
         Assert.Contains("std::mutex lockObject;", header);
         Assert.Contains("std::any lockObject_Renamed;", header);
-        Assert.Contains("lockObject_Renamed = nullptr;", Lines(result[1]));
+        Assert.Contains("lockObject_Renamed = nullptr;", PipelineTests.Lines(result[1]));
         Assert.DoesNotContain(header, l => l.StartsWith("//NOTE:"));
     }
 
@@ -96,7 +84,7 @@ public class Core4TypeSearchTests
         TorbeLio.SetBool(setting, false);
         try
         {
-            string[] header = Lines(Convert(PointCode)[0]);
+            string[] header = PipelineTests.Lines(PipelineTests.Convert(PointCode, true)[0]);
             int field = Array.IndexOf(header, "int Point_Renamed = 1;");
             Assert.True(field > 0);
             Assert.False(header[field - 1].StartsWith("//NOTE: This member"));

@@ -91,7 +91,7 @@ class Circle implements Shape
         Options.JavaToCPlusOptions.ThrowsConversion = ThrowsClauseConversion.RemoveClause;
     }
 
-    static string[] Convert(string code, bool separateFiles, bool includeComments = true)
+    internal static string[] Convert(string code, bool separateFiles, bool includeComments = true)
     {
         string header, implementation;
         // On the test's own thread: the worker's completion is delivered through the message queue
@@ -101,7 +101,7 @@ class Circle implements Shape
         return new[] { header, implementation };
     }
 
-    static string[] Lines(string code)
+    internal static string[] Lines(string code)
     {
         return code.Split(new[] { "\r\n" }, StringSplitOptions.None).Select(l => l.Trim()).ToArray();
     }
