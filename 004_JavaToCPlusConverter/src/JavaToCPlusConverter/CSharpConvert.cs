@@ -575,7 +575,8 @@ namespace JavaToCPlusConverter
         /// Finishes converted text: the Java core type placeholders of JavaTypeConversion are
         /// spelled out, literals and comments (only with includeComments) are put back and the
         /// include lines for the standard library names used are added at the top (a header also
-        /// gets "#pragma once"). Includes already in additionalHeaderSourceCode are not repeated.
+        /// gets "#pragma once", an implementation file "using namespace std" as chosen in the
+        /// options). Includes already in additionalHeaderSourceCode are not repeated.
         /// </summary>
         public static string ConvertObjectModelTextToCSharp(string code, bool isImplementationFile, string additionalHeaderSourceCode, bool includeComments)
         {
@@ -586,6 +587,11 @@ namespace JavaToCPlusConverter
             }
             code = code.Replace("TangibleCoreTempSignedChar", "signed char").Replace("TangibleCoreTempShort", "short")
                        .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long");
+
+            if (Options.CppOptions.UseSpacesInNestedGenericLists)
+            {
+                code = SpaceNestedTemplateClosers(code);
+            }
 
             string stringType = StringTypeName;
             string prefix = stringType == "std::wstring" ? "L" : stringType == "std::u16string" ? "u" : stringType == "std::u32string" ? "U" : "";
@@ -623,8 +629,30 @@ namespace JavaToCPlusConverter
                 includeLines.Insert(0, "#define _USE_MATH_DEFINES");
                 includeLines.Add("#include <cmath>");
             }
-            string top = (isImplementationFile ? "" : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "");
+            string top = (isImplementationFile ? "" : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "")
+                + (isImplementationFile && Options.CppOptions.AddUsingNamespaceStd ? "using namespace std;\r\n\r\n" : "");
             return top + code.TrimStart('\r', '\n');
+        }
+
+        /// <summary>
+        /// Each "&gt;&gt;" that closes two template argument lists (not a shift) becomes "&gt; &gt;".
+        /// </summary>
+        private static string SpaceNestedTemplateClosers(string code)
+        {
+            string[] lines = code.Split(new[] { "\r\n" }, StringSplitOptions.None);
+            for (int k = 0; k < lines.Length; k++)
+            {
+                for (int i = lines[k].IndexOf(">>", StringComparison.Ordinal); i >= 0; i = lines[k].IndexOf(">>", i + 1, StringComparison.Ordinal))
+                {
+                    int inner = BracketHelper.FindOpeningAngleBracket(lines[k], i);
+                    int outer = BracketHelper.FindOpeningAngleBracket(lines[k], i + 1);
+                    if (inner > 0 && outer > 0 && outer < inner && CodeText.IsWordChar(lines[k][inner - 1]) && CodeText.IsWordChar(lines[k][outer - 1]))
+                    {
+                        lines[k] = lines[k].Insert(i + 1, " ");
+                    }
+                }
+            }
+            return string.Join("\r\n", lines);
         }
 
         /// <summary>
