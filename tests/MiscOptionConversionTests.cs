@@ -50,4 +50,47 @@ public class Table
             Options.CppOptions.UseSpacesInNestedGenericLists = false;
         }
     }
+
+    const string ThrowingCode = @"public class Reader
+{
+	public void read(String path)
+	{
+		try
+		{
+			open(path);
+		}
+		catch (FileNotFoundException e)
+		{
+			throw new IOException(""missing"");
+		}
+		throw new ParseFailure(""bad"");
+	}
+	private void open(String path) { }
+}
+class ParseFailure extends RuntimeException
+{
+}";
+
+    [Fact]
+    public void UnconvertedExceptionsGetHelperClassesBeforeTheirUse()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(ThrowingCode, true)[0]);
+        int helper = Array.IndexOf(header, "class IOException : public std::runtime_error");
+        Assert.True(helper > 0 && helper < Array.IndexOf(header, "class Reader"));
+        Assert.Contains("IOException(const std::wstring &message = std::wstring()) : std::runtime_error(std::string(message.begin(), message.end()))", header);
+        Assert.Contains("class FileNotFoundException : public std::runtime_error", header);
+        // a class of the unit and a standard exception need none
+        Assert.Single(header, l => l.StartsWith("class ParseFailure"));
+        Assert.DoesNotContain(header, l => l.Contains("class RuntimeException"));
+
+        Options.CppOptions.AddExceptionHelperClasses = false;
+        try
+        {
+            Assert.DoesNotContain("class IOException", PipelineTests.Convert(ThrowingCode, true)[0]);
+        }
+        finally
+        {
+            Options.CppOptions.AddExceptionHelperClasses = true;
+        }
+    }
 }

@@ -325,6 +325,7 @@ namespace JavaToCPlusConverter
             {
                 implementation.Append(additionalImplementationSourceCode.TrimEnd() + "\r\n\r\n");
             }
+            int helperStart = header.Length;
 
             var writer = new ModelWriter(header, implementation, separateHeaderAndImplementationFiles);
             foreach (JavaMember member in model.GlobalMembers.Members)
@@ -381,8 +382,32 @@ namespace JavaToCPlusConverter
                 header.Append(converted + "\r\n");
             }
 
+            // the exceptions that have no C++ counterpart get classes of their own, as chosen in the options
+            if (Options.CppOptions.AddExceptionHelperClasses)
+            {
+                header.Insert(helperStart, ExceptionHelperClasses(header.ToString() + implementation.ToString()));
+            }
+
             headerCode = header.ToString();
             implementationCode = implementation.ToString();
+        }
+
+        /// <summary>
+        /// A class for each exception or error that the code (outside of comments) names and that
+        /// is neither a type of the unit nor a standard exception: a std::runtime_error taking the
+        /// message in the string type chosen in the options.
+        /// </summary>
+        private static string ExceptionHelperClasses(string code)
+        {
+            string stringType = StringTypeName;
+            var text = new StringBuilder();
+            IEnumerable<string> names = Regex.Matches(Regex.Replace(code, "//.*", ""), @"(?<![\w$:.])[A-Z][\w$]*(Exception|Error)(?![\w$])").Cast<Match>().Select(m => m.Value).Distinct();
+            foreach (string name in names.Where(n => !JavaCodeModel.Current.TypesByName.ContainsKey(n)))
+            {
+                text.Append("//Helper class added by " + App.ProductName + ":\r\nclass " + name + " : public std::runtime_error\r\n{\r\npublic:\r\n\t" + name + "(const " + stringType + " &message = " + stringType
+                    + "()) : std::runtime_error(std::string(message.begin(), message.end()))\r\n\t{\r\n\t}\r\n};\r\n\r\n");
+            }
+            return text.ToString();
         }
 
         /// <summary>
