@@ -93,4 +93,51 @@ class ParseFailure extends RuntimeException
             Options.CppOptions.AddExceptionHelperClasses = true;
         }
     }
+
+    const string ConstructorCode = @"public class Point
+{
+	private final int x;
+	private int y;
+	private final String name;
+	public Point(int x, int y)
+	{
+		this.x = x;
+		this.y = y * 2;
+		name = ""p"";
+		System.out.println(x);
+	}
+	public Point()
+	{
+		this(0, 0);
+	}
+}";
+
+    [Fact]
+    public void FieldInitializationsMoveToTheMemberInitializerListAsChosen()
+    {
+        try
+        {
+            // the default: the final fields assigned first in the body
+            string[] implementation = PipelineTests.Lines(PipelineTests.Convert(ConstructorCode, true)[1]);
+            Assert.Contains("Point::Point(int x, int y) : x(x)", implementation);
+            Assert.Contains("this->y = y * 2;", implementation);
+            Assert.Contains("name = L\"p\";", implementation);
+            // a delegating constructor takes no other initializers
+            Assert.Contains("Point::Point() : Point(0, 0)", implementation);
+
+            Options.CppOptions.FieldInitsInConstructors = InstanceFieldInitialization.AllInstanceFields;
+            implementation = PipelineTests.Lines(PipelineTests.Convert(ConstructorCode, true)[1]);
+            Assert.Contains("Point::Point(int x, int y) : x(x), y(y * 2), name(L\"p\")", implementation);
+            Assert.Equal("std::wcout << x << std::endl;", implementation[Array.IndexOf(implementation, "Point::Point(int x, int y) : x(x), y(y * 2), name(L\"p\")") + 2]);
+
+            Options.CppOptions.FieldInitsInConstructors = InstanceFieldInitialization.None;
+            implementation = PipelineTests.Lines(PipelineTests.Convert(ConstructorCode, true)[1]);
+            Assert.Contains("Point::Point(int x, int y)", implementation);
+            Assert.Contains("this->x = x;", implementation);
+        }
+        finally
+        {
+            Options.CppOptions.FieldInitsInConstructors = InstanceFieldInitialization.ReadOnlyInstanceFields;
+        }
+    }
 }

@@ -981,6 +981,11 @@ namespace JavaToCPlusConverter
                 string converted, unused;
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
                 converted = QualifyOuterInstanceMembers(converted, member, type);
+                // a delegating constructor can initialize nothing else
+                if (member.IsConstructor && !initializers.StartsWith(" : " + type.Name + "(", StringComparison.Ordinal))
+                {
+                    converted = MoveFieldInitializations(converted, member, type, ref initializers);
+                }
                 if (member.HasModifier("synchronized") && !member.HasModifier("static") && LocksOnItself(type))
                 {
                     converted = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + ConverterNames.LockObject + ");"
@@ -1017,6 +1022,39 @@ namespace JavaToCPlusConverter
                 {
                     definition.Append("\r\n");
                 }
+            }
+
+            /// <summary>
+            /// The assignments of instance fields that start the converted body of a constructor
+            /// move to its member initializer list ("this->size = size;" becomes "size(size)"): those
+            /// of the final fields or of all fields, as chosen in the options.
+            /// </summary>
+            private static string MoveFieldInitializations(string body, JavaMember constructor, JavaTypeDeclaration type, ref string initializers)
+            {
+                InstanceFieldInitialization mode = Options.CppOptions.FieldInitsInConstructors;
+                Dictionary<string, JavaMember> fields = FieldNames(type);
+                List<string> lines = body.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
+                var moved = new List<string>();
+                while (mode != InstanceFieldInitialization.None && lines.Count > 0)
+                {
+                    Match assignment = Regex.Match(lines[0], @"^(this->)?([\w$]+)\s*=\s*([^;]+);$");
+                    string name = assignment.Groups[2].Value;
+                    JavaMember field;
+                    // a bare name that is a parameter is the parameter
+                    if (!assignment.Success || !fields.TryGetValue(name, out field) || field.HasModifier("static") || (mode == InstanceFieldInitialization.ReadOnlyInstanceFields && !field.HasModifier("final"))
+                        || (!assignment.Groups[1].Success && constructor.Parameters.Any(p => p.Name == name)) || moved.Any(m => m.StartsWith(name + "(", StringComparison.Ordinal)))
+                    {
+                        break;
+                    }
+                    moved.Add(name + "(" + assignment.Groups[3].Value.Trim() + ")");
+                    lines.RemoveAt(0);
+                }
+                if (moved.Count == 0)
+                {
+                    return body;
+                }
+                initializers += (initializers.Length > 0 ? ", " : " : ") + string.Join(", ", moved);
+                return string.Join("\r\n", lines).TrimStart('\r', '\n');
             }
 
             private void WriteField(JavaMember member, JavaTypeDeclaration type, string indent, bool isGlobal, bool inTemplate)
