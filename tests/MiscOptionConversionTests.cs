@@ -140,4 +140,45 @@ class ParseFailure extends RuntimeException
             Options.CppOptions.FieldInitsInConstructors = InstanceFieldInitialization.ReadOnlyInstanceFields;
         }
     }
+
+    const string OwnerCode = @"import java.util.*;
+public class Owner
+{
+	private Part made = new Part();
+	private Part given;
+	private Part later;
+	private static Part shared = new Part();
+	private List<Part> parts = new ArrayList<Part>();
+	public Owner(Part part)
+	{
+		given = part;
+		later = new Part();
+	}
+}
+class Part
+{
+}";
+
+    [Fact]
+    public void DestructorDeletesThePointerFieldsTheClassOwns()
+    {
+        string[] result = PipelineTests.Convert(OwnerCode, true);
+        string[] header = PipelineTests.Lines(result[0]);
+        string[] implementation = PipelineTests.Lines(result[1]);
+        Assert.Equal("virtual ~Owner();", header[Array.IndexOf(header, "Owner(Part *part);") + 1]);
+        // not the field given another's object, the static field or the vector held by value
+        int destructor = Array.IndexOf(implementation, "Owner::~Owner()");
+        Assert.Equal(new[] { "{", "delete made;", "delete later;", "}" }, implementation.Skip(destructor + 1).Take(4));
+        Assert.DoesNotContain(header, l => l.Contains("~Part"));
+
+        Options.CppOptions.AddDestructorDeleteForClassMembers = false;
+        try
+        {
+            Assert.DoesNotContain("~Owner", string.Join("", PipelineTests.Convert(OwnerCode, true)));
+        }
+        finally
+        {
+            Options.CppOptions.AddDestructorDeleteForClassMembers = true;
+        }
+    }
 }

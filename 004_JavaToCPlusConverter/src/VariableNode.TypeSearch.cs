@@ -24,7 +24,8 @@ internal partial class VariableNode
             bool qualifyWithOwnClass, bool isPatternVariable, bool isField, bool isHeapAllocated)
         : this(name, isConstant || isReadOnly, className, JavaToCPlusConverter.JavaTypeConversion.ConvertType(typeName), null,
             braceCount, isField, false, isParameter, typeArguments, isArray ? "[]" : "",
-            _g3169._g3305(typeName) != PrimitiveType.None, typeName, isArray, typeArguments.Length > 0, false, "",
+            _g3169._g3305(typeName) != PrimitiveType.None, typeName, isArray, typeArguments.Length > 0,
+            !JavaToCPlusConverter.CSharpConvert.IsReferenceType(typeName + typeArguments), "",
             qualifyWithOwnClass, false, isStatic, false)
     {
         Conflict = conflict;

@@ -512,16 +512,7 @@ namespace JavaToCPlusConverter
             {
                 return methods;
             }
-            var chain = new List<JavaTypeDeclaration>();
-            for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
-            {
-                chain.Insert(0, scope);
-            }
-            foreach (JavaTypeDeclaration scope in chain)
-            {
-                ClassStack.Instance.PushClass(scope.Name, GenericArguments(scope.TypeParameters), null, scope.Kind, scope.TypeParameters,
-                    scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, scope.CppBaseTypes);
-            }
+            int pushed = PushClassChain(type);
             foreach (JavaMember method in type.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration && !m.IsInitializerBlock))
             {
                 var parameters = method.Parameters.Select(p =>
@@ -538,12 +529,31 @@ namespace JavaToCPlusConverter
                     parameters, method.Body != null, method.Type, type.QualifiedName, method.HasModifier("abstract"), method.HasModifier("default"),
                     method.HasModifier("synchronized")));
             }
-            foreach (JavaTypeDeclaration scope in chain)
+            for (int i = 0; i < pushed; i++)
             {
                 ClassStack.Instance.PopClass();
             }
             _g3980._g3857.MethodInfos[type.QualifiedName] = methods;
             return methods;
+        }
+
+        /// <summary>
+        /// Puts a type and its outer types on the class stack, the outermost first; returns how
+        /// many it put there.
+        /// </summary>
+        private static int PushClassChain(JavaTypeDeclaration type)
+        {
+            var chain = new List<JavaTypeDeclaration>();
+            for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+            {
+                chain.Insert(0, scope);
+            }
+            foreach (JavaTypeDeclaration scope in chain)
+            {
+                ClassStack.Instance.PushClass(scope.Name, GenericArguments(scope.TypeParameters), null, scope.Kind, scope.TypeParameters,
+                    scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, scope.CppBaseTypes);
+            }
+            return chain.Count;
         }
 
         /// <summary>
@@ -717,6 +727,11 @@ namespace JavaToCPlusConverter
             private readonly StringBuilder implementation;
             private readonly bool separateFiles;
 
+            // the destructor of the type whose members are being written and the delete
+            // statements it ends with
+            private JavaMember destructor;
+            private List<string> destructorDeletes = new List<string>();
+
             public ModelWriter(StringBuilder header, StringBuilder implementation, bool separateFiles)
             {
                 this.header = header;
@@ -851,6 +866,15 @@ namespace JavaToCPlusConverter
                         members.Insert(0, constructor);
                     }
                 }
+                // the pointer fields the class owns are deleted by a destructor of its own
+                destructorDeletes = FieldDeletes(type);
+                destructor = null;
+                if (destructorDeletes.Count > 0)
+                {
+                    destructor = new JavaMember { Kind = DeclarationLineType.MethodHeader, Body = "", IsVirtual = true };
+                    members = new List<JavaMember>(members);
+                    members.Insert(members.FindLastIndex(m => m.IsConstructor) + 1, destructor);
+                }
                 // a class that locks on itself locks a mutex of its own instead
                 if (LocksOnItself(type))
                 {
@@ -900,8 +924,9 @@ namespace JavaToCPlusConverter
                 {
                     parameters = Declare(type.Outer.Name + "*", ConverterNames.OuterInstance) + (parameters.Length > 0 ? ", " + parameters : "");
                 }
-                string name = member.IsConstructor ? type.Name : member.Name;
-                string returnType = member.IsConstructor ? "" : member.CppType;
+                bool isDestructor = member == destructor;
+                string name = member.IsConstructor ? type.Name : isDestructor ? "~" + type.Name : member.Name;
+                string returnType = member.IsConstructor || isDestructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
                 string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride ? "virtual " : "");
                 // the throws clause as chosen in the options: a dynamic exception specification,
@@ -981,6 +1006,10 @@ namespace JavaToCPlusConverter
                 string converted, unused;
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
                 converted = QualifyOuterInstanceMembers(converted, member, type);
+                if (isDestructor)
+                {
+                    converted = string.Join("\r\n", new[] { converted }.Where(c => c.Length > 0).Concat(destructorDeletes));
+                }
                 // a delegating constructor can initialize nothing else
                 if (member.IsConstructor && !initializers.StartsWith(" : " + type.Name + "(", StringComparison.Ordinal))
                 {
@@ -1022,6 +1051,44 @@ namespace JavaToCPlusConverter
                 {
                     definition.Append("\r\n");
                 }
+            }
+
+            /// <summary>
+            /// The delete statements of the instance fields held by pointer that a class owns (as
+            /// chosen in the options, not with smart pointers): a field that is given anything but
+            /// a new object or null refers to an object of another name (an alias) and is not deleted.
+            /// </summary>
+            private static List<string> FieldDeletes(JavaTypeDeclaration type)
+            {
+                JavaToCSharpConverter.TypeSearch search = JavaToCSharpConverter.TypeSearch.Instance;
+                List<VariableNode> fields;
+                if (!Options.CppOptions.AddDestructorDeleteForClassMembers || Options.CppOptions.UseStdSmartPointers || type.Kind != TypeKind.ClassType
+                    || !search.Fields.TryGetValue(type.QualifiedName, out fields))
+                {
+                    return new List<string>();
+                }
+                foreach (VariableNode field in fields.Where(f => !f.IsStatic))
+                {
+                    var assignment = new Regex(@"(?<![\w$.])(?:this\s*\.\s*)?" + Regex.Escape(field.NewName.Length > 0 ? field.NewName : field.Name) + @"\s*=(?!=)\s*([^;,]+)");
+                    foreach (JavaMember member in type.Members)
+                    {
+                        string code = member.Kind == DeclarationLineType.FieldDeclaration ? member.Declarators : member.Body ?? "";
+                        foreach (string value in assignment.Matches(code).Cast<Match>().Select(m => m.Groups[1].Value.Trim()))
+                        {
+                            if (!Regex.IsMatch(value, @"^(new\b|null$)") && !field.Aliases.Contains(value))
+                            {
+                                field.Aliases.Add(value);
+                            }
+                        }
+                    }
+                }
+                int pushed = PushClassChain(type);
+                List<string> deletes = search.FieldDeleteStatements ?? new List<string>();
+                for (int i = 0; i < pushed; i++)
+                {
+                    ClassStack.Instance.PopClass();
+                }
+                return deletes;
             }
 
             /// <summary>
