@@ -181,4 +181,58 @@ class Part
             Options.CppOptions.AddDestructorDeleteForClassMembers = true;
         }
     }
+
+    const string CloseableCode = @"public class Resource extends Stream
+{
+	private Part part = new Part();
+	private int open = 1;
+	public void close()
+	{
+		open = 0;
+		super.close();
+	}
+	public static void use()
+	{
+		Resource resource = new Resource();
+		resource.close();
+	}
+}
+class Stream implements java.io.Closeable
+{
+	public void close()
+	{
+	}
+}
+class Part
+{
+}";
+
+    [Fact]
+    public void CloseableCloseBecomesTheDestructorAsChosen()
+    {
+        string[] plain = PipelineTests.Convert(CloseableCode, true);
+        Assert.Contains("class Stream : public java::io::Closeable", PipelineTests.Lines(plain[0]));
+        Assert.Contains("resource->close();", PipelineTests.Lines(plain[1]));
+
+        Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = true;
+        try
+        {
+            string[] result = PipelineTests.Convert(CloseableCode, true);
+            string[] header = PipelineTests.Lines(result[0]);
+            string[] implementation = PipelineTests.Lines(result[1]);
+            Assert.Contains("class Stream", header);
+            Assert.Contains("virtual ~Stream();", header);
+            Assert.Contains("virtual ~Resource();", header);
+            Assert.DoesNotContain(header, l => l.Contains("close"));
+            // the body of close (the base class destructor needs no call), then the delete
+            // statements of the fields
+            int destructor = Array.IndexOf(implementation, "Resource::~Resource()");
+            Assert.Equal(new[] { "{", "open = 0;", "//NOTE: There is no explicit call to the base class destructor in C++:", "delete part;", "}" }, implementation.Skip(destructor + 1).Take(5));
+            Assert.Contains("delete resource;", implementation);
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = false;
+        }
+    }
 }

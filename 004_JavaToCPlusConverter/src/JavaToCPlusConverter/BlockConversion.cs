@@ -1066,6 +1066,11 @@ internal static class BlockConversion
         {
             return !isCall && member == "length" ? target + ".size()" : null;
         }
+        if (isCall && member == "close" && arguments.Length == 0 && CSharpConvert.ClosesInDestructor(javaType))
+        {
+            // closed by its destructor
+            return "delete " + target;
+        }
         if (cppType.StartsWith("std::function<", StringComparison.Ordinal) && isCall)
         {
             // the single method of a functional interface is the call of the function object

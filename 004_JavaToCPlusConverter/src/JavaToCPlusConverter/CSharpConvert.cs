@@ -411,6 +411,28 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// True when, as chosen in the options, the close method of a class (of javaType) is its
+        /// destructor: a class of the unit that is a java.io.Closeable.
+        /// </summary>
+        public static bool ClosesInDestructor(string javaType)
+        {
+            JavaTypeDeclaration type;
+            return JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(javaType), out type) && ClosesInDestructor(type);
+        }
+
+        private static bool ClosesInDestructor(JavaTypeDeclaration type)
+        {
+            return Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor && type.Kind == TypeKind.ClassType && IsCloseable(type, 0);
+        }
+
+        private static bool IsCloseable(JavaTypeDeclaration type, int depth)
+        {
+            JavaTypeDeclaration baseType;
+            return depth < 32 && type.Interfaces.Concat(new[] { type.BaseClass }).Where(b => b.Length > 0).Any(b => BaseName(b) == "Closeable"
+                || (JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(b), out baseType) && IsCloseable(baseType, depth + 1)));
+        }
+
+        /// <summary>
         /// An inner class: a class nested in a class without being static, whose instances belong
         /// to an instance of the outer class.
         /// </summary>
@@ -866,14 +888,26 @@ namespace JavaToCPlusConverter
                         members.Insert(0, constructor);
                     }
                 }
-                // the pointer fields the class owns are deleted by a destructor of its own
+                // the pointer fields the class owns are deleted by a destructor, which is the close
+                // method of a java.io.Closeable as chosen in the options
                 destructorDeletes = FieldDeletes(type);
+                JavaMember close = ClosesInDestructor(type) ? members.FirstOrDefault(m => m.Name == "close" && m.Parameters.Count == 0 && m.Body != null && !m.HasModifier("static")) : null;
                 destructor = null;
-                if (destructorDeletes.Count > 0)
+                if (destructorDeletes.Count > 0 || close != null)
                 {
-                    destructor = new JavaMember { Kind = DeclarationLineType.MethodHeader, Body = "", IsVirtual = true };
+                    destructor = new JavaMember { Kind = DeclarationLineType.MethodHeader, Body = close == null ? "" : close.Body, IsVirtual = true };
                     members = new List<JavaMember>(members);
-                    members.Insert(members.FindLastIndex(m => m.IsConstructor) + 1, destructor);
+                    if (close != null)
+                    {
+                        destructor.LeadingComments.AddRange(close.LeadingComments);
+                        members[members.IndexOf(close)] = destructor;
+                    }
+                    else
+                    {
+                        // after the constructors, or the fields
+                        int last = members.FindLastIndex(m => m.IsConstructor);
+                        members.Insert((last < 0 ? members.FindLastIndex(m => m.Kind == DeclarationLineType.FieldDeclaration) : last) + 1, destructor);
+                    }
                 }
                 // a class that locks on itself locks a mutex of its own instead
                 if (LocksOnItself(type))
@@ -1008,6 +1042,9 @@ namespace JavaToCPlusConverter
                 converted = QualifyOuterInstanceMembers(converted, member, type);
                 if (isDestructor)
                 {
+                    // the base class destructor is called without a call
+                    string note = Comment(ConversionNoteType.NoCallToBaseClassDestructor_CPlusTarget, "");
+                    converted = Regex.Replace(converted, @"^(\s*)(?:[\w$]+::)+close\s*\(\s*\)\s*;\s*$", m => note.Length > 0 ? m.Groups[1].Value + note : "", RegexOptions.Multiline).Trim('\r', '\n');
                     converted = string.Join("\r\n", new[] { converted }.Where(c => c.Length > 0).Concat(destructorDeletes));
                 }
                 // a delegating constructor can initialize nothing else

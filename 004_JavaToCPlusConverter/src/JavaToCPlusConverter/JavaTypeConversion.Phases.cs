@@ -81,7 +81,8 @@ namespace JavaToCPlusConverter
                         {
                             type.CppBaseTypes.Add("public " + CSharpConvert.ConvertBaseTypeName(type.BaseClass));
                         }
-                        foreach (string baseInterface in type.Interfaces)
+                        // as chosen in the options, a java.io.Closeable closes in its destructor
+                        foreach (string baseInterface in type.Interfaces.Where(i => CSharpConvert.BaseName(i) != "Closeable" || !Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor))
                         {
                             string cppBase = CSharpConvert.ConvertBaseTypeName(baseInterface);
                             // a library interface (Iterable) that C++ has only as a container type is no base class
