@@ -235,4 +235,66 @@ class Part
             Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = false;
         }
     }
+
+    const string LocalsCode = @"import java.util.*;
+public class Runner
+{
+	private Part last;
+	public Part run(List<Part> parts)
+	{
+		Part kept = new Part();
+		kept.use();
+		Part passed = new Part();
+		parts.add(passed);
+		Part stored = new Part();
+		last = stored;
+		Part returned = new Part();
+		for (int i = 0; i < 3; i++)
+		{
+			Part inner = new Part();
+			if (i == 1)
+			{
+				break;
+			}
+			inner.use();
+		}
+		if (kept.use())
+		{
+			return null;
+		}
+		return returned;
+	}
+}
+class Part
+{
+	public boolean use() { return true; }
+}";
+
+    [Fact]
+    public void LocalsAllocatedWithNewAreDeletedWhereTheirScopeIsLeftUnlessHandedOn()
+    {
+        string[] implementation = PipelineTests.Lines(PipelineTests.Convert(LocalsCode, true)[1]);
+        string body = string.Join("\n", implementation.Skip(Array.IndexOf(implementation, "Part *Runner::run(std::vector<Part*> parts)")).TakeWhile(l => l != "bool Part::use()"));
+        Assert.Contains("//NOTE: No 'delete' is added for this variable since it is passed to a method:\nPart *passed = new Part();", body);
+        Assert.Contains("//NOTE: No 'delete' is added for this variable since it is assigned to a field:\nPart *stored = new Part();", body);
+        Assert.Contains("//NOTE: No 'delete' is added for this variable since it is used in a 'return' or 'throw' statement:\nPart *returned = new Part();", body);
+        // at the end of the loop body and before the break out of it
+        Assert.Contains("{\ndelete inner;\nbreak;\n}\ninner->use();\ndelete inner;\n}", body);
+        // before each return; nothing after the last
+        Assert.Contains("{\ndelete kept;\nreturn nullptr;\n}\ndelete kept;\nreturn returned;\n}", body);
+        Assert.Equal(2, body.Split('\n').Count(l => l == "delete kept;"));
+        Assert.DoesNotContain("delete passed;", body);
+
+        Options.CppOptions.AddDeleteForLocals = false;
+        try
+        {
+            string implementationWithout = PipelineTests.Convert(LocalsCode, true)[1];
+            Assert.DoesNotContain("delete", implementationWithout);
+            Assert.DoesNotContain("No 'delete'", implementationWithout);
+        }
+        finally
+        {
+            Options.CppOptions.AddDeleteForLocals = true;
+        }
+    }
 }

@@ -96,6 +96,8 @@ internal static class BlockConversion
         var result = new StringBuilder();
         string pendingLock = null;
         int blockDepth = 0;
+        // a lambda body is part of the block it is in
+        LocalDeletes deletes = data.insideLambdaExpressionConversion ? null : new LocalDeletes(data);
         for (int i = 0; i < lines.Count; i++)
         {
             if (App.IsCancelled)
@@ -111,6 +113,10 @@ internal static class BlockConversion
             }
             string indent = line.Substring(0, line.Length - line.TrimStart().Length);
             string text = line.Trim();
+            if (deletes != null)
+            {
+                deletes.BeforeLine(text, indent, lines, i, result);
+            }
 
             // the case labels of a switch on an enum are qualified by the enum type
             Match switchMatch = Regex.Match(text, @"^switch\s*\(\s*(?:this\s*\.\s*)?([\w$]+)\s*\)");
@@ -211,7 +217,214 @@ internal static class BlockConversion
             }
             result.Append(converted + "\r\n");
         }
+        if (deletes != null)
+        {
+            deletes.End(result);
+        }
         convertedCode = result.ToString().TrimEnd();
+    }
+
+    /// <summary>
+    /// Deletes the local variables of a block (a method body or snippet) that are allocated with
+    /// new, as chosen in the options (not with smart pointers): TypeSearch writes the delete
+    /// statements where the code leaves their scope, at the end of their block, before a return
+    /// and before a break or continue. A variable handed on (assigned to another, passed to a
+    /// method, returned or thrown) is not deleted, and a note says why. Only a declaration of one
+    /// variable that stands on its own line counts.
+    /// </summary>
+    private class LocalDeletes
+    {
+        private static readonly Regex declarationRegex = new Regex(@"^(?:final\s+)*([\w$.]+(?:\s*<.*>)?(?:\s*\[\s*\])*)\s+([\w$]+)\s*(?:=\s*(.*?))?\s*;$");
+        private static readonly HashSet<string> controlWords = new HashSet<string> { "if", "while", "for", "switch", "synchronized", "catch", "return", "throw" };
+
+        private readonly TempConversionData data;
+        private readonly bool enabled = Options.CppOptions.AddDeleteForLocals && !Options.CppOptions.UseStdSmartPointers;
+        private readonly JavaToCSharpConverter.TypeSearch search = JavaToCSharpConverter.TypeSearch.Instance;
+        private int depth;
+        // the body depths of the loops and switches around the line (true for a switch)
+        private readonly Stack<KeyValuePair<int, bool>> loops = new Stack<KeyValuePair<int, bool>>();
+        private KeyValuePair<int, bool>? pendingLoop;
+        // the last statement left its block: what follows it is never reached
+        private bool afterJump;
+
+        public LocalDeletes(TempConversionData data)
+        {
+            this.data = data;
+        }
+
+        /// <summary>
+        /// Before the Java line text at lines[index] (indented by indent) is converted.
+        /// </summary>
+        public void BeforeLine(string text, string indent, List<string> lines, int index, StringBuilder result)
+        {
+            int closes = text.Length - text.TrimStart('}').Length;
+            for (int k = 0; k < closes && depth > 0; k++)
+            {
+                var output = new StringBuilder();
+                search.EndScope(depth, output);
+                AppendIndented(result, afterJump ? "" : output.ToString(), indent + "\t");
+                afterJump = false;
+                LeaveBlock();
+            }
+            string statement = text.Substring(closes).Trim();
+            string previous = lines.Take(index).Select(l => l.Trim()).LastOrDefault(l => l.Length > 0 && !l.StartsWith(JavaCodeParser.COMMENT_TOKEN_PREFIX, StringComparison.Ordinal)) ?? ";";
+            // a statement of its own (not the body of an if or loop without braces)
+            bool standalone = Regex.IsMatch(previous, @"[;{}:]$");
+            Match jump = Regex.Match(statement, @"^(return|throw|break|continue)\b");
+            var cleanup = new StringBuilder();
+            if (standalone && jump.Groups[1].Value == "return")
+            {
+                search.AppendScopeCleanup(depth, cleanup, true, "", false);
+            }
+            else if (standalone && Regex.IsMatch(statement, @"^(break|continue)\s*;") && loops.Any(l => jump.Groups[1].Value == "break" || !l.Value))
+            {
+                search.AppendScopeCleanup(loops.First(l => jump.Groups[1].Value == "break" || !l.Value).Key, cleanup, false, "", true);
+            }
+            AppendIndented(result, cleanup.ToString(), indent);
+            afterJump = standalone && jump.Success;
+
+            Match declaration = declarationRegex.Match(statement);
+            string javaType = declaration.Groups[1].Value;
+            string initializer = declaration.Groups[3].Value;
+            if (closes == 0 && declaration.Success && !JavaCodeParser.StatementKeywords.Contains(javaType) && JavaCodeParser.SplitTopLevel(initializer, ',').Count < 2)
+            {
+                string name = declaration.Groups[2].Value;
+                bool isHeapAllocated = enabled && Regex.IsMatch(initializer, @"^new\s") && CSharpConvert.IsReferenceType(javaType);
+                ConversionNoteType? handedOn = isHeapAllocated ? HandedOn(name, lines, index) : null;
+                if (handedOn != null)
+                {
+                    string note = CSharpConvert.Comment(handedOn.Value, "");
+                    result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
+                }
+                search.AddLocalVariable(name, CSharpConvert.BaseName(javaType), depth, text.StartsWith("final", StringComparison.Ordinal), "", "", false, initializer, false, false, false, false,
+                    isHeapAllocated && handedOn == null);
+            }
+
+            int opens = statement.Count(c => c == '{');
+            int inner = depth + opens - statement.Count(c => c == '}');
+            if (pendingLoop != null && opens > 0)
+            {
+                loops.Push(new KeyValuePair<int, bool>(depth + 1, pendingLoop.Value.Value));
+            }
+            pendingLoop = Regex.IsMatch(statement, @"^(for|while|do|switch)\b") && !statement.EndsWith(";", StringComparison.Ordinal) && opens == 0
+                ? new KeyValuePair<int, bool>(depth + 1, statement.StartsWith("switch", StringComparison.Ordinal)) : (KeyValuePair<int, bool>?)null;
+            if (opens > 0 && Regex.IsMatch(statement, @"^(for|while|do|switch)\b"))
+            {
+                loops.Push(new KeyValuePair<int, bool>(depth + 1, statement.StartsWith("switch", StringComparison.Ordinal)));
+            }
+            // blocks that close after a statement on its line end with it
+            for (depth += opens; depth > inner && depth > 0; LeaveBlock())
+            {
+                search.EndScope(depth, new StringBuilder());
+            }
+        }
+
+        private void LeaveBlock()
+        {
+            depth--;
+            while (loops.Count > 0 && loops.Peek().Key > depth)
+            {
+                loops.Pop();
+            }
+        }
+
+        /// <summary>
+        /// After the last line: the locals of the whole block are deleted.
+        /// </summary>
+        public void End(StringBuilder result)
+        {
+            var output = new StringBuilder();
+            search.EndMethod(0, output);
+            AppendIndented(result, afterJump ? "" : output.ToString(), "");
+        }
+
+        private static void AppendIndented(StringBuilder result, string statements, string indent)
+        {
+            foreach (string statement in statements.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                result.Append(indent + statement.Trim() + "\r\n");
+            }
+        }
+
+        /// <summary>
+        /// Why the variable declared at lines[index] is not deleted: the first of its uses in the
+        /// rest of its block that hands it on; null when none does.
+        /// </summary>
+        private ConversionNoteType? HandedOn(string name, List<string> lines, int index)
+        {
+            var use = new Regex(@"(?<![\w$.])" + Regex.Escape(name) + @"(?![\w$])");
+            int level = 0;
+            for (int j = index + 1; j < lines.Count && level >= 0; j++)
+            {
+                string statement = lines[j].Trim();
+                int end = 0;
+                for (; end < statement.Length && level >= 0; end++)
+                {
+                    level += statement[end] == '{' ? 1 : statement[end] == '}' ? -1 : 0;
+                }
+                foreach (Match match in use.Matches(statement.Substring(0, end)))
+                {
+                    ConversionNoteType? reason = HandedOn(statement, match);
+                    if (reason != null)
+                    {
+                        return reason;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private ConversionNoteType? HandedOn(string statement, Match use)
+        {
+            string before = statement.Substring(0, use.Index);
+            if (Regex.IsMatch(statement, @"^(\}\s*)?(return|throw)\b"))
+            {
+                return ConversionNoteType.NoDeleteSinceUsedInReturnOrThrowStatement_CPlusTarget;
+            }
+            if (statement.Substring(use.Index + use.Length).TrimStart().StartsWith(".", StringComparison.Ordinal))
+            {
+                return null;
+            }
+            Match assigned = Regex.Match(before, @"((?:this\s*\.\s*)?[\w$.]+(?:\s*\[[^\]]*\])*)\s*(?<![=!<>+\-*/%&|^]\s*)=\s*$");
+            if (assigned.Success)
+            {
+                string target = assigned.Groups[1].Value;
+                VariableNode variable = search.LocalVariables.LastOrDefault(v => v.Name == target);
+                if (Regex.IsMatch(target, @"^this\s*\.\s*[\w$]+$") || (variable == null && IsField(target)))
+                {
+                    return ConversionNoteType.NoDeleteSinceAssignedToField_CPlusTarget;
+                }
+                if (variable != null && variable.IsParameter)
+                {
+                    return ConversionNoteType.NoDeleteSinceAssignedToParameter_CPlusTarget;
+                }
+                return variable != null && variable.NestingDepth < depth ? ConversionNoteType.NoDeleteSinceAssignedToOuterScopeVariable_CPlusTarget
+                    : ConversionNoteType.NoDeleteSinceAssignedToUnknown_CPlusTarget;
+            }
+            // an argument: inside the parentheses of a call or of new, not those of if or while
+            int open = before.Length - 1;
+            for (int level = 0; open >= 0 && (before[open] != '(' || level-- > 0); open--)
+            {
+                level += before[open] == ')' ? 1 : 0;
+            }
+            string caller = open > 0 ? Regex.Match(before.Substring(0, open), @"[\w$>]+\s*$").Value.Trim() : "";
+            return caller.Length > 0 && !controlWords.Contains(caller) ? ConversionNoteType.NoDeleteSincePassedToMethod_CPlusTarget : (ConversionNoteType?)null;
+        }
+
+        /// <summary>
+        /// A field of the type whose code is converted or of one of its outer types.
+        /// </summary>
+        private bool IsField(string name)
+        {
+            for (JavaTypeDeclaration type = data.CurrentType; type != null; type = type.Outer)
+            {
+                if (CSharpConvert.FieldNames(type).ContainsKey(name))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
     }
 
     /// <summary>

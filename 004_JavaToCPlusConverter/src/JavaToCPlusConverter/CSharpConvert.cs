@@ -581,7 +581,7 @@ namespace JavaToCPlusConverter
         /// <summary>
         /// The fields a type declares, by name.
         /// </summary>
-        private static Dictionary<string, JavaMember> FieldNames(JavaTypeDeclaration type)
+        internal static Dictionary<string, JavaMember> FieldNames(JavaTypeDeclaration type)
         {
             var fields = new Dictionary<string, JavaMember>();
             foreach (JavaMember field in type.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration))
@@ -993,6 +993,8 @@ namespace JavaToCPlusConverter
                 {
                     // variable arguments are a vector in the method
                     data.VariableTypes[parameter.Name] = Regex.Replace(parameter.Type, @"\s*\.\.\.$", "[]");
+                    JavaToCSharpConverter.TypeSearch.Instance.AddLocalVariable(parameter.Name, BaseName(parameter.Type), 0, parameter.Type.StartsWith("final ", StringComparison.Ordinal), "", "",
+                        false, "", true, false, false, false, false);
                 }
 
                 string body = member.Body;
