@@ -113,10 +113,6 @@ internal static class BlockConversion
             }
             string indent = line.Substring(0, line.Length - line.TrimStart().Length);
             string text = line.Trim();
-            if (deletes != null)
-            {
-                deletes.BeforeLine(text, indent, lines, i, result);
-            }
 
             // the case labels of a switch on an enum are qualified by the enum type
             Match switchMatch = Regex.Match(text, @"^switch\s*\(\s*(?:this\s*\.\s*)?([\w$]+)\s*\)");
@@ -140,6 +136,10 @@ internal static class BlockConversion
             else if (enumSwitchType != null)
             {
                 text = Regex.Replace(text, @"^case\s+([\w$]+)\s*:", "case " + enumSwitchType + "::$1:");
+            }
+            if (deletes != null)
+            {
+                deletes.BeforeLine(text, indent, lines, i, result);
             }
 
             string localClass;
