@@ -297,4 +297,52 @@ class Part
             Options.CppOptions.AddDeleteForLocals = true;
         }
     }
+
+    const string ArrayCode = @"public class Grid
+{
+	private int[] row = {1, 2};
+	private Cell[] cells = new Cell[2];
+	public int fill(int... values)
+	{
+		int[][] grid = new int[3][4];
+		int[][] nested = {{1, 2}, {3}};
+		cells[0].reset();
+		return fill(1, 2) + values[0];
+	}
+}
+class Cell
+{
+	public void reset() { }
+}";
+
+    [Fact]
+    public void ArraysStayCppArraysWhenNotConvertedToVectors()
+    {
+        string[] vectors = PipelineTests.Convert(ArrayCode, true);
+        Assert.Contains("std::vector<int> row = {1, 2};", PipelineTests.Lines(vectors[0]));
+        Assert.Contains("std::vector<std::vector<int>> grid = std::vector<std::vector<int>>(3, std::vector<int>(4));", PipelineTests.Lines(vectors[1]));
+
+        Options.CppOptions.ConvertArraysToVectors = false;
+        try
+        {
+            string[] result = PipelineTests.Convert(ArrayCode, true);
+            string[] header = PipelineTests.Lines(result[0]);
+            string[] implementation = PipelineTests.Lines(result[1]);
+            Assert.Contains("int *row = new int[] {1, 2};", header);
+            Assert.Contains("Cell **cells = new Cell*[2];", header);
+            Assert.Contains("virtual int fill(int *values);", header);
+            // each given dimension allocated in turn; nested initializers are arrays of their own
+            Assert.Contains("int **grid = [&] { auto array = new int*[3]; for (int i = 0; i < 3; i++) { array[i] = new int[4]; } return array; }();", implementation);
+            Assert.Contains("int **nested = new int*[] {new int[] {1, 2}, new int[] {3}};", implementation);
+            Assert.Contains("cells[0]->reset();", implementation);
+            Assert.Contains("return fill(new int[] {1, 2}) + values[0];", implementation);
+            // the arrays are deleted as the objects are
+            Assert.Contains("delete[] cells;", implementation);
+            Assert.Contains("delete[] grid;", implementation);
+        }
+        finally
+        {
+            Options.CppOptions.ConvertArraysToVectors = true;
+        }
+    }
 }

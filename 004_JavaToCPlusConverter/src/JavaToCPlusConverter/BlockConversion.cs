@@ -289,14 +289,17 @@ internal static class BlockConversion
             if (closes == 0 && declaration.Success && !JavaCodeParser.StatementKeywords.Contains(javaType) && JavaCodeParser.SplitTopLevel(initializer, ',').Count < 2)
             {
                 string name = declaration.Groups[2].Value;
-                bool isHeapAllocated = enabled && Regex.IsMatch(initializer, @"^new\s") && CSharpConvert.IsReferenceType(javaType);
+                // an object, or a C++ array where arrays are not vectors (as chosen in the options)
+                bool isArray = javaType.EndsWith("]", StringComparison.Ordinal);
+                bool isHeapAllocated = enabled && (Regex.IsMatch(initializer, @"^new\s") && CSharpConvert.IsReferenceType(javaType)
+                    || (isArray && !Options.CppOptions.ConvertArraysToVectors && Regex.IsMatch(initializer, @"^(new\s|\{)")));
                 ConversionNoteType? handedOn = isHeapAllocated ? HandedOn(name, lines, index) : null;
                 if (handedOn != null)
                 {
                     string note = CSharpConvert.Comment(handedOn.Value, "");
                     result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
                 }
-                search.AddLocalVariable(name, CSharpConvert.BaseName(javaType), depth, text.StartsWith("final", StringComparison.Ordinal), "", "", false, initializer, false, false, false, false,
+                search.AddLocalVariable(name, CSharpConvert.BaseName(javaType), depth, text.StartsWith("final", StringComparison.Ordinal), "", "", isArray, initializer, false, false, false, false,
                     isHeapAllocated && handedOn == null);
             }
 
@@ -790,9 +793,20 @@ internal static class BlockConversion
             }
         }
         bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
-        string converted = ConvertExpression(rest, data, voidLambda);
+        string converted = ConvertExpression(ArrayInitializer(javaType, rest), data, voidLambda);
         string prefix = isFinal && rest.Contains("=") ? "const " : "";
         return prefix + CSharpConvert.Declare(cppType, converted);
+    }
+
+    /// <summary>
+    /// Where arrays are not vectors (as chosen in the options), the array initializer "{...}" of a
+    /// declaration of javaType (in text, also after "name = ") is the creation of an array.
+    /// </summary>
+    public static string ArrayInitializer(string javaType, string text)
+    {
+        Match initializer = Regex.Match(text, @"^([\w$]+\s*=\s*)?\{");
+        return !Options.CppOptions.ConvertArraysToVectors && javaType.EndsWith("]", StringComparison.Ordinal) && initializer.Success
+            ? initializer.Groups[1].Value + "new " + javaType + " " + text.Substring(initializer.Groups[1].Length) : text;
     }
 
     /// <summary>
@@ -1042,21 +1056,51 @@ internal static class BlockConversion
                 {
                     continue;
                 }
-                text = text.Substring(0, call.Index + call.Length) + string.Join(", ", arguments.Take(count - 1).Concat(new[] { "{" + string.Join(", ", arguments.Skip(count - 1)) + "}" })) + text.Substring(close);
+                // a C++ array of them where arrays are not vectors, as chosen in the options
+                string packed = (Options.CppOptions.ConvertArraysToVectors ? "" : "new " + method.Parameters.Last().Type.Replace("...", "[] "))
+                    + "{" + string.Join(", ", arguments.Skip(count - 1)) + "}";
+                text = text.Substring(0, call.Index + call.Length) + string.Join(", ", arguments.Take(count - 1).Concat(new[] { packed })) + text.Substring(close);
             }
         }
         return text;
     }
 
     /// <summary>
-    /// "new T[n]" becomes a vector of n elements, "new T[] {...}" a vector initializer.
+    /// "new T[n]" becomes a vector of n elements, "new T[] {...}" a vector initializer; where
+    /// arrays are not vectors (as chosen in the options) they stay C++ arrays, the arrays of each
+    /// given dimension allocated in turn.
     /// </summary>
     private static string ConvertArrayCreation(string text)
     {
+        // an initializer nested in that of an array of arrays creates an array of its own
+        Match outer;
+        for (int from = 0; !Options.CppOptions.ConvertArraysToVectors && (outer = Regex.Match(text.Substring(from), @"\bnew\s+([\w.]+(?:<[^;()]*>)?\s*\[\s*\])((?:\s*\[\s*\])+)\s*\{")).Success; )
+        {
+            int open = from + outer.Index + outer.Length - 1;
+            int close = JavaCodeParser.FindMatchingBracket(text, open);
+            if (close < 0)
+            {
+                break;
+            }
+            IEnumerable<string> elements = JavaCodeParser.SplitTopLevel(text.Substring(open + 1, close - open - 1), ',').Select(e => e.StartsWith("{", StringComparison.Ordinal) ? "new " + outer.Groups[1].Value + " " + e : e);
+            text = text.Substring(0, open + 1) + string.Join(", ", elements) + text.Substring(close);
+            from = open + 1;
+        }
         return Regex.Replace(text, @"\bnew\s+([\w.]+(?:<[^;()]*>)?)\s*((?:\[[^\]]*\]\s*)+)(\{)?", m =>
         {
             List<string> sizes = Regex.Matches(m.Groups[2].Value, @"\[([^\]]*)\]").Cast<Match>().Select(s => s.Groups[1].Value.Trim()).ToList();
             string elementType = CSharpConvert.ConvertDeclarationType(m.Groups[1].Value);
+            if (!Options.CppOptions.ConvertArraysToVectors)
+            {
+                string array = "";
+                for (int i = sizes.Count - 1; i >= 0; i--)
+                {
+                    string allocation = "new " + elementType + CodeText.Repeat(sizes.Count - 1 - i, "*") + "[" + sizes[i] + "]";
+                    array = array.Length == 0 ? (sizes[i].Length > 0 || i == 0 ? allocation : "")
+                        : "[&] { auto array = " + allocation + "; for (int i = 0; i < " + sizes[i] + "; i++) { array[i] = " + array + "; } return array; }()";
+                }
+                return array + (m.Groups[3].Success ? " {" : "");
+            }
             var types = new List<string>();
             string type = elementType;
             for (int i = 0; i < sizes.Count; i++)
@@ -1267,6 +1311,8 @@ internal static class BlockConversion
             }
             javaType = javaType.Substring(0, javaType.Length - 2).TrimEnd();
         }
+        // the element of a C++ array that is no vector, as chosen in the options
+        elementType = Options.CppOptions.ConvertArraysToVectors ? elementType : CSharpConvert.ConvertDeclarationType(javaType);
         return javaType;
     }
 
@@ -1277,7 +1323,8 @@ internal static class BlockConversion
         List<string> args = JavaCodeParser.SplitTopLevel(arguments, ',');
         if (javaType.EndsWith("]", StringComparison.Ordinal))
         {
-            return !isCall && member == "length" ? target + ".size()" : null;
+            // a C++ array (as chosen in the options) has no length
+            return !isCall && member == "length" && Options.CppOptions.ConvertArraysToVectors ? target + ".size()" : null;
         }
         if (isCall && member == "close" && arguments.Length == 0 && CSharpConvert.ClosesInDestructor(javaType))
         {

@@ -188,13 +188,11 @@ namespace JavaToCPlusConverter
         public static string ConvertTypeName(string javaType)
         {
             javaType = javaType.Trim();
-            if (javaType.EndsWith("[]", StringComparison.Ordinal))
+            // an array is a vector or, as chosen in the options, a pointer to its first element
+            if (javaType.EndsWith("[]", StringComparison.Ordinal) || javaType.EndsWith("...", StringComparison.Ordinal))
             {
-                return "std::vector<" + ConvertDeclarationType(javaType.Substring(0, javaType.Length - 2)) + ">";
-            }
-            if (javaType.EndsWith("...", StringComparison.Ordinal))
-            {
-                return "std::vector<" + ConvertDeclarationType(javaType.Substring(0, javaType.Length - 3)) + ">";
+                string element = ConvertDeclarationType(javaType.Substring(0, javaType.Length - (javaType.EndsWith("]", StringComparison.Ordinal) ? 2 : 3)));
+                return Options.CppOptions.ConvertArraysToVectors ? "std::vector<" + element + ">" : element + "*";
             }
             if (javaType.StartsWith("?", StringComparison.Ordinal))
             {
@@ -258,14 +256,14 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
-        /// Declares name (with any declarator text after it) as type, with the pointer star next
+        /// Declares name (with any declarator text after it) as type, with the pointer stars next
         /// to the name or, as chosen in the options, to the type.
         /// </summary>
         public static string Declare(string cppType, string nameAndRest)
         {
             if (cppType.EndsWith("*", StringComparison.Ordinal) && !Options.CppOptions.PointerCharsAfterType)
             {
-                return cppType.Substring(0, cppType.Length - 1).TrimEnd() + " *" + nameAndRest;
+                return cppType.TrimEnd('*').TrimEnd() + " " + new string('*', cppType.Length - cppType.TrimEnd('*').Length) + nameAndRest;
             }
             return cppType + " " + nameAndRest;
         }
@@ -371,7 +369,8 @@ namespace JavaToCPlusConverter
                 StringBuilder target = separateHeaderAndImplementationFiles && mainType.TypeParameters.Length == 0 ? implementation : header;
                 target.Append((target.ToString().EndsWith("\r\n\r\n", StringComparison.Ordinal) ? "" : "\r\n") + "int main(int argc, char **argv)\r\n{\r\n\tstd::vector<" + stringType + "> args;\r\n\tfor (int i = 1; i < argc; i++)\r\n\t{\r\n");
                 target.Append(stringType == "std::string" ? "\t\targs.push_back(argv[i]);\r\n" : "\t\tstd::string arg = argv[i];\r\n\t\targs.push_back(" + stringType + "(arg.begin(), arg.end()));\r\n");
-                target.Append("\t}\r\n\r\n\t" + (model.PackageName.Length > 0 ? model.PackageName.Replace(".", "::") + "::" : "") + mainType.QualifiedName + "::main(args);\r\n}\r\n");
+                target.Append("\t}\r\n\r\n\t" + (model.PackageName.Length > 0 ? model.PackageName.Replace(".", "::") + "::" : "") + mainType.QualifiedName + "::main(args"
+                    + (Options.CppOptions.ConvertArraysToVectors ? "" : ".data()") + ");\r\n}\r\n");
             }
 
             if (model.Statements.Count > 0)
@@ -1095,7 +1094,8 @@ namespace JavaToCPlusConverter
             /// <summary>
             /// The delete statements of the instance fields held by pointer that a class owns (as
             /// chosen in the options, not with smart pointers): a field that is given anything but
-            /// a new object or null refers to an object of another name (an alias) and is not deleted.
+            /// a new object or array or null refers to an object of another name (an alias) and is
+            /// not deleted.
             /// </summary>
             private static List<string> FieldDeletes(JavaTypeDeclaration type)
             {
@@ -1114,7 +1114,7 @@ namespace JavaToCPlusConverter
                         string code = member.Kind == DeclarationLineType.FieldDeclaration ? member.Declarators : member.Body ?? "";
                         foreach (string value in assignment.Matches(code).Cast<Match>().Select(m => m.Groups[1].Value.Trim()))
                         {
-                            if (!Regex.IsMatch(value, @"^(new\b|null$)") && !field.Aliases.Contains(value))
+                            if (!Regex.IsMatch(value, @"^(new\b|null$|\{)") && !field.Aliases.Contains(value))
                             {
                                 field.Aliases.Add(value);
                             }
@@ -1196,7 +1196,7 @@ namespace JavaToCPlusConverter
                     }
                     else if (initializer.Length > 0)
                     {
-                        initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
+                        initializer = BlockConversion.ConvertExpression(BlockConversion.ArrayInitializer(javaType, initializer), data, IsVoidFunctionalType(javaType));
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }
 
