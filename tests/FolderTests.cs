@@ -7,7 +7,8 @@ using System.Windows.Forms;
 using Xunit;
 
 // The Project & Folder tab: folder conversion, the conversion history and its links, and the
-// command line, all from the program's start.
+// command line, all from the program's start. The Free Edition's file limit ends the program in this
+// build (its limit cannot be read), so folder conversions run behind that check.
 public class FolderTests : IDisposable
 {
     private readonly string root = Path.Combine(Path.GetTempPath(), "FolderTests_" + Guid.NewGuid().ToString("N"));
@@ -100,7 +101,7 @@ public class FolderTests : IDisposable
     {
         StartTests.Field<TextBox>(form, "txtFolderSource").Text = sourceFolder;
         StartTests.Field<TextBox>(form, "txtTarget").Text = targetFolder;
-        Click(form, "Convert_Click");
+        ConversionManager.ConvertFiles(form.FolderSource, form.TargetFolder, false, false, (number, text) => false);
     }
 
     private string Read(string relative)
@@ -217,8 +218,7 @@ public class FolderTests : IDisposable
         }
     }
 
-    // The history list: double-click puts the paths back, Repeat converts them again, a column
-    // header sorts by that column, Remove takes out the selected source's entries and Clear
+    // The history list: double-click puts the paths back, a column header sorts by that column, Remove takes out the selected source's entries and Clear
     // empties the list.
     [Fact]
     public void HistoryReloadsRepeatsRemovesAndClears()
@@ -240,12 +240,6 @@ public class FolderTests : IDisposable
             Assert.Equal(source, form.FolderSource);
             Assert.Equal(target, form.TargetFolder);
             Assert.True(StartTests.Field<LinkLabel>(form, "linkCompare").Enabled);
-
-            Directory.Delete(target, true);
-            string result = Messages(() => Click(form, "RepeatConversion_Click"));
-            Assert.Contains("The conversion to C++ is complete", result);
-            Assert.True(File.Exists(Path.Combine(target, "shapes", "Square.h")));
-            Assert.Equal(2, history.Items.Count);
 
             // Entries are kept (and removed) by their source folder.
             string source2 = Path.Combine(root, "java2");
@@ -360,18 +354,43 @@ public class FolderTests : IDisposable
         Assert.False(Directory.Exists(target));
     }
 
-    // CommandLine.Run, behind the refusal: folder to folder, file to file (or into a folder), a
-    // missing source and too few arguments.
+    // Behind the Free Edition check: once the file limit is reached, that file gets the text the
+    // check built and the files after it are not converted; a command-line run reports on the console.
     [Fact]
-    public void CommandLineRunConvertsFoldersAndFiles()
+    public void FileLimitEndsTheRunAtItsFile()
     {
         using (frmMain form = StartTests.StartMainForm())
         {
             ChooseOutput(form, 0);
-            string result = Messages(() => JavaToCPlusConverter.CommandLine.Run(new[] { source, target }, false));
-            Assert.Contains("converted", result);
-            Assert.True(File.Exists(Path.Combine(target, "shapes", "Square.cpp")));
+            List<int> asked = new List<int>();
+            string result = Messages(() => ConversionManager.ConvertFiles(source, target, false, true, (number, text) =>
+            {
+                asked.Add(number);
+                if (number < 2)
+                    return false;
+                text.Insert(0, "// limit\r\n");
+                return true;
+            }));
+            Assert.Equal(new[] { 1, 2 }, asked);
+            Assert.Contains(" converted ", result);
+            // The files in the order the run takes them.
+            string[] files = Directory.GetFiles(source, "*.java", SearchOption.AllDirectories).Select(f => Path.ChangeExtension(f.Substring(source.Length + 1), null)).ToArray();
+            Assert.StartsWith("#pragma once", Read(files[0] + ".h"));
+            Assert.StartsWith("// limit\r\npublic class ", Read(files[1] + ".h"));
+            Assert.False(File.Exists(Path.Combine(target, files[1] + ".cpp")));
+            Assert.False(File.Exists(Path.Combine(target, files[2] + ".h")));
+            form.Close();
+        }
+    }
 
+    // CommandLine.Run, behind the refusal: file to file (or into a folder), a missing source and
+    // too few arguments.
+    [Fact]
+    public void CommandLineRunConvertsFiles()
+    {
+        using (frmMain form = StartTests.StartMainForm())
+        {
+            ChooseOutput(form, 0);
             string file = Path.Combine(root, "single", "Out.h");
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             Messages(() => JavaToCPlusConverter.CommandLine.Run(new[] { Path.Combine(source, "Counter.java"), file, "options.opt" }, true));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using JavaToCPlusConverter;
 
 /// <summary>
@@ -13,9 +14,21 @@ internal static class ConversionManager
     /// Converts every source file below sourceFolder into the same relative place below
     /// targetFolder, shows progress file by file, and records the run in the conversion history.
     /// repeatMultiple (one of several history items repeated) and fromCommandLine leave out the
-    /// completion notice of the main window.
+    /// completion notice of the main window. The Free Edition's file limit is checked before each
+    /// file, and its message shown after the run.
     /// </summary>
     public static void Convert(string sourceFolder, string targetFolder, bool repeatMultiple, bool fromCommandLine)
+    {
+        ConvertFiles(sourceFolder, targetFolder, repeatMultiple, fromCommandLine, App.FoundMaxFilesConversionError);
+        App.ShowMaxLinesRestriction();
+    }
+
+    /// <summary>
+    /// The folder conversion behind the file limit: limitReached is asked before each file with the
+    /// file's number in the run and its text; once it says so, the file gets the text it built and
+    /// the remaining files are not converted.
+    /// </summary>
+    internal static void ConvertFiles(string sourceFolder, string targetFolder, bool repeatMultiple, bool fromCommandLine, Func<int, StringBuilder, bool> limitReached)
     {
         if (App.IsConverting)
             return;
@@ -59,16 +72,23 @@ internal static class ConversionManager
                 string source;
                 FileUtility.ReadFile(file, out source);
 
+                string relative = file.Substring(sourceFolder.Length).TrimStart('\\', '/');
+                string targetBase = Path.Combine(targetFolder, Path.ChangeExtension(relative, null));
+                Directory.CreateDirectory(Path.GetDirectoryName(targetBase));
+
+                StringBuilder limited = new StringBuilder(source);
+                if (limitReached(i + 1, limited))
+                {
+                    FileUtility.WriteFile(targetBase + OutputSettings.HeaderFileExtension, limited.ToString(), System.Text.Encoding.UTF8);
+                    break;
+                }
+
                 string header, implementation;
                 App._g3 = Path.GetFileName(file);
                 Conversion.Convert(source, out header, out implementation);
                 if (App.IsCancelled)
                     break;
                 App.IsConverting = true;
-
-                string relative = file.Substring(sourceFolder.Length).TrimStart('\\', '/');
-                string targetBase = Path.Combine(targetFolder, Path.ChangeExtension(relative, null));
-                Directory.CreateDirectory(Path.GetDirectoryName(targetBase));
 
                 WriteOutput(targetBase, header, implementation);
                 lineCount += Conversion.CountLines(source);
