@@ -619,7 +619,7 @@ internal static class BlockConversion
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
         text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
         text = Regex.Replace(text, @"\bnull\b", "nullptr");
-        text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
+        text = Regex.Replace(text, @"\b(\d[\d_]*)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
         text = ConvertPrintCalls(text);

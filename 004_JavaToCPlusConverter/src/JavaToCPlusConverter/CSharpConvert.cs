@@ -586,6 +586,8 @@ namespace JavaToCPlusConverter
             }
             code = code.Replace("TangibleCoreTempSignedChar", "signed char").Replace("TangibleCoreTempShort", "short")
                        .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long");
+            // digit separators (1_000_000) are C++14's (1'000'000), or dropped, as chosen in the options
+            code = Regex.Replace(code, @"(?<![\w$])\d[\w.]*_[\w.]*", m => Regex.Replace(m.Value, "_+", Options.CppOptions.ConvertDigitSeparators ? "'" : ""));
 
             string stringType = StringTypeName;
             string prefix = stringType == "std::wstring" ? "L" : stringType == "std::u16string" ? "u" : stringType == "std::u32string" ? "U" : "";
