@@ -573,7 +573,7 @@ public class ConverterNameConflictTests
             qualifier = "";
             NameConflictResolver.ResolveConstantNameConflict("size", ref qualifier, false);
             Assert.Equal("", qualifier);
-            Assert.Equal("size_conflictsWithMethodName", field.NewName);
+            Assert.Equal("size_Renamed", field.NewName);
 
             qualifier = "Box";
             NameConflictResolver.ResolveTypeNameConflict("size", ref qualifier);

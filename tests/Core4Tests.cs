@@ -40,7 +40,7 @@ public class Core4TypeSearchTests
         Assert.True(field > 0);
         Assert.Equal("//NOTE: This member was renamed since members cannot have the same name as their enclosing type in C++:", header[field - 1]);
         Assert.Contains("this->Point_Renamed = 2;", implementation);
-        Assert.Contains("return Point_Renamed + size_conflictsWithMethodName;", implementation);
+        Assert.Contains("return Point_Renamed + size_Renamed;", implementation);
         // the constructor and the uses of the class as a type keep the class name
         Assert.Contains("Point();", header);
         Assert.Contains("Point *p = new Point();", implementation);
@@ -53,7 +53,7 @@ public class Core4TypeSearchTests
     {
         string[] header = PipelineTests.Lines(PipelineTests.Convert(PointCode, true)[0]);
 
-        int field = Array.IndexOf(header, "int size_conflictsWithMethodName = 0;");
+        int field = Array.IndexOf(header, "int size_Renamed = 0;");
         Assert.Equal("//NOTE: This field was renamed since a field cannot have the same name as a method in C++:", header[field - 1]);
         Assert.Contains("virtual int size();", header);
     }

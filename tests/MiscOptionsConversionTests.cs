@@ -37,4 +37,32 @@ public class MiscOptionsConversionTests
             Options.CppOptions.ConvertDigitSeparators = true;
         }
     }
+
+    // A field (or constant) named like a method of its class is renamed with the conflict
+    // renaming tag, as a suffix or a prefix.
+    [Fact]
+    public void ConflictRenamingTagNamesAFieldNamedLikeAMethod()
+    {
+        const string code = "public class Box\r\n{\r\n\tprivate int size;\r\n\tpublic static final int MAX = 3;\r\n\tpublic int size() { return size + MAX; }\r\n\tpublic int MAX() { return MAX; }\r\n}";
+        try
+        {
+            Options.General.ConflictRenamingTag = "_Clash";
+            string[] lines = Converted(code);
+            Assert.Contains("int size_Clash = 0;", lines);
+            Assert.Contains("static constexpr int MAX_Clash = 3;", lines);
+            Assert.Contains("return size_Clash + MAX_Clash;", lines);
+
+            Options.General.ConflictRenamingTag = "m_";
+            Options.General.ConflictRenamingTagIsSuffix = false;
+            lines = Converted(code);
+            Assert.Contains("int m_size = 0;", lines);
+            Assert.Contains("return m_size + m_MAX;", lines);
+            Assert.Contains("virtual int size();", lines);
+        }
+        finally
+        {
+            Options.General.ConflictRenamingTag = "_Renamed";
+            Options.General.ConflictRenamingTagIsSuffix = true;
+        }
+    }
 }

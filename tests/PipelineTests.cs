@@ -758,13 +758,13 @@ class Circle implements Shape
 	public static int MAX() { return Box.MAX; }
 	public void setSize(int size) { this.size = size; int n = size(); }
 }", true);
-        Assert.Contains("int size_conflictsWithMethodName = 0;", result[0]);
+        Assert.Contains("int size_Renamed = 0;", result[0]);
         Assert.Contains("virtual int size();", result[0]);
-        Assert.Contains("return size_conflictsWithMethodName;", result[1]);
-        Assert.Contains("this->size_conflictsWithMethodName = size;", result[1]);
+        Assert.Contains("return size_Renamed;", result[1]);
+        Assert.Contains("this->size_Renamed = size;", result[1]);
         Assert.Contains("int n = size();", result[1]);
-        Assert.Contains("static constexpr int MAX_conflictsWithMethodName = 3;", result[0]);
-        Assert.Contains("return Box::MAX_conflictsWithMethodName;", result[1]);
+        Assert.Contains("static constexpr int MAX_Renamed = 3;", result[0]);
+        Assert.Contains("return Box::MAX_Renamed;", result[1]);
     }
 
     // A while loop on an iterator runs up to end(), each next() advancing it.

@@ -42,11 +42,12 @@ internal class ElvaLin_g176
     }
 
     /// <summary>
-    /// Renames a member that shares its name with a method.
+    /// Renames a member that shares its name with a method, with the conflict renaming tag of the
+    /// options (as TypeSearch names it).
     /// </summary>
     public void _g3908()
     {
-        _g3909(ElvaLin_g456 + "_conflictsWithMethodName");
+        _g3909(Options.Naming.GetMemberName(ElvaLin_g456, ElvaLin_g586 ? IdentifierKind.PrivateField : IdentifierKind.NonPrivateField));
     }
 }
 
