@@ -81,7 +81,7 @@ public class ConverterDeclarationTests
     public void JavaPrimitivesMapToTheirCppTypes()
     {
         Assert.Equal("bool", JavaToCPlusConverter.JavaTypeConversion.ConvertType("boolean"));
-        Assert.Equal("wchar_t", JavaToCPlusConverter.JavaTypeConversion.ConvertType("char"));
+        Assert.Equal("TangibleCoreTempChar", JavaToCPlusConverter.JavaTypeConversion.ConvertType("char"));
         Assert.Equal("TangibleCoreTempSignedChar", JavaToCPlusConverter.JavaTypeConversion.ConvertType("byte"));
         Assert.Equal("TangibleCoreTempLong", JavaToCPlusConverter.JavaTypeConversion.ConvertType("long"));
         Assert.Equal("double", JavaToCPlusConverter.JavaTypeConversion.ConvertType("double"));

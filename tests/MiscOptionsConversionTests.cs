@@ -65,4 +65,37 @@ public class MiscOptionsConversionTests
             Options.General.ConflictRenamingTagIsSuffix = true;
         }
     }
+
+    // Java's char is the character type of the string type chosen; C++ has no number conversion
+    // or output stream for UTF-16 and UTF-32 strings, so they are converted from and to UTF-8.
+    [Fact]
+    public void StringTypeChoiceDecidesTheCharacterTypeAndTheConversions()
+    {
+        const string code = "int x = 5;\r\nchar c = 'a';\r\nCharacter d = c;\r\nString s = \"n\" + x;\r\nSystem.out.println(s + c);\r\nSystem.out.println(x);";
+        const string utf16 = "std::wstring_convert<std::codecvt_utf8_utf16<char16_t>, char16_t>()";
+        try
+        {
+            Options.CppOptions.StringConversion = CPlusStringType.StdU16String;
+            string[] lines = Converted(code);
+            Assert.Contains("char16_t c = u'a';", lines);
+            Assert.Contains("char16_t d = c;", lines);
+            Assert.Contains("std::u16string s = u\"n\" + " + utf16 + ".from_bytes(std::to_string(x));", lines);
+            Assert.Contains("std::cout << " + utf16 + ".to_bytes(s + std::u16string(1, c)) << std::endl;", lines);
+            Assert.Contains("std::cout << x << std::endl;", lines);
+            Assert.Contains("#include <codecvt>", lines);
+
+            Options.CppOptions.StringConversion = CPlusStringType.StdU32String;
+            lines = Converted(code);
+            Assert.Contains("char32_t c = U'a';", lines);
+            Assert.Contains("std::u32string s = U\"n\" + std::wstring_convert<std::codecvt_utf8<char32_t>, char32_t>().from_bytes(std::to_string(x));", lines);
+            Assert.DoesNotContain(lines, line => line.Contains("std::to_wstring") || line.Contains("std::wcout"));
+
+            Options.CppOptions.StringConversion = CPlusStringType.StdString;
+            Assert.Contains("char c = 'a';", Converted(code));
+        }
+        finally
+        {
+            Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+        }
+    }
 }

@@ -127,6 +127,7 @@ public class OptionsTests
 
         Options.KeywordRenaming.UseSuffix = true;
         Options.General.ConflictRenamingTagIsSuffix = true;
+        Options.General.ConflictRenamingTag = "_Renamed";
     }
 
     [Fact]

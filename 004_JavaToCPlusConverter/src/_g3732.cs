@@ -10,7 +10,7 @@ internal static class _g3732
     {
         { "String", "std::wstring" },
         { "Integer", "TangibleCoreTempInt" }, { "Long", "TangibleCoreTempLong" }, { "Short", "TangibleCoreTempShort" }, { "Byte", "TangibleCoreTempSignedChar" },
-        { "Character", "wchar_t" }, { "Boolean", "bool" }, { "Double", "double" }, { "Float", "float" },
+        { "Character", "TangibleCoreTempChar" }, { "Boolean", "bool" }, { "Double", "double" }, { "Float", "float" },
         { "List", "std::vector" }, { "ArrayList", "std::vector" }, { "LinkedList", "std::vector" }, { "Vector", "std::vector" },
         { "Map", "std::unordered_map" }, { "HashMap", "std::unordered_map" }, { "Hashtable", "std::unordered_map" }, { "LinkedHashMap", "std::unordered_map" },
         { "TreeMap", "std::map" }, { "SortedMap", "std::map" },

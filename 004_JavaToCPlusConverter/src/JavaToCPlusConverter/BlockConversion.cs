@@ -622,7 +622,7 @@ internal static class BlockConversion
         text = Regex.Replace(text, @"\b(\d[\d_]*)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
-        text = ConvertPrintCalls(text);
+        text = ConvertPrintCalls(text, data);
         bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;
         foreach (KeyValuePair<string, string> call in staticCalls)
         {
@@ -630,7 +630,7 @@ internal static class BlockConversion
             string name = mathImported && call.Key.StartsWith("Math.", StringComparison.Ordinal) ? "(Math\\.)?" + Regex.Escape(call.Key.Substring(5)) : Regex.Escape(call.Key);
             text = Regex.Replace(text, @"(?<![\w.$>:])" + name + @"\b", call.Value);
         }
-        text = Regex.Replace(text, @"(?<![\w.])String\.valueOf\s*\(", CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(");
+        text = ReplaceCalls(text, new Regex(@"(?<![\w.])String\.valueOf\s*\("), (m, arguments) => CSharpConvert.NumberToString(arguments));
         text = ConvertMemberAccess(text, data);
         text = Regex.Replace(text, @"\bthis\s*\.\s*", "this->");
         text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
@@ -661,7 +661,7 @@ internal static class BlockConversion
                 {
                     return CSharpConvert.StringTypeName + "(1, " + name + ")";
                 }
-                return (CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(") + name + ")";
+                return CSharpConvert.NumberToString(name);
             }
             return name;
         });
@@ -672,15 +672,15 @@ internal static class BlockConversion
         return new[] { "byte", "short", "int", "long", "float", "double", "char", "Byte", "Short", "Integer", "Long", "Float", "Double", "Character" }.Contains(javaType);
     }
 
-    private static bool IsStringOperand(string operand, TempConversionData data)
+    private static bool IsStringOperand(string operand, TempConversionData data, bool orCharacter = false)
     {
         string original;
         string javaType;
         if (JavaCodeParser.Literals.TryGetValue(operand, out original))
         {
-            return original.StartsWith("\"", StringComparison.Ordinal);
+            return original.StartsWith("\"", StringComparison.Ordinal) || (orCharacter && original.StartsWith("'", StringComparison.Ordinal));
         }
-        return data.VariableTypes.TryGetValue(operand, out javaType) && CSharpConvert.BaseName(javaType) == "String";
+        return data.VariableTypes.TryGetValue(operand, out javaType) && (CSharpConvert.BaseName(javaType) == "String" || (orCharacter && (javaType == "char" || javaType == "Character")));
     }
 
     private static string ConvertNewExpression(Match match)
@@ -697,9 +697,9 @@ internal static class BlockConversion
         return CSharpConvert.ConvertTypeName(javaType) + "(";
     }
 
-    private static string ConvertPrintCalls(string text)
+    private static string ConvertPrintCalls(string text, TempConversionData data)
     {
-        string stream = CSharpConvert.StringTypeName == "std::string" ? "std::cout" : "std::wcout";
+        string stream = CSharpConvert.StringTypeName == "std::wstring" ? "std::wcout" : "std::cout";
         StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
         // with a static import of System.* (or of System.out / System.err) the stream is used unqualified
         string system = imports.HasSystemImport ? @"(?:System\s*\.\s*)?(out|err)" : imports.HasSystemOutImport ? @"(?:System\s*\.\s*(out|err)|(out))" : imports.HasSystemErrImport ? @"(?:System\s*\.\s*(out|err)|(err))" : @"System\s*\.\s*(out|err)";
@@ -707,6 +707,11 @@ internal static class BlockConversion
         {
             string streamName = m.Groups[1].Value + (m.Groups.Count > 3 ? m.Groups[2].Value : "");
             string target = streamName == "err" ? stream.Replace("cout", "cerr") : stream;
+            // a UTF-16 or UTF-32 string or character is written as UTF-8
+            if (CSharpConvert.Utf8Converter.Length > 0 && JavaCodeParser.SplitTopLevel(arguments, '+').Any(operand => IsStringOperand(operand.Trim(), data, true)))
+            {
+                arguments = CSharpConvert.Utf8Converter + ".to_bytes(" + arguments.Trim() + ")";
+            }
             string output = target + (arguments.Trim().Length > 0 ? " << " + arguments.Trim() : "");
             return m.Groups[m.Groups.Count - 1].Value == "println" ? output + " << std::endl" : output;
         });

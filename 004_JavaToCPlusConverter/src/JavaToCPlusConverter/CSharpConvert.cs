@@ -43,6 +43,7 @@ namespace JavaToCPlusConverter
         {
             { "std::string", "<string>" }, { "std::wstring", "<string>" }, { "std::u16string", "<string>" }, { "std::u32string", "<string>" },
             { "std::to_string", "<string>" }, { "std::to_wstring", "<string>" }, { "std::sto", "<string>" },
+            { "std::wstring_convert", "<locale>" }, { "std::codecvt_utf8", "<codecvt>" }, { "std::codecvt_utf8_utf16", "<codecvt>" },
             { "std::vector", "<vector>" }, { "std::list", "<list>" }, { "std::unordered_map", "<unordered_map>" }, { "std::map", "<map>" },
             { "std::unordered_set", "<unordered_set>" }, { "std::set", "<set>" }, { "std::stack", "<stack>" }, { "std::queue", "<queue>" },
             { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "std::thread", "<thread>" },
@@ -75,6 +76,60 @@ namespace JavaToCPlusConverter
                         return "std::wstring";
                 }
             }
+        }
+
+        /// <summary>
+        /// The C++ character type of the string type chosen in the options (Java's char).
+        /// </summary>
+        public static string CharTypeName
+        {
+            get
+            {
+                switch (Options.CppOptions.StringConversion)
+                {
+                    case CPlusStringType.StdString:
+                        return "char";
+                    case CPlusStringType.StdU16String:
+                        return "char16_t";
+                    case CPlusStringType.StdU32String:
+                        return "char32_t";
+                    default:
+                        return "wchar_t";
+                }
+            }
+        }
+
+        /// <summary>
+        /// C++ converts numbers to std::string and std::wstring only, and writes only those to its
+        /// output streams: a std::u16string or std::u32string is converted from and to UTF-8 by
+        /// this converter ("" for the other string types).
+        /// </summary>
+        public static string Utf8Converter
+        {
+            get
+            {
+                switch (Options.CppOptions.StringConversion)
+                {
+                    case CPlusStringType.StdU16String:
+                        return "std::wstring_convert<std::codecvt_utf8_utf16<char16_t>, char16_t>()";
+                    case CPlusStringType.StdU32String:
+                        return "std::wstring_convert<std::codecvt_utf8<char32_t>, char32_t>()";
+                    default:
+                        return "";
+                }
+            }
+        }
+
+        /// <summary>
+        /// A number converted to the string type chosen in the options.
+        /// </summary>
+        public static string NumberToString(string number)
+        {
+            if (StringTypeName == "std::wstring")
+            {
+                return "std::to_wstring(" + number + ")";
+            }
+            return Utf8Converter.Length > 0 ? Utf8Converter + ".from_bytes(std::to_string(" + number + "))" : "std::to_string(" + number + ")";
         }
 
         /// <summary>
@@ -585,7 +640,7 @@ namespace JavaToCPlusConverter
                            .Replace("TangibleCoreTempInt", "std::int32_t").Replace("TangibleCoreTempLong", "std::int64_t");
             }
             code = code.Replace("TangibleCoreTempSignedChar", "signed char").Replace("TangibleCoreTempShort", "short")
-                       .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long");
+                       .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long").Replace("TangibleCoreTempChar", CharTypeName);
             // digit separators (1_000_000) are C++14's (1'000'000), or dropped, as chosen in the options
             code = Regex.Replace(code, @"(?<![\w$])\d[\w.]*_[\w.]*", m => Regex.Replace(m.Value, "_+", Options.CppOptions.ConvertDigitSeparators ? "'" : ""));
 

@@ -12,7 +12,7 @@ namespace JavaToCPlusConverter
         /// Only whole Java keyword types are keys. double and float are absent because ConvertType
         /// returns them unchanged.
         /// </summary>
-        private static readonly Dictionary<string, string> javaTypeMap = new Dictionary<string, string> { { "boolean", "bool" }, { "char", "wchar_t" }, { "byte", "TangibleCoreTempSignedChar" }, { "short", "TangibleCoreTempShort" }, { "int", "TangibleCoreTempInt" }, { "long", "TangibleCoreTempLong" } };
+        private static readonly Dictionary<string, string> javaTypeMap = new Dictionary<string, string> { { "boolean", "bool" }, { "char", "TangibleCoreTempChar" }, { "byte", "TangibleCoreTempSignedChar" }, { "short", "TangibleCoreTempShort" }, { "int", "TangibleCoreTempInt" }, { "long", "TangibleCoreTempLong" } };
         public static string ReplaceJavaTypes(string code)
         {
             foreach (KeyValuePair<string, string> mapping in javaTypeMap)
