@@ -98,4 +98,67 @@ public class MiscOptionsConversionTests
             Options.CppOptions.StringConversion = CPlusStringType.StdWString;
         }
     }
+
+    // An import becomes a using declaration (or directive, for a package) unless it starts with a
+    // package the options omit (java and javax by default, whole names only).
+    [Fact]
+    public void ImportsNotOmittedBecomeUsingLines()
+    {
+        const string code = "import java.util.List;\r\nimport com.acme.Widget;\r\nimport com.java.Tool;\r\nimport org.shapes.*;\r\npublic class Gadget\r\n{\r\n\tprivate Widget w;\r\n}";
+        try
+        {
+            string[] lines = Converted(code);
+            Assert.Contains("using com::acme::Widget;", lines);
+            Assert.Contains("using com::java::Tool;", lines);
+            Assert.Contains("using namespace org::shapes;", lines);
+            Assert.DoesNotContain(lines, line => line.Contains("java::util"));
+
+            Options.Java_PackageTranslations.IgnoreImports = "java; com.acme";
+            lines = Converted(code);
+            Assert.DoesNotContain("using com::acme::Widget;", lines);
+            Assert.Contains("using com::java::Tool;", lines);
+        }
+        finally
+        {
+            Options.Java_PackageTranslations.IgnoreImports = "java;javax";
+        }
+    }
+
+    // A snippet names the types of java.util and java.util.function (converted to the standard
+    // library's) without their import only while the options assume it; an import written in the
+    // snippet counts as well.
+    [Fact]
+    public void SnippetConversionAssumesTheJavaUtilImportsChosen()
+    {
+        const string code = "ArrayList<String> names = new ArrayList<String>();\r\nFunction<Integer, Integer> twice = x -> x * 2;";
+        frmMain form = StartTests.StartMainForm();
+        try
+        {
+            form.OriginalCode = code;
+            Conversion.ConvertSnippet("", "", false);
+            Assert.Contains("std::vector<std::wstring> names;", form.ConvertedCode);
+            Assert.Contains("std::function<int(int)> twice", form.ConvertedCode);
+
+            Options.Java_PackageTranslations.AssumeJavaUtilImportForSnippets = false;
+            Options.Java_PackageTranslations.AssumeJavaUtilFunctionImportForSnippets = false;
+            Conversion.ConvertSnippet("", "", false);
+            Assert.Contains("ArrayList<std::wstring> *names = new ArrayList<std::wstring>();", form.ConvertedCode);
+            Assert.DoesNotContain("std::function", form.ConvertedCode);
+
+            form.OriginalCode = "import java.util.ArrayList;\r\n" + code;
+            Conversion.ConvertSnippet("", "", false);
+            Assert.Contains("std::vector<std::wstring> names", form.ConvertedCode);
+            Assert.DoesNotContain("std::function", form.ConvertedCode);
+
+            // a file's types do not depend on the snippet options
+            Assert.Contains("std::function<int(int)> twice", PipelineTests.Convert(code, true)[0]);
+        }
+        finally
+        {
+            Options.Java_PackageTranslations.AssumeJavaUtilImportForSnippets = true;
+            Options.Java_PackageTranslations.AssumeJavaUtilFunctionImportForSnippets = true;
+            form.Close();
+            App.ResetOutput();
+        }
+    }
 }

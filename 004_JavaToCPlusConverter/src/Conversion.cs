@@ -31,7 +31,7 @@ internal static class Conversion
         if (source.Trim().Length > 0)
         {
             string header, implementation;
-            Convert(source, out header, out implementation);
+            Convert(source, out header, out implementation, true);
 
             if (App.IsCancelled)
                 return;
@@ -45,12 +45,21 @@ internal static class Conversion
     }
 
     /// <summary>
-    /// One file or snippet through the converter, in the output structure chosen.
+    /// One file or snippet through the converter, in the output structure chosen. A snippet is
+    /// converted with the imports assumed in the options.
     /// </summary>
-    public static void Convert(string source, out string header, out string implementation)
+    public static void Convert(string source, out string header, out string implementation, bool isSnippet = false)
     {
         OutputSettings.Update();
-        ConvertJavaCodeToCSharp.ConvertCode(source, true, "", "", OutputSettings.SeparateImplementationFile, out header, out implementation);
+        JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeModel.SnippetImports = isSnippet ? Options.Java_PackageTranslations.SnippetImports : null;
+        try
+        {
+            ConvertJavaCodeToCSharp.ConvertCode(source, true, "", "", OutputSettings.SeparateImplementationFile, out header, out implementation);
+        }
+        finally
+        {
+            JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeModel.SnippetImports = null;
+        }
         if (OutputSettings.ModuleInterfaceUnits  &&  header.Trim().Length > 0)
             header = ModuleInterfaceUnit(header);
     }

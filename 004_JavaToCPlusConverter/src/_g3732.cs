@@ -19,6 +19,8 @@ internal static class _g3732
         { "Deque", "std::deque" }, { "ArrayDeque", "std::deque" }, { "Queue", "std::queue" }, { "Stack", "std::stack" }
     };
 
+    private static readonly HashSet<string> javaLangTypes = new HashSet<string> { "String", "Integer", "Long", "Short", "Byte", "Character", "Boolean", "Double", "Float", "Object" };
+
     /// <summary>
     /// The native C++ type for a Java type name (with or without its "java.lang." or "java.util."
     /// package), or "" when it has none.
@@ -29,6 +31,11 @@ internal static class _g3732
         if (name.StartsWith("java.lang.") || name.StartsWith("java.util."))
         {
             name = name.Substring(10);
+        }
+        // a snippet names a java.util type only with its import (or one assumed in the options)
+        if (name == javaType && !javaLangTypes.Contains(name) && !JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeModel.Current.IsImported("java.util", name))
+        {
+            return "";
         }
         // Object and Optional as chosen in the options
         if (nativeTypes.TryGetValue(name, out string nativeType) || JavaToCPlusConverter.TypeMappings.Mappings.TryGetValue(name, out nativeType))

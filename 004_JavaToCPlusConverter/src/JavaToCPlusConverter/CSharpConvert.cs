@@ -191,7 +191,7 @@ namespace JavaToCPlusConverter
             }
             string name = BaseName(javaType);
             JavaTypeDeclaration type;
-            if (primitiveTypes.Contains(name) || _g3732._g3758(name).Length > 0 || libraryTypes.ContainsKey(name) || functionalTypes.ContainsKey(name)
+            if (primitiveTypes.Contains(name) || _g3732._g3758(name).Length > 0 || libraryTypes.ContainsKey(name) || FunctionSignature(javaType) != null
                 || name == "String" || name == "CharSequence" || name == "StringBuilder" || name == "StringBuffer" || name.StartsWith("?", StringComparison.Ordinal)
                 || JavaCodeModel.Current.TypeParameterNames.Contains(name))
             {
@@ -202,6 +202,24 @@ namespace JavaToCPlusConverter
                 return type.Kind != TypeKind.EnumType && !IsFunctionPointerInterface(type);
             }
             return true;
+        }
+
+        /// <summary>
+        /// The function signature of a functional interface of the Java library (functionalTypes),
+        /// or null: a snippet names those of java.util.function and java.util.concurrent only with
+        /// their import.
+        /// </summary>
+        private static string FunctionSignature(string javaType)
+        {
+            string name = BaseName(javaType);
+            string signature;
+            string package = name == "Callable" ? "java.util.concurrent" : "java.util.function";
+            if (!functionalTypes.TryGetValue(name, out signature) || (name != "Runnable" && !javaType.TrimStart().StartsWith(package + ".", StringComparison.Ordinal)
+                && !JavaCodeModel.Current.IsImported(package, name)))
+            {
+                return null;
+            }
+            return signature;
         }
 
         private static bool IsFunctionPointerInterface(JavaTypeDeclaration type)
@@ -216,9 +234,9 @@ namespace JavaToCPlusConverter
         {
             string name = BaseName(javaType);
             JavaTypeDeclaration type;
-            if (functionalTypes.ContainsKey(name))
+            if (FunctionSignature(javaType) != null)
             {
-                return functionalTypes[name].StartsWith("void", StringComparison.Ordinal);
+                return FunctionSignature(javaType).StartsWith("void", StringComparison.Ordinal);
             }
             return JavaCodeModel.Current.TypesByName.TryGetValue(name, out type) && IsFunctionPointerInterface(type)
                 && type.Members.Any(m => m.Kind == DeclarationLineType.AbstractMethodHeader && m.Type == "void");
@@ -273,7 +291,7 @@ namespace JavaToCPlusConverter
             {
                 return StringTypeName == "std::string" ? "std::stringstream" : "std::wstringstream";
             }
-            if (functionalTypes.TryGetValue(name, out mapped))
+            if ((mapped = FunctionSignature(javaType)) != null)
             {
                 return "std::function<" + string.Format(mapped, arguments.Concat(Enumerable.Repeat("std::any", 3)).ToArray()) + ">";
             }
@@ -379,6 +397,16 @@ namespace JavaToCPlusConverter
             if (separateHeaderAndImplementationFiles && !string.IsNullOrEmpty(additionalImplementationSourceCode))
             {
                 implementation.Append(additionalImplementationSourceCode.TrimEnd() + "\r\n\r\n");
+            }
+
+            // the imports not omitted in the options name what the code uses of other packages
+            foreach (string import in model.Imports.Where(i => !Options.Java_PackageTranslations.IsIgnoredImport(i)))
+            {
+                header.Append((import.EndsWith(".*", StringComparison.Ordinal) ? "using namespace " + import.Substring(0, import.Length - 2) : "using " + import).Replace(".", "::") + ";\r\n");
+            }
+            if (header.Length > 0 && !header.ToString().EndsWith("\r\n\r\n", StringComparison.Ordinal))
+            {
+                header.Append("\r\n");
             }
 
             var writer = new ModelWriter(header, implementation, separateHeaderAndImplementationFiles);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Options
 {
 	/// <summary>
@@ -58,6 +60,26 @@ namespace Options
 			}
 		}
 
+		/// <summary>
+		/// The imports a snippet is converted as if it had them.
+		/// </summary>
+		public static List<string> SnippetImports
+		{
+			get
+			{
+				var imports = new List<string>();
+				if (AssumeJavaUtilImportForSnippets)
+					imports.Add("java.util.*");
+				if (AssumeJavaUtilConcurrentImportForSnippets)
+					imports.Add("java.util.concurrent.*");
+				if (AssumeJavaUtilFunctionImportForSnippets)
+					imports.Add("java.util.function.*");
+				if (AssumeJavaUtilStreamImportForSnippets)
+					imports.Add("java.util.stream.*");
+				return imports;
+			}
+		}
+
 		public static bool IsIgnoredImport(string importName)
 		{
 			// Without this guard, an empty list splits into one empty entry. The pattern "." would
@@ -67,7 +89,7 @@ namespace Options
 				foreach (string ignoredPackage in IgnoreImports.Split(';'))
 				{
 					// The trailing dot lets "java" match "java.util.List" but not "javafx.scene".
-					if (StringHelper.IndexOf(importName, ignoredPackage + ".", 0, true) > -1)
+					if (StringHelper.IndexOf(importName, ignoredPackage + ".", 0, true) == 0)
 						return true;
 				}
 			}

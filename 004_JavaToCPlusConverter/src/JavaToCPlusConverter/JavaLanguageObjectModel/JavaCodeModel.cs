@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace JavaToCPlusConverter.JavaLanguageObjectModel
 {
@@ -23,6 +24,27 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         /// The static imports of System, Math, Character and Thread members.
         /// </summary>
         public readonly StaticImportTracker StaticImports = new StaticImportTracker();
+
+        /// <summary>
+        /// The other imports, by name ("java.util.List", "java.util.*").
+        /// </summary>
+        public readonly List<string> Imports = new List<string>();
+
+        /// <summary>
+        /// The imports a snippet is converted as if it had them (Miscellaneous Options); null while
+        /// the code converted is no snippet.
+        /// </summary>
+        public static List<string> SnippetImports;
+
+        /// <summary>
+        /// True when the code may name a type of a library package without its package: always
+        /// outside a snippet, in a snippet only with an import of the type or of its package
+        /// (written or assumed).
+        /// </summary>
+        public bool IsImported(string package, string type)
+        {
+            return SnippetImports == null || Imports.Concat(SnippetImports).Any(i => i == package + ".*" || i == package + "." + type);
+        }
 
         /// <summary>
         /// Fields and methods written outside any type (snippets) belong to this unnamed type.

@@ -441,9 +441,9 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                     {
                         model.PackageName = name;
                     }
-                    else
+                    else if (!model.StaticImports.RecordStaticImport(header) && !name.StartsWith("static ", StringComparison.Ordinal))
                     {
-                        model.StaticImports.RecordStaticImport(header);
+                        model.Imports.Add(Regex.Replace(name, @"\s+", ""));
                     }
                     i = end + 1;
                     continue;
