@@ -161,4 +161,24 @@ public class MiscOptionsConversionTests
             App.ResetOutput();
         }
     }
+
+    // Without function pointers a functional interface of the unit is a class: a lambda assigned
+    // to a variable of it becomes a local class implementing its method.
+    [Fact]
+    public void LambdaOfAFunctionalInterfaceKeptAsAClassImplementsIt()
+    {
+        const string code = "public class Calc\r\n{\r\n\tinterface Mapper<T, R>\r\n\t{\r\n\t\tR map(T value);\r\n\t}\r\n\tpublic int run()\r\n\t{\r\n\t\tMapper<Integer, Integer> twice = v -> v * 2;\r\n\t\treturn twice.map(3);\r\n\t}\r\n}";
+        try
+        {
+            Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = false;
+            string[] lines = Converted(code);
+            int local = Array.IndexOf(lines, "class MapperAnonymousInnerClass1 : public Calc::Mapper<int, int>");
+            Assert.Equal(new[] { "{", "public:", "int map(int v) override", "{", "return v * 2;", "}", "};", "Mapper<int, int> *twice = new MapperAnonymousInnerClass1();", "return twice->map(3);" },
+                lines.Skip(local + 1).Take(9));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = true;
+        }
+    }
 }

@@ -89,7 +89,7 @@ internal static class BlockConversion
         TempConversionData data = isNested && parentData != null ? parentData : new TempConversionData();
 
         var localClasses = new Dictionary<string, string>();
-        code = ConvertAnonymousClasses(code.Replace("\r\n", "\n"), localClasses);
+        code = ConvertAnonymousClasses(LambdasToAnonymousClasses(code.Replace("\r\n", "\n")), localClasses);
         List<string> lines = code.Split('\n').Select(l => l.TrimEnd()).ToList();
         string enumSwitchType = null;
 
@@ -320,6 +320,80 @@ internal static class BlockConversion
         lines.RemoveRange(index, close - index + 1);
         lines.InsertRange(index, converted.Where((l, n) => l.Trim().Length > 0 || n > 0));
         return true;
+    }
+
+    /// <summary>
+    /// A functional interface of the unit that is no function pointer (as chosen in the options) is
+    /// a class, which no lambda converts to: a lambda assigned to a variable of it becomes an
+    /// anonymous class implementing its method, "Op add = (a, b) -> a + b;" becomes
+    /// "Op add = new Op() { public int apply(int a, int b) { return a + b; } };".
+    /// </summary>
+    private static string LambdasToAnonymousClasses(string code)
+    {
+        var regex = new Regex(@"(?<![\w$.])([\w$.]+(?:\s*<[^;(){}=]*>)?)\s+[\w$]+\s*=\s*(?:\(([^()]*)\)|([\w$]+))\s*->\s*");
+        Match match;
+        int start = 0;
+        while (!Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers && (match = regex.Match(code, start)).Success)
+        {
+            start = match.Index + 1;
+            JavaTypeDeclaration type;
+            if (!JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(match.Groups[1].Value), out type) || !type.IsFunctionalInterface)
+            {
+                continue;
+            }
+            JavaMember method = type.Members.First(m => m.Kind == DeclarationLineType.AbstractMethodHeader && !m.HasModifier("static"));
+            List<string> names = JavaCodeParser.SplitTopLevel(match.Groups[3].Success ? match.Groups[3].Value : match.Groups[2].Value, ',')
+                .Select(p => p.Trim().Split(' ').Last()).Where(p => p.Length > 0).ToList();
+            int bodyStart = match.Index + match.Length;
+            int bodyEnd = code[bodyStart] == '{' ? JavaCodeParser.FindMatchingBracket(code, bodyStart) + 1 : FindStatementEnd(code, bodyStart);
+            if (names.Count != method.Parameters.Count || bodyEnd <= bodyStart)
+            {
+                continue;
+            }
+            string body = code.Substring(bodyStart, bodyEnd - bodyStart).Trim();
+            if (!body.StartsWith("{", StringComparison.Ordinal))
+            {
+                body = "{ " + (method.Type == "void" ? "" : "return ") + body + "; }";
+            }
+            string signature = "public " + method.Type + " " + method.Name + "(" + string.Join(", ", method.Parameters.Select((p, i) => p.Type + " " + names[i])) + ")";
+            // the type parameters of a generic interface stand for the type arguments given
+            List<string> typeParameters = JavaCodeParser.SplitTopLevel(type.TypeParameters.Trim().TrimStart('<').TrimEnd('>'), ',').Select(p => JavaCodeParser.WordAt(p.Trim(), 0)).ToList();
+            Match typeArguments = Regex.Match(match.Groups[1].Value, "<(.*)>$");
+            List<string> arguments = typeArguments.Success ? JavaCodeParser.SplitTopLevel(typeArguments.Groups[1].Value, ',') : new List<string>();
+            for (int i = 0; i < typeParameters.Count && i < arguments.Count; i++)
+            {
+                signature = Regex.Replace(signature, @"(?<![\w$])" + Regex.Escape(typeParameters[i]) + @"(?![\w$])", arguments[i].Trim());
+            }
+            string anonymousClass = "new " + match.Groups[1].Value + "() { " + signature + " " + body + " }";
+            code = code.Substring(0, bodyStart - match.Length + match.Value.IndexOf('=') + 1) + " " + anonymousClass + code.Substring(bodyEnd);
+        }
+        return code;
+    }
+
+    /// <summary>
+    /// The end of an expression statement starting at start: the first ';' (or ',' or closing
+    /// bracket) outside of brackets.
+    /// </summary>
+    private static int FindStatementEnd(string code, int start)
+    {
+        int depth = 0;
+        for (int i = start; i < code.Length; i++)
+        {
+            char c = code[i];
+            if (c == '(' || c == '[' || c == '{')
+            {
+                depth++;
+            }
+            else if ((c == ')' || c == ']' || c == '}') && depth-- == 0)
+            {
+                return i;
+            }
+            else if ((c == ';' || c == ',') && depth == 0)
+            {
+                return i;
+            }
+        }
+        return -1;
     }
 
     /// <summary>
