@@ -181,4 +181,80 @@ public class MiscOptionsConversionTests
             Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = true;
         }
     }
+
+    // Imports an options file as File > Import Options and the command line's .opt file do.
+    static void ImportOptions(string simpleOptions, string stringReplacements)
+    {
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "imported-" + Guid.NewGuid().ToString("N") + ".opt");
+        System.IO.File.WriteAllText(file, "<options>\r\n  <simple_options>" + simpleOptions + "</simple_options>\r\n  <string_replacements>" + stringReplacements + "</string_replacements>\r\n</options>");
+        Assert.True(TorbeLio._g3050(file));
+        System.IO.File.Delete(file);
+    }
+
+    static string Replacement(string find, string replace, bool postConversion)
+    {
+        return "<replacement><find>" + find + "</find><replace>" + replace + "</replace><active>true</active><regex>false</regex><match_case>true</match_case>"
+            + "<match_in_string_literals>false</match_in_string_literals><match_in_comments>false</match_in_comments><match_whole_word>false</match_whole_word>"
+            + "<post_conversion>" + (postConversion ? "true" : "false") + "</post_conversion></replacement>";
+    }
+
+    // An imported options file takes effect in the next conversion: its string replacements are
+    // made in the Java code before the conversion or in the C++ after it, and its options (here
+    // Optional to std::optional, off) hold at once.
+    [Fact]
+    public void ImportedOptionsFileReplacesStringsAndTakesEffectInTheNextConversion()
+    {
+        const string code = "Vector2 origin = null;\r\nlong n = 5;\r\nOptional<Integer> size;";
+        Assert.Contains("std::optional<int> size;", Converted(code));
+        try
+        {
+            ImportOptions("<use_std.optional>false</use_std.optional>", Replacement("Vector2", "Point", false) + Replacement("long long", "int64_t", true));
+            string[] lines = Converted(code);
+            Assert.Contains("Point *origin = nullptr;", lines);
+            Assert.Contains("int64_t n = 5;", lines);
+            Assert.Contains("Optional<int> *size = nullptr;", lines);
+        }
+        finally
+        {
+            StringReplacements.Clear();
+            Options.CppOptions.UseStdOptional = true;
+        }
+    }
+
+    // The options file's C++ file layout: header guards named with its prefix and suffix, the
+    // precompiled header and the std using directive in the .cpp file, the headers of the types
+    // the unit lacks, and templates defined in the .cpp file.
+    [Fact]
+    public void ImportedOptionsFileSettingsShapeTheHeaderAndCppFiles()
+    {
+        const string code = "public class Box<T> extends Base\r\n{\r\n\tprivate Widget w;\r\n\tpublic T get() { return null; }\r\n\tpublic static <V> int count(java.util.List<V> items) { return items.size(); }\r\n}";
+        try
+        {
+            ImportOptions("<use_pragma_once>false</use_pragma_once><header_guard_prefix>LIB_</header_guard_prefix><header_guard_suffix>_INCLUDED</header_guard_suffix>"
+                + "<add_include_stdafx>true</add_include_stdafx><add_include_statements_for_missing_types>true</add_include_statements_for_missing_types>"
+                + "<keep_template_class_within_header_file>false</keep_template_class_within_header_file>"
+                + "<keep_template_method_implementation_within_header_file>false</keep_template_method_implementation_within_header_file>"
+                + "<simplify_std_calls_in_cpp_files>true</simplify_std_calls_in_cpp_files>", "");
+            string[] result = PipelineTests.Convert(code, true);
+            string[] header = PipelineTests.Lines(result[0]);
+            string[] implementation = PipelineTests.Lines(result[1]);
+
+            Assert.Equal(new[] { "#ifndef LIB_BOX_H_INCLUDED", "#define LIB_BOX_H_INCLUDED" }, header.Take(2));
+            Assert.Equal("#endif", header.Last());
+            Assert.DoesNotContain("#pragma once", header);
+            Assert.Contains("#include \"Base.h\"", header);
+            Assert.Contains("#include \"Widget.h\"", header);
+            Assert.Contains("T get();", header.Select(l => l.Replace("virtual ", "")));
+
+            Assert.Equal("#include \"stdafx.h\"", implementation[0]);
+            Assert.Contains("using namespace std;", implementation);
+            Assert.Equal(new[] { "template<typename T>", "T Box<T>::get()" }, implementation.SkipWhile(l => !l.StartsWith("template")).Take(2));
+            int count = Array.IndexOf(implementation, "int Box<T>::count(vector<V> items)");
+            Assert.Equal(new[] { "template<typename T>", "template<typename V>" }, implementation.Skip(count - 2).Take(2));
+        }
+        finally
+        {
+            ImportOptions("", "");
+        }
+    }
 }

@@ -399,6 +399,15 @@ namespace JavaToCPlusConverter
                 implementation.Append(additionalImplementationSourceCode.TrimEnd() + "\r\n\r\n");
             }
 
+            // the types the declarations use that are neither of the unit nor of the library are
+            // included from their headers, as the options file chooses
+            if (Options.CppOptions.AddIncludeStatementsForMissingTypes)
+            {
+                foreach (string missing in MissingTypes(model))
+                {
+                    header.Append("#include \"" + missing + ".h\"\r\n");
+                }
+            }
             // the imports not omitted in the options name what the code uses of other packages
             foreach (string import in model.Imports.Where(i => !Options.Java_PackageTranslations.IsIgnoredImport(i)))
             {
@@ -466,6 +475,28 @@ namespace JavaToCPlusConverter
 
             headerCode = header.ToString();
             implementationCode = implementation.ToString();
+        }
+
+        /// <summary>
+        /// The types named in the declarations of the unit's types (base types, fields, methods,
+        /// parameters) that the unit does not declare and the converter maps to no C++ type.
+        /// </summary>
+        private static List<string> MissingTypes(JavaCodeModel model)
+        {
+            var missing = new List<string>();
+            foreach (JavaTypeDeclaration type in JavaTypeConversion.AllTypes(model.Types))
+            {
+                IEnumerable<string> used = new[] { type.BaseClass }.Concat(type.Interfaces).Concat(type.Members.Select(m => m.Type)).Concat(type.Members.SelectMany(m => m.Parameters.Select(p => p.Type)));
+                foreach (Match name in used.SelectMany(t => Regex.Matches(t, @"(?<![\w$.])(?:[a-z_][\w$]*\.)*([A-Z][\w$]*)").Cast<Match>()))
+                {
+                    string typeName = name.Groups[1].Value;
+                    if (!missing.Contains(typeName) && !model.TypesByName.ContainsKey(typeName) && !model.TypeParameterNames.Contains(typeName) && ConvertTypeName(typeName) == typeName)
+                    {
+                        missing.Add(typeName);
+                    }
+                }
+            }
+            return missing;
         }
 
         /// <summary>
@@ -708,7 +739,21 @@ namespace JavaToCPlusConverter
                 includeLines.Insert(0, "#define _USE_MATH_DEFINES");
                 includeLines.Add("#include <cmath>");
             }
-            string top = (isImplementationFile ? "" : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "");
+            // a .cpp file names the std members through a using directive, as the options file chooses
+            if (isImplementationFile && Options.CppOptions.SimplifyStdCallsInCppFiles)
+            {
+                code = (code.Contains("using namespace std;") ? "" : "using namespace std;\r\n\r\n")
+                    + Regex.Replace(code, @"(""(?:\\.|[^""\\])*""|'(?:\\.|[^'\\])*'|//[^\r\n]*|/\*.*?\*/)|(?<![\w:])std::", m => m.Groups[1].Value, RegexOptions.Singleline);
+            }
+            string top = (isImplementationFile ? (Options.CppOptions.AddIncludeStdafx ? "#include \"stdafx.h\"\r\n\r\n" : "") : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "");
+            // a header guard in place of "#pragma once", as the options file chooses
+            if (!isImplementationFile && !Options.CppOptions.UsePragmaOnce && !OutputSettings.ModuleInterfaceUnits)
+            {
+                string name = System.IO.Path.GetFileNameWithoutExtension(App._g3);
+                name = name.Length > 0 ? name : JavaCodeModel.Current.Types.Select(t => t.Name).DefaultIfEmpty("Snippet").First();
+                string guard = Options.CppOptions.HeaderGuardPrefix + Regex.Replace(name.ToUpperInvariant(), @"\W", "_") + "_H" + Options.CppOptions.HeaderGuardSuffix;
+                return "#ifndef " + guard + "\r\n#define " + guard + "\r\n\r\n" + top.Substring("#pragma once\r\n\r\n".Length) + code.Trim('\r', '\n') + "\r\n\r\n#endif";
+            }
             return top + code.TrimStart('\r', '\n');
         }
 
@@ -762,8 +807,12 @@ namespace JavaToCPlusConverter
                 {
                     return "";
                 }
-                IEnumerable<string> names = JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => "typename " + JavaCodeParser.WordAt(p, 0));
-                return "template<" + string.Join(", ", names) + ">";
+                return "template<" + string.Join(", ", TypeParameterNames(typeParameters).Select(name => "typename " + name)) + ">";
+            }
+
+            private static IEnumerable<string> TypeParameterNames(string typeParameters)
+            {
+                return JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => JavaCodeParser.WordAt(p, 0));
             }
 
             private static string AccessOf(JavaMember member, JavaTypeDeclaration type)
@@ -1019,7 +1068,9 @@ namespace JavaToCPlusConverter
                         + (converted.Length > 0 ? "\r\n" + converted : "");
                 }
 
-                bool inline = !separateFiles || inTemplate || template.Length > 0 || type.Kind == TypeKind.InterfaceType;
+                // templates are defined within the header file, unless the options file says otherwise
+                bool inline = !separateFiles || (inTemplate && Options.CppOptions.KeepTemplateClassWithinHeaderFile)
+                    || (template.Length > 0 && Options.CppOptions.KeepTemplateMethodImplementationWithinHeaderFile) || type.Kind == TypeKind.InterfaceType;
                 StringBuilder definition = inline ? header : implementation;
                 string bodyIndent = inline ? indent : "";
                 if (inline)
@@ -1034,6 +1085,20 @@ namespace JavaToCPlusConverter
                         implementation.Append("\r\n");
                     }
                     string qualifiedName = isGlobal ? name : type.QualifiedName + "::" + name;
+                    if (inTemplate || template.Length > 0)
+                    {
+                        // a template defined outside its class names the template parameters of
+                        // its classes (outermost first) and its own
+                        string templateLines = template.Length > 0 ? template + "\r\n" : "";
+                        qualifiedName = name;
+                        for (JavaTypeDeclaration scope = isGlobal ? null : type; scope != null; scope = scope.Outer)
+                        {
+                            string classTemplate = TemplateLine(scope.TypeParameters);
+                            templateLines = (classTemplate.Length > 0 ? classTemplate + "\r\n" : "") + templateLines;
+                            qualifiedName = scope.Name + (classTemplate.Length > 0 ? "<" + string.Join(", ", TypeParameterNames(scope.TypeParameters)) + ">" : "") + "::" + qualifiedName;
+                        }
+                        definition.Append(templateLines);
+                    }
                     definition.Append((returnType.Length > 0 ? Declare(returnType, qualifiedName) : qualifiedName) + "(" + parameters + ")" + throws + initializers + "\r\n");
                 }
                 definition.Append(bodyIndent + "{\r\n");

@@ -36,7 +36,7 @@ namespace JavaToCPlusConverter
 
             // convert the Java code to an object model:
             int parseErrors;
-            string javaCode = JavaCodeParser.ConvertJavaCodeToObjectModel(args.InputCode, out parseErrors, true,
+            string javaCode = JavaCodeParser.ConvertJavaCodeToObjectModel(ApplyStringReplacements(args.InputCode), out parseErrors, true,
               args.IncludeComments, args.AdditionalHeaderSourceCode, false);
 
             // App.IsCancelled is checked after each stage so a cancel stops work without writing a
@@ -94,6 +94,7 @@ namespace JavaToCPlusConverter
                     return;
 
                 CSharpCodeCleaner.CleanUpBlocksOfCodeToConvert(ref result);
+                StringReplacements.ApplyAllExceptStringLiterals(ref result);
 
                 args.SetResult(result);
 
@@ -103,9 +104,31 @@ namespace JavaToCPlusConverter
                 {
                     result = CSharpConvert.ConvertObjectModelTextToCSharp(csharpImplementationFileCode, true,
                       args.AdditionalHeaderSourceCode, args.IncludeComments).TrimStart('\r', '\n').TrimEnd();
+                    StringReplacements.ApplyAllExceptStringLiterals(ref result);
                     args.SetResultImplementationFile(result);
                 }
             }
+        }
+
+        /// <summary>
+        /// The string replacements of the options file that are made before the conversion (the
+        /// others are made on the converted code): single-line ones line by line, then those
+        /// spanning lines on the whole code.
+        /// </summary>
+        private static string ApplyStringReplacements(string code)
+        {
+            if (StringReplacements.Replacements.Count == 0)
+            {
+                return code;
+            }
+            string[] lines = stringHandling.SplitLines(code ?? "");
+            for (int i = 0; i < lines.Length; i++)
+            {
+                StringReplacements.Apply(ref lines[i]);
+            }
+            code = string.Join("\r\n", lines);
+            StringReplacements.ApplyToWholeString(ref code);
+            return code;
         }
 
         /// <summary>
@@ -122,6 +145,10 @@ namespace JavaToCPlusConverter
 
             try
             {
+                // options imported or reset since the last conversion take effect here
+                TypeMappings.RefreshOptionalMappings();
+                TypeMappings.RefreshAnyMappings();
+
                 var args = new Args(inputCode, includeComments, additionalHeaderSourceCode, additionalImplementationSourceCode,
                   separateHeaderAndImplementationFiles);
 
