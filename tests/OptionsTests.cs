@@ -13,14 +13,14 @@ public class OptionsTests
         Assert.True(TorbeLio._g3050(Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt")));
     }
 
-    static T Find<T>(Form form, string name) where T : Control
+    internal static T Find<T>(Form form, string name) where T : Control
     {
         return (T)form.Controls.Find(name, true).Single();
     }
 
     // Shows the dialog without blocking, as the user sees it (a hidden button cannot be clicked),
     // and clicks one of its buttons.
-    static DialogResult Click(Form dialog, string button)
+    internal static DialogResult Click(Form dialog, string button)
     {
         if (!dialog.Visible)
             dialog.Show();

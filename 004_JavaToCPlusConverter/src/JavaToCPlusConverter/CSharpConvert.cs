@@ -349,14 +349,17 @@ namespace JavaToCPlusConverter
             // the types of a package are in the namespace of that name
             if (model.PackageName.Length > 0)
             {
-                string namespaceStart = "namespace " + model.PackageName.Replace(".", "::") + "\r\n{\r\n";
+                // one statement for the nested namespaces (C++17), or one per level, as chosen in the Modern C++ Options
+                string[] names = Options.CppOptions.AllowNestedNamespaceInSingleStatement ? new[] { model.PackageName.Replace(".", "::") } : model.PackageName.Split('.');
+                string namespaceStart = string.Concat(names.Select(name => "namespace " + name + "\r\n{\r\n"));
+                string namespaceEnd = CodeText.Repeat(names.Length, "}\r\n");
                 if (header.Length > headerStart)
                 {
-                    header.Insert(headerStart, namespaceStart).Append("}\r\n").Replace("\r\n\r\n}\r\n", "\r\n}\r\n", header.Length - 7, 7);
+                    header.Insert(headerStart, namespaceStart).Append(namespaceEnd).Replace("\r\n\r\n}\r\n", "\r\n}\r\n", header.Length - namespaceEnd.Length - 4, namespaceEnd.Length + 4);
                 }
                 if (implementation.Length > implementationStart)
                 {
-                    implementation.Insert(implementationStart, namespaceStart).Append("}\r\n").Replace("\r\n\r\n}\r\n", "\r\n}\r\n", implementation.Length - 7, 7);
+                    implementation.Insert(implementationStart, namespaceStart).Append(namespaceEnd).Replace("\r\n\r\n}\r\n", "\r\n}\r\n", implementation.Length - namespaceEnd.Length - 4, namespaceEnd.Length + 4);
                 }
             }
 

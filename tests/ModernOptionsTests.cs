@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+// The Modern C++ Options, each set in its dialog as a user does, change the converted code.
+public class ModernOptionsTests
+{
+    public ModernOptionsTests()
+    {
+        Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+    }
+
+    // Checks or clears a box of the Modern C++ Options dialog and clicks OK.
+    static void SetOption(string checkBox, bool value)
+    {
+        using (Form dialog = OptionDialog.Create("Modern C++ Options", -1))
+        {
+            OptionsTests.Find<CheckBox>(dialog, checkBox).Checked = value;
+            Assert.Equal(DialogResult.OK, OptionsTests.Click(dialog, "cmdOK"));
+        }
+    }
+
+    static string[] Header(string code)
+    {
+        return PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+    }
+
+    [Fact]
+    public void NestedNamespacesAreOneStatementOrOnePerLevel()
+    {
+        const string code = "package demo.app;\nclass A\n{\n}\n";
+        try
+        {
+            SetOption("chkAllowNestedNamespacesInSingleNamespaceStatement", true);
+            Assert.Equal(new[] { "namespace demo::app", "{", "class A", "{", "};", "}" }, Header(code).Skip(2));
+            SetOption("chkAllowNestedNamespacesInSingleNamespaceStatement", false);
+            Assert.Equal(new[] { "namespace demo", "{", "namespace app", "{", "class A", "{", "};", "}", "}" }, Header(code).Skip(2));
+        }
+        finally
+        {
+            Options.CppOptions.AllowNestedNamespaceInSingleStatement = true;
+        }
+    }
+}
