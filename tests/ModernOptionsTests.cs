@@ -41,4 +41,21 @@ public class ModernOptionsTests
             Options.CppOptions.AllowNestedNamespaceInSingleStatement = true;
         }
     }
+
+    [Fact]
+    public void MapContainsKeyUsesContainsWhenChosen()
+    {
+        const string code = "java.util.HashMap<String, Integer> ages = new java.util.HashMap<String, Integer>();\nboolean known = ages.containsKey(\"x\");\n";
+        try
+        {
+            SetOption("chkUseMapContains", true);
+            Assert.Contains("bool known = ages.contains(L\"x\");", Header(code));
+            SetOption("chkUseMapContains", false);
+            Assert.Contains("bool known = (ages.find(L\"x\") != ages.end());", Header(code));
+        }
+        finally
+        {
+            Options.CppOptions.UseMapContainsMethod = false;
+        }
+    }
 }

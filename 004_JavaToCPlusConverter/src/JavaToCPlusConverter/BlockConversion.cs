@@ -1155,7 +1155,8 @@ internal static class BlockConversion
                 case "get":
                     return target + "[" + arguments + "]";
                 case "containsKey":
-                    return "(" + target + ".find(" + arguments + ") != " + target + ".end())";
+                    // C++20's contains, as chosen in the Modern C++ Options
+                    return Options.CppOptions.UseMapContainsMethod ? target + ".contains(" + arguments + ")" : "(" + target + ".find(" + arguments + ") != " + target + ".end())";
                 case "remove":
                     return target + ".erase(" + arguments + ")";
                 case "isEmpty":
