@@ -58,4 +58,46 @@ public class ModernOptionsTests
             Options.CppOptions.UseMapContainsMethod = false;
         }
     }
+
+    // Types, parameters and the objects made with new.
+    [Fact]
+    public void SmartPointersHoldObjectsWhenChosen()
+    {
+        const string code = "class Node\n{\n\tprivate Node next;\n\tpublic Node link(Node other)\n\t{\n\t\tNode made = new Node();\n\t\tnext = other;\n\t\treturn made;\n\t}\n}\n";
+        try
+        {
+            SetOption("chkSmartPointers", true);
+            string[] header = Header(code);
+            Assert.Contains("#include <memory>", header);
+            Assert.Contains("std::shared_ptr<Node> next = nullptr;", header);
+            Assert.Contains("virtual std::shared_ptr<Node> link(std::shared_ptr<Node> other)", header);
+            Assert.Contains("std::shared_ptr<Node> made = std::make_shared<Node>();", header);
+            SetOption("chkSmartPointers", false);
+            Assert.Contains("Node *made = new Node();", Header(code));
+        }
+        finally
+        {
+            Options.CppOptions.UseStdSmartPointers = false;
+        }
+    }
+
+    [Fact]
+    public void WrapperTypesAreOptionalsWhenChosen()
+    {
+        const string code = "class Counter\n{\n\tprivate Integer count = null;\n\tpublic void reset(Boolean all)\n\t{\n\t\tLong last = null;\n\t}\n}\n";
+        try
+        {
+            SetOption("chkJavaWrapperTypesToOptional", true);
+            string[] header = Header(code);
+            Assert.Contains("std::optional<int> count = std::nullopt;", header);
+            Assert.Contains("virtual void reset(std::optional<bool> all)", header);
+            Assert.Contains("std::optional<long long> last = std::nullopt;", header);
+            SetOption("chkJavaWrapperTypesToOptional", false);
+            Assert.Contains("virtual void reset(bool all)", Header(code));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.UseStdOptionalForWrapperTypes = true;
+        }
+    }
 }

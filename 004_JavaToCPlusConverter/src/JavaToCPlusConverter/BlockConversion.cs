@@ -565,7 +565,9 @@ internal static class BlockConversion
         }
         else
         {
-            cppType = CSharpConvert.ConvertDeclarationType(javaType);
+            cppType = CSharpConvert.ConvertVariableType(javaType, false);
+            string declaredType = cppType;
+            rest = Regex.Replace(rest, @"=\s*([^,;]+?)\s*(?=[,;]|$)", m => "= " + CSharpConvert.ConvertInitialValue(declaredType, m.Groups[1].Value));
             if (!CSharpConvert.IsReferenceType(javaType))
             {
                 // a value type needs no "new" for its default construction
@@ -692,7 +694,8 @@ internal static class BlockConversion
         }
         if (CSharpConvert.IsReferenceType(javaType))
         {
-            return "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
+            // the object of a smart pointer is made by its make function, as chosen in the Modern C++ Options
+            return Options.CppOptions.IsSmartPointer("*") ? Options.CppOptions.MakeSharedFunction + "<" + CSharpConvert.ConvertTypeName(javaType) + ">(" : "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
         }
         return CSharpConvert.ConvertTypeName(javaType) + "(";
     }

@@ -35,6 +35,8 @@ namespace JavaToCPlusConverter
             { "UnaryOperator", "{0}({0})" }, { "BinaryOperator", "{0}({0}, {0})" }
         };
 
+        private static readonly HashSet<string> wrapperTypes = new HashSet<string> { "Boolean", "Byte", "Character", "Short", "Integer", "Long", "Float", "Double" };
+
         private static readonly HashSet<string> fundamentalTypes = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
 
         private static readonly HashSet<string> primitiveTypes = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double", "void", "var" };
@@ -53,7 +55,8 @@ namespace JavaToCPlusConverter
             { "std::runtime_error", "<stdexcept>" }, { "std::invalid_argument", "<stdexcept>" }, { "std::out_of_range", "<stdexcept>" },
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
             { "std::abs", "<cmath>" }, { "std::sqrt", "<cmath>" }, { "std::pow", "<cmath>" }, { "std::floor", "<cmath>" }, { "std::ceil", "<cmath>" },
-            { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" }
+            { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" },
+            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }
         };
 
         /// <summary>
@@ -175,8 +178,49 @@ namespace JavaToCPlusConverter
         /// </summary>
         public static string ConvertDeclarationType(string javaType)
         {
+            return ConvertDeclarationType(javaType, false);
+        }
+
+        /// <summary>
+        /// Converts the type of a parameter (isParameter) or of any other declaration: reference
+        /// types become pointers, or the shared pointers chosen in the Modern C++ Options.
+        /// </summary>
+        public static string ConvertDeclarationType(string javaType, bool isParameter)
+        {
             string converted = ConvertTypeName(javaType);
-            return IsReferenceType(javaType) ? converted + "*" : converted;
+            string pointer = IsReferenceType(javaType) ? "*" : "";
+            if (isParameter ? Options.CppOptions.IsSmartPointerParameter(pointer, converted) : Options.CppOptions.IsSmartPointer(pointer))
+            {
+                return Options.CppOptions.SharedPointerType + "<" + converted + ">";
+            }
+            return converted + pointer;
+        }
+
+        /// <summary>
+        /// The type a field, local, parameter (isParameter) or method result is declared with: a
+        /// wrapper type (Integer, Boolean, ...) is a std::optional of its value, as chosen in the
+        /// Modern C++ Options.
+        /// </summary>
+        public static string ConvertVariableType(string javaType, bool isParameter)
+        {
+            if (Options.JavaToCPlusOptions.UseStdOptionalForWrapperTypes && wrapperTypes.Contains(Regex.Replace(javaType.Trim(), @"^java\.lang\.", "")))
+            {
+                return "std::optional<" + ConvertTypeName(javaType) + ">";
+            }
+            return ConvertDeclarationType(javaType, isParameter);
+        }
+
+        /// <summary>
+        /// A value given to a declaration of cppType: null is an empty std::optional
+        /// (DeclaredTypeInfo).
+        /// </summary>
+        public static string ConvertInitialValue(string cppType, string value)
+        {
+            string typeName, typeArguments, arraySuffix;
+            TypeParser.SplitType(cppType, out typeName, out typeArguments, out arraySuffix);
+            var declared = new DeclaredTypeInfo(typeName, typeArguments, arraySuffix);
+            string converted = value.Trim();
+            return declared.IsOptional && declared.TryConvertValue(ref converted, false) ? converted : value;
         }
 
         /// <summary>
@@ -414,7 +458,7 @@ namespace JavaToCPlusConverter
                 string instance = levels == 0 ? Keywords.This : CodeText.Repeat(levels, ConverterNames.OuterInstance + "->").TrimEnd('>').TrimEnd('-');
                 foreach (JavaTypeDeclaration inner in scope.NestedTypes.Where(IsInnerClass))
                 {
-                    code = Regex.Replace(code, @"(?<![\w$])(new\s+(?:[\w$]+::)*" + Regex.Escape(inner.Name) + @"\s*\()(\s*\))?",
+                    code = Regex.Replace(code, @"(?<![\w$])((?:new\s+|std::make_shared<)(?:[\w$]+::)*" + Regex.Escape(inner.Name) + @">?\s*\()(\s*\))?",
                         m => m.Groups[1].Value + instance + (m.Groups[2].Success ? m.Groups[2].Value : ", "));
                 }
                 levels++;
@@ -646,10 +690,10 @@ namespace JavaToCPlusConverter
             }
             foreach (JavaMember member in type.Members)
             {
-                member.CppType = member.Type.Length > 0 ? ConvertDeclarationType(member.Type) : "";
+                member.CppType = member.Type.Length > 0 ? ConvertVariableType(member.Type, false) : "";
                 foreach (JavaParameter parameter in member.Parameters)
                 {
-                    parameter.CppType = ConvertDeclarationType(parameter.Type);
+                    parameter.CppType = ConvertVariableType(parameter.Type, true);
                 }
                 member.IsOverride = member.Kind != DeclarationLineType.FieldDeclaration && baseDeclaration != null && baseDeclaration.Members.Any(m => m.Name == member.Name && m.Parameters.Count == member.Parameters.Count);
             }
@@ -1002,7 +1046,7 @@ namespace JavaToCPlusConverter
                     }
                     else if (initializer.Length > 0)
                     {
-                        initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
+                        initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, initializer), data, IsVoidFunctionalType(javaType));
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }
 

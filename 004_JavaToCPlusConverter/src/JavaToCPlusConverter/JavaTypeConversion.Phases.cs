@@ -184,10 +184,10 @@ namespace JavaToCPlusConverter
             {
                 foreach (JavaMember member in type.Members.Where(m => m.HasModifier("static") == staticMembers))
                 {
-                    member.CppType = member.Type.Length > 0 ? CSharpConvert.ConvertDeclarationType(member.Type) : "";
+                    member.CppType = member.Type.Length > 0 ? CSharpConvert.ConvertVariableType(member.Type, false) : "";
                     foreach (JavaParameter parameter in member.Parameters)
                     {
-                        parameter.CppType = CSharpConvert.ConvertDeclarationType(parameter.Type);
+                        parameter.CppType = CSharpConvert.ConvertVariableType(parameter.Type, true);
                     }
                 }
             }
