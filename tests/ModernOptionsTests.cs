@@ -100,4 +100,29 @@ public class ModernOptionsTests
             Options.JavaToCPlusOptions.UseStdOptionalForWrapperTypes = true;
         }
     }
+
+    // Unchecked, the bounds are dropped with a to-do.
+    [Fact]
+    public void BoundsBecomeConceptsWhenChosen()
+    {
+        const string code = "interface Shape\n{\n\tdouble area();\n\tdouble size();\n}\nclass Box<T extends Shape & Comparable<T>>\n{\n\tpublic <U extends Shape> U pick(U a)\n\t{\n\t\treturn a;\n\t}\n}\n";
+        try
+        {
+            SetOption("chkConvertConstraintsUsingConcepts", true);
+            string[] header = Header(code);
+            Assert.Contains("#include <concepts>", header);
+            Assert.Contains("template<typename T> requires std::convertible_to<T, Shape*> && std::convertible_to<T, Comparable<T>*>", header);
+            Assert.Contains("template<typename U> requires std::convertible_to<U, Shape*>", header);
+            Assert.DoesNotContain(header, line => line.StartsWith("//"));
+            SetOption("chkConvertConstraintsUsingConcepts", false);
+            header = Header(code);
+            Assert.Equal(new[] { "//TODO: " + ConversionMessages.All[ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus].Text + " T extends Shape, T extends Comparable<T>", "template<typename T>" },
+                header.SkipWhile(line => !line.StartsWith("//")).Take(2));
+            Assert.Contains("template<typename U>", header);
+        }
+        finally
+        {
+            Options.CppOptions.ConvertConstraintsUsingConcepts = false;
+        }
+    }
 }

@@ -56,7 +56,7 @@ namespace JavaToCPlusConverter
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
             { "std::abs", "<cmath>" }, { "std::sqrt", "<cmath>" }, { "std::pow", "<cmath>" }, { "std::floor", "<cmath>" }, { "std::ceil", "<cmath>" },
             { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" },
-            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }
+            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }, { "std::convertible_to", "<concepts>" }
         };
 
         /// <summary>
@@ -725,7 +725,35 @@ namespace JavaToCPlusConverter
                     return "";
                 }
                 IEnumerable<string> names = JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => "typename " + JavaCodeParser.WordAt(p, 0));
-                return "template<" + string.Join(", ", names) + ">";
+                // the bounds (T extends Shape) as C++20 concepts, as chosen in the Modern C++ Options
+                List<string> constraints = Bounds(typeParameters).Select(b => "std::convertible_to<" + b.Key + ", " + ConvertDeclarationType(b.Value) + ">").ToList();
+                bool concepts = Options.CppOptions.ConvertConstraintsUsingConcepts && constraints.Count > 0;
+                return "template<" + string.Join(", ", names) + ">" + (concepts ? " requires " + string.Join(" && ", constraints) : "");
+            }
+
+            /// <summary>
+            /// Each type parameter with a bound of typeParameters, once for each of its bounds.
+            /// </summary>
+            private static List<KeyValuePair<string, string>> Bounds(string typeParameters)
+            {
+                var bounds = new List<KeyValuePair<string, string>>();
+                foreach (string parameter in JavaCodeParser.SplitTopLevel(typeParameters.Length < 2 ? "" : typeParameters.Substring(1, typeParameters.Length - 2), ','))
+                {
+                    Match bound = Regex.Match(parameter, @"^([\w$]+)\s+extends\s+(.+)$");
+                    bounds.AddRange(bound.Success ? JavaCodeParser.SplitTopLevel(bound.Groups[2].Value, '&').Select(b => new KeyValuePair<string, string>(bound.Groups[1].Value, b)) : new KeyValuePair<string, string>[0]);
+                }
+                return bounds;
+            }
+
+            /// <summary>
+            /// Writes the template line, after the to-do for the bounds of typeParameters when
+            /// they are not converted to concepts.
+            /// </summary>
+            private void WriteTemplateLine(string template, string typeParameters, string indent)
+            {
+                List<KeyValuePair<string, string>> bounds = Bounds(typeParameters);
+                string comment = bounds.Count > 0 && !Options.CppOptions.ConvertConstraintsUsingConcepts ? Comment(ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus, " " + string.Join(", ", bounds.Select(b => b.Key + " extends " + b.Value))) : "";
+                header.Append((comment.Length > 0 ? indent + comment + "\r\n" : "") + (template.Length > 0 ? indent + template + "\r\n" : ""));
             }
 
             private static string AccessOf(JavaMember member, JavaTypeDeclaration type)
@@ -803,10 +831,7 @@ namespace JavaToCPlusConverter
 
                 bool isTemplate = inTemplate || type.TypeParameters.Length > 0;
                 string template = TemplateLine(type.TypeParameters);
-                if (template.Length > 0)
-                {
-                    header.Append(indent + template + "\r\n");
-                }
+                WriteTemplateLine(template, type.TypeParameters, indent);
                 header.Append(indent + "class " + type.Name + (type.HasModifier("final") ? " final" : "") + (type.CppBaseTypes.Count > 0 ? " : " + string.Join(", ", type.CppBaseTypes) : "") + "\r\n");
                 header.Append(indent + "{\r\n");
                 string access = "";
@@ -912,10 +937,7 @@ namespace JavaToCPlusConverter
                 declaration += throws;
                 string suffix = (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
 
-                if (template.Length > 0)
-                {
-                    header.Append(indent + template + "\r\n");
-                }
+                WriteTemplateLine(template, member.TypeParameters, indent);
                 string trailingComment = member.TrailingComment.Length > 0 ? " " + member.TrailingComment : "";
                 if (member.Body == null)
                 {
