@@ -125,4 +125,26 @@ public class ModernOptionsTests
             Options.CppOptions.ConvertConstraintsUsingConcepts = false;
         }
     }
+
+    [Fact]
+    public void LiteralsAddedToLiteralsAreStringsBySuffixOrConstructor()
+    {
+        const string code = "String name = \"n\";\nString text = \"abc\" + \"def\" + name;\nString tail = name + \"x\" + \"y\";\n";
+        try
+        {
+            SetOption("chkSimpleStringLiteralConcatenation", true);
+            string[] header = Header(code);
+            Assert.Contains("using namespace std::string_literals;", header);
+            Assert.Contains("std::wstring text = L\"abc\"s + L\"def\" + name;", header);
+            Assert.Contains("std::wstring tail = name + L\"x\" + L\"y\";", header);
+            SetOption("chkSimpleStringLiteralConcatenation", false);
+            header = Header(code);
+            Assert.Contains("std::wstring text = std::wstring(L\"abc\") + L\"def\" + name;", header);
+            Assert.DoesNotContain("using namespace std::string_literals;", header);
+        }
+        finally
+        {
+            Options.CppOptions.AllowSimpleStringLiteralConcatenation = true;
+        }
+    }
 }

@@ -624,6 +624,7 @@ internal static class BlockConversion
         text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
+        text = ConvertLiteralConcatenation(text);
         text = ConvertPrintCalls(text);
         bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;
         foreach (KeyValuePair<string, string> call in staticCalls)
@@ -698,6 +699,23 @@ internal static class BlockConversion
             return Options.CppOptions.IsSmartPointer("*") ? Options.CppOptions.MakeSharedFunction + "<" + CSharpConvert.ConvertTypeName(javaType) + ">(" : "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
         }
         return CSharpConvert.ConvertTypeName(javaType) + "(";
+    }
+
+    /// <summary>
+    /// A string literal that a literal is added to ("a" + "b") is made a string: by the C++14
+    /// suffix s where the Modern C++ Options allow it, else by the string type's constructor.
+    /// </summary>
+    private static string ConvertLiteralConcatenation(string text)
+    {
+        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)(?=\s*\+\s*" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)", m =>
+        {
+            string original;
+            if (!JavaCodeParser.Literals.TryGetValue(m.Value, out original) || !original.StartsWith("\"", StringComparison.Ordinal))
+            {
+                return m.Value;
+            }
+            return Options.CppOptions.AllowSimpleStringLiteralConcatenation ? m.Value + "s" : CSharpConvert.StringTypeName + "(" + m.Value + ")";
+        });
     }
 
     private static string ConvertPrintCalls(string text)

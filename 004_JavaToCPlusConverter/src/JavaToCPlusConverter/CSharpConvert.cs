@@ -634,6 +634,8 @@ namespace JavaToCPlusConverter
             code = code.Replace("TangibleCoreTempSignedChar", "signed char").Replace("TangibleCoreTempShort", "short")
                        .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long");
 
+            var literalSuffix = new Regex(JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+s(?![\w$])");
+            bool usesSuffix = literalSuffix.IsMatch(code);
             string stringType = StringTypeName;
             string prefix = stringType == "std::wstring" ? "L" : stringType == "std::u16string" ? "u" : stringType == "std::u32string" ? "U" : "";
             code = Regex.Replace(code, "(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + "|" + JavaCodeParser.COMMENT_TOKEN_PREFIX + @")\d+", m =>
@@ -671,6 +673,8 @@ namespace JavaToCPlusConverter
                 includeLines.Add("#include <cmath>");
             }
             string top = (isImplementationFile ? "" : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "");
+            // the C++14 string literals (L"a"s) of BlockConversion.ConvertLiteralConcatenation
+            top += usesSuffix && !code.Contains("using namespace std::string_literals;") ? "using namespace std::string_literals;\r\n\r\n" : "";
             return top + code.TrimStart('\r', '\n');
         }
 
