@@ -147,4 +147,26 @@ public class ModernOptionsTests
             Options.CppOptions.AllowSimpleStringLiteralConcatenation = true;
         }
     }
+
+    // A format with a specifier std::format has no counterpart for (%,d) stays.
+    [Fact]
+    public void StringFormatBecomesStdFormatWhenChosen()
+    {
+        const string code = "String name = \"n\";\nString text = String.format(\"%d of %s: %.2f%% %5d|%-6s|%8s {x}%n\", 3, name, 2.5, 7, name, name);\nString indexed = String.format(\"%s %1$s %s\", name, name);\nString grouped = String.format(\"%,d\", 3);\n";
+        try
+        {
+            SetOption("chkStdFormat", true);
+            string[] header = Header(code);
+            Assert.Contains("#include <format>", header);
+            Assert.Contains("std::wstring text = std::format(L\"{} of {}: {:.2f}% {:5}|{:<6}|{:>8} {{x}}\\n\", 3, name, 2.5, 7, name, name);", header);
+            Assert.Contains("std::wstring indexed = std::format(L\"{0} {0} {1}\", name, name);", header);
+            Assert.Contains("std::wstring grouped = String.format(L\"%,d\", 3);", header);
+            SetOption("chkStdFormat", false);
+            Assert.Contains("std::wstring indexed = String.format(L\"%s %1$s %s\", name, name);", Header(code));
+        }
+        finally
+        {
+            Options.CppOptions.ConvertToStdFormat = false;
+        }
+    }
 }

@@ -625,6 +625,7 @@ internal static class BlockConversion
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
         text = ConvertLiteralConcatenation(text);
+        text = Options.CppOptions.ConvertToStdFormat ? ReplaceCalls(text, new Regex(@"(?<![\w$.])(?:java\.lang\.)?String\s*\.\s*format\s*\("), ConvertFormatCall) : text;
         text = ConvertPrintCalls(text);
         bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;
         foreach (KeyValuePair<string, string> call in staticCalls)
@@ -716,6 +717,48 @@ internal static class BlockConversion
             }
             return Options.CppOptions.AllowSimpleStringLiteralConcatenation ? m.Value + "s" : CSharpConvert.StringTypeName + "(" + m.Value + ")";
         });
+    }
+
+    /// <summary>
+    /// String.format with a literal format becomes C++20 std::format, its specifiers ("%-5d",
+    /// "%.2f", "%1$s", "%n") written as std::format's ("{:<5}", "{:.2f}", "{0}", "\n"); a call
+    /// with a specifier std::format has no counterpart for stays as it is.
+    /// </summary>
+    private static string ConvertFormatCall(Match call, string arguments)
+    {
+        List<string> parts = JavaCodeParser.SplitTopLevel(arguments, ',');
+        string format;
+        if (parts.Count == 0 || !JavaCodeParser.Literals.TryGetValue(parts[0], out format) || !format.StartsWith("\"", StringComparison.Ordinal))
+        {
+            return call.Value + arguments + ")";
+        }
+        bool converted = true;
+        // std::format numbers all its fields or none
+        bool numbered = Regex.IsMatch(format, @"%\d+\$");
+        int next = 0;
+        format = Regex.Replace(format.Replace("{", "{{").Replace("}", "}}"), @"%(\d+\$)?([-#+ 0,(<]*)(\d+)?(\.\d+)?([a-zA-Z%])", m =>
+        {
+            string flags = m.Groups[2].Value;
+            string type = m.Groups[5].Value;
+            int kind = "dsfeExXocbgGa".IndexOf(type, StringComparison.Ordinal);
+            if (type == "n" || type == "%")
+            {
+                return type == "n" ? "\\n" : "%";
+            }
+            converted &= kind >= 0 && !Regex.IsMatch(flags, "[,(<]");
+            // Java right-aligns the text of a given width; std::format a number only
+            string align = flags.Contains("-") ? "<" : m.Groups[3].Success && "scb".Contains(type) ? ">" : "";
+            string spec = align + (flags.Contains("+") ? "+" : flags.Contains(" ") ? " " : "") + (flags.Contains("#") ? "#" : "") + (flags.Contains("0") ? "0" : "")
+                + m.Groups[3].Value + m.Groups[4].Value + ("dscb".Contains(type) ? "" : type);
+            string index = m.Groups[1].Success ? (int.Parse(m.Groups[1].Value.TrimEnd('$')) - 1).ToString() : numbered ? (next++).ToString() : "";
+            return "{" + index + (spec.Length > 0 ? ":" + spec : "") + "}";
+        });
+        if (!converted)
+        {
+            return call.Value + arguments + ")";
+        }
+        parts[0] = JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, format);
+        return "std::format(" + string.Join(", ", parts) + ")";
     }
 
     private static string ConvertPrintCalls(string text)

@@ -56,7 +56,7 @@ namespace JavaToCPlusConverter
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
             { "std::abs", "<cmath>" }, { "std::sqrt", "<cmath>" }, { "std::pow", "<cmath>" }, { "std::floor", "<cmath>" }, { "std::ceil", "<cmath>" },
             { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" },
-            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }, { "std::convertible_to", "<concepts>" }
+            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }, { "std::convertible_to", "<concepts>" }, { "std::format", "<format>" }
         };
 
         /// <summary>
