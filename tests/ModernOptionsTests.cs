@@ -169,4 +169,45 @@ public class ModernOptionsTests
             Options.CppOptions.ConvertToStdFormat = false;
         }
     }
+
+    static string Text(ConversionNoteType id)
+    {
+        return ConversionMessages.All[id].Text;
+    }
+
+    // Conversion Message Options: each message the converter writes comes from the catalogue
+    // with its kind's prefix, and one unchecked in the dialog is left out.
+    [Fact]
+    public void ConversionMessagesHaveTheirKindsPrefixAndCanBeSwitchedOff()
+    {
+        const string code = "enum Level { LOW(1); private int v; }\nclass A\n{\n\tprivate int n;\n\tpublic void f(String s)\n\t{\n\t\tRunnable r = new Runnable() {\n\t\t\tpublic void run() {\n\t\t\t\tSystem.out.println(this);\n\t\t\t}\n\t\t};\n"
+            + "\t\tswitch (s)\n\t\t{\n\t\t\tcase \"a\":\n\t\t\t\tn = 1;\n\t\t\t\tbreak;\n\t\t}\n\t\ttry { n = 1; } catch (IllegalStateException | IllegalArgumentException e) { }\n\t}\n}\n";
+        ConversionNoteType[] switchedOff = { ConversionNoteType.MultiCatch_JavaToCPlus, ConversionNoteType.ThisUsedInAnonymousInnerClass_JavaSource };
+        try
+        {
+            string[] lines = Header(code);
+            Assert.Contains("//WARNING: " + Text(ConversionNoteType.ThisUsedInAnonymousInnerClass_JavaSource), lines);
+            Assert.Contains("//NOTE: " + Text(ConversionNoteType.SwitchOnString_JavaToCPlus), lines);
+            Assert.Contains("//TODO: " + Text(ConversionNoteType.NonOrdinalEnumValueConstruction_JavaToCPlus), lines);
+            Assert.Contains("//TODO: " + Text(ConversionNoteType.EnumField_JavaToCPlus), lines);
+            Assert.Contains("try { n = 1; } catch (const std::exception &e) { } //TODO: " + Text(ConversionNoteType.MultiCatch_JavaToCPlus) + " IllegalStateException | IllegalArgumentException", lines);
+
+            using (Form dialog = OptionDialog.Create("Conversion Message Options", -1))
+            {
+                CheckedListBox list = OptionsTests.Find<CheckedListBox>(dialog, "MessageList");
+                foreach (ConversionNoteType id in switchedOff)
+                    list.SetItemChecked(list.Items.Cast<object>().ToList().FindIndex(item => item.ToString() == Text(id)), false);
+                Assert.Equal(DialogResult.OK, OptionsTests.Click(dialog, "cmdOK"));
+            }
+            lines = Header(code);
+            Assert.DoesNotContain(lines, line => line.Contains(Text(ConversionNoteType.ThisUsedInAnonymousInnerClass_JavaSource)));
+            Assert.Contains("try { n = 1; } catch (const std::exception &e) { }", lines);
+            Assert.Contains("//NOTE: " + Text(ConversionNoteType.SwitchOnString_JavaToCPlus), lines);
+        }
+        finally
+        {
+            foreach (ConversionNoteType id in switchedOff)
+                TorbeLio.RemoveSetting(ConversionMessage.GetSettingName(id));
+        }
+    }
 }

@@ -101,7 +101,7 @@ internal static class ConversionMessages
 		messages.Add(ConversionNoteType.JavaFormatSpecifierCannotBeConverted_JavaToCPlus, new ConversionMessage("The following Java format specifier cannot be converted to C++:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.MostJavaAnnotationsWillNotHaveDirectEquivalents_JavaToCPlus, new ConversionMessage("Most Java annotations will not have direct C++ equivalents:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.WildcardGenerics_JavaToCPlus, new ConversionMessage("C++ has no equivalent to Java wildcard generics:", CommentKind.ToDo));
-		messages.Add(ConversionNoteType.MultiCatch_JavaToCPlus, new ConversionMessage("C++ has no equivalent to Java's multi-catch, so the catch block is repeated for each exception type:", CommentKind.Note));
+		messages.Add(ConversionNoteType.MultiCatch_JavaToCPlus, new ConversionMessage("C++ has no multi-catch, so std::exception is caught in place of:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.NonOrdinalEnumValueConstruction_JavaToCPlus, new ConversionMessage("Enum values constructed with arguments are not converted:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.EnumField_JavaToCPlus, new ConversionMessage("C++ enums cannot have fields:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.EnumMethod_JavaToCPlus, new ConversionMessage("C++ enums cannot have methods:", CommentKind.ToDo));
@@ -118,7 +118,7 @@ internal static class ConversionMessages
 		messages.Add(ConversionNoteType.OnlySingleArgumentParseAndValueOfMethodsConverted_JavaToCPlus, new ConversionMessage("Only single-argument parse and valueOf methods are converted:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.JavaCollectionRemoveObjectMethodNotConverted_JavaToCPlus, new ConversionMessage("The Java Collection 'remove(Object)' method is not converted:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.NoEquivalentToVolatileVariables_JavaToCPlus, new ConversionMessage("'volatile' has a different meaning in C++:", CommentKind.ToDo));
-		messages.Add(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, new ConversionMessage("The following 'try with resources' block is replaced by its C++ equivalent:", CommentKind.Note));
+		messages.Add(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, new ConversionMessage("C++ has no try-with-resources: the resources are not closed:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.ConstructorOutsideOfClass_JavaToCPlus, new ConversionMessage("The following constructor is declared outside of its associated class:", CommentKind.Warning));
 		messages.Add(ConversionNoteType.DestructorOutsideOfClass_JavaToCPlus, new ConversionMessage("This method is a C++ destructor, but the class cannot be determined:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.NoEquivalentForToString_JavaToCPlus, new ConversionMessage("There is no C++ equivalent to 'toString':", CommentKind.ToDo));

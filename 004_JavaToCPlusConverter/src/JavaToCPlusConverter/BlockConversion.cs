@@ -125,6 +125,8 @@ internal static class BlockConversion
                     // C++ cannot switch on a string: the switch becomes an if/else chain of equals() tests
                     if (ConvertStringSwitch(lines, i, switchMatch.Groups[1].Value))
                     {
+                        string note = CSharpConvert.Comment(ConversionNoteType.SwitchOnString_JavaToCPlus, "");
+                        result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
                         i--;
                         continue;
                     }
@@ -179,10 +181,8 @@ internal static class BlockConversion
                 continue;
             }
 
-            if (Regex.IsMatch(text, @"^try\s*\("))
-            {
-                result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");
-            }
+            string resources = Regex.IsMatch(text, @"^try\s*\(") ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
+            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
 
             if (Regex.IsMatch(text, @"^(break|continue)\s+[\w$]+\s*;"))
             {
@@ -356,6 +356,15 @@ internal static class BlockConversion
                 replacement = "(" + parameters + ") -> {\n" + string.Concat(bodyLines.Select(l => indent + "\t" + l.Substring(bodyIndent) + "\n")) + indent + "}";
                 code = code.Substring(0, match.Index) + replacement + code.Substring(close + 1);
                 start = match.Index + 1;
+                // in the lambda, 'this' is the enclosing object
+                string warning = Regex.IsMatch(methods[0].Body, @"(?<![\w$.])this(?![\w$])") ? CSharpConvert.Comment(ConversionNoteType.ThisUsedInAnonymousInnerClass_JavaSource, "") : "";
+                if (warning.Length > 0)
+                {
+                    string token = "TangibleLocalClass" + (localClasses.Count + 1).ToString();
+                    localClasses[token] = warning;
+                    code = code.Substring(0, lineStart) + indent + token + "\n" + code.Substring(lineStart);
+                    start += indent.Length + token.Length + 1;
+                }
             }
             else
             {
@@ -397,7 +406,8 @@ internal static class BlockConversion
             string note = "";
             if (types.Contains("|"))
             {
-                note = " " + CSharpConvert.ToDoComment + "C++ has no multi-catch: " + types;
+                note = CSharpConvert.Comment(ConversionNoteType.MultiCatch_JavaToCPlus, " " + types);
+                note = note.Length > 0 ? " " + note : "";
                 types = "std::exception";
             }
             else

@@ -819,9 +819,17 @@ namespace JavaToCPlusConverter
                         string constant = type.EnumConstants[i];
                         header.Append(indent + "\t" + JavaCodeParser.WordAt(constant, 0) + (i < type.EnumConstants.Count - 1 ? "," : "") + "\r\n");
                     }
-                    if (type.Members.Count > 0 || type.EnumConstants.Any(c => c.Trim().Length > JavaCodeParser.WordAt(c, 0).Length))
+                    // what a C++ enum cannot hold: constant arguments and bodies, fields and methods
+                    var notConverted = new Dictionary<ConversionNoteType, bool>
                     {
-                        header.Append(indent + "\t" + ToDoComment + "Enum constant arguments, fields and methods are not converted to C++\r\n");
+                        { ConversionNoteType.NonOrdinalEnumValueConstruction_JavaToCPlus, type.EnumConstants.Any(c => Regex.IsMatch(c, @"^[\w$]+\s*\(")) },
+                        { ConversionNoteType.EnumMemberValueSpecificClassBody_JavaSource, type.EnumConstants.Any(c => c.Contains("{")) },
+                        { ConversionNoteType.EnumField_JavaToCPlus, type.Members.Any(m => m.Kind == DeclarationLineType.FieldDeclaration) },
+                        { ConversionNoteType.EnumMethod_JavaToCPlus, type.Members.Any(m => m.Kind != DeclarationLineType.FieldDeclaration) }
+                    };
+                    foreach (string comment in notConverted.Where(n => n.Value).Select(n => Comment(n.Key, "")).Where(c => c.Length > 0))
+                    {
+                        header.Append(indent + "\t" + comment + "\r\n");
                     }
                     header.Append(indent + "};\r\n\r\n");
                     return;
