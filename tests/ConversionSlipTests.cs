@@ -11,4 +11,27 @@ public class ConversionSlipTests
         string implementation = PipelineTests.Convert("public class Account\r\n{\r\n\tprivate double balance;\r\n\tpublic void deposit(double amount)\r\n\t{\r\n\t\tSystem.out.println(\"n=\" + balance);\r\n\t}\r\n}", true)[1];
         Assert.StartsWith("#include \"Account.h\"\r\n#include <string>\r\n", implementation);
     }
+
+    // An operand next to a string that is no string gets its string form: a number or an element of a
+    // number array through to_wstring, a boolean as true or false, an object through its toString().
+    [Fact]
+    public void ConcatenationConvertsEachOperandToAString()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Point { }
+class Strs
+{
+	private Point obj;
+	String run(java.util.List<String> list, int[] values, boolean flag)
+	{
+		String result = """";
+		result += values[0];
+		String a = ""n="" + list.size() + "" of "" + values.length;
+		String c = ""v "" + 2.5 + "" ok="" + flag + "" a"" + obj;
+		return result;
+	}
+}", false)[0]);
+        Assert.Contains("result += std::to_wstring(values[0]);", header);
+        Assert.Contains("std::wstring a = L\"n=\" + std::to_wstring(list.size()) + L\" of \" + std::to_wstring(values.size());", header);
+        Assert.Contains("std::wstring c = L\"v \" + std::to_wstring(2.5) + L\" ok=\" + std::wstring(flag ? L\"true\" : L\"false\") + L\" a\" + obj->toString();", header);
+    }
 }

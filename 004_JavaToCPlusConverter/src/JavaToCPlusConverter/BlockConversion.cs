@@ -638,33 +638,65 @@ internal static class BlockConversion
     }
 
     /// <summary>
-    /// In a concatenation with a string, a number or character variable next to the string
-    /// is converted to a string: C++ would add it to the character pointer.
+    /// In a concatenation with a string (or appended with += to a string variable), an operand
+    /// next to the string that is no string is converted to a string: C++ would add a number or
+    /// character to the character pointer, or fail. An object gives its toString().
     /// </summary>
     private static string ConvertStringConcatenation(string text, TempConversionData data)
     {
-        var operand = new Regex(@"(?<![\w$.])([A-Za-z_$][\w$]*)(?![\w$]|\s*[.(\[])");
+        var operand = new Regex(@"(?<![\w$.])(\d+(?:\.\d+)?[fFdDlL]?|[A-Za-z_$][\w$]*(?:\s*\[[^\[\]]*\])*(?:\s*\.\s*(?:size\s*\(\s*\)|length(?:\s*\(\s*\))?))?)(?![\w$.]|\s*[.(\[])");
         return operand.Replace(text, m =>
         {
-            string javaType;
             string name = m.Groups[1].Value;
-            if (!data.VariableTypes.TryGetValue(name, out javaType) || !IsNumberOrCharacter(javaType))
+            string javaType = OperandType(name, data);
+            Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+=?\s*$");
+            Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
+            if (javaType.Length == 0 || javaType == "String" || !((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data))))
             {
                 return name;
             }
-            Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+\s*$");
-            Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
-            if ((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data)))
+            string baseName = CSharpConvert.BaseName(javaType);
+            if (baseName == "char" || baseName == "Character")
             {
-                string baseName = CSharpConvert.BaseName(javaType);
-                if (baseName == "char" || baseName == "Character")
-                {
-                    return CSharpConvert.StringTypeName + "(1, " + name + ")";
-                }
+                return CSharpConvert.StringTypeName + "(1, " + name + ")";
+            }
+            if (baseName == "boolean" || baseName == "Boolean")
+            {
+                return CSharpConvert.StringTypeName + "(" + name + " ? " + JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, "\"true\"") + " : " + JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, "\"false\"") + ")";
+            }
+            if (IsNumberOrCharacter(javaType))
+            {
                 return (CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(") + name + ")";
             }
-            return name;
+            return CSharpConvert.IsReferenceType(javaType) ? name + "->toString()" : name;
         });
+    }
+
+    /// <summary>
+    /// The Java type of a concatenation operand: a literal, a variable, an element of an array
+    /// variable, or the size() or length of a variable; "" when not known.
+    /// </summary>
+    private static string OperandType(string operand, TempConversionData data)
+    {
+        string original, javaType;
+        if (JavaCodeParser.Literals.TryGetValue(operand, out original))
+        {
+            return original.StartsWith("\"", StringComparison.Ordinal) ? "String" : "char";
+        }
+        if (char.IsDigit(operand[0]) || operand == "true" || operand == "false")
+        {
+            return char.IsDigit(operand[0]) ? "double" : "boolean";
+        }
+        Match parts = Regex.Match(operand, @"^([\w$]+)((?:\s*\[[^\[\]]*\])*)(\s*\.\s*\w+(\s*\(\s*\))?)?$");
+        if (!data.VariableTypes.TryGetValue(parts.Groups[1].Value, out javaType))
+        {
+            return "";
+        }
+        if (parts.Groups[3].Success)
+        {
+            return "int";
+        }
+        return parts.Groups[2].Length == 0 ? javaType : ElementType(javaType, parts.Groups[2].Value, out original);
     }
 
     private static bool IsNumberOrCharacter(string javaType)

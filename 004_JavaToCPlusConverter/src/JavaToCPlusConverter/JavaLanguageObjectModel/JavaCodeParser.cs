@@ -74,7 +74,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             return tokenized.Trim().Length > 0 ? tokenized : "";
         }
 
-        private static string AddToken(string prefix, string text)
+        internal static string AddToken(string prefix, string text)
         {
             string token = prefix + (Literals.Count + 1).ToString();
             Literals[token] = text;
