@@ -13,9 +13,10 @@ public class ConversionSlipTests
     }
 
     // An operand next to a string that is no string gets its string form: a number or an element of a
-    // number array through to_wstring, a boolean as true or false, an object through its toString().
+    // number array through to_wstring, a boolean as true or false, an object through its toString();
+    // appends chained to a StringBuilder's append are streamed in turn.
     [Fact]
-    public void ConcatenationConvertsEachOperandToAString()
+    public void StringsAreBuiltFromTheStringFormOfEachPart()
     {
         string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Point { }
 class Strs
@@ -27,11 +28,14 @@ class Strs
 		result += values[0];
 		String a = ""n="" + list.size() + "" of "" + values.length;
 		String c = ""v "" + 2.5 + "" ok="" + flag + "" a"" + obj;
+		StringBuilder sb = new StringBuilder();
+		sb.append(""Text: "").append(a.trim()).append(1);
 		return result;
 	}
 }", false)[0]);
         Assert.Contains("result += std::to_wstring(values[0]);", header);
         Assert.Contains("std::wstring a = L\"n=\" + std::to_wstring(list.size()) + L\" of \" + std::to_wstring(values.size());", header);
         Assert.Contains("std::wstring c = L\"v \" + std::to_wstring(2.5) + L\" ok=\" + std::wstring(flag ? L\"true\" : L\"false\") + L\" a\" + obj->toString();", header);
+        Assert.Contains("sb << L\"Text: \" << a.trim() << 1;", header);
     }
 }

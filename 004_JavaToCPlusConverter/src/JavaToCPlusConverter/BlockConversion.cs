@@ -1031,7 +1031,15 @@ internal static class BlockConversion
                 {
                     end = close + 1;
                 }
-                else if (replacement == null)
+                // the appends chained to an append to a string stream stream their arguments in turn
+                Match chained;
+                while (replacement != null && member == "append" && replacement.StartsWith(target + " << ", StringComparison.Ordinal) && (chained = Regex.Match(text.Substring(end), @"^\s*\.\s*append\s*\(")).Success
+                    && (close = JavaCodeParser.FindMatchingBracket(text, end + chained.Length - 1)) > 0)
+                {
+                    replacement += " << " + ConvertMemberAccess(text.Substring(end + chained.Length, close - end - chained.Length).Trim(), data);
+                    end = close + 1;
+                }
+                if (replacement == null)
                 {
                     replacement = target + (CSharpConvert.IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal) ? "->" : ".") + member;
                 }
