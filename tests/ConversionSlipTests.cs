@@ -38,4 +38,14 @@ class Strs
         Assert.Contains("std::wstring c = L\"v \" + std::to_wstring(2.5) + L\" ok=\" + std::wstring(flag ? L\"true\" : L\"false\") + L\" a\" + obj->toString();", header);
         Assert.Contains("sb << L\"Text: \" << a.trim() << 1;", header);
     }
+
+    // An Object (std::any) is tested and cast through what std::any offers.
+    [Fact]
+    public void ObjectConvertedToStdAnyIsTestedAndCastAsOne()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("public class Point\r\n{\r\n\tpublic boolean equals(Object o)\r\n\t{\r\n\t\tif (o instanceof Point) { Point p = (Point) o; }\r\n\t\tint n = ((java.util.List<?>) o).size() + (Integer) o;\r\n\t\treturn false;\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("if (o.type() == typeid(Point*)) { Point *p = std::any_cast<Point*>(o); }", header);
+        Assert.Contains("int n = (std::any_cast<std::vector<std::any>>(o)).size() + std::any_cast<int>(o);", header);
+        Assert.Contains("#include <typeinfo>", header);
+    }
 }

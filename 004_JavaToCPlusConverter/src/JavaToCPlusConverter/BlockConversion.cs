@@ -36,7 +36,7 @@ internal static class BlockConversion
         public JavaTypeDeclaration CurrentType;
     }
 
-    private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$]*)\s*\)\s*(?=[\w$(""'])");
+    private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$.]*(?:\s*<[^()]*>)?)\s*\)\s*(?=[\w$(""'])");
     private static readonly HashSet<string> primitiveCasts = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
     private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*(?:\s*\[[^\[\].]*\])*)\s*\.\s*([A-Za-z_$][\w$]*)");
 
@@ -614,10 +614,10 @@ internal static class BlockConversion
         text = ConvertLambdas(text, data, voidLambda);
         text = PackVariableArguments(text, data);
         text = ConvertArrayCreation(text);
-        text = ConvertCasts(text);
+        text = ConvertCasts(text, data);
         text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
-        text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
+        text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(m.Groups[2].Value) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
         text = Regex.Replace(text, @"\bnull\b", "nullptr");
         text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
@@ -770,14 +770,16 @@ internal static class BlockConversion
     /// <summary>
     /// Converts primitive casts "(int)x" to "static_cast&lt;int&gt;(x)".
     /// </summary>
-    private static string ConvertCasts(string text)
+    private static string ConvertCasts(string text, TempConversionData data)
     {
         Match match;
         int start = 0;
         while (start < text.Length && (match = castRegex.Match(text, start)).Success)
         {
             JavaTypeDeclaration castType;
-            if (!primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
+            // the value of an Object variable (a std::any) is taken out of it as its type
+            bool fromAny = IsAny(text.Substring(match.Index + match.Length, ReadOperandEnd(text, match.Index + match.Length) - match.Index - match.Length), data);
+            if (!fromAny && !primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
             {
                 // a parenthesized name that is no type of the unit is no cast
                 start = match.Index + 1;
@@ -796,11 +798,20 @@ internal static class BlockConversion
                 operand = operand.Substring(1, operand.Length - 2);
             }
             string javaType = match.Groups[1].Value;
-            string converted = CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
+            string converted = fromAny ? "std::any_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
             text = text.Substring(0, match.Index) + converted + text.Substring(operandEnd);
             start = match.Index + converted.Length;
         }
         return text;
+    }
+
+    /// <summary>
+    /// True for a variable of a type converted to std::any (Object).
+    /// </summary>
+    private static bool IsAny(string name, TempConversionData data)
+    {
+        string javaType;
+        return data.VariableTypes.TryGetValue(name, out javaType) && CSharpConvert.ConvertTypeName(javaType) == "std::any";
     }
 
     /// <summary>
