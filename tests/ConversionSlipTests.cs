@@ -48,4 +48,12 @@ class Strs
         Assert.Contains("int n = (std::any_cast<std::vector<std::any>>(o)).size() + std::any_cast<int>(o);", header);
         Assert.Contains("#include <typeinfo>", header);
     }
+
+    // A generic method is a member template, which C++ does not let be virtual.
+    [Fact]
+    public void GenericMethodIsNoVirtualTemplate()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Pair<K, V>\r\n{\r\n\tK key;\r\n\tpublic <R> Pair<K, R> withValue(R value) { return new Pair<K, R>(); }\r\n}", false)[0]);
+        Assert.Equal(new[] { "template<typename R>", "Pair<K, R> *withValue(R value)" }, header.SkipWhile(l => l != "template<typename R>").Take(2));
+    }
 }

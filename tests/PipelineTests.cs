@@ -710,7 +710,7 @@ class Circle implements Shape
         Assert.Contains("class Box : public Base<K>, public Holder<std::vector<V>>", header);
         Assert.Contains("std::unordered_map<K, std::vector<int>> items;", header);
         Assert.Contains("template<typename T>", header);
-        Assert.Contains("virtual T first(std::vector<T> all)", header);
+        Assert.Contains("T first(std::vector<T> all)", header);
         // a static field of a class inside a template is defined in the header
         Assert.Contains("inline static int count;", header);
         Assert.Equal("", result[1]);

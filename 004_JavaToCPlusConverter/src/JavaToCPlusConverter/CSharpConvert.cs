@@ -857,7 +857,9 @@ namespace JavaToCPlusConverter
                 string name = member.IsConstructor ? type.Name : member.Name;
                 string returnType = member.IsConstructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
-                string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride ? "virtual " : "");
+                // a member template is not virtual in C++
+                bool isVirtual = template.Length == 0;
+                string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride && isVirtual ? "virtual " : "");
                 // the throws clause as chosen in the options: a dynamic exception specification,
                 // noexcept(false) or nothing
                 string throws = "";
@@ -870,7 +872,7 @@ namespace JavaToCPlusConverter
                     throws = " noexcept(false)";
                 }
                 declaration += throws;
-                string suffix = (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
+                string suffix = !isVirtual ? "" : (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
 
                 if (template.Length > 0)
                 {
