@@ -49,6 +49,31 @@ class Strs
         Assert.Contains("#include <typeinfo>", header);
     }
 
+    // A local object variable is a pointer: final makes the pointer const, and an anonymous class
+    // converted to a local class reaches the object through it.
+    [Fact]
+    public void LocalObjectVariablesArePointersAlsoFinalOrInALocalClass()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"interface Listener { void on(); void off(); }
+class Counter { void increment() { } }
+class Outer
+{
+	void run()
+	{
+		final Counter counter = new Counter();
+		final int limit = 3;
+		Listener l = new Listener()
+		{
+			public void on() { counter.increment(); }
+			public void off() { }
+		};
+	}
+}", false)[0]);
+        Assert.Contains("Counter *const counter = new Counter();", header);
+        Assert.Contains("const int limit = 3;", header);
+        Assert.Contains("counter->increment();", header);
+    }
+
     // A generic method is a member template, which C++ does not let be virtual.
     [Fact]
     public void GenericMethodIsNoVirtualTemplate()

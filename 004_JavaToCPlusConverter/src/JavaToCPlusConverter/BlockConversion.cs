@@ -88,7 +88,7 @@ internal static class BlockConversion
         headerCode = "";
         TempConversionData data = isNested && parentData != null ? parentData : new TempConversionData();
 
-        var localClasses = new Dictionary<string, string>();
+        var localClasses = new Dictionary<string, JavaTypeDeclaration>();
         code = ConvertAnonymousClasses(code.Replace("\r\n", "\n"), localClasses);
         List<string> lines = code.Split('\n').Select(l => l.TrimEnd()).ToList();
         string enumSwitchType = null;
@@ -136,10 +136,12 @@ internal static class BlockConversion
                 text = Regex.Replace(text, @"^case\s+([\w$]+)\s*:", "case " + enumSwitchType + "::$1:");
             }
 
-            string localClass;
+            JavaTypeDeclaration localClass;
             if (localClasses.TryGetValue(text, out localClass))
             {
-                foreach (string classLine in localClass.Split(new[] { "\r\n" }, StringSplitOptions.None))
+                // converted here, where the local variables declared before it are known
+                localClass.EnclosingVariables = new Dictionary<string, string>(data.VariableTypes);
+                foreach (string classLine in CSharpConvert.ConvertLocalClass(localClass).Split(new[] { "\r\n" }, StringSplitOptions.None))
                 {
                     result.Append((classLine.Length > 0 ? indent + classLine : "") + "\r\n");
                 }
@@ -324,10 +326,10 @@ internal static class BlockConversion
 
     /// <summary>
     /// An anonymous class implementing a functional interface becomes a lambda; any other
-    /// becomes a local class, written (as C++) in localClasses under a token line inserted
+    /// becomes a local class, kept in localClasses under a token line inserted
     /// before the line that creates it.
     /// </summary>
-    private static string ConvertAnonymousClasses(string code, Dictionary<string, string> localClasses)
+    private static string ConvertAnonymousClasses(string code, Dictionary<string, JavaTypeDeclaration> localClasses)
     {
         var regex = new Regex(@"\bnew\s+([\w.]+(?:\s*<[^;(){}]*>)?)\s*\(([^()]*)\)\s*\{");
         Match match;
@@ -369,7 +371,7 @@ internal static class BlockConversion
                     type.BaseClass = baseType;
                 }
                 string token = "TangibleLocalClass" + (localClasses.Count + 1).ToString();
-                localClasses[token] = CSharpConvert.ConvertLocalClass(type);
+                localClasses[token] = type;
                 replacement = "new " + type.Name + "(" + match.Groups[2].Value + ")";
                 code = code.Substring(0, lineStart) + indent + token + "\n" + code.Substring(lineStart, match.Index - lineStart) + replacement + code.Substring(close + 1);
                 start = lineStart + indent.Length + token.Length + 1 + (match.Index - lineStart) + replacement.Length;
@@ -579,7 +581,8 @@ internal static class BlockConversion
         bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
         string converted = ConvertExpression(rest, data, voidLambda);
         string prefix = isFinal && rest.Contains("=") ? "const " : "";
-        return prefix + CSharpConvert.Declare(cppType, converted);
+        // a final object variable is a pointer that stays: the pointer is const, not the object
+        return cppType.EndsWith("*", StringComparison.Ordinal) ? CSharpConvert.Declare(cppType, prefix + converted) : prefix + CSharpConvert.Declare(cppType, converted);
     }
 
     /// <summary>

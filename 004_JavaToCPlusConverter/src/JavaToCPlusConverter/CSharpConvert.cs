@@ -568,6 +568,14 @@ namespace JavaToCPlusConverter
                     }
                 }
             }
+            // a local class also sees the variables of the code around it, its own fields hiding them
+            foreach (KeyValuePair<string, string> variable in type.EnclosingVariables ?? new Dictionary<string, string>())
+            {
+                if (!data.VariableTypes.ContainsKey(variable.Key))
+                {
+                    data.VariableTypes[variable.Key] = variable.Value;
+                }
+            }
             return data;
         }
 

@@ -81,6 +81,8 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         public string QualifiedName = "";
         public readonly List<string> CppBaseTypes = new List<string>();
         public bool IsFunctionalInterface;
+        // a local class: the Java types of the variables of the code around it, by name
+        public Dictionary<string, string> EnclosingVariables;
 
         public bool HasModifier(string modifier)
         {
