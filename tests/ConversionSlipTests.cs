@@ -81,4 +81,13 @@ class Outer
         string[] header = PipelineTests.Lines(PipelineTests.Convert("class Pair<K, V>\r\n{\r\n\tK key;\r\n\tpublic <R> Pair<K, R> withValue(R value) { return new Pair<K, R>(); }\r\n}", false)[0]);
         Assert.Equal(new[] { "template<typename R>", "Pair<K, R> *withValue(R value)" }, header.SkipWhile(l => l != "template<typename R>").Take(2));
     }
+
+    // The lock of a synchronized block hides no variable of the name "lock"; a block on the header's
+    // line is converted too.
+    [Fact]
+    public void SynchronizedBlockLockIsNamedApartAlsoOnOneLine()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Bank\r\n{\r\n\tprivate final Object lock = new Object();\r\n\tint total;\r\n\tvoid add(int n)\r\n\t{\r\n\t\tsynchronized (lock) { total -= n; }\r\n\t}\r\n}", false)[0]);
+        Assert.Equal(new[] { "{", "std::scoped_lock<std::mutex> lock1(lock);", "total -= n; }" }, header.SkipWhile(l => !l.StartsWith("virtual void add")).Skip(2).Take(3));
+    }
 }

@@ -160,7 +160,7 @@ internal static class BlockConversion
                 }
             }
 
-            Match syncMatch = Regex.Match(text, @"^synchronized\s*\((.*)\)\s*(\{?)$");
+            Match syncMatch = Regex.Match(text, @"^synchronized\s*\(((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!)))\)\s*(\{?)(.*)$");
             if (syncMatch.Success)
             {
                 string lockObject = ConvertExpression(syncMatch.Groups[1].Value.Trim(), data, false);
@@ -168,7 +168,13 @@ internal static class BlockConversion
                 {
                     lockObject = ConverterNames.LockObject;
                 }
-                pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + lockObject + ");";
+                // the lock is named apart from the variables it would hide
+                string lockName = "lock";
+                for (int n = 1; data.VariableTypes.ContainsKey(lockName); n++)
+                {
+                    lockName = "lock" + n.ToString();
+                }
+                pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> " + lockName + "(" + lockObject + ");";
                 if (lockObject == "this")
                 {
                     result.Append(indent + CSharpConvert.ToDoComment + "A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");
@@ -178,7 +184,13 @@ internal static class BlockConversion
                     result.Append(indent + "{\r\n" + indent + "\t" + pendingLock + "\r\n");
                     pendingLock = null;
                 }
-                continue;
+                // the statements of a block on the same line follow, in the block
+                indent += "\t";
+                text = syncMatch.Groups[3].Value.Trim();
+                if (text.Length == 0)
+                {
+                    continue;
+                }
             }
 
             if (Regex.IsMatch(text, @"^try\s*\("))
