@@ -90,4 +90,12 @@ class Outer
         string[] header = PipelineTests.Lines(PipelineTests.Convert("class Bank\r\n{\r\n\tprivate final Object lock = new Object();\r\n\tint total;\r\n\tvoid add(int n)\r\n\t{\r\n\t\tsynchronized (lock) { total -= n; }\r\n\t}\r\n}", false)[0]);
         Assert.Equal(new[] { "{", "std::scoped_lock<std::mutex> lock1(lock);", "total -= n; }" }, header.SkipWhile(l => !l.StartsWith("virtual void add")).Skip(2).Take(3));
     }
+
+    // A member imported by itself (import static java.lang.Math.max) converts as with Math.*.
+    [Fact]
+    public void SingleMemberStaticImportConvertsTheNameItBrings()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("import static java.lang.Math.max;\r\nimport static java.lang.Math.PI;\r\nclass Geo\r\n{\r\n\tdouble calc(double a, double b) { return max(a, b) * PI + sqrt(a); }\r\n\tdouble sqrt(double a) { return a; }\r\n}", false)[0]);
+        Assert.Contains("return std::max(a, b) * M_PI + sqrt(a);", header);
+    }
 }

@@ -21,8 +21,19 @@ internal class StaticImportTracker
 
 		public bool HasThreadImport {get; private set;}
 
+		/// <summary>
+		/// The members imported one by one: "Math.max" for "import static java.lang.Math.max".
+		/// </summary>
+		public readonly System.Collections.Generic.HashSet<string> Members = new System.Collections.Generic.HashSet<string>();
+
 		public bool RecordStaticImport(string importText)
 		{
+			System.Text.RegularExpressions.Match member = System.Text.RegularExpressions.Regex.Match(importText.TrimEnd(new char[] {';'}), @"^import\s+static\s+.*?([\w$]+)\s*\.\s*([\w$]+)\s*$");
+			if (member.Success)
+			{
+				Members.Add(member.Groups[1].Value + "." + member.Groups[2].Value);
+			}
+
 			// Trailing semicolons are trimmed before every test, so "import static
 			// java.lang.System.*;" and the form without a semicolon match alike. The second
 			// pattern, with a leading space, accepts the unqualified class name.

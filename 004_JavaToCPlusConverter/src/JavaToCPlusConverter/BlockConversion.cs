@@ -638,11 +638,12 @@ internal static class BlockConversion
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
         text = ConvertPrintCalls(text);
-        bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;
+        StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
         foreach (KeyValuePair<string, string> call in staticCalls)
         {
-            // with "import static java.lang.Math.*" the Math members are used unqualified
-            string name = mathImported && call.Key.StartsWith("Math.", StringComparison.Ordinal) ? "(Math\\.)?" + Regex.Escape(call.Key.Substring(5)) : Regex.Escape(call.Key);
+            // with "import static java.lang.Math.*" the Math members are used unqualified, and so is a member imported by itself
+            int dot = call.Key.IndexOf('.');
+            string name = (imports.HasMathImport && call.Key.StartsWith("Math.", StringComparison.Ordinal)) || imports.Members.Contains(call.Key) ? "(" + call.Key.Substring(0, dot) + "\\.)?" + Regex.Escape(call.Key.Substring(dot + 1)) : Regex.Escape(call.Key);
             text = Regex.Replace(text, @"(?<![\w.$>:])" + name + @"\b", call.Value);
         }
         text = Regex.Replace(text, @"(?<![\w.])String\.valueOf\s*\(", CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(");
