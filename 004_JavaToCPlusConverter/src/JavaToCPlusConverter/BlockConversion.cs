@@ -579,7 +579,9 @@ internal static class BlockConversion
         }
         else
         {
-            cppType = CSharpConvert.ConvertDeclarationType(javaType);
+            cppType = CSharpConvert.ConvertVariableType(javaType, false);
+            string declaredType = cppType;
+            rest = Regex.Replace(rest, @"=\s*([^,;]+?)\s*(?=[,;]|$)", m => "= " + CSharpConvert.ConvertInitialValue(declaredType, m.Groups[1].Value));
             if (!CSharpConvert.IsReferenceType(javaType))
             {
                 // a value type needs no "new" for its default construction
@@ -637,6 +639,7 @@ internal static class BlockConversion
         text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
+        text = ConvertLiteralConcatenation(text);
         text = ConvertPrintCalls(text);
         StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
         foreach (KeyValuePair<string, string> call in staticCalls)
@@ -740,9 +743,27 @@ internal static class BlockConversion
         }
         if (CSharpConvert.IsReferenceType(javaType))
         {
-            return "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
+            // the object of a smart pointer is made by its make function, as chosen in the Modern C++ Options
+            return Options.CppOptions.IsSmartPointer("*") ? Options.CppOptions.MakeSharedFunction + "<" + CSharpConvert.ConvertTypeName(javaType) + ">(" : "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
         }
         return CSharpConvert.ConvertTypeName(javaType) + "(";
+    }
+
+    /// <summary>
+    /// A string literal that a literal is added to ("a" + "b") is made a string: by the C++14
+    /// suffix s where the Modern C++ Options allow it, else by the string type's constructor.
+    /// </summary>
+    private static string ConvertLiteralConcatenation(string text)
+    {
+        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)(?=\s*\+\s*" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)", m =>
+        {
+            string original;
+            if (!JavaCodeParser.Literals.TryGetValue(m.Value, out original) || !original.StartsWith("\"", StringComparison.Ordinal))
+            {
+                return m.Value;
+            }
+            return Options.CppOptions.AllowSimpleStringLiteralConcatenation ? m.Value + "s" : CSharpConvert.StringTypeName + "(" + m.Value + ")";
+        });
     }
 
     private static string ConvertPrintCalls(string text)
@@ -1222,7 +1243,8 @@ internal static class BlockConversion
                 case "get":
                     return target + "[" + arguments + "]";
                 case "containsKey":
-                    return "(" + target + ".find(" + arguments + ") != " + target + ".end())";
+                    // C++20's contains, as chosen in the Modern C++ Options
+                    return Options.CppOptions.UseMapContainsMethod ? target + ".contains(" + arguments + ")" : "(" + target + ".find(" + arguments + ") != " + target + ".end())";
                 case "remove":
                     return target + ".erase(" + arguments + ")";
                 case "isEmpty":

@@ -1,0 +1,150 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+// The Modern C++ Options, each set in its dialog as a user does, change the converted code.
+public class ModernOptionsTests
+{
+    public ModernOptionsTests()
+    {
+        Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+    }
+
+    // Checks or clears a box of the Modern C++ Options dialog and clicks OK.
+    static void SetOption(string checkBox, bool value)
+    {
+        using (Form dialog = OptionDialog.Create("Modern C++ Options", -1))
+        {
+            OptionsTests.Find<CheckBox>(dialog, checkBox).Checked = value;
+            Assert.Equal(DialogResult.OK, OptionsTests.Click(dialog, "cmdOK"));
+        }
+    }
+
+    static string[] Header(string code)
+    {
+        return PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+    }
+
+    [Fact]
+    public void NestedNamespacesAreOneStatementOrOnePerLevel()
+    {
+        const string code = "package demo.app;\nclass A\n{\n}\n";
+        try
+        {
+            SetOption("chkAllowNestedNamespacesInSingleNamespaceStatement", true);
+            Assert.Equal(new[] { "namespace demo::app", "{", "class A", "{", "};", "}" }, Header(code).Skip(2));
+            SetOption("chkAllowNestedNamespacesInSingleNamespaceStatement", false);
+            Assert.Equal(new[] { "namespace demo", "{", "namespace app", "{", "class A", "{", "};", "}", "}" }, Header(code).Skip(2));
+        }
+        finally
+        {
+            Options.CppOptions.AllowNestedNamespaceInSingleStatement = true;
+        }
+    }
+
+    [Fact]
+    public void MapContainsKeyUsesContainsWhenChosen()
+    {
+        const string code = "java.util.HashMap<String, Integer> ages = new java.util.HashMap<String, Integer>();\nboolean known = ages.containsKey(\"x\");\n";
+        try
+        {
+            SetOption("chkUseMapContains", true);
+            Assert.Contains("bool known = ages.contains(L\"x\");", Header(code));
+            SetOption("chkUseMapContains", false);
+            Assert.Contains("bool known = (ages.find(L\"x\") != ages.end());", Header(code));
+        }
+        finally
+        {
+            Options.CppOptions.UseMapContainsMethod = false;
+        }
+    }
+
+    // Types, parameters and the objects made with new.
+    [Fact]
+    public void SmartPointersHoldObjectsWhenChosen()
+    {
+        const string code = "class Node\n{\n\tprivate Node next;\n\tpublic Node link(Node other)\n\t{\n\t\tNode made = new Node();\n\t\tnext = other;\n\t\treturn made;\n\t}\n}\n";
+        try
+        {
+            SetOption("chkSmartPointers", true);
+            string[] header = Header(code);
+            Assert.Contains("#include <memory>", header);
+            Assert.Contains("std::shared_ptr<Node> next = nullptr;", header);
+            Assert.Contains("virtual std::shared_ptr<Node> link(std::shared_ptr<Node> other)", header);
+            Assert.Contains("std::shared_ptr<Node> made = std::make_shared<Node>();", header);
+            SetOption("chkSmartPointers", false);
+            Assert.Contains("Node *made = new Node();", Header(code));
+        }
+        finally
+        {
+            Options.CppOptions.UseStdSmartPointers = false;
+        }
+    }
+
+    [Fact]
+    public void WrapperTypesAreOptionalsWhenChosen()
+    {
+        const string code = "class Counter\n{\n\tprivate Integer count = null;\n\tpublic void reset(Boolean all)\n\t{\n\t\tLong last = null;\n\t}\n}\n";
+        try
+        {
+            SetOption("chkJavaWrapperTypesToOptional", true);
+            string[] header = Header(code);
+            Assert.Contains("std::optional<int> count = std::nullopt;", header);
+            Assert.Contains("virtual void reset(std::optional<bool> all)", header);
+            Assert.Contains("std::optional<long long> last = std::nullopt;", header);
+            SetOption("chkJavaWrapperTypesToOptional", false);
+            Assert.Contains("virtual void reset(bool all)", Header(code));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.UseStdOptionalForWrapperTypes = true;
+        }
+    }
+
+    // Unchecked, the bounds are dropped with a to-do.
+    [Fact]
+    public void BoundsBecomeConceptsWhenChosen()
+    {
+        const string code = "interface Shape\n{\n\tdouble area();\n\tdouble size();\n}\nclass Box<T extends Shape & Comparable<T>>\n{\n\tpublic <U extends Shape> U pick(U a)\n\t{\n\t\treturn a;\n\t}\n}\n";
+        try
+        {
+            SetOption("chkConvertConstraintsUsingConcepts", true);
+            string[] header = Header(code);
+            Assert.Contains("#include <concepts>", header);
+            Assert.Contains("template<typename T> requires std::convertible_to<T, Shape*> && std::convertible_to<T, Comparable<T>*>", header);
+            Assert.Contains("template<typename U> requires std::convertible_to<U, Shape*>", header);
+            Assert.DoesNotContain(header, line => line.StartsWith("//"));
+            SetOption("chkConvertConstraintsUsingConcepts", false);
+            header = Header(code);
+            Assert.Equal(new[] { "//TODO: " + ConversionMessages.All[ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus].Text + " T extends Shape, T extends Comparable<T>", "template<typename T>" },
+                header.SkipWhile(line => !line.StartsWith("//")).Take(2));
+            Assert.Contains("template<typename U>", header);
+        }
+        finally
+        {
+            Options.CppOptions.ConvertConstraintsUsingConcepts = false;
+        }
+    }
+
+    [Fact]
+    public void LiteralsAddedToLiteralsAreStringsBySuffixOrConstructor()
+    {
+        const string code = "String name = \"n\";\nString text = \"abc\" + \"def\" + name;\nString tail = name + \"x\" + \"y\";\n";
+        try
+        {
+            SetOption("chkSimpleStringLiteralConcatenation", true);
+            string[] header = Header(code);
+            Assert.Contains("using namespace std::string_literals;", header);
+            Assert.Contains("std::wstring text = L\"abc\"s + L\"def\" + name;", header);
+            Assert.Contains("std::wstring tail = name + L\"x\" + L\"y\";", header);
+            SetOption("chkSimpleStringLiteralConcatenation", false);
+            header = Header(code);
+            Assert.Contains("std::wstring text = std::wstring(L\"abc\") + L\"def\" + name;", header);
+            Assert.DoesNotContain("using namespace std::string_literals;", header);
+        }
+        finally
+        {
+            Options.CppOptions.AllowSimpleStringLiteralConcatenation = true;
+        }
+    }
+}
