@@ -76,6 +76,45 @@ public class Core4TypeSearchTests
         Assert.DoesNotContain(header, l => l.StartsWith("//NOTE:"));
     }
 
+    // A method named like a member the converter adds (the mutex of a class that locks on itself)
+    // is renamed, and so are its calls: bare, after "this.", from an inner class, through another
+    // instance.
+    [Fact]
+    public void MethodNamedLikeAConverterMemberIsRenamedWithItsCalls()
+    {
+        string code = @"public class Account {
+    private int balance;
+    public int lockObject() { return balance; }
+    public synchronized void add(int amount) { balance += amount + lockObject() + this.lockObject(); }
+    class Audit { int check(Account other) { return lockObject() + other.lockObject(); } }
+}";
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+
+        Assert.Contains("std::mutex lockObject;", header);
+        Assert.Contains("virtual int lockObject_Renamed()", header);
+        Assert.Contains("balance += amount + lockObject_Renamed() + this->lockObject_Renamed();", header);
+        Assert.Contains("return outerInstance->lockObject_Renamed() + other->lockObject_Renamed();", header);
+    }
+
+    // The renamed fields of outer classes are renamed in the inner classes too, at every level
+    // and through "Outer.this", not where a parameter of the name hides them.
+    [Fact]
+    public void OuterClassFieldsAreRenamedInInnerClasses()
+    {
+        string code = @"public class Outer {
+    private int Outer = 1;
+    private static int lockObject = 2;
+    class Inner {
+        int get(int lockObject) { return Outer + Outer.this.Outer + lockObject; }
+        class Deepest { int twice() { return Outer * 2 + lockObject; } }
+    }
+}";
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+
+        Assert.Contains("return outerInstance->Outer_Renamed + outerInstance->Outer_Renamed + lockObject;", header);
+        Assert.Contains("return outerInstance->outerInstance->Outer_Renamed * 2 + lockObject_Renamed;", header);
+    }
+
     // A message switched off in Conversion Message Options is not written; the rename stays.
     [Fact]
     public void SwitchedOffMessageIsNotWritten()

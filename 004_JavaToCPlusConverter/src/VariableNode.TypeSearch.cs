@@ -46,14 +46,27 @@ internal partial class VariableNode
     public void RenameFieldReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
     {
         if (NewName.Length > 0)
-            sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, false);
+            sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, false, !IsHidden, IsStatic ? ClassName : "");
     }
 
     public void RenameOuterClassFieldReferences(ref string sourceCode, string fileName, string outerClassKey, int level, bool noTextErase, List<string> nameSpacesInFile)
     {
         // References from an inner class are bare or go through "Outer.this.".
         if (NewName.Length > 0)
-            sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, false);
+            sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, false, !IsHidden, IsStatic ? ClassName : "");
+    }
+
+    /// <summary>
+    /// A local variable or a parameter of the method being converted of the field's name hides
+    /// it: there the bare name is not the field.
+    /// </summary>
+    private bool IsHidden
+    {
+        get
+        {
+            ConvertedMethodInfo method = JavaToCSharpConverter.TypeSearch.Instance.CurrentMethod;
+            return JavaToCSharpConverter.TypeSearch.Instance.IsLocalVariable(Name) || method != null && method._g597 != null && method._g597.Exists(p => p.Copyright_LorriVik_g456 == Name);
+        }
     }
 
     public void RenameLocalVariableReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)

@@ -16,7 +16,7 @@ namespace JavaToCPlusConverter
         private static void ResolveNameConflicts(JavaCodeModel model)
         {
             List<JavaTypeDeclaration> types = AllTypes(model.Types).ToList();
-            RecordMembers(types);
+            Dictionary<JavaMember, ConvertedMethodInfo> methodMembers = RecordMembers(types);
             _g3980 members = _g3980._g3857;
             members.ClearMembers();
             foreach (JavaTypeDeclaration type in types)
@@ -68,13 +68,16 @@ namespace JavaToCPlusConverter
                     NameConflictResolver.ResolveMethodNameConflict(variable.ElvaLin_g456, ref qualifier, false, false, false, true, false, 0, null);
                     if (variable.NewName != variable.ElvaLin_g456)
                     {
-                        RenameField(type, variable.ElvaLin_g456, variable.NewName);
+                        // the field's C++ name in TypeSearch, which renames its uses below
+                        VariableNode field = JavaToCSharpConverter.TypeSearch.Instance.Fields[type.QualifiedName].First(f => f.Name == variable.ElvaLin_g456);
+                        field.SetConflict(field.Conflict, variable.NewName);
                     }
                 }
             }
             current._g2719 = "";
             current.ElvaLin_g571 = "";
             current.ElvaLin_g2701 = "";
+            RenameMembers(types, methodMembers);
         }
 
         /// <summary>
@@ -82,25 +85,17 @@ namespace JavaToCPlusConverter
         /// of the fields that clash there: a field named like its class, or like a name the
         /// converter gives its own members, is renamed; each conflict is noted above the field
         /// (a field named like a method is renamed by NameConflictResolver in ResolveNameConflicts).
+        /// Returns the method each method or constructor is recorded as.
         /// </summary>
-        private static void RecordMembers(List<JavaTypeDeclaration> types)
+        private static Dictionary<JavaMember, ConvertedMethodInfo> RecordMembers(List<JavaTypeDeclaration> types)
         {
             JavaToCSharpConverter.TypeSearch search = JavaToCSharpConverter.TypeSearch.Instance;
             search.InitializeNamespaceHelpers();
             var fieldMembers = new Dictionary<VariableNode, JavaMember>();
+            var methodMembers = new Dictionary<JavaMember, ConvertedMethodInfo>();
             foreach (JavaTypeDeclaration type in types)
             {
-                var chain = new List<JavaTypeDeclaration>();
-                for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
-                {
-                    chain.Insert(0, scope);
-                }
-                foreach (JavaTypeDeclaration scope in chain)
-                {
-                    string typeParameters = scope.TypeParameters.Trim().TrimStart('<').TrimEnd('>');
-                    ClassStack.Instance.PushClass(scope.Name, typeParameters.Length > 0 ? JavaCodeParser.SplitTopLevel(typeParameters, ',') : new List<string>(), null, scope.Kind, scope.TypeParameters,
-                        scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, new List<string> { scope.BaseClass });
-                }
+                List<JavaTypeDeclaration> chain = PushClasses(type);
                 foreach (JavaMember member in type.Members.Where(m => !m.IsInitializerBlock))
                 {
                     if (member.Kind != DeclarationLineType.FieldDeclaration)
@@ -108,6 +103,7 @@ namespace JavaToCPlusConverter
                         string parameters = string.Join(", ", member.Parameters.Select(p => p.Type + " " + p.Name));
                         string declaration = string.Join(" ", member.Modifiers.Concat(new[] { member.TypeParameters, member.IsConstructor ? "" : member.Type, member.Name }).Where(w => w.Length > 0));
                         search.AddMethod(declaration + "(" + parameters + ")", type.Name, member.HasModifier("static"), type.Kind == TypeKind.InterfaceType, member.IsOverride);
+                        methodMembers[member] = search.Methods[ClassStack.Instance._g2719].Last();
                         continue;
                     }
                     string typeName, typeArguments, arraySuffix;
@@ -126,57 +122,59 @@ namespace JavaToCPlusConverter
                         }
                     }
                 }
-                foreach (JavaTypeDeclaration scope in chain)
-                {
-                    ClassStack.Instance.PopClass();
-                }
+                PopClasses(chain);
             }
 
             foreach (KeyValuePair<VariableNode, JavaMember> recorded in fieldMembers)
             {
                 VariableNode field = recorded.Key;
                 search.ReportNameConflict(field.Name, field.Conflict);
-                foreach (string comment in JavaToCSharpConverter.Messages.TakeComments().Where(c => !recorded.Value.LeadingComments.Contains(c)))
-                {
-                    recorded.Value.LeadingComments.Add(comment);
-                }
+                TakeComments(recorded.Value);
                 // NameConflictResolver gives a field named like a method its new name (below).
                 if (field.Conflict == NameConflict.FieldSameNameAsClassMethod)
                 {
                     field.SetConflict(field.Conflict, "");
                 }
             }
-            if (!fieldMembers.Keys.Any(f => f.NewName.Length > 0))
-            {
-                return;
-            }
+            return methodMembers;
+        }
 
-            // The renamed fields of a type and of its outer types are renamed where its code uses
-            // them (bare or after "this."), unless a parameter or local variable of the name hides
-            // them; "x.name" is renamed everywhere.
+        /// <summary>
+        /// The C++ names TypeSearch gives fields and methods are used in their declarations and
+        /// wherever the code of the unit uses them: bare or after "this." in the code of their
+        /// class (a field not where a parameter of its name hides it) and of the classes nested in
+        /// it, as "x.name" everywhere. A renamed method's conflict is noted above it.
+        /// </summary>
+        private static void RenameMembers(List<JavaTypeDeclaration> types, Dictionary<JavaMember, ConvertedMethodInfo> methodMembers)
+        {
+            JavaToCSharpConverter.TypeSearch search = JavaToCSharpConverter.TypeSearch.Instance;
             foreach (JavaTypeDeclaration type in types)
             {
-                var renamedFields = new List<VariableNode>();
-                for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
-                {
-                    List<VariableNode> scopeFields;
-                    if (search.Fields.TryGetValue(scope.QualifiedName, out scopeFields))
-                    {
-                        renamedFields.AddRange(scopeFields.Where(f => f.NewName.Length > 0));
-                    }
-                }
+                List<JavaTypeDeclaration> chain = PushClasses(type);
                 foreach (JavaMember member in type.Members)
                 {
+                    ConvertedMethodInfo method;
+                    methodMembers.TryGetValue(member, out method);
+                    search.CurrentMethod = method;
+                    string newName;
+                    NameConflict conflict;
+                    if (method != null && search.TryGetCurrentMethodRename(out newName, out conflict))
+                    {
+                        search.ReportNameConflict(member.Name, conflict);
+                        TakeComments(member);
+                        member.Name = newName;
+                    }
                     string code = member.Kind == DeclarationLineType.FieldDeclaration ? member.Declarators : member.Body;
                     if (code == null)
                     {
                         continue;
                     }
-                    foreach (VariableNode field in renamedFields.Where(f => !member.Parameters.Any(p => p.Name == f.Name) && !DeclaresLocal(member, f.Name)))
-                    {
-                        field.RenameFieldReferences(ref code, "", false, null);
-                    }
+                    search.RenameFieldReferences(ref code, "", false, null);
+                    search.RenameOuterClassFieldReferences(ref code, "", false, null);
                     search.RenameQualifiedFieldReferences(ref code, "", false, null);
+                    search.RenameMethodCalls(ref code, "", false, null);
+                    search.RenameOuterClassMethodCalls(ref code, "", false, null);
+                    search.RenameQualifiedMethodCalls(ref code, "", false, null);
                     if (member.Kind == DeclarationLineType.FieldDeclaration)
                     {
                         member.Declarators = code;
@@ -186,42 +184,46 @@ namespace JavaToCPlusConverter
                         member.Body = code;
                     }
                 }
+                PopClasses(chain);
+            }
+            search.CurrentMethod = null;
+        }
+
+        /// <summary>
+        /// Puts the type and the types it is nested in on the class stack, outermost first.
+        /// </summary>
+        private static List<JavaTypeDeclaration> PushClasses(JavaTypeDeclaration type)
+        {
+            var chain = new List<JavaTypeDeclaration>();
+            for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+            {
+                chain.Insert(0, scope);
+            }
+            foreach (JavaTypeDeclaration scope in chain)
+            {
+                string typeParameters = scope.TypeParameters.Trim().TrimStart('<').TrimEnd('>');
+                ClassStack.Instance.PushClass(scope.Name, typeParameters.Length > 0 ? JavaCodeParser.SplitTopLevel(typeParameters, ',') : new List<string>(), null, scope.Kind, scope.TypeParameters,
+                    scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, new List<string> { scope.BaseClass });
+            }
+            return chain;
+        }
+
+        private static void PopClasses(List<JavaTypeDeclaration> chain)
+        {
+            foreach (JavaTypeDeclaration scope in chain)
+            {
+                ClassStack.Instance.PopClass();
             }
         }
 
         /// <summary>
-        /// True when the body of a method declares a local variable of the name: a type (not a
-        /// keyword such as return) before the name.
+        /// The conversion messages raised for the member are put as comments above it.
         /// </summary>
-        private static bool DeclaresLocal(JavaMember member, string name)
+        private static void TakeComments(JavaMember member)
         {
-            var local = new Regex(@"(?<![\w$.])(?!(?:return|throw|case|new|else|instanceof)\b)[\w$.]+(?:<[^;()]*>)?(?:\[\])*\s+" + Regex.Escape(name) + @"\s*(=|;|,|:|\))");
-            return member.Kind != DeclarationLineType.FieldDeclaration && member.Body != null && local.IsMatch(member.Body);
-        }
-
-        /// <summary>
-        /// Renames the field in its declarator and where the code of its class uses it: as
-        /// "this.name", and as the bare name in initializers and in methods that declare no
-        /// parameter or local variable of that name. A name followed by '(' is the method.
-        /// </summary>
-        private static void RenameField(JavaTypeDeclaration type, string name, string newName)
-        {
-            var bare = new Regex(@"(?<![\w.$])" + Regex.Escape(name) + @"\b(?!\s*\()");
-            var qualified = new Regex(@"\b(this|" + Regex.Escape(type.Name) + @")\s*\.\s*" + Regex.Escape(name) + @"\b(?!\s*\()");
-            foreach (JavaMember member in type.Members)
+            foreach (string comment in JavaToCSharpConverter.Messages.TakeComments().Where(c => !member.LeadingComments.Contains(c)))
             {
-                if (member.Kind == DeclarationLineType.FieldDeclaration)
-                {
-                    member.Declarators = bare.Replace(member.Declarators, newName);
-                }
-                else if (member.Body != null)
-                {
-                    member.Body = qualified.Replace(member.Body, "$1." + newName);
-                    if (!member.Parameters.Any(p => p.Name == name) && !DeclaresLocal(member, name))
-                    {
-                        member.Body = bare.Replace(member.Body, newName);
-                    }
-                }
+                member.LeadingComments.Add(comment);
             }
         }
     

@@ -353,7 +353,7 @@ namespace JavaToCSharpConverter.FindReplace
 
         /// <summary>
         /// True when name at index stands for a type, as a variable named like its class does not:
-        /// after "new", before a declared name or "[]", in a cast, as "Name.class" or "Name::".
+        /// after "new", before a declared name or "[]", in a cast, as "Name.class", "Name.this" or "Name::".
         /// </summary>
         public static bool IsTypeUseAt(string text, int index, string name)
         {
@@ -366,7 +366,7 @@ namespace JavaToCSharpConverter.FindReplace
             int nextIndex = text.IndexOf(next, end);
             if (next == '[' && CodeText.NextNonSpaceChar(text, nextIndex + 1) == ']')
                 return true;
-            if (next == '.' && CodeText.StartsWithAt(text, nextIndex + 1, "class", true, true, true))
+            if (next == '.' && (CodeText.StartsWithAt(text, nextIndex + 1, "class", true, true, true) || CodeText.StartsWithAt(text, nextIndex + 1, Keywords.This, true, true, true)))
                 return true;
             if (next == ':' && CodeText.StartsWithAt(text, nextIndex, "::", false, true, false))
                 return true;
@@ -380,11 +380,12 @@ namespace JavaToCSharpConverter.FindReplace
         }
 
         /// <summary>
-        /// Renames the uses of a member or local name: bare or after "this.", not after another
-        /// qualifier; a method only where it is called (not created with "new"), a variable only
-        /// where it is not called and does not stand for a type of the same name.
+        /// Renames the uses of a member or local name: bare (unless bareUses is false) or after
+        /// "this." or the given type name (of a static member), not after another qualifier; a
+        /// method only where it is called (not created with "new"), a variable only where it is
+        /// not called and does not stand for a type of the same name.
         /// </summary>
-        public static string RenameReferences(string text, string name, string newName, bool isCall)
+        public static string RenameReferences(string text, string name, string newName, bool isCall, bool bareUses = true, string typeName = "")
         {
             int index = -1;
             while ((index = CodeText.IndexOfOutsideStrings(text, name, index + 1, false, true)) > -1)
@@ -395,10 +396,10 @@ namespace JavaToCSharpConverter.FindReplace
                 if (previous == '.')
                 {
                     int dot = text.LastIndexOf('.', index - 1);
-                    if (!CodeText.EndsWithAt(text, dot - 1, Keywords.This, true, true, true))
+                    if (!CodeText.EndsWithAt(text, dot - 1, Keywords.This, true, true, true) && (typeName.Length == 0 || !CodeText.EndsWithAt(text, dot - 1, typeName, true, true, true)))
                         continue;
                 }
-                else if (isCall && CodeText.EndsWithAt(text, index - 1, Keywords.New, true, true, true))
+                else if (!bareUses || isCall && CodeText.EndsWithAt(text, index - 1, Keywords.New, true, true, true))
                 {
                     continue;
                 }
