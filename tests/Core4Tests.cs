@@ -115,6 +115,31 @@ public class Core4TypeSearchTests
         Assert.Contains("return outerInstance->outerInstance->Outer_Renamed * 2 + lockObject_Renamed;", header);
     }
 
+    // The type hierarchy TypeSearch keeps: a method of an anonymous class overrides one of its
+    // parameter types that its base class or a base of that declares, not one of other parameter
+    // types; a static member of a type of the unit is reached through the type.
+    [Fact]
+    public void AnonymousClassOverridesWhatItsBasesDeclare()
+    {
+        string code = @"interface Shape { double area(); }
+abstract class Base implements Shape { static int made = 0; abstract void scale(int f); }
+class Use {
+    Shape make() {
+        return new Base() {
+            public double area() { return Base.made; }
+            void scale(int f) { }
+            void scale(double f) { }
+        };
+    }
+}";
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+
+        Assert.Contains("double area() override", header);
+        Assert.Contains("return Base::made;", header);
+        Assert.Contains("void scale(int f) override", header);
+        Assert.Contains("void scale(double f)", header);
+    }
+
     // A message switched off in Conversion Message Options is not written; the rename stays.
     [Fact]
     public void SwitchedOffMessageIsNotWritten()

@@ -1006,8 +1006,8 @@ internal static class BlockConversion
             }
             else
             {
-                JavaTypeDeclaration type;
-                if (JavaCodeModel.Current.TypesByName.TryGetValue(variable, out type) && target == variable)
+                // a static member of a type of the unit
+                if (JavaToCSharpConverter.TypeSearch.Instance.IsTypeInHierarchy(variable) && target == variable)
                 {
                     replacement = CSharpConvert.ConvertTypeName(variable) + "::" + member;
                 }

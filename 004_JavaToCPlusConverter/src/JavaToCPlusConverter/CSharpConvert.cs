@@ -648,7 +648,7 @@ namespace JavaToCPlusConverter
                 {
                     parameter.CppType = ConvertDeclarationType(parameter.Type);
                 }
-                member.IsOverride = member.Kind != DeclarationLineType.FieldDeclaration && baseDeclaration != null && baseDeclaration.Members.Any(m => m.Name == member.Name && m.Parameters.Count == member.Parameters.Count);
+                member.IsOverride = member.Kind != DeclarationLineType.FieldDeclaration && baseDeclaration != null && JavaTypeConversion.DeclaresMethod(baseType, member);
             }
             var text = new StringBuilder();
             new ModelWriter(text, new StringBuilder(), false).WriteType(type, "", false);

@@ -95,6 +95,9 @@ namespace JavaToCPlusConverter
             var methodMembers = new Dictionary<JavaMember, ConvertedMethodInfo>();
             foreach (JavaTypeDeclaration type in types)
             {
+                // the type hierarchy: Java tells no types apart by their number of type parameters
+                string bases = string.Join(", ", new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0));
+                search.AddTypeToHierarchy("class " + type.Name + (bases.Length > 0 ? " " + Keywords.Extends + " " + bases : ""), type.Name, "", 0);
                 List<JavaTypeDeclaration> chain = PushClasses(type);
                 foreach (JavaMember member in type.Members.Where(m => !m.IsInitializerBlock))
                 {
@@ -104,6 +107,11 @@ namespace JavaToCPlusConverter
                         string declaration = string.Join(" ", member.Modifiers.Concat(new[] { member.TypeParameters, member.IsConstructor ? "" : member.Type, member.Name }).Where(w => w.Length > 0));
                         search.AddMethod(declaration + "(" + parameters + ")", type.Name, member.HasModifier("static"), type.Kind == TypeKind.InterfaceType, member.IsOverride);
                         methodMembers[member] = search.Methods[ClassStack.Instance._g2719].Last();
+                        // the methods another can override
+                        if (!member.IsConstructor && !member.HasModifier("static") && !member.HasModifier("private"))
+                        {
+                            search.AddMethodToTypeHierarchy(declaration + "(" + parameters + ")", type.Name, 0);
+                        }
                         continue;
                     }
                     string typeName, typeArguments, arraySuffix;
@@ -350,29 +358,33 @@ namespace JavaToCPlusConverter
         }
     
         /// <summary>
-        /// True when the two methods take the same parameter types: the types of each fit the
-        /// other's (ParameterTypeMatcher). A parameter whose type is a type parameter on either
-        /// side fits, as it stands for the type argument.
+        /// True if the type named typeName or one of its bases in the unit declares an instance
+        /// method that method overrides (TypeSearch's type hierarchy): of its name and parameter
+        /// types, where a parameter of a type parameter's type takes the type argument.
         /// </summary>
-        private static bool HaveSameParameterTypes(JavaCodeModel model, JavaMember first, JavaMember second)
+        public static bool DeclaresMethod(string typeName, JavaMember method)
         {
-            int count = first.Parameters.Count;
-            if (second.Parameters.Count != count)
+            JavaToCSharpConverter.TypeSearch search = JavaToCSharpConverter.TypeSearch.Instance;
+            string typeParameters = method.TypeParameters.Length > 0 ? method.TypeParameters + "`" : "";
+            // each parameter of its own type or of a type parameter's
+            IEnumerable<string> signatures = new[] { "" };
+            foreach (JavaParameter parameter in method.Parameters)
             {
-                return false;
+                string arraySuffix = Regex.Match(parameter.Type, @"(\[\]|\.\.\.)*$").Value;
+                IEnumerable<string> types = new[] { parameter.Type }.Concat(JavaCodeModel.Current.TypeParameterNames.Select(t => t + arraySuffix));
+                signatures = signatures.SelectMany(s => types.Select(t => (s.Length > 0 ? s + ", " : "") + t + " " + parameter.Name)).ToList();
             }
-            var firstTypes = new string[count];
-            var secondTypes = new string[count];
-            for (int i = 0; i < count; i++)
+            foreach (string parameters in signatures)
             {
-                bool generic = model.TypeParameterNames.Contains(CSharpConvert.BaseName(first.Parameters[i].Type)) || model.TypeParameterNames.Contains(CSharpConvert.BaseName(second.Parameters[i].Type));
-                firstTypes[i] = generic ? "" : first.Parameters[i].Type;
-                secondTypes[i] = generic ? "" : second.Parameters[i].Type;
+                int parameterCount;
+                string signature;
+                search.GetParameterSignature(method.Name + "(" + parameters + ")", out parameterCount, out signature);
+                if (search.HasMethodInHierarchy(CSharpConvert.BaseName(typeName), 0, method.Name, parameterCount, signature, typeParameters, false))
+                {
+                    return true;
+                }
             }
-            Func<string[], List<ElvaLin_g3811>> arguments = types => types.Select(t => new ElvaLin_g3811(t, t, _g3169._g3305(t))).ToList();
-            var method = new ElvaLin_g176(first.Name, 0, 0, false, false, null);
-            return !ParameterTypeMatcher.HasMismatchedArgument(firstTypes, count, method, arguments(secondTypes))
-                && !ParameterTypeMatcher.HasMismatchedArgument(secondTypes, count, method, arguments(firstTypes));
+            return false;
         }
 }
 }

@@ -112,7 +112,7 @@ namespace JavaToCPlusConverter
                                 method.IsPureVirtual = method.Body == null && !method.HasModifier("static");
                                 method.IsVirtual = !method.HasModifier("static");
                             }
-                            else if (type.Interfaces.Any(i => DeclaresMethod(model, i, method, new HashSet<string>())))
+                            else if (type.Interfaces.Any(i => DeclaresMethod(i, method)))
                             {
                                 method.IsOverride = true;
                             }
@@ -125,7 +125,7 @@ namespace JavaToCPlusConverter
                     {
                         foreach (JavaMember method in type.Members.Where(IsMethod))
                         {
-                            if (type.BaseClass.Length > 0 && DeclaresMethod(model, type.BaseClass, method, new HashSet<string>()))
+                            if (type.BaseClass.Length > 0 && DeclaresMethod(type.BaseClass, method))
                             {
                                 method.IsOverride = true;
                             }
@@ -191,25 +191,6 @@ namespace JavaToCPlusConverter
                     }
                 }
             }
-        }
-
-        /// <summary>
-        /// True if the type named typeName (or one of its bases) in the model declares a method
-        /// with the name and parameter types of method.
-        /// </summary>
-        private static bool DeclaresMethod(JavaCodeModel model, string typeName, JavaMember method, HashSet<string> visited)
-        {
-            string name = JavaCodeParser.WordAt(typeName.Substring(typeName.LastIndexOf('.') + 1), 0);
-            JavaTypeDeclaration type;
-            if (!visited.Add(name) || !model.TypesByName.TryGetValue(name, out type))
-            {
-                return false;
-            }
-            if (type.Members.Any(m => IsMethod(m) && m.Name == method.Name && HaveSameParameterTypes(model, m, method) && !m.HasModifier("static") && !m.HasModifier("private")))
-            {
-                return true;
-            }
-            return (type.BaseClass.Length > 0 && DeclaresMethod(model, type.BaseClass, method, visited)) || type.Interfaces.Any(i => DeclaresMethod(model, i, method, visited));
         }
     }
 }

@@ -515,7 +515,7 @@ namespace JavaToCSharpConverter
             }
         }
 
-        private void GetParameterSignature(string declaration, out int parameterCount, out string signature)
+        public void GetParameterSignature(string declaration, out int parameterCount, out string signature)
         {
             parameterCount = 0;
             signature = "";
