@@ -47,7 +47,7 @@ namespace JavaToCPlusConverter
             { "std::to_string", "<string>" }, { "std::to_wstring", "<string>" }, { "std::sto", "<string>" },
             { "std::vector", "<vector>" }, { "std::list", "<list>" }, { "std::unordered_map", "<unordered_map>" }, { "std::map", "<map>" },
             { "std::unordered_set", "<unordered_set>" }, { "std::set", "<set>" }, { "std::stack", "<stack>" }, { "std::queue", "<queue>" },
-            { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "std::thread", "<thread>" },
+            { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "typeid", "<typeinfo>" }, { "std::thread", "<thread>" },
             { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" },
             { "std::int8_t", "<cstdint>" }, { "std::int16_t", "<cstdint>" }, { "std::int32_t", "<cstdint>" }, { "std::int64_t", "<cstdint>" },
             { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
@@ -615,6 +615,14 @@ namespace JavaToCPlusConverter
                     }
                 }
             }
+            // a local class also sees the variables of the code around it, its own fields hiding them
+            foreach (KeyValuePair<string, string> variable in type.EnclosingVariables ?? new Dictionary<string, string>())
+            {
+                if (!data.VariableTypes.ContainsKey(variable.Key))
+                {
+                    data.VariableTypes[variable.Key] = variable.Value;
+                }
+            }
             return data;
         }
 
@@ -667,6 +675,13 @@ namespace JavaToCPlusConverter
                     includeLines.Add(line);
                 }
             }
+            // the .cpp part includes its own header first, named as Java names the file: after its public type
+            JavaTypeDeclaration main = JavaCodeModel.Current.Types.FirstOrDefault(t => t.HasModifier("public"));
+            string name = main != null ? main.Name : App._g3.Length > 0 ? System.IO.Path.GetFileNameWithoutExtension(App._g3) : JavaCodeModel.Current.Types.Select(t => t.Name).FirstOrDefault() ?? "";
+            if (isImplementationFile && name.Length > 0)
+            {
+                includeLines.Insert(0, "#include \"" + name + ".h\"");
+            }
             if (code.Contains("M_PI") && !code.Contains("#define _USE_MATH_DEFINES"))
             {
                 includeLines.Insert(0, "#define _USE_MATH_DEFINES");
@@ -699,7 +714,7 @@ namespace JavaToCPlusConverter
                 {
                     parameter.CppType = ConvertVariableType(parameter.Type, true);
                 }
-                member.IsOverride = member.Kind != DeclarationLineType.FieldDeclaration && baseDeclaration != null && baseDeclaration.Members.Any(m => m.Name == member.Name && m.Parameters.Count == member.Parameters.Count);
+                member.IsOverride = member.Kind != DeclarationLineType.FieldDeclaration && baseDeclaration != null && JavaTypeConversion.DeclaresMethod(baseType, member);
             }
             var text = new StringBuilder();
             new ModelWriter(text, new StringBuilder(), false).WriteType(type, "", false);
@@ -934,7 +949,9 @@ namespace JavaToCPlusConverter
                 string name = member.IsConstructor ? type.Name : member.Name;
                 string returnType = member.IsConstructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
-                string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride ? "virtual " : "");
+                // a member template is not virtual in C++
+                bool isVirtual = template.Length == 0;
+                string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride && isVirtual ? "virtual " : "");
                 // the throws clause as chosen in the options: a dynamic exception specification,
                 // noexcept(false) or nothing
                 string throws = "";
@@ -947,7 +964,7 @@ namespace JavaToCPlusConverter
                     throws = " noexcept(false)";
                 }
                 declaration += throws;
-                string suffix = (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
+                string suffix = !isVirtual ? "" : (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
 
                 WriteTemplateLine(template, member.TypeParameters, indent);
                 string trailingComment = member.TrailingComment.Length > 0 ? " " + member.TrailingComment : "";

@@ -1,0 +1,101 @@
+using System.Linq;
+using Xunit;
+
+// Common Java that converted to wrong or broken C++ (issue 14), through the program's conversion.
+public class ConversionSlipTests
+{
+    // The .cpp part includes its own header, named after the file's public type, before the library headers.
+    [Fact]
+    public void ImplementationIncludesItsOwnHeaderFirst()
+    {
+        string implementation = PipelineTests.Convert("public class Account\r\n{\r\n\tprivate double balance;\r\n\tpublic void deposit(double amount)\r\n\t{\r\n\t\tSystem.out.println(\"n=\" + balance);\r\n\t}\r\n}", true)[1];
+        Assert.StartsWith("#include \"Account.h\"\r\n#include <string>\r\n", implementation);
+    }
+
+    // An operand next to a string that is no string gets its string form: a number or an element of a
+    // number array through to_wstring, a boolean as true or false, an object through its toString();
+    // appends chained to a StringBuilder's append are streamed in turn.
+    [Fact]
+    public void StringsAreBuiltFromTheStringFormOfEachPart()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Point { }
+class Strs
+{
+	private Point obj;
+	String run(java.util.List<String> list, int[] values, boolean flag)
+	{
+		String result = """";
+		result += values[0];
+		String a = ""n="" + list.size() + "" of "" + values.length;
+		String c = ""v "" + 2.5 + "" ok="" + flag + "" a"" + obj;
+		StringBuilder sb = new StringBuilder();
+		sb.append(""Text: "").append(a.trim()).append(1);
+		return result;
+	}
+}", false)[0]);
+        Assert.Contains("result += std::to_wstring(values[0]);", header);
+        Assert.Contains("std::wstring a = L\"n=\" + std::to_wstring(list.size()) + L\" of \" + std::to_wstring(values.size());", header);
+        Assert.Contains("std::wstring c = L\"v \" + std::to_wstring(2.5) + L\" ok=\" + std::wstring(flag ? L\"true\" : L\"false\") + L\" a\" + obj->toString();", header);
+        Assert.Contains("sb << L\"Text: \" << a.trim() << 1;", header);
+    }
+
+    // An Object (std::any) is tested and cast through what std::any offers.
+    [Fact]
+    public void ObjectConvertedToStdAnyIsTestedAndCastAsOne()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("public class Point\r\n{\r\n\tpublic boolean equals(Object o)\r\n\t{\r\n\t\tif (o instanceof Point) { Point p = (Point) o; }\r\n\t\tint n = ((java.util.List<?>) o).size() + (Integer) o;\r\n\t\treturn false;\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("if (o.type() == typeid(Point*)) { Point *p = std::any_cast<Point*>(o); }", header);
+        Assert.Contains("int n = (std::any_cast<std::vector<std::any>>(o)).size() + std::any_cast<int>(o);", header);
+        Assert.Contains("#include <typeinfo>", header);
+    }
+
+    // A local object variable is a pointer: final makes the pointer const, and an anonymous class
+    // converted to a local class reaches the object through it.
+    [Fact]
+    public void LocalObjectVariablesArePointersAlsoFinalOrInALocalClass()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"interface Listener { void on(); void off(); }
+class Counter { void increment() { } }
+class Outer
+{
+	void run()
+	{
+		final Counter counter = new Counter();
+		final int limit = 3;
+		Listener l = new Listener()
+		{
+			public void on() { counter.increment(); }
+			public void off() { }
+		};
+	}
+}", false)[0]);
+        Assert.Contains("Counter *const counter = new Counter();", header);
+        Assert.Contains("const int limit = 3;", header);
+        Assert.Contains("counter->increment();", header);
+    }
+
+    // A generic method is a member template, which C++ does not let be virtual.
+    [Fact]
+    public void GenericMethodIsNoVirtualTemplate()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Pair<K, V>\r\n{\r\n\tK key;\r\n\tpublic <R> Pair<K, R> withValue(R value) { return new Pair<K, R>(); }\r\n}", false)[0]);
+        Assert.Equal(new[] { "template<typename R>", "Pair<K, R> *withValue(R value)" }, header.SkipWhile(l => l != "template<typename R>").Take(2));
+    }
+
+    // The lock of a synchronized block hides no variable of the name "lock"; a block on the header's
+    // line is converted too.
+    [Fact]
+    public void SynchronizedBlockLockIsNamedApartAlsoOnOneLine()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Bank\r\n{\r\n\tprivate final Object lock = new Object();\r\n\tint total;\r\n\tvoid add(int n)\r\n\t{\r\n\t\tsynchronized (lock) { total -= n; }\r\n\t}\r\n}", false)[0]);
+        Assert.Equal(new[] { "{", "std::scoped_lock<std::mutex> lock1(lock);", "total -= n; }" }, header.SkipWhile(l => !l.StartsWith("virtual void add")).Skip(2).Take(3));
+    }
+
+    // A member imported by itself (import static java.lang.Math.max) converts as with Math.*.
+    [Fact]
+    public void SingleMemberStaticImportConvertsTheNameItBrings()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("import static java.lang.Math.max;\r\nimport static java.lang.Math.PI;\r\nclass Geo\r\n{\r\n\tdouble calc(double a, double b) { return max(a, b) * PI + sqrt(a); }\r\n\tdouble sqrt(double a) { return a; }\r\n}", false)[0]);
+        Assert.Contains("return std::max(a, b) * M_PI + sqrt(a);", header);
+    }
+}
