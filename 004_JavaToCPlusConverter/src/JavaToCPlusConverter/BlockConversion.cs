@@ -138,6 +138,13 @@ internal static class BlockConversion
                 text = Regex.Replace(text, @"^case\s+([\w$]+)\s*:", "case " + enumSwitchType + "::$1:");
             }
 
+            // a comment line of the conversion (the warning of an anonymous class made a lambda)
+            if (text.StartsWith("//", StringComparison.Ordinal))
+            {
+                result.Append(indent + text + "\r\n");
+                continue;
+            }
+
             JavaTypeDeclaration localClass;
             if (localClasses.TryGetValue(text, out localClass))
             {
@@ -374,10 +381,8 @@ internal static class BlockConversion
                 string warning = Regex.IsMatch(methods[0].Body, @"(?<![\w$.])this(?![\w$])") ? CSharpConvert.Comment(ConversionNoteType.ThisUsedInAnonymousInnerClass_JavaSource, "") : "";
                 if (warning.Length > 0)
                 {
-                    string token = "TangibleLocalClass" + (localClasses.Count + 1).ToString();
-                    localClasses[token] = warning;
-                    code = code.Substring(0, lineStart) + indent + token + "\n" + code.Substring(lineStart);
-                    start += indent.Length + token.Length + 1;
+                    code = code.Substring(0, lineStart) + indent + warning + "\n" + code.Substring(lineStart);
+                    start += indent.Length + warning.Length + 1;
                 }
             }
             else
