@@ -78,7 +78,7 @@ public class MiscOptionsConversionTests
             Options.CppOptions.StringConversion = CPlusStringType.StdU16String;
             string[] lines = Converted(code);
             Assert.Contains("char16_t c = u'a';", lines);
-            Assert.Contains("char16_t d = c;", lines);
+            Assert.Contains("std::optional<char16_t> d = c;", lines);
             Assert.Contains("std::u16string s = u\"n\" + " + utf16 + ".from_bytes(std::to_string(x));", lines);
             Assert.Contains("std::cout << " + utf16 + ".to_bytes(s + std::u16string(1, c)) << std::endl;", lines);
             Assert.Contains("std::cout << x << std::endl;", lines);

@@ -36,7 +36,7 @@ internal static class BlockConversion
         public JavaTypeDeclaration CurrentType;
     }
 
-    private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$]*)\s*\)\s*(?=[\w$(""'])");
+    private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$.]*(?:\s*<[^()]*>)?)\s*\)\s*(?=[\w$(""'])");
     private static readonly HashSet<string> primitiveCasts = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
     private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*(?:\s*\[[^\[\].]*\])*)\s*\.\s*([A-Za-z_$][\w$]*)");
 
@@ -88,7 +88,7 @@ internal static class BlockConversion
         headerCode = "";
         TempConversionData data = isNested && parentData != null ? parentData : new TempConversionData();
 
-        var localClasses = new Dictionary<string, string>();
+        var localClasses = new Dictionary<string, JavaTypeDeclaration>();
         code = ConvertAnonymousClasses(LambdasToAnonymousClasses(code.Replace("\r\n", "\n")), localClasses);
         List<string> lines = code.Split('\n').Select(l => l.TrimEnd()).ToList();
         string enumSwitchType = null;
@@ -125,6 +125,8 @@ internal static class BlockConversion
                     // C++ cannot switch on a string: the switch becomes an if/else chain of equals() tests
                     if (ConvertStringSwitch(lines, i, switchMatch.Groups[1].Value))
                     {
+                        string note = CSharpConvert.Comment(ConversionNoteType.SwitchOnString_JavaToCPlus, "");
+                        result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
                         i--;
                         continue;
                     }
@@ -136,10 +138,19 @@ internal static class BlockConversion
                 text = Regex.Replace(text, @"^case\s+([\w$]+)\s*:", "case " + enumSwitchType + "::$1:");
             }
 
-            string localClass;
+            // a comment line of the conversion (the warning of an anonymous class made a lambda)
+            if (text.StartsWith("//", StringComparison.Ordinal))
+            {
+                result.Append(indent + text + "\r\n");
+                continue;
+            }
+
+            JavaTypeDeclaration localClass;
             if (localClasses.TryGetValue(text, out localClass))
             {
-                foreach (string classLine in localClass.Split(new[] { "\r\n" }, StringSplitOptions.None))
+                // converted here, where the local variables declared before it are known
+                localClass.EnclosingVariables = new Dictionary<string, string>(data.VariableTypes);
+                foreach (string classLine in CSharpConvert.ConvertLocalClass(localClass).Split(new[] { "\r\n" }, StringSplitOptions.None))
                 {
                     result.Append((classLine.Length > 0 ? indent + classLine : "") + "\r\n");
                 }
@@ -158,7 +169,7 @@ internal static class BlockConversion
                 }
             }
 
-            Match syncMatch = Regex.Match(text, @"^synchronized\s*\((.*)\)\s*(\{?)$");
+            Match syncMatch = Regex.Match(text, @"^synchronized\s*\(((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!)))\)\s*(\{?)(.*)$");
             if (syncMatch.Success)
             {
                 string lockObject = ConvertExpression(syncMatch.Groups[1].Value.Trim(), data, false);
@@ -166,7 +177,13 @@ internal static class BlockConversion
                 {
                     lockObject = ConverterNames.LockObject;
                 }
-                pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + lockObject + ");";
+                // the lock is named apart from the variables it would hide
+                string lockName = "lock";
+                for (int n = 1; data.VariableTypes.ContainsKey(lockName); n++)
+                {
+                    lockName = "lock" + n.ToString();
+                }
+                pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> " + lockName + "(" + lockObject + ");";
                 if (lockObject == "this")
                 {
                     result.Append(indent + CSharpConvert.ToDoComment + "A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");
@@ -176,13 +193,17 @@ internal static class BlockConversion
                     result.Append(indent + "{\r\n" + indent + "\t" + pendingLock + "\r\n");
                     pendingLock = null;
                 }
-                continue;
+                // the statements of a block on the same line follow, in the block
+                indent += "\t";
+                text = syncMatch.Groups[3].Value.Trim();
+                if (text.Length == 0)
+                {
+                    continue;
+                }
             }
 
-            if (Regex.IsMatch(text, @"^try\s*\("))
-            {
-                result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");
-            }
+            string resources = Regex.IsMatch(text, @"^try\s*\(") ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
+            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
 
             if (Regex.IsMatch(text, @"^(break|continue)\s+[\w$]+\s*;"))
             {
@@ -362,7 +383,10 @@ internal static class BlockConversion
             List<string> arguments = typeArguments.Success ? JavaCodeParser.SplitTopLevel(typeArguments.Groups[1].Value, ',') : new List<string>();
             for (int i = 0; i < typeParameters.Count && i < arguments.Count; i++)
             {
-                signature = Regex.Replace(signature, @"(?<![\w$])" + Regex.Escape(typeParameters[i]) + @"(?![\w$])", arguments[i].Trim());
+                // a wrapper type argument is its value type there, as in the interface's instance
+                string argument = Regex.Replace(arguments[i].Trim(), @"^(?:java\.lang\.)?(Integer|Character|Long|Short|Byte|Boolean|Double|Float)$",
+                    m => m.Groups[1].Value == "Integer" ? "int" : m.Groups[1].Value == "Character" ? "char" : m.Groups[1].Value.ToLowerInvariant());
+                signature = Regex.Replace(signature, @"(?<![\w$])" + Regex.Escape(typeParameters[i]) + @"(?![\w$])", argument);
             }
             string anonymousClass = "new " + match.Groups[1].Value + "() { " + signature + " " + body + " }";
             code = code.Substring(0, bodyStart - match.Length + match.Value.IndexOf('=') + 1) + " " + anonymousClass + code.Substring(bodyEnd);
@@ -398,10 +422,10 @@ internal static class BlockConversion
 
     /// <summary>
     /// An anonymous class implementing a functional interface becomes a lambda; any other
-    /// becomes a local class, written (as C++) in localClasses under a token line inserted
+    /// becomes a local class, kept in localClasses under a token line inserted
     /// before the line that creates it.
     /// </summary>
-    private static string ConvertAnonymousClasses(string code, Dictionary<string, string> localClasses)
+    private static string ConvertAnonymousClasses(string code, Dictionary<string, JavaTypeDeclaration> localClasses)
     {
         var regex = new Regex(@"\bnew\s+([\w.]+(?:\s*<[^;(){}]*>)?)\s*\(([^()]*)\)\s*\{");
         Match match;
@@ -430,6 +454,13 @@ internal static class BlockConversion
                 replacement = "(" + parameters + ") -> {\n" + string.Concat(bodyLines.Select(l => indent + "\t" + l.Substring(bodyIndent) + "\n")) + indent + "}";
                 code = code.Substring(0, match.Index) + replacement + code.Substring(close + 1);
                 start = match.Index + 1;
+                // in the lambda, 'this' is the enclosing object
+                string warning = Regex.IsMatch(methods[0].Body, @"(?<![\w$.])this(?![\w$])") ? CSharpConvert.Comment(ConversionNoteType.ThisUsedInAnonymousInnerClass_JavaSource, "") : "";
+                if (warning.Length > 0)
+                {
+                    code = code.Substring(0, lineStart) + indent + warning + "\n" + code.Substring(lineStart);
+                    start += indent.Length + warning.Length + 1;
+                }
             }
             else
             {
@@ -443,7 +474,7 @@ internal static class BlockConversion
                     type.BaseClass = baseType;
                 }
                 string token = "TangibleLocalClass" + (localClasses.Count + 1).ToString();
-                localClasses[token] = CSharpConvert.ConvertLocalClass(type);
+                localClasses[token] = type;
                 replacement = "new " + type.Name + "(" + match.Groups[2].Value + ")";
                 code = code.Substring(0, lineStart) + indent + token + "\n" + code.Substring(lineStart, match.Index - lineStart) + replacement + code.Substring(close + 1);
                 start = lineStart + indent.Length + token.Length + 1 + (match.Index - lineStart) + replacement.Length;
@@ -471,7 +502,8 @@ internal static class BlockConversion
             string note = "";
             if (types.Contains("|"))
             {
-                note = " " + CSharpConvert.ToDoComment + "C++ has no multi-catch: " + types;
+                note = CSharpConvert.Comment(ConversionNoteType.MultiCatch_JavaToCPlus, " " + types);
+                note = note.Length > 0 ? " " + note : "";
                 types = "std::exception";
             }
             else
@@ -639,7 +671,9 @@ internal static class BlockConversion
         }
         else
         {
-            cppType = CSharpConvert.ConvertDeclarationType(javaType);
+            cppType = CSharpConvert.ConvertVariableType(javaType, false);
+            string declaredType = cppType;
+            rest = Regex.Replace(rest, @"=\s*([^,;]+?)\s*(?=[,;]|$)", m => "= " + CSharpConvert.ConvertInitialValue(declaredType, m.Groups[1].Value));
             if (!CSharpConvert.IsReferenceType(javaType))
             {
                 // a value type needs no "new" for its default construction
@@ -653,7 +687,8 @@ internal static class BlockConversion
         bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
         string converted = ConvertExpression(rest, data, voidLambda);
         string prefix = isFinal && rest.Contains("=") ? "const " : "";
-        return prefix + CSharpConvert.Declare(cppType, converted);
+        // a final object variable is a pointer that stays: the pointer is const, not the object
+        return cppType.EndsWith("*", StringComparison.Ordinal) ? CSharpConvert.Declare(cppType, prefix + converted) : prefix + CSharpConvert.Declare(cppType, converted);
     }
 
     /// <summary>
@@ -688,20 +723,23 @@ internal static class BlockConversion
         text = ConvertLambdas(text, data, voidLambda);
         text = PackVariableArguments(text, data);
         text = ConvertArrayCreation(text);
-        text = ConvertCasts(text);
+        text = ConvertCasts(text, data);
         text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
-        text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
+        text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(m.Groups[2].Value) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
         text = Regex.Replace(text, @"\bnull\b", "nullptr");
         text = Regex.Replace(text, @"\b(\d[\d_]*)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
+        text = ConvertLiteralConcatenation(text);
+        text = Options.CppOptions.ConvertToStdFormat ? ReplaceCalls(text, new Regex(@"(?<![\w$.])(?:java\.lang\.)?String\s*\.\s*format\s*\("), ConvertFormatCall) : text;
         text = ConvertPrintCalls(text, data);
-        bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;
+        StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
         foreach (KeyValuePair<string, string> call in staticCalls)
         {
-            // with "import static java.lang.Math.*" the Math members are used unqualified
-            string name = mathImported && call.Key.StartsWith("Math.", StringComparison.Ordinal) ? "(Math\\.)?" + Regex.Escape(call.Key.Substring(5)) : Regex.Escape(call.Key);
+            // with "import static java.lang.Math.*" the Math members are used unqualified, and so is a member imported by itself
+            int dot = call.Key.IndexOf('.');
+            string name = (imports.HasMathImport && call.Key.StartsWith("Math.", StringComparison.Ordinal)) || imports.Members.Contains(call.Key) ? "(" + call.Key.Substring(0, dot) + "\\.)?" + Regex.Escape(call.Key.Substring(dot + 1)) : Regex.Escape(call.Key);
             text = Regex.Replace(text, @"(?<![\w.$>:])" + name + @"\b", call.Value);
         }
         text = ReplaceCalls(text, new Regex(@"(?<![\w.])String\.valueOf\s*\("), (m, arguments) => CSharpConvert.NumberToString(arguments));
@@ -712,33 +750,65 @@ internal static class BlockConversion
     }
 
     /// <summary>
-    /// In a concatenation with a string, a number or character variable next to the string
-    /// is converted to a string: C++ would add it to the character pointer.
+    /// In a concatenation with a string (or appended with += to a string variable), an operand
+    /// next to the string that is no string is converted to a string: C++ would add a number or
+    /// character to the character pointer, or fail. An object gives its toString().
     /// </summary>
     private static string ConvertStringConcatenation(string text, TempConversionData data)
     {
-        var operand = new Regex(@"(?<![\w$.])([A-Za-z_$][\w$]*)(?![\w$]|\s*[.(\[])");
+        var operand = new Regex(@"(?<![\w$.])(\d+(?:\.\d+)?[fFdDlL]?|[A-Za-z_$][\w$]*(?:\s*\[[^\[\]]*\])*(?:\s*\.\s*(?:size\s*\(\s*\)|length(?:\s*\(\s*\))?))?)(?![\w$.]|\s*[.(\[])");
         return operand.Replace(text, m =>
         {
-            string javaType;
             string name = m.Groups[1].Value;
-            if (!data.VariableTypes.TryGetValue(name, out javaType) || !IsNumberOrCharacter(javaType))
+            string javaType = OperandType(name, data);
+            Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+=?\s*$");
+            Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
+            if (javaType.Length == 0 || javaType == "String" || !((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data))))
             {
                 return name;
             }
-            Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+\s*$");
-            Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
-            if ((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data)))
+            string baseName = CSharpConvert.BaseName(javaType);
+            if (baseName == "char" || baseName == "Character")
             {
-                string baseName = CSharpConvert.BaseName(javaType);
-                if (baseName == "char" || baseName == "Character")
-                {
-                    return CSharpConvert.StringTypeName + "(1, " + name + ")";
-                }
+                return CSharpConvert.StringTypeName + "(1, " + name + ")";
+            }
+            if (baseName == "boolean" || baseName == "Boolean")
+            {
+                return CSharpConvert.StringTypeName + "(" + name + " ? " + JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, "\"true\"") + " : " + JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, "\"false\"") + ")";
+            }
+            if (IsNumberOrCharacter(javaType))
+            {
                 return CSharpConvert.NumberToString(name);
             }
-            return name;
+            return CSharpConvert.IsReferenceType(javaType) ? name + "->toString()" : name;
         });
+    }
+
+    /// <summary>
+    /// The Java type of a concatenation operand: a literal, a variable, an element of an array
+    /// variable, or the size() or length of a variable; "" when not known.
+    /// </summary>
+    private static string OperandType(string operand, TempConversionData data)
+    {
+        string original, javaType;
+        if (JavaCodeParser.Literals.TryGetValue(operand, out original))
+        {
+            return original.StartsWith("\"", StringComparison.Ordinal) ? "String" : "char";
+        }
+        if (char.IsDigit(operand[0]) || operand == "true" || operand == "false")
+        {
+            return char.IsDigit(operand[0]) ? "double" : "boolean";
+        }
+        Match parts = Regex.Match(operand, @"^([\w$]+)((?:\s*\[[^\[\]]*\])*)(\s*\.\s*\w+(\s*\(\s*\))?)?$");
+        if (!data.VariableTypes.TryGetValue(parts.Groups[1].Value, out javaType))
+        {
+            return "";
+        }
+        if (parts.Groups[3].Success)
+        {
+            return "int";
+        }
+        return parts.Groups[2].Length == 0 ? javaType : ElementType(javaType, parts.Groups[2].Value, out original);
     }
 
     private static bool IsNumberOrCharacter(string javaType)
@@ -766,9 +836,69 @@ internal static class BlockConversion
         }
         if (CSharpConvert.IsReferenceType(javaType))
         {
-            return "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
+            // the object of a smart pointer is made by its make function, as chosen in the Modern C++ Options
+            return Options.CppOptions.IsSmartPointer("*") ? Options.CppOptions.MakeSharedFunction + "<" + CSharpConvert.ConvertTypeName(javaType) + ">(" : "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
         }
         return CSharpConvert.ConvertTypeName(javaType) + "(";
+    }
+
+    /// <summary>
+    /// A string literal that a literal is added to ("a" + "b") is made a string: by the C++14
+    /// suffix s where the Modern C++ Options allow it, else by the string type's constructor.
+    /// </summary>
+    private static string ConvertLiteralConcatenation(string text)
+    {
+        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)(?=\s*\+\s*" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)", m =>
+        {
+            string original;
+            if (!JavaCodeParser.Literals.TryGetValue(m.Value, out original) || !original.StartsWith("\"", StringComparison.Ordinal))
+            {
+                return m.Value;
+            }
+            return Options.CppOptions.AllowSimpleStringLiteralConcatenation ? m.Value + "s" : CSharpConvert.StringTypeName + "(" + m.Value + ")";
+        });
+    }
+
+    /// <summary>
+    /// String.format with a literal format becomes C++20 std::format, its specifiers ("%-5d",
+    /// "%.2f", "%1$s", "%n") written as std::format's ("{:<5}", "{:.2f}", "{0}", "\n"); a call
+    /// with a specifier std::format has no counterpart for stays as it is.
+    /// </summary>
+    private static string ConvertFormatCall(Match call, string arguments)
+    {
+        List<string> parts = JavaCodeParser.SplitTopLevel(arguments, ',');
+        string format;
+        if (parts.Count == 0 || !JavaCodeParser.Literals.TryGetValue(parts[0], out format) || !format.StartsWith("\"", StringComparison.Ordinal))
+        {
+            return call.Value + arguments + ")";
+        }
+        bool converted = true;
+        // std::format numbers all its fields or none
+        bool numbered = Regex.IsMatch(format, @"%\d+\$");
+        int next = 0;
+        format = Regex.Replace(format.Replace("{", "{{").Replace("}", "}}"), @"%(\d+\$)?([-#+ 0,(<]*)(\d+)?(\.\d+)?([a-zA-Z%])", m =>
+        {
+            string flags = m.Groups[2].Value;
+            string type = m.Groups[5].Value;
+            int kind = "dsfeExXocbgGa".IndexOf(type, StringComparison.Ordinal);
+            if (type == "n" || type == "%")
+            {
+                return type == "n" ? "\\n" : "%";
+            }
+            converted &= kind >= 0 && !Regex.IsMatch(flags, "[,(<]");
+            // Java right-aligns the text of a given width; std::format a number only
+            string align = flags.Contains("-") ? "<" : m.Groups[3].Success && "scb".Contains(type) ? ">" : "";
+            string spec = align + (flags.Contains("+") ? "+" : flags.Contains(" ") ? " " : "") + (flags.Contains("#") ? "#" : "") + (flags.Contains("0") ? "0" : "")
+                + m.Groups[3].Value + m.Groups[4].Value + ("dscb".Contains(type) ? "" : type);
+            string index = m.Groups[1].Success ? (int.Parse(m.Groups[1].Value.TrimEnd('$')) - 1).ToString() : numbered ? (next++).ToString() : "";
+            return "{" + index + (spec.Length > 0 ? ":" + spec : "") + "}";
+        });
+        if (!converted)
+        {
+            return call.Value + arguments + ")";
+        }
+        parts[0] = JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, format);
+        return "std::format(" + string.Join(", ", parts) + ")";
     }
 
     private static string ConvertPrintCalls(string text, TempConversionData data)
@@ -817,14 +947,16 @@ internal static class BlockConversion
     /// <summary>
     /// Converts primitive casts "(int)x" to "static_cast&lt;int&gt;(x)".
     /// </summary>
-    private static string ConvertCasts(string text)
+    private static string ConvertCasts(string text, TempConversionData data)
     {
         Match match;
         int start = 0;
         while (start < text.Length && (match = castRegex.Match(text, start)).Success)
         {
             JavaTypeDeclaration castType;
-            if (!primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
+            // the value of an Object variable (a std::any) is taken out of it as its type
+            bool fromAny = IsAny(text.Substring(match.Index + match.Length, ReadOperandEnd(text, match.Index + match.Length) - match.Index - match.Length), data);
+            if (!fromAny && !primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
             {
                 // a parenthesized name that is no type of the unit is no cast
                 start = match.Index + 1;
@@ -843,11 +975,20 @@ internal static class BlockConversion
                 operand = operand.Substring(1, operand.Length - 2);
             }
             string javaType = match.Groups[1].Value;
-            string converted = CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
+            string converted = fromAny ? "std::any_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
             text = text.Substring(0, match.Index) + converted + text.Substring(operandEnd);
             start = match.Index + converted.Length;
         }
         return text;
+    }
+
+    /// <summary>
+    /// True for a variable of a type converted to std::any (Object).
+    /// </summary>
+    private static bool IsAny(string name, TempConversionData data)
+    {
+        string javaType;
+        return data.VariableTypes.TryGetValue(name, out javaType) && CSharpConvert.ConvertTypeName(javaType) == "std::any";
     }
 
     /// <summary>
@@ -1078,15 +1219,23 @@ internal static class BlockConversion
                 {
                     end = close + 1;
                 }
-                else if (replacement == null)
+                // the appends chained to an append to a string stream stream their arguments in turn
+                Match chained;
+                while (replacement != null && member == "append" && replacement.StartsWith(target + " << ", StringComparison.Ordinal) && (chained = Regex.Match(text.Substring(end), @"^\s*\.\s*append\s*\(")).Success
+                    && (close = JavaCodeParser.FindMatchingBracket(text, end + chained.Length - 1)) > 0)
+                {
+                    replacement += " << " + ConvertMemberAccess(text.Substring(end + chained.Length, close - end - chained.Length).Trim(), data);
+                    end = close + 1;
+                }
+                if (replacement == null)
                 {
                     replacement = target + (CSharpConvert.IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal) ? "->" : ".") + member;
                 }
             }
             else
             {
-                JavaTypeDeclaration type;
-                if (JavaCodeModel.Current.TypesByName.TryGetValue(variable, out type) && target == variable)
+                // a static member of a type of the unit
+                if (JavaToCSharpConverter.TypeSearch.Instance.IsTypeInHierarchy(variable) && target == variable)
                 {
                     replacement = CSharpConvert.ConvertTypeName(variable) + "::" + member;
                 }
@@ -1234,7 +1383,8 @@ internal static class BlockConversion
                 case "get":
                     return target + "[" + arguments + "]";
                 case "containsKey":
-                    return "(" + target + ".find(" + arguments + ") != " + target + ".end())";
+                    // C++20's contains, as chosen in the Modern C++ Options
+                    return Options.CppOptions.UseMapContainsMethod ? target + ".contains(" + arguments + ")" : "(" + target + ".find(" + arguments + ") != " + target + ".end())";
                 case "remove":
                     return target + ".erase(" + arguments + ")";
                 case "isEmpty":
