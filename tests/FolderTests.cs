@@ -405,4 +405,35 @@ public class FolderTests : IDisposable
             form.Close();
         }
     }
+
+    // The other files of the source folder are copied to the same place below the target, unless
+    // switched off in Miscellaneous Options.
+    [Fact]
+    public void NonCodeFilesAreCopiedAsChosen()
+    {
+        File.WriteAllText(Path.Combine(source, "readme.txt"), "notes");
+        File.WriteAllText(Path.Combine(source, "shapes", "square.png"), "image");
+        using (frmMain form = StartTests.StartMainForm())
+        {
+            try
+            {
+                ChooseOutput(form, 0);
+                Messages(() => ConvertFolder(form, source, target));
+                Assert.Equal("notes", Read("readme.txt"));
+                Assert.Equal("image", Read(Path.Combine("shapes", "square.png")));
+                Assert.False(File.Exists(Path.Combine(target, "Counter.java")));
+
+                Options.General.CopyNonCodeFilesInFolderConversions = false;
+                string other = Path.Combine(root, "cpp2");
+                Messages(() => ConvertFolder(form, source, other));
+                Assert.True(File.Exists(Path.Combine(other, "Counter.h")));
+                Assert.False(File.Exists(Path.Combine(other, "readme.txt")));
+            }
+            finally
+            {
+                Options.General.CopyNonCodeFilesInFolderConversions = true;
+                form.Close();
+            }
+        }
+    }
 }

@@ -104,6 +104,9 @@ internal static class ConversionManager
         if (App.IsCancelled)
             return;
 
+        if (Options.General.CopyNonCodeFilesInFolderConversions)
+            CopyNonCodeFiles(sourceFolder, targetFolder);
+
         TorbeLio._g3093(sourceFolder, targetFolder, notes, warnings, toDos);
         form.fillHistory();
         form.SetConvertedFolderPath(targetFolder);
@@ -113,6 +116,24 @@ internal static class ConversionManager
             form.ShowConversionResult(startTickCount, lineCount);
         else if (fromCommandLine)
             Console.WriteLine(App.ProductName + " converted " + lineCount.ToString() + " lines in " + files.Length.ToString() + " files to " + targetFolder + ".");
+    }
+
+    /// <summary>
+    /// Copies the other files below sourceFolder (none below targetFolder) to the same place below
+    /// targetFolder.
+    /// </summary>
+    private static void CopyNonCodeFiles(string sourceFolder, string targetFolder)
+    {
+        string target = Path.GetFullPath(targetFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        foreach (string file in Directory.GetFiles(sourceFolder, "*", SearchOption.AllDirectories))
+        {
+            if (file.EndsWith(App.SourceFileExtension, StringComparison.OrdinalIgnoreCase)  ||  Path.GetFullPath(file).StartsWith(target))
+                continue;
+
+            string copy = Path.Combine(targetFolder, file.Substring(sourceFolder.Length).TrimStart('\\', '/'));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy, true);
+        }
     }
 
     /// <summary>
