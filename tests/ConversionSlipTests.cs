@@ -98,4 +98,25 @@ class Outer
         string[] header = PipelineTests.Lines(PipelineTests.Convert("import static java.lang.Math.max;\r\nimport static java.lang.Math.PI;\r\nclass Geo\r\n{\r\n\tdouble calc(double a, double b) { return max(a, b) * PI + sqrt(a); }\r\n\tdouble sqrt(double a) { return a; }\r\n}", false)[0]);
         Assert.Contains("return std::max(a, b) * M_PI + sqrt(a);", header);
     }
+
+    // remove() in an iterator loop erases the element next() returned, also in a loop whose body
+    // starts on the header's line (a one-line body, or a brace after the header).
+    [Fact]
+    public void IteratorRemoveErasesAlsoInALoopOnOneLine()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class It
+{
+	void clean(java.util.List<String> list)
+	{
+		java.util.Iterator<String> it = list.iterator();
+		while (it.hasNext()) { String s = it.next(); if (s.isEmpty()) it.remove(); }
+		for (java.util.Iterator<String> i = list.iterator(); i.hasNext();) {
+			if (i.next().length() > 3)
+				i.remove();
+		}
+	}
+}", false)[0]);
+        Assert.Equal(new[] { "while (it != list.end())", "{", "std::wstring s = *it++; if (s.empty()) it = list.erase(std::prev(it));", "}" }, header.SkipWhile(l => !l.StartsWith("while")).Take(4));
+        Assert.Contains("i = list.erase(i);", header);
+    }
 }

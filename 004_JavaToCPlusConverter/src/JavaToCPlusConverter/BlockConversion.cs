@@ -193,6 +193,22 @@ internal static class BlockConversion
                 }
             }
 
+            // the body of an iterator loop is looked for below its header: a brace or statements
+            // after the header go on lines of their own
+            int headerEnd = Regex.IsMatch(text, @"^(while|for)\s*\(") ? JavaCodeParser.FindMatchingBracket(text, text.IndexOf('(')) : -1;
+            string loopBody = headerEnd > 0 ? text.Substring(headerEnd + 1).Trim() : "";
+            if (loopBody.Length > 0 && Regex.IsMatch(text.Substring(0, headerEnd), @"\.(hasNext|hasMoreElements)\s*\("))
+            {
+                bool braced = loopBody.StartsWith("{", StringComparison.Ordinal);
+                bool closed = braced && JavaCodeParser.FindMatchingBracket(loopBody, 0) == loopBody.Length - 1;
+                string inner = braced ? loopBody.Substring(1, loopBody.Length - (closed ? 2 : 1)).Trim() : loopBody;
+                var split = new List<string> { indent + text.Substring(0, headerEnd + 1) };
+                split.AddRange((braced ? new[] { indent + "{" } : new string[0]).Concat(inner.Length > 0 ? new[] { indent + "\t" + inner } : new string[0]).Concat(closed ? new[] { indent + "}" } : new string[0]));
+                lines.RemoveAt(i);
+                lines.InsertRange(i--, split);
+                continue;
+            }
+
             if (Regex.IsMatch(text, @"^try\s*\("))
             {
                 result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");

@@ -48,7 +48,7 @@ namespace JavaToCPlusConverter
             { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "typeid", "<typeinfo>" }, { "std::thread", "<thread>" },
             { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" },
             { "std::int8_t", "<cstdint>" }, { "std::int16_t", "<cstdint>" }, { "std::int32_t", "<cstdint>" }, { "std::int64_t", "<cstdint>" },
-            { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
+            { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::prev", "<iterator>" }, { "std::sort", "<algorithm>" },
             { "std::cout", "<iostream>" }, { "std::wcout", "<iostream>" }, { "std::cerr", "<iostream>" }, { "std::wcerr", "<iostream>" },
             { "std::runtime_error", "<stdexcept>" }, { "std::invalid_argument", "<stdexcept>" }, { "std::out_of_range", "<stdexcept>" },
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },

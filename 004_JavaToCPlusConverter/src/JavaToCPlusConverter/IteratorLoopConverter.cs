@@ -224,7 +224,7 @@ namespace JavaToCPlusConverter
         private static void ConvertIteratorUses(List<string> lines, int firstLine, int lastLine, string iteratorName, bool convertNextCalls, VariableInfo variable, bool useDotAccess, bool advanceOnNext)
         {
             // Stand-ins for the advancing next() forms while the other uses are rewritten.
-            const string NextValue = "\u0001", NextKey = "\u0002", NextMapValue = "\u0003";
+            const string NextValue = "\u0001", NextKey = "\u0002", NextMapValue = "\u0003", Remove = "\u0004";
             for (int i = firstLine; i <= lastLine; i++)
             {
                 // Lines that are entirely comments are skipped. A trailing comment is split off so
@@ -244,6 +244,7 @@ namespace JavaToCPlusConverter
                         text = CodeText.ReplaceWord(text, iteratorName + ".nextElement().getValue()", advanceOnNext ? NextMapValue : iteratorName + "=>second", true, true);
                         text = CodeText.ReplaceWord(text, iteratorName + ".next()", advanceOnNext ? NextValue : "*" + iteratorName, true, true);
                         text = CodeText.ReplaceWord(text, iteratorName + ".nextElement()", advanceOnNext ? NextValue : "*" + iteratorName, true, true);
+                        text = variable.Type.IteratedCollection.Length > 0 ? CodeText.ReplaceWord(text, iteratorName + ".remove()", Remove, true, true) : text;
                         bool isDictionaryIterator = false;
                         if (variable.Type.CollectionType == CollectionTypeKind.DictionaryType)
                         {
@@ -335,6 +336,8 @@ namespace JavaToCPlusConverter
                                 : variable.Type.CollectionType == CollectionTypeKind.DictionaryValueCollectionType ? advanced + "=>second" : "*" + iteratorName + "++";
                             text = text.Replace(NextKey, advanced + "=>first").Replace(NextMapValue, advanced + "=>second").Replace(NextValue, value);
                         }
+                        // remove() erases the element next() returned: where next() advanced the iterator, the one before it
+                        text = text.Replace(Remove, iteratorName + " = " + variable.Type.IteratedCollection + ".erase(" + (advanceOnNext ? "std::prev(" + iteratorName + ")" : iteratorName) + ")");
                         if (useDotAccess)
                         {
                             text = CodeText.ReplaceWord(text, iteratorName + "=>first", iteratorName + ".first", true, true);
