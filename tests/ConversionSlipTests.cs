@@ -119,4 +119,14 @@ class Outer
         Assert.Equal(new[] { "while (it != list.end())", "{", "std::wstring s = *it++; if (s.empty()) it = list.erase(std::prev(it));", "}" }, header.SkipWhile(l => !l.StartsWith("while")).Take(4));
         Assert.Contains("i = list.erase(i);", header);
     }
+
+    // The parameters of a lambda given without types have those of the function it is assigned to,
+    // so the String methods in its body convert as with typed parameters.
+    [Fact]
+    public void UntypedLambdaParametersTakeTheFunctionsTypes()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("import java.util.function.*;\r\nclass Lam\r\n{\r\n\tvoid run()\r\n\t{\r\n\t\tPredicate<String> notEmpty = s -> !s.isEmpty();\r\n\t\tBiFunction<String, Integer, Boolean> starts = (t, n) -> t.startsWith(\"a\");\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("std::function<bool(std::wstring)> notEmpty = [&] (auto s) { return !s.empty(); };", header);
+        Assert.Contains("std::function<bool(std::wstring, int)> starts = [&] (auto t, auto n) { return t.starts_with(L\"a\"); };", header);
+    }
 }

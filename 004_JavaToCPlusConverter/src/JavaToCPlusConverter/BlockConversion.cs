@@ -606,6 +606,14 @@ internal static class BlockConversion
                 }
             }
         }
+        // the parameters of a lambda given without their types have those of the function it is assigned to
+        Match lambda = Regex.Match(rest, @"^[\w$]+\s*=\s*(?:\(\s*([\w$]+(?:\s*,\s*[\w$]+)*)?\s*\)|([\w$]+))\s*->");
+        List<string> parameterTypes = CSharpConvert.FunctionalParameterTypes(javaType);
+        string[] parameterNames = (lambda.Groups[1].Value + lambda.Groups[2].Value).Split(',');
+        for (int n = 0; lambda.Success && n < parameterNames.Length && n < parameterTypes.Count; n++)
+        {
+            data.VariableTypes[parameterNames[n].Trim()] = parameterTypes[n];
+        }
         bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
         string converted = ConvertExpression(rest, data, voidLambda);
         string prefix = isFinal && rest.Contains("=") ? "const " : "";

@@ -170,6 +170,18 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// The Java parameter types of the function of a java.util.function type: its generic
+        /// arguments in their places ("Predicate&lt;String&gt;" gives String).
+        /// </summary>
+        public static List<string> FunctionalParameterTypes(string javaType)
+        {
+            string signature;
+            List<string> arguments = GenericArguments(javaType);
+            return !functionalTypes.TryGetValue(BaseName(javaType), out signature) ? new List<string>()
+                : Regex.Matches(signature.Substring(signature.IndexOf('(')), @"\{(\d)\}").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).Where(i => i < arguments.Count).Select(i => arguments[i]).ToList();
+        }
+
+        /// <summary>
         /// Converts a Java type to the C++ type it is declared with: reference types become
         /// pointers.
         /// </summary>
