@@ -129,4 +129,38 @@ class Outer
         Assert.Contains("std::function<bool(std::wstring)> notEmpty = [&] (auto s) { return !s.empty(); };", header);
         Assert.Contains("std::function<bool(std::wstring, int)> starts = [&] (auto t, auto n) { return t.starts_with(L\"a\"); };", header);
     }
+
+    // Statements C++ lacks get their to-do: a labeled break also in a one-line if; the resources of
+    // a try-with-resources become declarations in its block, a try block only where a catch follows.
+    [Fact]
+    public void LabeledBreakAndTryWithResourcesGetTheirToDoAndCppForm()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Res
+{
+	String read(String path, int[] all)
+	{
+		outer:
+		for (int i : all) { if (i == 0) break outer; }
+		try (Reader in = new Reader(path))
+		{
+			return in.readLine();
+		}
+	}
+	String read2(String path)
+	{
+		try (Reader in = new Reader(path); Reader other = new Reader(path)) {
+			return in.readLine();
+		} catch (Exception e) {
+			return null;
+		}
+	}
+}
+class Reader { Reader(String path) { } String readLine() { return null; } }", false)[0]);
+        const string labeledBreak = "//TODO: C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:";
+        const string resources = "//TODO: C++ has no try-with-resources: the resources are not closed:";
+        Assert.Equal(new[] { labeledBreak, "for (int i : all) { if (i == 0) break outer; }", resources, "{", "Reader *in = new Reader(path);", "return in->readLine();", "}" },
+            header.SkipWhile(l => l != labeledBreak).Take(7));
+        Assert.Equal(new[] { resources, "try", "{", "Reader *in = new Reader(path);", "Reader *other = new Reader(path);", "return in->readLine();", "} catch (const std::runtime_error &e) {" },
+            header.SkipWhile(l => !l.StartsWith("virtual std::wstring read2")).Skip(2).Take(7));
+    }
 }

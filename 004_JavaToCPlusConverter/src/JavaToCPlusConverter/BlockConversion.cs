@@ -209,12 +209,32 @@ internal static class BlockConversion
                 continue;
             }
 
-            if (Regex.IsMatch(text, @"^try\s*\("))
+            Match tryMatch = Regex.Match(text, @"^try\s*\(");
+            if (tryMatch.Success)
             {
                 result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");
+                // the resources become declarations at the start of the block, which stays a try
+                // block only where a catch follows it
+                int resourcesEnd = JavaCodeParser.FindMatchingBracket(text, tryMatch.Length - 1);
+                string afterResources = resourcesEnd > 0 ? text.Substring(resourcesEnd + 1).Trim() : "";
+                int open = afterResources.StartsWith("{", StringComparison.Ordinal) ? i : resourcesEnd > 0 && afterResources.Length == 0 ? LineHelper.NextCodeLine(lines, i + 1) : -1;
+                int end = open < 0 || !lines[open].Trim().StartsWith("{", StringComparison.Ordinal) && open > i ? -1 : BlockHelper.FindBlockEnd(lines, open);
+                if (end >= 0)
+                {
+                    int next = LineHelper.NextCodeLine(lines, end + 1);
+                    bool caught = Regex.IsMatch(lines[end], @"\}\s*catch\b") || (next > 0 && Regex.IsMatch(lines[next], @"^\s*catch\b"));
+                    string openText = open == i ? afterResources : lines[open].Trim();
+                    var block = (caught ? new[] { indent + "try" } : new string[0]).Concat(new[] { indent + "{" })
+                        .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, resourcesEnd - tryMatch.Length), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
+                        .Concat(openText.Length > 1 ? new[] { indent + "\t" + openText.Substring(1).Trim() } : new string[0]).ToList();
+                    lines.RemoveAt(open);
+                    lines.RemoveRange(i, open > i ? 1 : 0);
+                    lines.InsertRange(i--, block);
+                    continue;
+                }
             }
 
-            if (Regex.IsMatch(text, @"^(break|continue)\s+[\w$]+\s*;"))
+            if (Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;"))
             {
                 result.Append(indent + CSharpConvert.ToDoComment + "C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:\r\n");
             }
