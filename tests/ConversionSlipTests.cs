@@ -163,4 +163,13 @@ class Reader { Reader(String path) { } String readLine() { return null; } }", fa
         Assert.Equal(new[] { resources, "try", "{", "Reader *in = new Reader(path);", "Reader *other = new Reader(path);", "return in->readLine();", "} catch (const std::runtime_error &e) {" },
             header.SkipWhile(l => !l.StartsWith("virtual std::wstring read2")).Skip(2).Take(7));
     }
+
+    // A for-each over an object held by pointer (a class implementing Iterable) iterates the object.
+    [Fact]
+    public void ForEachOverAnIterableObjectDereferencesItsPointer()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Range implements Iterable<Integer>\r\n{\r\n\tpublic java.util.Iterator<Integer> iterator() { return null; }\r\n\tint sum(Range r, java.util.List<Integer> all)\r\n\t{\r\n\t\tint s = 0;\r\n\t\tfor (int v : r) s += v;\r\n\t\tfor (int v : all) s += v;\r\n\t\treturn s;\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("for (int v : *r) s += v;", header);
+        Assert.Contains("for (int v : all) s += v;", header);
+    }
 }

@@ -477,6 +477,12 @@ internal static class BlockConversion
                 collection = entrySet.Groups[1].Value.Trim();
                 data.VariableTypes[name] = "Map.Entry";
             }
+            // an object held by pointer (a class implementing Iterable) is iterated as itself
+            string collectionType;
+            if (collection == "this" || (data.VariableTypes.TryGetValue(collection, out collectionType) && CSharpConvert.IsReferenceType(collectionType)))
+            {
+                collection = "*" + collection;
+            }
             return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertFollowing(text.Substring(headerClose + 1), data, lines, lineIndex);
         }
 
