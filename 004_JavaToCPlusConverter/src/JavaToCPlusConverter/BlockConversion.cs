@@ -125,6 +125,8 @@ internal static class BlockConversion
                     // C++ cannot switch on a string: the switch becomes an if/else chain of equals() tests
                     if (ConvertStringSwitch(lines, i, switchMatch.Groups[1].Value))
                     {
+                        string note = CSharpConvert.Comment(ConversionNoteType.SwitchOnString_JavaToCPlus, "");
+                        result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
                         i--;
                         continue;
                     }
@@ -134,6 +136,13 @@ internal static class BlockConversion
             else if (enumSwitchType != null)
             {
                 text = Regex.Replace(text, @"^case\s+([\w$]+)\s*:", "case " + enumSwitchType + "::$1:");
+            }
+
+            // a comment line of the conversion (the warning of an anonymous class made a lambda)
+            if (text.StartsWith("//", StringComparison.Ordinal))
+            {
+                result.Append(indent + text + "\r\n");
+                continue;
             }
 
             JavaTypeDeclaration localClass;
@@ -210,9 +219,10 @@ internal static class BlockConversion
             }
 
             Match tryMatch = Regex.Match(text, @"^try\s*\(");
+            string resources = tryMatch.Success ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
+            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
             if (tryMatch.Success)
             {
-                result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");
                 // the resources become declarations at the start of the block, which stays a try
                 // block only where a catch follows it
                 int resourcesEnd = JavaCodeParser.FindMatchingBracket(text, tryMatch.Length - 1);
@@ -406,6 +416,13 @@ internal static class BlockConversion
                 replacement = "(" + parameters + ") -> {\n" + string.Concat(bodyLines.Select(l => indent + "\t" + l.Substring(bodyIndent) + "\n")) + indent + "}";
                 code = code.Substring(0, match.Index) + replacement + code.Substring(close + 1);
                 start = match.Index + 1;
+                // in the lambda, 'this' is the enclosing object
+                string warning = Regex.IsMatch(methods[0].Body, @"(?<![\w$.])this(?![\w$])") ? CSharpConvert.Comment(ConversionNoteType.ThisUsedInAnonymousInnerClass_JavaSource, "") : "";
+                if (warning.Length > 0)
+                {
+                    code = code.Substring(0, lineStart) + indent + warning + "\n" + code.Substring(lineStart);
+                    start += indent.Length + warning.Length + 1;
+                }
             }
             else
             {
@@ -447,7 +464,8 @@ internal static class BlockConversion
             string note = "";
             if (types.Contains("|"))
             {
-                note = " " + CSharpConvert.ToDoComment + "C++ has no multi-catch: " + types;
+                note = CSharpConvert.Comment(ConversionNoteType.MultiCatch_JavaToCPlus, " " + types);
+                note = note.Length > 0 ? " " + note : "";
                 types = "std::exception";
             }
             else
@@ -621,7 +639,9 @@ internal static class BlockConversion
         }
         else
         {
-            cppType = CSharpConvert.ConvertDeclarationType(javaType);
+            cppType = CSharpConvert.ConvertVariableType(javaType, false);
+            string declaredType = cppType;
+            rest = Regex.Replace(rest, @"=\s*([^,;]+?)\s*(?=[,;]|$)", m => "= " + CSharpConvert.ConvertInitialValue(declaredType, m.Groups[1].Value));
             if (!CSharpConvert.IsReferenceType(javaType))
             {
                 // a value type needs no "new" for its default construction
@@ -687,6 +707,8 @@ internal static class BlockConversion
         text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
+        text = ConvertLiteralConcatenation(text);
+        text = Options.CppOptions.ConvertToStdFormat ? ReplaceCalls(text, new Regex(@"(?<![\w$.])(?:java\.lang\.)?String\s*\.\s*format\s*\("), ConvertFormatCall) : text;
         text = ConvertPrintCalls(text);
         StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
         foreach (KeyValuePair<string, string> call in staticCalls)
@@ -790,9 +812,69 @@ internal static class BlockConversion
         }
         if (CSharpConvert.IsReferenceType(javaType))
         {
-            return "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
+            // the object of a smart pointer is made by its make function, as chosen in the Modern C++ Options
+            return Options.CppOptions.IsSmartPointer("*") ? Options.CppOptions.MakeSharedFunction + "<" + CSharpConvert.ConvertTypeName(javaType) + ">(" : "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
         }
         return CSharpConvert.ConvertTypeName(javaType) + "(";
+    }
+
+    /// <summary>
+    /// A string literal that a literal is added to ("a" + "b") is made a string: by the C++14
+    /// suffix s where the Modern C++ Options allow it, else by the string type's constructor.
+    /// </summary>
+    private static string ConvertLiteralConcatenation(string text)
+    {
+        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)(?=\s*\+\s*" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)", m =>
+        {
+            string original;
+            if (!JavaCodeParser.Literals.TryGetValue(m.Value, out original) || !original.StartsWith("\"", StringComparison.Ordinal))
+            {
+                return m.Value;
+            }
+            return Options.CppOptions.AllowSimpleStringLiteralConcatenation ? m.Value + "s" : CSharpConvert.StringTypeName + "(" + m.Value + ")";
+        });
+    }
+
+    /// <summary>
+    /// String.format with a literal format becomes C++20 std::format, its specifiers ("%-5d",
+    /// "%.2f", "%1$s", "%n") written as std::format's ("{:<5}", "{:.2f}", "{0}", "\n"); a call
+    /// with a specifier std::format has no counterpart for stays as it is.
+    /// </summary>
+    private static string ConvertFormatCall(Match call, string arguments)
+    {
+        List<string> parts = JavaCodeParser.SplitTopLevel(arguments, ',');
+        string format;
+        if (parts.Count == 0 || !JavaCodeParser.Literals.TryGetValue(parts[0], out format) || !format.StartsWith("\"", StringComparison.Ordinal))
+        {
+            return call.Value + arguments + ")";
+        }
+        bool converted = true;
+        // std::format numbers all its fields or none
+        bool numbered = Regex.IsMatch(format, @"%\d+\$");
+        int next = 0;
+        format = Regex.Replace(format.Replace("{", "{{").Replace("}", "}}"), @"%(\d+\$)?([-#+ 0,(<]*)(\d+)?(\.\d+)?([a-zA-Z%])", m =>
+        {
+            string flags = m.Groups[2].Value;
+            string type = m.Groups[5].Value;
+            int kind = "dsfeExXocbgGa".IndexOf(type, StringComparison.Ordinal);
+            if (type == "n" || type == "%")
+            {
+                return type == "n" ? "\\n" : "%";
+            }
+            converted &= kind >= 0 && !Regex.IsMatch(flags, "[,(<]");
+            // Java right-aligns the text of a given width; std::format a number only
+            string align = flags.Contains("-") ? "<" : m.Groups[3].Success && "scb".Contains(type) ? ">" : "";
+            string spec = align + (flags.Contains("+") ? "+" : flags.Contains(" ") ? " " : "") + (flags.Contains("#") ? "#" : "") + (flags.Contains("0") ? "0" : "")
+                + m.Groups[3].Value + m.Groups[4].Value + ("dscb".Contains(type) ? "" : type);
+            string index = m.Groups[1].Success ? (int.Parse(m.Groups[1].Value.TrimEnd('$')) - 1).ToString() : numbered ? (next++).ToString() : "";
+            return "{" + index + (spec.Length > 0 ? ":" + spec : "") + "}";
+        });
+        if (!converted)
+        {
+            return call.Value + arguments + ")";
+        }
+        parts[0] = JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, format);
+        return "std::format(" + string.Join(", ", parts) + ")";
     }
 
     private static string ConvertPrintCalls(string text)
@@ -1123,8 +1205,8 @@ internal static class BlockConversion
             }
             else
             {
-                JavaTypeDeclaration type;
-                if (JavaCodeModel.Current.TypesByName.TryGetValue(variable, out type) && target == variable)
+                // a static member of a type of the unit
+                if (JavaToCSharpConverter.TypeSearch.Instance.IsTypeInHierarchy(variable) && target == variable)
                 {
                     replacement = CSharpConvert.ConvertTypeName(variable) + "::" + member;
                 }
@@ -1272,7 +1354,8 @@ internal static class BlockConversion
                 case "get":
                     return target + "[" + arguments + "]";
                 case "containsKey":
-                    return "(" + target + ".find(" + arguments + ") != " + target + ".end())";
+                    // C++20's contains, as chosen in the Modern C++ Options
+                    return Options.CppOptions.UseMapContainsMethod ? target + ".contains(" + arguments + ")" : "(" + target + ".find(" + arguments + ") != " + target + ".end())";
                 case "remove":
                     return target + ".erase(" + arguments + ")";
                 case "isEmpty":
