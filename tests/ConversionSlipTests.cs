@@ -98,4 +98,78 @@ class Outer
         string[] header = PipelineTests.Lines(PipelineTests.Convert("import static java.lang.Math.max;\r\nimport static java.lang.Math.PI;\r\nclass Geo\r\n{\r\n\tdouble calc(double a, double b) { return max(a, b) * PI + sqrt(a); }\r\n\tdouble sqrt(double a) { return a; }\r\n}", false)[0]);
         Assert.Contains("return std::max(a, b) * M_PI + sqrt(a);", header);
     }
+
+    // remove() in an iterator loop erases the element next() returned, also in a loop whose body
+    // starts on the header's line (a one-line body, or a brace after the header).
+    [Fact]
+    public void IteratorRemoveErasesAlsoInALoopOnOneLine()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class It
+{
+	void clean(java.util.List<String> list)
+	{
+		java.util.Iterator<String> it = list.iterator();
+		while (it.hasNext()) { String s = it.next(); if (s.isEmpty()) it.remove(); }
+		for (java.util.Iterator<String> i = list.iterator(); i.hasNext();) {
+			if (i.next().length() > 3)
+				i.remove();
+		}
+	}
+}", false)[0]);
+        Assert.Equal(new[] { "while (it != list.end())", "{", "std::wstring s = *it++; if (s.empty()) it = list.erase(std::prev(it));", "}" }, header.SkipWhile(l => !l.StartsWith("while")).Take(4));
+        Assert.Contains("i = list.erase(i);", header);
+    }
+
+    // The parameters of a lambda given without types have those of the function it is assigned to,
+    // so the String methods in its body convert as with typed parameters.
+    [Fact]
+    public void UntypedLambdaParametersTakeTheFunctionsTypes()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("import java.util.function.*;\r\nclass Lam\r\n{\r\n\tvoid run()\r\n\t{\r\n\t\tPredicate<String> notEmpty = s -> !s.isEmpty();\r\n\t\tBiFunction<String, Integer, Boolean> starts = (t, n) -> t.startsWith(\"a\");\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("std::function<bool(std::wstring)> notEmpty = [&] (auto s) { return !s.empty(); };", header);
+        Assert.Contains("std::function<bool(std::wstring, int)> starts = [&] (auto t, auto n) { return t.starts_with(L\"a\"); };", header);
+    }
+
+    // Statements C++ lacks get their to-do: a labeled break also in a one-line if; the resources of
+    // a try-with-resources become declarations in its block, a try block only where a catch follows.
+    [Fact]
+    public void LabeledBreakAndTryWithResourcesGetTheirToDoAndCppForm()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Res
+{
+	String read(String path, int[] all)
+	{
+		outer:
+		for (int i : all) { if (i == 0) break outer; }
+		try (Reader in = new Reader(path))
+		{
+			return in.readLine();
+		}
+	}
+	String read2(String path)
+	{
+		try (Reader in = new Reader(path); Reader other = new Reader(path)) {
+			return in.readLine();
+		} catch (Exception e) {
+			return null;
+		}
+	}
+}
+class Reader { Reader(String path) { } String readLine() { return null; } }", false)[0]);
+        const string labeledBreak = "//TODO: C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:";
+        const string resources = "//TODO: C++ has no try-with-resources: the resources are not closed:";
+        Assert.Equal(new[] { labeledBreak, "for (int i : all) { if (i == 0) break outer; }", resources, "{", "Reader *in = new Reader(path);", "return in->readLine();", "}" },
+            header.SkipWhile(l => l != labeledBreak).Take(7));
+        Assert.Equal(new[] { resources, "try", "{", "Reader *in = new Reader(path);", "Reader *other = new Reader(path);", "return in->readLine();", "} catch (const std::runtime_error &e) {" },
+            header.SkipWhile(l => !l.StartsWith("virtual std::wstring read2")).Skip(2).Take(7));
+    }
+
+    // A for-each over an object held by pointer (a class implementing Iterable) iterates the object.
+    [Fact]
+    public void ForEachOverAnIterableObjectDereferencesItsPointer()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Range implements Iterable<Integer>\r\n{\r\n\tpublic java.util.Iterator<Integer> iterator() { return null; }\r\n\tint sum(Range r, java.util.List<Integer> all)\r\n\t{\r\n\t\tint s = 0;\r\n\t\tfor (int v : r) s += v;\r\n\t\tfor (int v : all) s += v;\r\n\t\treturn s;\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("for (int v : *r) s += v;", header);
+        Assert.Contains("for (int v : all) s += v;", header);
+    }
 }

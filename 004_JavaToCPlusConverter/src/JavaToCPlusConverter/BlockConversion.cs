@@ -202,10 +202,49 @@ internal static class BlockConversion
                 }
             }
 
-            string resources = Regex.IsMatch(text, @"^try\s*\(") ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
-            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
+            // the body of an iterator loop is looked for below its header: a brace or statements
+            // after the header go on lines of their own
+            int headerEnd = Regex.IsMatch(text, @"^(while|for)\s*\(") ? JavaCodeParser.FindMatchingBracket(text, text.IndexOf('(')) : -1;
+            string loopBody = headerEnd > 0 ? text.Substring(headerEnd + 1).Trim() : "";
+            if (loopBody.Length > 0 && Regex.IsMatch(text.Substring(0, headerEnd), @"\.(hasNext|hasMoreElements)\s*\("))
+            {
+                bool braced = loopBody.StartsWith("{", StringComparison.Ordinal);
+                bool closed = braced && JavaCodeParser.FindMatchingBracket(loopBody, 0) == loopBody.Length - 1;
+                string inner = braced ? loopBody.Substring(1, loopBody.Length - (closed ? 2 : 1)).Trim() : loopBody;
+                var split = new List<string> { indent + text.Substring(0, headerEnd + 1) };
+                split.AddRange((braced ? new[] { indent + "{" } : new string[0]).Concat(inner.Length > 0 ? new[] { indent + "\t" + inner } : new string[0]).Concat(closed ? new[] { indent + "}" } : new string[0]));
+                lines.RemoveAt(i);
+                lines.InsertRange(i--, split);
+                continue;
+            }
 
-            if (Regex.IsMatch(text, @"^(break|continue)\s+[\w$]+\s*;"))
+            Match tryMatch = Regex.Match(text, @"^try\s*\(");
+            string resources = tryMatch.Success ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
+            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
+            if (tryMatch.Success)
+            {
+                // the resources become declarations at the start of the block, which stays a try
+                // block only where a catch follows it
+                int resourcesEnd = JavaCodeParser.FindMatchingBracket(text, tryMatch.Length - 1);
+                string afterResources = resourcesEnd > 0 ? text.Substring(resourcesEnd + 1).Trim() : "";
+                int open = afterResources.StartsWith("{", StringComparison.Ordinal) ? i : resourcesEnd > 0 && afterResources.Length == 0 ? LineHelper.NextCodeLine(lines, i + 1) : -1;
+                int end = open < 0 || !lines[open].Trim().StartsWith("{", StringComparison.Ordinal) && open > i ? -1 : BlockHelper.FindBlockEnd(lines, open);
+                if (end >= 0)
+                {
+                    int next = LineHelper.NextCodeLine(lines, end + 1);
+                    bool caught = Regex.IsMatch(lines[end], @"\}\s*catch\b") || (next > 0 && Regex.IsMatch(lines[next], @"^\s*catch\b"));
+                    string openText = open == i ? afterResources : lines[open].Trim();
+                    var block = (caught ? new[] { indent + "try" } : new string[0]).Concat(new[] { indent + "{" })
+                        .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, resourcesEnd - tryMatch.Length), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
+                        .Concat(openText.Length > 1 ? new[] { indent + "\t" + openText.Substring(1).Trim() } : new string[0]).ToList();
+                    lines.RemoveAt(open);
+                    lines.RemoveRange(i, open > i ? 1 : 0);
+                    lines.InsertRange(i--, block);
+                    continue;
+                }
+            }
+
+            if (Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;"))
             {
                 result.Append(indent + CSharpConvert.ToDoComment + "C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:\r\n");
             }
@@ -533,6 +572,12 @@ internal static class BlockConversion
                 collection = entrySet.Groups[1].Value.Trim();
                 data.VariableTypes[name] = "Map.Entry";
             }
+            // an object held by pointer (a class implementing Iterable) is iterated as itself
+            string collectionType;
+            if (collection == "this" || (data.VariableTypes.TryGetValue(collection, out collectionType) && CSharpConvert.IsReferenceType(collectionType)))
+            {
+                collection = "*" + collection;
+            }
             return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertFollowing(text.Substring(headerClose + 1), data, lines, lineIndex);
         }
 
@@ -683,6 +728,14 @@ internal static class BlockConversion
                     rest = newMatch.Groups[1].Value + ";" + rest.Substring(newMatch.Length);
                 }
             }
+        }
+        // the parameters of a lambda given without their types have those of the function it is assigned to
+        Match lambda = Regex.Match(rest, @"^[\w$]+\s*=\s*(?:\(\s*([\w$]+(?:\s*,\s*[\w$]+)*)?\s*\)|([\w$]+))\s*->");
+        List<string> parameterTypes = CSharpConvert.FunctionalParameterTypes(javaType);
+        string[] parameterNames = (lambda.Groups[1].Value + lambda.Groups[2].Value).Split(',');
+        for (int n = 0; lambda.Success && n < parameterNames.Length && n < parameterTypes.Count; n++)
+        {
+            data.VariableTypes[parameterNames[n].Trim()] = parameterTypes[n];
         }
         bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
         string converted = ConvertExpression(rest, data, voidLambda);

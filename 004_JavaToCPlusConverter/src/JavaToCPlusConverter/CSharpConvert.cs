@@ -51,7 +51,7 @@ namespace JavaToCPlusConverter
             { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "typeid", "<typeinfo>" }, { "std::thread", "<thread>" },
             { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" },
             { "std::int8_t", "<cstdint>" }, { "std::int16_t", "<cstdint>" }, { "std::int32_t", "<cstdint>" }, { "std::int64_t", "<cstdint>" },
-            { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
+            { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::prev", "<iterator>" }, { "std::sort", "<algorithm>" },
             { "std::cout", "<iostream>" }, { "std::wcout", "<iostream>" }, { "std::cerr", "<iostream>" }, { "std::wcerr", "<iostream>" },
             { "std::runtime_error", "<stdexcept>" }, { "std::invalid_argument", "<stdexcept>" }, { "std::out_of_range", "<stdexcept>" },
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
@@ -243,6 +243,18 @@ namespace JavaToCPlusConverter
             }
             return JavaCodeModel.Current.TypesByName.TryGetValue(name, out type) && IsFunctionPointerInterface(type)
                 && type.Members.Any(m => m.Kind == DeclarationLineType.AbstractMethodHeader && m.Type == "void");
+        }
+
+        /// <summary>
+        /// The Java parameter types of the function of a java.util.function type: its generic
+        /// arguments in their places ("Predicate&lt;String&gt;" gives String).
+        /// </summary>
+        public static List<string> FunctionalParameterTypes(string javaType)
+        {
+            string signature;
+            List<string> arguments = GenericArguments(javaType);
+            return !functionalTypes.TryGetValue(BaseName(javaType), out signature) ? new List<string>()
+                : Regex.Matches(signature.Substring(signature.IndexOf('(')), @"\{(\d)\}").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).Where(i => i < arguments.Count).Select(i => arguments[i]).ToList();
         }
 
         /// <summary>
