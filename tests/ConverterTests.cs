@@ -81,7 +81,7 @@ public class ConverterDeclarationTests
     public void JavaPrimitivesMapToTheirCppTypes()
     {
         Assert.Equal("bool", JavaToCPlusConverter.JavaTypeConversion.ConvertType("boolean"));
-        Assert.Equal("wchar_t", JavaToCPlusConverter.JavaTypeConversion.ConvertType("char"));
+        Assert.Equal("TangibleCoreTempChar", JavaToCPlusConverter.JavaTypeConversion.ConvertType("char"));
         Assert.Equal("TangibleCoreTempSignedChar", JavaToCPlusConverter.JavaTypeConversion.ConvertType("byte"));
         Assert.Equal("TangibleCoreTempLong", JavaToCPlusConverter.JavaTypeConversion.ConvertType("long"));
         Assert.Equal("double", JavaToCPlusConverter.JavaTypeConversion.ConvertType("double"));
@@ -573,7 +573,7 @@ public class ConverterNameConflictTests
             qualifier = "";
             NameConflictResolver.ResolveConstantNameConflict("size", ref qualifier, false);
             Assert.Equal("", qualifier);
-            Assert.Equal("size_conflictsWithMethodName", field.NewName);
+            Assert.Equal("size_Renamed", field.NewName);
 
             qualifier = "Box";
             NameConflictResolver.ResolveTypeNameConflict("size", ref qualifier);

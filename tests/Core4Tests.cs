@@ -40,7 +40,7 @@ public class Core4TypeSearchTests
         Assert.True(field > 0);
         Assert.Equal("//NOTE: This member was renamed since members cannot have the same name as their enclosing type in C++:", header[field - 1]);
         Assert.Contains("this->Point_Renamed = 2;", implementation);
-        Assert.Contains("return Point_Renamed + size_conflictsWithMethodName;", implementation);
+        Assert.Contains("return Point_Renamed + size_Renamed;", implementation);
         // the constructor and the uses of the class as a type keep the class name
         Assert.Contains("Point();", header);
         Assert.Contains("Point *p = new Point();", implementation);
@@ -53,7 +53,7 @@ public class Core4TypeSearchTests
     {
         string[] header = PipelineTests.Lines(PipelineTests.Convert(PointCode, true)[0]);
 
-        int field = Array.IndexOf(header, "int size_conflictsWithMethodName = 0;");
+        int field = Array.IndexOf(header, "int size_Renamed = 0;");
         Assert.Equal("//NOTE: This field was renamed since a field cannot have the same name as a method in C++:", header[field - 1]);
         Assert.Contains("virtual int size();", header);
     }
@@ -74,6 +74,70 @@ public class Core4TypeSearchTests
         Assert.Contains("std::any lockObject_Renamed;", header);
         Assert.Contains("lockObject_Renamed = nullptr;", PipelineTests.Lines(result[1]));
         Assert.DoesNotContain(header, l => l.StartsWith("//NOTE:"));
+    }
+
+    // A method named like a member the converter adds (the mutex of a class that locks on itself)
+    // is renamed, and so are its calls: bare, after "this.", from an inner class, through another
+    // instance.
+    [Fact]
+    public void MethodNamedLikeAConverterMemberIsRenamedWithItsCalls()
+    {
+        string code = @"public class Account {
+    private int balance;
+    public int lockObject() { return balance; }
+    public synchronized void add(int amount) { balance += amount + lockObject() + this.lockObject(); }
+    class Audit { int check(Account other) { return lockObject() + other.lockObject(); } }
+}";
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+
+        Assert.Contains("std::mutex lockObject;", header);
+        Assert.Contains("virtual int lockObject_Renamed()", header);
+        Assert.Contains("balance += amount + lockObject_Renamed() + this->lockObject_Renamed();", header);
+        Assert.Contains("return outerInstance->lockObject_Renamed() + other->lockObject_Renamed();", header);
+    }
+
+    // The renamed fields of outer classes are renamed in the inner classes too, at every level
+    // and through "Outer.this", not where a parameter of the name hides them.
+    [Fact]
+    public void OuterClassFieldsAreRenamedInInnerClasses()
+    {
+        string code = @"public class Outer {
+    private int Outer = 1;
+    private static int lockObject = 2;
+    class Inner {
+        int get(int lockObject) { return Outer + Outer.this.Outer + lockObject; }
+        class Deepest { int twice() { return Outer * 2 + lockObject; } }
+    }
+}";
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+
+        Assert.Contains("return outerInstance->Outer_Renamed + outerInstance->Outer_Renamed + lockObject;", header);
+        Assert.Contains("return outerInstance->outerInstance->Outer_Renamed * 2 + lockObject_Renamed;", header);
+    }
+
+    // The type hierarchy TypeSearch keeps: a method of an anonymous class overrides one of its
+    // parameter types that its base class or a base of that declares, not one of other parameter
+    // types; a static member of a type of the unit is reached through the type.
+    [Fact]
+    public void AnonymousClassOverridesWhatItsBasesDeclare()
+    {
+        string code = @"interface Shape { double area(); }
+abstract class Base implements Shape { static int made = 0; abstract void scale(int f); }
+class Use {
+    Shape make() {
+        return new Base() {
+            public double area() { return Base.made; }
+            void scale(int f) { }
+            void scale(double f) { }
+        };
+    }
+}";
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+
+        Assert.Contains("double area() override", header);
+        Assert.Contains("return Base::made;", header);
+        Assert.Contains("void scale(int f) override", header);
+        Assert.Contains("void scale(double f)", header);
     }
 
     // A message switched off in Conversion Message Options is not written; the rename stays.

@@ -74,7 +74,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             return tokenized.Trim().Length > 0 ? tokenized : "";
         }
 
-        private static string AddToken(string prefix, string text)
+        internal static string AddToken(string prefix, string text)
         {
             string token = prefix + (Literals.Count + 1).ToString();
             Literals[token] = text;
@@ -441,9 +441,9 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                     {
                         model.PackageName = name;
                     }
-                    else
+                    else if (!model.StaticImports.RecordStaticImport(header) && !name.StartsWith("static ", StringComparison.Ordinal))
                     {
-                        model.StaticImports.RecordStaticImport(header);
+                        model.Imports.Add(Regex.Replace(name, @"\s+", ""));
                     }
                     i = end + 1;
                     continue;

@@ -1,0 +1,260 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// Options of the Miscellaneous Options dialog and of an options file, set through the setters
+// the dialog (or the import) uses, change the C++ that the conversion writes.
+public class MiscOptionsConversionTests
+{
+    static string[] Converted(string code)
+    {
+        string[] result = PipelineTests.Convert(code, true);
+        return PipelineTests.Lines(result[0]).Concat(PipelineTests.Lines(result[1])).ToArray();
+    }
+
+    // Java's digit separators are C++14's; switched off they are dropped. Comments and strings
+    // keep theirs.
+    [Fact]
+    public void DigitSeparatorsAreConvertedOrRemoved()
+    {
+        const string code = "long big = 9_000_000_000L;\r\nint mask = 0xFF_FF;\r\ndouble d = 1_0.5__0; // 1_000\r\nString s = \"1_000\";";
+        try
+        {
+            string[] lines = Converted(code);
+            Assert.Contains("long long big = 9'000'000'000LL;", lines);
+            Assert.Contains("int mask = 0xFF'FF;", lines);
+            Assert.Contains("double d = 1'0.5'0; // 1_000", lines);
+            Assert.Contains("std::wstring s = L\"1_000\";", lines);
+
+            Options.CppOptions.ConvertDigitSeparators = false;
+            lines = Converted(code);
+            Assert.Contains("long long big = 9000000000LL;", lines);
+            Assert.Contains("int mask = 0xFFFF;", lines);
+            Assert.Contains("double d = 10.50; // 1_000", lines);
+        }
+        finally
+        {
+            Options.CppOptions.ConvertDigitSeparators = true;
+        }
+    }
+
+    // A field (or constant) named like a method of its class is renamed with the conflict
+    // renaming tag, as a suffix or a prefix.
+    [Fact]
+    public void ConflictRenamingTagNamesAFieldNamedLikeAMethod()
+    {
+        const string code = "public class Box\r\n{\r\n\tprivate int size;\r\n\tpublic static final int MAX = 3;\r\n\tpublic int size() { return size + MAX; }\r\n\tpublic int MAX() { return MAX; }\r\n}";
+        try
+        {
+            Options.General.ConflictRenamingTag = "_Clash";
+            string[] lines = Converted(code);
+            Assert.Contains("int size_Clash = 0;", lines);
+            Assert.Contains("static constexpr int MAX_Clash = 3;", lines);
+            Assert.Contains("return size_Clash + MAX_Clash;", lines);
+
+            Options.General.ConflictRenamingTag = "m_";
+            Options.General.ConflictRenamingTagIsSuffix = false;
+            lines = Converted(code);
+            Assert.Contains("int m_size = 0;", lines);
+            Assert.Contains("return m_size + m_MAX;", lines);
+            Assert.Contains("virtual int size();", lines);
+        }
+        finally
+        {
+            Options.General.ConflictRenamingTag = "_Renamed";
+            Options.General.ConflictRenamingTagIsSuffix = true;
+        }
+    }
+
+    // Java's char is the character type of the string type chosen; C++ has no number conversion
+    // or output stream for UTF-16 and UTF-32 strings, so they are converted from and to UTF-8.
+    [Fact]
+    public void StringTypeChoiceDecidesTheCharacterTypeAndTheConversions()
+    {
+        const string code = "int x = 5;\r\nchar c = 'a';\r\nCharacter d = c;\r\nString s = \"n\" + x;\r\nSystem.out.println(s + c);\r\nSystem.out.println(x);";
+        const string utf16 = "std::wstring_convert<std::codecvt_utf8_utf16<char16_t>, char16_t>()";
+        try
+        {
+            Options.CppOptions.StringConversion = CPlusStringType.StdU16String;
+            string[] lines = Converted(code);
+            Assert.Contains("char16_t c = u'a';", lines);
+            Assert.Contains("std::optional<char16_t> d = c;", lines);
+            Assert.Contains("std::u16string s = u\"n\" + " + utf16 + ".from_bytes(std::to_string(x));", lines);
+            Assert.Contains("std::cout << " + utf16 + ".to_bytes(s + std::u16string(1, c)) << std::endl;", lines);
+            Assert.Contains("std::cout << x << std::endl;", lines);
+            Assert.Contains("#include <codecvt>", lines);
+
+            Options.CppOptions.StringConversion = CPlusStringType.StdU32String;
+            lines = Converted(code);
+            Assert.Contains("char32_t c = U'a';", lines);
+            Assert.Contains("std::u32string s = U\"n\" + std::wstring_convert<std::codecvt_utf8<char32_t>, char32_t>().from_bytes(std::to_string(x));", lines);
+            Assert.DoesNotContain(lines, line => line.Contains("std::to_wstring") || line.Contains("std::wcout"));
+
+            Options.CppOptions.StringConversion = CPlusStringType.StdString;
+            Assert.Contains("char c = 'a';", Converted(code));
+        }
+        finally
+        {
+            Options.CppOptions.StringConversion = CPlusStringType.StdWString;
+        }
+    }
+
+    // An import becomes a using declaration (or directive, for a package) unless it starts with a
+    // package the options omit (java and javax by default, whole names only).
+    [Fact]
+    public void ImportsNotOmittedBecomeUsingLines()
+    {
+        const string code = "import java.util.List;\r\nimport com.acme.Widget;\r\nimport com.java.Tool;\r\nimport org.shapes.*;\r\npublic class Gadget\r\n{\r\n\tprivate Widget w;\r\n}";
+        try
+        {
+            string[] lines = Converted(code);
+            Assert.Contains("using com::acme::Widget;", lines);
+            Assert.Contains("using com::java::Tool;", lines);
+            Assert.Contains("using namespace org::shapes;", lines);
+            Assert.DoesNotContain(lines, line => line.Contains("java::util"));
+
+            Options.Java_PackageTranslations.IgnoreImports = "java; com.acme";
+            lines = Converted(code);
+            Assert.DoesNotContain("using com::acme::Widget;", lines);
+            Assert.Contains("using com::java::Tool;", lines);
+        }
+        finally
+        {
+            Options.Java_PackageTranslations.IgnoreImports = "java;javax";
+        }
+    }
+
+    // A snippet names the types of java.util and java.util.function (converted to the standard
+    // library's) without their import only while the options assume it; an import written in the
+    // snippet counts as well.
+    [Fact]
+    public void SnippetConversionAssumesTheJavaUtilImportsChosen()
+    {
+        const string code = "ArrayList<String> names = new ArrayList<String>();\r\nFunction<Integer, Integer> twice = x -> x * 2;";
+        frmMain form = StartTests.StartMainForm();
+        try
+        {
+            form.OriginalCode = code;
+            Conversion.ConvertSnippet("", "", false);
+            Assert.Contains("std::vector<std::wstring> names;", form.ConvertedCode);
+            Assert.Contains("std::function<int(int)> twice", form.ConvertedCode);
+
+            Options.Java_PackageTranslations.AssumeJavaUtilImportForSnippets = false;
+            Options.Java_PackageTranslations.AssumeJavaUtilFunctionImportForSnippets = false;
+            Conversion.ConvertSnippet("", "", false);
+            Assert.Contains("ArrayList<std::wstring> *names = new ArrayList<std::wstring>();", form.ConvertedCode);
+            Assert.DoesNotContain("std::function", form.ConvertedCode);
+
+            form.OriginalCode = "import java.util.ArrayList;\r\n" + code;
+            Conversion.ConvertSnippet("", "", false);
+            Assert.Contains("std::vector<std::wstring> names", form.ConvertedCode);
+            Assert.DoesNotContain("std::function", form.ConvertedCode);
+
+            // a file's types do not depend on the snippet options
+            Assert.Contains("std::function<int(int)> twice", PipelineTests.Convert(code, true)[0]);
+        }
+        finally
+        {
+            Options.Java_PackageTranslations.AssumeJavaUtilImportForSnippets = true;
+            Options.Java_PackageTranslations.AssumeJavaUtilFunctionImportForSnippets = true;
+            form.Close();
+            App.ResetOutput();
+        }
+    }
+
+    // Without function pointers a functional interface of the unit is a class: a lambda assigned
+    // to a variable of it becomes a local class implementing its method.
+    [Fact]
+    public void LambdaOfAFunctionalInterfaceKeptAsAClassImplementsIt()
+    {
+        const string code = "public class Calc\r\n{\r\n\tinterface Mapper<T, R>\r\n\t{\r\n\t\tR map(T value);\r\n\t}\r\n\tpublic int run()\r\n\t{\r\n\t\tMapper<Integer, Integer> twice = v -> v * 2;\r\n\t\treturn twice.map(3);\r\n\t}\r\n}";
+        try
+        {
+            Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = false;
+            string[] lines = Converted(code);
+            int local = Array.IndexOf(lines, "class MapperAnonymousInnerClass1 : public Calc::Mapper<int, int>");
+            Assert.Equal(new[] { "{", "public:", "int map(int v) override", "{", "return v * 2;", "}", "};", "//NOTE: No 'delete' is added for this variable since it is used in a 'return' or 'throw' statement:",
+                "Mapper<int, int> *twice = new MapperAnonymousInnerClass1();", "return twice->map(3);" }, lines.Skip(local + 1).Take(10));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = true;
+        }
+    }
+
+    // Imports an options file as File > Import Options and the command line's .opt file do.
+    static void ImportOptions(string simpleOptions, string stringReplacements)
+    {
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "imported-" + Guid.NewGuid().ToString("N") + ".opt");
+        System.IO.File.WriteAllText(file, "<options>\r\n  <simple_options>" + simpleOptions + "</simple_options>\r\n  <string_replacements>" + stringReplacements + "</string_replacements>\r\n</options>");
+        Assert.True(TorbeLio._g3050(file));
+        System.IO.File.Delete(file);
+    }
+
+    static string Replacement(string find, string replace, bool postConversion)
+    {
+        return "<replacement><find>" + find + "</find><replace>" + replace + "</replace><active>true</active><regex>false</regex><match_case>true</match_case>"
+            + "<match_in_string_literals>false</match_in_string_literals><match_in_comments>false</match_in_comments><match_whole_word>false</match_whole_word>"
+            + "<post_conversion>" + (postConversion ? "true" : "false") + "</post_conversion></replacement>";
+    }
+
+    // An imported options file takes effect in the next conversion: its string replacements are
+    // made in the Java code before the conversion or in the C++ after it, and its options (here
+    // Optional to std::optional, off) hold at once.
+    [Fact]
+    public void ImportedOptionsFileReplacesStringsAndTakesEffectInTheNextConversion()
+    {
+        const string code = "Vector2 origin = null;\r\nlong n = 5;\r\nOptional<Integer> size;";
+        Assert.Contains("std::optional<int> size;", Converted(code));
+        try
+        {
+            ImportOptions("<use_std.optional>false</use_std.optional>", Replacement("Vector2", "Point", false) + Replacement("long long", "int64_t", true));
+            string[] lines = Converted(code);
+            Assert.Contains("Point *origin = nullptr;", lines);
+            Assert.Contains("int64_t n = 5;", lines);
+            Assert.Contains("Optional<int> *size = nullptr;", lines);
+        }
+        finally
+        {
+            StringReplacements.Clear();
+            Options.CppOptions.UseStdOptional = true;
+        }
+    }
+
+    // The options file's C++ file layout: header guards named with its prefix and suffix, the
+    // precompiled header and the std using directive in the .cpp file, the headers of the types
+    // the unit lacks, and templates defined in the .cpp file.
+    [Fact]
+    public void ImportedOptionsFileSettingsShapeTheHeaderAndCppFiles()
+    {
+        const string code = "public class Box<T> extends Base\r\n{\r\n\tprivate Widget w;\r\n\tpublic T get() { return null; }\r\n\tpublic static <V> int count(java.util.List<V> items) { return items.size(); }\r\n}";
+        try
+        {
+            ImportOptions("<use_pragma_once>false</use_pragma_once><header_guard_prefix>LIB_</header_guard_prefix><header_guard_suffix>_INCLUDED</header_guard_suffix>"
+                + "<add_include_stdafx>true</add_include_stdafx><add_include_statements_for_missing_types>true</add_include_statements_for_missing_types>"
+                + "<keep_template_class_within_header_file>false</keep_template_class_within_header_file>"
+                + "<keep_template_method_implementation_within_header_file>false</keep_template_method_implementation_within_header_file>"
+                + "<simplify_std_calls_in_cpp_files>true</simplify_std_calls_in_cpp_files>", "");
+            string[] result = PipelineTests.Convert(code, true);
+            string[] header = PipelineTests.Lines(result[0]);
+            string[] implementation = PipelineTests.Lines(result[1]);
+
+            Assert.Equal(new[] { "#ifndef LIB_BOX_H_INCLUDED", "#define LIB_BOX_H_INCLUDED" }, header.Take(2));
+            Assert.Equal("#endif", header.Last());
+            Assert.DoesNotContain("#pragma once", header);
+            Assert.Contains("#include \"Base.h\"", header);
+            Assert.Contains("#include \"Widget.h\"", header);
+            Assert.Contains("T get();", header.Select(l => l.Replace("virtual ", "")));
+
+            Assert.Equal("#include \"stdafx.h\"", implementation[0]);
+            Assert.Contains("using namespace std;", implementation);
+            Assert.Equal("template<typename T>", implementation[Array.IndexOf(implementation, "T Box<T>::get()") - 1]);
+            int count = Array.IndexOf(implementation, "int Box<T>::count(vector<V> items)");
+            Assert.Equal(new[] { "template<typename T>", "template<typename V>" }, implementation.Skip(count - 2).Take(2));
+        }
+        finally
+        {
+            ImportOptions("", "");
+        }
+    }
+}
