@@ -767,6 +767,21 @@ class Circle implements Shape
         Assert.Contains("return Box::MAX_conflictsWithMethodName;", result[1]);
     }
 
+    // A field named like a method without parameters that its class inherits is renamed too: in
+    // C++ it would hide the method.
+    [Fact]
+    public void AFieldNamedLikeAnInheritedMethodIsRenamed()
+    {
+        string header = Convert(@"class Base { int size() { return 0; } }
+class Bag extends Base
+{
+	private int size = 2;
+	int twice() { return size * 2 + size(); }
+}", false)[0];
+        Assert.Contains("int size_conflictsWithMethodName = 2;", header);
+        Assert.Contains("return size_conflictsWithMethodName * 2 + size();", header);
+    }
+
     // A while loop on an iterator runs up to end(), each next() advancing it.
     [Fact]
     public void IteratorWhileLoopAdvancesOnNext()

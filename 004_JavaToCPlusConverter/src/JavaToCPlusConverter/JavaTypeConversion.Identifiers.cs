@@ -62,10 +62,18 @@ namespace JavaToCPlusConverter
                 current.ElvaLin_g571 = type.Name;
                 current.ElvaLin_g2701 = type.TypeParameters;
                 IEnumerable<ElvaLin_g176> variables = members.Fields[type.QualifiedName].Cast<ElvaLin_g176>().Concat(members.Constants[type.QualifiedName]);
-                foreach (ElvaLin_g176 variable in variables.Where(v => members._g2893(v.ElvaLin_g456)).ToList())
+                // named like a method of the type, or like one without parameters that it inherits
+                foreach (ElvaLin_g176 variable in variables.Where(v => members._g2893(v.ElvaLin_g456) || NameConflictResolver.MatchesKnownMethod(v.ElvaLin_g456, 0, null, false)).ToList())
                 {
                     string qualifier = "";
-                    NameConflictResolver.ResolveMethodNameConflict(variable.ElvaLin_g456, ref qualifier, false, false, false, true, false, 0, null);
+                    if (variable is _g3925)
+                    {
+                        NameConflictResolver.ResolveConstantNameConflict(variable.ElvaLin_g456, ref qualifier, false);
+                    }
+                    else
+                    {
+                        NameConflictResolver.ResolveMethodNameConflict(variable.ElvaLin_g456, ref qualifier, false, false, false, true, false, 0, null);
+                    }
                     if (variable.NewName != variable.ElvaLin_g456)
                     {
                         // the field's C++ name in TypeSearch, which renames its uses below
