@@ -72,7 +72,7 @@ public class Core4TypeSearchTests
 
         Assert.Contains("std::mutex lockObject;", header);
         Assert.Contains("std::any lockObject_Renamed;", header);
-        Assert.Contains("lockObject_Renamed = nullptr;", PipelineTests.Lines(result[1]));
+        Assert.Contains("lockObject_Renamed = std::any();", PipelineTests.Lines(result[1]));
         Assert.DoesNotContain(header, l => l.StartsWith("//NOTE:"));
     }
 

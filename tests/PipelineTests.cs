@@ -782,6 +782,32 @@ class Bag extends Base
         Assert.Contains("return size_conflictsWithMethodName * 2 + size();", header);
     }
 
+    // A null compared with or given to a variable of a type held by value is that type's empty
+    // value; a diamond given to one takes its type arguments.
+    [Fact]
+    public void NullAndDiamondsGivenToValuesTakeTheirType()
+    {
+        string header = Convert(@"import java.util.*;
+class T
+{
+	private ArrayList<String> names;
+	private String label;
+	void f()
+	{
+		names = null;
+		ArrayList<Integer> list = new ArrayList<>();
+		list = new ArrayList<>();
+		Optional<String> o = null;
+		boolean empty = label == null || null != label;
+	}
+}", false)[0];
+        string[] lines = Lines(header);
+        Assert.Contains("names = std::vector<std::wstring>();", lines);
+        Assert.Contains("list = std::vector<int>();", lines);
+        Assert.Contains("std::optional<std::wstring> o = std::nullopt;", lines);
+        Assert.Contains("bool empty = label == L\"\" || L\"\" != label;", lines);
+    }
+
     // A while loop on an iterator runs up to end(), each next() advancing it.
     [Fact]
     public void IteratorWhileLoopAdvancesOnNext()

@@ -617,6 +617,7 @@ internal static class BlockConversion
         text = ConvertCasts(text);
         text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
+        text = ConvertOperandsOfValueTypes(text, data);
         text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
         text = Regex.Replace(text, @"\bnull\b", "nullptr");
         text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
@@ -634,6 +635,29 @@ internal static class BlockConversion
         text = ConvertMemberAccess(text, data);
         text = Regex.Replace(text, @"\bthis\s*\.\s*", "this->");
         text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
+        return text;
+    }
+
+    /// <summary>
+    /// The operand compared with or assigned to a variable of a type held by value is converted
+    /// for that type (DeclaredTypeInfo): null becomes an empty string or container or
+    /// std::nullopt, a diamond ("std::vector&lt;&gt;()") the variable's type arguments.
+    /// </summary>
+    private static string ConvertOperandsOfValueTypes(string text, TempConversionData data)
+    {
+        foreach (Match variable in Regex.Matches(text, @"(?<![\w$.])[A-Za-z_$][\w$]*(?![\w$]|\s*[.(\[])").Cast<Match>().Reverse())
+        {
+            string javaType;
+            if (!data.VariableTypes.TryGetValue(variable.Value, out javaType) || javaType == "var" || CSharpConvert.IsReferenceType(javaType))
+            {
+                continue;
+            }
+            string typeName, typeArguments, arraySuffix;
+            TypeParser.SplitType(CSharpConvert.ConvertTypeName(javaType), out typeName, out typeArguments, out arraySuffix);
+            int start = variable.Index;
+            int end = variable.Index + variable.Length;
+            new DeclaredTypeInfo(typeName, typeArguments, arraySuffix).ConvertComparisonOperands(ref text, ref start, ref end);
+        }
         return text;
     }
 
@@ -694,7 +718,8 @@ internal static class BlockConversion
         {
             return "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
         }
-        return CSharpConvert.ConvertTypeName(javaType) + "(";
+        // the diamond of a value takes the type arguments of the variable it is given to
+        return CSharpConvert.ConvertTypeName(javaType) + (javaType == match.Groups[1].Value && match.Groups[2].Success ? "<>" : "") + "(";
     }
 
     private static string ConvertPrintCalls(string text)
