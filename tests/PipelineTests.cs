@@ -808,6 +808,29 @@ class T
         Assert.Contains("bool empty = label == L\"\" || L\"\" != label;", lines);
     }
 
+    // A type that the options file allocates on the stack is held by value.
+    [Fact]
+    public void StackAllocationTypesOfTheOptionsFileAreHeldByValue()
+    {
+        TorbeLio.Save();
+        string options = System.IO.File.ReadAllText(System.IO.Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt"));
+        string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "stack-types.opt");
+        System.IO.File.WriteAllText(path, options.Replace("<stack_allocation_types>", "<stack_allocation_types><type><fully_qualified_type>demo.Point</fully_qualified_type></type>"));
+        try
+        {
+            Assert.True(TorbeLio._g3050(path));
+            string header = Convert("class Point { Point(int x) { } }\r\nclass Line { Point start; Line other; void f() { Point p = new Point(1); } }", false)[0];
+            string[] lines = Lines(header);
+            Assert.Contains("Point start;", lines);
+            Assert.Contains("Line *other = nullptr;", lines);
+            Assert.Contains("Point p = Point(1);", lines);
+        }
+        finally
+        {
+            _g1009._g1013();
+        }
+    }
+
     // A while loop on an iterator runs up to end(), each next() advancing it.
     [Fact]
     public void IteratorWhileLoopAdvancesOnNext()

@@ -125,7 +125,8 @@ namespace JavaToCPlusConverter
 
         /// <summary>
         /// True for types held by pointer in C++: classes and interfaces that are neither
-        /// library value types nor functional interfaces. Arrays become vectors, held by value.
+        /// library value types (or value-like types, among them the options file's stack
+        /// allocation types) nor functional interfaces. Arrays become vectors, held by value.
         /// </summary>
         public static bool IsReferenceType(string javaType)
         {
@@ -136,7 +137,7 @@ namespace JavaToCPlusConverter
             }
             string name = BaseName(javaType);
             JavaTypeDeclaration type;
-            if (primitiveTypes.Contains(name) || _g3732._g3758(name).Length > 0 || libraryTypes.ContainsKey(name) || functionalTypes.ContainsKey(name)
+            if (primitiveTypes.Contains(name) || JavaTypeConversion.IsValueLikeType(name) || _g3732._g3758(name).Length > 0 || libraryTypes.ContainsKey(name) || functionalTypes.ContainsKey(name)
                 || name == "String" || name == "CharSequence" || name == "StringBuilder" || name == "StringBuffer" || name.StartsWith("?", StringComparison.Ordinal)
                 || JavaCodeModel.Current.TypeParameterNames.Contains(name))
             {
