@@ -35,6 +35,8 @@ namespace JavaToCPlusConverter
             { "UnaryOperator", "{0}({0})" }, { "BinaryOperator", "{0}({0}, {0})" }
         };
 
+        private static readonly HashSet<string> wrapperTypes = new HashSet<string> { "Boolean", "Byte", "Character", "Short", "Integer", "Long", "Float", "Double" };
+
         private static readonly HashSet<string> fundamentalTypes = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
 
         private static readonly HashSet<string> primitiveTypes = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double", "void", "var" };
@@ -45,15 +47,16 @@ namespace JavaToCPlusConverter
             { "std::to_string", "<string>" }, { "std::to_wstring", "<string>" }, { "std::sto", "<string>" },
             { "std::vector", "<vector>" }, { "std::list", "<list>" }, { "std::unordered_map", "<unordered_map>" }, { "std::map", "<map>" },
             { "std::unordered_set", "<unordered_set>" }, { "std::set", "<set>" }, { "std::stack", "<stack>" }, { "std::queue", "<queue>" },
-            { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "std::thread", "<thread>" },
+            { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "typeid", "<typeinfo>" }, { "std::thread", "<thread>" },
             { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" },
             { "std::int8_t", "<cstdint>" }, { "std::int16_t", "<cstdint>" }, { "std::int32_t", "<cstdint>" }, { "std::int64_t", "<cstdint>" },
-            { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
+            { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::prev", "<iterator>" }, { "std::sort", "<algorithm>" },
             { "std::cout", "<iostream>" }, { "std::wcout", "<iostream>" }, { "std::cerr", "<iostream>" }, { "std::wcerr", "<iostream>" },
             { "std::runtime_error", "<stdexcept>" }, { "std::invalid_argument", "<stdexcept>" }, { "std::out_of_range", "<stdexcept>" },
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
             { "std::abs", "<cmath>" }, { "std::sqrt", "<cmath>" }, { "std::pow", "<cmath>" }, { "std::floor", "<cmath>" }, { "std::ceil", "<cmath>" },
-            { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" }
+            { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" },
+            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }, { "std::convertible_to", "<concepts>" }, { "std::format", "<format>" }
         };
 
         /// <summary>
@@ -171,13 +174,66 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// The Java parameter types of the function of a java.util.function type: its generic
+        /// arguments in their places ("Predicate&lt;String&gt;" gives String).
+        /// </summary>
+        public static List<string> FunctionalParameterTypes(string javaType)
+        {
+            string signature;
+            List<string> arguments = GenericArguments(javaType);
+            return !functionalTypes.TryGetValue(BaseName(javaType), out signature) ? new List<string>()
+                : Regex.Matches(signature.Substring(signature.IndexOf('(')), @"\{(\d)\}").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).Where(i => i < arguments.Count).Select(i => arguments[i]).ToList();
+        }
+
+        /// <summary>
         /// Converts a Java type to the C++ type it is declared with: reference types become
         /// pointers.
         /// </summary>
         public static string ConvertDeclarationType(string javaType)
         {
+            return ConvertDeclarationType(javaType, false);
+        }
+
+        /// <summary>
+        /// Converts the type of a parameter (isParameter) or of any other declaration: reference
+        /// types become pointers, or the shared pointers chosen in the Modern C++ Options.
+        /// </summary>
+        public static string ConvertDeclarationType(string javaType, bool isParameter)
+        {
             string converted = ConvertTypeName(javaType);
-            return IsReferenceType(javaType) ? converted + "*" : converted;
+            string pointer = IsReferenceType(javaType) ? "*" : "";
+            if (isParameter ? Options.CppOptions.IsSmartPointerParameter(pointer, converted) : Options.CppOptions.IsSmartPointer(pointer))
+            {
+                return Options.CppOptions.SharedPointerType + "<" + converted + ">";
+            }
+            return converted + pointer;
+        }
+
+        /// <summary>
+        /// The type a field, local, parameter (isParameter) or method result is declared with: a
+        /// wrapper type (Integer, Boolean, ...) is a std::optional of its value, as chosen in the
+        /// Modern C++ Options.
+        /// </summary>
+        public static string ConvertVariableType(string javaType, bool isParameter)
+        {
+            if (Options.JavaToCPlusOptions.UseStdOptionalForWrapperTypes && wrapperTypes.Contains(Regex.Replace(javaType.Trim(), @"^java\.lang\.", "")))
+            {
+                return "std::optional<" + ConvertTypeName(javaType) + ">";
+            }
+            return ConvertDeclarationType(javaType, isParameter);
+        }
+
+        /// <summary>
+        /// A value given to a declaration of cppType: null is an empty std::optional
+        /// (DeclaredTypeInfo).
+        /// </summary>
+        public static string ConvertInitialValue(string cppType, string value)
+        {
+            string typeName, typeArguments, arraySuffix;
+            TypeParser.SplitType(cppType, out typeName, out typeArguments, out arraySuffix);
+            var declared = new DeclaredTypeInfo(typeName, typeArguments, arraySuffix);
+            string converted = value.Trim();
+            return declared.IsOptional && declared.TryConvertValue(ref converted, false) ? converted : value;
         }
 
         /// <summary>
@@ -350,14 +406,17 @@ namespace JavaToCPlusConverter
             // the types of a package are in the namespace of that name
             if (model.PackageName.Length > 0)
             {
-                string namespaceStart = "namespace " + model.PackageName.Replace(".", "::") + "\r\n{\r\n";
+                // one statement for the nested namespaces (C++17), or one per level, as chosen in the Modern C++ Options
+                string[] names = Options.CppOptions.AllowNestedNamespaceInSingleStatement ? new[] { model.PackageName.Replace(".", "::") } : model.PackageName.Split('.');
+                string namespaceStart = string.Concat(names.Select(name => "namespace " + name + "\r\n{\r\n"));
+                string namespaceEnd = CodeText.Repeat(names.Length, "}\r\n");
                 if (header.Length > headerStart)
                 {
-                    header.Insert(headerStart, namespaceStart).Append("}\r\n").Replace("\r\n\r\n}\r\n", "\r\n}\r\n", header.Length - 7, 7);
+                    header.Insert(headerStart, namespaceStart).Append(namespaceEnd).Replace("\r\n\r\n}\r\n", "\r\n}\r\n", header.Length - namespaceEnd.Length - 4, namespaceEnd.Length + 4);
                 }
                 if (implementation.Length > implementationStart)
                 {
-                    implementation.Insert(implementationStart, namespaceStart).Append("}\r\n").Replace("\r\n\r\n}\r\n", "\r\n}\r\n", implementation.Length - 7, 7);
+                    implementation.Insert(implementationStart, namespaceStart).Append(namespaceEnd).Replace("\r\n\r\n}\r\n", "\r\n}\r\n", implementation.Length - namespaceEnd.Length - 4, namespaceEnd.Length + 4);
                 }
             }
 
@@ -412,7 +471,7 @@ namespace JavaToCPlusConverter
                 string instance = levels == 0 ? Keywords.This : CodeText.Repeat(levels, ConverterNames.OuterInstance + "->").TrimEnd('>').TrimEnd('-');
                 foreach (JavaTypeDeclaration inner in scope.NestedTypes.Where(IsInnerClass))
                 {
-                    code = Regex.Replace(code, @"(?<![\w$])(new\s+(?:[\w$]+::)*" + Regex.Escape(inner.Name) + @"\s*\()(\s*\))?",
+                    code = Regex.Replace(code, @"(?<![\w$])((?:new\s+|std::make_shared<)(?:[\w$]+::)*" + Regex.Escape(inner.Name) + @">?\s*\()(\s*\))?",
                         m => m.Groups[1].Value + instance + (m.Groups[2].Success ? m.Groups[2].Value : ", "));
                 }
                 levels++;
@@ -569,6 +628,14 @@ namespace JavaToCPlusConverter
                     }
                 }
             }
+            // a local class also sees the variables of the code around it, its own fields hiding them
+            foreach (KeyValuePair<string, string> variable in type.EnclosingVariables ?? new Dictionary<string, string>())
+            {
+                if (!data.VariableTypes.ContainsKey(variable.Key))
+                {
+                    data.VariableTypes[variable.Key] = variable.Value;
+                }
+            }
             return data;
         }
 
@@ -588,6 +655,8 @@ namespace JavaToCPlusConverter
             code = code.Replace("TangibleCoreTempSignedChar", "signed char").Replace("TangibleCoreTempShort", "short")
                        .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long");
 
+            var literalSuffix = new Regex(JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+s(?![\w$])");
+            bool usesSuffix = literalSuffix.IsMatch(code);
             string stringType = StringTypeName;
             string prefix = stringType == "std::wstring" ? "L" : stringType == "std::u16string" ? "u" : stringType == "std::u32string" ? "U" : "";
             code = Regex.Replace(code, "(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + "|" + JavaCodeParser.COMMENT_TOKEN_PREFIX + @")\d+", m =>
@@ -619,12 +688,21 @@ namespace JavaToCPlusConverter
                     includeLines.Add(line);
                 }
             }
+            // the .cpp part includes its own header first, named as Java names the file: after its public type
+            JavaTypeDeclaration main = JavaCodeModel.Current.Types.FirstOrDefault(t => t.HasModifier("public"));
+            string name = main != null ? main.Name : App._g3.Length > 0 ? System.IO.Path.GetFileNameWithoutExtension(App._g3) : JavaCodeModel.Current.Types.Select(t => t.Name).FirstOrDefault() ?? "";
+            if (isImplementationFile && name.Length > 0)
+            {
+                includeLines.Insert(0, "#include \"" + name + ".h\"");
+            }
             if (code.Contains("M_PI") && !code.Contains("#define _USE_MATH_DEFINES"))
             {
                 includeLines.Insert(0, "#define _USE_MATH_DEFINES");
                 includeLines.Add("#include <cmath>");
             }
             string top = (isImplementationFile ? "" : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "");
+            // the C++14 string literals (L"a"s) of BlockConversion.ConvertLiteralConcatenation
+            top += usesSuffix && !code.Contains("using namespace std::string_literals;") ? "using namespace std::string_literals;\r\n\r\n" : "";
             return top + code.TrimStart('\r', '\n');
         }
 
@@ -644,10 +722,10 @@ namespace JavaToCPlusConverter
             }
             foreach (JavaMember member in type.Members)
             {
-                member.CppType = member.Type.Length > 0 ? ConvertDeclarationType(member.Type) : "";
+                member.CppType = member.Type.Length > 0 ? ConvertVariableType(member.Type, false) : "";
                 foreach (JavaParameter parameter in member.Parameters)
                 {
-                    parameter.CppType = ConvertDeclarationType(parameter.Type);
+                    parameter.CppType = ConvertVariableType(parameter.Type, true);
                 }
                 member.IsOverride = member.Kind != DeclarationLineType.FieldDeclaration && baseDeclaration != null && JavaTypeConversion.DeclaresMethod(baseType, member);
             }
@@ -679,7 +757,35 @@ namespace JavaToCPlusConverter
                     return "";
                 }
                 IEnumerable<string> names = JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => "typename " + JavaCodeParser.WordAt(p, 0));
-                return "template<" + string.Join(", ", names) + ">";
+                // the bounds (T extends Shape) as C++20 concepts, as chosen in the Modern C++ Options
+                List<string> constraints = Bounds(typeParameters).Select(b => "std::convertible_to<" + b.Key + ", " + ConvertDeclarationType(b.Value) + ">").ToList();
+                bool concepts = Options.CppOptions.ConvertConstraintsUsingConcepts && constraints.Count > 0;
+                return "template<" + string.Join(", ", names) + ">" + (concepts ? " requires " + string.Join(" && ", constraints) : "");
+            }
+
+            /// <summary>
+            /// Each type parameter with a bound of typeParameters, once for each of its bounds.
+            /// </summary>
+            private static List<KeyValuePair<string, string>> Bounds(string typeParameters)
+            {
+                var bounds = new List<KeyValuePair<string, string>>();
+                foreach (string parameter in JavaCodeParser.SplitTopLevel(typeParameters.Length < 2 ? "" : typeParameters.Substring(1, typeParameters.Length - 2), ','))
+                {
+                    Match bound = Regex.Match(parameter, @"^([\w$]+)\s+extends\s+(.+)$");
+                    bounds.AddRange(bound.Success ? JavaCodeParser.SplitTopLevel(bound.Groups[2].Value, '&').Select(b => new KeyValuePair<string, string>(bound.Groups[1].Value, b)) : new KeyValuePair<string, string>[0]);
+                }
+                return bounds;
+            }
+
+            /// <summary>
+            /// Writes the template line, after the to-do for the bounds of typeParameters when
+            /// they are not converted to concepts.
+            /// </summary>
+            private void WriteTemplateLine(string template, string typeParameters, string indent)
+            {
+                List<KeyValuePair<string, string>> bounds = Bounds(typeParameters);
+                string comment = bounds.Count > 0 && !Options.CppOptions.ConvertConstraintsUsingConcepts ? Comment(ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus, " " + string.Join(", ", bounds.Select(b => b.Key + " extends " + b.Value))) : "";
+                header.Append((comment.Length > 0 ? indent + comment + "\r\n" : "") + (template.Length > 0 ? indent + template + "\r\n" : ""));
             }
 
             private static string AccessOf(JavaMember member, JavaTypeDeclaration type)
@@ -741,9 +847,17 @@ namespace JavaToCPlusConverter
                         string constant = type.EnumConstants[i];
                         header.Append(indent + "\t" + JavaCodeParser.WordAt(constant, 0) + (i < type.EnumConstants.Count - 1 ? "," : "") + "\r\n");
                     }
-                    if (type.Members.Count > 0 || type.EnumConstants.Any(c => c.Trim().Length > JavaCodeParser.WordAt(c, 0).Length))
+                    // what a C++ enum cannot hold: constant arguments and bodies, fields and methods
+                    var notConverted = new Dictionary<ConversionNoteType, bool>
                     {
-                        header.Append(indent + "\t" + ToDoComment + "Enum constant arguments, fields and methods are not converted to C++\r\n");
+                        { ConversionNoteType.NonOrdinalEnumValueConstruction_JavaToCPlus, type.EnumConstants.Any(c => Regex.IsMatch(c, @"^[\w$]+\s*\(")) },
+                        { ConversionNoteType.EnumMemberValueSpecificClassBody_JavaSource, type.EnumConstants.Any(c => c.Contains("{")) },
+                        { ConversionNoteType.EnumField_JavaToCPlus, type.Members.Any(m => m.Kind == DeclarationLineType.FieldDeclaration) },
+                        { ConversionNoteType.EnumMethod_JavaToCPlus, type.Members.Any(m => m.Kind != DeclarationLineType.FieldDeclaration) }
+                    };
+                    foreach (string comment in notConverted.Where(n => n.Value).Select(n => Comment(n.Key, "")).Where(c => c.Length > 0))
+                    {
+                        header.Append(indent + "\t" + comment + "\r\n");
                     }
                     header.Append(indent + "};\r\n\r\n");
                     return;
@@ -757,10 +871,7 @@ namespace JavaToCPlusConverter
 
                 bool isTemplate = inTemplate || type.TypeParameters.Length > 0;
                 string template = TemplateLine(type.TypeParameters);
-                if (template.Length > 0)
-                {
-                    header.Append(indent + template + "\r\n");
-                }
+                WriteTemplateLine(template, type.TypeParameters, indent);
                 header.Append(indent + "class " + type.Name + (type.HasModifier("final") ? " final" : "") + (type.CppBaseTypes.Count > 0 ? " : " + string.Join(", ", type.CppBaseTypes) : "") + "\r\n");
                 header.Append(indent + "{\r\n");
                 string access = "";
@@ -851,7 +962,9 @@ namespace JavaToCPlusConverter
                 string name = member.IsConstructor ? type.Name : member.Name;
                 string returnType = member.IsConstructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
-                string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride ? "virtual " : "");
+                // a member template is not virtual in C++
+                bool isVirtual = template.Length == 0;
+                string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride && isVirtual ? "virtual " : "");
                 // the throws clause as chosen in the options: a dynamic exception specification,
                 // noexcept(false) or nothing
                 string throws = "";
@@ -864,12 +977,9 @@ namespace JavaToCPlusConverter
                     throws = " noexcept(false)";
                 }
                 declaration += throws;
-                string suffix = (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
+                string suffix = !isVirtual ? "" : (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
 
-                if (template.Length > 0)
-                {
-                    header.Append(indent + template + "\r\n");
-                }
+                WriteTemplateLine(template, member.TypeParameters, indent);
                 string trailingComment = member.TrailingComment.Length > 0 ? " " + member.TrailingComment : "";
                 if (member.Body == null)
                 {
@@ -1000,7 +1110,7 @@ namespace JavaToCPlusConverter
                     }
                     else if (initializer.Length > 0)
                     {
-                        initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
+                        initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, initializer), data, IsVoidFunctionalType(javaType));
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }
 
