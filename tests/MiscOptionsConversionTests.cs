@@ -212,7 +212,7 @@ public class MiscOptionsConversionTests
             string[] lines = Converted(code);
             Assert.Contains("Point *origin = nullptr;", lines);
             Assert.Contains("int64_t n = 5;", lines);
-            Assert.Contains("Optional<int> *size = nullptr;", lines);
+            Assert.Contains("Optional<int> size;", lines);
         }
         finally
         {
