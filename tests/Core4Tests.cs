@@ -96,6 +96,29 @@ public class Core4TypeSearchTests
         Assert.Contains("return outerInstance->lockObject_Renamed() + other->lockObject_Renamed();", header);
     }
 
+    // A local named like a member the converter adds takes the name TypeSearch gives it, in its
+    // declaration, its uses and its delete statement; it hides the field of its name.
+    [Fact]
+    public void LocalNamedLikeAConverterMemberIsRenamedWithItsUses()
+    {
+        string code = @"public class Node {
+    private int outerInstance;
+    void f() {
+        Node lockObject = new Node();
+        int outerInstance = 2;
+        lockObject.f();
+        System.out.println(outerInstance);
+    }
+}";
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+
+        Assert.Contains("Node *lockObject_Renamed = new Node();", header);
+        Assert.Contains("lockObject_Renamed->f();", header);
+        Assert.Contains("delete lockObject_Renamed;", header);
+        Assert.Contains("int outerInstance_Renamed = 2;", header);
+        Assert.Contains("std::wcout << outerInstance_Renamed << std::endl;", header);
+    }
+
     // The renamed fields of outer classes are renamed in the inner classes too, at every level
     // and through "Outer.this", not where a parameter of the name hides them.
     [Fact]

@@ -72,7 +72,8 @@ internal partial class VariableNode
 
     public void RenameLocalVariableReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
     {
-        if (NewName.Length > 0)
+        // a parameter keeps the name its method's signature declares
+        if (NewName.Length > 0 && !IsParameter)
             sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, false);
     }
 

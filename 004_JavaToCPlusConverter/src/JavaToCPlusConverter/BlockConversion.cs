@@ -142,6 +142,8 @@ internal static class BlockConversion
             if (deletes != null)
             {
                 deletes.BeforeLine(text, indent, lines, i, result);
+                // a local named like a member the converter adds takes the name TypeSearch gives it
+                JavaToCSharpConverter.TypeSearch.Instance.RenameLocalVariableReferences(ref text, "", false, null);
             }
 
             // a comment line of the conversion (the warning of an anonymous class made a lambda)

@@ -407,10 +407,11 @@ namespace JavaToCSharpConverter
                 // and the returned variable is passed on so it can be left alone. Otherwise only
                 // locals at this depth or deeper are cleaned up, and outer locals have their
                 // destructor state reset.
+                string name = variable.NewName.Length > 0 ? variable.NewName : variable.Name;
                 if (isMethodExit)
-                    variable.UsageTracker.AppendDestruction(output, variable.Name, variable.VariableType.IsArray, ref cleanupWritten, isMethodExit, returnedVariable, false, braceCount);
+                    variable.UsageTracker.AppendDestruction(output, name, variable.VariableType.IsArray, ref cleanupWritten, isMethodExit, returnedVariable, false, braceCount);
                 else if (variable.NestingDepth >= braceCount)
-                    variable.UsageTracker.AppendDestruction(output, variable.Name, variable.VariableType.IsArray, ref cleanupWritten, false, "", isJump, braceCount);
+                    variable.UsageTracker.AppendDestruction(output, name, variable.VariableType.IsArray, ref cleanupWritten, false, "", isJump, braceCount);
                 else
                     variable.UsageTracker.Reset();
             }
