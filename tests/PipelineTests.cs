@@ -391,8 +391,8 @@ class Circle implements Shape
         Assert.Contains("static std::wstring join(const std::wstring &sep, std::vector<std::wstring> parts);", Lines(result[0]));
         string[] implementation = Lines(result[1]);
         Assert.Contains("return values.size();", implementation);
-        Assert.Contains("std::wstring s = join(L\",\", {L\"a\", L\"b\"});", implementation);
-        Assert.Contains("return sum({1, 2, 3}) + sum({}) + sum(some) + sum(std::vector<int> {4, 5});", implementation);
+        Assert.Contains("std::wstring s = join(L\",\", std::vector<std::wstring> { L\"a\", L\"b\" });", implementation);
+        Assert.Contains("return sum(std::vector<int> { 1, 2, 3 }) + sum({}) + sum(some) + sum(std::vector<int> {4, 5});", implementation);
     }
 
     [Fact]

@@ -8,7 +8,8 @@ internal static class Copyright_LorriVik_g2456
     /// <summary>
     /// True when the name at position is a call of the method: a reference (ReferenceFinder, with
     /// classPath as the class the method is declared in) followed by its argument list, whose
-    /// number of arguments fits the parameters (any number from the last one on for varargs).
+    /// number of arguments fits the parameters (any number from the last one on for varargs, unless
+    /// an overload without varargs of the class has as many parameters).
     /// typeArguments are those written before the '('; callEnd is just past the ')'.
     /// </summary>
     public static bool _g2462(string line, string name, int position, Scope scope, bool isStatic, string classPath,
@@ -32,8 +33,10 @@ internal static class Copyright_LorriVik_g2456
 
         int parameterCount = parameters == null ? 0 : parameters.Count;
         int argumentCount = CodeText.SplitOutsideBrackets(line.Substring(open + 1, close - open - 1), ',', true).Length;
+        // a call that an overload without variable arguments takes is no call of the varargs method
         if (signature != null && signature._g184)
-            return argumentCount >= parameterCount - 1;
+            return argumentCount >= parameterCount - 1 && !_g3980._g3857._g4000(classPath).Exists(m =>
+                m.Copyright_LorriVik_g456 == signature.ElvaLin_g456 && !m._g600._g184 && m.Copyright_LorriVik_g596 == argumentCount);
         return argumentCount == parameterCount;
     }
 }

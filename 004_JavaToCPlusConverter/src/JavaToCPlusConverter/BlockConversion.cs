@@ -612,7 +612,6 @@ internal static class BlockConversion
     public static string ConvertExpression(string text, TempConversionData data, bool voidLambda)
     {
         text = ConvertLambdas(text, data, voidLambda);
-        text = PackVariableArguments(text, data);
         text = ConvertArrayCreation(text);
         text = ConvertCasts(text);
         text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
@@ -807,25 +806,33 @@ internal static class BlockConversion
     }
 
     /// <summary>
-    /// The variable arguments of a call to a method of the unit become the initializer of the
-    /// vector its last parameter is: sum(1, 2, 3) is sum({1, 2, 3}). An array passed in their
-    /// place stays, and so does a call that an overload without variable arguments takes.
+    /// The variable arguments of the calls in converted text that no ConvertedMethodInfo packs
+    /// (none at all, or a call through another object) become the initializer of the vector the
+    /// last parameter is: sum() is sum({}). An array or vector passed in their place stays, and so
+    /// does a call that an overload without variable arguments takes. A bare call of an outer
+    /// instance's method from an inner class is left to the outer instance's conversion.
     /// </summary>
-    private static string PackVariableArguments(string text, TempConversionData data)
+    public static string PackVariableArguments(string text, TempConversionData data)
     {
         List<JavaMember> methods = JavaCodeModel.Current.TypesByName.Values.SelectMany(t => t.Members).Where(m => m.Kind != DeclarationLineType.FieldDeclaration).ToList();
         foreach (JavaMember method in methods.Where(m => m.Parameters.Count > 0 && m.Parameters.Last().Type.EndsWith("...", StringComparison.Ordinal)))
         {
             int count = method.Parameters.Count;
+            bool ofOuterInstance = false;
+            for (JavaTypeDeclaration inner = data.CurrentType; inner != null && CSharpConvert.IsInnerClass(inner) && !method.HasModifier("static") && !method.IsConstructor; inner = inner.Outer)
+            {
+                ofOuterInstance |= inner.Outer.Members.Contains(method);
+            }
             foreach (Match call in Regex.Matches(text, @"(?<![\w$])" + Regex.Escape(method.Name) + @"\s*\(").Cast<Match>().Reverse())
             {
                 int close = JavaCodeParser.FindMatchingBracket(text, call.Index + call.Length - 1);
                 string inner = close < 0 ? "" : text.Substring(call.Index + call.Length, close - call.Index - call.Length);
                 List<string> arguments = inner.Trim().Length == 0 ? new List<string>() : CodeText.SplitOutsideBrackets(inner, ',', false).Select(a => a.Trim()).ToList();
                 string last = arguments.Count == count ? arguments[count - 1] : "";
-                string lastType;
+                string lastType, typeArguments, arraySuffix;
                 if (close < 0 || arguments.Count < count - 1 || methods.Any(m => m.Name == method.Name && m.Parameters.Count == arguments.Count && m != method)
-                    || Regex.IsMatch(last, @"^new\s+[\w.<>\s]+\[") || (data.VariableTypes.TryGetValue(last, out lastType) && Regex.IsMatch(lastType, @"(\]|\.\.\.)$")))
+                    || (_g3169._g2873(last, out lastType, out typeArguments, out arraySuffix, false, false) && (arraySuffix.Length > 0 || lastType == "std::vector"))
+                    || (ofOuterInstance && arguments.Count > 0 && !Regex.IsMatch(text.Substring(0, call.Index), @"(\.|->|::)\s*$")))
                 {
                     continue;
                 }

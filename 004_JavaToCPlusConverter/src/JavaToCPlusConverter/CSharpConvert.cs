@@ -378,7 +378,7 @@ namespace JavaToCPlusConverter
                 string converted, unused;
                 BlockConversion.TempConversionData data = parentData ?? ConversionDataFor(model.GlobalMembers, true);
                 BlockConversion.convertBlock(BlockConversion.LayOut(string.Join("\r\n", model.Statements)), true, forFinalOutput, data, inMethodBody, separateHeaderAndImplementationFiles, out converted, out unused, "", "");
-                header.Append(converted + "\r\n");
+                header.Append(ConvertCallArguments(converted, null, data) + "\r\n");
             }
 
             headerCode = header.ToString();
@@ -519,6 +519,66 @@ namespace JavaToCPlusConverter
             }
             _g3980._g3857.MethodInfos[type.QualifiedName] = methods;
             return methods;
+        }
+
+        /// <summary>
+        /// Fits the arguments of the calls in converted code of type (null: code outside the types)
+        /// to the parameters of the methods and constructors of the unit they call (ConvertedMethodInfo):
+        /// calls of the type's own methods, object creations, the this(...) or base(...) call that is
+        /// the code of a constructor initializer and, outside the types, calls of static methods
+        /// through their class; variable arguments are packed into the vector (PackVariableArguments
+        /// packs those of the other calls). The variables of data are in VariableScope meanwhile.
+        /// </summary>
+        private static string ConvertCallArguments(string code, JavaTypeDeclaration type, BlockConversion.TempConversionData data, bool isInitializer = false)
+        {
+            var variables = data.VariableTypes.Select(v => new VariableInfo(v.Key, ConvertDeclarationType(v.Value), "", "")).ToList();
+            VariableScope.Current.Variables.AddRange(variables);
+            try
+            {
+                var references = new List<MemberReference>();
+                foreach (ConvertedMethodInfo method in type == null ? new List<ConvertedMethodInfo>() : MethodInfos(type).Where(m => !m._g178))
+                {
+                    method.ConvertClassLevelCalls(ref code, type.QualifiedName, true, references);
+                }
+                foreach (ConvertedMethodInfo method in type != null ? new List<ConvertedMethodInfo>() : JavaTypeConversion.AllTypes(JavaCodeModel.Current.Types).SelectMany(MethodInfos).Where(m => m._g180))
+                {
+                    for (int index = -1; (index = CodeText.IndexOfOutsideStrings(code, method.Copyright_LorriVik_g456, index + 1, false, true)) > -1;)
+                    {
+                        method.ConvertGlobalCall(ref code, "", ref index, true, references);
+                    }
+                }
+                Match creation;
+                for (int start = 0; (creation = Regex.Match(code.Substring(start), @"\bnew\s+([A-Za-z_$][\w$]*)\s*\(")).Success; start += creation.Index + 1)
+                {
+                    JavaTypeDeclaration created;
+                    foreach (ConvertedMethodInfo constructor in JavaCodeModel.Current.TypesByName.TryGetValue(creation.Groups[1].Value, out created) ? MethodInfos(created).Where(m => m._g178) : new ConvertedMethodInfo[0])
+                    {
+                        if (constructor.ConvertConstructorCall(ref code, created.QualifiedName, created.Name, start + creation.Groups[1].Index, true, references))
+                        {
+                            break;
+                        }
+                    }
+                }
+                // this(...) calls a constructor of the type, base(...) one of its base class of the unit
+                JavaTypeDeclaration target = type;
+                bool isThis = code.StartsWith(Keywords.This, StringComparison.Ordinal);
+                if (isInitializer && (isThis || JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out target)))
+                {
+                    foreach (ConvertedMethodInfo constructor in MethodInfos(target).Where(m => m._g178))
+                    {
+                        if (isThis ? constructor.ConvertThisCall(ref code, type.QualifiedName, true, references)
+                            : constructor.ConvertBaseConstructorCall(ref code, target.QualifiedName, target.QualifiedName, true, 0, references))
+                        {
+                            break;
+                        }
+                    }
+                }
+                return BlockConversion.PackVariableArguments(code, data);
+            }
+            finally
+            {
+                VariableScope.Current.Variables.RemoveAll(variables.Contains);
+            }
         }
 
         /// <summary>
@@ -899,7 +959,9 @@ namespace JavaToCPlusConverter
                             string target = call.Groups[1].Value == "this" ? type.Name : (type.BaseClass.Length > 0 ? ConvertTypeName(type.BaseClass) : "");
                             if (target.Length > 0)
                             {
-                                initializers = " : " + target + "(" + BlockConversion.ConvertExpression(body.Substring(open + 1, close - open - 1), data, false) + ")";
+                                string arguments = BlockConversion.ConvertExpression(body.Substring(open + 1, close - open - 1), data, false);
+                                arguments = ConvertCallArguments((call.Groups[1].Value == "this" ? Keywords.This : "base") + "(" + arguments + ")", type, data, true);
+                                initializers = " : " + target + arguments.Substring(arguments.IndexOf('('));
                                 body = body.Substring(end + 1);
                             }
                         }
@@ -927,7 +989,7 @@ namespace JavaToCPlusConverter
 
                 string converted, unused;
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
-                converted = QualifyOuterInstanceMembers(converted, member, type);
+                converted = QualifyOuterInstanceMembers(ConvertCallArguments(converted, isGlobal ? null : type, data), member, type);
                 if (member.HasModifier("synchronized") && !member.HasModifier("static") && LocksOnItself(type))
                 {
                     converted = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + ConverterNames.LockObject + ");"
@@ -1000,6 +1062,7 @@ namespace JavaToCPlusConverter
                     else if (initializer.Length > 0)
                     {
                         initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
+                        initializer = ConvertCallArguments(initializer, isGlobal ? null : type, data);
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }
 

@@ -1,0 +1,66 @@
+using Xunit;
+
+// The calls of the unit's methods and constructors in converted code, fitted to the parameters
+// they call by ConvertedMethodInfo: variable arguments are packed into the vector.
+public class CallConversionTests
+{
+    public CallConversionTests()
+    {
+        new PipelineTests();
+    }
+
+    // this(...) and super(...) become initializers calling the constructor that takes them.
+    [Fact]
+    public void ConstructorInitializersPackVariableArguments()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Calc
+{
+	Calc(int... values) { }
+	Calc(String name) { this(1, 2, 3); }
+}
+class Sub extends Calc
+{
+	Sub(int n) { super(n, 4); }
+	Sub(int[] all, int n) { super(all); }
+}", false)[0]);
+        Assert.Contains("Calc(const std::wstring &name) : Calc(std::vector<int> { 1, 2, 3 })", header);
+        Assert.Contains("Sub(int n) : Calc(std::vector<int> { n, 4 })", header);
+        Assert.Contains("Sub(std::vector<int> all, int n) : Calc(all)", header);
+    }
+
+    // The type's own methods (bare, through this, through the class), creations, an outer
+    // instance's method from an inner class and static methods from code outside the types;
+    // a call that an overload without variable arguments takes stays.
+    [Fact]
+    public void CallsOfTheUnitsMethodsPackVariableArguments()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Calc
+{
+	Calc(int... values) { }
+	void add(int value) { }
+	void add(int... values) { }
+	static int sum(int... values) { return values.length; }
+	void run(int[] some)
+	{
+		Calc c = new Calc(1, 2);
+		add(3); add(4, 5); this.add(6, 7);
+		int n = Calc.sum(8, 9) + sum(some);
+	}
+	class Part
+	{
+		void fill() { add(1, 2); }
+	}
+}", false)[0]);
+        Assert.Contains("Calc *c = new Calc(std::vector<int> { 1, 2 });", header);
+        Assert.Contains("add(3); add(std::vector<int> { 4, 5 }); this->add(std::vector<int> { 6, 7 });", header);
+        Assert.Contains("int n = Calc::sum(std::vector<int> { 8, 9 }) + sum(some);", header);
+        Assert.Contains("outerInstance->add(std::vector<int> { 1, 2 });", header);
+
+        header = PipelineTests.Lines(PipelineTests.Convert(@"class Util
+{
+	static int sum(int... values) { return values.length; }
+}
+int total = Util.sum(1, 2);", false)[0]);
+        Assert.Contains("int total = Util::sum(std::vector<int> { 1, 2 });", header);
+    }
+}
