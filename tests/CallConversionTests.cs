@@ -63,4 +63,30 @@ class Sub extends Calc
 int total = Util.sum(1, 2);", false)[0]);
         Assert.Contains("int total = Util::sum(std::vector<int> { 1, 2 });", header);
     }
+
+    // A class sees the methods, constructors and fields of its base class of the unit with the type
+    // arguments it gives it; an inner class reaches those its outer class inherits through the
+    // outer instance.
+    [Fact]
+    public void InheritedMembersTakeTheTypeArgumentsOfTheBaseClass()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Bag<T>
+{
+	int count;
+	Bag(T... items) { }
+	void add(T... items) { }
+}
+class Ints extends Bag<Integer>
+{
+	Ints() { super(1, 2); }
+	void fill() { add(3, 4); }
+	class Part
+	{
+		void more() { add(5); count++; }
+	}
+}", false)[0]);
+        Assert.Contains("Ints() : Bag<int>(std::vector<int> { 1, 2 })", header);
+        Assert.Contains("add(std::vector<int> { 3, 4 });", header);
+        Assert.Contains("outerInstance->add(std::vector<int> { 5 }); outerInstance->count++;", header);
+    }
 }

@@ -821,7 +821,7 @@ internal static class BlockConversion
             bool ofOuterInstance = false;
             for (JavaTypeDeclaration inner = data.CurrentType; inner != null && CSharpConvert.IsInnerClass(inner) && !method.HasModifier("static") && !method.IsConstructor; inner = inner.Outer)
             {
-                ofOuterInstance |= inner.Outer.Members.Contains(method);
+                ofOuterInstance |= CSharpConvert.ClassChain(inner.Outer).Any(t => t.Members.Contains(method));
             }
             foreach (Match call in Regex.Matches(text, @"(?<![\w$])" + Regex.Escape(method.Name) + @"\s*\(").Cast<Match>().Reverse())
             {

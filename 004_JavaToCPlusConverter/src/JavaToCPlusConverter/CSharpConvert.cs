@@ -424,12 +424,10 @@ namespace JavaToCPlusConverter
             for (JavaTypeDeclaration inner = type; IsInnerClass(inner) && !member.HasModifier("static"); inner = inner.Outer)
             {
                 // the class's own members and those it inherits from classes of the unit
-                JavaTypeDeclaration declaring = inner;
-                for (int level = 0; declaring != null && level < 32; level++)
+                foreach (JavaTypeDeclaration declaring in ClassChain(inner))
                 {
                     hidden.UnionWith(FieldNames(declaring).Keys);
                     hiddenMethods.UnionWith(declaring.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration).Select(m => m.Name));
-                    JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(declaring.BaseClass), out declaring);
                 }
                 depth++;
                 // "Outer.this" is the outer instance itself
@@ -439,18 +437,30 @@ namespace JavaToCPlusConverter
                 {
                     method.ConvertCalls(ref code, "", type.QualifiedName, depth, true, references);
                 }
-                foreach (KeyValuePair<string, JavaMember> field in FieldNames(inner.Outer))
+                // the outer class's fields and those it inherits (a nearer one hiding one further up),
+                // with the type arguments the outer class gives its base class
+                var outerFields = new HashSet<string>();
+                JavaTypeDeclaration derived = inner.Outer;
+                foreach (JavaTypeDeclaration declaring in ClassChain(inner.Outer))
                 {
-                    if (field.Value.HasModifier("static") || hidden.Contains(field.Key))
+                    foreach (KeyValuePair<string, JavaMember> field in FieldNames(declaring))
                     {
-                        continue;
+                        if (field.Value.HasModifier("static") || hidden.Contains(field.Key) || (declaring != inner.Outer && field.Value.HasModifier("private")) || !outerFields.Add(field.Key))
+                        {
+                            continue;
+                        }
+                        string typeName, typeArguments, arraySuffix;
+                        TypeParser.SplitType(field.Value.Type, out typeName, out typeArguments, out arraySuffix);
+                        var node = new VariableNode(field.Key, field.Value.HasModifier("final"), inner.Outer.QualifiedName, field.Value.CppType, null, 0, true, false, false,
+                            typeArguments, arraySuffix, primitiveTypes.Contains(typeName) && arraySuffix.Length == 0, typeName, arraySuffix.Length > 0, typeArguments.Length > 0,
+                            !IsReferenceType(field.Value.Type), inner.Outer.QualifiedName, true, false, false, false);
+                        if (declaring != inner.Outer)
+                        {
+                            node.SubstituteTypeArguments(JavaTypeConversion.TypeParameterNames(declaring.TypeParameters).ToList(), GenericArguments(derived.BaseClass));
+                        }
+                        node.QualifyOuterReferences(ref code, "", type.QualifiedName, depth, true, references);
                     }
-                    string typeName, typeArguments, arraySuffix;
-                    TypeParser.SplitType(field.Value.Type, out typeName, out typeArguments, out arraySuffix);
-                    var node = new VariableNode(field.Key, field.Value.HasModifier("final"), inner.Outer.QualifiedName, field.Value.CppType, null, 0, true, false, false,
-                        typeArguments, arraySuffix, primitiveTypes.Contains(typeName) && arraySuffix.Length == 0, typeName, arraySuffix.Length > 0, typeArguments.Length > 0,
-                        !IsReferenceType(field.Value.Type), inner.Outer.QualifiedName, true, false, false, false);
-                    node.QualifyOuterReferences(ref code, "", type.QualifiedName, depth, true, references);
+                    derived = declaring;
                 }
             }
             return code;
@@ -478,15 +488,20 @@ namespace JavaToCPlusConverter
 
         /// <summary>
         /// The methods of a type as the call conversion knows them, made once per conversion while
-        /// the type and its outer types are on the class stack.
+        /// the type and its outer types are on the class stack: those it declares and those it
+        /// inherits from its base class of the unit (not private, not overridden), with the type
+        /// arguments it gives the base class in place of the type parameters.
         /// </summary>
         private static List<ConvertedMethodInfo> MethodInfos(JavaTypeDeclaration type)
         {
-            List<ConvertedMethodInfo> methods = _g3980._g3857._g4000(type.QualifiedName);
-            if (methods.Count > 0 || _g3980._g3857.MethodInfos.ContainsKey(type.QualifiedName))
+            if (_g3980._g3857.MethodInfos.ContainsKey(type.QualifiedName))
             {
-                return methods;
+                return _g3980._g3857._g4000(type.QualifiedName);
             }
+            // known before those of its base class, so a base class extending the type adds none
+            _g3980._g3857.MethodInfos[type.QualifiedName] = new List<ConvertedMethodInfo>();
+            JavaTypeDeclaration baseType;
+            List<ConvertedMethodInfo> inherited = JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out baseType) ? MethodInfos(baseType) : new List<ConvertedMethodInfo>();
             var chain = new List<JavaTypeDeclaration>();
             for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
             {
@@ -497,6 +512,8 @@ namespace JavaToCPlusConverter
                 ClassStack.Instance.PushClass(scope.Name, GenericArguments(scope.TypeParameters), null, scope.Kind, scope.TypeParameters,
                     scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, scope.CppBaseTypes);
             }
+            ClassStack.Instance._g570(type.QualifiedName, type.QualifiedName);
+            List<ConvertedMethodInfo> methods = ClassStack.Instance.CurrentMethods;
             foreach (JavaMember method in type.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration && !m.IsInitializerBlock))
             {
                 var parameters = method.Parameters.Select(p =>
@@ -513,12 +530,35 @@ namespace JavaToCPlusConverter
                     parameters, method.Body != null, method.Type, type.QualifiedName, method.HasModifier("abstract"), method.HasModifier("default"),
                     method.HasModifier("synchronized")));
             }
+            foreach (ConvertedMethodInfo method in inherited.Where(m => !m._g178 && !m.IsPrivate).ToList())
+            {
+                if (!methods.Any(m => m.Copyright_LorriVik_g456 == method.Copyright_LorriVik_g456 && m.Copyright_LorriVik_g596 == method.Copyright_LorriVik_g596))
+                {
+                    methods.Add(InheritedCopy(method, type));
+                }
+            }
             foreach (JavaTypeDeclaration scope in chain)
             {
                 ClassStack.Instance.PopClass();
             }
-            _g3980._g3857.MethodInfos[type.QualifiedName] = methods;
             return methods;
+        }
+
+        /// <summary>
+        /// A method (or constructor) of the base class of type as type sees it: a member of the
+        /// class on the class stack, with type's type arguments for the base class's type parameters.
+        /// </summary>
+        private static ConvertedMethodInfo InheritedCopy(ConvertedMethodInfo method, JavaTypeDeclaration type)
+        {
+            ConvertedMethodInfo copy = method.Copyright_LorriVik_g431;
+            List<string> parameters = JavaTypeConversion.TypeParameterNames(JavaCodeModel.Current.TypesByName[BaseName(type.BaseClass)].TypeParameters).ToList();
+            copy._g279 = ClassStack.Instance._g2719.Length > 0 ? ClassStack.Instance._g2719 : copy._g279;
+            copy.SubstituteParameterTypes(parameters, GenericArguments(type.BaseClass));
+            if (copy.ReturnType != null)
+            {
+                copy.SubstituteReturnType(parameters, GenericArguments(type.BaseClass));
+            }
+            return copy;
         }
 
         /// <summary>
@@ -564,7 +604,7 @@ namespace JavaToCPlusConverter
                 bool isThis = code.StartsWith(Keywords.This, StringComparison.Ordinal);
                 if (isInitializer && (isThis || JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out target)))
                 {
-                    foreach (ConvertedMethodInfo constructor in MethodInfos(target).Where(m => m._g178))
+                    foreach (ConvertedMethodInfo constructor in MethodInfos(target).Where(m => m._g178).Select(m => isThis ? m : InheritedCopy(m, type)))
                     {
                         if (isThis ? constructor.ConvertThisCall(ref code, type.QualifiedName, true, references)
                             : constructor.ConvertBaseConstructorCall(ref code, target.QualifiedName, target.QualifiedName, true, 0, references))
@@ -579,6 +619,19 @@ namespace JavaToCPlusConverter
             {
                 VariableScope.Current.Variables.RemoveAll(variables.Contains);
             }
+        }
+
+        /// <summary>
+        /// The type and the classes of the unit it extends, nearest first.
+        /// </summary>
+        public static List<JavaTypeDeclaration> ClassChain(JavaTypeDeclaration type)
+        {
+            var chain = new List<JavaTypeDeclaration>();
+            for (JavaTypeDeclaration declaring = type; declaring != null && !chain.Contains(declaring); JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(declaring.BaseClass), out declaring))
+            {
+                chain.Add(declaring);
+            }
+            return chain;
         }
 
         /// <summary>

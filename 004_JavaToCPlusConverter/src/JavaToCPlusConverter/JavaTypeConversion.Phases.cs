@@ -170,7 +170,7 @@ namespace JavaToCPlusConverter
             model.TypeParameterNames.UnionWith(TypeParameterNames(typeParameters));
         }
 
-        private static IEnumerable<string> TypeParameterNames(string typeParameters)
+        public static IEnumerable<string> TypeParameterNames(string typeParameters)
         {
             return typeParameters.Length > 2 ? JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => JavaCodeParser.WordAt(p, 0)) : new string[0];
         }
