@@ -30,7 +30,8 @@ class Sub extends Calc
 
     // The type's own methods (bare, through this, through the class), creations, an outer
     // instance's method from an inner class and static methods from code outside the types;
-    // a call that an overload without variable arguments takes stays.
+    // a call that an overload without variable arguments takes stays, and so does a vector
+    // variable or a call returning one.
     [Fact]
     public void CallsOfTheUnitsMethodsPackVariableArguments()
     {
@@ -40,11 +41,12 @@ class Sub extends Calc
 	void add(int value) { }
 	void add(int... values) { }
 	static int sum(int... values) { return values.length; }
+	int[] values() { return new int[2]; }
 	void run(int[] some)
 	{
 		Calc c = new Calc(1, 2);
 		add(3); add(4, 5); this.add(6, 7);
-		int n = Calc.sum(8, 9) + sum(some);
+		int n = Calc.sum(8, 9) + sum(some) + sum(values());
 	}
 	class Part
 	{
@@ -53,7 +55,7 @@ class Sub extends Calc
 }", false)[0]);
         Assert.Contains("Calc *c = new Calc(std::vector<int> { 1, 2 });", header);
         Assert.Contains("add(3); add(std::vector<int> { 4, 5 }); this->add(std::vector<int> { 6, 7 });", header);
-        Assert.Contains("int n = Calc::sum(std::vector<int> { 8, 9 }) + sum(some);", header);
+        Assert.Contains("int n = Calc::sum(std::vector<int> { 8, 9 }) + sum(some) + sum(values());", header);
         Assert.Contains("outerInstance->add(std::vector<int> { 1, 2 });", header);
 
         header = PipelineTests.Lines(PipelineTests.Convert(@"class Util

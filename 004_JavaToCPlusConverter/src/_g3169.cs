@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Classifies type names, Java or C++, as basic types.
@@ -85,7 +86,8 @@ internal static class _g3169
 
     /// <summary>
     /// The type of an argument when it shows in the converted expression: a variable of the
-    /// current scope, or a created array or vector ("new int[3]", "std::vector&lt;int&gt;(3)").
+    /// current scope, a created array or vector ("new int[3]", "std::vector&lt;int&gt;(3)"), or
+    /// a call of a method of the unit (its converted return type).
     /// </summary>
     public static bool _g2873(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool allowPointers, bool javaTypes)
     {
@@ -96,6 +98,16 @@ internal static class _g3169
         {
             TypeParser.SplitType(variable.Type.TypeString + variable.Type.TemplateArguments, out typeName, out typeArguments, out arraySuffix);
             return typeName.Length > 0;
+        }
+        string name = IdentifierHelper.GetIdentifierAt(text, 0);
+        int open = text.IndexOf('(');
+        foreach (ConvertedMethodInfo method in _g3980._g3857.MethodInfos.Values.SelectMany(m => m).Where(m => m.Copyright_LorriVik_g456 == name))
+        {
+            if (open == name.Length && JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeParser.FindMatchingBracket(text, open) == text.Length - 1 && method._g590(text, out typeName, out typeArguments, out arraySuffix))
+            {
+                TypeParser.SplitType(typeName + typeArguments + arraySuffix, out typeName, out typeArguments, out arraySuffix);
+                return true;
+            }
         }
         System.Text.RegularExpressions.Match created = System.Text.RegularExpressions.Regex.Match(text,
             @"^(?:new\s+([\w:]+)\s*(\[.*\])$|(std::vector)\s*(<.*>)\s*[({])");
