@@ -91,4 +91,24 @@ class Ints extends Bag<Integer>
         Assert.Contains("add(std::vector<int> { 3, 4 });", header);
         Assert.Contains("outerInstance->add(std::vector<int> { 5 }); outerInstance->count++;", header);
     }
+
+    // The members of the type and those it inherits are reached through "this->" where the Java
+    // code has "this.", also past a local of the same name; so is a member of a library class.
+    [Fact]
+    public void MembersReachedThroughThis()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Base<T>
+{
+	protected T item;
+}
+class Box extends Base<String>
+{
+	int count;
+	Box(int count) { this.count = count; this.item = ""a""; }
+	void copy() { int count = 3; this.count = count; this.reset(); this.hashCode(); }
+	void reset() { }
+}", false)[0]);
+        Assert.Contains("this->count = count; this->item = L\"a\";", header);
+        Assert.Contains("int count = 3; this->count = count; this->reset(); this->hashCode();", header);
+    }
 }

@@ -14,8 +14,8 @@ internal static class ReferenceFinder
     /// <summary>
     /// True when the name at position refers to the variable: it stands as a whole word, is a call
     /// only when isCall is set, is not reached through another object, and is not declared
-    /// anywhere before it in the code (a local of the same name hides it; blocks are not told
-    /// apart). Scope.Local: the position lies within declarationStart and declarationEnd (-1:
+    /// anywhere before it in the code (a local of the same name hides the bare name; blocks are
+    /// not told apart). Scope.Local: the position lies within declarationStart and declarationEnd (-1:
     /// to the end). Scope.ClassLevel: context is the class whose code this is, and it must be the
     /// class referenceClassName or one nested in it. qualifier is what the name is already
     /// reached through ("this" or the class of a static member; "" for a bare name); start and
@@ -49,14 +49,6 @@ internal static class ReferenceFinder
                 !context.StartsWith(referenceClassName + "::"))
                 return false;
 
-            // hidden by a local variable or parameter declared before (or at) position
-            int declaration = -1;
-            while ((declaration = CodeText.IndexOfOutsideStrings(code, name, declaration + 1, false, true)) > -1 &&
-                   declaration <= position)
-            {
-                if (IsDeclarationAt(code, declaration))
-                    return false;
-            }
         }
 
         int before = position - 1;
@@ -65,6 +57,15 @@ internal static class ReferenceFinder
         string access = before >= 1 && code[before] == '>' && code[before - 1] == '-' ? "->" :
             before >= 1 && code[before] == ':' && code[before - 1] == ':' ? "::" :
             before >= 0 && code[before] == '.' ? "." : "";
+
+        // a bare name hidden by a local variable or parameter declared before (or at) position
+        int declaration = -1;
+        while (scope != Scope.Local && access.Length == 0 &&
+               (declaration = CodeText.IndexOfOutsideStrings(code, name, declaration + 1, false, true)) > -1 && declaration <= position)
+        {
+            if (IsDeclarationAt(code, declaration))
+                return false;
+        }
         if (access.Length > 0)
         {
             int qualifierEnd = before - access.Length;

@@ -631,7 +631,6 @@ internal static class BlockConversion
         }
         text = Regex.Replace(text, @"(?<![\w.])String\.valueOf\s*\(", CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(");
         text = ConvertMemberAccess(text, data);
-        text = Regex.Replace(text, @"\bthis\s*\.\s*", "this->");
         text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
         return text;
     }

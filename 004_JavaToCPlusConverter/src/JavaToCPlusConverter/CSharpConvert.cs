@@ -437,30 +437,9 @@ namespace JavaToCPlusConverter
                 {
                     method.ConvertCalls(ref code, "", type.QualifiedName, depth, true, references);
                 }
-                // the outer class's fields and those it inherits (a nearer one hiding one further up),
-                // with the type arguments the outer class gives its base class
-                var outerFields = new HashSet<string>();
-                JavaTypeDeclaration derived = inner.Outer;
-                foreach (JavaTypeDeclaration declaring in ClassChain(inner.Outer))
+                foreach (VariableNode field in FieldNodes(inner.Outer).Where(f => !f.IsStatic && !hidden.Contains(f.Name)))
                 {
-                    foreach (KeyValuePair<string, JavaMember> field in FieldNames(declaring))
-                    {
-                        if (field.Value.HasModifier("static") || hidden.Contains(field.Key) || (declaring != inner.Outer && field.Value.HasModifier("private")) || !outerFields.Add(field.Key))
-                        {
-                            continue;
-                        }
-                        string typeName, typeArguments, arraySuffix;
-                        TypeParser.SplitType(field.Value.Type, out typeName, out typeArguments, out arraySuffix);
-                        var node = new VariableNode(field.Key, field.Value.HasModifier("final"), inner.Outer.QualifiedName, field.Value.CppType, null, 0, true, false, false,
-                            typeArguments, arraySuffix, primitiveTypes.Contains(typeName) && arraySuffix.Length == 0, typeName, arraySuffix.Length > 0, typeArguments.Length > 0,
-                            !IsReferenceType(field.Value.Type), inner.Outer.QualifiedName, true, false, false, false);
-                        if (declaring != inner.Outer)
-                        {
-                            node.SubstituteTypeArguments(JavaTypeConversion.TypeParameterNames(declaring.TypeParameters).ToList(), GenericArguments(derived.BaseClass));
-                        }
-                        node.QualifyOuterReferences(ref code, "", type.QualifiedName, depth, true, references);
-                    }
-                    derived = declaring;
+                    field.QualifyOuterReferences(ref code, "", type.QualifiedName, depth, true, references);
                 }
             }
             return code;
@@ -567,7 +546,9 @@ namespace JavaToCPlusConverter
         /// calls of the type's own methods, object creations, the this(...) or base(...) call that is
         /// the code of a constructor initializer and, outside the types, calls of static methods
         /// through their class; variable arguments are packed into the vector (PackVariableArguments
-        /// packs those of the other calls). The variables of data are in VariableScope meanwhile.
+        /// packs those of the other calls). The type's members reached through "this." are reached
+        /// through "this->" (VariableNode, ConvertedMethodInfo). The variables of data are in
+        /// VariableScope meanwhile.
         /// </summary>
         private static string ConvertCallArguments(string code, JavaTypeDeclaration type, BlockConversion.TempConversionData data, bool isInitializer = false)
         {
@@ -580,6 +561,14 @@ namespace JavaToCPlusConverter
                 {
                     method.ConvertClassLevelCalls(ref code, type.QualifiedName, true, references);
                 }
+                List<VariableNode> fields = type == null ? new List<VariableNode>() : FieldNodes(type);
+                foreach (VariableNode field in fields)
+                {
+                    field.QualifyClassLevelReferences(ref code, type.QualifiedName, true, references);
+                }
+                // "this." before a member that no class of the unit declares (of a library class the type extends)
+                code = Regex.Replace(code, @"\bthis\s*\.\s*(?=([\w$]+))", m => fields.Any(f => f.Name == m.Groups[1].Value)
+                    || (type != null && MethodInfos(type).Any(f => f.Copyright_LorriVik_g456 == m.Groups[1].Value)) ? m.Value : "this->");
                 foreach (ConvertedMethodInfo method in type != null ? new List<ConvertedMethodInfo>() : JavaTypeConversion.AllTypes(JavaCodeModel.Current.Types).SelectMany(MethodInfos).Where(m => m._g180))
                 {
                     for (int index = -1; (index = CodeText.IndexOfOutsideStrings(code, method.Copyright_LorriVik_g456, index + 1, false, true)) > -1;)
@@ -632,6 +621,35 @@ namespace JavaToCPlusConverter
                 chain.Add(declaring);
             }
             return chain;
+        }
+
+        /// <summary>
+        /// The fields of type and those it inherits from the classes of the unit it extends (a
+        /// nearer one hiding one further up), as members of type: an inherited one has the type
+        /// arguments given to its class in place of the type parameters.
+        /// </summary>
+        private static List<VariableNode> FieldNodes(JavaTypeDeclaration type)
+        {
+            var fields = new List<VariableNode>();
+            JavaTypeDeclaration derived = type;
+            foreach (JavaTypeDeclaration declaring in ClassChain(type))
+            {
+                foreach (KeyValuePair<string, JavaMember> field in FieldNames(declaring).Where(f => declaring == type || !f.Value.HasModifier("private")))
+                {
+                    string typeName, typeArguments, arraySuffix;
+                    TypeParser.SplitType(field.Value.Type, out typeName, out typeArguments, out arraySuffix);
+                    var node = new VariableNode(field.Key, field.Value.HasModifier("final"), type.QualifiedName, field.Value.CppType, null, 0, true, false, false,
+                        typeArguments, arraySuffix, primitiveTypes.Contains(typeName) && arraySuffix.Length == 0, typeName, arraySuffix.Length > 0, typeArguments.Length > 0,
+                        !IsReferenceType(field.Value.Type), "", true, false, field.Value.HasModifier("static"), false);
+                    if (declaring != type)
+                    {
+                        node.SubstituteTypeArguments(JavaTypeConversion.TypeParameterNames(declaring.TypeParameters).ToList(), GenericArguments(derived.BaseClass));
+                    }
+                    fields.AddRange(fields.Any(f => f.Name == node.Name) ? new VariableNode[0] : new[] { node });
+                }
+                derived = declaring;
+            }
+            return fields;
         }
 
         /// <summary>
