@@ -7,7 +7,13 @@ using JavaToCSharpConverter.FindReplace;
 /// </summary>
 internal partial class ConvertedMethodInfo
 {
-    public string NewName { get; private set; }
+    /// <summary>
+    /// The C++ name ("" when it keeps its name): the name its calls are qualified and recorded by.
+    /// </summary>
+    public string NewName
+    {
+        get { return DeclaringTypeName; }
+    }
 
     public NameConflict Conflict { get; private set; }
 
@@ -24,10 +30,9 @@ internal partial class ConvertedMethodInfo
             int parameterCount, int minimumParameterCount, List<ParameterInfo> parameters, bool hasParameterArray,
             string javaReturnType, string newName, bool needsRename, bool isNonVirtual, bool isAbstract)
         : this(name, typeName, isStatic, returnTypeName, returnTypeArguments, returnArraySuffix, false, false, isConstructor,
-            _g3979.Declared, 0, 0, parameters, true, javaReturnType, "", isAbstract, false, false)
+            _g3979.Declared, 0, 0, parameters, true, javaReturnType, newName ?? "", isAbstract, false, false)
     {
         Conflict = conflict;
-        NewName = newName ?? "";
     }
 
     public void RenameMethodCalls(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)

@@ -7,7 +7,13 @@ using JavaToCSharpConverter.FindReplace;
 /// </summary>
 internal partial class VariableNode
 {
-    public string NewName { get; private set; }
+    /// <summary>
+    /// The C++ name ("" when it keeps its name): the name its uses are qualified and recorded by.
+    /// </summary>
+    public string NewName
+    {
+        get { return QualifyingClass; }
+    }
 
     public NameConflict Conflict { get; private set; }
 
@@ -24,11 +30,10 @@ internal partial class VariableNode
             bool qualifyWithOwnClass, bool isPatternVariable, bool isField, bool isHeapAllocated)
         : this(name, isConstant || isReadOnly, className, JavaToCPlusConverter.JavaTypeConversion.ConvertType(typeName), null,
             braceCount, isField, false, isParameter, typeArguments, isArray ? "[]" : "",
-            _g3169._g3305(typeName) != PrimitiveType.None, typeName, isArray, typeArguments.Length > 0, false, "",
+            _g3169._g3305(typeName) != PrimitiveType.None, typeName, isArray, typeArguments.Length > 0, false, newName ?? "",
             qualifyWithOwnClass, false, isStatic, false)
     {
         Conflict = conflict;
-        NewName = newName ?? "";
         IsPrivate = CodeText.IndexOfWord(modifiers ?? "", Keywords.Private, 0, true) > -1;
         // Only a local variable allocated on the heap is destroyed at the end of its scope.
         UsageTracker = isHeapAllocated && !isField ? (UsageTracker ?? new UsageTracker()) : null;
@@ -40,7 +45,7 @@ internal partial class VariableNode
     public void SetConflict(NameConflict conflict, string newName)
     {
         Conflict = conflict;
-        NewName = newName;
+        SetQualifyingClass(newName);
     }
 
     public void RenameFieldReferences(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)

@@ -506,7 +506,7 @@ namespace JavaToCPlusConverter
                 string returnType = method.IsConstructor ? "" : method.CppType;
                 methods.Add(new ConvertedMethodInfo(method.IsConstructor ? type.Name : method.Name, type.Name, method.HasModifier("static"), returnType, "", "",
                     !method.HasModifier("private") && !method.HasModifier("protected"), method.HasModifier("private"), method.IsConstructor, _g3979.Declared, 0, 0,
-                    parameters, method.Body != null, method.Type, type.QualifiedName, method.HasModifier("abstract"), method.HasModifier("default"),
+                    parameters, method.Body != null, method.Type, "", method.HasModifier("abstract"), method.HasModifier("default"),
                     method.HasModifier("synchronized")));
             }
             foreach (ConvertedMethodInfo method in inherited.Where(m => !m._g178 && !m.IsPrivate).ToList())

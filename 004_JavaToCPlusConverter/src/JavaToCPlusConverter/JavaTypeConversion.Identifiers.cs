@@ -143,7 +143,7 @@ namespace JavaToCPlusConverter
                 // NameConflictResolver gives a field named like a method its new name (below).
                 if (field.Conflict == NameConflict.FieldSameNameAsClassMethod)
                 {
-                    field.SetConflict(field.Conflict, "");
+                    field.ResetQualifyingClass();
                 }
             }
             if (!fieldMembers.Keys.Any(f => f.NewName.Length > 0))
