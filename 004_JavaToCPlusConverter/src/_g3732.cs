@@ -10,7 +10,7 @@ internal static class _g3732
     {
         { "String", "std::wstring" },
         { "Integer", "TangibleCoreTempInt" }, { "Long", "TangibleCoreTempLong" }, { "Short", "TangibleCoreTempShort" }, { "Byte", "TangibleCoreTempSignedChar" },
-        { "Character", "wchar_t" }, { "Boolean", "bool" }, { "Double", "double" }, { "Float", "float" },
+        { "Character", "TangibleCoreTempChar" }, { "Boolean", "bool" }, { "Double", "double" }, { "Float", "float" },
         { "List", "std::vector" }, { "ArrayList", "std::vector" }, { "LinkedList", "std::vector" }, { "Vector", "std::vector" },
         { "Map", "std::unordered_map" }, { "HashMap", "std::unordered_map" }, { "Hashtable", "std::unordered_map" }, { "LinkedHashMap", "std::unordered_map" },
         { "TreeMap", "std::map" }, { "SortedMap", "std::map" },
@@ -18,6 +18,8 @@ internal static class _g3732
         { "TreeSet", "std::set" }, { "SortedSet", "std::set" },
         { "Deque", "std::deque" }, { "ArrayDeque", "std::deque" }, { "Queue", "std::queue" }, { "Stack", "std::stack" }
     };
+
+    private static readonly HashSet<string> javaLangTypes = new HashSet<string> { "String", "Integer", "Long", "Short", "Byte", "Character", "Boolean", "Double", "Float", "Object" };
 
     /// <summary>
     /// The native C++ type for a Java type name (with or without its "java.lang." or "java.util."
@@ -29,6 +31,11 @@ internal static class _g3732
         if (name.StartsWith("java.lang.") || name.StartsWith("java.util."))
         {
             name = name.Substring(10);
+        }
+        // a snippet names a java.util type only with its import (or one assumed in the options)
+        if (name == javaType && !javaLangTypes.Contains(name) && !JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeModel.Current.IsImported("java.util", name))
+        {
+            return "";
         }
         // Object and Optional as chosen in the options
         if (nativeTypes.TryGetValue(name, out string nativeType) || JavaToCPlusConverter.TypeMappings.Mappings.TryGetValue(name, out nativeType))

@@ -36,7 +36,7 @@ internal static class BlockConversion
         public JavaTypeDeclaration CurrentType;
     }
 
-    private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$]*)\s*\)\s*(?=[\w$(""'])");
+    private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$.]*(?:\s*<[^()]*>)?)\s*\)\s*(?=[\w$(""'])");
     private static readonly HashSet<string> primitiveCasts = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
     private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*(?:\s*\[[^\[\].]*\])*)\s*\.\s*([A-Za-z_$][\w$]*)");
 
@@ -88,8 +88,8 @@ internal static class BlockConversion
         headerCode = "";
         TempConversionData data = isNested && parentData != null ? parentData : new TempConversionData();
 
-        var localClasses = new Dictionary<string, string>();
-        code = ConvertAnonymousClasses(code.Replace("\r\n", "\n"), localClasses);
+        var localClasses = new Dictionary<string, JavaTypeDeclaration>();
+        code = ConvertAnonymousClasses(LambdasToAnonymousClasses(code.Replace("\r\n", "\n")), localClasses);
         List<string> lines = code.Split('\n').Select(l => l.TrimEnd()).ToList();
         string enumSwitchType = null;
 
@@ -125,6 +125,8 @@ internal static class BlockConversion
                     // C++ cannot switch on a string: the switch becomes an if/else chain of equals() tests
                     if (ConvertStringSwitch(lines, i, switchMatch.Groups[1].Value))
                     {
+                        string note = CSharpConvert.Comment(ConversionNoteType.SwitchOnString_JavaToCPlus, "");
+                        result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
                         i--;
                         continue;
                     }
@@ -136,10 +138,19 @@ internal static class BlockConversion
                 text = Regex.Replace(text, @"^case\s+([\w$]+)\s*:", "case " + enumSwitchType + "::$1:");
             }
 
-            string localClass;
+            // a comment line of the conversion (the warning of an anonymous class made a lambda)
+            if (text.StartsWith("//", StringComparison.Ordinal))
+            {
+                result.Append(indent + text + "\r\n");
+                continue;
+            }
+
+            JavaTypeDeclaration localClass;
             if (localClasses.TryGetValue(text, out localClass))
             {
-                foreach (string classLine in localClass.Split(new[] { "\r\n" }, StringSplitOptions.None))
+                // converted here, where the local variables declared before it are known
+                localClass.EnclosingVariables = new Dictionary<string, string>(data.VariableTypes);
+                foreach (string classLine in CSharpConvert.ConvertLocalClass(localClass).Split(new[] { "\r\n" }, StringSplitOptions.None))
                 {
                     result.Append((classLine.Length > 0 ? indent + classLine : "") + "\r\n");
                 }
@@ -158,7 +169,7 @@ internal static class BlockConversion
                 }
             }
 
-            Match syncMatch = Regex.Match(text, @"^synchronized\s*\((.*)\)\s*(\{?)$");
+            Match syncMatch = Regex.Match(text, @"^synchronized\s*\(((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!)))\)\s*(\{?)(.*)$");
             if (syncMatch.Success)
             {
                 string lockObject = ConvertExpression(syncMatch.Groups[1].Value.Trim(), data, false);
@@ -166,7 +177,13 @@ internal static class BlockConversion
                 {
                     lockObject = ConverterNames.LockObject;
                 }
-                pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + lockObject + ");";
+                // the lock is named apart from the variables it would hide
+                string lockName = "lock";
+                for (int n = 1; data.VariableTypes.ContainsKey(lockName); n++)
+                {
+                    lockName = "lock" + n.ToString();
+                }
+                pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> " + lockName + "(" + lockObject + ");";
                 if (lockObject == "this")
                 {
                     result.Append(indent + CSharpConvert.ToDoComment + "A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");
@@ -176,15 +193,58 @@ internal static class BlockConversion
                     result.Append(indent + "{\r\n" + indent + "\t" + pendingLock + "\r\n");
                     pendingLock = null;
                 }
+                // the statements of a block on the same line follow, in the block
+                indent += "\t";
+                text = syncMatch.Groups[3].Value.Trim();
+                if (text.Length == 0)
+                {
+                    continue;
+                }
+            }
+
+            // the body of an iterator loop is looked for below its header: a brace or statements
+            // after the header go on lines of their own
+            int headerEnd = Regex.IsMatch(text, @"^(while|for)\s*\(") ? JavaCodeParser.FindMatchingBracket(text, text.IndexOf('(')) : -1;
+            string loopBody = headerEnd > 0 ? text.Substring(headerEnd + 1).Trim() : "";
+            if (loopBody.Length > 0 && Regex.IsMatch(text.Substring(0, headerEnd), @"\.(hasNext|hasMoreElements)\s*\("))
+            {
+                bool braced = loopBody.StartsWith("{", StringComparison.Ordinal);
+                bool closed = braced && JavaCodeParser.FindMatchingBracket(loopBody, 0) == loopBody.Length - 1;
+                string inner = braced ? loopBody.Substring(1, loopBody.Length - (closed ? 2 : 1)).Trim() : loopBody;
+                var split = new List<string> { indent + text.Substring(0, headerEnd + 1) };
+                split.AddRange((braced ? new[] { indent + "{" } : new string[0]).Concat(inner.Length > 0 ? new[] { indent + "\t" + inner } : new string[0]).Concat(closed ? new[] { indent + "}" } : new string[0]));
+                lines.RemoveAt(i);
+                lines.InsertRange(i--, split);
                 continue;
             }
 
-            if (Regex.IsMatch(text, @"^try\s*\("))
+            Match tryMatch = Regex.Match(text, @"^try\s*\(");
+            string resources = tryMatch.Success ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
+            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
+            if (tryMatch.Success)
             {
-                result.Append(indent + CSharpConvert.ToDoComment + "C++ has no try-with-resources: the resources are not closed:\r\n");
+                // the resources become declarations at the start of the block, which stays a try
+                // block only where a catch follows it
+                int resourcesEnd = JavaCodeParser.FindMatchingBracket(text, tryMatch.Length - 1);
+                string afterResources = resourcesEnd > 0 ? text.Substring(resourcesEnd + 1).Trim() : "";
+                int open = afterResources.StartsWith("{", StringComparison.Ordinal) ? i : resourcesEnd > 0 && afterResources.Length == 0 ? LineHelper.NextCodeLine(lines, i + 1) : -1;
+                int end = open < 0 || !lines[open].Trim().StartsWith("{", StringComparison.Ordinal) && open > i ? -1 : BlockHelper.FindBlockEnd(lines, open);
+                if (end >= 0)
+                {
+                    int next = LineHelper.NextCodeLine(lines, end + 1);
+                    bool caught = Regex.IsMatch(lines[end], @"\}\s*catch\b") || (next > 0 && Regex.IsMatch(lines[next], @"^\s*catch\b"));
+                    string openText = open == i ? afterResources : lines[open].Trim();
+                    var block = (caught ? new[] { indent + "try" } : new string[0]).Concat(new[] { indent + "{" })
+                        .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, resourcesEnd - tryMatch.Length), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
+                        .Concat(openText.Length > 1 ? new[] { indent + "\t" + openText.Substring(1).Trim() } : new string[0]).ToList();
+                    lines.RemoveAt(open);
+                    lines.RemoveRange(i, open > i ? 1 : 0);
+                    lines.InsertRange(i--, block);
+                    continue;
+                }
             }
 
-            if (Regex.IsMatch(text, @"^(break|continue)\s+[\w$]+\s*;"))
+            if (Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;"))
             {
                 result.Append(indent + CSharpConvert.ToDoComment + "C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:\r\n");
             }
@@ -323,11 +383,88 @@ internal static class BlockConversion
     }
 
     /// <summary>
+    /// A functional interface of the unit that is no function pointer (as chosen in the options) is
+    /// a class, which no lambda converts to: a lambda assigned to a variable of it becomes an
+    /// anonymous class implementing its method, "Op add = (a, b) -> a + b;" becomes
+    /// "Op add = new Op() { public int apply(int a, int b) { return a + b; } };".
+    /// </summary>
+    private static string LambdasToAnonymousClasses(string code)
+    {
+        var regex = new Regex(@"(?<![\w$.])([\w$.]+(?:\s*<[^;(){}=]*>)?)\s+[\w$]+\s*=\s*(?:\(([^()]*)\)|([\w$]+))\s*->\s*");
+        Match match;
+        int start = 0;
+        while (!Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers && (match = regex.Match(code, start)).Success)
+        {
+            start = match.Index + 1;
+            JavaTypeDeclaration type;
+            if (!JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(match.Groups[1].Value), out type) || !type.IsFunctionalInterface)
+            {
+                continue;
+            }
+            JavaMember method = type.Members.First(m => m.Kind == DeclarationLineType.AbstractMethodHeader && !m.HasModifier("static"));
+            List<string> names = JavaCodeParser.SplitTopLevel(match.Groups[3].Success ? match.Groups[3].Value : match.Groups[2].Value, ',')
+                .Select(p => p.Trim().Split(' ').Last()).Where(p => p.Length > 0).ToList();
+            int bodyStart = match.Index + match.Length;
+            int bodyEnd = code[bodyStart] == '{' ? JavaCodeParser.FindMatchingBracket(code, bodyStart) + 1 : FindStatementEnd(code, bodyStart);
+            if (names.Count != method.Parameters.Count || bodyEnd <= bodyStart)
+            {
+                continue;
+            }
+            string body = code.Substring(bodyStart, bodyEnd - bodyStart).Trim();
+            if (!body.StartsWith("{", StringComparison.Ordinal))
+            {
+                body = "{ " + (method.Type == "void" ? "" : "return ") + body + "; }";
+            }
+            string signature = "public " + method.Type + " " + method.Name + "(" + string.Join(", ", method.Parameters.Select((p, i) => p.Type + " " + names[i])) + ")";
+            // the type parameters of a generic interface stand for the type arguments given
+            List<string> typeParameters = JavaCodeParser.SplitTopLevel(type.TypeParameters.Trim().TrimStart('<').TrimEnd('>'), ',').Select(p => JavaCodeParser.WordAt(p.Trim(), 0)).ToList();
+            Match typeArguments = Regex.Match(match.Groups[1].Value, "<(.*)>$");
+            List<string> arguments = typeArguments.Success ? JavaCodeParser.SplitTopLevel(typeArguments.Groups[1].Value, ',') : new List<string>();
+            for (int i = 0; i < typeParameters.Count && i < arguments.Count; i++)
+            {
+                // a wrapper type argument is its value type there, as in the interface's instance
+                string argument = Regex.Replace(arguments[i].Trim(), @"^(?:java\.lang\.)?(Integer|Character|Long|Short|Byte|Boolean|Double|Float)$",
+                    m => m.Groups[1].Value == "Integer" ? "int" : m.Groups[1].Value == "Character" ? "char" : m.Groups[1].Value.ToLowerInvariant());
+                signature = Regex.Replace(signature, @"(?<![\w$])" + Regex.Escape(typeParameters[i]) + @"(?![\w$])", argument);
+            }
+            string anonymousClass = "new " + match.Groups[1].Value + "() { " + signature + " " + body + " }";
+            code = code.Substring(0, bodyStart - match.Length + match.Value.IndexOf('=') + 1) + " " + anonymousClass + code.Substring(bodyEnd);
+        }
+        return code;
+    }
+
+    /// <summary>
+    /// The end of an expression statement starting at start: the first ';' (or ',' or closing
+    /// bracket) outside of brackets.
+    /// </summary>
+    private static int FindStatementEnd(string code, int start)
+    {
+        int depth = 0;
+        for (int i = start; i < code.Length; i++)
+        {
+            char c = code[i];
+            if (c == '(' || c == '[' || c == '{')
+            {
+                depth++;
+            }
+            else if ((c == ')' || c == ']' || c == '}') && depth-- == 0)
+            {
+                return i;
+            }
+            else if ((c == ';' || c == ',') && depth == 0)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
+
+    /// <summary>
     /// An anonymous class implementing a functional interface becomes a lambda; any other
-    /// becomes a local class, written (as C++) in localClasses under a token line inserted
+    /// becomes a local class, kept in localClasses under a token line inserted
     /// before the line that creates it.
     /// </summary>
-    private static string ConvertAnonymousClasses(string code, Dictionary<string, string> localClasses)
+    private static string ConvertAnonymousClasses(string code, Dictionary<string, JavaTypeDeclaration> localClasses)
     {
         var regex = new Regex(@"\bnew\s+([\w.]+(?:\s*<[^;(){}]*>)?)\s*\(([^()]*)\)\s*\{");
         Match match;
@@ -356,6 +493,13 @@ internal static class BlockConversion
                 replacement = "(" + parameters + ") -> {\n" + string.Concat(bodyLines.Select(l => indent + "\t" + l.Substring(bodyIndent) + "\n")) + indent + "}";
                 code = code.Substring(0, match.Index) + replacement + code.Substring(close + 1);
                 start = match.Index + 1;
+                // in the lambda, 'this' is the enclosing object
+                string warning = Regex.IsMatch(methods[0].Body, @"(?<![\w$.])this(?![\w$])") ? CSharpConvert.Comment(ConversionNoteType.ThisUsedInAnonymousInnerClass_JavaSource, "") : "";
+                if (warning.Length > 0)
+                {
+                    code = code.Substring(0, lineStart) + indent + warning + "\n" + code.Substring(lineStart);
+                    start += indent.Length + warning.Length + 1;
+                }
             }
             else
             {
@@ -369,7 +513,7 @@ internal static class BlockConversion
                     type.BaseClass = baseType;
                 }
                 string token = "TangibleLocalClass" + (localClasses.Count + 1).ToString();
-                localClasses[token] = CSharpConvert.ConvertLocalClass(type);
+                localClasses[token] = type;
                 replacement = "new " + type.Name + "(" + match.Groups[2].Value + ")";
                 code = code.Substring(0, lineStart) + indent + token + "\n" + code.Substring(lineStart, match.Index - lineStart) + replacement + code.Substring(close + 1);
                 start = lineStart + indent.Length + token.Length + 1 + (match.Index - lineStart) + replacement.Length;
@@ -397,7 +541,8 @@ internal static class BlockConversion
             string note = "";
             if (types.Contains("|"))
             {
-                note = " " + CSharpConvert.ToDoComment + "C++ has no multi-catch: " + types;
+                note = CSharpConvert.Comment(ConversionNoteType.MultiCatch_JavaToCPlus, " " + types);
+                note = note.Length > 0 ? " " + note : "";
                 types = "std::exception";
             }
             else
@@ -426,6 +571,12 @@ internal static class BlockConversion
                 cppType = "auto";
                 collection = entrySet.Groups[1].Value.Trim();
                 data.VariableTypes[name] = "Map.Entry";
+            }
+            // an object held by pointer (a class implementing Iterable) is iterated as itself
+            string collectionType;
+            if (collection == "this" || (data.VariableTypes.TryGetValue(collection, out collectionType) && CSharpConvert.IsReferenceType(collectionType)))
+            {
+                collection = "*" + collection;
             }
             return "for (" + CSharpConvert.Declare(cppType, name) + " : " + ConvertExpression(collection, data, false) + ")" + ConvertFollowing(text.Substring(headerClose + 1), data, lines, lineIndex);
         }
@@ -565,7 +716,9 @@ internal static class BlockConversion
         }
         else
         {
-            cppType = CSharpConvert.ConvertDeclarationType(javaType);
+            cppType = CSharpConvert.ConvertVariableType(javaType, false);
+            string declaredType = cppType;
+            rest = Regex.Replace(rest, @"=\s*([^,;]+?)\s*(?=[,;]|$)", m => "= " + CSharpConvert.ConvertInitialValue(declaredType, m.Groups[1].Value));
             if (!CSharpConvert.IsReferenceType(javaType))
             {
                 // a value type needs no "new" for its default construction
@@ -576,10 +729,19 @@ internal static class BlockConversion
                 }
             }
         }
+        // the parameters of a lambda given without their types have those of the function it is assigned to
+        Match lambda = Regex.Match(rest, @"^[\w$]+\s*=\s*(?:\(\s*([\w$]+(?:\s*,\s*[\w$]+)*)?\s*\)|([\w$]+))\s*->");
+        List<string> parameterTypes = CSharpConvert.FunctionalParameterTypes(javaType);
+        string[] parameterNames = (lambda.Groups[1].Value + lambda.Groups[2].Value).Split(',');
+        for (int n = 0; lambda.Success && n < parameterNames.Length && n < parameterTypes.Count; n++)
+        {
+            data.VariableTypes[parameterNames[n].Trim()] = parameterTypes[n];
+        }
         bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
         string converted = ConvertExpression(rest, data, voidLambda);
         string prefix = isFinal && rest.Contains("=") ? "const " : "";
-        return prefix + CSharpConvert.Declare(cppType, converted);
+        // a final object variable is a pointer that stays: the pointer is const, not the object
+        return cppType.EndsWith("*", StringComparison.Ordinal) ? CSharpConvert.Declare(cppType, prefix + converted) : prefix + CSharpConvert.Declare(cppType, converted);
     }
 
     /// <summary>
@@ -613,56 +775,91 @@ internal static class BlockConversion
     {
         text = ConvertLambdas(text, data, voidLambda);
         text = ConvertArrayCreation(text);
-        text = ConvertCasts(text);
+        text = ConvertCasts(text, data);
         text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
-        text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
+        text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(m.Groups[2].Value) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
         text = Regex.Replace(text, @"\bnull\b", "nullptr");
-        text = Regex.Replace(text, @"\b(\d+)[lL]\b", "$1LL");
+        text = Regex.Replace(text, @"\b(\d[\d_]*)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
-        text = ConvertPrintCalls(text);
-        bool mathImported = JavaCodeModel.Current.StaticImports.HasMathImport;
+        text = ConvertLiteralConcatenation(text);
+        text = Options.CppOptions.ConvertToStdFormat ? ReplaceCalls(text, new Regex(@"(?<![\w$.])(?:java\.lang\.)?String\s*\.\s*format\s*\("), ConvertFormatCall) : text;
+        text = ConvertPrintCalls(text, data);
+        StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
         foreach (KeyValuePair<string, string> call in staticCalls)
         {
-            // with "import static java.lang.Math.*" the Math members are used unqualified
-            string name = mathImported && call.Key.StartsWith("Math.", StringComparison.Ordinal) ? "(Math\\.)?" + Regex.Escape(call.Key.Substring(5)) : Regex.Escape(call.Key);
+            // with "import static java.lang.Math.*" the Math members are used unqualified, and so is a member imported by itself
+            int dot = call.Key.IndexOf('.');
+            string name = (imports.HasMathImport && call.Key.StartsWith("Math.", StringComparison.Ordinal)) || imports.Members.Contains(call.Key) ? "(" + call.Key.Substring(0, dot) + "\\.)?" + Regex.Escape(call.Key.Substring(dot + 1)) : Regex.Escape(call.Key);
             text = Regex.Replace(text, @"(?<![\w.$>:])" + name + @"\b", call.Value);
         }
-        text = Regex.Replace(text, @"(?<![\w.])String\.valueOf\s*\(", CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(");
+        text = ReplaceCalls(text, new Regex(@"(?<![\w.])String\.valueOf\s*\("), (m, arguments) => CSharpConvert.NumberToString(arguments));
         text = ConvertMemberAccess(text, data);
         text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
         return text;
     }
 
     /// <summary>
-    /// In a concatenation with a string, a number or character variable next to the string
-    /// is converted to a string: C++ would add it to the character pointer.
+    /// In a concatenation with a string (or appended with += to a string variable), an operand
+    /// next to the string that is no string is converted to a string: C++ would add a number or
+    /// character to the character pointer, or fail. An object gives its toString().
     /// </summary>
     private static string ConvertStringConcatenation(string text, TempConversionData data)
     {
-        var operand = new Regex(@"(?<![\w$.])([A-Za-z_$][\w$]*)(?![\w$]|\s*[.(\[])");
+        var operand = new Regex(@"(?<![\w$.])(\d+(?:\.\d+)?[fFdDlL]?|[A-Za-z_$][\w$]*(?:\s*\[[^\[\]]*\])*(?:\s*\.\s*(?:size\s*\(\s*\)|length(?:\s*\(\s*\))?))?)(?![\w$.]|\s*[.(\[])");
         return operand.Replace(text, m =>
         {
-            string javaType;
             string name = m.Groups[1].Value;
-            if (!data.VariableTypes.TryGetValue(name, out javaType) || !IsNumberOrCharacter(javaType))
+            string javaType = OperandType(name, data);
+            Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+=?\s*$");
+            Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
+            if (javaType.Length == 0 || javaType == "String" || !((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data))))
             {
                 return name;
             }
-            Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+\s*$");
-            Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
-            if ((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data)))
+            string baseName = CSharpConvert.BaseName(javaType);
+            if (baseName == "char" || baseName == "Character")
             {
-                string baseName = CSharpConvert.BaseName(javaType);
-                if (baseName == "char" || baseName == "Character")
-                {
-                    return CSharpConvert.StringTypeName + "(1, " + name + ")";
-                }
-                return (CSharpConvert.StringTypeName == "std::string" ? "std::to_string(" : "std::to_wstring(") + name + ")";
+                return CSharpConvert.StringTypeName + "(1, " + name + ")";
             }
-            return name;
+            if (baseName == "boolean" || baseName == "Boolean")
+            {
+                return CSharpConvert.StringTypeName + "(" + name + " ? " + JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, "\"true\"") + " : " + JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, "\"false\"") + ")";
+            }
+            if (IsNumberOrCharacter(javaType))
+            {
+                return CSharpConvert.NumberToString(name);
+            }
+            return CSharpConvert.IsReferenceType(javaType) ? name + "->toString()" : name;
         });
+    }
+
+    /// <summary>
+    /// The Java type of a concatenation operand: a literal, a variable, an element of an array
+    /// variable, or the size() or length of a variable; "" when not known.
+    /// </summary>
+    private static string OperandType(string operand, TempConversionData data)
+    {
+        string original, javaType;
+        if (JavaCodeParser.Literals.TryGetValue(operand, out original))
+        {
+            return original.StartsWith("\"", StringComparison.Ordinal) ? "String" : "char";
+        }
+        if (char.IsDigit(operand[0]) || operand == "true" || operand == "false")
+        {
+            return char.IsDigit(operand[0]) ? "double" : "boolean";
+        }
+        Match parts = Regex.Match(operand, @"^([\w$]+)((?:\s*\[[^\[\]]*\])*)(\s*\.\s*\w+(\s*\(\s*\))?)?$");
+        if (!data.VariableTypes.TryGetValue(parts.Groups[1].Value, out javaType))
+        {
+            return "";
+        }
+        if (parts.Groups[3].Success)
+        {
+            return "int";
+        }
+        return parts.Groups[2].Length == 0 ? javaType : ElementType(javaType, parts.Groups[2].Value, out original);
     }
 
     private static bool IsNumberOrCharacter(string javaType)
@@ -670,15 +867,15 @@ internal static class BlockConversion
         return new[] { "byte", "short", "int", "long", "float", "double", "char", "Byte", "Short", "Integer", "Long", "Float", "Double", "Character" }.Contains(javaType);
     }
 
-    private static bool IsStringOperand(string operand, TempConversionData data)
+    private static bool IsStringOperand(string operand, TempConversionData data, bool orCharacter = false)
     {
         string original;
         string javaType;
         if (JavaCodeParser.Literals.TryGetValue(operand, out original))
         {
-            return original.StartsWith("\"", StringComparison.Ordinal);
+            return original.StartsWith("\"", StringComparison.Ordinal) || (orCharacter && original.StartsWith("'", StringComparison.Ordinal));
         }
-        return data.VariableTypes.TryGetValue(operand, out javaType) && CSharpConvert.BaseName(javaType) == "String";
+        return data.VariableTypes.TryGetValue(operand, out javaType) && (CSharpConvert.BaseName(javaType) == "String" || (orCharacter && (javaType == "char" || javaType == "Character")));
     }
 
     private static string ConvertNewExpression(Match match)
@@ -690,14 +887,74 @@ internal static class BlockConversion
         }
         if (CSharpConvert.IsReferenceType(javaType))
         {
-            return "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
+            // the object of a smart pointer is made by its make function, as chosen in the Modern C++ Options
+            return Options.CppOptions.IsSmartPointer("*") ? Options.CppOptions.MakeSharedFunction + "<" + CSharpConvert.ConvertTypeName(javaType) + ">(" : "new " + CSharpConvert.ConvertTypeName(javaType) + "(";
         }
         return CSharpConvert.ConvertTypeName(javaType) + "(";
     }
 
-    private static string ConvertPrintCalls(string text)
+    /// <summary>
+    /// A string literal that a literal is added to ("a" + "b") is made a string: by the C++14
+    /// suffix s where the Modern C++ Options allow it, else by the string type's constructor.
+    /// </summary>
+    private static string ConvertLiteralConcatenation(string text)
     {
-        string stream = CSharpConvert.StringTypeName == "std::string" ? "std::cout" : "std::wcout";
+        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)(?=\s*\+\s*" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)", m =>
+        {
+            string original;
+            if (!JavaCodeParser.Literals.TryGetValue(m.Value, out original) || !original.StartsWith("\"", StringComparison.Ordinal))
+            {
+                return m.Value;
+            }
+            return Options.CppOptions.AllowSimpleStringLiteralConcatenation ? m.Value + "s" : CSharpConvert.StringTypeName + "(" + m.Value + ")";
+        });
+    }
+
+    /// <summary>
+    /// String.format with a literal format becomes C++20 std::format, its specifiers ("%-5d",
+    /// "%.2f", "%1$s", "%n") written as std::format's ("{:<5}", "{:.2f}", "{0}", "\n"); a call
+    /// with a specifier std::format has no counterpart for stays as it is.
+    /// </summary>
+    private static string ConvertFormatCall(Match call, string arguments)
+    {
+        List<string> parts = JavaCodeParser.SplitTopLevel(arguments, ',');
+        string format;
+        if (parts.Count == 0 || !JavaCodeParser.Literals.TryGetValue(parts[0], out format) || !format.StartsWith("\"", StringComparison.Ordinal))
+        {
+            return call.Value + arguments + ")";
+        }
+        bool converted = true;
+        // std::format numbers all its fields or none
+        bool numbered = Regex.IsMatch(format, @"%\d+\$");
+        int next = 0;
+        format = Regex.Replace(format.Replace("{", "{{").Replace("}", "}}"), @"%(\d+\$)?([-#+ 0,(<]*)(\d+)?(\.\d+)?([a-zA-Z%])", m =>
+        {
+            string flags = m.Groups[2].Value;
+            string type = m.Groups[5].Value;
+            int kind = "dsfeExXocbgGa".IndexOf(type, StringComparison.Ordinal);
+            if (type == "n" || type == "%")
+            {
+                return type == "n" ? "\\n" : "%";
+            }
+            converted &= kind >= 0 && !Regex.IsMatch(flags, "[,(<]");
+            // Java right-aligns the text of a given width; std::format a number only
+            string align = flags.Contains("-") ? "<" : m.Groups[3].Success && "scb".Contains(type) ? ">" : "";
+            string spec = align + (flags.Contains("+") ? "+" : flags.Contains(" ") ? " " : "") + (flags.Contains("#") ? "#" : "") + (flags.Contains("0") ? "0" : "")
+                + m.Groups[3].Value + m.Groups[4].Value + ("dscb".Contains(type) ? "" : type);
+            string index = m.Groups[1].Success ? (int.Parse(m.Groups[1].Value.TrimEnd('$')) - 1).ToString() : numbered ? (next++).ToString() : "";
+            return "{" + index + (spec.Length > 0 ? ":" + spec : "") + "}";
+        });
+        if (!converted)
+        {
+            return call.Value + arguments + ")";
+        }
+        parts[0] = JavaCodeParser.AddToken(JavaCodeParser.LITERAL_TOKEN_PREFIX, format);
+        return "std::format(" + string.Join(", ", parts) + ")";
+    }
+
+    private static string ConvertPrintCalls(string text, TempConversionData data)
+    {
+        string stream = CSharpConvert.StringTypeName == "std::wstring" ? "std::wcout" : "std::cout";
         StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
         // with a static import of System.* (or of System.out / System.err) the stream is used unqualified
         string system = imports.HasSystemImport ? @"(?:System\s*\.\s*)?(out|err)" : imports.HasSystemOutImport ? @"(?:System\s*\.\s*(out|err)|(out))" : imports.HasSystemErrImport ? @"(?:System\s*\.\s*(out|err)|(err))" : @"System\s*\.\s*(out|err)";
@@ -705,6 +962,11 @@ internal static class BlockConversion
         {
             string streamName = m.Groups[1].Value + (m.Groups.Count > 3 ? m.Groups[2].Value : "");
             string target = streamName == "err" ? stream.Replace("cout", "cerr") : stream;
+            // a UTF-16 or UTF-32 string or character is written as UTF-8
+            if (CSharpConvert.Utf8Converter.Length > 0 && JavaCodeParser.SplitTopLevel(arguments, '+').Any(operand => IsStringOperand(operand.Trim(), data, true)))
+            {
+                arguments = CSharpConvert.Utf8Converter + ".to_bytes(" + arguments.Trim() + ")";
+            }
             string output = target + (arguments.Trim().Length > 0 ? " << " + arguments.Trim() : "");
             return m.Groups[m.Groups.Count - 1].Value == "println" ? output + " << std::endl" : output;
         });
@@ -736,14 +998,16 @@ internal static class BlockConversion
     /// <summary>
     /// Converts primitive casts "(int)x" to "static_cast&lt;int&gt;(x)".
     /// </summary>
-    private static string ConvertCasts(string text)
+    private static string ConvertCasts(string text, TempConversionData data)
     {
         Match match;
         int start = 0;
         while (start < text.Length && (match = castRegex.Match(text, start)).Success)
         {
             JavaTypeDeclaration castType;
-            if (!primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
+            // the value of an Object variable (a std::any) is taken out of it as its type
+            bool fromAny = IsAny(text.Substring(match.Index + match.Length, ReadOperandEnd(text, match.Index + match.Length) - match.Index - match.Length), data);
+            if (!fromAny && !primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
             {
                 // a parenthesized name that is no type of the unit is no cast
                 start = match.Index + 1;
@@ -762,11 +1026,20 @@ internal static class BlockConversion
                 operand = operand.Substring(1, operand.Length - 2);
             }
             string javaType = match.Groups[1].Value;
-            string converted = CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
+            string converted = fromAny ? "std::any_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
             text = text.Substring(0, match.Index) + converted + text.Substring(operandEnd);
             start = match.Index + converted.Length;
         }
         return text;
+    }
+
+    /// <summary>
+    /// True for a variable of a type converted to std::any (Object).
+    /// </summary>
+    private static bool IsAny(string name, TempConversionData data)
+    {
+        string javaType;
+        return data.VariableTypes.TryGetValue(name, out javaType) && CSharpConvert.ConvertTypeName(javaType) == "std::any";
     }
 
     /// <summary>
@@ -1005,15 +1278,23 @@ internal static class BlockConversion
                 {
                     end = close + 1;
                 }
-                else if (replacement == null)
+                // the appends chained to an append to a string stream stream their arguments in turn
+                Match chained;
+                while (replacement != null && member == "append" && replacement.StartsWith(target + " << ", StringComparison.Ordinal) && (chained = Regex.Match(text.Substring(end), @"^\s*\.\s*append\s*\(")).Success
+                    && (close = JavaCodeParser.FindMatchingBracket(text, end + chained.Length - 1)) > 0)
+                {
+                    replacement += " << " + ConvertMemberAccess(text.Substring(end + chained.Length, close - end - chained.Length).Trim(), data);
+                    end = close + 1;
+                }
+                if (replacement == null)
                 {
                     replacement = target + (CSharpConvert.IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal) ? "->" : ".") + member;
                 }
             }
             else
             {
-                JavaTypeDeclaration type;
-                if (JavaCodeModel.Current.TypesByName.TryGetValue(variable, out type) && target == variable)
+                // a static member of a type of the unit
+                if (JavaToCSharpConverter.TypeSearch.Instance.IsTypeInHierarchy(variable) && target == variable)
                 {
                     replacement = CSharpConvert.ConvertTypeName(variable) + "::" + member;
                 }
@@ -1161,7 +1442,8 @@ internal static class BlockConversion
                 case "get":
                     return target + "[" + arguments + "]";
                 case "containsKey":
-                    return "(" + target + ".find(" + arguments + ") != " + target + ".end())";
+                    // C++20's contains, as chosen in the Modern C++ Options
+                    return Options.CppOptions.UseMapContainsMethod ? target + ".contains(" + arguments + ")" : "(" + target + ".find(" + arguments + ") != " + target + ".end())";
                 case "remove":
                     return target + ".erase(" + arguments + ")";
                 case "isEmpty":

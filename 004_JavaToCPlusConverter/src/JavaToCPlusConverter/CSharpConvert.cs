@@ -35,6 +35,8 @@ namespace JavaToCPlusConverter
             { "UnaryOperator", "{0}({0})" }, { "BinaryOperator", "{0}({0}, {0})" }
         };
 
+        private static readonly HashSet<string> wrapperTypes = new HashSet<string> { "Boolean", "Byte", "Character", "Short", "Integer", "Long", "Float", "Double" };
+
         private static readonly HashSet<string> fundamentalTypes = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
 
         private static readonly HashSet<string> primitiveTypes = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double", "void", "var" };
@@ -43,17 +45,19 @@ namespace JavaToCPlusConverter
         {
             { "std::string", "<string>" }, { "std::wstring", "<string>" }, { "std::u16string", "<string>" }, { "std::u32string", "<string>" },
             { "std::to_string", "<string>" }, { "std::to_wstring", "<string>" }, { "std::sto", "<string>" },
+            { "std::wstring_convert", "<locale>" }, { "std::codecvt_utf8", "<codecvt>" }, { "std::codecvt_utf8_utf16", "<codecvt>" },
             { "std::vector", "<vector>" }, { "std::list", "<list>" }, { "std::unordered_map", "<unordered_map>" }, { "std::map", "<map>" },
             { "std::unordered_set", "<unordered_set>" }, { "std::set", "<set>" }, { "std::stack", "<stack>" }, { "std::queue", "<queue>" },
-            { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "std::thread", "<thread>" },
+            { "std::deque", "<deque>" }, { "std::optional", "<optional>" }, { "std::any", "<any>" }, { "typeid", "<typeinfo>" }, { "std::thread", "<thread>" },
             { "std::stringstream", "<sstream>" }, { "std::wstringstream", "<sstream>" }, { "std::function", "<functional>" },
             { "std::int8_t", "<cstdint>" }, { "std::int16_t", "<cstdint>" }, { "std::int32_t", "<cstdint>" }, { "std::int64_t", "<cstdint>" },
-            { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::sort", "<algorithm>" },
+            { "std::mutex", "<mutex>" }, { "std::scoped_lock", "<mutex>" }, { "std::lock_guard", "<mutex>" }, { "std::find", "<algorithm>" }, { "std::prev", "<iterator>" }, { "std::sort", "<algorithm>" },
             { "std::cout", "<iostream>" }, { "std::wcout", "<iostream>" }, { "std::cerr", "<iostream>" }, { "std::wcerr", "<iostream>" },
             { "std::runtime_error", "<stdexcept>" }, { "std::invalid_argument", "<stdexcept>" }, { "std::out_of_range", "<stdexcept>" },
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
             { "std::abs", "<cmath>" }, { "std::sqrt", "<cmath>" }, { "std::pow", "<cmath>" }, { "std::floor", "<cmath>" }, { "std::ceil", "<cmath>" },
-            { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" }
+            { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" },
+            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }, { "std::convertible_to", "<concepts>" }, { "std::format", "<format>" }
         };
 
         /// <summary>
@@ -75,6 +79,60 @@ namespace JavaToCPlusConverter
                         return "std::wstring";
                 }
             }
+        }
+
+        /// <summary>
+        /// The C++ character type of the string type chosen in the options (Java's char).
+        /// </summary>
+        public static string CharTypeName
+        {
+            get
+            {
+                switch (Options.CppOptions.StringConversion)
+                {
+                    case CPlusStringType.StdString:
+                        return "char";
+                    case CPlusStringType.StdU16String:
+                        return "char16_t";
+                    case CPlusStringType.StdU32String:
+                        return "char32_t";
+                    default:
+                        return "wchar_t";
+                }
+            }
+        }
+
+        /// <summary>
+        /// C++ converts numbers to std::string and std::wstring only, and writes only those to its
+        /// output streams: a std::u16string or std::u32string is converted from and to UTF-8 by
+        /// this converter ("" for the other string types).
+        /// </summary>
+        public static string Utf8Converter
+        {
+            get
+            {
+                switch (Options.CppOptions.StringConversion)
+                {
+                    case CPlusStringType.StdU16String:
+                        return "std::wstring_convert<std::codecvt_utf8_utf16<char16_t>, char16_t>()";
+                    case CPlusStringType.StdU32String:
+                        return "std::wstring_convert<std::codecvt_utf8<char32_t>, char32_t>()";
+                    default:
+                        return "";
+                }
+            }
+        }
+
+        /// <summary>
+        /// A number converted to the string type chosen in the options.
+        /// </summary>
+        public static string NumberToString(string number)
+        {
+            if (StringTypeName == "std::wstring")
+            {
+                return "std::to_wstring(" + number + ")";
+            }
+            return Utf8Converter.Length > 0 ? Utf8Converter + ".from_bytes(std::to_string(" + number + "))" : "std::to_string(" + number + ")";
         }
 
         /// <summary>
@@ -136,7 +194,7 @@ namespace JavaToCPlusConverter
             }
             string name = BaseName(javaType);
             JavaTypeDeclaration type;
-            if (primitiveTypes.Contains(name) || _g3732._g3758(name).Length > 0 || libraryTypes.ContainsKey(name) || functionalTypes.ContainsKey(name)
+            if (primitiveTypes.Contains(name) || _g3732._g3758(name).Length > 0 || libraryTypes.ContainsKey(name) || FunctionSignature(javaType) != null
                 || name == "String" || name == "CharSequence" || name == "StringBuilder" || name == "StringBuffer" || name.StartsWith("?", StringComparison.Ordinal)
                 || JavaCodeModel.Current.TypeParameterNames.Contains(name))
             {
@@ -147,6 +205,24 @@ namespace JavaToCPlusConverter
                 return type.Kind != TypeKind.EnumType && !IsFunctionPointerInterface(type);
             }
             return true;
+        }
+
+        /// <summary>
+        /// The function signature of a functional interface of the Java library (functionalTypes),
+        /// or null: a snippet names those of java.util.function and java.util.concurrent only with
+        /// their import.
+        /// </summary>
+        private static string FunctionSignature(string javaType)
+        {
+            string name = BaseName(javaType);
+            string signature;
+            string package = name == "Callable" ? "java.util.concurrent" : "java.util.function";
+            if (!functionalTypes.TryGetValue(name, out signature) || (name != "Runnable" && !javaType.TrimStart().StartsWith(package + ".", StringComparison.Ordinal)
+                && !JavaCodeModel.Current.IsImported(package, name)))
+            {
+                return null;
+            }
+            return signature;
         }
 
         private static bool IsFunctionPointerInterface(JavaTypeDeclaration type)
@@ -161,12 +237,24 @@ namespace JavaToCPlusConverter
         {
             string name = BaseName(javaType);
             JavaTypeDeclaration type;
-            if (functionalTypes.ContainsKey(name))
+            if (FunctionSignature(javaType) != null)
             {
-                return functionalTypes[name].StartsWith("void", StringComparison.Ordinal);
+                return FunctionSignature(javaType).StartsWith("void", StringComparison.Ordinal);
             }
             return JavaCodeModel.Current.TypesByName.TryGetValue(name, out type) && IsFunctionPointerInterface(type)
                 && type.Members.Any(m => m.Kind == DeclarationLineType.AbstractMethodHeader && m.Type == "void");
+        }
+
+        /// <summary>
+        /// The Java parameter types of the function of a java.util.function type: its generic
+        /// arguments in their places ("Predicate&lt;String&gt;" gives String).
+        /// </summary>
+        public static List<string> FunctionalParameterTypes(string javaType)
+        {
+            string signature;
+            List<string> arguments = GenericArguments(javaType);
+            return !functionalTypes.TryGetValue(BaseName(javaType), out signature) ? new List<string>()
+                : Regex.Matches(signature.Substring(signature.IndexOf('(')), @"\{(\d)\}").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).Where(i => i < arguments.Count).Select(i => arguments[i]).ToList();
         }
 
         /// <summary>
@@ -175,8 +263,49 @@ namespace JavaToCPlusConverter
         /// </summary>
         public static string ConvertDeclarationType(string javaType)
         {
+            return ConvertDeclarationType(javaType, false);
+        }
+
+        /// <summary>
+        /// Converts the type of a parameter (isParameter) or of any other declaration: reference
+        /// types become pointers, or the shared pointers chosen in the Modern C++ Options.
+        /// </summary>
+        public static string ConvertDeclarationType(string javaType, bool isParameter)
+        {
             string converted = ConvertTypeName(javaType);
-            return IsReferenceType(javaType) ? converted + "*" : converted;
+            string pointer = IsReferenceType(javaType) ? "*" : "";
+            if (isParameter ? Options.CppOptions.IsSmartPointerParameter(pointer, converted) : Options.CppOptions.IsSmartPointer(pointer))
+            {
+                return Options.CppOptions.SharedPointerType + "<" + converted + ">";
+            }
+            return converted + pointer;
+        }
+
+        /// <summary>
+        /// The type a field, local, parameter (isParameter) or method result is declared with: a
+        /// wrapper type (Integer, Boolean, ...) is a std::optional of its value, as chosen in the
+        /// Modern C++ Options.
+        /// </summary>
+        public static string ConvertVariableType(string javaType, bool isParameter)
+        {
+            if (Options.JavaToCPlusOptions.UseStdOptionalForWrapperTypes && wrapperTypes.Contains(Regex.Replace(javaType.Trim(), @"^java\.lang\.", "")))
+            {
+                return "std::optional<" + ConvertTypeName(javaType) + ">";
+            }
+            return ConvertDeclarationType(javaType, isParameter);
+        }
+
+        /// <summary>
+        /// A value given to a declaration of cppType: null is an empty std::optional
+        /// (DeclaredTypeInfo).
+        /// </summary>
+        public static string ConvertInitialValue(string cppType, string value)
+        {
+            string typeName, typeArguments, arraySuffix;
+            TypeParser.SplitType(cppType, out typeName, out typeArguments, out arraySuffix);
+            var declared = new DeclaredTypeInfo(typeName, typeArguments, arraySuffix);
+            string converted = value.Trim();
+            return declared.IsOptional && declared.TryConvertValue(ref converted, false) ? converted : value;
         }
 
         /// <summary>
@@ -218,7 +347,7 @@ namespace JavaToCPlusConverter
             {
                 return StringTypeName == "std::string" ? "std::stringstream" : "std::wstringstream";
             }
-            if (functionalTypes.TryGetValue(name, out mapped))
+            if ((mapped = FunctionSignature(javaType)) != null)
             {
                 return "std::function<" + string.Format(mapped, arguments.Concat(Enumerable.Repeat("std::any", 3)).ToArray()) + ">";
             }
@@ -326,6 +455,25 @@ namespace JavaToCPlusConverter
                 implementation.Append(additionalImplementationSourceCode.TrimEnd() + "\r\n\r\n");
             }
 
+            // the types the declarations use that are neither of the unit nor of the library are
+            // included from their headers, as the options file chooses
+            if (Options.CppOptions.AddIncludeStatementsForMissingTypes)
+            {
+                foreach (string missing in MissingTypes(model))
+                {
+                    header.Append("#include \"" + missing + ".h\"\r\n");
+                }
+            }
+            // the imports not omitted in the options name what the code uses of other packages
+            foreach (string import in model.Imports.Where(i => !Options.Java_PackageTranslations.IsIgnoredImport(i)))
+            {
+                header.Append((import.EndsWith(".*", StringComparison.Ordinal) ? "using namespace " + import.Substring(0, import.Length - 2) : "using " + import).Replace(".", "::") + ";\r\n");
+            }
+            if (header.Length > 0 && !header.ToString().EndsWith("\r\n\r\n", StringComparison.Ordinal))
+            {
+                header.Append("\r\n");
+            }
+
             var writer = new ModelWriter(header, implementation, separateHeaderAndImplementationFiles);
             foreach (JavaMember member in model.GlobalMembers.Members)
             {
@@ -349,14 +497,17 @@ namespace JavaToCPlusConverter
             // the types of a package are in the namespace of that name
             if (model.PackageName.Length > 0)
             {
-                string namespaceStart = "namespace " + model.PackageName.Replace(".", "::") + "\r\n{\r\n";
+                // one statement for the nested namespaces (C++17), or one per level, as chosen in the Modern C++ Options
+                string[] names = Options.CppOptions.AllowNestedNamespaceInSingleStatement ? new[] { model.PackageName.Replace(".", "::") } : model.PackageName.Split('.');
+                string namespaceStart = string.Concat(names.Select(name => "namespace " + name + "\r\n{\r\n"));
+                string namespaceEnd = CodeText.Repeat(names.Length, "}\r\n");
                 if (header.Length > headerStart)
                 {
-                    header.Insert(headerStart, namespaceStart).Append("}\r\n").Replace("\r\n\r\n}\r\n", "\r\n}\r\n", header.Length - 7, 7);
+                    header.Insert(headerStart, namespaceStart).Append(namespaceEnd).Replace("\r\n\r\n}\r\n", "\r\n}\r\n", header.Length - namespaceEnd.Length - 4, namespaceEnd.Length + 4);
                 }
                 if (implementation.Length > implementationStart)
                 {
-                    implementation.Insert(implementationStart, namespaceStart).Append("}\r\n").Replace("\r\n\r\n}\r\n", "\r\n}\r\n", implementation.Length - 7, 7);
+                    implementation.Insert(implementationStart, namespaceStart).Append(namespaceEnd).Replace("\r\n\r\n}\r\n", "\r\n}\r\n", implementation.Length - namespaceEnd.Length - 4, namespaceEnd.Length + 4);
                 }
             }
 
@@ -386,6 +537,28 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// The types named in the declarations of the unit's types (base types, fields, methods,
+        /// parameters) that the unit does not declare and the converter maps to no C++ type.
+        /// </summary>
+        private static List<string> MissingTypes(JavaCodeModel model)
+        {
+            var missing = new List<string>();
+            foreach (JavaTypeDeclaration type in JavaTypeConversion.AllTypes(model.Types))
+            {
+                IEnumerable<string> used = new[] { type.BaseClass }.Concat(type.Interfaces).Concat(type.Members.Select(m => m.Type)).Concat(type.Members.SelectMany(m => m.Parameters.Select(p => p.Type)));
+                foreach (Match name in used.SelectMany(t => Regex.Matches(t, @"(?<![\w$.])(?:[a-z_][\w$]*\.)*([A-Z][\w$]*)").Cast<Match>()))
+                {
+                    string typeName = name.Groups[1].Value;
+                    if (!missing.Contains(typeName) && !model.TypesByName.ContainsKey(typeName) && !model.TypeParameterNames.Contains(typeName) && ConvertTypeName(typeName) == typeName)
+                    {
+                        missing.Add(typeName);
+                    }
+                }
+            }
+            return missing;
+        }
+
+        /// <summary>
         /// An inner class: a class nested in a class without being static, whose instances belong
         /// to an instance of the outer class.
         /// </summary>
@@ -411,7 +584,7 @@ namespace JavaToCPlusConverter
                 string instance = levels == 0 ? Keywords.This : CodeText.Repeat(levels, ConverterNames.OuterInstance + "->").TrimEnd('>').TrimEnd('-');
                 foreach (JavaTypeDeclaration inner in scope.NestedTypes.Where(IsInnerClass))
                 {
-                    code = Regex.Replace(code, @"(?<![\w$])(new\s+(?:[\w$]+::)*" + Regex.Escape(inner.Name) + @"\s*\()(\s*\))?",
+                    code = Regex.Replace(code, @"(?<![\w$])((?:new\s+|std::make_shared<)(?:[\w$]+::)*" + Regex.Escape(inner.Name) + @">?\s*\()(\s*\))?",
                         m => m.Groups[1].Value + instance + (m.Groups[2].Success ? m.Groups[2].Value : ", "));
                 }
                 levels++;
@@ -699,6 +872,14 @@ namespace JavaToCPlusConverter
                     }
                 }
             }
+            // a local class also sees the variables of the code around it, its own fields hiding them
+            foreach (KeyValuePair<string, string> variable in type.EnclosingVariables ?? new Dictionary<string, string>())
+            {
+                if (!data.VariableTypes.ContainsKey(variable.Key))
+                {
+                    data.VariableTypes[variable.Key] = variable.Value;
+                }
+            }
             return data;
         }
 
@@ -716,8 +897,12 @@ namespace JavaToCPlusConverter
                            .Replace("TangibleCoreTempInt", "std::int32_t").Replace("TangibleCoreTempLong", "std::int64_t");
             }
             code = code.Replace("TangibleCoreTempSignedChar", "signed char").Replace("TangibleCoreTempShort", "short")
-                       .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long");
+                       .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long").Replace("TangibleCoreTempChar", CharTypeName);
+            // digit separators (1_000_000) are C++14's (1'000'000), or dropped, as chosen in the options
+            code = Regex.Replace(code, @"(?<![\w$])\d[\w.]*_[\w.]*", m => Regex.Replace(m.Value, "_+", Options.CppOptions.ConvertDigitSeparators ? "'" : ""));
 
+            var literalSuffix = new Regex(JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+s(?![\w$])");
+            bool usesSuffix = literalSuffix.IsMatch(code);
             string stringType = StringTypeName;
             string prefix = stringType == "std::wstring" ? "L" : stringType == "std::u16string" ? "u" : stringType == "std::u32string" ? "U" : "";
             code = Regex.Replace(code, "(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + "|" + JavaCodeParser.COMMENT_TOKEN_PREFIX + @")\d+", m =>
@@ -749,12 +934,33 @@ namespace JavaToCPlusConverter
                     includeLines.Add(line);
                 }
             }
+            // the .cpp part includes its own header first, named as Java names the file: after its public type
+            JavaTypeDeclaration main = JavaCodeModel.Current.Types.FirstOrDefault(t => t.HasModifier("public"));
+            string name = main != null ? main.Name : App._g3.Length > 0 ? System.IO.Path.GetFileNameWithoutExtension(App._g3) : JavaCodeModel.Current.Types.Select(t => t.Name).FirstOrDefault() ?? "";
+            if (isImplementationFile && name.Length > 0)
+            {
+                includeLines.Insert(0, "#include \"" + name + ".h\"");
+            }
             if (code.Contains("M_PI") && !code.Contains("#define _USE_MATH_DEFINES"))
             {
                 includeLines.Insert(0, "#define _USE_MATH_DEFINES");
                 includeLines.Add("#include <cmath>");
             }
-            string top = (isImplementationFile ? "" : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "");
+            // a .cpp file names the std members through a using directive, as the options file chooses
+            if (isImplementationFile && Options.CppOptions.SimplifyStdCallsInCppFiles)
+            {
+                code = (code.Contains("using namespace std;") ? "" : "using namespace std;\r\n\r\n")
+                    + Regex.Replace(code, @"(""(?:\\.|[^""\\])*""|'(?:\\.|[^'\\])*'|//[^\r\n]*|/\*.*?\*/)|(?<![\w:])std::", m => m.Groups[1].Value, RegexOptions.Singleline);
+            }
+            string top = (isImplementationFile ? (Options.CppOptions.AddIncludeStdafx ? "#include \"stdafx.h\"\r\n\r\n" : "") : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "");
+            // the C++14 string literals (L"a"s) of BlockConversion.ConvertLiteralConcatenation
+            top += usesSuffix && !code.Contains("using namespace std::string_literals;") ? "using namespace std::string_literals;\r\n\r\n" : "";
+            // a header guard in place of "#pragma once", as the options file chooses
+            if (!isImplementationFile && !Options.CppOptions.UsePragmaOnce && !OutputSettings.ModuleInterfaceUnits)
+            {
+                string guard = Options.CppOptions.HeaderGuardPrefix + Regex.Replace((name.Length > 0 ? name : "Snippet").ToUpperInvariant(), @"\W", "_") + "_H" + Options.CppOptions.HeaderGuardSuffix;
+                return "#ifndef " + guard + "\r\n#define " + guard + "\r\n\r\n" + top.Substring("#pragma once\r\n\r\n".Length) + code.Trim('\r', '\n') + "\r\n\r\n#endif";
+            }
             return top + code.TrimStart('\r', '\n');
         }
 
@@ -774,12 +980,12 @@ namespace JavaToCPlusConverter
             }
             foreach (JavaMember member in type.Members)
             {
-                member.CppType = member.Type.Length > 0 ? ConvertDeclarationType(member.Type) : "";
+                member.CppType = member.Type.Length > 0 ? ConvertVariableType(member.Type, false) : "";
                 foreach (JavaParameter parameter in member.Parameters)
                 {
-                    parameter.CppType = ConvertDeclarationType(parameter.Type);
+                    parameter.CppType = ConvertVariableType(parameter.Type, true);
                 }
-                member.IsOverride = member.Kind != DeclarationLineType.FieldDeclaration && baseDeclaration != null && baseDeclaration.Members.Any(m => m.Name == member.Name && m.Parameters.Count == member.Parameters.Count);
+                member.IsOverride = member.Kind != DeclarationLineType.FieldDeclaration && baseDeclaration != null && JavaTypeConversion.DeclaresMethod(baseType, member);
             }
             var text = new StringBuilder();
             new ModelWriter(text, new StringBuilder(), false).WriteType(type, "", false);
@@ -808,8 +1014,41 @@ namespace JavaToCPlusConverter
                 {
                     return "";
                 }
-                IEnumerable<string> names = JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => "typename " + JavaCodeParser.WordAt(p, 0));
-                return "template<" + string.Join(", ", names) + ">";
+                IEnumerable<string> names = TypeParameterNames(typeParameters).Select(name => "typename " + name);
+                // the bounds (T extends Shape) as C++20 concepts, as chosen in the Modern C++ Options
+                List<string> constraints = Bounds(typeParameters).Select(b => "std::convertible_to<" + b.Key + ", " + ConvertDeclarationType(b.Value) + ">").ToList();
+                bool concepts = Options.CppOptions.ConvertConstraintsUsingConcepts && constraints.Count > 0;
+                return "template<" + string.Join(", ", names) + ">" + (concepts ? " requires " + string.Join(" && ", constraints) : "");
+            }
+
+            private static IEnumerable<string> TypeParameterNames(string typeParameters)
+            {
+                return JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => JavaCodeParser.WordAt(p, 0));
+            }
+
+            /// <summary>
+            /// Each type parameter with a bound of typeParameters, once for each of its bounds.
+            /// </summary>
+            private static List<KeyValuePair<string, string>> Bounds(string typeParameters)
+            {
+                var bounds = new List<KeyValuePair<string, string>>();
+                foreach (string parameter in JavaCodeParser.SplitTopLevel(typeParameters.Length < 2 ? "" : typeParameters.Substring(1, typeParameters.Length - 2), ','))
+                {
+                    Match bound = Regex.Match(parameter, @"^([\w$]+)\s+extends\s+(.+)$");
+                    bounds.AddRange(bound.Success ? JavaCodeParser.SplitTopLevel(bound.Groups[2].Value, '&').Select(b => new KeyValuePair<string, string>(bound.Groups[1].Value, b)) : new KeyValuePair<string, string>[0]);
+                }
+                return bounds;
+            }
+
+            /// <summary>
+            /// Writes the template line, after the to-do for the bounds of typeParameters when
+            /// they are not converted to concepts.
+            /// </summary>
+            private void WriteTemplateLine(string template, string typeParameters, string indent)
+            {
+                List<KeyValuePair<string, string>> bounds = Bounds(typeParameters);
+                string comment = bounds.Count > 0 && !Options.CppOptions.ConvertConstraintsUsingConcepts ? Comment(ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus, " " + string.Join(", ", bounds.Select(b => b.Key + " extends " + b.Value))) : "";
+                header.Append((comment.Length > 0 ? indent + comment + "\r\n" : "") + (template.Length > 0 ? indent + template + "\r\n" : ""));
             }
 
             private static string AccessOf(JavaMember member, JavaTypeDeclaration type)
@@ -871,9 +1110,17 @@ namespace JavaToCPlusConverter
                         string constant = type.EnumConstants[i];
                         header.Append(indent + "\t" + JavaCodeParser.WordAt(constant, 0) + (i < type.EnumConstants.Count - 1 ? "," : "") + "\r\n");
                     }
-                    if (type.Members.Count > 0 || type.EnumConstants.Any(c => c.Trim().Length > JavaCodeParser.WordAt(c, 0).Length))
+                    // what a C++ enum cannot hold: constant arguments and bodies, fields and methods
+                    var notConverted = new Dictionary<ConversionNoteType, bool>
                     {
-                        header.Append(indent + "\t" + ToDoComment + "Enum constant arguments, fields and methods are not converted to C++\r\n");
+                        { ConversionNoteType.NonOrdinalEnumValueConstruction_JavaToCPlus, type.EnumConstants.Any(c => Regex.IsMatch(c, @"^[\w$]+\s*\(")) },
+                        { ConversionNoteType.EnumMemberValueSpecificClassBody_JavaSource, type.EnumConstants.Any(c => c.Contains("{")) },
+                        { ConversionNoteType.EnumField_JavaToCPlus, type.Members.Any(m => m.Kind == DeclarationLineType.FieldDeclaration) },
+                        { ConversionNoteType.EnumMethod_JavaToCPlus, type.Members.Any(m => m.Kind != DeclarationLineType.FieldDeclaration) }
+                    };
+                    foreach (string comment in notConverted.Where(n => n.Value).Select(n => Comment(n.Key, "")).Where(c => c.Length > 0))
+                    {
+                        header.Append(indent + "\t" + comment + "\r\n");
                     }
                     header.Append(indent + "};\r\n\r\n");
                     return;
@@ -887,10 +1134,7 @@ namespace JavaToCPlusConverter
 
                 bool isTemplate = inTemplate || type.TypeParameters.Length > 0;
                 string template = TemplateLine(type.TypeParameters);
-                if (template.Length > 0)
-                {
-                    header.Append(indent + template + "\r\n");
-                }
+                WriteTemplateLine(template, type.TypeParameters, indent);
                 header.Append(indent + "class " + type.Name + (type.HasModifier("final") ? " final" : "") + (type.CppBaseTypes.Count > 0 ? " : " + string.Join(", ", type.CppBaseTypes) : "") + "\r\n");
                 header.Append(indent + "{\r\n");
                 string access = "";
@@ -981,7 +1225,9 @@ namespace JavaToCPlusConverter
                 string name = member.IsConstructor ? type.Name : member.Name;
                 string returnType = member.IsConstructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
-                string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride ? "virtual " : "");
+                // a member template is not virtual in C++
+                bool isVirtual = template.Length == 0;
+                string prefix = (member.HasModifier("static") && !isGlobal ? "static " : "") + ((member.IsVirtual || member.IsPureVirtual) && !member.IsOverride && isVirtual ? "virtual " : "");
                 // the throws clause as chosen in the options: a dynamic exception specification,
                 // noexcept(false) or nothing
                 string throws = "";
@@ -994,12 +1240,9 @@ namespace JavaToCPlusConverter
                     throws = " noexcept(false)";
                 }
                 declaration += throws;
-                string suffix = (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
+                string suffix = !isVirtual ? "" : (member.IsOverride ? " override" : "") + (member.IsOverride && member.HasModifier("final") ? " final" : "") + (member.IsPureVirtual ? " = 0" : "");
 
-                if (template.Length > 0)
-                {
-                    header.Append(indent + template + "\r\n");
-                }
+                WriteTemplateLine(template, member.TypeParameters, indent);
                 string trailingComment = member.TrailingComment.Length > 0 ? " " + member.TrailingComment : "";
                 if (member.Body == null)
                 {
@@ -1067,7 +1310,9 @@ namespace JavaToCPlusConverter
                         + (converted.Length > 0 ? "\r\n" + converted : "");
                 }
 
-                bool inline = !separateFiles || inTemplate || template.Length > 0 || type.Kind == TypeKind.InterfaceType;
+                // templates are defined within the header file, unless the options file says otherwise
+                bool inline = !separateFiles || (inTemplate && Options.CppOptions.KeepTemplateClassWithinHeaderFile)
+                    || (template.Length > 0 && Options.CppOptions.KeepTemplateMethodImplementationWithinHeaderFile) || type.Kind == TypeKind.InterfaceType;
                 StringBuilder definition = inline ? header : implementation;
                 string bodyIndent = inline ? indent : "";
                 if (inline)
@@ -1082,6 +1327,20 @@ namespace JavaToCPlusConverter
                         implementation.Append("\r\n");
                     }
                     string qualifiedName = isGlobal ? name : type.QualifiedName + "::" + name;
+                    if (inTemplate || template.Length > 0)
+                    {
+                        // a template defined outside its class names the template parameters of
+                        // its classes (outermost first) and its own
+                        string templateLines = template.Length > 0 ? template + "\r\n" : "";
+                        qualifiedName = name;
+                        for (JavaTypeDeclaration scope = isGlobal ? null : type; scope != null; scope = scope.Outer)
+                        {
+                            string classTemplate = TemplateLine(scope.TypeParameters);
+                            templateLines = (classTemplate.Length > 0 ? classTemplate + "\r\n" : "") + templateLines;
+                            qualifiedName = scope.Name + (classTemplate.Length > 0 ? "<" + string.Join(", ", TypeParameterNames(scope.TypeParameters)) + ">" : "") + "::" + qualifiedName;
+                        }
+                        definition.Append(templateLines);
+                    }
                     definition.Append((returnType.Length > 0 ? Declare(returnType, qualifiedName) : qualifiedName) + "(" + parameters + ")" + throws + initializers + "\r\n");
                 }
                 definition.Append(bodyIndent + "{\r\n");
@@ -1132,7 +1391,7 @@ namespace JavaToCPlusConverter
                     }
                     else if (initializer.Length > 0)
                     {
-                        initializer = BlockConversion.ConvertExpression(initializer, data, IsVoidFunctionalType(javaType));
+                        initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, initializer), data, IsVoidFunctionalType(javaType));
                         initializer = ConvertCallArguments(initializer, isGlobal ? null : type, data);
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }

@@ -1,0 +1,175 @@
+using System.Linq;
+using Xunit;
+
+// Common Java that converted to wrong or broken C++ (issue 14), through the program's conversion.
+public class ConversionSlipTests
+{
+    // The .cpp part includes its own header, named after the file's public type, before the library headers.
+    [Fact]
+    public void ImplementationIncludesItsOwnHeaderFirst()
+    {
+        string implementation = PipelineTests.Convert("public class Account\r\n{\r\n\tprivate double balance;\r\n\tpublic void deposit(double amount)\r\n\t{\r\n\t\tSystem.out.println(\"n=\" + balance);\r\n\t}\r\n}", true)[1];
+        Assert.StartsWith("#include \"Account.h\"\r\n#include <string>\r\n", implementation);
+    }
+
+    // An operand next to a string that is no string gets its string form: a number or an element of a
+    // number array through to_wstring, a boolean as true or false, an object through its toString();
+    // appends chained to a StringBuilder's append are streamed in turn.
+    [Fact]
+    public void StringsAreBuiltFromTheStringFormOfEachPart()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Point { }
+class Strs
+{
+	private Point obj;
+	String run(java.util.List<String> list, int[] values, boolean flag)
+	{
+		String result = """";
+		result += values[0];
+		String a = ""n="" + list.size() + "" of "" + values.length;
+		String c = ""v "" + 2.5 + "" ok="" + flag + "" a"" + obj;
+		StringBuilder sb = new StringBuilder();
+		sb.append(""Text: "").append(a.trim()).append(1);
+		return result;
+	}
+}", false)[0]);
+        Assert.Contains("result += std::to_wstring(values[0]);", header);
+        Assert.Contains("std::wstring a = L\"n=\" + std::to_wstring(list.size()) + L\" of \" + std::to_wstring(values.size());", header);
+        Assert.Contains("std::wstring c = L\"v \" + std::to_wstring(2.5) + L\" ok=\" + std::wstring(flag ? L\"true\" : L\"false\") + L\" a\" + obj->toString();", header);
+        Assert.Contains("sb << L\"Text: \" << a.trim() << 1;", header);
+    }
+
+    // An Object (std::any) is tested and cast through what std::any offers.
+    [Fact]
+    public void ObjectConvertedToStdAnyIsTestedAndCastAsOne()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("public class Point\r\n{\r\n\tpublic boolean equals(Object o)\r\n\t{\r\n\t\tif (o instanceof Point) { Point p = (Point) o; }\r\n\t\tint n = ((java.util.List<?>) o).size() + (Integer) o;\r\n\t\treturn false;\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("if (o.type() == typeid(Point*)) { Point *p = std::any_cast<Point*>(o); }", header);
+        Assert.Contains("int n = (std::any_cast<std::vector<std::any>>(o)).size() + std::any_cast<int>(o);", header);
+        Assert.Contains("#include <typeinfo>", header);
+    }
+
+    // A local object variable is a pointer: final makes the pointer const, and an anonymous class
+    // converted to a local class reaches the object through it.
+    [Fact]
+    public void LocalObjectVariablesArePointersAlsoFinalOrInALocalClass()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"interface Listener { void on(); void off(); }
+class Counter { void increment() { } }
+class Outer
+{
+	void run()
+	{
+		final Counter counter = new Counter();
+		final int limit = 3;
+		Listener l = new Listener()
+		{
+			public void on() { counter.increment(); }
+			public void off() { }
+		};
+	}
+}", false)[0]);
+        Assert.Contains("Counter *const counter = new Counter();", header);
+        Assert.Contains("const int limit = 3;", header);
+        Assert.Contains("counter->increment();", header);
+    }
+
+    // A generic method is a member template, which C++ does not let be virtual.
+    [Fact]
+    public void GenericMethodIsNoVirtualTemplate()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Pair<K, V>\r\n{\r\n\tK key;\r\n\tpublic <R> Pair<K, R> withValue(R value) { return new Pair<K, R>(); }\r\n}", false)[0]);
+        Assert.Equal(new[] { "template<typename R>", "Pair<K, R> *withValue(R value)" }, header.SkipWhile(l => l != "template<typename R>").Take(2));
+    }
+
+    // The lock of a synchronized block hides no variable of the name "lock"; a block on the header's
+    // line is converted too.
+    [Fact]
+    public void SynchronizedBlockLockIsNamedApartAlsoOnOneLine()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Bank\r\n{\r\n\tprivate final Object lock = new Object();\r\n\tint total;\r\n\tvoid add(int n)\r\n\t{\r\n\t\tsynchronized (lock) { total -= n; }\r\n\t}\r\n}", false)[0]);
+        Assert.Equal(new[] { "{", "std::scoped_lock<std::mutex> lock1(lock);", "total -= n; }" }, header.SkipWhile(l => !l.StartsWith("virtual void add")).Skip(2).Take(3));
+    }
+
+    // A member imported by itself (import static java.lang.Math.max) converts as with Math.*.
+    [Fact]
+    public void SingleMemberStaticImportConvertsTheNameItBrings()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("import static java.lang.Math.max;\r\nimport static java.lang.Math.PI;\r\nclass Geo\r\n{\r\n\tdouble calc(double a, double b) { return max(a, b) * PI + sqrt(a); }\r\n\tdouble sqrt(double a) { return a; }\r\n}", false)[0]);
+        Assert.Contains("return std::max(a, b) * M_PI + sqrt(a);", header);
+    }
+
+    // remove() in an iterator loop erases the element next() returned, also in a loop whose body
+    // starts on the header's line (a one-line body, or a brace after the header).
+    [Fact]
+    public void IteratorRemoveErasesAlsoInALoopOnOneLine()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class It
+{
+	void clean(java.util.List<String> list)
+	{
+		java.util.Iterator<String> it = list.iterator();
+		while (it.hasNext()) { String s = it.next(); if (s.isEmpty()) it.remove(); }
+		for (java.util.Iterator<String> i = list.iterator(); i.hasNext();) {
+			if (i.next().length() > 3)
+				i.remove();
+		}
+	}
+}", false)[0]);
+        Assert.Equal(new[] { "while (it != list.end())", "{", "std::wstring s = *it++; if (s.empty()) it = list.erase(std::prev(it));", "}" }, header.SkipWhile(l => !l.StartsWith("while")).Take(4));
+        Assert.Contains("i = list.erase(i);", header);
+    }
+
+    // The parameters of a lambda given without types have those of the function it is assigned to,
+    // so the String methods in its body convert as with typed parameters.
+    [Fact]
+    public void UntypedLambdaParametersTakeTheFunctionsTypes()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("import java.util.function.*;\r\nclass Lam\r\n{\r\n\tvoid run()\r\n\t{\r\n\t\tPredicate<String> notEmpty = s -> !s.isEmpty();\r\n\t\tBiFunction<String, Integer, Boolean> starts = (t, n) -> t.startsWith(\"a\");\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("std::function<bool(std::wstring)> notEmpty = [&] (auto s) { return !s.empty(); };", header);
+        Assert.Contains("std::function<bool(std::wstring, int)> starts = [&] (auto t, auto n) { return t.starts_with(L\"a\"); };", header);
+    }
+
+    // Statements C++ lacks get their to-do: a labeled break also in a one-line if; the resources of
+    // a try-with-resources become declarations in its block, a try block only where a catch follows.
+    [Fact]
+    public void LabeledBreakAndTryWithResourcesGetTheirToDoAndCppForm()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Res
+{
+	String read(String path, int[] all)
+	{
+		outer:
+		for (int i : all) { if (i == 0) break outer; }
+		try (Reader in = new Reader(path))
+		{
+			return in.readLine();
+		}
+	}
+	String read2(String path)
+	{
+		try (Reader in = new Reader(path); Reader other = new Reader(path)) {
+			return in.readLine();
+		} catch (Exception e) {
+			return null;
+		}
+	}
+}
+class Reader { Reader(String path) { } String readLine() { return null; } }", false)[0]);
+        const string labeledBreak = "//TODO: C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:";
+        const string resources = "//TODO: C++ has no try-with-resources: the resources are not closed:";
+        Assert.Equal(new[] { labeledBreak, "for (int i : all) { if (i == 0) break outer; }", resources, "{", "Reader *in = new Reader(path);", "return in->readLine();", "}" },
+            header.SkipWhile(l => l != labeledBreak).Take(7));
+        Assert.Equal(new[] { resources, "try", "{", "Reader *in = new Reader(path);", "Reader *other = new Reader(path);", "return in->readLine();", "} catch (const std::runtime_error &e) {" },
+            header.SkipWhile(l => !l.StartsWith("virtual std::wstring read2")).Skip(2).Take(7));
+    }
+
+    // A for-each over an object held by pointer (a class implementing Iterable) iterates the object.
+    [Fact]
+    public void ForEachOverAnIterableObjectDereferencesItsPointer()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Range implements Iterable<Integer>\r\n{\r\n\tpublic java.util.Iterator<Integer> iterator() { return null; }\r\n\tint sum(Range r, java.util.List<Integer> all)\r\n\t{\r\n\t\tint s = 0;\r\n\t\tfor (int v : r) s += v;\r\n\t\tfor (int v : all) s += v;\r\n\t\treturn s;\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("for (int v : *r) s += v;", header);
+        Assert.Contains("for (int v : all) s += v;", header);
+    }
+}
