@@ -767,6 +767,70 @@ class Circle implements Shape
         Assert.Contains("return Box::MAX_Renamed;", result[1]);
     }
 
+    // A field named like a method without parameters that its class inherits is renamed too: in
+    // C++ it would hide the method.
+    [Fact]
+    public void AFieldNamedLikeAnInheritedMethodIsRenamed()
+    {
+        string header = Convert(@"class Base { int size() { return 0; } }
+class Bag extends Base
+{
+	private int size = 2;
+	int twice() { return size * 2 + size(); }
+}", false)[0];
+        Assert.Contains("int size_Renamed = 2;", header);
+        Assert.Contains("return size_Renamed * 2 + size();", header);
+    }
+
+    // A null compared with or given to a variable of a type held by value is that type's empty
+    // value; a diamond given to one takes its type arguments.
+    [Fact]
+    public void NullAndDiamondsGivenToValuesTakeTheirType()
+    {
+        string header = Convert(@"import java.util.*;
+class T
+{
+	private ArrayList<String> names;
+	private String label;
+	void f()
+	{
+		names = null;
+		ArrayList<Integer> list = new ArrayList<>();
+		list = new ArrayList<>();
+		Optional<String> o = null;
+		boolean empty = label == null || null != label;
+	}
+}", false)[0];
+        string[] lines = Lines(header);
+        Assert.Contains("names = std::vector<std::wstring>();", lines);
+        Assert.Contains("list = std::vector<int>();", lines);
+        Assert.Contains("std::optional<std::wstring> o = std::nullopt;", lines);
+        Assert.Contains("bool empty = label == L\"\" || L\"\" != label;", lines);
+    }
+
+    // A type that the options file allocates on the stack is held by value.
+    [Fact]
+    public void StackAllocationTypesOfTheOptionsFileAreHeldByValue()
+    {
+        TorbeLio.Save();
+        string options = System.IO.File.ReadAllText(System.IO.Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt"));
+        string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "stack-types.opt");
+        System.IO.File.WriteAllText(path, options.Replace("<stack_allocation_types>", "<stack_allocation_types><type><fully_qualified_type>demo.Point</fully_qualified_type></type>"));
+        try
+        {
+            Assert.True(TorbeLio._g3050(path));
+            string header = Convert("class Point { Point(int x) { } }\r\nclass Line { Point start; Line other; void f() { Point p = new Point(1); } }", false)[0];
+            string[] lines = Lines(header);
+            Assert.Contains("Point start;", lines);
+            Assert.Contains("Line *other = nullptr;", lines);
+            Assert.Contains("Point p = Point(1);", lines);
+        }
+        finally
+        {
+            _g1009._g1013();
+        }
+    }
+
     // A while loop on an iterator runs up to end(), each next() advancing it.
     [Fact]
     public void IteratorWhileLoopAdvancesOnNext()
