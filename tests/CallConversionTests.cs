@@ -31,9 +31,9 @@ class Sub extends Calc
     // The type's own methods (bare, through this, through the class), creations, an outer
     // instance's method from an inner class and static methods from code outside the types;
     // a call that an overload without variable arguments takes stays, and so does a vector
-    // variable or a call returning one.
+    // variable or a call returning one. A diamond takes the parameter's type arguments.
     [Fact]
-    public void CallsOfTheUnitsMethodsPackVariableArguments()
+    public void CallsOfTheUnitsMethodsFitTheirArguments()
     {
         string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Calc
 {
@@ -42,8 +42,10 @@ class Sub extends Calc
 	void add(int... values) { }
 	static int sum(int... values) { return values.length; }
 	int[] values() { return new int[2]; }
+	void take(java.util.List<String> names) { }
 	void run(int[] some)
 	{
+		take(new java.util.ArrayList<>());
 		Calc c = new Calc(1, 2);
 		add(3); add(4, 5); this.add(6, 7);
 		int n = Calc.sum(8, 9) + sum(some) + sum(values());
@@ -53,6 +55,7 @@ class Sub extends Calc
 		void fill() { add(1, 2); }
 	}
 }", false)[0]);
+        Assert.Contains("take(std::vector<std::wstring>());", header);
         Assert.Contains("Calc *c = new Calc(std::vector<int> { 1, 2 });", header);
         Assert.Contains("add(3); add(std::vector<int> { 4, 5 }); this->add(std::vector<int> { 6, 7 });", header);
         Assert.Contains("int n = Calc::sum(std::vector<int> { 8, 9 }) + sum(some) + sum(values());", header);
