@@ -158,10 +158,12 @@ class Outer
 class Reader { Reader(String path) { } String readLine() { return null; } }", false)[0]);
         const string labeledBreak = "//TODO: C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:";
         const string resources = "//TODO: C++ has no try-with-resources: the resources are not closed:";
-        Assert.Equal(new[] { labeledBreak, "for (int i : all) { if (i == 0) break outer; }", resources, "{", "Reader *in = new Reader(path);", "return in->readLine();", "}" },
-            header.SkipWhile(l => l != labeledBreak).Take(7));
-        Assert.Equal(new[] { resources, "try", "{", "Reader *in = new Reader(path);", "Reader *other = new Reader(path);", "return in->readLine();", "} catch (const std::runtime_error &e) {" },
-            header.SkipWhile(l => !l.StartsWith("virtual std::wstring read2")).Skip(2).Take(7));
+        // a resource is deleted (Misc Options) unless returned
+        const string returned = "//NOTE: No 'delete' is added for this variable since it is used in a 'return' or 'throw' statement:";
+        Assert.Equal(new[] { labeledBreak, "for (int i : all) { if (i == 0) break outer; }", resources, "{", returned, "Reader *in = new Reader(path);", "return in->readLine();", "}" },
+            header.SkipWhile(l => l != labeledBreak).Take(8));
+        Assert.Equal(new[] { resources, "try", "{", returned, "Reader *in = new Reader(path);", "Reader *other = new Reader(path);", "delete other;", "return in->readLine();", "} catch (const std::runtime_error &e) {" },
+            header.SkipWhile(l => !l.StartsWith("virtual std::wstring read2")).Skip(2).Take(9));
     }
 
     // A for-each over an object held by pointer (a class implementing Iterable) iterates the object.

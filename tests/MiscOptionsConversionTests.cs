@@ -173,8 +173,8 @@ public class MiscOptionsConversionTests
             Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = false;
             string[] lines = Converted(code);
             int local = Array.IndexOf(lines, "class MapperAnonymousInnerClass1 : public Calc::Mapper<int, int>");
-            Assert.Equal(new[] { "{", "public:", "int map(int v) override", "{", "return v * 2;", "}", "};", "Mapper<int, int> *twice = new MapperAnonymousInnerClass1();", "return twice->map(3);" },
-                lines.Skip(local + 1).Take(9));
+            Assert.Equal(new[] { "{", "public:", "int map(int v) override", "{", "return v * 2;", "}", "};", "//NOTE: No 'delete' is added for this variable since it is used in a 'return' or 'throw' statement:",
+                "Mapper<int, int> *twice = new MapperAnonymousInnerClass1();", "return twice->map(3);" }, lines.Skip(local + 1).Take(10));
         }
         finally
         {
@@ -248,7 +248,7 @@ public class MiscOptionsConversionTests
 
             Assert.Equal("#include \"stdafx.h\"", implementation[0]);
             Assert.Contains("using namespace std;", implementation);
-            Assert.Equal(new[] { "template<typename T>", "T Box<T>::get()" }, implementation.SkipWhile(l => !l.StartsWith("template")).Take(2));
+            Assert.Equal("template<typename T>", implementation[Array.IndexOf(implementation, "T Box<T>::get()") - 1]);
             int count = Array.IndexOf(implementation, "int Box<T>::count(vector<V> items)");
             Assert.Equal(new[] { "template<typename T>", "template<typename V>" }, implementation.Skip(count - 2).Take(2));
         }

@@ -86,7 +86,7 @@ internal static class _g3169
 
     /// <summary>
     /// The type of an argument when it shows in the converted expression: a variable of the
-    /// current scope, a created array or vector ("new int[3]", "std::vector&lt;int&gt;(3)"), or
+    /// current scope, a created array or vector ("new int[3]", "new int[] {1, 2}", "std::vector&lt;int&gt;(3)"), or
     /// a call of a method of the unit (its converted return type).
     /// </summary>
     public static bool _g2873(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool allowPointers, bool javaTypes)
@@ -110,11 +110,11 @@ internal static class _g3169
             }
         }
         System.Text.RegularExpressions.Match created = System.Text.RegularExpressions.Regex.Match(text,
-            @"^(?:new\s+([\w:]+)\s*(\[.*\])$|(std::vector)\s*(<.*>)\s*[({])");
+            @"^(?:new\s+([\w:]+)\s*(\[[^\]]*\])\s*(\{.*\})?$|(std::vector)\s*(<.*>)\s*[({])");
         if (!created.Success)
             return false;
-        typeName = created.Groups[1].Success && created.Groups[1].Length > 0 ? created.Groups[1].Value : created.Groups[3].Value;
-        typeArguments = created.Groups[4].Value;
+        typeName = created.Groups[1].Success && created.Groups[1].Length > 0 ? created.Groups[1].Value : created.Groups[4].Value;
+        typeArguments = created.Groups[5].Value;
         arraySuffix = created.Groups[2].Success && created.Groups[2].Length > 0 ? "[]" : "";
         return true;
     }

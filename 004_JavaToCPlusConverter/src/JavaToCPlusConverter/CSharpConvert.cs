@@ -318,13 +318,11 @@ namespace JavaToCPlusConverter
         public static string ConvertTypeName(string javaType)
         {
             javaType = javaType.Trim();
-            if (javaType.EndsWith("[]", StringComparison.Ordinal))
+            // an array is a vector or, as chosen in the options, a pointer to its first element
+            if (javaType.EndsWith("[]", StringComparison.Ordinal) || javaType.EndsWith("...", StringComparison.Ordinal))
             {
-                return "std::vector<" + ConvertDeclarationType(javaType.Substring(0, javaType.Length - 2)) + ">";
-            }
-            if (javaType.EndsWith("...", StringComparison.Ordinal))
-            {
-                return "std::vector<" + ConvertDeclarationType(javaType.Substring(0, javaType.Length - 3)) + ">";
+                string element = ConvertDeclarationType(javaType.Substring(0, javaType.Length - (javaType.EndsWith("]", StringComparison.Ordinal) ? 2 : 3)));
+                return Options.CppOptions.ConvertArraysToVectors ? "std::vector<" + element + ">" : element + "*";
             }
             if (javaType.StartsWith("?", StringComparison.Ordinal))
             {
@@ -388,14 +386,14 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
-        /// Declares name (with any declarator text after it) as type, with the pointer star next
+        /// Declares name (with any declarator text after it) as type, with the pointer stars next
         /// to the name or, as chosen in the options, to the type.
         /// </summary>
         public static string Declare(string cppType, string nameAndRest)
         {
             if (cppType.EndsWith("*", StringComparison.Ordinal) && !Options.CppOptions.PointerCharsAfterType)
             {
-                return cppType.Substring(0, cppType.Length - 1).TrimEnd() + " *" + nameAndRest;
+                return cppType.TrimEnd('*').TrimEnd() + " " + new string('*', cppType.Length - cppType.TrimEnd('*').Length) + nameAndRest;
             }
             return cppType + " " + nameAndRest;
         }
@@ -474,6 +472,7 @@ namespace JavaToCPlusConverter
             {
                 header.Append("\r\n");
             }
+            int helperStart = header.Length;
 
             var writer = new ModelWriter(header, implementation, separateHeaderAndImplementationFiles);
             foreach (JavaMember member in model.GlobalMembers.Members)
@@ -522,7 +521,8 @@ namespace JavaToCPlusConverter
                 StringBuilder target = separateHeaderAndImplementationFiles && mainType.TypeParameters.Length == 0 ? implementation : header;
                 target.Append((target.ToString().EndsWith("\r\n\r\n", StringComparison.Ordinal) ? "" : "\r\n") + "int main(int argc, char **argv)\r\n{\r\n\tstd::vector<" + stringType + "> args;\r\n\tfor (int i = 1; i < argc; i++)\r\n\t{\r\n");
                 target.Append(stringType == "std::string" ? "\t\targs.push_back(argv[i]);\r\n" : "\t\tstd::string arg = argv[i];\r\n\t\targs.push_back(" + stringType + "(arg.begin(), arg.end()));\r\n");
-                target.Append("\t}\r\n\r\n\t" + (model.PackageName.Length > 0 ? model.PackageName.Replace(".", "::") + "::" : "") + mainType.QualifiedName + "::main(args);\r\n}\r\n");
+                target.Append("\t}\r\n\r\n\t" + (model.PackageName.Length > 0 ? model.PackageName.Replace(".", "::") + "::" : "") + mainType.QualifiedName + "::main(args"
+                    + (Options.CppOptions.ConvertArraysToVectors ? "" : ".data()") + ");\r\n}\r\n");
             }
 
             if (model.Statements.Count > 0)
@@ -533,8 +533,54 @@ namespace JavaToCPlusConverter
                 header.Append(ConvertCallArguments(converted, null, data) + "\r\n");
             }
 
+            // the exceptions that have no C++ counterpart get classes of their own, as chosen in the options
+            if (Options.CppOptions.AddExceptionHelperClasses)
+            {
+                header.Insert(helperStart, ExceptionHelperClasses(header.ToString() + implementation.ToString()));
+            }
+
             headerCode = header.ToString();
             implementationCode = implementation.ToString();
+        }
+
+        /// <summary>
+        /// A class for each exception or error that the code (outside of comments) names and that
+        /// is neither a type of the unit nor a standard exception: a std::runtime_error taking the
+        /// message in the string type chosen in the options.
+        /// </summary>
+        private static string ExceptionHelperClasses(string code)
+        {
+            string stringType = StringTypeName;
+            var text = new StringBuilder();
+            IEnumerable<string> names = Regex.Matches(Regex.Replace(code, "//.*", ""), @"(?<![\w$:.])[A-Z][\w$]*(Exception|Error)(?![\w$])").Cast<Match>().Select(m => m.Value).Distinct();
+            foreach (string name in names.Where(n => !JavaCodeModel.Current.TypesByName.ContainsKey(n)))
+            {
+                text.Append("//Helper class added by " + App.ProductName + ":\r\nclass " + name + " : public std::runtime_error\r\n{\r\npublic:\r\n\t" + name + "(const " + stringType + " &message = " + stringType
+                    + "()) : std::runtime_error(std::string(message.begin(), message.end()))\r\n\t{\r\n\t}\r\n};\r\n\r\n");
+            }
+            return text.ToString();
+        }
+
+        /// <summary>
+        /// True when, as chosen in the options, the close method of a class (of javaType) is its
+        /// destructor: a class of the unit that is a java.io.Closeable.
+        /// </summary>
+        public static bool ClosesInDestructor(string javaType)
+        {
+            JavaTypeDeclaration type;
+            return JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(javaType), out type) && ClosesInDestructor(type);
+        }
+
+        private static bool ClosesInDestructor(JavaTypeDeclaration type)
+        {
+            return Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor && type.Kind == TypeKind.ClassType && IsCloseable(type, 0);
+        }
+
+        private static bool IsCloseable(JavaTypeDeclaration type, int depth)
+        {
+            JavaTypeDeclaration baseType;
+            return depth < 32 && type.Interfaces.Concat(new[] { type.BaseClass }).Where(b => b.Length > 0).Any(b => BaseName(b) == "Closeable"
+                || (JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(b), out baseType) && IsCloseable(baseType, depth + 1)));
         }
 
         /// <summary>
@@ -655,16 +701,7 @@ namespace JavaToCPlusConverter
             _g3980._g3857.MethodInfos[type.QualifiedName] = new List<ConvertedMethodInfo>();
             JavaTypeDeclaration baseType;
             List<ConvertedMethodInfo> inherited = JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out baseType) ? MethodInfos(baseType) : new List<ConvertedMethodInfo>();
-            var chain = new List<JavaTypeDeclaration>();
-            for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
-            {
-                chain.Insert(0, scope);
-            }
-            foreach (JavaTypeDeclaration scope in chain)
-            {
-                ClassStack.Instance.PushClass(scope.Name, GenericArguments(scope.TypeParameters), null, scope.Kind, scope.TypeParameters,
-                    scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, scope.CppBaseTypes);
-            }
+            int pushed = PushClassChain(type);
             ClassStack.Instance._g570(type.QualifiedName, type.QualifiedName);
             List<ConvertedMethodInfo> methods = ClassStack.Instance.CurrentMethods;
             foreach (JavaMember method in type.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration && !m.IsInitializerBlock))
@@ -690,7 +727,7 @@ namespace JavaToCPlusConverter
                     methods.Add(InheritedCopy(method, type));
                 }
             }
-            foreach (JavaTypeDeclaration scope in chain)
+            for (int i = 0; i < pushed; i++)
             {
                 ClassStack.Instance.PopClass();
             }
@@ -726,7 +763,9 @@ namespace JavaToCPlusConverter
         /// </summary>
         private static string ConvertCallArguments(string code, JavaTypeDeclaration type, BlockConversion.TempConversionData data, bool isInitializer = false)
         {
-            var variables = data.VariableTypes.Select(v => new VariableInfo(v.Key, ConvertDeclarationType(v.Value), "", "")).ToList();
+            // an array with its array brackets, whether or not arrays are vectors
+            var variables = data.VariableTypes.Select(v => new VariableInfo(v.Key, v.Value.EndsWith("]", StringComparison.Ordinal)
+                ? ConvertDeclarationType(v.Value.Substring(0, v.Value.LastIndexOf('['))) + "[]" : ConvertDeclarationType(v.Value), "", "")).ToList();
             VariableScope.Current.Variables.AddRange(variables);
             try
             {
@@ -827,9 +866,28 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// Puts a type and its outer types on the class stack, the outermost first; returns how
+        /// many it put there.
+        /// </summary>
+        private static int PushClassChain(JavaTypeDeclaration type)
+        {
+            var chain = new List<JavaTypeDeclaration>();
+            for (JavaTypeDeclaration scope = type; scope != null; scope = scope.Outer)
+            {
+                chain.Insert(0, scope);
+            }
+            foreach (JavaTypeDeclaration scope in chain)
+            {
+                ClassStack.Instance.PushClass(scope.Name, GenericArguments(scope.TypeParameters), null, scope.Kind, scope.TypeParameters,
+                    scope.Kind == TypeKind.InterfaceType, scope.HasModifier("static"), scope.Kind == TypeKind.EnumType, scope.CppBaseTypes);
+            }
+            return chain.Count;
+        }
+
+        /// <summary>
         /// The fields a type declares, by name.
         /// </summary>
-        private static Dictionary<string, JavaMember> FieldNames(JavaTypeDeclaration type)
+        internal static Dictionary<string, JavaMember> FieldNames(JavaTypeDeclaration type)
         {
             var fields = new Dictionary<string, JavaMember>();
             foreach (JavaMember field in type.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration))
@@ -888,7 +946,8 @@ namespace JavaToCPlusConverter
         /// Finishes converted text: the Java core type placeholders of JavaTypeConversion are
         /// spelled out, literals and comments (only with includeComments) are put back and the
         /// include lines for the standard library names used are added at the top (a header also
-        /// gets "#pragma once"). Includes already in additionalHeaderSourceCode are not repeated.
+        /// gets "#pragma once", an implementation file "using namespace std" as chosen in the
+        /// options). Includes already in additionalHeaderSourceCode are not repeated.
         /// </summary>
         public static string ConvertObjectModelTextToCSharp(string code, bool isImplementationFile, string additionalHeaderSourceCode, bool includeComments)
         {
@@ -901,6 +960,11 @@ namespace JavaToCPlusConverter
                        .Replace("TangibleCoreTempInt", "int").Replace("TangibleCoreTempLong", "long long").Replace("TangibleCoreTempChar", CharTypeName);
             // digit separators (1_000_000) are C++14's (1'000'000), or dropped, as chosen in the options
             code = Regex.Replace(code, @"(?<![\w$])\d[\w.]*_[\w.]*", m => Regex.Replace(m.Value, "_+", Options.CppOptions.ConvertDigitSeparators ? "'" : ""));
+
+            if (Options.CppOptions.UseSpacesInNestedGenericLists)
+            {
+                code = SpaceNestedTemplateClosers(code);
+            }
 
             var literalSuffix = new Regex(JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+s(?![\w$])");
             bool usesSuffix = literalSuffix.IsMatch(code);
@@ -953,7 +1017,8 @@ namespace JavaToCPlusConverter
                 code = (code.Contains("using namespace std;") ? "" : "using namespace std;\r\n\r\n")
                     + Regex.Replace(code, @"(""(?:\\.|[^""\\])*""|'(?:\\.|[^'\\])*'|//[^\r\n]*|/\*.*?\*/)|(?<![\w:])std::", m => m.Groups[1].Value, RegexOptions.Singleline);
             }
-            string top = (isImplementationFile ? (Options.CppOptions.AddIncludeStdafx ? "#include \"stdafx.h\"\r\n\r\n" : "") : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "");
+            string top = (isImplementationFile ? (Options.CppOptions.AddIncludeStdafx ? "#include \"stdafx.h\"\r\n\r\n" : "") : "#pragma once\r\n\r\n") + (includeLines.Count > 0 ? string.Join("\r\n", includeLines.Distinct()) + "\r\n\r\n" : "")
+                + (isImplementationFile && Options.CppOptions.AddUsingNamespaceStd && !code.Contains("using namespace std;") ? "using namespace std;\r\n\r\n" : "");
             // the C++14 string literals (L"a"s) of BlockConversion.ConvertLiteralConcatenation
             top += usesSuffix && !code.Contains("using namespace std::string_literals;") ? "using namespace std::string_literals;\r\n\r\n" : "";
             // a header guard in place of "#pragma once", as the options file chooses
@@ -963,6 +1028,27 @@ namespace JavaToCPlusConverter
                 return "#ifndef " + guard + "\r\n#define " + guard + "\r\n\r\n" + top.Substring("#pragma once\r\n\r\n".Length) + code.Trim('\r', '\n') + "\r\n\r\n#endif";
             }
             return top + code.TrimStart('\r', '\n');
+        }
+
+        /// <summary>
+        /// Each "&gt;&gt;" that closes two template argument lists (not a shift) becomes "&gt; &gt;".
+        /// </summary>
+        private static string SpaceNestedTemplateClosers(string code)
+        {
+            string[] lines = code.Split(new[] { "\r\n" }, StringSplitOptions.None);
+            for (int k = 0; k < lines.Length; k++)
+            {
+                for (int i = lines[k].IndexOf(">>", StringComparison.Ordinal); i >= 0; i = lines[k].IndexOf(">>", i + 1, StringComparison.Ordinal))
+                {
+                    int inner = BracketHelper.FindOpeningAngleBracket(lines[k], i);
+                    int outer = BracketHelper.FindOpeningAngleBracket(lines[k], i + 1);
+                    if (inner > 0 && outer > 0 && outer < inner && CodeText.IsWordChar(lines[k][inner - 1]) && CodeText.IsWordChar(lines[k][outer - 1]))
+                    {
+                        lines[k] = lines[k].Insert(i + 1, " ");
+                    }
+                }
+            }
+            return string.Join("\r\n", lines);
         }
 
         /// <summary>
@@ -1001,6 +1087,11 @@ namespace JavaToCPlusConverter
             private readonly StringBuilder header;
             private readonly StringBuilder implementation;
             private readonly bool separateFiles;
+
+            // the destructor of the type whose members are being written and the delete
+            // statements it ends with
+            private JavaMember destructor;
+            private List<string> destructorDeletes = new List<string>();
 
             public ModelWriter(StringBuilder header, StringBuilder implementation, bool separateFiles)
             {
@@ -1174,6 +1265,27 @@ namespace JavaToCPlusConverter
                         members.Insert(0, constructor);
                     }
                 }
+                // the pointer fields the class owns are deleted by a destructor, which is the close
+                // method of a java.io.Closeable as chosen in the options
+                destructorDeletes = FieldDeletes(type);
+                JavaMember close = ClosesInDestructor(type) ? members.FirstOrDefault(m => m.Name == "close" && m.Parameters.Count == 0 && m.Body != null && !m.HasModifier("static")) : null;
+                destructor = null;
+                if (destructorDeletes.Count > 0 || close != null)
+                {
+                    destructor = new JavaMember { Kind = DeclarationLineType.MethodHeader, Body = close == null ? "" : close.Body, IsVirtual = true };
+                    members = new List<JavaMember>(members);
+                    if (close != null)
+                    {
+                        destructor.LeadingComments.AddRange(close.LeadingComments);
+                        members[members.IndexOf(close)] = destructor;
+                    }
+                    else
+                    {
+                        // after the constructors, or the fields
+                        int last = members.FindLastIndex(m => m.IsConstructor);
+                        members.Insert((last < 0 ? members.FindLastIndex(m => m.Kind == DeclarationLineType.FieldDeclaration) : last) + 1, destructor);
+                    }
+                }
                 // a class that locks on itself locks a mutex of its own instead
                 if (LocksOnItself(type))
                 {
@@ -1223,8 +1335,9 @@ namespace JavaToCPlusConverter
                 {
                     parameters = Declare(type.Outer.Name + "*", ConverterNames.OuterInstance) + (parameters.Length > 0 ? ", " + parameters : "");
                 }
-                string name = member.IsConstructor ? type.Name : member.Name;
-                string returnType = member.IsConstructor ? "" : member.CppType;
+                bool isDestructor = member == destructor;
+                string name = member.IsConstructor ? type.Name : isDestructor ? "~" + type.Name : member.Name;
+                string returnType = member.IsConstructor || isDestructor ? "" : member.CppType;
                 string declaration = (returnType.Length > 0 ? Declare(returnType, name) : name) + "(" + parameters + ")";
                 // a member template is not virtual in C++
                 bool isVirtual = template.Length == 0;
@@ -1256,6 +1369,8 @@ namespace JavaToCPlusConverter
                 {
                     // variable arguments are a vector in the method
                     data.VariableTypes[parameter.Name] = Regex.Replace(parameter.Type, @"\s*\.\.\.$", "[]");
+                    JavaToCSharpConverter.TypeSearch.Instance.AddLocalVariable(parameter.Name, BaseName(parameter.Type), 0, parameter.Type.StartsWith("final ", StringComparison.Ordinal), "", "",
+                        false, "", true, false, false, false, false);
                 }
 
                 string body = member.Body;
@@ -1305,6 +1420,18 @@ namespace JavaToCPlusConverter
                 string converted, unused;
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
                 converted = QualifyOuterInstanceMembers(ConvertCallArguments(converted, isGlobal ? null : type, data), member, type);
+                if (isDestructor)
+                {
+                    // the base class destructor is called without a call
+                    string note = Comment(ConversionNoteType.NoCallToBaseClassDestructor_CPlusTarget, "");
+                    converted = Regex.Replace(converted, @"^(\s*)(?:[\w$]+::)+close\s*\(\s*\)\s*;\s*$", m => note.Length > 0 ? m.Groups[1].Value + note : "", RegexOptions.Multiline).Trim('\r', '\n');
+                    converted = string.Join("\r\n", new[] { converted }.Where(c => c.Length > 0).Concat(destructorDeletes));
+                }
+                // a delegating constructor can initialize nothing else
+                if (member.IsConstructor && !initializers.StartsWith(" : " + type.Name + "(", StringComparison.Ordinal))
+                {
+                    converted = MoveFieldInitializations(converted, member, type, ref initializers);
+                }
                 if (member.HasModifier("synchronized") && !member.HasModifier("static") && LocksOnItself(type))
                 {
                     converted = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> lock(" + ConverterNames.LockObject + ");"
@@ -1359,6 +1486,78 @@ namespace JavaToCPlusConverter
                 }
             }
 
+            /// <summary>
+            /// The delete statements of the instance fields held by pointer that a class owns (as
+            /// chosen in the options, not with smart pointers): a field that is given anything but
+            /// a new object or array or null refers to an object of another name (an alias) and is
+            /// not deleted.
+            /// </summary>
+            private static List<string> FieldDeletes(JavaTypeDeclaration type)
+            {
+                JavaToCSharpConverter.TypeSearch search = JavaToCSharpConverter.TypeSearch.Instance;
+                List<VariableNode> fields;
+                if (!Options.CppOptions.AddDestructorDeleteForClassMembers || Options.CppOptions.UseStdSmartPointers || type.Kind != TypeKind.ClassType
+                    || !search.Fields.TryGetValue(type.QualifiedName, out fields))
+                {
+                    return new List<string>();
+                }
+                foreach (VariableNode field in fields.Where(f => !f.IsStatic))
+                {
+                    var assignment = new Regex(@"(?<![\w$.])(?:this\s*\.\s*)?" + Regex.Escape(field.NewName.Length > 0 ? field.NewName : field.Name) + @"\s*=(?!=)\s*([^;,]+)");
+                    foreach (JavaMember member in type.Members)
+                    {
+                        string code = member.Kind == DeclarationLineType.FieldDeclaration ? member.Declarators : member.Body ?? "";
+                        foreach (string value in assignment.Matches(code).Cast<Match>().Select(m => m.Groups[1].Value.Trim()))
+                        {
+                            if (!Regex.IsMatch(value, @"^(new\b|null$|\{)") && !field.Aliases.Contains(value))
+                            {
+                                field.Aliases.Add(value);
+                            }
+                        }
+                    }
+                }
+                int pushed = PushClassChain(type);
+                List<string> deletes = search.FieldDeleteStatements ?? new List<string>();
+                for (int i = 0; i < pushed; i++)
+                {
+                    ClassStack.Instance.PopClass();
+                }
+                return deletes;
+            }
+
+            /// <summary>
+            /// The assignments of instance fields that start the converted body of a constructor
+            /// move to its member initializer list ("this->size = size;" becomes "size(size)"): those
+            /// of the final fields or of all fields, as chosen in the options.
+            /// </summary>
+            private static string MoveFieldInitializations(string body, JavaMember constructor, JavaTypeDeclaration type, ref string initializers)
+            {
+                InstanceFieldInitialization mode = Options.CppOptions.FieldInitsInConstructors;
+                Dictionary<string, JavaMember> fields = FieldNames(type);
+                List<string> lines = body.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
+                var moved = new List<string>();
+                while (mode != InstanceFieldInitialization.None && lines.Count > 0)
+                {
+                    Match assignment = Regex.Match(lines[0], @"^(this->)?([\w$]+)\s*=\s*([^;]+);$");
+                    string name = assignment.Groups[2].Value;
+                    JavaMember field;
+                    // a bare name that is a parameter is the parameter
+                    if (!assignment.Success || !fields.TryGetValue(name, out field) || field.HasModifier("static") || (mode == InstanceFieldInitialization.ReadOnlyInstanceFields && !field.HasModifier("final"))
+                        || (!assignment.Groups[1].Success && constructor.Parameters.Any(p => p.Name == name)) || moved.Any(m => m.StartsWith(name + "(", StringComparison.Ordinal)))
+                    {
+                        break;
+                    }
+                    moved.Add(name + "(" + assignment.Groups[3].Value.Trim() + ")");
+                    lines.RemoveAt(0);
+                }
+                if (moved.Count == 0)
+                {
+                    return body;
+                }
+                initializers += (initializers.Length > 0 ? ", " : " : ") + string.Join(", ", moved);
+                return string.Join("\r\n", lines).TrimStart('\r', '\n');
+            }
+
             private void WriteField(JavaMember member, JavaTypeDeclaration type, string indent, bool isGlobal, bool inTemplate)
             {
                 bool isStatic = member.HasModifier("static");
@@ -1392,7 +1591,7 @@ namespace JavaToCPlusConverter
                     }
                     else if (initializer.Length > 0)
                     {
-                        initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, initializer), data, IsVoidFunctionalType(javaType));
+                        initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, BlockConversion.ArrayInitializer(javaType, initializer)), data, IsVoidFunctionalType(javaType));
                         initializer = ConvertCallArguments(initializer, isGlobal ? null : type, data);
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }
