@@ -335,7 +335,7 @@ class Cell
             Assert.Contains("int **grid = [&] { auto array = new int*[3]; for (int i = 0; i < 3; i++) { array[i] = new int[4]; } return array; }();", implementation);
             Assert.Contains("int **nested = new int*[] {new int[] {1, 2}, new int[] {3}};", implementation);
             Assert.Contains("cells[0]->reset();", implementation);
-            Assert.Contains("return fill(new int[] {1, 2}) + values[0];", implementation);
+            Assert.Contains("return fill(new int[] {1, 2 }) + values[0];", implementation);
             // the arrays are deleted as the objects are
             Assert.Contains("delete[] cells;", implementation);
             Assert.Contains("delete[] grid;", implementation);

@@ -530,7 +530,7 @@ namespace JavaToCPlusConverter
                 string converted, unused;
                 BlockConversion.TempConversionData data = parentData ?? ConversionDataFor(model.GlobalMembers, true);
                 BlockConversion.convertBlock(BlockConversion.LayOut(string.Join("\r\n", model.Statements)), true, forFinalOutput, data, inMethodBody, separateHeaderAndImplementationFiles, out converted, out unused, "", "");
-                header.Append(converted + "\r\n");
+                header.Append(ConvertCallArguments(converted, null, data) + "\r\n");
             }
 
             // the exceptions that have no C++ counterpart get classes of their own, as chosen in the options
@@ -644,12 +644,10 @@ namespace JavaToCPlusConverter
             for (JavaTypeDeclaration inner = type; IsInnerClass(inner) && !member.HasModifier("static"); inner = inner.Outer)
             {
                 // the class's own members and those it inherits from classes of the unit
-                JavaTypeDeclaration declaring = inner;
-                for (int level = 0; declaring != null && level < 32; level++)
+                foreach (JavaTypeDeclaration declaring in ClassChain(inner))
                 {
                     hidden.UnionWith(FieldNames(declaring).Keys);
                     hiddenMethods.UnionWith(declaring.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration).Select(m => m.Name));
-                    JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(declaring.BaseClass), out declaring);
                 }
                 depth++;
                 // "Outer.this" is the outer instance itself
@@ -659,18 +657,9 @@ namespace JavaToCPlusConverter
                 {
                     method.ConvertCalls(ref code, "", type.QualifiedName, depth, true, references);
                 }
-                foreach (KeyValuePair<string, JavaMember> field in FieldNames(inner.Outer))
+                foreach (VariableNode field in FieldNodes(inner.Outer).Where(f => !f.IsStatic && !hidden.Contains(f.Name)))
                 {
-                    if (field.Value.HasModifier("static") || hidden.Contains(field.Key))
-                    {
-                        continue;
-                    }
-                    string typeName, typeArguments, arraySuffix;
-                    TypeParser.SplitType(field.Value.Type, out typeName, out typeArguments, out arraySuffix);
-                    var node = new VariableNode(field.Key, field.Value.HasModifier("final"), inner.Outer.QualifiedName, field.Value.CppType, null, 0, true, false, false,
-                        typeArguments, arraySuffix, primitiveTypes.Contains(typeName) && arraySuffix.Length == 0, typeName, arraySuffix.Length > 0, typeArguments.Length > 0,
-                        !IsReferenceType(field.Value.Type), inner.Outer.QualifiedName, true, false, false, false);
-                    node.QualifyOuterReferences(ref code, "", type.QualifiedName, depth, true, references);
+                    field.QualifyOuterReferences(ref code, "", type.QualifiedName, depth, true, references);
                 }
             }
             return code;
@@ -698,16 +687,23 @@ namespace JavaToCPlusConverter
 
         /// <summary>
         /// The methods of a type as the call conversion knows them, made once per conversion while
-        /// the type and its outer types are on the class stack.
+        /// the type and its outer types are on the class stack: those it declares and those it
+        /// inherits from its base class of the unit (not private, not overridden), with the type
+        /// arguments it gives the base class in place of the type parameters.
         /// </summary>
         private static List<ConvertedMethodInfo> MethodInfos(JavaTypeDeclaration type)
         {
-            List<ConvertedMethodInfo> methods = _g3980._g3857._g4000(type.QualifiedName);
-            if (methods.Count > 0 || _g3980._g3857.MethodInfos.ContainsKey(type.QualifiedName))
+            if (_g3980._g3857.MethodInfos.ContainsKey(type.QualifiedName))
             {
-                return methods;
+                return _g3980._g3857._g4000(type.QualifiedName);
             }
+            // known before those of its base class, so a base class extending the type adds none
+            _g3980._g3857.MethodInfos[type.QualifiedName] = new List<ConvertedMethodInfo>();
+            JavaTypeDeclaration baseType;
+            List<ConvertedMethodInfo> inherited = JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out baseType) ? MethodInfos(baseType) : new List<ConvertedMethodInfo>();
             int pushed = PushClassChain(type);
+            ClassStack.Instance._g570(type.QualifiedName, type.QualifiedName);
+            List<ConvertedMethodInfo> methods = ClassStack.Instance.CurrentMethods;
             foreach (JavaMember method in type.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration && !m.IsInitializerBlock))
             {
                 var parameters = method.Parameters.Select(p =>
@@ -721,15 +717,152 @@ namespace JavaToCPlusConverter
                 string returnType = method.IsConstructor ? "" : method.CppType;
                 methods.Add(new ConvertedMethodInfo(method.IsConstructor ? type.Name : method.Name, type.Name, method.HasModifier("static"), returnType, "", "",
                     !method.HasModifier("private") && !method.HasModifier("protected"), method.HasModifier("private"), method.IsConstructor, _g3979.Declared, 0, 0,
-                    parameters, method.Body != null, method.Type, type.QualifiedName, method.HasModifier("abstract"), method.HasModifier("default"),
+                    parameters, method.Body != null, method.Type, "", method.HasModifier("abstract"), method.HasModifier("default"),
                     method.HasModifier("synchronized")));
+            }
+            foreach (ConvertedMethodInfo method in inherited.Where(m => !m._g178 && !m.IsPrivate).ToList())
+            {
+                if (!methods.Any(m => m.Copyright_LorriVik_g456 == method.Copyright_LorriVik_g456 && m.Copyright_LorriVik_g596 == method.Copyright_LorriVik_g596))
+                {
+                    methods.Add(InheritedCopy(method, type));
+                }
             }
             for (int i = 0; i < pushed; i++)
             {
                 ClassStack.Instance.PopClass();
             }
-            _g3980._g3857.MethodInfos[type.QualifiedName] = methods;
             return methods;
+        }
+
+        /// <summary>
+        /// A method (or constructor) of the base class of type as type sees it: a member of the
+        /// class on the class stack, with type's type arguments for the base class's type parameters.
+        /// </summary>
+        private static ConvertedMethodInfo InheritedCopy(ConvertedMethodInfo method, JavaTypeDeclaration type)
+        {
+            ConvertedMethodInfo copy = method.Copyright_LorriVik_g431;
+            List<string> parameters = JavaTypeConversion.TypeParameterNames(JavaCodeModel.Current.TypesByName[BaseName(type.BaseClass)].TypeParameters).ToList();
+            copy._g279 = ClassStack.Instance._g2719.Length > 0 ? ClassStack.Instance._g2719 : copy._g279;
+            copy.SubstituteParameterTypes(parameters, GenericArguments(type.BaseClass));
+            if (copy.ReturnType != null)
+            {
+                copy.SubstituteReturnType(parameters, GenericArguments(type.BaseClass));
+            }
+            return copy;
+        }
+
+        /// <summary>
+        /// Fits the arguments of the calls in converted code of type (null: code outside the types)
+        /// to the parameters of the methods and constructors of the unit they call (ConvertedMethodInfo):
+        /// calls of the type's own methods, object creations, the this(...) or base(...) call that is
+        /// the code of a constructor initializer and, outside the types, calls of static methods
+        /// through their class; variable arguments are packed into the vector (PackVariableArguments
+        /// packs those of the other calls). The type's members reached through "this." are reached
+        /// through "this->" (VariableNode, ConvertedMethodInfo). The variables of data are in
+        /// VariableScope meanwhile.
+        /// </summary>
+        private static string ConvertCallArguments(string code, JavaTypeDeclaration type, BlockConversion.TempConversionData data, bool isInitializer = false)
+        {
+            // an array with its array brackets, whether or not arrays are vectors
+            var variables = data.VariableTypes.Select(v => new VariableInfo(v.Key, v.Value.EndsWith("]", StringComparison.Ordinal)
+                ? ConvertDeclarationType(v.Value.Substring(0, v.Value.LastIndexOf('['))) + "[]" : ConvertDeclarationType(v.Value), "", "")).ToList();
+            VariableScope.Current.Variables.AddRange(variables);
+            try
+            {
+                var references = new List<MemberReference>();
+                foreach (ConvertedMethodInfo method in type == null ? new List<ConvertedMethodInfo>() : MethodInfos(type).Where(m => !m._g178))
+                {
+                    method.ConvertClassLevelCalls(ref code, type.QualifiedName, true, references);
+                }
+                List<VariableNode> fields = type == null ? new List<VariableNode>() : FieldNodes(type);
+                foreach (VariableNode field in fields)
+                {
+                    field.QualifyClassLevelReferences(ref code, type.QualifiedName, true, references);
+                }
+                // "this." before a member that no class of the unit declares (of a library class the type extends)
+                code = Regex.Replace(code, @"\bthis\s*\.\s*(?=([\w$]+))", m => fields.Any(f => f.Name == m.Groups[1].Value)
+                    || (type != null && MethodInfos(type).Any(f => f.Copyright_LorriVik_g456 == m.Groups[1].Value)) ? m.Value : "this->");
+                foreach (ConvertedMethodInfo method in type != null ? new List<ConvertedMethodInfo>() : JavaTypeConversion.AllTypes(JavaCodeModel.Current.Types).SelectMany(MethodInfos).Where(m => m._g180))
+                {
+                    for (int index = -1; (index = CodeText.IndexOfOutsideStrings(code, method.Copyright_LorriVik_g456, index + 1, false, true)) > -1;)
+                    {
+                        method.ConvertGlobalCall(ref code, "", ref index, true, references);
+                    }
+                }
+                Match creation;
+                for (int start = 0; (creation = Regex.Match(code.Substring(start), @"\bnew\s+([A-Za-z_$][\w$]*)\s*\(")).Success; start += creation.Index + 1)
+                {
+                    JavaTypeDeclaration created;
+                    foreach (ConvertedMethodInfo constructor in JavaCodeModel.Current.TypesByName.TryGetValue(creation.Groups[1].Value, out created) ? MethodInfos(created).Where(m => m._g178) : new ConvertedMethodInfo[0])
+                    {
+                        if (constructor.ConvertConstructorCall(ref code, created.QualifiedName, created.Name, start + creation.Groups[1].Index, true, references))
+                        {
+                            break;
+                        }
+                    }
+                }
+                // this(...) calls a constructor of the type, base(...) one of its base class of the unit
+                JavaTypeDeclaration target = type;
+                bool isThis = code.StartsWith(Keywords.This, StringComparison.Ordinal);
+                if (isInitializer && (isThis || JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out target)))
+                {
+                    foreach (ConvertedMethodInfo constructor in MethodInfos(target).Where(m => m._g178).Select(m => isThis ? m : InheritedCopy(m, type)))
+                    {
+                        if (isThis ? constructor.ConvertThisCall(ref code, type.QualifiedName, true, references)
+                            : constructor.ConvertBaseConstructorCall(ref code, target.QualifiedName, target.QualifiedName, true, 0, references))
+                        {
+                            break;
+                        }
+                    }
+                }
+                return BlockConversion.PackVariableArguments(code, data);
+            }
+            finally
+            {
+                VariableScope.Current.Variables.RemoveAll(variables.Contains);
+            }
+        }
+
+        /// <summary>
+        /// The type and the classes of the unit it extends, nearest first.
+        /// </summary>
+        public static List<JavaTypeDeclaration> ClassChain(JavaTypeDeclaration type)
+        {
+            var chain = new List<JavaTypeDeclaration>();
+            for (JavaTypeDeclaration declaring = type; declaring != null && !chain.Contains(declaring); JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(declaring.BaseClass), out declaring))
+            {
+                chain.Add(declaring);
+            }
+            return chain;
+        }
+
+        /// <summary>
+        /// The fields of type and those it inherits from the classes of the unit it extends (a
+        /// nearer one hiding one further up), as members of type: an inherited one has the type
+        /// arguments given to its class in place of the type parameters.
+        /// </summary>
+        private static List<VariableNode> FieldNodes(JavaTypeDeclaration type)
+        {
+            var fields = new List<VariableNode>();
+            JavaTypeDeclaration derived = type;
+            foreach (JavaTypeDeclaration declaring in ClassChain(type))
+            {
+                foreach (KeyValuePair<string, JavaMember> field in FieldNames(declaring).Where(f => declaring == type || !f.Value.HasModifier("private")))
+                {
+                    string typeName, typeArguments, arraySuffix;
+                    TypeParser.SplitType(field.Value.Type, out typeName, out typeArguments, out arraySuffix);
+                    var node = new VariableNode(field.Key, field.Value.HasModifier("final"), type.QualifiedName, field.Value.CppType, null, 0, true, false, false,
+                        typeArguments, arraySuffix, primitiveTypes.Contains(typeName) && arraySuffix.Length == 0, typeName, arraySuffix.Length > 0, typeArguments.Length > 0,
+                        !IsReferenceType(field.Value.Type), "", true, false, field.Value.HasModifier("static"), false);
+                    if (declaring != type)
+                    {
+                        node.SubstituteTypeArguments(JavaTypeConversion.TypeParameterNames(declaring.TypeParameters).ToList(), GenericArguments(derived.BaseClass));
+                    }
+                    fields.AddRange(fields.Any(f => f.Name == node.Name) ? new VariableNode[0] : new[] { node });
+                }
+                derived = declaring;
+            }
+            return fields;
         }
 
         /// <summary>
@@ -1256,7 +1389,9 @@ namespace JavaToCPlusConverter
                             string target = call.Groups[1].Value == "this" ? type.Name : (type.BaseClass.Length > 0 ? ConvertTypeName(type.BaseClass) : "");
                             if (target.Length > 0)
                             {
-                                initializers = " : " + target + "(" + BlockConversion.ConvertExpression(body.Substring(open + 1, close - open - 1), data, false) + ")";
+                                string arguments = BlockConversion.ConvertExpression(body.Substring(open + 1, close - open - 1), data, false);
+                                arguments = ConvertCallArguments((call.Groups[1].Value == "this" ? Keywords.This : "base") + "(" + arguments + ")", type, data, true);
+                                initializers = " : " + target + arguments.Substring(arguments.IndexOf('('));
                                 body = body.Substring(end + 1);
                             }
                         }
@@ -1284,7 +1419,7 @@ namespace JavaToCPlusConverter
 
                 string converted, unused;
                 BlockConversion.convertBlock(BlockConversion.LayOut(body), true, false, data, true, separateFiles, out converted, out unused, "", "");
-                converted = QualifyOuterInstanceMembers(converted, member, type);
+                converted = QualifyOuterInstanceMembers(ConvertCallArguments(converted, isGlobal ? null : type, data), member, type);
                 if (isDestructor)
                 {
                     // the base class destructor is called without a call
@@ -1457,6 +1592,7 @@ namespace JavaToCPlusConverter
                     else if (initializer.Length > 0)
                     {
                         initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, BlockConversion.ArrayInitializer(javaType, initializer)), data, IsVoidFunctionalType(javaType));
+                        initializer = ConvertCallArguments(initializer, isGlobal ? null : type, data);
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }
 

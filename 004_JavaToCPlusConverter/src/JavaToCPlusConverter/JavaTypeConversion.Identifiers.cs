@@ -149,7 +149,7 @@ namespace JavaToCPlusConverter
                 // NameConflictResolver gives a field named like a method its new name (below).
                 if (field.Conflict == NameConflict.FieldSameNameAsClassMethod)
                 {
-                    field.SetConflict(field.Conflict, "");
+                    field.ResetQualifyingClass();
                 }
             }
             return methodMembers;
