@@ -13,21 +13,23 @@ public class ConversionSlipTests
     }
 
     // An operand next to a string that is no string gets its string form: a number or an element of a
-    // number array through to_wstring, a boolean as true or false, an object through its toString();
-    // appends chained to a StringBuilder's append are streamed in turn.
+    // number array through to_wstring, a boolean as true or false, an object through its toString(),
+    // a call of a method of the unit by the type it returns (also one its base declares); appends chained to a StringBuilder's append are streamed in turn.
     [Fact]
     public void StringsAreBuiltFromTheStringFormOfEachPart()
     {
-        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Point { }
-class Strs
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Point { double x() { return 0; } }
+class Strs extends Point
 {
 	private Point obj;
+	int count(int n) { return n; }
 	String run(java.util.List<String> list, int[] values, boolean flag)
 	{
 		String result = """";
 		result += values[0];
 		String a = ""n="" + list.size() + "" of "" + values.length;
 		String c = ""v "" + 2.5 + "" ok="" + flag + "" a"" + obj;
+		String d = ""c "" + count((1 + 2)) + "" x "" + obj.x() + x() + "" "" + a.trim();
 		StringBuilder sb = new StringBuilder();
 		sb.append(""Text: "").append(a.trim()).append(1);
 		return result;
@@ -36,6 +38,7 @@ class Strs
         Assert.Contains("result += std::to_wstring(values[0]);", header);
         Assert.Contains("std::wstring a = L\"n=\" + std::to_wstring(list.size()) + L\" of \" + std::to_wstring(values.size());", header);
         Assert.Contains("std::wstring c = L\"v \" + std::to_wstring(2.5) + L\" ok=\" + std::wstring(flag ? L\"true\" : L\"false\") + L\" a\" + obj->toString();", header);
+        Assert.Contains("std::wstring d = L\"c \" + std::to_wstring(count((1 + 2))) + L\" x \" + std::to_wstring(obj->x()) + std::to_wstring(x()) + L\" \" + a.trim();", header);
         Assert.Contains("sb << L\"Text: \" << a.trim() << 1;", header);
     }
 

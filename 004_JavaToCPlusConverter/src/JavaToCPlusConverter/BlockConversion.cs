@@ -1060,7 +1060,7 @@ internal static class BlockConversion
     /// </summary>
     private static string ConvertStringConcatenation(string text, TempConversionData data)
     {
-        var operand = new Regex(@"(?<![\w$.])(\d+(?:\.\d+)?[fFdDlL]?|[A-Za-z_$][\w$]*(?:\s*\[[^\[\]]*\])*(?:\s*\.\s*(?:size\s*\(\s*\)|length(?:\s*\(\s*\))?))?)(?![\w$.]|\s*[.(\[])");
+        var operand = new Regex(@"(?<![\w$.])(\d+(?:\.\d+)?[fFdDlL]?|(?:[A-Za-z_$][\w$]*\s*\.\s*)?[A-Za-z_$][\w$]*\s*\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\)|[A-Za-z_$][\w$]*(?:\s*\[[^\[\]]*\])*(?:\s*\.\s*(?:size\s*\(\s*\)|length(?:\s*\(\s*\))?))?)(?![\w$.]|\s*[.(\[])");
         return operand.Replace(text, m =>
         {
             string name = m.Groups[1].Value;
@@ -1090,11 +1090,20 @@ internal static class BlockConversion
 
     /// <summary>
     /// The Java type of a concatenation operand: a literal, a variable, an element of an array
-    /// variable, or the size() or length of a variable; "" when not known.
+    /// variable, the size() or length of a variable, or a call of a method of the unit; "" when
+    /// not known.
     /// </summary>
     private static string OperandType(string operand, TempConversionData data)
     {
         string original, javaType;
+        Match call = Regex.Match(operand, @"^(?:([\w$]+)\s*\.\s*)?([\w$]+)\s*\(");
+        if (call.Success && !Regex.IsMatch(operand, @"^[\w$]+\s*\.\s*(size|length)\s*\(\s*\)$"))
+        {
+            string target = call.Groups[1].Value;
+            string typeName = target.Length == 0 || target == "this" ? (data.CurrentType != null ? data.CurrentType.Name : "")
+                : data.VariableTypes.TryGetValue(target, out javaType) ? CSharpConvert.BaseName(javaType) : "";
+            return MethodType(typeName, call.Groups[2].Value);
+        }
         if (JavaCodeParser.Literals.TryGetValue(operand, out original))
         {
             return original.StartsWith("\"", StringComparison.Ordinal) ? "String" : "char";
@@ -1113,6 +1122,22 @@ internal static class BlockConversion
             return "int";
         }
         return parts.Groups[2].Length == 0 ? javaType : ElementType(javaType, parts.Groups[2].Value, out original);
+    }
+
+    /// <summary>
+    /// The return type of the method of that name that a type of the unit declares or inherits
+    /// from its bases of the unit; "" when there is none.
+    /// </summary>
+    private static string MethodType(string typeName, string methodName)
+    {
+        JavaTypeDeclaration type;
+        if (!JavaCodeModel.Current.TypesByName.TryGetValue(typeName, out type))
+        {
+            return "";
+        }
+        JavaMember method = type.Members.FirstOrDefault(m => m.Name == methodName && m.Kind != DeclarationLineType.FieldDeclaration && !m.IsConstructor);
+        return method != null ? method.Type
+            : new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0).Select(b => MethodType(CSharpConvert.BaseName(b), methodName)).FirstOrDefault(t => t.Length > 0) ?? "";
     }
 
     private static bool IsNumberOrCharacter(string javaType)
