@@ -177,4 +177,25 @@ class Reader { Reader(String path) { } String readLine() { return null; } }", fa
         Assert.Contains("for (int v : *r) s += v;", header);
         Assert.Contains("for (int v : all) s += v;", header);
     }
+
+    // A standard exception is given a std::string message (a UTF-8 copy of a wide one), and an
+    // empty one where Java gives none, also as a base class; a catch block on the catch's line is
+    // converted.
+    [Fact]
+    public void StandardExceptionsTakeANarrowMessage()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Problem extends Exception { Problem(String m) { super(m); } }
+class Use
+{
+	void f(int a, String why)
+	{
+		if (a < 0) throw new IllegalArgumentException(""zero "" + why);
+		try { f(0, why); } catch (RuntimeException e) { throw new UnsupportedOperationException(); }
+	}
+}", false)[0]);
+        const string utf8 = "std::wstring_convert<std::codecvt_utf8<wchar_t>>().to_bytes(";
+        Assert.Contains("Problem(const std::wstring &m) : std::runtime_error(" + utf8 + "m))", header);
+        Assert.Contains("if (a < 0) throw std::invalid_argument(" + utf8 + "L\"zero \" + why));", header);
+        Assert.Contains("try { f(0, why); } catch (const std::runtime_error &e) { throw std::logic_error(\"\"); }", header);
+    }
 }

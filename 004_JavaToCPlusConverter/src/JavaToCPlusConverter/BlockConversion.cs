@@ -768,7 +768,11 @@ internal static class BlockConversion
                 types = CSharpConvert.ConvertTypeName(types);
             }
             data.VariableTypes[name] = "Exception";
-            return catchMatch.Groups[1].Value + "catch (const " + types + " &" + name + ")" + catchMatch.Groups[3].Value + note;
+            // the statements of a catch block on the catch's line
+            string rest = catchMatch.Groups[3].Value;
+            int brace = rest.IndexOf('{');
+            rest = brace < 0 ? rest : rest.Substring(0, brace + 1) + ConvertFollowing(rest.Substring(brace + 1), data, lines, lineIndex);
+            return catchMatch.Groups[1].Value + "catch (const " + types + " &" + name + ")" + rest + note;
         }
 
         // the loop header is what is inside the parentheses after "for"; the rest of the line follows
@@ -1005,7 +1009,11 @@ internal static class BlockConversion
         text = ConvertLambdas(text, data, voidLambda);
         text = ConvertArrayCreation(text);
         text = ConvertCasts(text, data);
-        text = Regex.Replace(text, @"\bthrow\s+new\s+([\w.]+)\s*\(", m => "throw " + CSharpConvert.ConvertTypeName(m.Groups[1].Value) + "(");
+        text = ReplaceCalls(text, new Regex(@"\bthrow\s+new\s+([\w.]+)\s*\("), (m, arguments) =>
+        {
+            string exception = CSharpConvert.ConvertTypeName(m.Groups[1].Value);
+            return "throw " + exception + "(" + CSharpConvert.ExceptionArguments(exception, arguments) + ")";
+        });
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
         text = ConvertOperandsOfValueTypes(text, data);
         text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(m.Groups[2].Value) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");

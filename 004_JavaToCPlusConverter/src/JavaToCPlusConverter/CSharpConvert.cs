@@ -124,6 +124,28 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// The arguments of a C++ standard exception that a Java exception converts to: its message
+        /// is a std::string (converted as UTF-8 from the string type chosen in the options), and it
+        /// is given one where Java gives none. Other types keep their arguments.
+        /// </summary>
+        public static string ExceptionArguments(string cppType, string arguments)
+        {
+            if (!Regex.IsMatch(cppType, @"^std::(runtime_error|invalid_argument|out_of_range|logic_error)$"))
+            {
+                return arguments;
+            }
+            if (arguments.Trim().Length == 0)
+            {
+                return "\"\"";
+            }
+            if (StringTypeName == "std::string")
+            {
+                return arguments;
+            }
+            return (Utf8Converter.Length > 0 ? Utf8Converter : "std::wstring_convert<std::codecvt_utf8<wchar_t>>()") + ".to_bytes(" + arguments.Trim() + ")";
+        }
+
+        /// <summary>
         /// A number converted to the string type chosen in the options.
         /// </summary>
         public static string NumberToString(string number)
@@ -1391,7 +1413,8 @@ namespace JavaToCPlusConverter
                             {
                                 string arguments = BlockConversion.ConvertExpression(body.Substring(open + 1, close - open - 1), data, false);
                                 arguments = ConvertCallArguments((call.Groups[1].Value == "this" ? Keywords.This : "base") + "(" + arguments + ")", type, data, true);
-                                initializers = " : " + target + arguments.Substring(arguments.IndexOf('('));
+                                arguments = arguments.Substring(arguments.IndexOf('('));
+                                initializers = " : " + target + "(" + ExceptionArguments(target, arguments.Substring(1, arguments.Length - 2)) + ")";
                                 body = body.Substring(end + 1);
                             }
                         }
