@@ -179,8 +179,8 @@ class Reader { Reader(String path) { } String readLine() { return null; } }", fa
     }
 
     // A standard exception is given a std::string message (a UTF-8 copy of a wide one), and an
-    // empty one where Java gives none, also as a base class; a catch block on the catch's line is
-    // converted.
+    // empty one where Java gives none, also as a base class; its message is read back as a wide
+    // string; a catch block on the catch's line is converted.
     [Fact]
     public void StandardExceptionsTakeANarrowMessage()
     {
@@ -191,11 +191,13 @@ class Use
 	{
 		if (a < 0) throw new IllegalArgumentException(""zero "" + why);
 		try { f(0, why); } catch (RuntimeException e) { throw new UnsupportedOperationException(); }
+		try { f(1, why); } catch (IllegalStateException e) { why = ""m "" + e.getMessage(); }
 	}
 }", false)[0]);
         const string utf8 = "std::wstring_convert<std::codecvt_utf8<wchar_t>>().to_bytes(";
         Assert.Contains("Problem(const std::wstring &m) : std::runtime_error(" + utf8 + "m))", header);
         Assert.Contains("if (a < 0) throw std::invalid_argument(" + utf8 + "L\"zero \" + why));", header);
         Assert.Contains("try { f(0, why); } catch (const std::runtime_error &e) { throw std::logic_error(\"\"); }", header);
+        Assert.Contains("try { f(1, why); } catch (const std::runtime_error &e) { why = L\"m \" + std::wstring_convert<std::codecvt_utf8<wchar_t>>().from_bytes(e.what()); }", header);
     }
 }

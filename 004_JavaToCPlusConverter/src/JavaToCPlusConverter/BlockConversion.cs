@@ -1687,6 +1687,11 @@ internal static class BlockConversion
         {
             return null;
         }
+        if (member == "getMessage" && arguments.Length == 0 && CSharpConvert.IsStandardException(cppType))
+        {
+            // the message of a standard exception is a std::string: a copy in the chosen string type
+            return CSharpConvert.StringTypeName == "std::string" ? "std::string(" + target + ".what())" : CSharpConvert.MessageConverter + ".from_bytes(" + target + ".what())";
+        }
         if (cppType == CSharpConvert.StringTypeName)
         {
             switch (member)

@@ -124,13 +124,30 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// The C++ standard exceptions that Java exceptions convert to and that take a message.
+        /// </summary>
+        public static bool IsStandardException(string cppType)
+        {
+            return Regex.IsMatch(cppType, @"^std::(runtime_error|invalid_argument|out_of_range|logic_error)$");
+        }
+
+        /// <summary>
+        /// Converts the string type chosen in the options from and to UTF-8 (std::string, which
+        /// the standard exceptions hold their messages in).
+        /// </summary>
+        public static string MessageConverter
+        {
+            get { return Utf8Converter.Length > 0 ? Utf8Converter : "std::wstring_convert<std::codecvt_utf8<wchar_t>>()"; }
+        }
+
+        /// <summary>
         /// The arguments of a C++ standard exception that a Java exception converts to: its message
         /// is a std::string (converted as UTF-8 from the string type chosen in the options), and it
         /// is given one where Java gives none. Other types keep their arguments.
         /// </summary>
         public static string ExceptionArguments(string cppType, string arguments)
         {
-            if (!Regex.IsMatch(cppType, @"^std::(runtime_error|invalid_argument|out_of_range|logic_error)$"))
+            if (!IsStandardException(cppType))
             {
                 return arguments;
             }
@@ -138,11 +155,7 @@ namespace JavaToCPlusConverter
             {
                 return "\"\"";
             }
-            if (StringTypeName == "std::string")
-            {
-                return arguments;
-            }
-            return (Utf8Converter.Length > 0 ? Utf8Converter : "std::wstring_convert<std::codecvt_utf8<wchar_t>>()") + ".to_bytes(" + arguments.Trim() + ")";
+            return StringTypeName == "std::string" ? arguments : MessageConverter + ".to_bytes(" + arguments.Trim() + ")";
         }
 
         /// <summary>
