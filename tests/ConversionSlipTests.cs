@@ -200,4 +200,19 @@ class Use
         Assert.Contains("try { f(0, why); } catch (const std::runtime_error &e) { throw std::logic_error(\"\"); }", header);
         Assert.Contains("try { f(1, why); } catch (const std::runtime_error &e) { why = L\"m \" + std::wstring_convert<std::codecvt_utf8<wchar_t>>().from_bytes(e.what()); }", header);
     }
+
+    // A diamond creating an object of a generic class of the unit takes the type arguments of the
+    // variable or field it is given to.
+    [Fact]
+    public void DiamondTakesTheDeclaredTypeArguments()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Pair<A, B> { Pair(A a, B b) { } }
+class Use
+{
+	private Pair<String, Integer> kept = new Pair<>(""k"", 2);
+	void f() { Pair<String, Integer> p = new Pair<>(""a"", 1); }
+}", false)[0]);
+        Assert.Contains("Pair<std::wstring, int> *kept = new Pair<std::wstring, int>(L\"k\", 2);", header);
+        Assert.Contains("Pair<std::wstring, int> *p = new Pair<std::wstring, int>(L\"a\", 1);", header);
+    }
 }

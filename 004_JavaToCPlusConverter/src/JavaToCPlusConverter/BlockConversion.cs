@@ -940,7 +940,7 @@ internal static class BlockConversion
         {
             cppType = CSharpConvert.ConvertVariableType(javaType, false);
             string declaredType = cppType;
-            rest = Regex.Replace(rest, @"=\s*([^,;]+?)\s*(?=[,;]|$)", m => "= " + CSharpConvert.ConvertInitialValue(declaredType, m.Groups[1].Value));
+            rest = Regex.Replace(rest, @"=\s*([^,;]+?)\s*(?=[,;]|$)", m => "= " + CSharpConvert.ConvertInitialValue(declaredType, CSharpConvert.FillDiamond(javaType, m.Groups[1].Value)));
             if (!CSharpConvert.IsReferenceType(javaType))
             {
                 // a value type needs no "new" for its default construction

@@ -335,6 +335,17 @@ namespace JavaToCPlusConverter
         /// A value given to a declaration of cppType: null is an empty std::optional
         /// (DeclaredTypeInfo).
         /// </summary>
+        /// <summary>
+        /// A diamond creating an object of the declared class ("Box&lt;String&gt; b = new Box&lt;&gt;()")
+        /// takes the type arguments of the declared type.
+        /// </summary>
+        public static string FillDiamond(string javaType, string value)
+        {
+            string typeName, typeArguments, arraySuffix;
+            TypeParser.SplitType(javaType.Trim(), out typeName, out typeArguments, out arraySuffix);
+            return typeArguments.Length == 0 || arraySuffix.Length > 0 ? value : Regex.Replace(value, @"^(\s*new\s+" + Regex.Escape(typeName) + @")\s*<\s*>", "$1" + typeArguments);
+        }
+
         public static string ConvertInitialValue(string cppType, string value)
         {
             string typeName, typeArguments, arraySuffix;
@@ -1627,7 +1638,7 @@ namespace JavaToCPlusConverter
                     }
                     else if (initializer.Length > 0)
                     {
-                        initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, BlockConversion.ArrayInitializer(javaType, initializer)), data, IsVoidFunctionalType(javaType));
+                        initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, BlockConversion.ArrayInitializer(javaType, FillDiamond(javaType, initializer))), data, IsVoidFunctionalType(javaType));
                         initializer = ConvertCallArguments(initializer, isGlobal ? null : type, data);
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
                     }
