@@ -215,4 +215,13 @@ class Use
         Assert.Contains("Pair<std::wstring, int> *kept = new Pair<std::wstring, int>(L\"k\", 2);", header);
         Assert.Contains("Pair<std::wstring, int> *p = new Pair<std::wstring, int>(L\"a\", 1);", header);
     }
+
+    // A class of the unit named like a Java library class is the unit's own class.
+    [Fact]
+    public void UnitsOwnClassComesBeforeTheLibraryClassOfItsName()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("import java.util.*;\r\nclass Stack<T> { void push(T item) { } }\r\nclass Use\r\n{\r\n\tvoid f() { Stack<Integer> s = new Stack<Integer>(); s.push(1); }\r\n}", false)[0]);
+        Assert.Contains("Stack<int> *s = new Stack<int>(); s->push(1);", header);
+        Assert.DoesNotContain("#include <stack>", header);
+    }
 }

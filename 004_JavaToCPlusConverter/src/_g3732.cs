@@ -32,8 +32,10 @@ internal static class _g3732
         {
             name = name.Substring(10);
         }
-        // a snippet names a java.util type only with its import (or one assumed in the options)
-        if (name == javaType && !javaLangTypes.Contains(name) && !JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeModel.Current.IsImported("java.util", name))
+        // a snippet names a java.util type only with its import (or one assumed in the options); a
+        // type of the unit of that name comes first
+        if (name == javaType && ((!javaLangTypes.Contains(name) && !JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeModel.Current.IsImported("java.util", name))
+            || JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeModel.Current.TypesByName.ContainsKey(name)))
         {
             return "";
         }
