@@ -224,4 +224,43 @@ class Use
         Assert.Contains("Stack<int> *s = new Stack<int>(); s->push(1);", header);
         Assert.DoesNotContain("#include <stack>", header);
     }
+
+    // The collection methods of a field reached through an object and of a call whose lambda spans
+    // lines convert as those of a variable; remove(index) whose result is used gives the element.
+    [Fact]
+    public void CollectionMethodsThroughAFieldOrALambdaOverLinesAndRemovedElement()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"import java.util.*;
+import java.util.function.*;
+class Shop { List<Integer> items = new ArrayList<>(); Map<String, Integer> counts = new HashMap<>(); }
+class Use
+{
+	void f(Shop shop, List<Integer> xs, List<Consumer<String>> ls)
+	{
+		shop.items.add(1);
+		int n = shop.items.get(0) + shop.counts.get(""a"");
+		ls.add(e -> {
+			n++;
+		});
+		int last = xs.remove(xs.size() - 1);
+		xs.remove(0);
+	}
+}", false)[0]);
+        Assert.Contains("shop->items.push_back(1);", header);
+        Assert.Contains("int n = shop->items[0] + shop->counts[L\"a\"];", header);
+        Assert.Contains("ls.push_back([&] (auto e) {", header);
+        Assert.Contains("int last = [] (auto &list, std::size_t at) { auto removed = list[at]; list.erase(list.begin() + at); return removed; }(xs, xs.size() - 1);", header);
+        Assert.Contains("xs.erase(xs.begin() + 0);", header);
+    }
+
+    // Casts name C++ types: an Object tested as a raw collection type is tested as the cast names it,
+    // and the casts nested in a cast's operand name the C++ types.
+    [Fact]
+    public void CastsAndInstanceofNameCppTypes()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("import java.util.*;\r\nclass Use\r\n{\r\n\tint f(Object o, int x)\r\n\t{\r\n\t\tif (o instanceof List) return ((List<?>) o).size() + ((List) o).size();\r\n\t\tint y = (int) (x + (byte) 2);\r\n\t\tshort s = (short) (x + (char) 1);\r\n\t\treturn y + s;\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("if (o.type() == typeid(std::vector<std::any>)) return (std::any_cast<std::vector<std::any>>(o)).size() + (std::any_cast<std::vector<std::any>>(o)).size();", header);
+        Assert.Contains("int y = static_cast<int>(x + (signed char) 2);", header);
+        Assert.Contains("short s = static_cast<short>(x + (wchar_t) 1);", header);
+    }
 }

@@ -1016,7 +1016,7 @@ internal static class BlockConversion
         });
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
         text = ConvertOperandsOfValueTypes(text, data);
-        text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(m.Groups[2].Value) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
+        text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(WithWildcards(m.Groups[2].Value)) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
         text = Regex.Replace(text, @"\bnull\b", "nullptr");
         text = Regex.Replace(text, @"\b(\d[\d_]*)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
@@ -1130,6 +1130,17 @@ internal static class BlockConversion
             return "int";
         }
         return parts.Groups[2].Length == 0 ? javaType : ElementType(javaType, parts.Groups[2].Value, out original);
+    }
+
+    /// <summary>
+    /// The Java type of the field of that name that a type of the unit declares; "" when there is
+    /// none.
+    /// </summary>
+    private static string FieldType(string typeName, string fieldName)
+    {
+        JavaTypeDeclaration type;
+        return JavaCodeModel.Current.TypesByName.TryGetValue(typeName, out type) ? type.Members.Where(m => m.Kind == DeclarationLineType.FieldDeclaration
+            && JavaCodeParser.SplitTopLevel(m.Declarators, ',').Any(d => JavaCodeParser.WordAt(d.Trim(), 0) == fieldName)).Select(m => m.Type).FirstOrDefault() ?? "" : "";
     }
 
     /// <summary>
@@ -1312,12 +1323,24 @@ internal static class BlockConversion
             {
                 operand = operand.Substring(1, operand.Length - 2);
             }
+            // the casts nested in the operand, which the search passes over, name C++ types
+            operand = JavaTypeConversion.ReplaceJavaTypes(operand);
             string javaType = match.Groups[1].Value;
-            string converted = fromAny ? "std::any_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
+            string converted = fromAny ? "std::any_cast<" + CSharpConvert.ConvertDeclarationType(WithWildcards(javaType)) + ">(" + operand + ")" : CSharpConvert.IsReferenceType(javaType) ? "dynamic_cast<" + CSharpConvert.ConvertDeclarationType(javaType) + ">(" + operand + ")" : "static_cast<" + CSharpConvert.ConvertTypeName(javaType) + ">(" + operand + ")";
             text = text.Substring(0, match.Index) + converted + text.Substring(operandEnd);
             start = match.Index + converted.Length;
         }
         return text;
+    }
+
+    /// <summary>
+    /// A raw collection type ("List", "Map") with a wildcard for each type argument, as the cast
+    /// of an Object names it: its C++ container is a template of std::any.
+    /// </summary>
+    private static string WithWildcards(string javaType)
+    {
+        Match container = Regex.Match(CSharpConvert.ConvertTypeName(javaType), @"^std::(vector|deque|queue|stack|optional|(unordered_)?set|(unordered_)?(map))$");
+        return container.Success ? javaType + (container.Groups[4].Success ? "<?, ?>" : "<?>") : javaType;
     }
 
     /// <summary>
@@ -1554,6 +1577,8 @@ internal static class BlockConversion
             string replacement = null;
             int end = match.Index + match.Length;
             string javaType;
+            // the result of a call after an operator, '(', ',' or return is used
+            bool valueUsed = Regex.IsMatch(text.Substring(0, match.Index), @"([-=(,+*/%?:\[!<>&|^]|\breturn)\s*$");
             // an element of an array ("cells[i][j].reset()") has the type of the elements
             int indexes = variable.IndexOf('[');
             if (indexes > 0 && data.VariableTypes.TryGetValue(variable.Substring(0, indexes).TrimEnd(), out javaType) && javaType.EndsWith("]", StringComparison.Ordinal))
@@ -1565,7 +1590,7 @@ internal static class BlockConversion
                 int close = isCall ? JavaCodeParser.FindMatchingBracket(text, open) : -1;
                 isCall = isCall && close > 0;
                 string arguments = isCall ? ConvertMemberAccess(text.Substring(open + 1, close - open - 1).Trim(), data) : "";
-                replacement = javaType.Length == 0 ? null : ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
+                replacement = javaType.Length == 0 ? null : ConvertMemberOfVariable(target, javaType, member, isCall, arguments, valueUsed);
                 if (replacement != null && isCall)
                 {
                     end = close + 1;
@@ -1582,18 +1607,32 @@ internal static class BlockConversion
             }
             else if (data.VariableTypes.TryGetValue(variable, out javaType))
             {
+                // a field of a type of the unit reached through the variable ("shop.items.add(x)") is
+                // the variable of the field's type
+                Match field;
+                string fieldType;
+                while ((field = Regex.Match(text.Substring(end), @"^\s*\.\s*([A-Za-z_$][\w$]*)")).Success && (fieldType = FieldType(CSharpConvert.BaseName(javaType), member)).Length > 0)
+                {
+                    target += (CSharpConvert.IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal) ? "->" : ".") + member;
+                    javaType = fieldType;
+                    member = field.Groups[1].Value;
+                    end += field.Length;
+                }
                 int open = JavaCodeParser.SkipWhitespace(text, end);
                 bool isCall = open < text.Length && text[open] == '(';
                 int close = isCall ? JavaCodeParser.FindMatchingBracket(text, open) : -1;
-                if (isCall && close < 0)
+                // a call whose arguments go on past the line (a lambda spanning lines) is converted
+                // where its C++ call ends with the arguments of the line
+                bool unclosed = isCall && close < 0;
+                string arguments = isCall ? ConvertMemberAccess(text.Substring(open + 1, (unclosed ? text.Length : close) - open - 1).Trim(), data) + (unclosed ? "\u0001" : "") : "";
+                replacement = ConvertMemberOfVariable(target, javaType, member, isCall, arguments, valueUsed);
+                if (unclosed && replacement != null)
                 {
-                    isCall = false;
+                    replacement = replacement.EndsWith("\u0001)", StringComparison.Ordinal) ? replacement.Substring(0, replacement.Length - 2) : null;
                 }
-                string arguments = isCall ? ConvertMemberAccess(text.Substring(open + 1, close - open - 1).Trim(), data) : "";
-                replacement = ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
                 if (replacement != null && isCall)
                 {
-                    end = close + 1;
+                    end = unclosed ? text.Length : close + 1;
                 }
                 // the appends chained to an append to a string stream stream their arguments in turn
                 Match chained;
@@ -1663,7 +1702,10 @@ internal static class BlockConversion
         return javaType;
     }
 
-    private static string ConvertMemberOfVariable(string target, string javaType, string member, bool isCall, string arguments)
+    /// <summary>
+    /// The C++ for a member of a variable of javaType; valueUsed: a call's result is used.
+    /// </summary>
+    private static string ConvertMemberOfVariable(string target, string javaType, string member, bool isCall, string arguments, bool valueUsed)
     {
         string baseName = CSharpConvert.BaseName(javaType);
         string cppType = CSharpConvert.ConvertTypeName(javaType);
@@ -1757,7 +1799,9 @@ internal static class BlockConversion
                 case "isEmpty":
                     return target + ".empty()";
                 case "remove":
-                    return target + ".erase(" + target + ".begin() + " + arguments + ")";
+                    // remove(index) gives the element it removes
+                    return valueUsed ? "[] (auto &list, std::size_t at) { auto removed = list[at]; list.erase(list.begin() + at); return removed; }(" + target + ", " + arguments + ")"
+                        : target + ".erase(" + target + ".begin() + " + arguments + ")";
                 case "contains":
                     return "(std::find(" + target + ".begin(), " + target + ".end(), " + arguments + ") != " + target + ".end())";
             }
