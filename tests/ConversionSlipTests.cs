@@ -42,6 +42,103 @@ class Strs extends Point
         Assert.Contains("sb << L\"Text: \" << a.trim() << 1;", header);
     }
 
+    // A concatenation inside the arguments of a call is converted as one of its own.
+    [Fact]
+    public void ConcatenationsInCallArgumentsGetTheStringFormOfEachPart()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Acc
+{
+	private java.util.List<String> history = new java.util.ArrayList<>();
+	String foo(String s) { return s; }
+	void open(double initial, int n, char c, StringBuilder sb)
+	{
+		history.add(""open "" + initial);
+		foo(""y"" + n);
+		if (n < 0) throw new IllegalArgumentException(""bad: "" + n);
+		sb.append("", first="" + c);
+	}
+}", false)[0]);
+        Assert.Contains("history.push_back(L\"open \" + std::to_wstring(initial));", header);
+        Assert.Contains("foo(L\"y\" + std::to_wstring(n));", header);
+        Assert.Contains("if (n < 0) throw std::invalid_argument(std::wstring_convert<std::codecvt_utf8<wchar_t>>().to_bytes(L\"bad: \" + std::to_wstring(n)));", header);
+        Assert.Contains("sb << L\", first=\" + std::wstring(1, c);", header);
+    }
+
+    // An operand reached through an object is typed by the field or method of the unit it reaches
+    // (also in a base, or a type argument of the object's type), or by what a collection or map entry
+    // gives back; a number after a string in a concatenation gets its string form too.
+    [Fact]
+    public void OperandsReachedThroughAnObjectGetTheirStringForm()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Person { java.util.List<String> tags; int age; }
+class Pair<A, B> { A a; B b; B second() { return b; } }
+class Count extends Person
+{
+	private int count;
+	String f(Count wc, Person p, Pair<String, Integer> q, java.util.Map<String, Integer> m)
+	{
+		for (java.util.Map.Entry<String, Integer> e : m.entrySet()) { f(e.getKey() + ""="" + e.getValue()); }
+		String s = ""total: "" + wc.count + "" this="" + this.count + "" tags="" + p.tags.size() + wc.age + "" "" + m.get(""k"");
+		return q.a + q.b + "":"" + q.second();
+	}
+}", false)[0]);
+        Assert.Contains("for (auto e : m) { f(e.first + L\"=\" + std::to_wstring(e.second)); }", header);
+        Assert.Contains("std::wstring s = L\"total: \" + std::to_wstring(wc->count) + L\" this=\" + std::to_wstring(this->count) + L\" tags=\" + std::to_wstring(p->tags.size()) + std::to_wstring(wc->age) + L\" \" + std::to_wstring(m[L\"k\"]);", header);
+        Assert.Contains("return q->a + std::to_wstring(q->b) + L\":\" + std::to_wstring(q->second());", header);
+    }
+
+    // A caught exception of the unit is caught by a reference its methods, no const members, can be
+    // called through, and what they return is typed in a concatenation.
+    [Fact]
+    public void MethodsOfACaughtExceptionOfTheUnitAreCalledAndTyped()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class AppError extends Exception { int getCode() { return 1; } }
+class Use
+{
+	void f(String s)
+	{
+		try { g(); } catch (AppError e) { s = ""code "" + e.getCode(); }
+	}
+	void g() throws AppError { }
+}", false)[0]);
+        Assert.Contains("try { g(); } catch (AppError &e) { s = L\"code \" + std::to_wstring(e.getCode()); }", header);
+    }
+
+    // The condition of a conditional operator is no operand of a concatenation, and a conditional
+    // choosing literals added to a literal adds to a string.
+    [Fact]
+    public void ConditionalOperatorWithStringOperandsIsNoConcatenatedBoolean()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
+{
+	void f(boolean ok, String s)
+	{
+		s += ok ? ""y"" : ""n"";
+		s = ""t"" + (ok ? ""y"" : ""n"");
+	}
+}", false)[0]);
+        Assert.Contains("s += ok ? L\"y\" : L\"n\";", header);
+        // by the suffix s or the constructor, as the Modern C++ Options say
+        Assert.Contains(header, l => l == "s = L\"t\"s + (ok ? L\"y\" : L\"n\");" || l == "s = std::wstring(L\"t\") + (ok ? L\"y\" : L\"n\");");
+    }
+
+    // A concatenation led by an element of a String array is one, and a sum led by the length of a
+    // String array is none.
+    [Fact]
+    public void StringArrayElementLeadsAConcatenationAndItsLengthASum()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
+{
+	int f(String[] names, int[] h, int[] data)
+	{
+		String s = names[names.length - 1] + h[0] + data.length;
+		return data.length + names.length + h[0];
+	}
+}", false)[0]);
+        Assert.Contains("std::wstring s = names[names.size() - 1] + std::to_wstring(h[0]) + std::to_wstring(data.size());", header);
+        Assert.Contains("return data.size() + names.size() + h[0];", header);
+    }
+
     // An Object (std::any) is tested and cast through what std::any offers.
     [Fact]
     public void ObjectConvertedToStdAnyIsTestedAndCastAsOne()

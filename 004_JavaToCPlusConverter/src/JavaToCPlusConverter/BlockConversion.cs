@@ -31,6 +31,11 @@ internal static class BlockConversion
         public readonly Dictionary<string, string> VariableTypes = new Dictionary<string, string>();
 
         /// <summary>
+        /// Java types of the catch parameters in scope, by name (VariableTypes has them as Exception).
+        /// </summary>
+        public readonly Dictionary<string, string> CaughtTypes = new Dictionary<string, string>();
+
+        /// <summary>
         /// The type whose member is being converted (null for snippet code).
         /// </summary>
         public JavaTypeDeclaration CurrentType;
@@ -38,6 +43,8 @@ internal static class BlockConversion
 
     private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$.]*(?:\s*<[^()]*>)?)\s*\)\s*(?=[\w$(""'])");
     private static readonly HashSet<string> primitiveCasts = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
+    // text in parentheses, also holding parentheses
+    private const string parenthesized = @"\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\)";
     private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*(?:\s*\[[^\[\].]*\])*)\s*\.\s*([A-Za-z_$][\w$]*)");
 
     private static readonly Dictionary<string, string> staticCalls = new Dictionary<string, string>
@@ -756,6 +763,7 @@ internal static class BlockConversion
             int nameIndex = parameter.LastIndexOf(' ');
             string types = nameIndex > 0 ? parameter.Substring(0, nameIndex).Trim() : parameter;
             string name = nameIndex > 0 ? parameter.Substring(nameIndex + 1) : "";
+            data.CaughtTypes[name] = types;
             string note = "";
             if (types.Contains("|"))
             {
@@ -772,7 +780,9 @@ internal static class BlockConversion
             string rest = catchMatch.Groups[3].Value;
             int brace = rest.IndexOf('{');
             rest = brace < 0 ? rest : rest.Substring(0, brace + 1) + ConvertFollowing(rest.Substring(brace + 1), data, lines, lineIndex);
-            return catchMatch.Groups[1].Value + "catch (const " + types + " &" + name + ")" + rest + note;
+            // the unit's own exceptions have no const methods
+            string constant = JavaCodeModel.Current.TypesByName.ContainsKey(CSharpConvert.BaseName(data.CaughtTypes[name])) ? "" : "const ";
+            return catchMatch.Groups[1].Value + "catch (" + constant + types + " &" + name + ")" + rest + note;
         }
 
         // the loop header is what is inside the parentheses after "for"; the rest of the line follows
@@ -792,7 +802,7 @@ internal static class BlockConversion
             {
                 cppType = "auto";
                 collection = entrySet.Groups[1].Value.Trim();
-                data.VariableTypes[name] = "Map.Entry";
+                data.VariableTypes[name] = "Map.Entry" + Regex.Match(javaType, "<.*>$").Value;
             }
             // an object held by pointer (a class implementing Iterable) is iterated as itself
             string collectionType;
@@ -1063,19 +1073,29 @@ internal static class BlockConversion
 
     /// <summary>
     /// In a concatenation with a string (or appended with += to a string variable), an operand
-    /// next to the string that is no string is converted to a string: C++ would add a number or
-    /// character to the character pointer, or fail. An object gives its toString().
+    /// next to the string, or after it in the concatenation, that is no string is converted to a
+    /// string: C++ would add a number or character to the character pointer, or fail. An object
+    /// gives its toString(). The arguments of a call are converted as concatenations of their own.
     /// </summary>
     private static string ConvertStringConcatenation(string text, TempConversionData data)
     {
-        var operand = new Regex(@"(?<![\w$.])(\d+(?:\.\d+)?[fFdDlL]?|(?:[A-Za-z_$][\w$]*\s*\.\s*)?[A-Za-z_$][\w$]*\s*\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\)|[A-Za-z_$][\w$]*(?:\s*\[[^\[\]]*\])*(?:\s*\.\s*(?:size\s*\(\s*\)|length(?:\s*\(\s*\))?))?)(?![\w$.]|\s*[.(\[])");
+        const string part = @"[A-Za-z_$][\w$]*(?:\s*" + parenthesized + @")?(?:\s*\[[^\[\]]*\])*";
+        var operand = new Regex(@"(?<![\w$.])(\d+(?:\.\d+)?[fFdDlL]?|" + part + @"(?:\s*\.\s*" + part + @")*)(?![\w$.]|\s*[.(\[?])");
+        int previousEnd = -1;
+        bool stringSoFar = false;
         return operand.Replace(text, m =>
         {
-            string name = m.Groups[1].Value;
-            string javaType = OperandType(name, data);
-            Match left = Regex.Match(text.Substring(0, m.Index), @"([\w$]+)\s*\+=?\s*$");
-            Match right = Regex.Match(text.Substring(m.Index + m.Length), @"^\s*\+\s*([\w$]+)");
-            if (javaType.Length == 0 || javaType == "String" || !((left.Success && IsStringOperand(left.Groups[1].Value, data)) || (right.Success && IsStringOperand(right.Groups[1].Value, data))))
+            string name = Regex.Replace(m.Groups[1].Value, parenthesized, a => "(" + ConvertStringConcatenation(a.Value.Substring(1, a.Length - 2), data) + ")");
+            string javaType = OperandType(m.Groups[1].Value, data);
+            int end = m.Index + m.Length;
+            Match plus = Regex.Match(text.Substring(end), @"^\s*\+\s*");
+            Match right = plus.Success ? operand.Match(text, end + plus.Length) : Match.Empty;
+            Match gap = previousEnd >= 0 ? Regex.Match(text.Substring(previousEnd, m.Index - previousEnd), @"^\s*\+(=?)\s*$") : Match.Empty;
+            bool left = gap.Success && stringSoFar;
+            previousEnd = end;
+            // what is appended with += is a sum of its own
+            stringSoFar = (left && gap.Groups[1].Length == 0) || javaType == "String";
+            if (javaType.Length == 0 || javaType == "String" || !(left || (right.Success && right.Index == end + plus.Length && OperandType(right.Groups[1].Value, data) == "String")))
             {
                 return name;
             }
@@ -1097,21 +1117,13 @@ internal static class BlockConversion
     }
 
     /// <summary>
-    /// The Java type of a concatenation operand: a literal, a variable, an element of an array
-    /// variable, the size() or length of a variable, or a call of a method of the unit; "" when
-    /// not known.
+    /// The Java type of a concatenation operand: a literal, or a variable, this or a call of a
+    /// method of the unit followed by elements, fields and calls of methods of the unit (also of a
+    /// caught exception), size() or length; "" when not known.
     /// </summary>
     private static string OperandType(string operand, TempConversionData data)
     {
-        string original, javaType;
-        Match call = Regex.Match(operand, @"^(?:([\w$]+)\s*\.\s*)?([\w$]+)\s*\(");
-        if (call.Success && !Regex.IsMatch(operand, @"^[\w$]+\s*\.\s*(size|length)\s*\(\s*\)$"))
-        {
-            string target = call.Groups[1].Value;
-            string typeName = target.Length == 0 || target == "this" ? (data.CurrentType != null ? data.CurrentType.Name : "")
-                : data.VariableTypes.TryGetValue(target, out javaType) ? CSharpConvert.BaseName(javaType) : "";
-            return MethodType(typeName, call.Groups[2].Value);
-        }
+        string original, javaType = "";
         if (JavaCodeParser.Literals.TryGetValue(operand, out original))
         {
             return original.StartsWith("\"", StringComparison.Ordinal) ? "String" : "char";
@@ -1120,32 +1132,46 @@ internal static class BlockConversion
         {
             return char.IsDigit(operand[0]) ? "double" : "boolean";
         }
-        Match parts = Regex.Match(operand, @"^([\w$]+)((?:\s*\[[^\[\]]*\])*)(\s*\.\s*\w+(\s*\(\s*\))?)?$");
-        if (!data.VariableTypes.TryGetValue(parts.Groups[1].Value, out javaType))
+        string[] parts = Regex.Replace(Regex.Replace(operand, parenthesized, "()"), @"\[[^\[\]]*\]", "[]").Split('.');
+        for (int i = 0; i < parts.Length; i++)
         {
-            return "";
+            Match part = Regex.Match(parts[i], @"^\s*([\w$]+)\s*(\(\))?((?:\s*\[\])*)\s*$");
+            string name = part.Groups[1].Value;
+            bool call = part.Groups[2].Success;
+            string owner = i == 0 ? (data.CurrentType != null ? data.CurrentType.Name : "") : i == 1 && javaType == "Exception" && data.CaughtTypes.TryGetValue(parts[0].Trim(), out original) ? original : javaType;
+            string memberType = i == 0 && !call && data.VariableTypes.TryGetValue(name, out memberType) ? memberType : i == 0 && name == "this" ? owner : MemberType(owner, name, call);
+            javaType = memberType.Length == 0 && i > 0 && (name == "length" || (name == "size" && call)) ? "int" : memberType;
+            if (javaType.Length == 0)
+            {
+                return "";
+            }
+            javaType = part.Groups[3].Length == 0 ? javaType : ElementType(javaType, part.Groups[3].Value, out original);
         }
-        if (parts.Groups[3].Success)
-        {
-            return "int";
-        }
-        return parts.Groups[2].Length == 0 ? javaType : ElementType(javaType, parts.Groups[2].Value, out original);
+        return javaType;
     }
 
     /// <summary>
-    /// The return type of the method of that name that a type of the unit declares or inherits
-    /// from its bases of the unit; "" when there is none.
+    /// The type of the field (or with call, the return type of the method) of that name that the
+    /// type javaType of the unit declares or inherits from its bases of the unit, a type parameter
+    /// of the type being the type argument javaType gives; "" when there is none.
     /// </summary>
-    private static string MethodType(string typeName, string methodName)
+    private static string MemberType(string javaType, string memberName, bool call)
     {
         JavaTypeDeclaration type;
-        if (!JavaCodeModel.Current.TypesByName.TryGetValue(typeName, out type))
+        List<string> arguments = JavaCodeParser.SplitTopLevel(Regex.Match(javaType, "<(.*)>$").Groups[1].Value, ',');
+        if (!JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(javaType), out type))
         {
-            return "";
+            // an element of a collection of the library, a value of a map or the key or value of a map's entry
+            return call && arguments.Count > 0 && Regex.IsMatch(memberName, "^get(Key|Value)?$") ? (memberName == "getKey" ? arguments[0] : arguments.Last()) : "";
         }
-        JavaMember method = type.Members.FirstOrDefault(m => m.Name == methodName && m.Kind != DeclarationLineType.FieldDeclaration && !m.IsConstructor);
-        return method != null ? method.Type
-            : new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0).Select(b => MethodType(CSharpConvert.BaseName(b), methodName)).FirstOrDefault(t => t.Length > 0) ?? "";
+        JavaMember member = type.Members.FirstOrDefault(m => call ? m.Name == memberName && m.Kind != DeclarationLineType.FieldDeclaration && !m.IsConstructor
+            : m.Kind == DeclarationLineType.FieldDeclaration && JavaCodeParser.SplitTopLevel(m.Declarators, ',').Any(d => JavaCodeParser.WordAt(d.Trim(), 0) == memberName));
+        if (member == null)
+        {
+            return new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0).Select(b => MemberType(b, memberName, call)).FirstOrDefault(t => t.Length > 0) ?? "";
+        }
+        int parameter = JavaTypeConversion.TypeParameterNames(type.TypeParameters).ToList().IndexOf(member.Type);
+        return parameter >= 0 && parameter < arguments.Count ? arguments[parameter] : member.Type;
     }
 
     private static bool IsNumberOrCharacter(string javaType)
@@ -1181,12 +1207,13 @@ internal static class BlockConversion
     }
 
     /// <summary>
-    /// A string literal that a literal is added to ("a" + "b") is made a string: by the C++14
-    /// suffix s where the Modern C++ Options allow it, else by the string type's constructor.
+    /// A string literal that a literal, or a choice of a literal, is added to ("a" + "b",
+    /// "a" + (c ? "b" : "d")) is made a string: by the C++14 suffix s where the Modern C++
+    /// Options allow it, else by the string type's constructor.
     /// </summary>
     private static string ConvertLiteralConcatenation(string text)
     {
-        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)(?=\s*\+\s*" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)", m =>
+        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)(?=\s*\+\s*(?:\([^()]*\?\s*)?" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)", m =>
         {
             string original;
             if (!JavaCodeParser.Literals.TryGetValue(m.Value, out original) || !original.StartsWith("\"", StringComparison.Ordinal))
@@ -1720,7 +1747,7 @@ internal static class BlockConversion
             }
             return null;
         }
-        if (javaType == "Map.Entry")
+        if (baseName == "Map.Entry")
         {
             switch (member)
             {
