@@ -215,4 +215,47 @@ class Use
         Assert.Contains("Pair<std::wstring, int> *kept = new Pair<std::wstring, int>(L\"k\", 2);", header);
         Assert.Contains("Pair<std::wstring, int> *p = new Pair<std::wstring, int>(L\"a\", 1);", header);
     }
+
+    // A local is deleted once, by the block that declares it: not by the method of an anonymous
+    // class that uses it, and not again after its close() where that is its destructor (Misc Options).
+    [Fact]
+    public void LocalIsDeletedOnceByTheBlockThatDeclaresIt()
+    {
+        const string code = @"interface Listener { void on(String e); }
+class Printer implements Listener { public void on(String e) { } }
+class Counter { void inc() { } }
+class Res implements java.io.Closeable { public void close() { } }
+class Bus
+{
+	void listen(Listener l) { }
+	void setup()
+	{
+		final Counter c = new Counter();
+		listen(new Listener() {
+			public void on(String e) {
+				Counter t = new Counter();
+				c.inc();
+			}
+		});
+		c.inc();
+	}
+	void use()
+	{
+		Res r = new Res();
+		r.close();
+	}
+}";
+        Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = true;
+        try
+        {
+            string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+            Assert.Equal(new[] { "Counter *t = new Counter();", "c->inc();", "delete t;", "}", "};", "listen(new ListenerAnonymousInnerClass1());", "c->inc();", "delete c;", "}" },
+                header.SkipWhile(l => !l.StartsWith("Counter *t")).Take(9));
+            Assert.Equal(new[] { "Res *r = new Res();", "delete r;", "}" }, header.SkipWhile(l => !l.StartsWith("Res *r")).Take(3));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = false;
+        }
+    }
 }

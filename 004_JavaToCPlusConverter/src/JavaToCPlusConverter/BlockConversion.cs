@@ -156,12 +156,16 @@ internal static class BlockConversion
             JavaTypeDeclaration localClass;
             if (localClasses.TryGetValue(text, out localClass))
             {
-                // converted here, where the local variables declared before it are known
+                // converted here, where the local variables declared before it are known; its
+                // methods delete only locals of their own, the block's are set aside meanwhile
                 localClass.EnclosingVariables = new Dictionary<string, string>(data.VariableTypes);
+                List<VariableNode> blockLocals = JavaToCSharpConverter.TypeSearch.Instance.LocalVariables.ToList();
+                JavaToCSharpConverter.TypeSearch.Instance.LocalVariables.Clear();
                 foreach (string classLine in CSharpConvert.ConvertLocalClass(localClass).Split(new[] { "\r\n" }, StringSplitOptions.None))
                 {
                     result.Append((classLine.Length > 0 ? indent + classLine : "") + "\r\n");
                 }
+                JavaToCSharpConverter.TypeSearch.Instance.LocalVariables.AddRange(blockLocals);
                 continue;
             }
 
@@ -291,8 +295,9 @@ internal static class BlockConversion
     /// new, as chosen in the options (not with smart pointers): TypeSearch writes the delete
     /// statements where the code leaves their scope, at the end of their block, before a return
     /// and before a break or continue. A variable handed on (assigned to another, passed to a
-    /// method, returned or thrown) is not deleted, and a note says why. Only a declaration of one
-    /// variable that stands on its own line counts.
+    /// method, returned or thrown) is not deleted, and a note says why; one whose close method is
+    /// its destructor (as chosen in the options) is deleted where it is closed. Only a declaration
+    /// of one variable that stands on its own line counts.
     /// </summary>
     private class LocalDeletes
     {
@@ -355,14 +360,15 @@ internal static class BlockConversion
                 bool isArray = javaType.EndsWith("]", StringComparison.Ordinal);
                 bool isHeapAllocated = enabled && (Regex.IsMatch(initializer, @"^new\s") && CSharpConvert.IsReferenceType(javaType)
                     || (isArray && !Options.CppOptions.ConvertArraysToVectors && Regex.IsMatch(initializer, @"^(new\s|\{)")));
-                ConversionNoteType? handedOn = isHeapAllocated ? HandedOn(name, lines, index) : null;
+                bool closed = false;
+                ConversionNoteType? handedOn = isHeapAllocated ? HandedOn(name, lines, index, CSharpConvert.ClosesInDestructor(javaType), out closed) : null;
                 if (handedOn != null)
                 {
                     string note = CSharpConvert.Comment(handedOn.Value, "");
                     result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
                 }
                 search.AddLocalVariable(name, CSharpConvert.BaseName(javaType), depth, text.StartsWith("final", StringComparison.Ordinal), "", "", isArray, initializer, false, false, false, false,
-                    isHeapAllocated && handedOn == null);
+                    isHeapAllocated && handedOn == null && !closed);
             }
 
             int opens = statement.Count(c => c == '{');
@@ -413,10 +419,12 @@ internal static class BlockConversion
 
         /// <summary>
         /// Why the variable declared at lines[index] is not deleted: the first of its uses in the
-        /// rest of its block that hands it on; null when none does.
+        /// rest of its block that hands it on; null when none does. closed tells whether a use
+        /// calls its close method, which deletes it where that is its destructor (closes).
         /// </summary>
-        private ConversionNoteType? HandedOn(string name, List<string> lines, int index)
+        private ConversionNoteType? HandedOn(string name, List<string> lines, int index, bool closes, out bool closed)
         {
+            closed = false;
             var use = new Regex(@"(?<![\w$.])" + Regex.Escape(name) + @"(?![\w$])");
             int level = 0;
             for (int j = index + 1; j < lines.Count && level >= 0; j++)
@@ -429,6 +437,7 @@ internal static class BlockConversion
                 }
                 foreach (Match match in use.Matches(statement.Substring(0, end)))
                 {
+                    closed |= closes && Regex.IsMatch(statement.Substring(match.Index + match.Length), @"^\s*\.\s*close\s*\(\s*\)");
                     ConversionNoteType? reason = HandedOn(statement, match);
                     if (reason != null)
                     {
