@@ -258,4 +258,38 @@ class Bus
             Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = false;
         }
     }
+
+    // A try block with a finally and no catch is a plain block (C++ has no finally): the code of
+    // the finally follows it.
+    [Fact]
+    public void TryWithFinallyAndNoCatchIsAPlainBlock()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Job
+{
+	void work() { }
+	void done() { }
+	void run()
+	{
+		try {
+			work();
+		} finally {
+			done();
+		}
+		try
+		{
+			work();
+		}
+		catch (RuntimeException e)
+		{
+		}
+		finally
+		{
+			done();
+		}
+	}
+}", false)[0]);
+        const string finallyToDo = "//TODO: There is no equivalent to a 'finally' clause in C++, so the following code follows the 'try' block instead:";
+        Assert.Equal(new[] { "{", "work();", "}", finallyToDo, "{", "done();", "}", "try", "{", "work();", "}", "catch (const std::runtime_error &e)" },
+            header.SkipWhile(l => !l.StartsWith("virtual void run()")).Skip(2).Take(12));
+    }
 }

@@ -230,24 +230,25 @@ internal static class BlockConversion
                 continue;
             }
 
-            Match tryMatch = Regex.Match(text, @"^try\s*\(");
-            string resources = tryMatch.Success ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
+            Match tryMatch = Regex.Match(text, @"^try(?:\s*\(|(?=\s*(?:\{|$)))");
+            bool withResources = tryMatch.Value.EndsWith("(", StringComparison.Ordinal);
+            string resources = withResources ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
             result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
             if (tryMatch.Success)
             {
                 // the resources become declarations at the start of the block, which stays a try
-                // block only where a catch follows it
-                int resourcesEnd = JavaCodeParser.FindMatchingBracket(text, tryMatch.Length - 1);
+                // block only where a catch follows it (the code of a finally follows the block)
+                int resourcesEnd = withResources ? JavaCodeParser.FindMatchingBracket(text, tryMatch.Length - 1) : tryMatch.Length - 1;
                 string afterResources = resourcesEnd > 0 ? text.Substring(resourcesEnd + 1).Trim() : "";
                 int open = afterResources.StartsWith("{", StringComparison.Ordinal) ? i : resourcesEnd > 0 && afterResources.Length == 0 ? LineHelper.NextCodeLine(lines, i + 1) : -1;
                 int end = open < 0 || !lines[open].Trim().StartsWith("{", StringComparison.Ordinal) && open > i ? -1 : BlockHelper.FindBlockEnd(lines, open);
-                if (end >= 0)
+                int next = end < 0 ? -1 : LineHelper.NextCodeLine(lines, end + 1);
+                bool caught = end >= 0 && (Regex.IsMatch(lines[end], @"\}\s*catch\b") || (next > 0 && Regex.IsMatch(lines[next], @"^\s*catch\b")));
+                if (end >= 0 && (withResources || !caught))
                 {
-                    int next = LineHelper.NextCodeLine(lines, end + 1);
-                    bool caught = Regex.IsMatch(lines[end], @"\}\s*catch\b") || (next > 0 && Regex.IsMatch(lines[next], @"^\s*catch\b"));
                     string openText = open == i ? afterResources : lines[open].Trim();
                     var block = (caught ? new[] { indent + "try" } : new string[0]).Concat(new[] { indent + "{" })
-                        .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, resourcesEnd - tryMatch.Length), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
+                        .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, Math.Max(0, resourcesEnd - tryMatch.Length)), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
                         .Concat(openText.Length > 1 ? new[] { indent + "\t" + openText.Substring(1).Trim() } : new string[0]).ToList();
                     lines.RemoveAt(open);
                     lines.RemoveRange(i, open > i ? 1 : 0);
