@@ -19,7 +19,7 @@ public class OptionsFlowTests
     // Answers the modal dialogs that open while it is in use, one step per dialog in the order
     // they open. A step runs after the timer tick, so it may open a dialog of its own. A dialog no
     // step expects is closed after five seconds and reported, so a test cannot hang on it.
-    sealed class DialogAnswers : IDisposable
+    internal sealed class DialogAnswers : IDisposable
     {
         readonly Timer timer = new Timer { Interval = 100 };
         readonly Queue<KeyValuePair<Func<Form, bool>, Action<Form>>> steps = new Queue<KeyValuePair<Func<Form, bool>, Action<Form>>>();
@@ -91,7 +91,7 @@ public class OptionsFlowTests
         AllControls(form).OfType<Button>().First(b => b.Visible && (b.Name == button || b.Text == button)).PerformClick();
     }
 
-    static void ClickMenu(frmMain form, string menu, string item)
+    internal static void ClickMenu(frmMain form, string menu, string item)
     {
         StartTests.Field<ToolStripMenuItem>(form, menu).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
         Application.DoEvents();
@@ -110,7 +110,7 @@ public class OptionsFlowTests
 
     // Converts the snippet on the snippet tab as the Convert menu item does and closes the message
     // that reports it.
-    static string ConvertSnippet(frmMain form, string code)
+    internal static string ConvertSnippet(frmMain form, string code)
     {
         StartTests.Field<TabControl>(form, "tabMain").SelectedIndex = 1;
         StartTests.Field<RichTextBox>(form, "txtSourceCode").Text = code;
@@ -502,7 +502,7 @@ public class OptionsFlowTests
     }
 
     // Mono's file dialog: the path is typed as the file name.
-    static Action<Form> ChooseFile(string path, string button)
+    internal static Action<Form> ChooseFile(string path, string button)
     {
         return dialog =>
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using JavaToCPlusConverter;
 
 /// <summary>
@@ -191,6 +192,8 @@ internal static class ConversionManager
 
         string targetBase = Path.ChangeExtension(path, null);
         FileUtility.WriteFile(targetBase + extension, header + "\r\n", System.Text.Encoding.UTF8);
+        // the .cpp part includes its header under the name it is saved with
+        implementation = new Regex("^#include \"[^\"]*\\.h\"", RegexOptions.Multiline).Replace(implementation, match => "#include \"" + Path.GetFileName(targetBase) + extension + "\"", 1);
         if (!withoutSourceFiles  &&  implementation.Length > 0)
             FileUtility.WriteFile(targetBase + ".cpp", implementation + "\r\n", System.Text.Encoding.UTF8);
     }
