@@ -360,4 +360,81 @@ class Use
         Assert.Contains("int y = static_cast<int>(x + (signed char) 2);", header);
         Assert.Contains("short s = static_cast<short>(x + (wchar_t) 1);", header);
     }
+
+    // A local is deleted once, by the block that declares it: not by the method of an anonymous
+    // class that uses it, and not again after its close() where that is its destructor (Misc Options).
+    [Fact]
+    public void LocalIsDeletedOnceByTheBlockThatDeclaresIt()
+    {
+        const string code = @"interface Listener { void on(String e); }
+class Printer implements Listener { public void on(String e) { } }
+class Counter { void inc() { } }
+class Res implements java.io.Closeable { public void close() { } }
+class Bus
+{
+	void listen(Listener l) { }
+	void setup()
+	{
+		final Counter c = new Counter();
+		listen(new Listener() {
+			public void on(String e) {
+				Counter t = new Counter();
+				c.inc();
+			}
+		});
+		c.inc();
+	}
+	void use()
+	{
+		Res r = new Res();
+		r.close();
+	}
+}";
+        Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = true;
+        try
+        {
+            string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+            Assert.Equal(new[] { "Counter *t = new Counter();", "c->inc();", "delete t;", "}", "};", "listen(new ListenerAnonymousInnerClass1());", "c->inc();", "delete c;", "}" },
+                header.SkipWhile(l => !l.StartsWith("Counter *t")).Take(9));
+            Assert.Equal(new[] { "Res *r = new Res();", "delete r;", "}" }, header.SkipWhile(l => !l.StartsWith("Res *r")).Take(3));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = false;
+        }
+    }
+
+    // A try block with a finally and no catch is a plain block (C++ has no finally): the code of
+    // the finally follows it.
+    [Fact]
+    public void TryWithFinallyAndNoCatchIsAPlainBlock()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Job
+{
+	void work() { }
+	void done() { }
+	void run()
+	{
+		try {
+			work();
+		} finally {
+			done();
+		}
+		try
+		{
+			work();
+		}
+		catch (RuntimeException e)
+		{
+		}
+		finally
+		{
+			done();
+		}
+	}
+}", false)[0]);
+        const string finallyToDo = "//TODO: There is no equivalent to a 'finally' clause in C++, so the following code follows the 'try' block instead:";
+        Assert.Equal(new[] { "{", "work();", "}", finallyToDo, "{", "done();", "}", "try", "{", "work();", "}", "catch (const std::runtime_error &e)" },
+            header.SkipWhile(l => !l.StartsWith("virtual void run()")).Skip(2).Take(12));
+    }
 }

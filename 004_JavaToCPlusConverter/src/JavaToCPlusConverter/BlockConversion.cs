@@ -163,12 +163,16 @@ internal static class BlockConversion
             JavaTypeDeclaration localClass;
             if (localClasses.TryGetValue(text, out localClass))
             {
-                // converted here, where the local variables declared before it are known
+                // converted here, where the local variables declared before it are known; its
+                // methods delete only locals of their own, the block's are set aside meanwhile
                 localClass.EnclosingVariables = new Dictionary<string, string>(data.VariableTypes);
+                List<VariableNode> blockLocals = JavaToCSharpConverter.TypeSearch.Instance.LocalVariables.ToList();
+                JavaToCSharpConverter.TypeSearch.Instance.LocalVariables.Clear();
                 foreach (string classLine in CSharpConvert.ConvertLocalClass(localClass).Split(new[] { "\r\n" }, StringSplitOptions.None))
                 {
                     result.Append((classLine.Length > 0 ? indent + classLine : "") + "\r\n");
                 }
+                JavaToCSharpConverter.TypeSearch.Instance.LocalVariables.AddRange(blockLocals);
                 continue;
             }
 
@@ -233,24 +237,25 @@ internal static class BlockConversion
                 continue;
             }
 
-            Match tryMatch = Regex.Match(text, @"^try\s*\(");
-            string resources = tryMatch.Success ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
+            Match tryMatch = Regex.Match(text, @"^try(?:\s*\(|(?=\s*(?:\{|$)))");
+            bool withResources = tryMatch.Value.EndsWith("(", StringComparison.Ordinal);
+            string resources = withResources ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
             result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
             if (tryMatch.Success)
             {
                 // the resources become declarations at the start of the block, which stays a try
-                // block only where a catch follows it
-                int resourcesEnd = JavaCodeParser.FindMatchingBracket(text, tryMatch.Length - 1);
+                // block only where a catch follows it (the code of a finally follows the block)
+                int resourcesEnd = withResources ? JavaCodeParser.FindMatchingBracket(text, tryMatch.Length - 1) : tryMatch.Length - 1;
                 string afterResources = resourcesEnd > 0 ? text.Substring(resourcesEnd + 1).Trim() : "";
                 int open = afterResources.StartsWith("{", StringComparison.Ordinal) ? i : resourcesEnd > 0 && afterResources.Length == 0 ? LineHelper.NextCodeLine(lines, i + 1) : -1;
                 int end = open < 0 || !lines[open].Trim().StartsWith("{", StringComparison.Ordinal) && open > i ? -1 : BlockHelper.FindBlockEnd(lines, open);
-                if (end >= 0)
+                int next = end < 0 ? -1 : LineHelper.NextCodeLine(lines, end + 1);
+                bool caught = end >= 0 && (Regex.IsMatch(lines[end], @"\}\s*catch\b") || (next > 0 && Regex.IsMatch(lines[next], @"^\s*catch\b")));
+                if (end >= 0 && (withResources || !caught))
                 {
-                    int next = LineHelper.NextCodeLine(lines, end + 1);
-                    bool caught = Regex.IsMatch(lines[end], @"\}\s*catch\b") || (next > 0 && Regex.IsMatch(lines[next], @"^\s*catch\b"));
                     string openText = open == i ? afterResources : lines[open].Trim();
                     var block = (caught ? new[] { indent + "try" } : new string[0]).Concat(new[] { indent + "{" })
-                        .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, resourcesEnd - tryMatch.Length), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
+                        .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, Math.Max(0, resourcesEnd - tryMatch.Length)), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
                         .Concat(openText.Length > 1 ? new[] { indent + "\t" + openText.Substring(1).Trim() } : new string[0]).ToList();
                     lines.RemoveAt(open);
                     lines.RemoveRange(i, open > i ? 1 : 0);
@@ -298,8 +303,9 @@ internal static class BlockConversion
     /// new, as chosen in the options (not with smart pointers): TypeSearch writes the delete
     /// statements where the code leaves their scope, at the end of their block, before a return
     /// and before a break or continue. A variable handed on (assigned to another, passed to a
-    /// method, returned or thrown) is not deleted, and a note says why. Only a declaration of one
-    /// variable that stands on its own line counts.
+    /// method, returned or thrown) is not deleted, and a note says why; one whose close method is
+    /// its destructor (as chosen in the options) is deleted where it is closed. Only a declaration
+    /// of one variable that stands on its own line counts.
     /// </summary>
     private class LocalDeletes
     {
@@ -362,14 +368,15 @@ internal static class BlockConversion
                 bool isArray = javaType.EndsWith("]", StringComparison.Ordinal);
                 bool isHeapAllocated = enabled && (Regex.IsMatch(initializer, @"^new\s") && CSharpConvert.IsReferenceType(javaType)
                     || (isArray && !Options.CppOptions.ConvertArraysToVectors && Regex.IsMatch(initializer, @"^(new\s|\{)")));
-                ConversionNoteType? handedOn = isHeapAllocated ? HandedOn(name, lines, index) : null;
+                bool closed = false;
+                ConversionNoteType? handedOn = isHeapAllocated ? HandedOn(name, lines, index, CSharpConvert.ClosesInDestructor(javaType), out closed) : null;
                 if (handedOn != null)
                 {
                     string note = CSharpConvert.Comment(handedOn.Value, "");
                     result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
                 }
                 search.AddLocalVariable(name, CSharpConvert.BaseName(javaType), depth, text.StartsWith("final", StringComparison.Ordinal), "", "", isArray, initializer, false, false, false, false,
-                    isHeapAllocated && handedOn == null);
+                    isHeapAllocated && handedOn == null && !closed);
             }
 
             int opens = statement.Count(c => c == '{');
@@ -420,10 +427,12 @@ internal static class BlockConversion
 
         /// <summary>
         /// Why the variable declared at lines[index] is not deleted: the first of its uses in the
-        /// rest of its block that hands it on; null when none does.
+        /// rest of its block that hands it on; null when none does. closed tells whether a use
+        /// calls its close method, which deletes it where that is its destructor (closes).
         /// </summary>
-        private ConversionNoteType? HandedOn(string name, List<string> lines, int index)
+        private ConversionNoteType? HandedOn(string name, List<string> lines, int index, bool closes, out bool closed)
         {
+            closed = false;
             var use = new Regex(@"(?<![\w$.])" + Regex.Escape(name) + @"(?![\w$])");
             int level = 0;
             for (int j = index + 1; j < lines.Count && level >= 0; j++)
@@ -436,6 +445,7 @@ internal static class BlockConversion
                 }
                 foreach (Match match in use.Matches(statement.Substring(0, end)))
                 {
+                    closed |= closes && Regex.IsMatch(statement.Substring(match.Index + match.Length), @"^\s*\.\s*close\s*\(\s*\)");
                     ConversionNoteType? reason = HandedOn(statement, match);
                     if (reason != null)
                     {
