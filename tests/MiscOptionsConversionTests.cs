@@ -183,18 +183,19 @@ public class MiscOptionsConversionTests
     }
 
     // Imports an options file as File > Import Options and the command line's .opt file do.
-    static void ImportOptions(string simpleOptions, string stringReplacements)
+    static void ImportOptions(string simpleOptions, string stringReplacements, string rules = "")
     {
         string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "imported-" + Guid.NewGuid().ToString("N") + ".opt");
-        System.IO.File.WriteAllText(file, "<options>\r\n  <simple_options>" + simpleOptions + "</simple_options>\r\n  <string_replacements>" + stringReplacements + "</string_replacements>\r\n</options>");
+        System.IO.File.WriteAllText(file, "<options>\r\n  <simple_options>" + simpleOptions + "</simple_options>\r\n  <string_replacements>" + stringReplacements + "</string_replacements>" + rules + "\r\n</options>");
         Assert.True(TorbeLio._g3050(file));
         System.IO.File.Delete(file);
     }
 
-    static string Replacement(string find, string replace, bool postConversion)
+    static string Replacement(string find, string replace, bool postConversion, bool wholeWordAlsoInLiterals = false)
     {
+        string flag = wholeWordAlsoInLiterals ? "true" : "false";
         return "<replacement><find>" + find + "</find><replace>" + replace + "</replace><active>true</active><regex>false</regex><match_case>true</match_case>"
-            + "<match_in_string_literals>false</match_in_string_literals><match_in_comments>false</match_in_comments><match_whole_word>false</match_whole_word>"
+            + "<match_in_string_literals>" + flag + "</match_in_string_literals><match_in_comments>false</match_in_comments><match_whole_word>" + flag + "</match_whole_word>"
             + "<post_conversion>" + (postConversion ? "true" : "false") + "</post_conversion></replacement>";
     }
 
@@ -218,6 +219,100 @@ public class MiscOptionsConversionTests
         {
             StringReplacements.Clear();
             Options.CppOptions.UseStdOptional = true;
+        }
+    }
+
+    // The options file's rules besides its string replacements: a type replacement with member
+    // replacement rules (an instance method made a static one taking the object, a static one
+    // made a method of its argument, a constructor made another class's) and a bypass type.
+    const string Rules = "<type_replacements><type><original_type>Widget</original_type><replacement_type>Gadget</replacement_type><members>"
+        + "<member><original_name>paint</original_name><original_instance>true</original_instance><original_method>true</original_method><original_argument_count>1</original_argument_count>"
+        + "<replacement_name>draw</replacement_name><replacement_method>true</replacement_method><replacement_class>gfx::Painter</replacement_class>"
+        + "<replacement_argument_list>0, 1</replacement_argument_list><include_commented_original_statement>true</include_commented_original_statement></member>"
+        + "<member><original_name>create</original_name><original_method>true</original_method><original_argument_count>1</original_argument_count>"
+        + "<replacement_name>make</replacement_name><replacement_instance>true</replacement_instance><replacement_method>true</replacement_method><argument_becoming_instance>1</argument_becoming_instance></member>"
+        + "<member><original_constructor>true</original_constructor><original_argument_count>2</original_argument_count><replacement_constructor>true</replacement_constructor>"
+        + "<replacement_class>gfx::Gadget</replacement_class><replacement_argument_list>2, 1</replacement_argument_list></member>"
+        + "</members></type></type_replacements><bypass_conversion_types><type>ArrayList</type></bypass_conversion_types>";
+
+    // With an options file imported that holds these rules and a string replacement of whole
+    // words, also in lines holding a literal, code converted as a snippet and as the file of a
+    // folder conversion (behind the Free Edition's file check): the lines of each.
+    static string[][] ConvertedWithRules(string code)
+    {
+        string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(folder);
+        System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "Holder.java"), code);
+        frmMain form = StartTests.StartMainForm();
+        try
+        {
+            ImportOptions("", Replacement("Vector2", "Point", false, true), Rules);
+            string target = System.IO.Path.Combine(folder, "cpp");
+            ConversionManager.ConvertFiles(folder, target, true, false, (number, text) => false);
+            return new[] { Converted(code), PipelineTests.Lines(string.Join("\r\n", System.IO.Directory.GetFiles(target).Select(System.IO.File.ReadAllText))) };
+        }
+        finally
+        {
+            ImportOptions("", "", "<type_replacements></type_replacements><bypass_conversion_types></bypass_conversion_types>");
+            form.Close();
+            App.ResetOutput();
+            System.IO.Directory.Delete(folder, true);
+        }
+    }
+
+    // A string replacement's flags: whole words only, every match of a line, and a line holding
+    // a literal too (the literal with it).
+    [Fact]
+    public void ImportedStringReplacementMatchesWholeWordsAlsoInLinesWithLiterals()
+    {
+        foreach (string[] lines in ConvertedWithRules("Vector2Ext e = null;\r\nString s = \"Vector2\"; Vector2 a = Vector2.ZERO;"))
+        {
+            Assert.Contains("Vector2Ext *e = nullptr;", lines);
+            Assert.Contains("std::wstring s = L\"Point\";", lines);
+            Assert.Contains("Point *a = Point.ZERO;", lines);
+        }
+    }
+
+    // A type replacement names the replacement type wherever the C++ names the type: fields,
+    // new, type arguments, casts, parameters and return types.
+    [Fact]
+    public void ImportedTypeReplacementReplacesTheTypeEverywhere()
+    {
+        const string code = "public class Holder\r\n{\r\n\tprivate Widget w = new Widget();\r\n\tprivate java.util.List<Widget> items;\r\n"
+            + "\tpublic Widget swap(Widget other, Thing t)\r\n\t{\r\n\t\tWidget old = (Widget) t;\r\n\t\treturn other;\r\n\t}\r\n}";
+        foreach (string[] lines in ConvertedWithRules(code))
+        {
+            Assert.Contains("Gadget *w = new Gadget();", lines);
+            Assert.Contains("std::vector<Gadget*> items;", lines);
+            Assert.Contains("virtual Gadget *swap(Gadget *other, Thing *t);", lines);
+            Assert.Contains("Gadget *Holder::swap(Gadget *other, Thing *t)", lines);
+            Assert.Contains("Gadget *old = dynamic_cast<Gadget*>(t);", lines);
+        }
+    }
+
+    // Member replacement rules of a type convert its members as they say (see Rules).
+    [Fact]
+    public void ImportedMemberReplacementsConvertTheMembersOfTheType()
+    {
+        const string code = "public class Holder\r\n{\r\n\tpublic void run(Widget w, Thing t)\r\n\t{\r\n\t\tw.paint(3);\r\n\t\tw.paint(3, 4);\r\n"
+            + "\t\tWidget made = Widget.create(t);\r\n\t\tWidget copy = new Widget(1, \"a\");\r\n\t}\r\n}";
+        foreach (string[] lines in ConvertedWithRules(code))
+        {
+            Assert.Equal(new[] { "//w.paint(3);", "gfx::Painter::draw(w, 3);", "w->paint(3, 4);", "Gadget *made = t->make();", "Gadget *copy = new gfx::Gadget(L\"a\", 1);" },
+                lines.Skip(Array.IndexOf(lines, "void Holder::run(Gadget *w, Thing *t)") + 2).Take(5));
+        }
+    }
+
+    // A bypass conversion type is not converted: it keeps its name and its members.
+    [Fact]
+    public void ImportedBypassConversionTypeIsNotConverted()
+    {
+        const string code = "import java.util.ArrayList;\r\npublic class Holder\r\n{\r\n\tprivate ArrayList<Integer> list = new ArrayList<>();\r\n"
+            + "\tpublic void add(int x)\r\n\t{\r\n\t\tlist.add(x);\r\n\t}\r\n}";
+        foreach (string[] lines in ConvertedWithRules(code))
+        {
+            Assert.Contains("ArrayList<int> *list = new ArrayList<int>();", lines);
+            Assert.Contains("list->add(x);", lines);
         }
     }
 

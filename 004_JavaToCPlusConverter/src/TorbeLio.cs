@@ -986,11 +986,10 @@ internal static class TorbeLio
 					bool regex = GetElementValue(contents, "regex", index, closing) == "true";
 					bool matchCase = GetElementValue(contents, "match_case", index, closing) == "true";
 					bool matchInStringLiterals = GetElementValue(contents, "match_in_string_literals", index, closing) == "true";
-					bool matchInComments = GetElementValue(contents, "match_in_comments", index, closing) == "true";
 					bool matchWholeWord = GetElementValue(contents, "match_whole_word", index, closing) == "true";
 					bool postConversion = GetElementValue(contents, "post_conversion", index, closing) == "true";
 
-					StringReplacements.Add(new StringReplacements.StringReplacement(find, replace, active, postConversion, matchCase, matchWholeWord, matchInComments, matchInStringLiterals, regex));
+					StringReplacements.Add(new StringReplacements.StringReplacement(find, replace, active, postConversion, matchCase, false, matchInStringLiterals, matchWholeWord, regex));
 
 					index = closing;
 				}
@@ -1026,9 +1025,9 @@ internal static class TorbeLio
 					sb.Append("\r\n      <active>" + (replacement.isActive ? "true" : "false") + "</active>");
 					sb.Append("\r\n      <regex>" + (replacement.isRegularExpression ? "true" : "false") + "</regex>");
 					sb.Append("\r\n      <match_case>" + (replacement.matchCase ? "true" : "false") + "</match_case>");
-					sb.Append("\r\n      <match_in_string_literals>" + (replacement.useWordBoundaries ? "true" : "false") + "</match_in_string_literals>");
-					sb.Append("\r\n      <match_in_comments>" + (replacement.replaceInsideQuotes ? "true" : "false") + "</match_in_comments>");
-					sb.Append("\r\n      <match_whole_word>" + (replacement.allowPartialWords ? "true" : "false") + "</match_whole_word>");
+					sb.Append("\r\n      <match_in_string_literals>" + (replacement.replaceInsideQuotes ? "true" : "false") + "</match_in_string_literals>");
+					sb.Append("\r\n      <match_in_comments>false</match_in_comments>");
+					sb.Append("\r\n      <match_whole_word>" + (replacement.useWordBoundaries ? "true" : "false") + "</match_whole_word>");
 					sb.Append("\r\n      <post_conversion>" + (replacement.approxMatch ? "true" : "false") + "</post_conversion>");
 					sb.Append("\r\n    </replacement>");
 				}

@@ -155,7 +155,7 @@ internal abstract class TypeExpressionBase : _g3158
 		/// generic arguments is split at the first '&lt;'. When there are no variations, the given
 		/// name is used as is.
 		/// </summary>
-		protected List<_g2473> GetMemberMappings(string baseTypeName, string typeArguments, _g195 context)
+		public static List<_g2473> GetMemberMappings(string baseTypeName, string typeArguments, _g195 context)
 		{
 			if (App._g5)
 			{

@@ -34,6 +34,12 @@ internal static class BlockConversion
         /// The type whose member is being converted (null for snippet code).
         /// </summary>
         public JavaTypeDeclaration CurrentType;
+
+        /// <summary>
+        /// A member replacement rule applied to the statement being converted asks for the Java
+        /// statement in a comment above it.
+        /// </summary>
+        public bool CommentOriginalStatement;
     }
 
     private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$.]*(?:\s*<[^()]*>)?)\s*\)\s*(?=[\w$(""'])");
@@ -271,7 +277,9 @@ internal static class BlockConversion
                 }
             }
 
+            data.CommentOriginalStatement = false;
             string converted = indent + ConvertStatement(text, data, lines, i);
+            result.Append(data.CommentOriginalStatement ? indent + "//" + text + "\r\n" : "");
             var expanded = new StringBuilder();
             if (converted.Contains(LambdaFunctions.LAMBDA_TOKEN_PREFIX) && LambdaFunctions.expandLambdaExpressions(ref converted, expanded, data, true, ""))
             {
@@ -1014,6 +1022,7 @@ internal static class BlockConversion
             string exception = CSharpConvert.ConvertTypeName(m.Groups[1].Value);
             return "throw " + exception + "(" + CSharpConvert.ExceptionArguments(exception, arguments) + ")";
         });
+        text = ConvertReplacedConstructors(text, data);
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
         text = ConvertOperandsOfValueTypes(text, data);
         text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(m.Groups[2].Value) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
@@ -1294,9 +1303,11 @@ internal static class BlockConversion
             JavaTypeDeclaration castType;
             // the value of an Object variable (a std::any) is taken out of it as its type
             bool fromAny = IsAny(text.Substring(match.Index + match.Length, ReadOperandEnd(text, match.Index + match.Length) - match.Index - match.Length), data);
-            if (!fromAny && !primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType))
+            if (!fromAny && !primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType)
+                && TypeReplacements.Copyright_LorriVik_g656(CSharpConvert.BaseName(match.Groups[1].Value)).Length == 0)
             {
-                // a parenthesized name that is no type of the unit is no cast
+                // a parenthesized name that is no type of the unit (or of the options file's type
+                // replacement rules) is no cast
                 start = match.Index + 1;
                 continue;
             }
@@ -1565,7 +1576,7 @@ internal static class BlockConversion
                 int close = isCall ? JavaCodeParser.FindMatchingBracket(text, open) : -1;
                 isCall = isCall && close > 0;
                 string arguments = isCall ? ConvertMemberAccess(text.Substring(open + 1, close - open - 1).Trim(), data) : "";
-                replacement = javaType.Length == 0 ? null : ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
+                replacement = javaType.Length == 0 ? null : ConvertReplacedMember(target, javaType, member, false, isCall, arguments, data) ?? ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
                 if (replacement != null && isCall)
                 {
                     end = close + 1;
@@ -1590,7 +1601,7 @@ internal static class BlockConversion
                     isCall = false;
                 }
                 string arguments = isCall ? ConvertMemberAccess(text.Substring(open + 1, close - open - 1).Trim(), data) : "";
-                replacement = ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
+                replacement = ConvertReplacedMember(target, javaType, member, false, isCall, arguments, data) ?? ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
                 if (replacement != null && isCall)
                 {
                     end = close + 1;
@@ -1608,13 +1619,14 @@ internal static class BlockConversion
                     replacement = target + (CSharpConvert.IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal) ? "->" : ".") + member;
                 }
             }
-            else
+            else if (target == variable && (JavaToCSharpConverter.TypeSearch.Instance.IsTypeInHierarchy(variable) || TypeReplacements._g654.Contains(variable)))
             {
-                // a static member of a type of the unit
-                if (JavaToCSharpConverter.TypeSearch.Instance.IsTypeInHierarchy(variable) && target == variable)
-                {
-                    replacement = CSharpConvert.ConvertTypeName(variable) + "::" + member;
-                }
+                // a static member of a type of the unit or of the options file's type replacement rules
+                int open = JavaCodeParser.SkipWhitespace(text, end);
+                int close = open < text.Length && text[open] == '(' ? JavaCodeParser.FindMatchingBracket(text, open) : -1;
+                replacement = ConvertReplacedMember(variable, variable, member, true, close > 0, close > 0 ? ConvertMemberAccess(text.Substring(open + 1, close - open - 1).Trim(), data) : "", data);
+                end = replacement != null && close > 0 ? close + 1 : end;
+                replacement = replacement ?? CSharpConvert.ConvertTypeName(variable) + "::" + member;
             }
 
             if (replacement == null)
@@ -1661,6 +1673,49 @@ internal static class BlockConversion
         // the element of a C++ array that is no vector, as chosen in the options
         elementType = Options.CppOptions.ConvertArraysToVectors ? elementType : CSharpConvert.ConvertDeclarationType(javaType);
         return javaType;
+    }
+
+    /// <summary>
+    /// A member of an object (target) of javaType, a static member (target is the type) or a
+    /// constructor (member null) converted as the options file's member replacement rule for it
+    /// says (TypeExpressionBase.GetMemberMappings), or null where no rule takes it. The
+    /// replacement argument list names the original arguments by number (0 is the object).
+    /// </summary>
+    private static string ConvertReplacedMember(string target, string javaType, string member, bool isStatic, bool isCall, string arguments, TempConversionData data)
+    {
+        string typeName, typeArguments, arraySuffix, instanceType;
+        TypeParser.SplitType(CSharpConvert.ConvertTypeName(javaType), out typeName, out typeArguments, out arraySuffix);
+        List<string> args = JavaCodeParser.SplitTopLevel(arguments, ',');
+        _g2473 rule = TypeExpressionBase.GetMemberMappings(typeName, typeArguments, null).FirstOrDefault(r => r._g2477 == (member == null) && r._g2478 == args.Count
+            && (member == null || (r._g2474 == member && r._g2475 != isStatic && r.Copyright_LorriVik_g2476 == isCall)));
+        if (rule == null)
+        {
+            return null;
+        }
+        args.Insert(0, target);
+        // the argument becoming the instance is the object of the replacement, and no argument of it
+        string instance = rule._g2484 > 0 && rule._g2484 < args.Count ? args[rule._g2484] : target;
+        int number;
+        string list = string.Join(", ", rule.Copyright_LorriVik_g2486.Trim().Length == 0 ? args.Where((a, i) => i > 0 && i != rule._g2484)
+            : rule.Copyright_LorriVik_g2486.Split(',').Select(a => int.TryParse(a.Trim(), out number) && number >= 0 && number < args.Count ? args[number] : a.Trim()));
+        string className = rule._g2483.Length > 0 ? rule._g2483 : typeName;
+        bool pointer = data.VariableTypes.TryGetValue(instance, out instanceType) ? CSharpConvert.IsReferenceType(instanceType) : CSharpConvert.IsReferenceType(javaType);
+        data.CommentOriginalStatement |= rule._g2485;
+        return rule._g2482 ? "new " + className + "(" + list + ")"
+            : (rule._g2480 ? instance + (pointer ? "->" : ".") : className + "::") + rule._g2479 + (rule.Copyright_LorriVik_g2481 ? "(" + list + ")" : "");
+    }
+
+    /// <summary>
+    /// The constructor calls ("new T(...)", also among the arguments of another) that a member
+    /// replacement rule of the options file replaces.
+    /// </summary>
+    private static string ConvertReplacedConstructors(string text, TempConversionData data)
+    {
+        return ReplaceCalls(text, new Regex(@"\bnew\s+([\w.]+\s*(?:<[^;()]*>)?)\s*\("), (m, arguments) =>
+        {
+            arguments = ConvertReplacedConstructors(arguments, data);
+            return ConvertReplacedMember("", m.Groups[1].Value, null, false, true, arguments, data) ?? m.Value + arguments + ")";
+        });
     }
 
     private static string ConvertMemberOfVariable(string target, string javaType, string member, bool isCall, string arguments)

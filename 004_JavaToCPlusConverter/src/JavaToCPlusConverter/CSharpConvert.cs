@@ -378,8 +378,13 @@ namespace JavaToCPlusConverter
 
             string name = BaseName(javaType);
             List<string> arguments = GenericArguments(javaType).Select(ConvertDeclarationType).ToList();
-            string mapped;
+            // the type that a type replacement rule of the options file gives in its place
+            string mapped = TypeReplacements.Copyright_LorriVik_g656(name);
             JavaTypeDeclaration type;
+            if (mapped.Length > 0)
+            {
+                return arguments.Count > 0 ? mapped + "<" + string.Join(", ", arguments) + ">" : mapped;
+            }
             if (name == "var")
             {
                 return "auto";

@@ -34,9 +34,14 @@ namespace JavaToCPlusConverter
             // first member access.
             var args = e.Argument as Args;
 
+            // the options file's bypass conversion types are marked, so that they are converted
+            // like no type the converter knows, and the marks are taken out of the converted code
+            string inputCode = ApplyStringReplacements(args.InputCode);
+            TorbeLio.Copyright_LorriVik_g3121(ref inputCode);
+
             // convert the Java code to an object model:
             int parseErrors;
-            string javaCode = JavaCodeParser.ConvertJavaCodeToObjectModel(ApplyStringReplacements(args.InputCode), out parseErrors, true,
+            string javaCode = JavaCodeParser.ConvertJavaCodeToObjectModel(inputCode, out parseErrors, true,
               args.IncludeComments, args.AdditionalHeaderSourceCode, false);
 
             // App.IsCancelled is checked after each stage so a cancel stops work without writing a
@@ -94,6 +99,7 @@ namespace JavaToCPlusConverter
                     return;
 
                 CSharpCodeCleaner.CleanUpBlocksOfCodeToConvert(ref result);
+                TorbeLio._g3122(ref result);
                 StringReplacements.ApplyAllExceptStringLiterals(ref result);
 
                 args.SetResult(result);
@@ -104,6 +110,7 @@ namespace JavaToCPlusConverter
                 {
                     result = CSharpConvert.ConvertObjectModelTextToCSharp(csharpImplementationFileCode, true,
                       args.AdditionalHeaderSourceCode, args.IncludeComments).TrimStart('\r', '\n').TrimEnd();
+                    TorbeLio._g3122(ref result);
                     StringReplacements.ApplyAllExceptStringLiterals(ref result);
                     args.SetResultImplementationFile(result);
                 }
