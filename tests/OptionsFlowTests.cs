@@ -235,6 +235,41 @@ public class OptionsFlowTests
         }
     }
 
+    // Miscellaneous Options opened while smart pointers are on shows the two delete boxes disabled
+    // and unchecked; OK keeps the choices stored, which are shown again once smart pointers are off.
+    [Fact]
+    public void DeleteChoicesSurviveMiscOptionsOpenedWithSmartPointers()
+    {
+        var shown = new List<bool>();
+        frmMain form = StartTests.StartMainForm();
+        try
+        {
+            foreach (bool smartPointers in new[] { true, false })
+            {
+                using (new DialogAnswers().Then("Modern C++ Options", dialog =>
+                {
+                    Control<CheckBox>(dialog, "chkSmartPointers").Checked = smartPointers;
+                    Click(dialog, "cmdOK");
+                }))
+                    ClickMenu(form, "mnuOptionsHeader", "Modern C++ Options...");
+                using (new DialogAnswers().Then("Miscellaneous Options", dialog =>
+                {
+                    shown.AddRange(new[] { "chkDestructorDeleteForClassMembers", "chkAddDeleteForLocalVars" }.Select(box => Control<CheckBox>(dialog, box)).Select(box => box.Enabled && box.Checked));
+                    Click(dialog, "cmdOK");
+                }))
+                    ClickMenu(form, "mnuOptionsHeader", "Miscellaneous Options...");
+            }
+            Assert.Equal(new[] { false, false, true, true }, shown);
+            Assert.True(Options.CppOptions.AddDestructorDeleteForClassMembers && Options.CppOptions.AddDeleteForLocals);
+        }
+        finally
+        {
+            Options.CppOptions.UseStdSmartPointers = false;
+            form.Close();
+            App.ResetOutput();
+        }
+    }
+
     // The options as saved, without the dialogs' window places, which are kept on Cancel too.
     static string OptionsXml
     {

@@ -202,9 +202,12 @@ else
     Options.JavaToCPlusOptions.ThrowsConversion = ThrowsClauseConversion.RemoveClause;
 }
 
-// These checkbox values are saved even when the boxes were disabled for smart pointers.
-Options.CppOptions.AddDestructorDeleteForClassMembers = chkDestructorDeleteForClassMembers.Checked;
-Options.CppOptions.AddDeleteForLocals = chkAddDeleteForLocalVars.Checked;
+// The boxes disabled for smart pointers did not show the stored values, which stay as they were.
+if (chkDestructorDeleteForClassMembers.Enabled)
+{
+    Options.CppOptions.AddDestructorDeleteForClassMembers = chkDestructorDeleteForClassMembers.Checked;
+    Options.CppOptions.AddDeleteForLocals = chkAddDeleteForLocalVars.Checked;
+}
 
 Options.General.CopyNonCodeFilesInFolderConversions = chkCopyNonCodeFilesInFolderConversions.Checked;
 Options.CppOptions.ConvertArraysToVectors = chkConvertArraysToVectors.Checked;
