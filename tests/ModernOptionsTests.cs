@@ -175,6 +175,38 @@ public class ModernOptionsTests
         return ConversionMessages.All[id].Text;
     }
 
+    // The to-dos of an initializer block, of an implemented interface that is no base class, of a
+    // case falling through and of a labeled break come from the catalogue and can be switched off.
+    [Fact]
+    public void ToDosOfUnconvertedStatementsComeFromTheCatalogue()
+    {
+        const string code = "class Bag implements Iterable<String>\n{\n\tprivate int n;\n\t{\n\t\tn = 1;\n\t}\n\tpublic java.util.Iterator<String> iterator() { return null; }\n\tpublic void f(String s)\n\t{\n"
+            + "\t\tswitch (s)\n\t\t{\n\t\t\tcase \"a\":\n\t\t\t\tn = 1;\n\t\t\tcase \"b\":\n\t\t\t\tn = 2;\n\t\t\t\tbreak;\n\t\t}\n"
+            + "\t\touter:\n\t\tfor (int i = 0; i < 3; i++)\n\t\t{\n\t\t\tfor (int j = 0; j < 3; j++)\n\t\t\t{\n\t\t\t\tbreak outer;\n\t\t\t}\n\t\t}\n\t}\n}\n";
+        ConversionNoteType[] ids = { ConversionNoteType.InitializerBlock_JavaToCPlus, ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus, ConversionNoteType.CaseFallThrough_JavaToCPlus, ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus };
+        try
+        {
+            string[] lines = Header(code);
+            foreach (ConversionNoteType id in ids)
+                Assert.Contains("//TODO: " + Text(id) + (id == ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus ? " Iterable<String>" : ""), lines);
+
+            using (Form dialog = OptionDialog.Create("Conversion Message Options", -1))
+            {
+                CheckedListBox list = OptionsTests.Find<CheckedListBox>(dialog, "MessageList");
+                foreach (ConversionNoteType id in ids)
+                    list.SetItemChecked(list.Items.Cast<object>().ToList().FindIndex(item => item.ToString() == Text(id)), false);
+                Assert.Equal(DialogResult.OK, OptionsTests.Click(dialog, "cmdOK"));
+            }
+            lines = Header(code);
+            Assert.DoesNotContain(lines, line => ids.Any(id => line.Contains(Text(id))));
+        }
+        finally
+        {
+            foreach (ConversionNoteType id in ids)
+                TorbeLio.RemoveSetting(ConversionMessage.GetSettingName(id));
+        }
+    }
+
     // Conversion Message Options: each message the converter writes comes from the catalogue
     // with its kind's prefix, and one unchecked in the dialog is left out.
     [Fact]

@@ -920,7 +920,7 @@ public class union
     public void ImplementingIterableGivesNoContainerBaseClass()
     {
         string[] header = Lines(Convert("interface Shape { }\r\nclass Bag<T> implements Iterable<T>, Shape\r\n{\r\n\tpublic java.util.Iterator<T> iterator() { return null; }\r\n}", true)[0]);
-        Assert.Contains("//TODO: The implemented interface Iterable<T> is not converted to C++", header);
+        Assert.Contains("//TODO: The implemented interface is not converted to C++: Iterable<T>", header);
         Assert.Contains("class Bag : public Shape", header);
     }
 }

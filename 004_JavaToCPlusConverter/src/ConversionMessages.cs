@@ -131,5 +131,9 @@ internal static class ConversionMessages
 		messages.Add(ConversionNoteType.MultithreadLocking_JavaToCPlus, new ConversionMessage("Multithread locking is not converted to C++ unless you choose one of the options on the 'Modern C++ Options' dialog:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.NoCurrentClassCanBeDetermined_JavaToCPlus, new ConversionMessage("No current class can be determined:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.NoBaseClassCanBeDetermined_JavaToCPlus, new ConversionMessage("No base class can be determined:", CommentKind.ToDo));
+		messages.Add(ConversionNoteType.InitializerBlock_JavaToCPlus, new ConversionMessage("Initializer blocks are not converted to C++", CommentKind.ToDo));
+		messages.Add(ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus, new ConversionMessage("The implemented interface is not converted to C++:", CommentKind.ToDo));
+		messages.Add(ConversionNoteType.CaseFallThrough_JavaToCPlus, new ConversionMessage("This case falls through into the next in Java; it does not here:", CommentKind.ToDo));
+		messages.Add(ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus, new ConversionMessage("C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:", CommentKind.ToDo));
 	}
 }

@@ -205,7 +205,11 @@ internal enum ConversionNoteType
 	LocalClasses_JavaToCPlus,
 	MultithreadLocking_JavaToCPlus,
 	NoCurrentClassCanBeDetermined_JavaToCPlus,
-	NoBaseClassCanBeDetermined_JavaToCPlus
+	NoBaseClassCanBeDetermined_JavaToCPlus,
+	InitializerBlock_JavaToCPlus,
+	ImplementedInterfaceNotConverted_JavaToCPlus,
+	CaseFallThrough_JavaToCPlus,
+	LabeledBreakOrContinue_JavaToCPlus
 }
 
 /// <summary>

@@ -252,10 +252,8 @@ internal static class BlockConversion
                 }
             }
 
-            if (Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;"))
-            {
-                result.Append(indent + CSharpConvert.ToDoComment + "C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:\r\n");
-            }
+            string labeled = Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;") ? CSharpConvert.Comment(ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus, "") : "";
+            result.Append(labeled.Length > 0 ? indent + labeled + "\r\n" : "");
 
             Match finallyMatch = Regex.Match(text, @"^(\}\s*)?finally\b");
             if (finallyMatch.Success)
@@ -583,9 +581,9 @@ internal static class BlockConversion
             {
                 body.RemoveAt(body.Count - 1);
             }
-            else if (g < groups.Count - 1 && !Regex.IsMatch(last, @"^(return|throw|continue)\b"))
+            else if (g < groups.Count - 1 && !Regex.IsMatch(last, @"^(return|throw|continue)\b") && ConversionMessages.IsEnabled(ConversionNoteType.CaseFallThrough_JavaToCPlus))
             {
-                converted.Add(indent + CSharpConvert.ToDoComment + "This case falls through into the next in Java; it does not here:");
+                converted.Add(indent + CSharpConvert.Comment(ConversionNoteType.CaseFallThrough_JavaToCPlus, ""));
             }
             converted.Add(indent + (groups[g].Key == null ? (g == 0 ? "" : "else") : (g == 0 ? "if (" : "else if (") + groups[g].Key + ")"));
             converted.Add(indent + "{");

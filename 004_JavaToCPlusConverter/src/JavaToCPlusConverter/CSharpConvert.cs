@@ -1368,7 +1368,8 @@ namespace JavaToCPlusConverter
                 }
                 if (member.IsInitializerBlock)
                 {
-                    header.Append(indent + ToDoComment + "Initializer blocks are not converted to C++\r\n");
+                    string comment = Comment(ConversionNoteType.InitializerBlock_JavaToCPlus, "");
+                    header.Append(comment.Length > 0 ? indent + comment + "\r\n" : "");
                     return;
                 }
 

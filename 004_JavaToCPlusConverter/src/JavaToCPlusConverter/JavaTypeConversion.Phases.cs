@@ -86,10 +86,10 @@ namespace JavaToCPlusConverter
                         {
                             string cppBase = CSharpConvert.ConvertBaseTypeName(baseInterface);
                             // a library interface (Iterable) that C++ has only as a container type is no base class
-                            string comment = CSharpConvert.ToDoComment + "The implemented interface " + baseInterface + " is not converted to C++";
+                            string comment = CSharpConvert.Comment(ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus, " " + baseInterface);
                             if (cppBase.StartsWith("std::vector<", System.StringComparison.Ordinal))
                             {
-                                type.LeadingComments.AddRange(type.LeadingComments.Contains(comment) ? new string[0] : new[] { comment });
+                                type.LeadingComments.AddRange(comment.Length == 0 || type.LeadingComments.Contains(comment) ? new string[0] : new[] { comment });
                                 continue;
                             }
                             type.CppBaseTypes.Add("public " + cppBase);
