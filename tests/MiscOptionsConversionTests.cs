@@ -182,6 +182,28 @@ public class MiscOptionsConversionTests
         }
     }
 
+    // Without function pointers a lambda given to a field of a functional interface of the unit, or
+    // passed for a parameter of it, becomes an object of a class implementing its method too.
+    [Fact]
+    public void LambdaOfAFieldOrArgumentOfAFunctionalInterfaceKeptAsAClassImplementsIt()
+    {
+        const string code = "interface Op\r\n{\r\n\tint apply(int a, int b);\r\n}\r\npublic class Calc\r\n{\r\n\tprivate Op add = (a, b) -> a + b;\r\n\tpublic int run(Op op)\r\n\t{\r\n\t\treturn op.apply(7, 3);\r\n\t}\r\n"
+            + "\tpublic int go()\r\n\t{\r\n\t\treturn run((a, b) -> a - b) + add.apply(1, 2);\r\n\t}\r\n}";
+        var implementation = new[] { "class OpAnonymousInnerClass1 : public Op", "{", "public:", "int apply(int a, int b) override", "{", "return a + b;", "}", "};" };
+        try
+        {
+            Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = false;
+            string[] lines = Converted(code);
+            Assert.Equal(implementation.Concat(new[] { "Op *add = new OpAnonymousInnerClass1();" }), lines.SkipWhile(l => l != "private:").Skip(1).Take(9));
+            implementation[5] = "return a - b;";
+            Assert.Equal(implementation.Concat(new[] { "return run(new OpAnonymousInnerClass1()) + add->apply(1, 2);" }), lines.SkipWhile(l => l != "int Calc::go()").Skip(2).Take(9));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers = true;
+        }
+    }
+
     // Imports an options file as File > Import Options and the command line's .opt file do.
     static void ImportOptions(string simpleOptions, string stringReplacements)
     {

@@ -89,7 +89,7 @@ internal static class BlockConversion
         TempConversionData data = isNested && parentData != null ? parentData : new TempConversionData();
 
         var localClasses = new Dictionary<string, JavaTypeDeclaration>();
-        code = ConvertAnonymousClasses(LambdasToAnonymousClasses(code.Replace("\r\n", "\n")), localClasses);
+        code = ConvertAnonymousClasses(LambdasToAnonymousClasses(code.Replace("\r\n", "\n"), data), localClasses);
         List<string> lines = code.Split('\n').Select(l => l.TrimEnd()).ToList();
         string enumSwitchType = null;
 
@@ -600,25 +600,28 @@ internal static class BlockConversion
 
     /// <summary>
     /// A functional interface of the unit that is no function pointer (as chosen in the options) is
-    /// a class, which no lambda converts to: a lambda assigned to a variable of it becomes an
-    /// anonymous class implementing its method, "Op add = (a, b) -> a + b;" becomes
+    /// a class, which no lambda converts to: a lambda assigned to a variable of it, or passed for a
+    /// parameter of it to a method of the unit, becomes an anonymous class implementing its method,
+    /// "Op add = (a, b) -> a + b;" becomes
     /// "Op add = new Op() { public int apply(int a, int b) { return a + b; } };".
     /// </summary>
-    private static string LambdasToAnonymousClasses(string code)
+    public static string LambdasToAnonymousClasses(string code, TempConversionData data)
     {
-        var regex = new Regex(@"(?<![\w$.])([\w$.]+(?:\s*<[^;(){}=]*>)?)\s+[\w$]+\s*=\s*(?:\(([^()]*)\)|([\w$]+))\s*->\s*");
+        var regex = new Regex(@"(?:\(([^()]*)\)|(?<![\w$.])([\w$]+))\s*->\s*");
         Match match;
         int start = 0;
         while (!Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers && (match = regex.Match(code, start)).Success)
         {
             start = match.Index + 1;
+            Match declaration = Regex.Match(code.Substring(0, match.Index), @"(?<![\w$.])([\w$.]+(?:\s*<[^;(){}=]*>)?)\s+[\w$]+\s*=\s*$");
+            string interfaceType = declaration.Success ? declaration.Groups[1].Value : ArgumentType(code, match.Index, data);
             JavaTypeDeclaration type;
-            if (!JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(match.Groups[1].Value), out type) || !type.IsFunctionalInterface)
+            if (interfaceType.Length == 0 || !JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(interfaceType), out type) || !type.IsFunctionalInterface)
             {
                 continue;
             }
             JavaMember method = type.Members.First(m => m.Kind == DeclarationLineType.AbstractMethodHeader && !m.HasModifier("static"));
-            List<string> names = JavaCodeParser.SplitTopLevel(match.Groups[3].Success ? match.Groups[3].Value : match.Groups[2].Value, ',')
+            List<string> names = JavaCodeParser.SplitTopLevel(match.Groups[2].Success ? match.Groups[2].Value : match.Groups[1].Value, ',')
                 .Select(p => p.Trim().Split(' ').Last()).Where(p => p.Length > 0).ToList();
             int bodyStart = match.Index + match.Length;
             int bodyEnd = code[bodyStart] == '{' ? JavaCodeParser.FindMatchingBracket(code, bodyStart) + 1 : FindStatementEnd(code, bodyStart);
@@ -634,7 +637,7 @@ internal static class BlockConversion
             string signature = "public " + method.Type + " " + method.Name + "(" + string.Join(", ", method.Parameters.Select((p, i) => p.Type + " " + names[i])) + ")";
             // the type parameters of a generic interface stand for the type arguments given
             List<string> typeParameters = JavaCodeParser.SplitTopLevel(type.TypeParameters.Trim().TrimStart('<').TrimEnd('>'), ',').Select(p => JavaCodeParser.WordAt(p.Trim(), 0)).ToList();
-            Match typeArguments = Regex.Match(match.Groups[1].Value, "<(.*)>$");
+            Match typeArguments = Regex.Match(interfaceType, "<(.*)>$");
             List<string> arguments = typeArguments.Success ? JavaCodeParser.SplitTopLevel(typeArguments.Groups[1].Value, ',') : new List<string>();
             for (int i = 0; i < typeParameters.Count && i < arguments.Count; i++)
             {
@@ -643,10 +646,33 @@ internal static class BlockConversion
                     m => m.Groups[1].Value == "Integer" ? "int" : m.Groups[1].Value == "Character" ? "char" : m.Groups[1].Value.ToLowerInvariant());
                 signature = Regex.Replace(signature, @"(?<![\w$])" + Regex.Escape(typeParameters[i]) + @"(?![\w$])", argument);
             }
-            string anonymousClass = "new " + match.Groups[1].Value + "() { " + signature + " " + body + " }";
-            code = code.Substring(0, bodyStart - match.Length + match.Value.IndexOf('=') + 1) + " " + anonymousClass + code.Substring(bodyEnd);
+            string anonymousClass = "new " + interfaceType + "() { " + signature + " " + body + " }";
+            code = code.Substring(0, match.Index) + anonymousClass + code.Substring(bodyEnd);
         }
         return code;
+    }
+
+    /// <summary>
+    /// The Java type of the parameter of a method of the unit that the argument at position of
+    /// code is given for ("run(x, " followed by the argument: the second parameter of run), or "".
+    /// </summary>
+    private static string ArgumentType(string code, int position, TempConversionData data)
+    {
+        int index = 0;
+        int depth = 0;
+        int open = position - 1;
+        for (; open >= 0 && (depth > 0 || "(;{}".IndexOf(code[open]) < 0); open--)
+        {
+            char c = code[open];
+            depth += c == ')' || c == ']' ? 1 : c == '(' || c == '[' ? -1 : 0;
+            index += c == ',' && depth == 0 ? 1 : 0;
+        }
+        Match call = Regex.Match(code.Substring(0, Math.Max(open, 0)), @"(?:(?<![\w$.])([\w$]+)\s*\.\s*)?([\w$]+)\s*$");
+        string target = call.Groups[1].Value, javaType;
+        string typeName = target.Length == 0 || target == "this" ? (data.CurrentType != null ? data.CurrentType.Name : "")
+            : data.VariableTypes.TryGetValue(target, out javaType) ? CSharpConvert.BaseName(javaType) : target;
+        JavaMember method = open < 0 || code[open] != '(' || !call.Success ? null : FindMethod(typeName, call.Groups[2].Value);
+        return method != null && index < method.Parameters.Count ? method.Parameters[index].Type : "";
     }
 
     /// <summary>
@@ -680,7 +706,7 @@ internal static class BlockConversion
     /// becomes a local class, kept in localClasses under a token line inserted
     /// before the line that creates it.
     /// </summary>
-    private static string ConvertAnonymousClasses(string code, Dictionary<string, JavaTypeDeclaration> localClasses)
+    public static string ConvertAnonymousClasses(string code, Dictionary<string, JavaTypeDeclaration> localClasses)
     {
         var regex = new Regex(@"\bnew\s+([\w.]+(?:\s*<[^;(){}]*>)?)\s*\(([^()]*)\)\s*\{");
         Match match;
@@ -1136,14 +1162,23 @@ internal static class BlockConversion
     /// </summary>
     private static string MethodType(string typeName, string methodName)
     {
+        JavaMember method = FindMethod(typeName, methodName);
+        return method != null ? method.Type : "";
+    }
+
+    /// <summary>
+    /// The method of that name that a type of the unit declares or inherits from its bases of the
+    /// unit, or null.
+    /// </summary>
+    private static JavaMember FindMethod(string typeName, string methodName)
+    {
         JavaTypeDeclaration type;
         if (!JavaCodeModel.Current.TypesByName.TryGetValue(typeName, out type))
         {
-            return "";
+            return null;
         }
-        JavaMember method = type.Members.FirstOrDefault(m => m.Name == methodName && m.Kind != DeclarationLineType.FieldDeclaration && !m.IsConstructor);
-        return method != null ? method.Type
-            : new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0).Select(b => MethodType(CSharpConvert.BaseName(b), methodName)).FirstOrDefault(t => t.Length > 0) ?? "";
+        return type.Members.FirstOrDefault(m => m.Name == methodName && m.Kind != DeclarationLineType.FieldDeclaration && !m.IsConstructor)
+            ?? new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0).Select(b => FindMethod(CSharpConvert.BaseName(b), methodName)).FirstOrDefault(m => m != null);
     }
 
     private static bool IsNumberOrCharacter(string javaType)

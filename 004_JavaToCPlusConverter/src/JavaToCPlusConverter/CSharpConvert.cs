@@ -1139,6 +1139,9 @@ namespace JavaToCPlusConverter
             private JavaMember destructor;
             private List<string> destructorDeletes = new List<string>();
 
+            // the anonymous classes of the field initializers, by their token (named apart in the unit)
+            private readonly Dictionary<string, JavaTypeDeclaration> fieldClasses = new Dictionary<string, JavaTypeDeclaration>();
+
             public ModelWriter(StringBuilder header, StringBuilder implementation, bool separateFiles)
             {
                 this.header = header;
@@ -1639,6 +1642,17 @@ namespace JavaToCPlusConverter
                     }
                     else if (initializer.Length > 0)
                     {
+                        // an anonymous class (also one made of a lambda of a functional interface that is
+                        // no function pointer, as chosen in the options) is a class declared before the field
+                        string assignment = javaType + " " + name + " = ";
+                        List<string> lines = BlockConversion.ConvertAnonymousClasses(BlockConversion.LambdasToAnonymousClasses(assignment + initializer + ";", data), fieldClasses).Split('\n').ToList();
+                        foreach (JavaTypeDeclaration localClass in lines.Where(l => fieldClasses.ContainsKey(l.Trim())).Select(l => fieldClasses[l.Trim()]))
+                        {
+                            localClass.EnclosingVariables = new Dictionary<string, string>(data.VariableTypes);
+                            header.Append(string.Concat(ConvertLocalClass(localClass).Split(new[] { "\r\n" }, StringSplitOptions.None).Select(l => (l.Length > 0 ? indent + l : "") + "\r\n")));
+                            string statement = string.Join("\n", lines.Where(l => !fieldClasses.ContainsKey(l.Trim())));
+                            initializer = statement.Substring(assignment.Length, statement.Length - assignment.Length - 1);
+                        }
                         initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, BlockConversion.ArrayInitializer(javaType, FillDiamond(javaType, initializer))), data, IsVoidFunctionalType(javaType));
                         initializer = ConvertCallArguments(initializer, isGlobal ? null : type, data);
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
