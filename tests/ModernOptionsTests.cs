@@ -81,10 +81,13 @@ public class ModernOptionsTests
         }
     }
 
+    // A null compared or returned is an empty optional, and an optional is an operand of arithmetic
+    // by its value; unchecked, a null given to a wrapper type held by value is its zero.
     [Fact]
     public void WrapperTypesAreOptionalsWhenChosen()
     {
-        const string code = "class Counter\n{\n\tprivate Integer count = null;\n\tpublic void reset(Boolean all)\n\t{\n\t\tLong last = null;\n\t}\n}\n";
+        const string code = "class Counter\n{\n\tprivate Integer count = null;\n\tpublic void reset(Boolean all)\n\t{\n\t\tLong last = null;\n\t}\n"
+            + "\tpublic Integer next()\n\t{\n\t\tif (count == null)\n\t\t{\n\t\t\treturn null;\n\t\t}\n\t\treturn count + 1;\n\t}\n}\n";
         try
         {
             SetOption("chkJavaWrapperTypesToOptional", true);
@@ -92,8 +95,12 @@ public class ModernOptionsTests
             Assert.Contains("std::optional<int> count = std::nullopt;", header);
             Assert.Contains("virtual void reset(std::optional<bool> all)", header);
             Assert.Contains("std::optional<long long> last = std::nullopt;", header);
+            Assert.Equal(new[] { "if (count == std::nullopt)", "{", "return std::nullopt;", "}", "return *count + 1;" }, header.SkipWhile(l => l != "virtual std::optional<int> next()").Skip(2).Take(5));
             SetOption("chkJavaWrapperTypesToOptional", false);
-            Assert.Contains("virtual void reset(bool all)", Header(code));
+            header = Header(code);
+            Assert.Contains("virtual void reset(bool all)", header);
+            Assert.Contains("int count = 0;", header);
+            Assert.Contains("long long last = 0;", header);
         }
         finally
         {

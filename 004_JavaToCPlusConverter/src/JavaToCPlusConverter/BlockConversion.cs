@@ -34,6 +34,11 @@ internal static class BlockConversion
         /// The type whose member is being converted (null for snippet code).
         /// </summary>
         public JavaTypeDeclaration CurrentType;
+
+        /// <summary>
+        /// The Java type the method being converted returns ("" for snippet code).
+        /// </summary>
+        public string ReturnType = "";
     }
 
     private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$.]*(?:\s*<[^()]*>)?)\s*\)\s*(?=[\w$(""'])");
@@ -642,14 +647,22 @@ internal static class BlockConversion
             for (int i = 0; i < typeParameters.Count && i < arguments.Count; i++)
             {
                 // a wrapper type argument is its value type there, as in the interface's instance
-                string argument = Regex.Replace(arguments[i].Trim(), @"^(?:java\.lang\.)?(Integer|Character|Long|Short|Byte|Boolean|Double|Float)$",
-                    m => m.Groups[1].Value == "Integer" ? "int" : m.Groups[1].Value == "Character" ? "char" : m.Groups[1].Value.ToLowerInvariant());
-                signature = Regex.Replace(signature, @"(?<![\w$])" + Regex.Escape(typeParameters[i]) + @"(?![\w$])", argument);
+                signature = Regex.Replace(signature, @"(?<![\w$])" + Regex.Escape(typeParameters[i]) + @"(?![\w$])", ValueType(arguments[i].Trim()));
             }
             string anonymousClass = "new " + interfaceType + "() { " + signature + " " + body + " }";
             code = code.Substring(0, match.Index) + anonymousClass + code.Substring(bodyEnd);
         }
         return code;
+    }
+
+    /// <summary>
+    /// The primitive type of a wrapper type (Integer gives int), any other type as it is: a variable
+    /// declared with a wrapper type that is held by value and not as a std::optional is known by it.
+    /// </summary>
+    private static string ValueType(string javaType)
+    {
+        return Regex.Replace(javaType, @"^(?:java\.lang\.)?(Integer|Character|Long|Short|Byte|Boolean|Double|Float)$",
+            m => m.Groups[1].Value == "Integer" ? "int" : m.Groups[1].Value == "Character" ? "char" : m.Groups[1].Value.ToLowerInvariant());
     }
 
     /// <summary>
@@ -808,7 +821,7 @@ internal static class BlockConversion
             string javaType = forEachMatch.Groups[1].Value.Trim();
             string name = forEachMatch.Groups[2].Value;
             string collection = forEachMatch.Groups[3].Value.Trim();
-            data.VariableTypes[name] = javaType;
+            data.VariableTypes[name] = ValueType(javaType);
             string cppType = javaType == "var" ? "auto" : CSharpConvert.ConvertDeclarationType(javaType);
             // the entries of a map are its key/value pairs
             Match entrySet = Regex.Match(collection, @"^(.*)\.\s*entrySet\s*\(\s*\)$");
@@ -868,6 +881,12 @@ internal static class BlockConversion
         if (declaration != null)
         {
             return declaration;
+        }
+        // the value returned is converted for the type returned: null for a std::optional is std::nullopt
+        Match returned = Regex.Match(text, @"^return\s+(.+?)\s*;$");
+        if (returned.Success && data.ReturnType.Length > 0 && !data.insideLambdaExpressionConversion)
+        {
+            text = "return " + CSharpConvert.ConvertInitialValue(CSharpConvert.ConvertVariableType(data.ReturnType, false), returned.Groups[1].Value) + ";";
         }
         return ConvertExpression(text, data, false);
     }
@@ -981,7 +1000,7 @@ internal static class BlockConversion
         string[] parameterNames = (lambda.Groups[1].Value + lambda.Groups[2].Value).Split(',');
         for (int n = 0; lambda.Success && n < parameterNames.Length && n < parameterTypes.Count; n++)
         {
-            data.VariableTypes[parameterNames[n].Trim()] = parameterTypes[n];
+            data.VariableTypes[parameterNames[n].Trim()] = ValueType(parameterTypes[n].Trim());
         }
         bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
         string converted = ConvertExpression(ArrayInitializer(javaType, rest), data, voidLambda);
@@ -1046,6 +1065,7 @@ internal static class BlockConversion
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
         text = ConvertLiteralConcatenation(text);
+        text = UnwrapOptionalOperands(text, data);
         text = Options.CppOptions.ConvertToStdFormat ? ReplaceCalls(text, new Regex(@"(?<![\w$.])(?:java\.lang\.)?String\s*\.\s*format\s*\("), ConvertFormatCall) : text;
         text = ConvertPrintCalls(text, data);
         StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
@@ -1077,10 +1097,24 @@ internal static class BlockConversion
                 continue;
             }
             string typeName, typeArguments, arraySuffix;
-            TypeParser.SplitType(CSharpConvert.ConvertTypeName(javaType), out typeName, out typeArguments, out arraySuffix);
+            TypeParser.SplitType(CSharpConvert.ConvertVariableType(javaType, false), out typeName, out typeArguments, out arraySuffix);
             int start = variable.Index;
             int end = variable.Index + variable.Length;
             new DeclaredTypeInfo(typeName, typeArguments, arraySuffix).ConvertComparisonOperands(ref text, ref start, ref end);
+        }
+        return text;
+    }
+
+    /// <summary>
+    /// A variable held as a std::optional (a wrapper type, as chosen in the Modern C++ Options) is
+    /// an operand of arithmetic by its value: "count + 1" becomes "*count + 1".
+    /// </summary>
+    private static string UnwrapOptionalOperands(string text, TempConversionData data)
+    {
+        foreach (string variable in data.VariableTypes.Where(v => CSharpConvert.ConvertVariableType(v.Value, false).StartsWith("std::optional<", StringComparison.Ordinal)).Select(v => v.Key))
+        {
+            string name = @"(?<![\w$.])(?:this\s*\.\s*)?" + Regex.Escape(variable) + @"(?![\w$])";
+            text = Regex.Replace(text, @"(?<=(?:^|[^-+])[-+*/%]\s*)" + name + @"(?!\s*(?:\+\+|--))|" + name + @"(?=\s*[-+*/%](?![-+]))", m => "*" + m.Value);
         }
         return text;
     }
@@ -1522,7 +1556,7 @@ internal static class BlockConversion
                 }
                 else
                 {
-                    data.VariableTypes[name] = javaType;
+                    data.VariableTypes[name] = ValueType(javaType);
                     parameters.Add(CSharpConvert.Declare(CSharpConvert.ConvertDeclarationType(javaType), name));
                 }
             }

@@ -352,7 +352,7 @@ namespace JavaToCPlusConverter
             TypeParser.SplitType(cppType, out typeName, out typeArguments, out arraySuffix);
             var declared = new DeclaredTypeInfo(typeName, typeArguments, arraySuffix);
             string converted = value.Trim();
-            return declared.IsOptional && declared.TryConvertValue(ref converted, false) ? converted : value;
+            return (declared.IsOptional || declared.IsPrimitive) && declared.TryConvertValue(ref converted, false) ? converted : value;
         }
 
         /// <summary>
@@ -1415,6 +1415,7 @@ namespace JavaToCPlusConverter
                 }
 
                 BlockConversion.TempConversionData data = ConversionDataFor(type, isGlobal);
+                data.ReturnType = member.Type;
                 foreach (JavaParameter parameter in member.Parameters)
                 {
                     // variable arguments are a vector in the method

@@ -147,19 +147,20 @@ namespace JavaToCPlusConverter
 
             // For this value, an optional becomes std::nullopt and any other std:: type becomes a
             // default-constructed value. For example, TypeName "std::vector" with GenericArguments
-            // "<int>" gives "std::vector<int>()". Both of these are skipped inside comparisons. A
-            // string declaration is rewritten even in a comparison.
+            // "<int>" gives "std::vector<int>()", which is skipped inside comparisons. An optional,
+            // a string or a value of a basic type (a wrapper type not held as an optional: 0 or
+            // false) is rewritten even in a comparison.
             if (value == Keywords.Null)
             {
-                if (IsOptional && !isComparison)
+                if (IsOptional)
                 {
                     value = "std::nullopt";
 
                     return true;
                 }
-                else if (isString)
+                else if (isString || IsPrimitive)
                 {
-                    value = _g798._g865(PrimitiveType.String);
+                    value = _g798._g865(BasicType);
 
                     return true;
                 }
