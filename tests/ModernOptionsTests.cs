@@ -108,6 +108,28 @@ public class ModernOptionsTests
         }
     }
 
+    // java.util.Optional as std::optional: its factories and the calls of a variable of it too.
+    [Fact]
+    public void OptionalCallsAreStdOptionalCallsWhenChosen()
+    {
+        const string code = "import java.util.Optional;\nclass Finder\n{\n\tpublic Optional<String> find(String key)\n\t{\n\t\tif (key.isEmpty())\n\t\t{\n\t\t\treturn Optional.empty();\n\t\t}\n\t\treturn Optional.of(key);\n\t}\n"
+            + "\tpublic String describe(String key)\n\t{\n\t\tOptional<String> o = find(key);\n\t\treturn o.isPresent() ? o.get() : o.orElse(\"none\");\n\t}\n}\n";
+        try
+        {
+            SetOption("chkStdOptional", true);
+            string[] header = Header(code);
+            Assert.Contains("return std::nullopt;", header);
+            Assert.Contains("return std::make_optional(key);", header);
+            Assert.Contains("return o.has_value() ? o.value() : o.value_or(L\"none\");", header);
+            SetOption("chkStdOptional", false);
+            Assert.Contains("return Optional.of(key);", Header(code));
+        }
+        finally
+        {
+            Options.CppOptions.UseStdOptional = true;
+        }
+    }
+
     // Unchecked, the bounds are dropped with a to-do.
     [Fact]
     public void BoundsBecomeConceptsWhenChosen()

@@ -1077,6 +1077,12 @@ internal static class BlockConversion
             text = Regex.Replace(text, @"(?<![\w.$>:])" + name + @"\b", call.Value);
         }
         text = ReplaceCalls(text, new Regex(@"(?<![\w.])String\.valueOf\s*\("), (m, arguments) => CSharpConvert.NumberToString(arguments));
+        // the factories of java.util.Optional where it is std::optional (as chosen in the Modern C++ Options)
+        if (CSharpConvert.ConvertTypeName("Optional") == "std::optional")
+        {
+            text = Regex.Replace(text, @"(?<![\w$.])(?:java\.util\.)?Optional\s*\.\s*empty\s*\(\s*\)", "std::nullopt");
+            text = Regex.Replace(text, @"(?<![\w$.])(?:java\.util\.)?Optional\s*\.\s*of\s*\(", "std::make_optional(");
+        }
         text = ConvertMemberAccess(text, data);
         text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
         return text;
@@ -1784,6 +1790,19 @@ internal static class BlockConversion
                         return target + ".substr(" + args[0] + ", " + (last - first).ToString() + ")";
                     }
                     return args.Count == 2 ? target + ".substr(" + args[0] + ", (" + args[1] + ") - (" + args[0] + "))" : target + ".substr(" + arguments + ")";
+            }
+            return null;
+        }
+        if (cppType.StartsWith("std::optional<", StringComparison.Ordinal))
+        {
+            switch (member)
+            {
+                case "isPresent":
+                    return target + ".has_value()";
+                case "get":
+                    return target + ".value()";
+                case "orElse":
+                    return target + ".value_or(" + arguments + ")";
             }
             return null;
         }
