@@ -130,19 +130,23 @@ public class ModernOptionsTests
         }
     }
 
-    // Unchecked, the bounds are dropped with a to-do.
+    // A Number bound is one of the arithmetic types; a bound of a library type C++ has no
+    // counterpart of is dropped with a to-do, as all are when unchecked.
     [Fact]
     public void BoundsBecomeConceptsWhenChosen()
     {
-        const string code = "interface Shape\n{\n\tdouble area();\n\tdouble size();\n}\nclass Box<T extends Shape & Comparable<T>>\n{\n\tpublic <U extends Shape> U pick(U a)\n\t{\n\t\treturn a;\n\t}\n}\n";
+        const string code = "interface Shape\n{\n\tdouble area();\n\tdouble size();\n}\nclass Box<T extends Shape & Comparable<T>>\n{\n\tpublic <U extends Shape> U pick(U a)\n\t{\n\t\treturn a;\n\t}\n}\nclass Holder<N extends Number>\n{\n}\n";
         try
         {
             SetOption("chkConvertConstraintsUsingConcepts", true);
             string[] header = Header(code);
             Assert.Contains("#include <concepts>", header);
-            Assert.Contains("template<typename T> requires std::convertible_to<T, Shape*> && std::convertible_to<T, Comparable<T>*>", header);
+            Assert.Contains("#include <type_traits>", header);
+            Assert.Equal(new[] { "//TODO: " + ConversionMessages.All[ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus].Text + " T extends Comparable<T>", "template<typename T> requires std::convertible_to<T, Shape*>" },
+                header.SkipWhile(line => !line.StartsWith("//")).Take(2));
             Assert.Contains("template<typename U> requires std::convertible_to<U, Shape*>", header);
-            Assert.DoesNotContain(header, line => line.StartsWith("//"));
+            Assert.Contains("template<typename N> requires std::is_arithmetic_v<N>", header);
+            Assert.Single(header, line => line.StartsWith("//"));
             SetOption("chkConvertConstraintsUsingConcepts", false);
             header = Header(code);
             Assert.Equal(new[] { "//TODO: " + ConversionMessages.All[ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus].Text + " T extends Shape, T extends Comparable<T>", "template<typename T>" },

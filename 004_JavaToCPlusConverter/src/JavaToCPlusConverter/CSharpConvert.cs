@@ -57,7 +57,7 @@ namespace JavaToCPlusConverter
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
             { "std::abs", "<cmath>" }, { "std::sqrt", "<cmath>" }, { "std::pow", "<cmath>" }, { "std::floor", "<cmath>" }, { "std::ceil", "<cmath>" },
             { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" },
-            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }, { "std::convertible_to", "<concepts>" }, { "std::format", "<format>" }
+            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }, { "std::convertible_to", "<concepts>" }, { "std::is_arithmetic_v", "<type_traits>" }, { "std::format", "<format>" }
         };
 
         /// <summary>
@@ -1156,8 +1156,10 @@ namespace JavaToCPlusConverter
                     return "";
                 }
                 IEnumerable<string> names = TypeParameterNames(typeParameters).Select(name => "typename " + name);
-                // the bounds (T extends Shape) as C++20 concepts, as chosen in the Modern C++ Options
-                List<string> constraints = Bounds(typeParameters).Select(b => "std::convertible_to<" + b.Key + ", " + ConvertDeclarationType(b.Value) + ">").ToList();
+                // the bounds (T extends Shape) as C++20 concepts, as chosen in the Modern C++ Options: a
+                // Number is any of the arithmetic types its subclasses (Integer, Double, ...) convert to
+                List<string> constraints = Bounds(typeParameters).Where(b => !HasNoConcept(b.Value))
+                    .Select(b => BaseName(b.Value) == "Number" ? "std::is_arithmetic_v<" + b.Key + ">" : "std::convertible_to<" + b.Key + ", " + ConvertDeclarationType(b.Value) + ">").ToList();
                 bool concepts = Options.CppOptions.ConvertConstraintsUsingConcepts && constraints.Count > 0;
                 return "template<" + string.Join(", ", names) + ">" + (concepts ? " requires " + string.Join(" && ", constraints) : "");
             }
@@ -1165,6 +1167,14 @@ namespace JavaToCPlusConverter
             private static IEnumerable<string> TypeParameterNames(string typeParameters)
             {
                 return JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => JavaCodeParser.WordAt(p, 0));
+            }
+
+            /// <summary>
+            /// True for a bound of a library type that C++ has no counterpart of (Comparable&lt;T&gt;).
+            /// </summary>
+            private static bool HasNoConcept(string bound)
+            {
+                return BaseName(bound) != "Number" && IsReferenceType(bound) && !JavaCodeModel.Current.TypesByName.ContainsKey(BaseName(bound).Split('.').Last());
             }
 
             /// <summary>
@@ -1182,13 +1192,13 @@ namespace JavaToCPlusConverter
             }
 
             /// <summary>
-            /// Writes the template line, after the to-do for the bounds of typeParameters when
-            /// they are not converted to concepts.
+            /// Writes the template line, after the to-do for the bounds of typeParameters that are
+            /// not converted to concepts.
             /// </summary>
             private void WriteTemplateLine(string template, string typeParameters, string indent)
             {
-                List<KeyValuePair<string, string>> bounds = Bounds(typeParameters);
-                string comment = bounds.Count > 0 && !Options.CppOptions.ConvertConstraintsUsingConcepts ? Comment(ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus, " " + string.Join(", ", bounds.Select(b => b.Key + " extends " + b.Value))) : "";
+                List<KeyValuePair<string, string>> bounds = Bounds(typeParameters).Where(b => !Options.CppOptions.ConvertConstraintsUsingConcepts || HasNoConcept(b.Value)).ToList();
+                string comment = bounds.Count > 0 ? Comment(ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus, " " + string.Join(", ", bounds.Select(b => b.Key + " extends " + b.Value))) : "";
                 header.Append((comment.Length > 0 ? indent + comment + "\r\n" : "") + (template.Length > 0 ? indent + template + "\r\n" : ""));
             }
 
