@@ -217,14 +217,15 @@ public class ConverterDeclarationTests
 public class ConverterDeclaredTypeTests
 {
     [Fact]
-    public void NullBecomesNulloptOrEmptyStringOutsideComparisons()
+    public void NullBecomesNulloptOrEmptyString()
     {
         var optional = new JavaToCPlusConverter.DeclaredTypeInfo("std::optional", "<int>", "");
         string value = "null";
         Assert.True(optional.TryConvertValue(ref value, false));
         Assert.Equal("std::nullopt", value);
         value = "null";
-        Assert.False(optional.TryConvertValue(ref value, true));
+        Assert.True(optional.TryConvertValue(ref value, true));
+        Assert.Equal("std::nullopt", value);
 
         var text = new JavaToCPlusConverter.DeclaredTypeInfo("String", "", "");
         value = "null";
