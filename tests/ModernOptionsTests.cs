@@ -81,10 +81,13 @@ public class ModernOptionsTests
         }
     }
 
+    // A null compared or returned is an empty optional, and an optional is an operand of arithmetic
+    // by its value; unchecked, a null given to a wrapper type held by value is its zero.
     [Fact]
     public void WrapperTypesAreOptionalsWhenChosen()
     {
-        const string code = "class Counter\n{\n\tprivate Integer count = null;\n\tpublic void reset(Boolean all)\n\t{\n\t\tLong last = null;\n\t}\n}\n";
+        const string code = "class Counter\n{\n\tprivate Integer count = null;\n\tpublic void reset(Boolean all)\n\t{\n\t\tLong last = null;\n\t}\n"
+            + "\tpublic Integer next()\n\t{\n\t\tif (count == null)\n\t\t{\n\t\t\treturn null;\n\t\t}\n\t\treturn count + 1;\n\t}\n}\n";
         try
         {
             SetOption("chkJavaWrapperTypesToOptional", true);
@@ -92,8 +95,12 @@ public class ModernOptionsTests
             Assert.Contains("std::optional<int> count = std::nullopt;", header);
             Assert.Contains("virtual void reset(std::optional<bool> all)", header);
             Assert.Contains("std::optional<long long> last = std::nullopt;", header);
+            Assert.Equal(new[] { "if (count == std::nullopt)", "{", "return std::nullopt;", "}", "return *count + 1;" }, header.SkipWhile(l => l != "virtual std::optional<int> next()").Skip(2).Take(5));
             SetOption("chkJavaWrapperTypesToOptional", false);
-            Assert.Contains("virtual void reset(bool all)", Header(code));
+            header = Header(code);
+            Assert.Contains("virtual void reset(bool all)", header);
+            Assert.Contains("int count = 0;", header);
+            Assert.Contains("long long last = 0;", header);
         }
         finally
         {
@@ -101,19 +108,45 @@ public class ModernOptionsTests
         }
     }
 
-    // Unchecked, the bounds are dropped with a to-do.
+    // java.util.Optional as std::optional: its factories and the calls of a variable of it too.
+    [Fact]
+    public void OptionalCallsAreStdOptionalCallsWhenChosen()
+    {
+        const string code = "import java.util.Optional;\nclass Finder\n{\n\tpublic Optional<String> find(String key)\n\t{\n\t\tif (key.isEmpty())\n\t\t{\n\t\t\treturn Optional.empty();\n\t\t}\n\t\treturn Optional.of(key);\n\t}\n"
+            + "\tpublic String describe(String key)\n\t{\n\t\tOptional<String> o = find(key);\n\t\treturn o.isPresent() ? o.get() : o.orElse(\"none\");\n\t}\n}\n";
+        try
+        {
+            SetOption("chkStdOptional", true);
+            string[] header = Header(code);
+            Assert.Contains("return std::nullopt;", header);
+            Assert.Contains("return std::make_optional(key);", header);
+            Assert.Contains("return o.has_value() ? o.value() : o.value_or(L\"none\");", header);
+            SetOption("chkStdOptional", false);
+            Assert.Contains("return Optional.of(key);", Header(code));
+        }
+        finally
+        {
+            Options.CppOptions.UseStdOptional = true;
+        }
+    }
+
+    // A Number bound is one of the arithmetic types; a bound of a library type C++ has no
+    // counterpart of is dropped with a to-do, as all are when unchecked.
     [Fact]
     public void BoundsBecomeConceptsWhenChosen()
     {
-        const string code = "interface Shape\n{\n\tdouble area();\n\tdouble size();\n}\nclass Box<T extends Shape & Comparable<T>>\n{\n\tpublic <U extends Shape> U pick(U a)\n\t{\n\t\treturn a;\n\t}\n}\n";
+        const string code = "interface Shape\n{\n\tdouble area();\n\tdouble size();\n}\nclass Box<T extends Shape & Comparable<T>>\n{\n\tpublic <U extends Shape> U pick(U a)\n\t{\n\t\treturn a;\n\t}\n}\nclass Holder<N extends Number>\n{\n}\n";
         try
         {
             SetOption("chkConvertConstraintsUsingConcepts", true);
             string[] header = Header(code);
             Assert.Contains("#include <concepts>", header);
-            Assert.Contains("template<typename T> requires std::convertible_to<T, Shape*> && std::convertible_to<T, Comparable<T>*>", header);
+            Assert.Contains("#include <type_traits>", header);
+            Assert.Equal(new[] { "//TODO: " + ConversionMessages.All[ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus].Text + " T extends Comparable<T>", "template<typename T> requires std::convertible_to<T, Shape*>" },
+                header.SkipWhile(line => !line.StartsWith("//")).Take(2));
             Assert.Contains("template<typename U> requires std::convertible_to<U, Shape*>", header);
-            Assert.DoesNotContain(header, line => line.StartsWith("//"));
+            Assert.Contains("template<typename N> requires std::is_arithmetic_v<N>", header);
+            Assert.Single(header, line => line.StartsWith("//"));
             SetOption("chkConvertConstraintsUsingConcepts", false);
             header = Header(code);
             Assert.Equal(new[] { "//TODO: " + ConversionMessages.All[ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus].Text + " T extends Shape, T extends Comparable<T>", "template<typename T>" },
@@ -173,6 +206,38 @@ public class ModernOptionsTests
     static string Text(ConversionNoteType id)
     {
         return ConversionMessages.All[id].Text;
+    }
+
+    // The to-dos of an initializer block, of an implemented interface that is no base class, of a
+    // case falling through and of a labeled break come from the catalogue and can be switched off.
+    [Fact]
+    public void ToDosOfUnconvertedStatementsComeFromTheCatalogue()
+    {
+        const string code = "class Bag implements Iterable<String>\n{\n\tprivate int n;\n\t{\n\t\tn = 1;\n\t}\n\tpublic java.util.Iterator<String> iterator() { return null; }\n\tpublic void f(String s)\n\t{\n"
+            + "\t\tswitch (s)\n\t\t{\n\t\t\tcase \"a\":\n\t\t\t\tn = 1;\n\t\t\tcase \"b\":\n\t\t\t\tn = 2;\n\t\t\t\tbreak;\n\t\t}\n"
+            + "\t\touter:\n\t\tfor (int i = 0; i < 3; i++)\n\t\t{\n\t\t\tfor (int j = 0; j < 3; j++)\n\t\t\t{\n\t\t\t\tbreak outer;\n\t\t\t}\n\t\t}\n\t}\n}\n";
+        ConversionNoteType[] ids = { ConversionNoteType.InitializerBlock_JavaToCPlus, ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus, ConversionNoteType.CaseFallThrough_JavaToCPlus, ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus };
+        try
+        {
+            string[] lines = Header(code);
+            foreach (ConversionNoteType id in ids)
+                Assert.Contains("//TODO: " + Text(id) + (id == ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus ? " Iterable<String>" : ""), lines);
+
+            using (Form dialog = OptionDialog.Create("Conversion Message Options", -1))
+            {
+                CheckedListBox list = OptionsTests.Find<CheckedListBox>(dialog, "MessageList");
+                foreach (ConversionNoteType id in ids)
+                    list.SetItemChecked(list.Items.Cast<object>().ToList().FindIndex(item => item.ToString() == Text(id)), false);
+                Assert.Equal(DialogResult.OK, OptionsTests.Click(dialog, "cmdOK"));
+            }
+            lines = Header(code);
+            Assert.DoesNotContain(lines, line => ids.Any(id => line.Contains(Text(id))));
+        }
+        finally
+        {
+            foreach (ConversionNoteType id in ids)
+                TorbeLio.RemoveSetting(ConversionMessage.GetSettingName(id));
+        }
     }
 
     // Conversion Message Options: each message the converter writes comes from the catalogue

@@ -45,6 +45,11 @@ internal static class BlockConversion
         /// statement in a comment above it.
         /// </summary>
         public bool CommentOriginalStatement;
+
+        /// <summary>
+        /// The Java type the method being converted returns ("" for snippet code).
+        /// </summary>
+        public string ReturnType = "";
     }
 
     private static readonly Regex castRegex = new Regex(@"(?<![\w$)\]])\(\s*([A-Za-z_$][\w$.]*(?:\s*<[^()]*>)?)\s*\)\s*(?=[\w$(""'])");
@@ -102,7 +107,7 @@ internal static class BlockConversion
         TempConversionData data = isNested && parentData != null ? parentData : new TempConversionData();
 
         var localClasses = new Dictionary<string, JavaTypeDeclaration>();
-        code = ConvertAnonymousClasses(LambdasToAnonymousClasses(code.Replace("\r\n", "\n")), localClasses);
+        code = ConvertAnonymousClasses(LambdasToAnonymousClasses(code.Replace("\r\n", "\n"), data), localClasses);
         List<string> lines = code.Split('\n').Select(l => l.TrimEnd()).ToList();
         string enumSwitchType = null;
 
@@ -270,10 +275,8 @@ internal static class BlockConversion
                 }
             }
 
-            if (Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;"))
-            {
-                result.Append(indent + CSharpConvert.ToDoComment + "C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:\r\n");
-            }
+            string labeled = Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;") ? CSharpConvert.Comment(ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus, "") : "";
+            result.Append(labeled.Length > 0 ? indent + labeled + "\r\n" : "");
 
             Match finallyMatch = Regex.Match(text, @"^(\}\s*)?finally\b");
             if (finallyMatch.Success)
@@ -608,9 +611,9 @@ internal static class BlockConversion
             {
                 body.RemoveAt(body.Count - 1);
             }
-            else if (g < groups.Count - 1 && !Regex.IsMatch(last, @"^(return|throw|continue)\b"))
+            else if (g < groups.Count - 1 && !Regex.IsMatch(last, @"^(return|throw|continue)\b") && ConversionMessages.IsEnabled(ConversionNoteType.CaseFallThrough_JavaToCPlus))
             {
-                converted.Add(indent + CSharpConvert.ToDoComment + "This case falls through into the next in Java; it does not here:");
+                converted.Add(indent + CSharpConvert.Comment(ConversionNoteType.CaseFallThrough_JavaToCPlus, ""));
             }
             converted.Add(indent + (groups[g].Key == null ? (g == 0 ? "" : "else") : (g == 0 ? "if (" : "else if (") + groups[g].Key + ")"));
             converted.Add(indent + "{");
@@ -627,25 +630,28 @@ internal static class BlockConversion
 
     /// <summary>
     /// A functional interface of the unit that is no function pointer (as chosen in the options) is
-    /// a class, which no lambda converts to: a lambda assigned to a variable of it becomes an
-    /// anonymous class implementing its method, "Op add = (a, b) -> a + b;" becomes
+    /// a class, which no lambda converts to: a lambda assigned to a variable of it, or passed for a
+    /// parameter of it to a method of the unit, becomes an anonymous class implementing its method,
+    /// "Op add = (a, b) -> a + b;" becomes
     /// "Op add = new Op() { public int apply(int a, int b) { return a + b; } };".
     /// </summary>
-    private static string LambdasToAnonymousClasses(string code)
+    public static string LambdasToAnonymousClasses(string code, TempConversionData data)
     {
-        var regex = new Regex(@"(?<![\w$.])([\w$.]+(?:\s*<[^;(){}=]*>)?)\s+[\w$]+\s*=\s*(?:\(([^()]*)\)|([\w$]+))\s*->\s*");
+        var regex = new Regex(@"(?:\(([^()]*)\)|(?<![\w$.])([\w$]+))\s*->\s*");
         Match match;
         int start = 0;
         while (!Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers && (match = regex.Match(code, start)).Success)
         {
             start = match.Index + 1;
+            Match declaration = Regex.Match(code.Substring(0, match.Index), @"(?<![\w$.])([\w$.]+(?:\s*<[^;(){}=]*>)?)\s+[\w$]+\s*=\s*$");
+            string interfaceType = declaration.Success ? declaration.Groups[1].Value : ArgumentType(code, match.Index, data);
             JavaTypeDeclaration type;
-            if (!JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(match.Groups[1].Value), out type) || !type.IsFunctionalInterface)
+            if (interfaceType.Length == 0 || !JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(interfaceType), out type) || !type.IsFunctionalInterface)
             {
                 continue;
             }
             JavaMember method = type.Members.First(m => m.Kind == DeclarationLineType.AbstractMethodHeader && !m.HasModifier("static"));
-            List<string> names = JavaCodeParser.SplitTopLevel(match.Groups[3].Success ? match.Groups[3].Value : match.Groups[2].Value, ',')
+            List<string> names = JavaCodeParser.SplitTopLevel(match.Groups[2].Success ? match.Groups[2].Value : match.Groups[1].Value, ',')
                 .Select(p => p.Trim().Split(' ').Last()).Where(p => p.Length > 0).ToList();
             int bodyStart = match.Index + match.Length;
             int bodyEnd = code[bodyStart] == '{' ? JavaCodeParser.FindMatchingBracket(code, bodyStart) + 1 : FindStatementEnd(code, bodyStart);
@@ -661,19 +667,50 @@ internal static class BlockConversion
             string signature = "public " + method.Type + " " + method.Name + "(" + string.Join(", ", method.Parameters.Select((p, i) => p.Type + " " + names[i])) + ")";
             // the type parameters of a generic interface stand for the type arguments given
             List<string> typeParameters = JavaCodeParser.SplitTopLevel(type.TypeParameters.Trim().TrimStart('<').TrimEnd('>'), ',').Select(p => JavaCodeParser.WordAt(p.Trim(), 0)).ToList();
-            Match typeArguments = Regex.Match(match.Groups[1].Value, "<(.*)>$");
+            Match typeArguments = Regex.Match(interfaceType, "<(.*)>$");
             List<string> arguments = typeArguments.Success ? JavaCodeParser.SplitTopLevel(typeArguments.Groups[1].Value, ',') : new List<string>();
             for (int i = 0; i < typeParameters.Count && i < arguments.Count; i++)
             {
                 // a wrapper type argument is its value type there, as in the interface's instance
-                string argument = Regex.Replace(arguments[i].Trim(), @"^(?:java\.lang\.)?(Integer|Character|Long|Short|Byte|Boolean|Double|Float)$",
-                    m => m.Groups[1].Value == "Integer" ? "int" : m.Groups[1].Value == "Character" ? "char" : m.Groups[1].Value.ToLowerInvariant());
-                signature = Regex.Replace(signature, @"(?<![\w$])" + Regex.Escape(typeParameters[i]) + @"(?![\w$])", argument);
+                signature = Regex.Replace(signature, @"(?<![\w$])" + Regex.Escape(typeParameters[i]) + @"(?![\w$])", ValueType(arguments[i].Trim()));
             }
-            string anonymousClass = "new " + match.Groups[1].Value + "() { " + signature + " " + body + " }";
-            code = code.Substring(0, bodyStart - match.Length + match.Value.IndexOf('=') + 1) + " " + anonymousClass + code.Substring(bodyEnd);
+            string anonymousClass = "new " + interfaceType + "() { " + signature + " " + body + " }";
+            code = code.Substring(0, match.Index) + anonymousClass + code.Substring(bodyEnd);
         }
         return code;
+    }
+
+    /// <summary>
+    /// The primitive type of a wrapper type (Integer gives int), any other type as it is: a variable
+    /// declared with a wrapper type that is held by value and not as a std::optional is known by it.
+    /// </summary>
+    private static string ValueType(string javaType)
+    {
+        return Regex.Replace(javaType, @"^(?:java\.lang\.)?(Integer|Character|Long|Short|Byte|Boolean|Double|Float)$",
+            m => m.Groups[1].Value == "Integer" ? "int" : m.Groups[1].Value == "Character" ? "char" : m.Groups[1].Value.ToLowerInvariant());
+    }
+
+    /// <summary>
+    /// The Java type of the parameter of a method of the unit that the argument at position of
+    /// code is given for ("run(x, " followed by the argument: the second parameter of run), or "".
+    /// </summary>
+    private static string ArgumentType(string code, int position, TempConversionData data)
+    {
+        int index = 0;
+        int depth = 0;
+        int open = position - 1;
+        for (; open >= 0 && (depth > 0 || "(;{}".IndexOf(code[open]) < 0); open--)
+        {
+            char c = code[open];
+            depth += c == ')' || c == ']' ? 1 : c == '(' || c == '[' ? -1 : 0;
+            index += c == ',' && depth == 0 ? 1 : 0;
+        }
+        Match call = Regex.Match(code.Substring(0, Math.Max(open, 0)), @"(?:(?<![\w$.])([\w$]+)\s*\.\s*)?([\w$]+)\s*$");
+        string target = call.Groups[1].Value, javaType;
+        string typeName = target.Length == 0 || target == "this" ? (data.CurrentType != null ? data.CurrentType.Name : "")
+            : data.VariableTypes.TryGetValue(target, out javaType) ? CSharpConvert.BaseName(javaType) : target;
+        JavaMember method = open < 0 || code[open] != '(' || !call.Success ? null : FindMethod(typeName, call.Groups[2].Value);
+        return method != null && index < method.Parameters.Count ? method.Parameters[index].Type : "";
     }
 
     /// <summary>
@@ -707,7 +744,7 @@ internal static class BlockConversion
     /// becomes a local class, kept in localClasses under a token line inserted
     /// before the line that creates it.
     /// </summary>
-    private static string ConvertAnonymousClasses(string code, Dictionary<string, JavaTypeDeclaration> localClasses)
+    public static string ConvertAnonymousClasses(string code, Dictionary<string, JavaTypeDeclaration> localClasses)
     {
         var regex = new Regex(@"\bnew\s+([\w.]+(?:\s*<[^;(){}]*>)?)\s*\(([^()]*)\)\s*\{");
         Match match;
@@ -812,7 +849,7 @@ internal static class BlockConversion
             string javaType = forEachMatch.Groups[1].Value.Trim();
             string name = forEachMatch.Groups[2].Value;
             string collection = forEachMatch.Groups[3].Value.Trim();
-            data.VariableTypes[name] = javaType;
+            data.VariableTypes[name] = ValueType(javaType);
             string cppType = javaType == "var" ? "auto" : CSharpConvert.ConvertDeclarationType(javaType);
             // the entries of a map are its key/value pairs
             Match entrySet = Regex.Match(collection, @"^(.*)\.\s*entrySet\s*\(\s*\)$");
@@ -872,6 +909,12 @@ internal static class BlockConversion
         if (declaration != null)
         {
             return declaration;
+        }
+        // the value returned is converted for the type returned: null for a std::optional is std::nullopt
+        Match returned = Regex.Match(text, @"^return\s+(.+?)\s*;$");
+        if (returned.Success && data.ReturnType.Length > 0 && !data.insideLambdaExpressionConversion)
+        {
+            text = "return " + CSharpConvert.ConvertInitialValue(CSharpConvert.ConvertVariableType(data.ReturnType, false), returned.Groups[1].Value) + ";";
         }
         return ConvertExpression(text, data, false);
     }
@@ -985,7 +1028,7 @@ internal static class BlockConversion
         string[] parameterNames = (lambda.Groups[1].Value + lambda.Groups[2].Value).Split(',');
         for (int n = 0; lambda.Success && n < parameterNames.Length && n < parameterTypes.Count; n++)
         {
-            data.VariableTypes[parameterNames[n].Trim()] = parameterTypes[n];
+            data.VariableTypes[parameterNames[n].Trim()] = ValueType(parameterTypes[n].Trim());
         }
         bool voidLambda = CSharpConvert.IsVoidFunctionalType(javaType);
         string converted = ConvertExpression(ArrayInitializer(javaType, rest), data, voidLambda);
@@ -1051,6 +1094,7 @@ internal static class BlockConversion
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
         text = ConvertStringConcatenation(text, data);
         text = ConvertLiteralConcatenation(text);
+        text = UnwrapOptionalOperands(text, data);
         text = Options.CppOptions.ConvertToStdFormat ? ReplaceCalls(text, new Regex(@"(?<![\w$.])(?:java\.lang\.)?String\s*\.\s*format\s*\("), ConvertFormatCall) : text;
         text = ConvertPrintCalls(text, data);
         StaticImportTracker imports = JavaCodeModel.Current.StaticImports;
@@ -1062,6 +1106,12 @@ internal static class BlockConversion
             text = Regex.Replace(text, @"(?<![\w.$>:])" + name + @"\b", call.Value);
         }
         text = ReplaceCalls(text, new Regex(@"(?<![\w.])String\.valueOf\s*\("), (m, arguments) => CSharpConvert.NumberToString(arguments));
+        // the factories of java.util.Optional where it is std::optional (as chosen in the Modern C++ Options)
+        if (CSharpConvert.ConvertTypeName("Optional") == "std::optional")
+        {
+            text = Regex.Replace(text, @"(?<![\w$.])(?:java\.util\.)?Optional\s*\.\s*empty\s*\(\s*\)", "std::nullopt");
+            text = Regex.Replace(text, @"(?<![\w$.])(?:java\.util\.)?Optional\s*\.\s*of\s*\(", "std::make_optional(");
+        }
         text = ConvertMemberAccess(text, data);
         text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
         return text;
@@ -1082,10 +1132,24 @@ internal static class BlockConversion
                 continue;
             }
             string typeName, typeArguments, arraySuffix;
-            TypeParser.SplitType(CSharpConvert.ConvertTypeName(javaType), out typeName, out typeArguments, out arraySuffix);
+            TypeParser.SplitType(CSharpConvert.ConvertVariableType(javaType, false), out typeName, out typeArguments, out arraySuffix);
             int start = variable.Index;
             int end = variable.Index + variable.Length;
             new DeclaredTypeInfo(typeName, typeArguments, arraySuffix).ConvertComparisonOperands(ref text, ref start, ref end);
+        }
+        return text;
+    }
+
+    /// <summary>
+    /// A variable held as a std::optional (a wrapper type, as chosen in the Modern C++ Options) is
+    /// an operand of arithmetic by its value: "count + 1" becomes "*count + 1".
+    /// </summary>
+    private static string UnwrapOptionalOperands(string text, TempConversionData data)
+    {
+        foreach (string variable in data.VariableTypes.Where(v => CSharpConvert.ConvertVariableType(v.Value, false).StartsWith("std::optional<", StringComparison.Ordinal)).Select(v => v.Key))
+        {
+            string name = @"(?<![\w$.])(?:this\s*\.\s*)?" + Regex.Escape(variable) + @"(?![\w$])";
+            text = Regex.Replace(text, @"(?<=(?:^|[^-+])[-+*/%]\s*)" + name + @"(?!\s*(?:\+\+|--))|" + name + @"(?=\s*[-+*/%](?![-+]))", m => "*" + m.Value);
         }
         return text;
     }
@@ -1191,6 +1255,21 @@ internal static class BlockConversion
         }
         int parameter = JavaTypeConversion.TypeParameterNames(type.TypeParameters).ToList().IndexOf(member.Type);
         return parameter >= 0 && parameter < arguments.Count ? arguments[parameter] : member.Type;
+    }
+
+    /// <summary>
+    /// The method of that name that a type of the unit declares or inherits from its bases of the
+    /// unit, or null.
+    /// </summary>
+    private static JavaMember FindMethod(string typeName, string methodName)
+    {
+        JavaTypeDeclaration type;
+        if (!JavaCodeModel.Current.TypesByName.TryGetValue(typeName, out type))
+        {
+            return null;
+        }
+        return type.Members.FirstOrDefault(m => m.Name == methodName && m.Kind != DeclarationLineType.FieldDeclaration && !m.IsConstructor)
+            ?? new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0).Select(b => FindMethod(CSharpConvert.BaseName(b), methodName)).FirstOrDefault(m => m != null);
     }
 
     private static bool IsNumberOrCharacter(string javaType)
@@ -1549,7 +1628,7 @@ internal static class BlockConversion
                 }
                 else
                 {
-                    data.VariableTypes[name] = javaType;
+                    data.VariableTypes[name] = ValueType(javaType);
                     parameters.Add(CSharpConvert.Declare(CSharpConvert.ConvertDeclarationType(javaType), name));
                 }
             }
@@ -1840,6 +1919,19 @@ internal static class BlockConversion
                         return target + ".substr(" + args[0] + ", " + (last - first).ToString() + ")";
                     }
                     return args.Count == 2 ? target + ".substr(" + args[0] + ", (" + args[1] + ") - (" + args[0] + "))" : target + ".substr(" + arguments + ")";
+            }
+            return null;
+        }
+        if (cppType.StartsWith("std::optional<", StringComparison.Ordinal))
+        {
+            switch (member)
+            {
+                case "isPresent":
+                    return target + ".has_value()";
+                case "get":
+                    return target + ".value()";
+                case "orElse":
+                    return target + ".value_or(" + arguments + ")";
             }
             return null;
         }

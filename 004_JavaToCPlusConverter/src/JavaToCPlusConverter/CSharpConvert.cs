@@ -57,7 +57,7 @@ namespace JavaToCPlusConverter
             { "std::logic_error", "<stdexcept>" }, { "std::exception", "<exception>" }, { "std::numeric_limits", "<limits>" },
             { "std::abs", "<cmath>" }, { "std::sqrt", "<cmath>" }, { "std::pow", "<cmath>" }, { "std::floor", "<cmath>" }, { "std::ceil", "<cmath>" },
             { "std::llround", "<cmath>" }, { "std::max", "<algorithm>" }, { "std::min", "<algorithm>" },
-            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }, { "std::convertible_to", "<concepts>" }, { "std::format", "<format>" }
+            { "std::shared_ptr", "<memory>" }, { "std::make_shared", "<memory>" }, { "std::convertible_to", "<concepts>" }, { "std::is_arithmetic_v", "<type_traits>" }, { "std::format", "<format>" }
         };
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace JavaToCPlusConverter
             TypeParser.SplitType(cppType, out typeName, out typeArguments, out arraySuffix);
             var declared = new DeclaredTypeInfo(typeName, typeArguments, arraySuffix);
             string converted = value.Trim();
-            return declared.IsOptional && declared.TryConvertValue(ref converted, false) ? converted : value;
+            return (declared.IsOptional || declared.IsPrimitive) && declared.TryConvertValue(ref converted, false) ? converted : value;
         }
 
         /// <summary>
@@ -1144,6 +1144,9 @@ namespace JavaToCPlusConverter
             private JavaMember destructor;
             private List<string> destructorDeletes = new List<string>();
 
+            // the anonymous classes of the field initializers, by their token (named apart in the unit)
+            private readonly Dictionary<string, JavaTypeDeclaration> fieldClasses = new Dictionary<string, JavaTypeDeclaration>();
+
             public ModelWriter(StringBuilder header, StringBuilder implementation, bool separateFiles)
             {
                 this.header = header;
@@ -1158,8 +1161,10 @@ namespace JavaToCPlusConverter
                     return "";
                 }
                 IEnumerable<string> names = TypeParameterNames(typeParameters).Select(name => "typename " + name);
-                // the bounds (T extends Shape) as C++20 concepts, as chosen in the Modern C++ Options
-                List<string> constraints = Bounds(typeParameters).Select(b => "std::convertible_to<" + b.Key + ", " + ConvertDeclarationType(b.Value) + ">").ToList();
+                // the bounds (T extends Shape) as C++20 concepts, as chosen in the Modern C++ Options: a
+                // Number is any of the arithmetic types its subclasses (Integer, Double, ...) convert to
+                List<string> constraints = Bounds(typeParameters).Where(b => !HasNoConcept(b.Value))
+                    .Select(b => BaseName(b.Value) == "Number" ? "std::is_arithmetic_v<" + b.Key + ">" : "std::convertible_to<" + b.Key + ", " + ConvertDeclarationType(b.Value) + ">").ToList();
                 bool concepts = Options.CppOptions.ConvertConstraintsUsingConcepts && constraints.Count > 0;
                 return "template<" + string.Join(", ", names) + ">" + (concepts ? " requires " + string.Join(" && ", constraints) : "");
             }
@@ -1167,6 +1172,14 @@ namespace JavaToCPlusConverter
             private static IEnumerable<string> TypeParameterNames(string typeParameters)
             {
                 return JavaCodeParser.SplitTopLevel(typeParameters.Substring(1, typeParameters.Length - 2), ',').Select(p => JavaCodeParser.WordAt(p, 0));
+            }
+
+            /// <summary>
+            /// True for a bound of a library type that C++ has no counterpart of (Comparable&lt;T&gt;).
+            /// </summary>
+            private static bool HasNoConcept(string bound)
+            {
+                return BaseName(bound) != "Number" && IsReferenceType(bound) && !JavaCodeModel.Current.TypesByName.ContainsKey(BaseName(bound).Split('.').Last());
             }
 
             /// <summary>
@@ -1184,13 +1197,13 @@ namespace JavaToCPlusConverter
             }
 
             /// <summary>
-            /// Writes the template line, after the to-do for the bounds of typeParameters when
-            /// they are not converted to concepts.
+            /// Writes the template line, after the to-do for the bounds of typeParameters that are
+            /// not converted to concepts.
             /// </summary>
             private void WriteTemplateLine(string template, string typeParameters, string indent)
             {
-                List<KeyValuePair<string, string>> bounds = Bounds(typeParameters);
-                string comment = bounds.Count > 0 && !Options.CppOptions.ConvertConstraintsUsingConcepts ? Comment(ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus, " " + string.Join(", ", bounds.Select(b => b.Key + " extends " + b.Value))) : "";
+                List<KeyValuePair<string, string>> bounds = Bounds(typeParameters).Where(b => !Options.CppOptions.ConvertConstraintsUsingConcepts || HasNoConcept(b.Value)).ToList();
+                string comment = bounds.Count > 0 ? Comment(ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus, " " + string.Join(", ", bounds.Select(b => b.Key + " extends " + b.Value))) : "";
                 header.Append((comment.Length > 0 ? indent + comment + "\r\n" : "") + (template.Length > 0 ? indent + template + "\r\n" : ""));
             }
 
@@ -1373,7 +1386,8 @@ namespace JavaToCPlusConverter
                 }
                 if (member.IsInitializerBlock)
                 {
-                    header.Append(indent + ToDoComment + "Initializer blocks are not converted to C++\r\n");
+                    string comment = Comment(ConversionNoteType.InitializerBlock_JavaToCPlus, "");
+                    header.Append(comment.Length > 0 ? indent + comment + "\r\n" : "");
                     return;
                 }
 
@@ -1416,6 +1430,7 @@ namespace JavaToCPlusConverter
                 }
 
                 BlockConversion.TempConversionData data = ConversionDataFor(type, isGlobal);
+                data.ReturnType = member.Type;
                 foreach (JavaParameter parameter in member.Parameters)
                 {
                     // variable arguments are a vector in the method
@@ -1643,6 +1658,17 @@ namespace JavaToCPlusConverter
                     }
                     else if (initializer.Length > 0)
                     {
+                        // an anonymous class (also one made of a lambda of a functional interface that is
+                        // no function pointer, as chosen in the options) is a class declared before the field
+                        string assignment = javaType + " " + name + " = ";
+                        List<string> lines = BlockConversion.ConvertAnonymousClasses(BlockConversion.LambdasToAnonymousClasses(assignment + initializer + ";", data), fieldClasses).Split('\n').ToList();
+                        foreach (JavaTypeDeclaration localClass in lines.Where(l => fieldClasses.ContainsKey(l.Trim())).Select(l => fieldClasses[l.Trim()]))
+                        {
+                            localClass.EnclosingVariables = new Dictionary<string, string>(data.VariableTypes);
+                            header.Append(string.Concat(ConvertLocalClass(localClass).Split(new[] { "\r\n" }, StringSplitOptions.None).Select(l => (l.Length > 0 ? indent + l : "") + "\r\n")));
+                            string statement = string.Join("\n", lines.Where(l => !fieldClasses.ContainsKey(l.Trim())));
+                            initializer = statement.Substring(assignment.Length, statement.Length - assignment.Length - 1);
+                        }
                         initializer = BlockConversion.ConvertExpression(ConvertInitialValue(cppType, BlockConversion.ArrayInitializer(javaType, FillDiamond(javaType, initializer))), data, IsVoidFunctionalType(javaType));
                         initializer = ConvertCallArguments(initializer, isGlobal ? null : type, data);
                         initializer = isGlobal ? initializer : QualifyOuterInstanceMembers(initializer, member, type);
