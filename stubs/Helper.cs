@@ -1,8 +1,8 @@
 using System;
 
-// Stand-in for the maker's licence and update server, which cannot be reached: it knows no
-// registration (no server dates, no revoked codes, no expiry range), and its version check finds
-// no newer version. Nothing here goes to the network.
+// Stand-in for the maker's licence and update server, which cannot be reached: it refuses every
+// registration (every code is revoked, every registration has expired, no tick count is in range),
+// and its version check finds no newer version. Nothing here goes to the network.
 internal static class Helper
 {
     public static string UpgradeUri
@@ -17,24 +17,24 @@ internal static class Helper
 
     public static DateTime MinimumPublishDate
     {
-        get { return DateTime.MinValue; }
+        get { return DateTime.MaxValue; }
     }
 
     public static long RegistrationTicks(string registrationCode, out bool expirationsSet, out bool v1CodeUsed)
     {
-        expirationsSet = false;
+        expirationsSet = true;
         v1CodeUsed = false;
         return 0;
     }
 
     public static bool ValidateRegCodes(string code, string ticks)
     {
-        return false;
+        return true;
     }
 
     public static void ExpirationRange(string code, out int expiration, out int v1Expiration)
     {
-        expiration = 0;
-        v1Expiration = 0;
+        expiration = int.MaxValue;
+        v1Expiration = 1;
     }
 }
