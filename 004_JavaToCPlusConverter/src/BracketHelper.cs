@@ -9,63 +9,37 @@ internal static class BracketHelper
 {
     public static int FindClosingAngleBracket(string text, int openIndex)
     {
-        int depth = 0;
-        for (int i = openIndex; i < text.Length; i++)
-        {
-            char c = text[i];
-            if (c == '<')
-            {
-                depth++;
-            }
-            else if (c == '>')
-            {
-                depth--;
-                if (depth == 0)
-                {
-                    return i;
-                }
-            }
-            else if (!IsTypeArgumentChar(c) || (c == '&' && i + 1 < text.Length && text[i + 1] == '&'))
-            {
-                return -1;
-            }
-        }
-        return -1;
+        return Match(text, openIndex, '<', '>', 1);
     }
 
     public static int FindOpeningAngleBracket(string text, int closeIndex)
     {
-        if (closeIndex < 0)
-        {
-            return -1;
-        }
-        int depth = 0;
-        for (int i = closeIndex; i >= 0; i--)
-        {
-            char c = text[i];
-            if (c == '>')
-            {
-                depth++;
-            }
-            else if (c == '<')
-            {
-                depth--;
-                if (depth == 0)
-                {
-                    return i;
-                }
-            }
-            else if (!IsTypeArgumentChar(c) || (c == '&' && i + 1 < text.Length && text[i + 1] == '&'))
-            {
-                return -1;
-            }
-        }
-        return -1;
+        return Match(text, closeIndex, '<', '>', -1);
+    }
+
+    /// <summary>
+    /// The index of the bracket that closes the '(', '[', '{' or '&lt;' at openIndex, or -1 (also
+    /// when there is no bracket there).
+    /// </summary>
+    public static int FindClosing(string text, int openIndex)
+    {
+        int kind = openIndex < 0 || openIndex >= text.Length ? -1 : "([{<".IndexOf(text[openIndex]);
+        return kind == -1 ? -1 : Match(text, openIndex, "([{<"[kind], ")]}>"[kind], 1);
+    }
+
+    /// <summary>
+    /// The index of the bracket that opens the ')', ']', '}' or '&gt;' at closeIndex, or -1 (also
+    /// when there is no bracket there).
+    /// </summary>
+    public static int FindOpening(string text, int closeIndex)
+    {
+        int kind = closeIndex < 0 || closeIndex >= text.Length ? -1 : ")]}>".IndexOf(text[closeIndex]);
+        return kind == -1 ? -1 : Match(text, closeIndex, "([{<"[kind], ")]}>"[kind], -1);
     }
 
     public static int FindClosingSquareBracket(string text, int openIndex)
     {
-        return FindClosing(text, openIndex, '[', ']');
+        return Match(text, openIndex, '[', ']', 1);
     }
 
     /// <summary>
@@ -102,7 +76,7 @@ internal static class BracketHelper
         int index = closeIndex;
         while (index >= 0 && text[index] == ']')
         {
-            start = FindOpening(text, index, '[', ']');
+            start = Match(text, index, '[', ']', -1);
             if (start == -1)
             {
                 return -1;
@@ -126,7 +100,7 @@ internal static class BracketHelper
         {
             return "";
         }
-        int closeIndex = FindClosing(text, openIndex, '(', ')');
+        int closeIndex = Match(text, openIndex, '(', ')', 1);
         if (closeIndex == -1)
         {
             return "";
@@ -199,53 +173,36 @@ internal static class BracketHelper
         return CodeText.IsWordChar(c) || char.IsWhiteSpace(c) || c == ',' || c == '.' || c == '?' || c == '[' || c == ']' || c == ':' || c == '&' || c == '*';
     }
 
-    private static int FindClosing(string text, int openIndex, char open, char close)
+    /// <summary>
+    /// Scans from index forwards (step 1) or backwards (step -1) for the bracket that brings the
+    /// depth back to 0, or -1. Forwards, literals are passed over; an angle bracket search ends at
+    /// a character that cannot stand in a type argument list.
+    /// </summary>
+    private static int Match(string text, int index, char open, char close, int step)
     {
-        if (openIndex < 0)
-        {
-            return -1;
-        }
         int depth = 0;
-        for (int i = openIndex; i < text.Length; i++)
+        for (int i = index; i >= 0 && i < text.Length; i += step)
         {
             char c = text[i];
-            if (c == '"' || c == '\'')
+            if (c == (step > 0 ? open : close))
+            {
+                depth++;
+            }
+            else if (c == (step > 0 ? close : open))
+            {
+                depth--;
+                if (depth == 0)
+                {
+                    return i;
+                }
+            }
+            else if (open == '<' && (!IsTypeArgumentChar(c) || (c == '&' && i + 1 < text.Length && text[i + 1] == '&')))
+            {
+                return -1;
+            }
+            else if (step > 0 && (c == '"' || c == '\''))
             {
                 i = CodeText.LiteralEnd(text, i);
-            }
-            else if (c == open)
-            {
-                depth++;
-            }
-            else if (c == close)
-            {
-                depth--;
-                if (depth == 0)
-                {
-                    return i;
-                }
-            }
-        }
-        return -1;
-    }
-
-    private static int FindOpening(string text, int closeIndex, char open, char close)
-    {
-        int depth = 0;
-        for (int i = closeIndex; i >= 0; i--)
-        {
-            char c = text[i];
-            if (c == close)
-            {
-                depth++;
-            }
-            else if (c == open)
-            {
-                depth--;
-                if (depth == 0)
-                {
-                    return i;
-                }
             }
         }
         return -1;
