@@ -38,17 +38,17 @@ internal static class CodeText
 
     public static string ReplaceWord(string text, string word, string replacement, bool skipStrings)
     {
-        return ReplaceAll(text, word, replacement, skipStrings, false, true);
+        return Replace(text, word, replacement, skipStrings, false, true, true);
     }
 
     public static string ReplaceWord(string text, string word, string replacement, bool skipStrings, bool caseSensitive)
     {
-        return ReplaceAll(text, word, replacement, skipStrings, !caseSensitive, true);
+        return Replace(text, word, replacement, skipStrings, !caseSensitive, true, true);
     }
 
     public static string ReplaceText(string text, string value, string replacement, bool skipStrings, bool wholeWord, bool caseSensitive)
     {
-        return ReplaceAll(text, value, replacement, skipStrings, !caseSensitive, wholeWord);
+        return Replace(text, value, replacement, skipStrings, !caseSensitive, wholeWord, true);
     }
 
     public static string ReplaceAt(string text, int index, int length, string replacement)
@@ -277,14 +277,23 @@ internal static class CodeText
         return -1;
     }
 
-    private static string ReplaceAll(string text, string value, string replacement, bool skipStrings, bool ignoreCase, bool wholeWord)
+    /// <summary>
+    /// Replaces every match of value, or only the first when all is false.
+    /// </summary>
+    internal static string Replace(string text, string value, string replacement, bool skipStrings, bool ignoreCase, bool wholeWord, bool all)
     {
-        int index = 0;
-        while ((index = Find(text, value, index, skipStrings, ignoreCase, wholeWord)) > -1)
+        var result = new System.Text.StringBuilder();
+        int last = 0;
+        int index;
+        while ((index = Find(text, value, last, skipStrings, ignoreCase, wholeWord)) > -1)
         {
-            text = ReplaceAt(text, index, value.Length, replacement);
-            index += replacement.Length;
+            result.Append(text, last, index - last).Append(replacement);
+            last = index + value.Length;
+            if (!all)
+            {
+                break;
+            }
         }
-        return text;
+        return result.Append(text, last, text.Length - last).ToString();
     }
 }

@@ -78,6 +78,6 @@ internal static class StringFunctions
     /// </summary>
     public static string Replace(string text, string value, string replacement, bool replaceAll, bool wholeWord, bool caseSensitive)
     {
-        return wholeWord ? stringHandling.ReplaceWholeWords(text, value, replacement, true, replaceAll, caseSensitive) : stringHandling.Replace(text, value, replacement, true, replaceAll, caseSensitive);
+        return CodeText.Replace(text, value, replacement, false, !caseSensitive, wholeWord, replaceAll);
     }
 }

@@ -2,7 +2,7 @@ internal static class StringUtility
 {
 	public static bool EndsWith(string text, string ending)
 	{
-		return text.EndsWith(ending, System.StringComparison.Ordinal);
+		return StringHelper.EndsWithText(text, ending);
 	}
 
 	/// <summary>

@@ -1,6 +1,3 @@
-using System;
-using System.Text;
-
 /// <summary>
 /// Text replacement and scanning used by the user's find-and-replace rules (StringReplacements).
 /// </summary>
@@ -12,7 +9,7 @@ internal static class stringHandling
     /// </summary>
     public static string Replace(string text, string find, string replacement, bool plainText, bool replaceAll, bool matchCase)
     {
-        return ReplaceText(text, find, replacement, replaceAll, matchCase, false);
+        return CodeText.Replace(text, find, replacement, false, !matchCase, false, replaceAll);
     }
 
     /// <summary>
@@ -20,49 +17,7 @@ internal static class stringHandling
     /// </summary>
     public static string ReplaceWholeWords(string text, string find, string replacement, bool plainText, bool replaceAll, bool matchCase)
     {
-        return ReplaceText(text, find, replacement, replaceAll, matchCase, true);
-    }
-
-    private static string ReplaceText(string text, string find, string replacement, bool replaceAll, bool matchCase, bool wholeWords)
-    {
-        if (find.Length == 0)
-            return text;
-
-        StringComparison comparison = matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
-        StringBuilder sb = new StringBuilder();
-        int last = 0;
-        int index = text.IndexOf(find, comparison);
-
-        while (index > -1)
-        {
-            if (!wholeWords  ||  IsWholeWordAt(text, index, find.Length))
-            {
-                sb.Append(text, last, index - last).Append(replacement);
-                last = index + find.Length;
-
-                if (!replaceAll)
-                    break;
-
-                index = last < text.Length ? text.IndexOf(find, last, comparison) : -1;
-            }
-            else
-                index = index + 1 < text.Length ? text.IndexOf(find, index + 1, comparison) : -1;
-        }
-
-        return sb.Append(text, last, text.Length - last).ToString();
-    }
-
-    private static bool IsWholeWordAt(string text, int index, int length)
-    {
-        bool startOk = index == 0  ||  !IsWordChar(text[index - 1])  ||  !IsWordChar(text[index]);
-        int end = index + length;
-        bool endOk = end >= text.Length  ||  !IsWordChar(text[end])  ||  !IsWordChar(text[end - 1]);
-        return startOk  &&  endOk;
-    }
-
-    private static bool IsWordChar(char c)
-    {
-        return char.IsLetterOrDigit(c)  ||  c == '_';
+        return CodeText.Replace(text, find, replacement, false, !matchCase, true, replaceAll);
     }
 
     /// <summary>
@@ -92,6 +47,6 @@ internal static class stringHandling
 
     public static string[] SplitLines(string text)
     {
-        return text.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
+        return StringFunctions.Split(text);
     }
 }

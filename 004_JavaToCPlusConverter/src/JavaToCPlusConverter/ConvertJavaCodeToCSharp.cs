@@ -121,7 +121,7 @@ namespace JavaToCPlusConverter
             {
                 return code;
             }
-            string[] lines = stringHandling.SplitLines(code ?? "");
+            string[] lines = StringFunctions.Split(code ?? "");
             for (int i = 0; i < lines.Length; i++)
             {
                 StringReplacements.Apply(ref lines[i]);
