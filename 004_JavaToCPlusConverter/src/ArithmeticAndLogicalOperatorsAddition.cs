@@ -623,7 +623,7 @@ internal partial class ConvertedMethodInfo : _g595
                 // was converted or packed. Otherwise the original text, spacing included, is kept.
                 if (hasConverterAnno)
                 {
-                    int indexClosingParen = JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeParser.FindMatchingBracket(line, indexLeftParen);
+                    int indexClosingParen = BracketHelper.FindClosing(line, indexLeftParen);
                     // If no closing parenthesis is found, the line is left unchanged even though
                     // arguments were converted.
                     if (indexClosingParen > -1)

@@ -26,7 +26,7 @@ internal static class Copyright_LorriVik_g2456
             return false;
 
         int open = TypeParser._g2968(line, position, name, out typeArguments);
-        int close = open < 0 ? -1 : JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeParser.FindMatchingBracket(line, open);
+        int close = open < 0 ? -1 : BracketHelper.FindClosing(line, open);
         if (close < 0)
             return false;
         callEnd = close + 1;

@@ -103,7 +103,7 @@ internal static class _g3169
         int open = text.IndexOf('(');
         foreach (ConvertedMethodInfo method in _g3980._g3857.MethodInfos.Values.SelectMany(m => m).Where(m => m.Copyright_LorriVik_g456 == name))
         {
-            if (open == name.Length && JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeParser.FindMatchingBracket(text, open) == text.Length - 1 && method._g590(text, out typeName, out typeArguments, out arraySuffix))
+            if (open == name.Length && BracketHelper.FindClosing(text, open) == text.Length - 1 && method._g590(text, out typeName, out typeArguments, out arraySuffix))
             {
                 TypeParser.SplitType(typeName + typeArguments + arraySuffix, out typeName, out typeArguments, out arraySuffix);
                 return true;

@@ -212,12 +212,12 @@ internal static class BlockConversion
 
             // the body of an iterator loop is looked for below its header: a brace or statements
             // after the header go on lines of their own
-            int headerEnd = Regex.IsMatch(text, @"^(while|for)\s*\(") ? JavaCodeParser.FindMatchingBracket(text, text.IndexOf('(')) : -1;
+            int headerEnd = Regex.IsMatch(text, @"^(while|for)\s*\(") ? BracketHelper.FindClosing(text, text.IndexOf('(')) : -1;
             string loopBody = headerEnd > 0 ? text.Substring(headerEnd + 1).Trim() : "";
             if (loopBody.Length > 0 && Regex.IsMatch(text.Substring(0, headerEnd), @"\.(hasNext|hasMoreElements)\s*\("))
             {
                 bool braced = loopBody.StartsWith("{", StringComparison.Ordinal);
-                bool closed = braced && JavaCodeParser.FindMatchingBracket(loopBody, 0) == loopBody.Length - 1;
+                bool closed = braced && BracketHelper.FindClosing(loopBody, 0) == loopBody.Length - 1;
                 string inner = braced ? loopBody.Substring(1, loopBody.Length - (closed ? 2 : 1)).Trim() : loopBody;
                 var split = new List<string> { indent + text.Substring(0, headerEnd + 1) };
                 split.AddRange((braced ? new[] { indent + "{" } : new string[0]).Concat(inner.Length > 0 ? new[] { indent + "\t" + inner } : new string[0]).Concat(closed ? new[] { indent + "}" } : new string[0]));
@@ -233,7 +233,7 @@ internal static class BlockConversion
             {
                 // the resources become declarations at the start of the block, which stays a try
                 // block only where a catch follows it
-                int resourcesEnd = JavaCodeParser.FindMatchingBracket(text, tryMatch.Length - 1);
+                int resourcesEnd = BracketHelper.FindClosing(text, tryMatch.Length - 1);
                 string afterResources = resourcesEnd > 0 ? text.Substring(resourcesEnd + 1).Trim() : "";
                 int open = afterResources.StartsWith("{", StringComparison.Ordinal) ? i : resourcesEnd > 0 && afterResources.Length == 0 ? LineHelper.NextCodeLine(lines, i + 1) : -1;
                 int end = open < 0 || !lines[open].Trim().StartsWith("{", StringComparison.Ordinal) && open > i ? -1 : BlockHelper.FindBlockEnd(lines, open);
@@ -623,7 +623,7 @@ internal static class BlockConversion
             List<string> names = JavaCodeParser.SplitTopLevel(match.Groups[3].Success ? match.Groups[3].Value : match.Groups[2].Value, ',')
                 .Select(p => p.Trim().Split(' ').Last()).Where(p => p.Length > 0).ToList();
             int bodyStart = match.Index + match.Length;
-            int bodyEnd = code[bodyStart] == '{' ? JavaCodeParser.FindMatchingBracket(code, bodyStart) + 1 : FindStatementEnd(code, bodyStart);
+            int bodyEnd = code[bodyStart] == '{' ? BracketHelper.FindClosing(code, bodyStart) + 1 : FindStatementEnd(code, bodyStart);
             if (names.Count != method.Parameters.Count || bodyEnd <= bodyStart)
             {
                 continue;
@@ -690,7 +690,7 @@ internal static class BlockConversion
         while ((match = regex.Match(code, start)).Success)
         {
             int open = match.Index + match.Length - 1;
-            int close = JavaCodeParser.FindMatchingBracket(code, open);
+            int close = BracketHelper.FindClosing(code, open);
             if (close < 0)
             {
                 break;
@@ -777,7 +777,7 @@ internal static class BlockConversion
 
         // the loop header is what is inside the parentheses after "for"; the rest of the line follows
         int headerOpen = text.IndexOf('(');
-        int headerClose = Regex.IsMatch(text, @"^for\s*\(") ? JavaCodeParser.FindMatchingBracket(text, headerOpen) : -1;
+        int headerClose = Regex.IsMatch(text, @"^for\s*\(") ? BracketHelper.FindClosing(text, headerOpen) : -1;
         Match forEachMatch = headerClose < 0 ? Match.Empty : Regex.Match(text.Substring(headerOpen + 1, headerClose - headerOpen - 1), @"^\s*(?:final\s+)?([^;:]+?)\s+([A-Za-z_$][\w$]*)\s*:(?!:)(.*)$");
         if (forEachMatch.Success)
         {
@@ -861,7 +861,7 @@ internal static class BlockConversion
             depth += c == '(' ? 1 : c == ')' ? -1 : 0;
             if (depth == 0 && c == '{' && Regex.IsMatch(text.Substring(0, i), @"[=,\]]\s*$"))
             {
-                i = JavaCodeParser.FindMatchingBracket(text, i);
+                i = BracketHelper.FindClosing(text, i);
             }
             else if (depth == 0 && (c == ';' || c == '{' || c == '}'))
             {
@@ -1270,7 +1270,7 @@ internal static class BlockConversion
         while ((match = regex.Match(text, start)).Success)
         {
             int open = match.Index + match.Length - 1;
-            int close = JavaCodeParser.FindMatchingBracket(text, open);
+            int close = BracketHelper.FindClosing(text, open);
             if (close < 0)
             {
                 break;
@@ -1308,7 +1308,7 @@ internal static class BlockConversion
                 continue;
             }
             string operand = text.Substring(operandStart, operandEnd - operandStart);
-            if (operand.StartsWith("(", StringComparison.Ordinal) && JavaCodeParser.FindMatchingBracket(operand, 0) == operand.Length - 1)
+            if (operand.StartsWith("(", StringComparison.Ordinal) && BracketHelper.FindClosing(operand, 0) == operand.Length - 1)
             {
                 operand = operand.Substring(1, operand.Length - 2);
             }
@@ -1345,7 +1345,7 @@ internal static class BlockConversion
             char c = text[i];
             if (c == '(' || c == '[')
             {
-                int close = JavaCodeParser.FindMatchingBracket(text, i);
+                int close = BracketHelper.FindClosing(text, i);
                 if (close < 0)
                 {
                     return text.Length;
@@ -1384,7 +1384,7 @@ internal static class BlockConversion
             }
             foreach (Match call in Regex.Matches(text, @"(?<![\w$])" + Regex.Escape(method.Name) + @"\s*\(").Cast<Match>().Reverse())
             {
-                int close = JavaCodeParser.FindMatchingBracket(text, call.Index + call.Length - 1);
+                int close = BracketHelper.FindClosing(text, call.Index + call.Length - 1);
                 string inner = close < 0 ? "" : text.Substring(call.Index + call.Length, close - call.Index - call.Length);
                 List<string> arguments = inner.Trim().Length == 0 ? new List<string>() : CodeText.SplitOutsideBrackets(inner, ',', false).Select(a => a.Trim()).ToList();
                 string last = arguments.Count == count ? arguments[count - 1] : "";
@@ -1416,7 +1416,7 @@ internal static class BlockConversion
         for (int from = 0; !Options.CppOptions.ConvertArraysToVectors && (outer = Regex.Match(text.Substring(from), @"\bnew\s+([\w.]+(?:<[^;()]*>)?\s*\[\s*\])((?:\s*\[\s*\])+)\s*\{")).Success; )
         {
             int open = from + outer.Index + outer.Length - 1;
-            int close = JavaCodeParser.FindMatchingBracket(text, open);
+            int close = BracketHelper.FindClosing(text, open);
             if (close < 0)
             {
                 break;
@@ -1562,7 +1562,7 @@ internal static class BlockConversion
                 javaType = ElementType(javaType, variable.Substring(indexes), out elementType);
                 int open = JavaCodeParser.SkipWhitespace(text, end);
                 bool isCall = open < text.Length && text[open] == '(';
-                int close = isCall ? JavaCodeParser.FindMatchingBracket(text, open) : -1;
+                int close = isCall ? BracketHelper.FindClosing(text, open) : -1;
                 isCall = isCall && close > 0;
                 string arguments = isCall ? ConvertMemberAccess(text.Substring(open + 1, close - open - 1).Trim(), data) : "";
                 replacement = javaType.Length == 0 ? null : ConvertMemberOfVariable(target, javaType, member, isCall, arguments);
@@ -1584,7 +1584,7 @@ internal static class BlockConversion
             {
                 int open = JavaCodeParser.SkipWhitespace(text, end);
                 bool isCall = open < text.Length && text[open] == '(';
-                int close = isCall ? JavaCodeParser.FindMatchingBracket(text, open) : -1;
+                int close = isCall ? BracketHelper.FindClosing(text, open) : -1;
                 if (isCall && close < 0)
                 {
                     isCall = false;
@@ -1598,7 +1598,7 @@ internal static class BlockConversion
                 // the appends chained to an append to a string stream stream their arguments in turn
                 Match chained;
                 while (replacement != null && member == "append" && replacement.StartsWith(target + " << ", StringComparison.Ordinal) && (chained = Regex.Match(text.Substring(end), @"^\s*\.\s*append\s*\(")).Success
-                    && (close = JavaCodeParser.FindMatchingBracket(text, end + chained.Length - 1)) > 0)
+                    && (close = BracketHelper.FindClosing(text, end + chained.Length - 1)) > 0)
                 {
                     replacement += " << " + ConvertMemberAccess(text.Substring(end + chained.Length, close - end - chained.Length).Trim(), data);
                     end = close + 1;
@@ -1623,7 +1623,7 @@ internal static class BlockConversion
                 continue;
             }
             // a comparison that is the whole of a parenthesized condition needs no parentheses of its own
-            if (replacement.StartsWith("(", StringComparison.Ordinal) && JavaCodeParser.FindMatchingBracket(replacement, 0) == replacement.Length - 1
+            if (replacement.StartsWith("(", StringComparison.Ordinal) && BracketHelper.FindClosing(replacement, 0) == replacement.Length - 1
                 && match.Index > 0 && text[match.Index - 1] == '(' && end < text.Length && text[end] == ')')
             {
                 replacement = replacement.Substring(1, replacement.Length - 2);

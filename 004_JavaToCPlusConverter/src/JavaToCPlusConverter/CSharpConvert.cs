@@ -212,7 +212,7 @@ namespace JavaToCPlusConverter
             {
                 return new List<string>();
             }
-            int close = JavaCodeParser.FindMatchingBracket(javaType, open);
+            int close = BracketHelper.FindClosing(javaType, open);
             return JavaCodeParser.SplitTopLevel(javaType.Substring(open + 1, Math.Max(0, close - open - 1)), ',');
         }
 
@@ -1428,7 +1428,7 @@ namespace JavaToCPlusConverter
                     if (call.Success)
                     {
                         int open = call.Index + call.Length - 1;
-                        int close = JavaCodeParser.FindMatchingBracket(body, open);
+                        int close = BracketHelper.FindClosing(body, open);
                         int end = close < 0 ? -1 : JavaCodeParser.SkipWhitespace(body, close + 1);
                         if (end >= 0 && end < body.Length && body[end] == ';')
                         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -81,11 +82,6 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             return token;
         }
 
-        private static bool IsIdentifierChar(char c)
-        {
-            return char.IsLetterOrDigit(c) || c == '_' || c == '$';
-        }
-
         private static string Tokenize(string code, bool includeComments, ref int errors)
         {
             var sb = new StringBuilder();
@@ -143,8 +139,8 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                     }
                     string comment = code.Substring(i, end - i).TrimEnd('\r');
                     // a token next to a word would join it, so it is set apart by spaces:
-                    bool spaceBefore = sb.Length > 0 && IsIdentifierChar(sb[sb.Length - 1]);
-                    bool spaceAfter = end < code.Length && IsIdentifierChar(code[end]);
+                    bool spaceBefore = sb.Length > 0 && CodeText.IsWordChar(sb[sb.Length - 1]);
+                    bool spaceAfter = end < code.Length && CodeText.IsWordChar(code[end]);
                     if (includeComments)
                     {
                         sb.Append((spaceBefore ? " " : "") + AddToken(COMMENT_TOKEN_PREFIX, comment) + (spaceAfter ? " " : ""));
@@ -171,32 +167,6 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                 i++;
             }
             return i;
-        }
-
-        /// <summary>
-        /// Index of the bracket closing the one at openIndex ('(', '[', '{' or '<'), or -1.
-        /// </summary>
-        public static int FindMatchingBracket(string text, int openIndex)
-        {
-            char open = text[openIndex];
-            char close = open == '(' ? ')' : open == '[' ? ']' : open == '{' ? '}' : '>';
-            int depth = 0;
-            for (int i = openIndex; i < text.Length; i++)
-            {
-                if (text[i] == open)
-                {
-                    depth++;
-                }
-                else if (text[i] == close && !(close == '>' && text[i - 1] == '-'))
-                {
-                    depth--;
-                    if (depth == 0)
-                    {
-                        return i;
-                    }
-                }
-            }
-            return -1;
         }
 
         /// <summary>
@@ -258,7 +228,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         public static string WordAt(string text, int i)
         {
             int start = i;
-            while (i < text.Length && IsIdentifierChar(text[i]))
+            while (i < text.Length && CodeText.IsWordChar(text[i]))
             {
                 i++;
             }
@@ -279,14 +249,14 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             }
             while (true)
             {
-                while (i < text.Length && (IsIdentifierChar(text[i]) || text[i] == '?'))
+                while (i < text.Length && (CodeText.IsWordChar(text[i]) || text[i] == '?'))
                 {
                     i++;
                 }
                 int j = SkipWhitespace(text, i);
                 if (j < text.Length && text[j] == '<')
                 {
-                    int close = FindMatchingBracket(text, j);
+                    int close = BracketHelper.FindClosing(text, j);
                     if (close < 0)
                     {
                         break;
@@ -294,7 +264,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                     i = close + 1;
                     j = SkipWhitespace(text, i);
                 }
-                if (j + 1 < text.Length && text[j] == '.' && text[j + 1] != '.' && IsIdentifierChar(text[SkipWhitespace(text, j + 1)]))
+                if (j + 1 < text.Length && text[j] == '.' && text[j + 1] != '.' && CodeText.IsWordChar(text[SkipWhitespace(text, j + 1)]))
                 {
                     i = SkipWhitespace(text, j + 1);
                     continue;
@@ -322,35 +292,12 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
         }
 
         /// <summary>
-        /// Splits text at commas outside of brackets.
+        /// The trimmed parts of text split at separator outside of brackets and literals (none for
+        /// blank text).
         /// </summary>
         public static List<string> SplitTopLevel(string text, char separator)
         {
-            var parts = new List<string>();
-            int depth = 0;
-            int start = 0;
-            for (int i = 0; i < text.Length; i++)
-            {
-                char c = text[i];
-                if (c == '(' || c == '[' || c == '{' || c == '<')
-                {
-                    depth++;
-                }
-                else if (c == ')' || c == ']' || c == '}' || (c == '>' && (i == 0 || text[i - 1] != '-')))
-                {
-                    depth--;
-                }
-                else if (c == separator && depth == 0)
-                {
-                    parts.Add(text.Substring(start, i - start).Trim());
-                    start = i + 1;
-                }
-            }
-            if (text.Substring(start).Trim().Length > 0 || parts.Count > 0)
-            {
-                parts.Add(text.Substring(start).Trim());
-            }
-            return parts;
+            return text.Trim().Length == 0 ? new List<string>() : CodeText.SplitOutsideBrackets(text, separator, false).Select(part => part.Trim()).ToList();
         }
 
         private static void ReadModifiers(string header, ref int pos, List<string> modifiers, List<string> annotations)
@@ -361,14 +308,14 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                 if (i < header.Length && header[i] == '@' && WordAt(header, i + 1) != "interface")
                 {
                     int end = i + 1;
-                    while (end < header.Length && (IsIdentifierChar(header[end]) || header[end] == '.'))
+                    while (end < header.Length && (CodeText.IsWordChar(header[end]) || header[end] == '.'))
                     {
                         end++;
                     }
                     int paren = SkipWhitespace(header, end);
                     if (paren < header.Length && header[paren] == '(')
                     {
-                        int close = FindMatchingBracket(header, paren);
+                        int close = BracketHelper.FindClosing(header, paren);
                         end = close < 0 ? header.Length : close + 1;
                     }
                     annotations.Add(header.Substring(i, end - i));
@@ -483,7 +430,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                 }
                 else
                 {
-                    int close = FindMatchingBracket(text, end);
+                    int close = BracketHelper.FindClosing(text, end);
                     if (close < 0)
                     {
                         errors++;
@@ -598,7 +545,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
                 }
                 else
                 {
-                    int close = FindMatchingBracket(text, end);
+                    int close = BracketHelper.FindClosing(text, end);
                     if (close < 0)
                     {
                         return text.Length;
@@ -668,7 +615,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             pos = SkipWhitespace(header, pos + type.Name.Length);
             if (pos < header.Length && header[pos] == '<')
             {
-                int close = FindMatchingBracket(header, pos);
+                int close = BracketHelper.FindClosing(header, pos);
                 if (close < 0)
                 {
                     close = header.Length - 1;
@@ -719,7 +666,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
             }
             if (header[pos] == '<')
             {
-                int close = FindMatchingBracket(header, pos);
+                int close = BracketHelper.FindClosing(header, pos);
                 if (close < 0)
                 {
                     close = header.Length - 1;
@@ -747,7 +694,7 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
 
             if (next < header.Length && header[next] == '(' && !HasAssignment(header.Substring(typeStart, next - typeStart)))
             {
-                int close = FindMatchingBracket(header, next);
+                int close = BracketHelper.FindClosing(header, next);
                 if (close < 0)
                 {
                     close = header.Length;
@@ -779,19 +726,13 @@ namespace JavaToCPlusConverter.JavaLanguageObjectModel
 
         private static JavaParameter ParseParameter(string text)
         {
-            var parameter = new JavaParameter();
             int pos = 0;
             // "final" and annotations are left out
             ReadModifiers(text, ref pos, new List<string>(), new List<string>());
-            parameter.Type = ReadType(text, ref pos);
-            pos = SkipWhitespace(text, pos);
-            parameter.Name = WordAt(text, pos);
-            // C-style array brackets after the name
-            if (text.Substring(pos + parameter.Name.Length).Trim().StartsWith("[", StringComparison.Ordinal))
-            {
-                parameter.Type += "[]";
-            }
-            return parameter;
+            string declaration = text.Substring(pos);
+            DeclarationParser.ParseParameter(ref declaration, out string name, out _, out string arraySuffix, out string templateArguments, out _, out string typeName, out bool isVarArgs, out _);
+            // a varargs type keeps its "..." for the dimension that it adds
+            return new JavaParameter { Name = name, Type = typeName + templateArguments + (isVarArgs ? arraySuffix.Substring(2) + "..." : arraySuffix) };
         }
     }
 }
