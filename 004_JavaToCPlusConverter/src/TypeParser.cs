@@ -96,7 +96,7 @@ internal static class TypeParser
                 }
                 else if (c == '(' || c == '[')
                 {
-                    int close = c == '(' ? FindClose(code, i, '(', ')') : BracketHelper.FindClosingSquareBracket(code, i);
+                    int close = BracketHelper.FindClosing(code, i);
                     if (close == -1)
                     {
                         break;
@@ -110,39 +110,7 @@ internal static class TypeParser
             }
             return code.Substring(start, Math.Min(i, code.Length) - start);
         }
-        int depth = 0;
-        for (; i < code.Length; i++)
-        {
-            char c = code[i];
-            if (c == '"' || c == '\'')
-            {
-                i = CodeText.LiteralEnd(code, i);
-            }
-            else if (c == '(' || c == '[' || c == '{')
-            {
-                depth++;
-            }
-            else if (c == ')' || c == ']' || c == '}')
-            {
-                if (depth == 0)
-                {
-                    break;
-                }
-                depth--;
-            }
-            else if (c == '<')
-            {
-                int close = BracketHelper.FindClosingAngleBracket(code, i);
-                if (close > -1)
-                {
-                    i = close;
-                }
-            }
-            else if (depth == 0 && IsStop(code, i))
-            {
-                break;
-            }
-        }
+        i = OperandEnd(code, i, 1);
         return code.Substring(start, i - start);
     }
 
@@ -153,38 +121,8 @@ internal static class TypeParser
     /// </summary>
     public static string _g2999(string code, int index, PrecedenceLevel level)
     {
-        int end = index;
-        int i = index - 1;
-        int depth = 0;
-        for (; i >= 0; i--)
-        {
-            char c = code[i];
-            if (c == ')' || c == ']' || c == '}')
-            {
-                depth++;
-            }
-            else if (c == '(' || c == '[' || c == '{')
-            {
-                if (depth == 0)
-                {
-                    break;
-                }
-                depth--;
-            }
-            else if (c == '>')
-            {
-                int open = BracketHelper.FindOpeningAngleBracket(code, i);
-                if (open > -1)
-                {
-                    i = open;
-                }
-            }
-            else if (depth == 0 && (IsStop(code, i) || IsAssignmentAt(code, i)))
-            {
-                break;
-            }
-        }
-        return code.Substring(i + 1, end - i - 1);
+        int i = OperandEnd(code, index - 1, -1);
+        return code.Substring(i + 1, index - i - 1);
     }
 
     /// <summary>
@@ -349,24 +287,46 @@ internal static class TypeParser
         return -1;
     }
 
-    private static int FindClose(string code, int openIndex, char open, char close)
+    /// <summary>
+    /// The index at which an operand read from i forwards (step 1) or backwards (step -1) ends:
+    /// an unmatched bracket, a separator (IsStop) or, backwards, an assignment outside brackets
+    /// and generic lists (and, forwards, literals); -1 or code.Length when none comes.
+    /// </summary>
+    private static int OperandEnd(string code, int i, int step)
     {
         int depth = 0;
-        for (int i = openIndex; i < code.Length; i++)
+        for (; i >= 0 && i < code.Length; i += step)
         {
-            if (code[i] == '"' || code[i] == '\'')
+            char c = code[i];
+            if (step > 0 && (c == '"' || c == '\''))
             {
                 i = CodeText.LiteralEnd(code, i);
             }
-            else if (code[i] == open)
+            else if ((step > 0 ? "([{" : ")]}").IndexOf(c) > -1)
             {
                 depth++;
             }
-            else if (code[i] == close && --depth == 0)
+            else if ((step > 0 ? ")]}" : "([{").IndexOf(c) > -1)
             {
-                return i;
+                if (depth == 0)
+                {
+                    break;
+                }
+                depth--;
+            }
+            else if (c == (step > 0 ? '<' : '>'))
+            {
+                int other = step > 0 ? BracketHelper.FindClosingAngleBracket(code, i) : BracketHelper.FindOpeningAngleBracket(code, i);
+                if (other > -1)
+                {
+                    i = other;
+                }
+            }
+            else if (depth == 0 && (IsStop(code, i) || (step < 0 && IsAssignmentAt(code, i))))
+            {
+                break;
             }
         }
-        return -1;
+        return i;
     }
 }

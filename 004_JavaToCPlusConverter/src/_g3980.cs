@@ -109,13 +109,12 @@ internal class _g3980
         return argumentCount == 0 || !ParameterTypeMatcher.HasMismatchedArgument(parameters.ConvertAll(p => p._g194).ToArray(), parameterCount, new ElvaLin_g176("", 0, 0, false, false, parameters), arguments);
     }
 
-    // The members of the class being converted (Copyright_LorriVik_g3856._g3857._g2719).
-    private static T FindMember<T>(Dictionary<string, List<T>> members, string name) where T : ElvaLin_g176
+    // A member of the class being converted (Copyright_LorriVik_g3856._g3857._g2719).
+    private static bool FindMember<T>(Dictionary<string, List<T>> members, string name, out T member) where T : ElvaLin_g176
     {
         List<T> list;
-        if (members.TryGetValue(Copyright_LorriVik_g3856._g3857._g2719, out list))
-            return list.FirstOrDefault(m => m.ElvaLin_g456 == name);
-        return null;
+        member = members.TryGetValue(Copyright_LorriVik_g3856._g3857._g2719, out list) ? list.FirstOrDefault(m => m.ElvaLin_g456 == name) : null;
+        return member != null;
     }
 
     /// <summary>
@@ -123,8 +122,7 @@ internal class _g3980
     /// </summary>
     public bool _g2893(string name, out ElvaLin_g3901 method)
     {
-        method = FindMember(Methods, name);
-        return method != null;
+        return FindMember(Methods, name, out method);
     }
 
     public bool _g2893(string name)
@@ -137,8 +135,7 @@ internal class _g3980
     /// </summary>
     public bool _g2894(string name, out ElvaLin_g3901 field)
     {
-        field = FindMember(Fields, name);
-        return field != null;
+        return FindMember(Fields, name, out field);
     }
 
     public bool _g2894(string name)
@@ -151,8 +148,7 @@ internal class _g3980
     /// </summary>
     public bool _g2883(string name, out _g3925 constant)
     {
-        constant = FindMember(Constants, name);
-        return constant != null;
+        return FindMember(Constants, name, out constant);
     }
 
     public bool _g2883(string name)
