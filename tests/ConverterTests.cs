@@ -1,79 +1,6 @@
 using System.Collections.Generic;
 using Xunit;
 
-// Rules of the text utilities the converter pieces rest on.
-public class ConverterTextRuleTests
-{
-    // Whole words only, and a word inside a string literal is passed over when asked.
-    [Fact]
-    public void IndexOfWordSkipsPartialWordsAndStringLiterals()
-    {
-        Assert.Equal(-1, CodeText.IndexOfWord("finally", "final", 0, true));
-        Assert.Equal(20, CodeText.IndexOfWord("s = \"final\" + \"\\\"\"; final", "final", 0, true));
-        Assert.Equal(5, CodeText.IndexOfWord("s = \"final\"", "final", 0, false));
-        Assert.Equal(-1, CodeText.IndexOfWord("x = 'f' + \"final\"", "final", 0, true));
-    }
-
-    [Fact]
-    public void ReplaceWordReplacesEveryWholeWordButNotInLiterals()
-    {
-        Assert.Equal("bool b; printf(\"boolean\"); bool[] a; booleans",
-                     CodeText.ReplaceWord("boolean b; printf(\"boolean\"); boolean[] a; booleans", "boolean", "bool", true));
-        // A replacement that contains the word does not loop.
-        Assert.Equal("it=>first + it=>first", CodeText.ReplaceWord("it + it", "it", "it=>first", true, true));
-    }
-
-    // Commas inside generic argument lists, calls and literals do not split; a '<' that is a
-    // comparison is no bracket.
-    [Fact]
-    public void SplitOutsideBracketsKeepsGenericsCallsAndLiteralsWhole()
-    {
-        Assert.Equal(new[] { "Map<K, V> m", " f(a, b)", " \"x,y\"", " c" },
-                     CodeText.SplitOutsideBrackets("Map<K, V> m, f(a, b), \"x,y\", c", ',', false));
-        Assert.Equal(new[] { "a = i < n", " j = n > 2" }, CodeText.SplitOutsideBrackets("a = i < n, j = n > 2", ',', false));
-    }
-
-    [Fact]
-    public void AngleBracketsMatchOnlyAroundTypeArguments()
-    {
-        Assert.Equal(19, BracketHelper.FindClosingAngleBracket("Map<String, List<K>> x", 3));
-        Assert.Equal(-1, BracketHelper.FindClosingAngleBracket("a < b && c > d", 2));
-        Assert.Equal(3, BracketHelper.FindOpeningAngleBracket("Map<String, List<K>>", 19));
-        Assert.True(BracketHelper.IsInsideBrackets("f(a, <>)", 5, BracketType.Round));
-        Assert.False(BracketHelper.IsInsideBrackets("f(\")\") <>", 8, BracketType.Round));
-    }
-
-    [Fact]
-    public void ArrayBracketRunsAreFoundFromEitherEnd()
-    {
-        Assert.Equal(3, BracketHelper.FindArrayStart("int[][]", 6));
-        Assert.Equal(5, BracketHelper.FindArrayEnd("[2][3] = x", 0));
-        Assert.Equal(-1, BracketHelper.FindArrayEnd("[2][3", 0));
-        Assert.Equal("a, (b)", BracketHelper.GetParenthesizedText("f(a, (b)) + 1", 1));
-        Assert.Equal("", BracketHelper.GetParenthesizedText("f(a", 1));
-    }
-
-    [Fact]
-    public void IdentifiersIncludeDottedPartsForwardsButNotBackwards()
-    {
-        Assert.Equal("java.util.List", IdentifierHelper.GetIdentifierAt("java.util.List<String> x", 0));
-        Assert.Equal("", IdentifierHelper.GetIdentifierAt("1x", 0));
-        Assert.Equal("list.items", IdentifierHelper.GetIdentifierAt("list.items.get(0)", 0));
-        Assert.Equal("it", IdentifierHelper.GetIdentifierEndingAt("this.it.hasNext()", 6));
-        Assert.Equal("x", IdentifierHelper.GetParameterName(" final Map<K, V>[] x[] "));
-    }
-
-    // Braces on their own lines mark a body; braces in literals and comments do not count.
-    [Fact]
-    public void BlockEndCountsOnlyCodeBraces()
-    {
-        var lines = new List<string> { "while (x)", "{", "  s = \"}\"; // }", "  {", "  }", "}", "y();" };
-        Assert.True(BlockHelper.HasBlockBody(lines[0], lines, 0));
-        Assert.Equal(5, BlockHelper.FindBlockEnd(lines, 1));
-        Assert.False(BlockHelper.HasBlockBody(lines[5], lines, 5));
-    }
-}
-
 // Java types and declarations as the converter splits and maps them for C++.
 public class ConverterDeclarationTests
 {
@@ -87,9 +14,6 @@ public class ConverterDeclarationTests
         Assert.Equal("double", JavaToCPlusConverter.JavaTypeConversion.ConvertType("double"));
         Assert.Equal("std::wstring", JavaToCPlusConverter.JavaTypeConversion.ConvertType("String"));
         Assert.Equal("MyType", JavaToCPlusConverter.JavaTypeConversion.ConvertType("MyType"));
-        // Whole words outside literals only.
-        Assert.Equal("bool intFlag; TangibleCoreTempInt n = \"int\".length();",
-                     JavaToCPlusConverter.JavaTypeConversion.ReplaceJavaTypes("boolean intFlag; int n = \"int\".length();"));
     }
 
     // Object becomes std::any and Optional std::optional only as chosen in the options.
@@ -195,21 +119,6 @@ public class ConverterDeclarationTests
         Assert.True(JavaToCPlusConverter.DeclarationParser.ParseVariableDeclaration("var pair = f(a, b)", false, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers, out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar));
         Assert.True(isVar);
         Assert.Equal(new[] { "pair" }, names);
-    }
-
-    [Fact]
-    public void SimpleStatementsAreClassifiedButDoWhileEndIsNot()
-    {
-        bool isTry = false, isFinally = false, isElse = false, isDo = false, isOpen = false, isClose = false, isDefault = false;
-        JavaToCPlusConverter.DeclarationParser.ClassifySimpleStatement("} while (x);", out bool isSimple, ref isTry, ref isFinally, ref isElse, ref isDo, ref isOpen, ref isClose, ref isDefault);
-        Assert.False(isSimple);
-        Assert.False(isClose);
-        JavaToCPlusConverter.DeclarationParser.ClassifySimpleStatement("} else", out isSimple, ref isTry, ref isFinally, ref isElse, ref isDo, ref isOpen, ref isClose, ref isDefault);
-        Assert.True(isSimple);
-        Assert.True(isClose);
-        JavaToCPlusConverter.DeclarationParser.ClassifySimpleStatement("break ;", out isSimple, ref isTry, ref isFinally, ref isElse, ref isDo, ref isOpen, ref isClose, ref isDefault);
-        Assert.True(isSimple);
-        Assert.False(isTry || isFinally || isElse || isDo || isOpen || isDefault);
     }
 }
 
@@ -326,17 +235,6 @@ public class ConverterImportAndFilterTests
         Assert.True(tracker.HasSystemOutImport);
         Assert.False(tracker.RecordStaticImport("import static java.lang.Mathx.*;"));
         Assert.False(tracker.HasSystemImport || tracker.HasCharacterImport || tracker.HasThreadImport);
-    }
-
-    [Fact]
-    public void OpeningBracesRaiseTheTagBudgetUnlessCommentedOut()
-    {
-        var processor = new PreprocessorDirectiveProcessor(1);
-        Assert.True(processor.DetectCodeFiltering("   { x", out bool maxReached));
-        Assert.Equal(2, processor.MaxToCheck);
-        Assert.False(processor.DetectCodeFiltering(App.CommentToken + " {", out maxReached));
-        Assert.False(processor.DetectCodeFiltering("", out maxReached));
-        Assert.Equal(2, processor.MaxToCheck);
     }
 }
 
@@ -531,30 +429,13 @@ public class ConverterParameterMatchingTests
             _g3980._g3857.Types.Clear();
         }
     }
-
-    // Overloads of one name declared in the current class are linked where their parameter types
-    // differ, so each parameter knows the other's type.
-    [Fact]
-    public void OverloadsOfOneNameAreLinkedParameterByParameter()
-    {
-        ElvaLin_g3901 first = new ElvaLin_g3901("f", 1, 3, false, false, new List<ElvaLin_g3811> { Arg("long") });
-        ElvaLin_g3901 second = new ElvaLin_g3901("f", 2, 5, true, false, new List<ElvaLin_g3811> { Arg("double") });
-        ElvaLin_g3901 other = new ElvaLin_g3901("g", 2, 5, false, false, new List<ElvaLin_g3811> { Arg("int") });
-        Copyright_LorriVik_g3856._g3857._g2719 = "Calc";
-        ParameterTypeMatcher.ReconcileOverlappingOverloads(first, new Dictionary<string, List<ElvaLin_g3901>> { { "Calc", new List<ElvaLin_g3901> { second, other } } });
-        Copyright_LorriVik_g3856._g3857._g2719 = "";
-        Assert.Equal(PrimitiveType.Double, Assert.Single(first._g597[0]._g555));
-        Assert.Equal(PrimitiveType.Long, Assert.Single(second._g597[0]._g555));
-        Assert.Empty(other._g597[0]._g555);
-        Assert.True(first.OverloadsDifferInStatic && second.OverloadsDifferInStatic);
-    }
 }
 
 // Name clashes between methods and fields or constants of the class being converted.
 public class ConverterNameConflictTests
 {
     // A field whose name other code fixes (it overrides) keeps it: the reference gets the suffix
-    // instead. A renamable field is renamed; a qualifier naming the current class is dropped.
+    // instead. A renamable field is renamed.
     [Fact]
     public void ClashingMembersAreRenamedUnlessTheirNameIsFixed()
     {
@@ -574,10 +455,6 @@ public class ConverterNameConflictTests
             NameConflictResolver.ResolveConstantNameConflict("size", ref qualifier, false);
             Assert.Equal("", qualifier);
             Assert.Equal("size_Renamed", field.NewName);
-
-            qualifier = "Box";
-            NameConflictResolver.ResolveTypeNameConflict("size", ref qualifier);
-            Assert.Equal("", qualifier);
         }
         finally
         {

@@ -218,8 +218,8 @@ public class FolderTests : IDisposable
         }
     }
 
-    // The history list: double-click puts the paths back, a column header sorts by that column, Remove takes out the selected source's entries and Clear
-    // empties the list.
+    // The history list: double-click puts the paths back, Remove takes out the selected source's
+    // entries and Clear empties the list.
     [Fact]
     public void HistoryReloadsRepeatsRemovesAndClears()
     {
@@ -247,11 +247,6 @@ public class FolderTests : IDisposable
             File.Copy(Path.Combine(source, "Counter.java"), Path.Combine(source2, "Counter.java"));
             Messages(() => ConvertFolder(form, source2, Path.Combine(root, "cpp3")));
             Assert.Equal(3, history.Items.Count);
-            typeof(frmMain).GetMethod("History_ColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { history, new ColumnClickEventArgs(1) });
-            List<string> targets = history.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList();
-            List<string> sorted = targets.OrderBy(t => t, StringComparer.CurrentCultureIgnoreCase).ToList();
-            Assert.True(targets.SequenceEqual(sorted)  ||  targets.SequenceEqual(Enumerable.Reverse(sorted)), string.Join(", ", targets));
-            Assert.Equal(1, UserSettings.HistorySortColumn);
             history.SelectedItems.Clear();
             history.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == other).Selected = true;
             Click(form, "DeleteFromList_Click");
@@ -260,6 +255,43 @@ public class FolderTests : IDisposable
             Click(form, "ClearEntireList_Click");
             Assert.Empty(history.Items);
             Assert.Empty(TorbeLio.ConversionHistory);
+            form.Close();
+        }
+    }
+
+    // A click on a history column sorts by it, dates by their date and text without regard to case,
+    // and a second click reverses the order; the user settings keep the sort. When the window
+    // widens, the columns fill the list's width and keep their shares of it.
+    [Fact]
+    public void HistorySortsByTheClickedColumnAndItsColumnsFillTheWidth()
+    {
+        string[] dates = { new DateTime(2021, 11, 2).ToShortDateString(), new DateTime(2020, 12, 31).ToShortDateString(), new DateTime(2022, 1, 15).ToShortDateString() };
+        string[] sources = { "a", "B", "c" };
+        for (int i = 0; i < 3; i++)
+            TorbeLio.ConversionHistory[sources[i]] = new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>(target, "0@0@0@" + dates[i]) };
+        UserSettings.HistorySortColumn = 0;
+        UserSettings.HistorySortOrder = false;
+        using (frmMain form = StartTests.StartMainForm())
+        {
+            ListView history = StartTests.Field<ListView>(form, "lsvHistory");
+            Func<int, string[]> column = index => history.Items.Cast<ListViewItem>().Select(i => i.SubItems[index].Text).ToArray();
+            Action<int> clickColumn = index => typeof(frmMain).GetMethod("History_ColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { history, new ColumnClickEventArgs(index) });
+            clickColumn(2);
+            Assert.Equal(new[] { dates[1], dates[0], dates[2] }, column(2));
+            clickColumn(2);
+            Assert.Equal(new[] { dates[2], dates[0], dates[1] }, column(2));
+            Assert.Equal(2, UserSettings.HistorySortColumn);
+            Assert.True(UserSettings.HistorySortOrder);
+            clickColumn(0);
+            Assert.Equal(sources, column(0));
+
+            StartTests.Field<TabControl>(form, "tabMain").SelectedIndex = 0;
+            form.WindowState = FormWindowState.Normal;
+            int[] widths = history.Columns.Cast<ColumnHeader>().Select(c => c.Width).ToArray();
+            form.Width += 200;
+            Application.DoEvents();
+            Assert.Equal(history.ClientSize.Width, history.Columns.Cast<ColumnHeader>().Sum(c => c.Width));
+            Assert.Equal(widths[0] * history.ClientSize.Width / widths.Sum(), history.Columns[0].Width);
             form.Close();
         }
     }

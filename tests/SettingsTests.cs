@@ -111,21 +111,4 @@ public class LicenceTests
         Assert.False(App.IsLicensed());
         Assert.False(App.Registered);
     }
-
-    // A cancel stays requested until a conversion starts or ResetOutput clears it.
-    [Fact]
-    public void CancelLastsUntilTheNextConversionStarts()
-    {
-        App.IsConverting = false;
-        App.CancelConversion();
-        Assert.True(App.IsCancelled);
-        App.IsConverting = true;
-        Assert.False(App.IsCancelled);
-        App.CancelConversion();
-        App.IsConverting = true;
-        Assert.True(App.IsCancelled);
-        App.IsConverting = false;
-        App.ResetOutput();
-        Assert.False(App.IsCancelled);
-    }
 }

@@ -31,35 +31,6 @@ public class ShellTests
         }
     }
 
-    // The history list sorts its date column as dates, and clicking the sorted column reverses it.
-    [Fact]
-    public void ListViewSorterOrdersDatesChronologicallyAndToggles()
-    {
-        using (var form = new Form())
-        using (var list = new ListView())
-        {
-            form.Controls.Add(list);
-            form.Show();
-            list.Items.Add(new ListViewItem(new[] { "b", "x", "2021-11-02" }));
-            list.Items.Add(new ListViewItem(new[] { "A", "x", "2021-09-30" }));
-            list.Items.Add(new ListViewItem(new[] { "c", "x", "2021-10-15" }));
-            var sorter = new ListViewSorter(list, null, new List<int> { 2 });
-            list.ListViewItemSorter = sorter;
-
-            sorter.Sort(2, false, false);
-            Assert.Equal(new[] { "A", "c", "b" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
-
-            sorter.Sort(2, false, true);
-            Assert.True(sorter.SortOrder);
-            Assert.Equal(new[] { "b", "c", "A" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
-
-            // Another column starts ascending, text compared without regard to case.
-            sorter.Sort(0, false, true);
-            Assert.False(sorter.SortOrder);
-            Assert.Equal(new[] { "A", "b", "c" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
-        }
-    }
-
     // Find asks for the text and selects the first match after the caret; Find Again goes on to
     // the next one and goes round to the top at the end.
     [Fact]
@@ -175,23 +146,6 @@ public class ShellTests
         finally
         {
             Directory.Delete(folder, true);
-        }
-    }
-
-    // Columns keep their shares of the list's width when the window is resized.
-    [Fact]
-    public void ColumnResizerKeepsTheColumnsShares()
-    {
-        using (var list = new ListView())
-        {
-            list.View = View.Details;
-            list.Columns.Add("a", 100);
-            list.Columns.Add("b", 300);
-            list.ClientSize = new Size(800, 100);
-            new ListViewColumnResizer(list, null).Resize();
-
-            Assert.Equal(list.ClientSize.Width, list.Columns[0].Width + list.Columns[1].Width);
-            Assert.Equal(list.ClientSize.Width / 4, list.Columns[0].Width);
         }
     }
 }
