@@ -405,7 +405,7 @@ class Bus
     }
 
     // A try block with a finally and no catch is a plain block (C++ has no finally): the code of
-    // the finally follows it.
+    // the finally follows it, also where all stand on one line.
     [Fact]
     public void TryWithFinallyAndNoCatchIsAPlainBlock()
     {
@@ -420,6 +420,7 @@ class Bus
 		} finally {
 			done();
 		}
+		try { work(); } finally { done(); }
 		try
 		{
 			work();
@@ -434,7 +435,7 @@ class Bus
 	}
 }", false)[0]);
         const string finallyToDo = "//TODO: There is no equivalent to a 'finally' clause in C++, so the following code follows the 'try' block instead:";
-        Assert.Equal(new[] { "{", "work();", "}", finallyToDo, "{", "done();", "}", "try", "{", "work();", "}", "catch (const std::runtime_error &e)" },
-            header.SkipWhile(l => !l.StartsWith("virtual void run()")).Skip(2).Take(12));
+        Assert.Equal(new[] { "{", "work();", "}", finallyToDo, "{", "done();", "}", "{", "work();", "}", finallyToDo, "{ done(); }", "try", "{", "work();", "}", "catch (const std::runtime_error &e)" },
+            header.SkipWhile(l => !l.StartsWith("virtual void run()")).Skip(2).Take(17));
     }
 }

@@ -260,9 +260,12 @@ internal static class BlockConversion
                 if (end >= 0 && (withResources || !caught))
                 {
                     string openText = open == i ? afterResources : lines[open].Trim();
+                    // a block closing on its line: what follows its brace goes on a line of its own
+                    int close = end == open ? JavaCodeParser.FindMatchingBracket(openText, 0) : -1;
+                    string inner = (close > 0 ? openText.Substring(1, close - 1) : openText.Substring(1)).Trim();
                     var block = (caught ? new[] { indent + "try" } : new string[0]).Concat(new[] { indent + "{" })
                         .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, Math.Max(0, resourcesEnd - tryMatch.Length)), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
-                        .Concat(openText.Length > 1 ? new[] { indent + "\t" + openText.Substring(1).Trim() } : new string[0]).ToList();
+                        .Concat(inner.Length > 0 ? new[] { indent + "\t" + inner } : new string[0]).Concat(close > 0 ? new[] { indent + openText.Substring(close) } : new string[0]).ToList();
                     lines.RemoveAt(open);
                     lines.RemoveRange(i, open > i ? 1 : 0);
                     lines.InsertRange(i--, block);
