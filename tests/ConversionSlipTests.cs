@@ -150,7 +150,9 @@ class Use
     }
 
     // A local object variable is a pointer: final makes the pointer const, and an anonymous class
-    // converted to a local class reaches the object through it.
+    // converted to a local class reaches the object through it: the locals it uses (also the
+    // variable of a for-each loop, not a final integer of a constant value) are members of the
+    // class, given at its new, which follows the statements before it on its line.
     [Fact]
     public void LocalObjectVariablesArePointersAlsoFinalOrInALocalClass()
     {
@@ -158,20 +160,26 @@ class Use
 class Counter { void increment() { } }
 class Outer
 {
-	void run()
+	void run(java.util.List<String> names)
 	{
-		final Counter counter = new Counter();
 		final int limit = 3;
-		Listener l = new Listener()
+		final Counter counter = new Counter(); Listener l = new Listener()
 		{
 			public void on() { counter.increment(); }
-			public void off() { }
+			public void off() { int n = limit; }
 		};
+		for (final String name : names)
+		{
+			Listener m = new Listener() { public void on() { String s = name; } public void off() { } };
+		}
 	}
 }", false)[0]);
-        Assert.Contains("Counter *const counter = new Counter();", header);
-        Assert.Contains("const int limit = 3;", header);
+        Assert.Equal(new[] { "const int limit = 3;", "Counter *const counter = new Counter();", "class ListenerAnonymousInnerClass1 : public Listener", "{", "public:",
+            "Counter *counter;", "ListenerAnonymousInnerClass1(Counter *counter) : counter(counter)" }, header.SkipWhile(l => !l.StartsWith("const int limit")).Take(7));
         Assert.Contains("counter->increment();", header);
+        Assert.Contains("int n = limit;", header);
+        Assert.Contains("Listener *l = new ListenerAnonymousInnerClass1(counter);", header);
+        Assert.Contains("Listener *m = new ListenerAnonymousInnerClass2(name);", header);
     }
 
     // A generic method is a member template, which C++ does not let be virtual.
@@ -394,7 +402,7 @@ class Bus
         try
         {
             string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
-            Assert.Equal(new[] { "Counter *t = new Counter();", "c->inc();", "delete t;", "}", "};", "listen(new ListenerAnonymousInnerClass1());", "c->inc();", "delete c;", "}" },
+            Assert.Equal(new[] { "Counter *t = new Counter();", "c->inc();", "delete t;", "}", "};", "listen(new ListenerAnonymousInnerClass1(c));", "c->inc();", "delete c;", "}" },
                 header.SkipWhile(l => !l.StartsWith("Counter *t")).Take(9));
             Assert.Equal(new[] { "Res *r = new Res();", "delete r;", "}" }, header.SkipWhile(l => !l.StartsWith("Res *r")).Take(3));
         }

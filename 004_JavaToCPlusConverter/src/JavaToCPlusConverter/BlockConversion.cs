@@ -172,6 +172,20 @@ internal static class BlockConversion
                 // converted here, where the local variables declared before it are known; its
                 // methods delete only locals of their own, the block's are set aside meanwhile
                 localClass.EnclosingVariables = new Dictionary<string, string>(data.VariableTypes);
+                // the locals in scope that it uses (but a final integer of a constant value, which
+                // C++ reads there as it is) become its members, given at its new
+                string body = string.Join("\n", localClass.Members.Select(m => m.Body + m.Declarators));
+                List<string> captured = data.VariableTypes.Keys.Where(v => JavaToCSharpConverter.TypeSearch.Instance.IsLocalVariable(v) && Regex.IsMatch(body, @"(?<![\w$.])" + Regex.Escape(v) + @"(?![\w$])")
+                    && !lines.Take(i).Any(l => Regex.IsMatch(l, @"(?<![\w$])final\s+(int|long|short|byte|char|boolean)\s+" + Regex.Escape(v) + @"\s*=[\d\s+\-*/%()]+;"))).ToList();
+                if (captured.Count > 0)
+                {
+                    string members = string.Concat(captured.Select(v => "final " + data.VariableTypes[v] + " " + v + "; ")) + localClass.Name + "(" + string.Join(", ", captured.Select(v => data.VariableTypes[v] + " " + v)) + ") {\n"
+                        + string.Concat(captured.Select(v => "this." + v + " = " + v + ";\n")) + "}";
+                    localClass.Members.InsertRange(0, JavaCodeParser.ParseClassBody(localClass.Name, members).Members);
+                    string call = "new " + localClass.Name + "(";
+                    int creation = Math.Max(i, lines.FindIndex(i, l => l.Contains(call)));
+                    lines[creation] = lines[creation].Replace(call, call + string.Join(", ", captured) + (lines[creation].Contains(call + ")") ? "" : ", "));
+                }
                 List<VariableNode> blockLocals = JavaToCSharpConverter.TypeSearch.Instance.LocalVariables.ToList();
                 JavaToCSharpConverter.TypeSearch.Instance.LocalVariables.Clear();
                 foreach (string classLine in CSharpConvert.ConvertLocalClass(localClass).Split(new[] { "\r\n" }, StringSplitOptions.None))
@@ -388,6 +402,12 @@ internal static class BlockConversion
                 }
                 search.AddLocalVariable(name, CSharpConvert.BaseName(javaType), depth, text.StartsWith("final", StringComparison.Ordinal), "", "", isArray, initializer, false, false, false, false,
                     isHeapAllocated && handedOn == null && !closed);
+            }
+            // the variable of a for-each loop is a local of the loop's body
+            Match loopVariable = Regex.Match(statement, @"^for\s*\(\s*(?:final\s+)?([\w$.]+(?:\s*<.*?>)?(?:\s*\[\s*\])*)\s+([\w$]+)\s*:(?!:)");
+            if (loopVariable.Success)
+            {
+                search.AddLocalVariable(loopVariable.Groups[2].Value, CSharpConvert.BaseName(loopVariable.Groups[1].Value), depth + 1, false, "", "", false, "", false, true, false, false, false);
             }
 
             int opens = statement.Count(c => c == '{');
@@ -749,6 +769,19 @@ internal static class BlockConversion
             }
             else
             {
+                // a statement before it on its line goes on a line of its own, above the class
+                int depth = 0, statementEnd = -1;
+                for (int k = lineStart; k < match.Index; k++)
+                {
+                    depth += "([{".IndexOf(code[k]) >= 0 ? 1 : ")]}".IndexOf(code[k]) >= 0 ? -1 : 0;
+                    statementEnd = depth == 0 && code[k] == ';' ? k : statementEnd;
+                }
+                if (statementEnd >= 0)
+                {
+                    code = code.Substring(0, statementEnd + 1) + "\n" + indent + code.Substring(statementEnd + 1).TrimStart(' ', '\t');
+                    start = lineStart;
+                    continue;
+                }
                 JavaTypeDeclaration baseDeclaration;
                 if (JavaCodeModel.Current.TypesByName.TryGetValue(baseName, out baseDeclaration) && baseDeclaration.Kind == TypeKind.InterfaceType)
                 {
