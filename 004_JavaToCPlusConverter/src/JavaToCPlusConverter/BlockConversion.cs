@@ -280,7 +280,7 @@ internal static class BlockConversion
                 {
                     string openText = open == i ? afterResources : lines[open].Trim();
                     // a block closing on its line: what follows its brace goes on a line of its own
-                    int close = end == open ? JavaCodeParser.FindMatchingBracket(openText, 0) : -1;
+                    int close = end == open ? BracketHelper.FindClosing(openText, 0) : -1;
                     string inner = (close > 0 ? openText.Substring(1, close - 1) : openText.Substring(1)).Trim();
                     var block = (caught ? new[] { indent + "try" } : new string[0]).Concat(new[] { indent + "{" })
                         .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, Math.Max(0, resourcesEnd - tryMatch.Length)), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
