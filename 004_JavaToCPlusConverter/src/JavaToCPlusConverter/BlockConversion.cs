@@ -807,14 +807,10 @@ internal static class BlockConversion
             else
             {
                 // a statement before it on its line goes on a line of its own, above the class
-                int depth = 0, statementEnd = -1;
-                for (int k = lineStart; k < match.Index; k++)
+                string[] statements = CodeText.SplitOutsideBrackets(code.Substring(lineStart, match.Index - lineStart), ';', false);
+                if (statements.Length > 1)
                 {
-                    depth += "([{".IndexOf(code[k]) >= 0 ? 1 : ")]}".IndexOf(code[k]) >= 0 ? -1 : 0;
-                    statementEnd = depth == 0 && code[k] == ';' ? k : statementEnd;
-                }
-                if (statementEnd >= 0)
-                {
+                    int statementEnd = match.Index - statements.Last().Length - 1;
                     code = code.Substring(0, statementEnd + 1) + "\n" + indent + code.Substring(statementEnd + 1).TrimStart(' ', '\t');
                     start = lineStart;
                     continue;

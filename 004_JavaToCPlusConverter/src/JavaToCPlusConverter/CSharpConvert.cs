@@ -1662,10 +1662,14 @@ namespace JavaToCPlusConverter
                         // no function pointer, as chosen in the options) is a class declared before the field
                         string assignment = javaType + " " + name + " = ";
                         List<string> lines = BlockConversion.ConvertAnonymousClasses(BlockConversion.LambdasToAnonymousClasses(assignment + initializer + ";", data), fieldClasses).Split('\n').ToList();
-                        foreach (JavaTypeDeclaration localClass in lines.Where(l => fieldClasses.ContainsKey(l.Trim())).Select(l => fieldClasses[l.Trim()]))
+                        List<JavaTypeDeclaration> classes = lines.Where(l => fieldClasses.ContainsKey(l.Trim())).Select(l => fieldClasses[l.Trim()]).ToList();
+                        foreach (JavaTypeDeclaration localClass in classes)
                         {
                             localClass.EnclosingVariables = new Dictionary<string, string>(data.VariableTypes);
                             header.Append(string.Concat(ConvertLocalClass(localClass).Split(new[] { "\r\n" }, StringSplitOptions.None).Select(l => (l.Length > 0 ? indent + l : "") + "\r\n")));
+                        }
+                        if (classes.Count > 0)
+                        {
                             string statement = string.Join("\n", lines.Where(l => !fieldClasses.ContainsKey(l.Trim())));
                             initializer = statement.Substring(assignment.Length, statement.Length - assignment.Length - 1);
                         }
