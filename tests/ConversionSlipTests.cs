@@ -446,4 +446,26 @@ class Bus
         Assert.Equal(new[] { "{", "work();", "}", finallyToDo, "{", "done();", "}", "{", "work();", "}", finallyToDo, "{ done(); }", "try", "{", "work();", "}", "catch (const std::runtime_error &e)" },
             header.SkipWhile(l => !l.StartsWith("virtual void run()")).Skip(2).Take(17));
     }
+
+    // An array or collection parameter that a method of its signature changes, and a string builder,
+    // are references (Java passes the object; variable arguments and unchanged ones stay values), also
+    // in the interface; a String parameter that its method assigns is a value, not a const reference.
+    [Fact]
+    public void ChangedArrayCollectionAndBuilderParametersAreReferencesAndAnAssignedStringAValue()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"import java.util.*;
+interface Filler { void fill(int[] a, List<Integer> xs); }
+class Use implements Filler
+{
+	public void fill(int[] values, List<Integer> xs) { values[0]++; xs.add(1); }
+	int sum(int[] a, List<Integer> xs, int... rest) { return a[0] + xs.get(0); }
+	void mark(StringBuilder sb) { }
+	String pad(String s, String t) { s += t; return s; }
+}", false)[0]);
+        Assert.Contains("virtual void fill(std::vector<int> &a, std::vector<int> &xs) = 0;", header);
+        Assert.Contains("void fill(std::vector<int> &values, std::vector<int> &xs) override", header);
+        Assert.Contains("virtual int sum(std::vector<int> a, std::vector<int> xs, std::vector<int> rest)", header);
+        Assert.Contains("virtual void mark(std::wstringstream &sb)", header);
+        Assert.Contains("virtual std::wstring pad(std::wstring s, const std::wstring &t)", header);
+    }
 }

@@ -449,21 +449,46 @@ namespace JavaToCPlusConverter
             return cppType + " " + nameAndRest;
         }
 
+        // the assignment, increment or decrement of what stands before, and the changes of an array's element or of a collection ({0} its name)
+        private const string assignment = @"\s*(?:(?:[-+*/%&|^]|<<|>>>?)?=(?!=)|\+\+|--)";
+        private const string changed = @"(?<![\w$.]){0}(?:\s*\[(?:[^\[\];]|\[[^\[\];]*\])*\])+" + assignment + @"|(?:\+\+|--)\s*{0}\s*\[|\b(?:Arrays|Collections)\s*\.\s*(?:sort|fill|reverse|shuffle|swap|rotate|addAll)\s*\(\s*{0}(?![\w$])"
+            + @"|(?<![\w$.]){0}\s*\.\s*(?:add|addAll|addFirst|addLast|remove|removeAll|removeIf|removeFirst|removeLast|retainAll|clear|put|putAll|putIfAbsent|set|sort|push|pop|offer|poll|replaceAll|merge|compute|computeIfAbsent)\s*\(";
+
         /// <summary>
-        /// Declares a parameter: strings (and, as chosen in the options, fundamental types) are
-        /// passed by const reference; withName false leaves the name out.
+        /// Declares a parameter of member: strings (and, as chosen in the options, fundamental
+        /// types) that the method does not assign are passed by const reference; an array (no
+        /// variable arguments) or collection that the method changes, and a string builder, by
+        /// reference, as Java passes the object; withName false leaves the name out.
         /// </summary>
-        private static string DeclareParameter(JavaParameter parameter, bool withName)
+        private static string DeclareParameter(JavaParameter parameter, bool withName, JavaMember member)
         {
             string name = withName ? parameter.Name : "";
             string baseName = BaseName(parameter.Type);
             bool isArray = parameter.Type.EndsWith("]", StringComparison.Ordinal) || parameter.Type.EndsWith("...", StringComparison.Ordinal);
             if (!isArray && ((baseName == "String" && Options.CppOptions.ConvertStringParamsToConstReferences)
-                || (fundamentalTypes.Contains(parameter.Type) && Options.CppOptions.ConvertFundamentalTypeParamsToConstReferences)))
+                || (fundamentalTypes.Contains(parameter.Type) && Options.CppOptions.ConvertFundamentalTypeParamsToConstReferences))
+                && !ChangesParameter(member, parameter, @"(?<![\w$.]){0}" + assignment + @"|(?:\+\+|--)\s*{0}(?![\w$])"))
             {
                 return "const " + parameter.CppType + " &" + name;
             }
+            if (!parameter.Type.EndsWith("...", StringComparison.Ordinal) && (parameter.CppType.EndsWith("stringstream", StringComparison.Ordinal)
+                || (Regex.IsMatch(parameter.CppType, @"^std::(vector|list|deque|(unordered_)?(map|set))<") && ChangesParameter(member, parameter, changed))))
+            {
+                return parameter.CppType + " &" + name;
+            }
             return withName ? Declare(parameter.CppType, name) : parameter.CppType;
+        }
+
+        /// <summary>
+        /// True when a method of the unit named as member with as many parameters (member, its
+        /// overloads, its overrides and the method it overrides, which share one signature) changes its
+        /// parameter in the place of parameter: its body matches pattern, {0} standing for the name.
+        /// </summary>
+        private static bool ChangesParameter(JavaMember member, JavaParameter parameter, string pattern)
+        {
+            int index = member.Parameters.IndexOf(parameter);
+            return new[] { member }.Concat(JavaTypeConversion.AllTypes(JavaCodeModel.Current.Types).Concat(new[] { JavaCodeModel.Current.GlobalMembers }).SelectMany(t => t.Members))
+                .Any(m => m.Name == member.Name && m.Parameters.Count == member.Parameters.Count && m.Body != null && Regex.IsMatch(m.Body, pattern.Replace("{0}", Regex.Escape(m.Parameters[index].Name))));
         }
 
         /// <summary>
@@ -1394,7 +1419,7 @@ namespace JavaToCPlusConverter
                 string template = TemplateLine(member.TypeParameters);
                 // the parameter names of pure virtual methods are kept as chosen in the options
                 bool withNames = !member.IsPureVirtual || Options.CppOptions.KeepNamesForPureVirtualParameters;
-                string parameters = string.Join(", ", member.Parameters.Select(p => DeclareParameter(p, withNames)));
+                string parameters = string.Join(", ", member.Parameters.Select(p => DeclareParameter(p, withNames, member)));
                 bool takesOuterInstance = member.IsConstructor && IsInnerClass(type);
                 if (takesOuterInstance)
                 {
