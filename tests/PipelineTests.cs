@@ -678,7 +678,7 @@ class Circle implements Shape
 
         Assert.Equal(new[] { "Inner" }, JavaCodeModel.Current.Types.Single().NestedTypes.Select(t => t.Name));
         Assert.Contains("void Outer::Inner::Deepest::run()", Lines(result[1]));
-        Assert.Contains("Inner *Outer::make()", Lines(result[1]));
+        Assert.Contains("Outer::Inner *Outer::make()", Lines(result[1]));
         Assert.Contains("class Deepest", Lines(result[0]));
     }
 

@@ -1561,6 +1561,12 @@ namespace JavaToCPlusConverter
                         }
                         definition.Append(templateLines);
                     }
+                    else
+                    {
+                        // before the class is named, a nested type of the unit is named through its outer types
+                        returnType = Regex.Replace(returnType, @"(?<![\w$:])[A-Za-z_$][\w$]*", t => JavaCodeModel.Current.TypesByName.ContainsKey(t.Value) && JavaCodeModel.Current.TypesByName[t.Value].QualifiedName.Length > 0
+                            ? JavaCodeModel.Current.TypesByName[t.Value].QualifiedName : t.Value);
+                    }
                     definition.Append((returnType.Length > 0 ? Declare(returnType, qualifiedName) : qualifiedName) + "(" + parameters + ")" + throws + initializers + "\r\n");
                 }
                 definition.Append(bodyIndent + "{\r\n");
