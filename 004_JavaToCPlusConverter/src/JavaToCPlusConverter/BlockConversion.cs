@@ -1144,6 +1144,7 @@ internal static class BlockConversion
             text = Regex.Replace(text, @"(?<![\w$.])(?:java\.util\.)?Optional\s*\.\s*empty\s*\(\s*\)", "std::nullopt");
             text = Regex.Replace(text, @"(?<![\w$.])(?:java\.util\.)?Optional\s*\.\s*of\s*\(", "std::make_optional(");
         }
+        text = ConvertMembersOfPointerResults(text, data);
         text = ConvertMemberAccess(text, data);
         text = Regex.Replace(text, @"\bsuper\s*\.\s*(\w+)", m => (data.CurrentType != null && data.CurrentType.BaseClass.Length > 0 ? CSharpConvert.ConvertTypeName(data.CurrentType.BaseClass) : "__super") + "::" + m.Groups[1].Value);
         return text;
@@ -1705,6 +1706,35 @@ internal static class BlockConversion
             start = match.Index + header.Length;
         }
         return text;
+    }
+
+    /// <summary>
+    /// A member of what a call gives ("q.get(0).area()", "pick(q).area()"), of an element reached
+    /// through a field ("n.kids[1].v", "nodes[0].next.v"), of the type OperandType finds, or of a new
+    /// object ("new Calc().go()") is reached by "->" where that is held by (smart) pointer; the
+    /// members of variables, of their fields and of their elements are left to ConvertMemberAccess.
+    /// </summary>
+    private static string ConvertMembersOfPointerResults(string text, TempConversionData data)
+    {
+        const string part = @"[A-Za-z_$][\w$]*(?:\s*" + parenthesized + @")?(?:\s*\[[^\[\]]*\])*";
+        return Regex.Replace(text, @"(?<![\w$.>:])((?:new\s+[\w:]+|std::make_shared)(?:\s*<[^;()]*>)?\s*" + parenthesized + "|" + part + @")(\s*\.\s*" + part + ")*", m =>
+        {
+            string java = "";
+            var result = new StringBuilder();
+            foreach (Capture piece in new[] { m.Groups[1] }.Concat(m.Groups[2].Captures.Cast<Capture>()))
+            {
+                Match dot = Regex.Match(piece.Value, @"^\s*\.\s*");
+                if (dot.Success)
+                {
+                    bool created = java == m.Groups[1].Value && Regex.IsMatch(java, @"^(new\s|std::)");
+                    string javaType = created || java.IndexOfAny(new[] { '(', '[' }) < 0 || Regex.IsMatch(java, @"^(?:this\s*\.\s*)?[A-Za-z_$][\w$]*(?:\s*\[[^\[\]]*\])*$") ? "" : OperandType(java, data);
+                    result = created ? result.Insert(0, "(").Append(")->") : result.Append(javaType.Length > 0 && CSharpConvert.IsReferenceType(javaType) ? "->" : dot.Value);
+                }
+                result.Append(Regex.Replace(piece.Value.Substring(dot.Length), parenthesized, a => "(" + ConvertMembersOfPointerResults(a.Value.Substring(1, a.Length - 2), data) + ")"));
+                java += piece.Value;
+            }
+            return result.ToString();
+        });
     }
 
     /// <summary>
