@@ -490,4 +490,22 @@ class Use
         Assert.Contains("int n = q[0]->getNext()->next->v + pick(q)->v;", header);
         Assert.Contains("return n + pick(q)->name().length();", header);
     }
+
+    // A string of a char array is made of the vector's characters; a NumberFormatException is the
+    // std::invalid_argument that std::stoi throws.
+    [Fact]
+    public void StringOfCharArrayAndNumberFormatExceptionOfParseInt()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
+{
+	int parse(String s, char[] row)
+	{
+		String t = new String(row);
+		try { return Integer.parseInt(s); } catch (NumberFormatException e) { return -1; }
+	}
+}", false)[0]);
+        Assert.Contains("std::wstring t = std::wstring(row.begin(), row.end());", header);
+        Assert.Contains("try { return std::stoi(s); } catch (const std::invalid_argument &e) { return -1; }", header);
+        Assert.DoesNotContain("class NumberFormatException : public std::runtime_error", header);
+    }
 }

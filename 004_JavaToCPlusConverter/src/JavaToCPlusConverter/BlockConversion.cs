@@ -1118,6 +1118,10 @@ internal static class BlockConversion
             return "throw " + exception + "(" + CSharpConvert.ExceptionArguments(exception, arguments) + ")";
         });
         text = ConvertReplacedConstructors(text, data);
+        // a string of the characters of a char array (a vector, as chosen in the options)
+        string charArray;
+        text = ReplaceCalls(text, new Regex(@"\bnew\s+(?:java\.lang\.)?String\s*\("), (m, arguments) => m.Value + (Options.CppOptions.ConvertArraysToVectors && data.VariableTypes.TryGetValue(arguments.Trim(), out charArray)
+            && Regex.IsMatch(charArray, @"^char\s*\[\]$") ? arguments.Trim() + ".begin(), " + arguments.Trim() + ".end()" : arguments) + ")");
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
         text = ConvertOperandsOfValueTypes(text, data);
         text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(WithWildcards(m.Groups[2].Value)) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");

@@ -21,7 +21,7 @@ namespace JavaToCPlusConverter
             { "Collection", "std::vector" }, { "Iterable", "std::vector" }, { "Thread", "std::thread" }, { "Throwable", "std::exception" },
             { "Exception", "std::runtime_error" }, { "RuntimeException", "std::runtime_error" }, { "IllegalStateException", "std::runtime_error" },
             { "NullPointerException", "std::runtime_error" }, { "ArithmeticException", "std::runtime_error" }, { "IllegalArgumentException", "std::invalid_argument" },
-            { "IndexOutOfBoundsException", "std::out_of_range" }, { "UnsupportedOperationException", "std::logic_error" }
+            { "NumberFormatException", "std::invalid_argument" }, { "IndexOutOfBoundsException", "std::out_of_range" }, { "UnsupportedOperationException", "std::logic_error" }
         };
 
         /// <summary>
