@@ -469,25 +469,26 @@ class Use implements Filler
         Assert.Contains("virtual std::wstring pad(std::wstring s, const std::wstring &t)", header);
     }
 
-    // A member of what a call gives (an element of a list, the result of a method of the unit) or of
-    // a new object is reached by "->" where that is a pointer, also further along the chain.
+    // A member of what a call gives (an element of a list, the result of a method of the unit), of an
+    // element reached through a field or of a new object is reached by "->" where that is a pointer,
+    // also further along the chain.
     [Fact]
     public void MembersOfPointersGivenByCallsAndNewObjectsAreReachedByArrows()
     {
         string[] header = PipelineTests.Lines(PipelineTests.Convert(@"import java.util.*;
-class Node { int v; Node next; Node getNext() { return next; } String name() { return """"; } void go() { } }
+class Node { int v; Node next; Node[] kids; Node getNext() { return next; } String name() { return """"; } void go() { } }
 class Use
 {
 	Node pick(List<Node> q) { return q.get(0); }
-	int run(List<Node> q)
+	int run(List<Node> q, Node m)
 	{
 		new Node().go();
-		int n = q.get(0).getNext().next.v + pick(q).v;
+		int n = q.get(0).getNext().next.v + pick(q).v + m.kids[0].next.v;
 		return n + pick(q).name().length();
 	}
 }", false)[0]);
         Assert.Contains("(new Node())->go();", header);
-        Assert.Contains("int n = q[0]->getNext()->next->v + pick(q)->v;", header);
+        Assert.Contains("int n = q[0]->getNext()->next->v + pick(q)->v + m->kids[0]->next->v;", header);
         Assert.Contains("return n + pick(q)->name().length();", header);
     }
 
