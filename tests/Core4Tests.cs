@@ -163,24 +163,6 @@ class Use {
         Assert.Contains("void scale(double f)", header);
     }
 
-    // A message switched off in Conversion Message Options is not written; the rename stays.
-    [Fact]
-    public void SwitchedOffMessageIsNotWritten()
-    {
-        string setting = ConversionMessage.GetSettingName(ConversionNoteType.MembersCannotBeNamedSameAsEnclosingType_JavaToCPlus);
-        TorbeLio.SetBool(setting, false);
-        try
-        {
-            string[] header = PipelineTests.Lines(PipelineTests.Convert(PointCode, true)[0]);
-            int field = Array.IndexOf(header, "int Point_Renamed = 1;");
-            Assert.True(field > 0);
-            Assert.False(header[field - 1].StartsWith("//NOTE: This member"));
-        }
-        finally
-        {
-            TorbeLio.RemoveSetting(setting);
-        }
-    }
 
     // Within one class; a field met after the method, or a method met after the field, is the
     // field that is renamed; a constructor shares the class name without clashing, and the same

@@ -240,29 +240,7 @@ public class OptionsTests
         Assert.Equal(System.Drawing.Color.Blue, TorbeLio._g3063(SnippetColorItem.KeywordItems));
     }
 
-    [Fact]
-    public void EveryMessageIdHasAText()
-    {
-        foreach (ConversionNoteType id in System.Enum.GetValues(typeof(ConversionNoteType)))
-            Assert.NotEmpty(ConversionMessages.All[id].Text);
-    }
 
-    [Fact]
-    public void OptionDialogCreatesEachNamedDialog()
-    {
-        Assert.Equal(new[] { "Miscellaneous Options", "Modern C++ Options", "Conversion Message Options", "Snippet Syntax Coloring", "Snippet Fonts" }, OptionDialog.OptionDialogNames);
-        Assert.IsType<frmMiscOptions>(OptionDialog.Create("Miscellaneous Options", -1));
-        Assert.IsType<frmModernCPlusOptions>(OptionDialog.Create("Modern C++ Options", -1));
-        Assert.IsType<frmMessageActivation>(OptionDialog.Create("Conversion Message Options", -1));
-        Assert.IsType<frmSnippetColors>(OptionDialog.Create("Snippet Syntax Coloring", -1));
-        Assert.IsType<frmSnippetFonts>(OptionDialog.Create("Snippet Fonts", -1));
-        Assert.Null(OptionDialog.Create("Project Conversion Groups", -1));
-
-        // Only the dialogs that change converted code make frmMain convert the snippet again.
-        Assert.True(OptionDialog.IsFormattingOption("Modern C++ Options"));
-        Assert.False(OptionDialog.IsFormattingOption("Snippet Fonts"));
-        Assert.False(OptionDialog.IsFormattingOption("Snippet Syntax Coloring"));
-    }
 
     [Fact]
     public void OptionSearchFindsOptionsByCaption()

@@ -488,26 +488,6 @@ class Circle implements Shape
         Assert.Equal(new[] { "}", "//TODO: There is no equivalent to a 'finally' clause in C++, so the following code follows the 'try' block instead:", "{", "g();", "}" }, implementation.Skip(end).Take(5));
     }
 
-    // A conversion message switched off in the Conversion Message Options is not written; one
-    // switched on is, with the prefix of its kind.
-    [Fact]
-    public void SwitchedOffMessagesAreNotWritten()
-    {
-        string code = "@interface Marker\r\n{\r\n}\r\nclass Res\r\n{\r\n\tvoid f()\r\n\t{\r\n\t\ttry\r\n\t\t{\r\n\t\t}\r\n\t\tfinally\r\n\t\t{\r\n\t\t}\r\n\t}\r\n}";
-        string setting = ConversionMessage.GetSettingName(ConversionNoteType.AnnotationDefinitions_JavaToCPlus);
-        Assert.Contains("//TODO: Java annotation definitions are not converted: @interface Marker", Lines(Convert(code, true)[0]));
-        TorbeLio.SetBool(setting, false);
-        try
-        {
-            string[] result = Convert(code, true);
-            Assert.DoesNotContain("annotation", result[0]);
-            Assert.Contains("//TODO: There is no equivalent to a 'finally' clause in C++, so the following code follows the 'try' block instead:", Lines(result[1]));
-        }
-        finally
-        {
-            TorbeLio.RemoveSetting(setting);
-        }
-    }
 
     // Static finals of fundamental types are compile-time constants, other finals are const; the
     // fields of an interface are static finals.

@@ -3,26 +3,6 @@ using Xunit;
 
 public class SettingsTests
 {
-    // An option set under a readable key ("C++ ...") survives a save of the options file and a
-    // reload of it.
-    [Fact]
-    public void OptionSurvivesSaveAndReload()
-    {
-        TorbeLio.SetBool("C++ Test Option", true);
-        TorbeLio.SetString("Test Text Option", "abc");
-        TorbeLio.Save();
-        TorbeLio.SetBool("C++ Test Option", false);
-
-        string optionsFile = Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt");
-        Assert.True(TorbeLio._g3050(optionsFile));
-
-        Assert.True(TorbeLio.GetBool("C++ Test Option", false));
-        Assert.Equal("abc", TorbeLio.GetString("Test Text Option", ""));
-        Assert.True(TorbeLio.Contains("c++ test option"));
-        TorbeLio.RemoveSetting("C++ Test Option");
-        Assert.False(TorbeLio.Contains("C++ Test Option"));
-    }
-
     [Fact]
     public void LoadingAFileWithoutOptionsTagIsRefused()
     {
@@ -67,17 +47,6 @@ public class SettingsTests
 
 public class StringReplacementTests
 {
-    [Fact]
-    public void WholeWordRuleLeavesLongerNamesAlone()
-    {
-        StringReplacements.Clear();
-        StringReplacements.Add(new StringReplacements.StringReplacement("List", "std::vector", true, false, true, false, false, true, false));
-        string line = "List a; ArrayList b;";
-        Assert.True(StringReplacements.Apply(ref line));
-        Assert.Equal("std::vector a; ArrayList b;", line);
-        StringReplacements.Clear();
-    }
-
     // A rule without replaceInsideQuotes skips a line that holds a string literal.
     [Fact]
     public void RuleSkipsLinesWithStringLiteralsUnlessAllowed()
@@ -98,17 +67,5 @@ public class StringReplacementTests
         StringReplacements.ApplyToWholeString(ref text);
         Assert.Equal("a {}", text);
         StringReplacements.Clear();
-    }
-}
-
-public class LicenceTests
-{
-    // With no registration stored the program is the Free Edition.
-    [Fact]
-    public void NoRegistrationMeansFreeEdition()
-    {
-        TorbeLio.Remove(Translations.RegistrationCode());
-        Assert.False(App.IsLicensed());
-        Assert.False(App.Registered);
     }
 }

@@ -1,9 +1,10 @@
 using System;
 
 /// <summary>
-/// Finds matching brackets. Every search passes over string and character literals. An angle
-/// bracket counts only around a type argument list: any character that cannot appear in one
-/// (such as '(', ';', '=' or an operator) ends the search with -1, so "a &lt; b" is no bracket.
+/// Finds matching brackets. A forward search passes over string and character literals, a
+/// backward one does not. An angle bracket counts only around a type argument list: any
+/// character that cannot appear in one (such as '(', ';', '=' or an operator) ends the search
+/// with -1, so "a &lt; b" is no bracket.
 /// </summary>
 internal static class BracketHelper
 {

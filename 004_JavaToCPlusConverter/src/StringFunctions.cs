@@ -58,19 +58,11 @@ internal static class StringFunctions
 
     /// <summary>
     /// True if value ends the text at index (-1 for the end of the text), after trailing white
-    /// space when skipSpaces; with wholeWord, not as the tail of a longer name.
+    /// space when skipSpaces; with wholeWord, as a whole word.
     /// </summary>
     public static bool EndsWith(string text, int index, string value, bool skipSpaces, bool caseSensitive, bool wholeWord)
     {
-        int end = index < 0 ? text.Length : Math.Min(index + 1, text.Length);
-        while (skipSpaces  &&  end > 0  &&  char.IsWhiteSpace(text[end - 1]))
-            end--;
-
-        int start = end - value.Length;
-        if (start < 0  ||  string.Compare(text, start, value, 0, value.Length, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase) != 0)
-            return false;
-
-        return !wholeWord  ||  start == 0  ||  !(char.IsLetterOrDigit(text[start - 1])  ||  text[start - 1] == '_');
+        return CodeText.EndsWithAt(text, index < 0 ? text.Length - 1 : index, value, skipSpaces, caseSensitive, wholeWord);
     }
 
     /// <summary>

@@ -732,7 +732,7 @@ internal static class BlockConversion
         string target = call.Groups[1].Value, javaType;
         string typeName = target.Length == 0 || target == "this" ? (data.CurrentType != null ? data.CurrentType.Name : "")
             : data.VariableTypes.TryGetValue(target, out javaType) ? CSharpConvert.BaseName(javaType) : target;
-        JavaMember method = open < 0 || code[open] != '(' || !call.Success ? null : FindMethod(typeName, call.Groups[2].Value);
+        JavaMember method = open < 0 || code[open] != '(' || !call.Success ? null : FindMember(typeName, call.Groups[2].Value, true, out _);
         return method != null && index < method.Parameters.Count ? method.Parameters[index].Type : "";
     }
 
@@ -1272,36 +1272,44 @@ internal static class BlockConversion
     /// </summary>
     private static string MemberType(string javaType, string memberName, bool call)
     {
+        string memberType;
+        FindMember(javaType, memberName, call, out memberType);
+        return memberType;
+    }
+
+    /// <summary>
+    /// The field (or with call, the method) of that name that the type javaType of the unit
+    /// declares or inherits from its bases of the unit, or null; memberType is its type as
+    /// MemberType gives it.
+    /// </summary>
+    private static JavaMember FindMember(string javaType, string memberName, bool call, out string memberType)
+    {
         JavaTypeDeclaration type;
         List<string> arguments = JavaCodeParser.SplitTopLevel(Regex.Match(javaType, "<(.*)>$").Groups[1].Value, ',');
+        memberType = "";
         if (!JavaCodeModel.Current.TypesByName.TryGetValue(CSharpConvert.BaseName(javaType), out type))
         {
             // an element of a collection of the library, a value of a map or the key or value of a map's entry
-            return call && arguments.Count > 0 && Regex.IsMatch(memberName, "^get(Key|Value)?$") ? (memberName == "getKey" ? arguments[0] : arguments.Last()) : "";
+            memberType = call && arguments.Count > 0 && Regex.IsMatch(memberName, "^get(Key|Value)?$") ? (memberName == "getKey" ? arguments[0] : arguments.Last()) : "";
+            return null;
         }
         JavaMember member = type.Members.FirstOrDefault(m => call ? m.Name == memberName && m.Kind != DeclarationLineType.FieldDeclaration && !m.IsConstructor
             : m.Kind == DeclarationLineType.FieldDeclaration && JavaCodeParser.SplitTopLevel(m.Declarators, ',').Any(d => JavaCodeParser.WordAt(d.Trim(), 0) == memberName));
         if (member == null)
         {
-            return new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0).Select(b => MemberType(b, memberName, call)).FirstOrDefault(t => t.Length > 0) ?? "";
-        }
-        int parameter = JavaTypeConversion.TypeParameterNames(type.TypeParameters).ToList().IndexOf(member.Type);
-        return parameter >= 0 && parameter < arguments.Count ? arguments[parameter] : member.Type;
-    }
-
-    /// <summary>
-    /// The method of that name that a type of the unit declares or inherits from its bases of the
-    /// unit, or null.
-    /// </summary>
-    private static JavaMember FindMethod(string typeName, string methodName)
-    {
-        JavaTypeDeclaration type;
-        if (!JavaCodeModel.Current.TypesByName.TryGetValue(typeName, out type))
-        {
+            foreach (string baseType in new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0))
+            {
+                member = FindMember(baseType, memberName, call, out memberType);
+                if (member != null || memberType.Length > 0)
+                {
+                    return member;
+                }
+            }
             return null;
         }
-        return type.Members.FirstOrDefault(m => m.Name == methodName && m.Kind != DeclarationLineType.FieldDeclaration && !m.IsConstructor)
-            ?? new[] { type.BaseClass }.Concat(type.Interfaces).Where(b => b.Length > 0).Select(b => FindMethod(CSharpConvert.BaseName(b), methodName)).FirstOrDefault(m => m != null);
+        int parameter = JavaTypeConversion.TypeParameterNames(type.TypeParameters).ToList().IndexOf(member.Type);
+        memberType = parameter >= 0 && parameter < arguments.Count ? arguments[parameter] : member.Type;
+        return member;
     }
 
     private static bool IsNumberOrCharacter(string javaType)
@@ -1675,29 +1683,8 @@ internal static class BlockConversion
             }
             else
             {
-                bodyEnd = bodyStart;
-                int depth = 0;
-                while (bodyEnd < text.Length)
-                {
-                    char c = text[bodyEnd];
-                    if (c == '(' || c == '[' || c == '{')
-                    {
-                        depth++;
-                    }
-                    else if (c == ')' || c == ']' || c == '}')
-                    {
-                        if (depth == 0)
-                        {
-                            break;
-                        }
-                        depth--;
-                    }
-                    else if ((c == ',' || c == ';') && depth == 0)
-                    {
-                        break;
-                    }
-                    bodyEnd++;
-                }
+                bodyEnd = FindStatementEnd(text, bodyStart);
+                bodyEnd = bodyEnd < 0 ? text.Length : bodyEnd;
                 string body = text.Substring(bodyStart, bodyEnd - bodyStart).Trim();
                 converted = header + " { " + (voidLambda ? "" : "return ") + body + "; }";
             }
