@@ -446,4 +446,37 @@ class Bus
         Assert.Equal(new[] { "{", "work();", "}", finallyToDo, "{", "done();", "}", "{", "work();", "}", finallyToDo, "{ done(); }", "try", "{", "work();", "}", "catch (const std::runtime_error &e)" },
             header.SkipWhile(l => !l.StartsWith("virtual void run()")).Skip(2).Take(17));
     }
+
+    // A bracketed sum, quotient or comparison, a product and a cast next to a string get their string
+    // form as a whole, and so does a library method that tests (isEmpty(), containsKey()).
+    [Fact]
+    public void BracketedProductAndCastOperandsGetTheirStringForm()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Calc
+{
+	String f(int a, int b, double d, String w, java.util.Map<String, Integer> counts)
+	{
+		String r = ""div "" + (a / b) + "" eq "" + (a == b) + "" prod "" + a * b + "" cast "" + (int) d;
+		return w.isEmpty() + "" "" + counts.containsKey(""k"");
+	}
+}", false)[0]);
+        Assert.Contains("std::wstring r = L\"div \" + std::to_wstring(a / b) + L\" eq \" + std::wstring((a == b) ? L\"true\" : L\"false\") + L\" prod \" + std::to_wstring(a * b) + L\" cast \" + std::to_wstring(static_cast<int>(d));", header);
+        Assert.Contains("return std::wstring(w.empty() ? L\"true\" : L\"false\") + L\" \" + std::wstring((counts.find(L\"k\") != counts.end()) ? L\"true\" : L\"false\");", header);
+    }
+
+    // A static method called through its class and a library constant next to a string get their
+    // string form.
+    [Fact]
+    public void ClassQualifiedCallsAndLibraryConstantsGetTheirStringForm()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Ticket { static int issued() { return 0; } static boolean open() { return true; } }
+class Use
+{
+	String f()
+	{
+		return ""issued "" + Ticket.issued() + "" open "" + Ticket.open() + "" max "" + Integer.MAX_VALUE;
+	}
+}", false)[0]);
+        Assert.Contains("return L\"issued \" + std::to_wstring(Ticket::issued()) + L\" open \" + std::wstring(Ticket::open() ? L\"true\" : L\"false\") + L\" max \" + std::to_wstring(std::numeric_limits<int>::max());", header);
+    }
 }

@@ -1190,18 +1190,21 @@ internal static class BlockConversion
     /// In a concatenation with a string (or appended with += to a string variable), an operand
     /// next to the string, or after it in the concatenation, that is no string is converted to a
     /// string: C++ would add a number or character to the character pointer, or fail. An object
-    /// gives its toString(). The arguments of a call are converted as concatenations of their own.
+    /// gives its toString(), a StringBuilder its text. An operand is a product of factors (a
+    /// bracketed expression or a cast among them). The arguments of a call, and a bracketed
+    /// expression, are converted as concatenations of their own.
     /// </summary>
     private static string ConvertStringConcatenation(string text, TempConversionData data)
     {
         const string part = @"[A-Za-z_$][\w$]*(?:\s*" + parenthesized + @")?(?:\s*\[[^\[\]]*\])*";
-        var operand = new Regex(@"(?<![\w$.])(\d+(?:\.\d+)?[fFdDlL]?|" + part + @"(?:\s*\.\s*" + part + @")*)(?![\w$.]|\s*[.(\[?])");
+        const string factor = @"(?:\d+(?:\.\d+)?[fFdDlL]?|static_cast\s*<[^()]*>\s*" + parenthesized + "|" + parenthesized + "|" + part + @"(?:\s*\.\s*" + part + @")*)";
+        var operand = new Regex(@"(?<![\w$.])(" + factor + @"(?:\s*[*/%]\s*" + factor + @")*)(?![\w$.]|\s*[.(\[?])");
         int previousEnd = -1;
         bool stringSoFar = false;
         return operand.Replace(text, m =>
         {
             string name = Regex.Replace(m.Groups[1].Value, parenthesized, a => "(" + ConvertStringConcatenation(a.Value.Substring(1, a.Length - 2), data) + ")");
-            string javaType = OperandType(m.Groups[1].Value, data);
+            string javaType = ExpressionType(m.Groups[1].Value, data);
             int end = m.Index + m.Length;
             Match plus = Regex.Match(text.Substring(end), @"^\s*\+\s*");
             Match right = plus.Success ? operand.Match(text, end + plus.Length) : Match.Empty;
@@ -1210,7 +1213,7 @@ internal static class BlockConversion
             previousEnd = end;
             // what is appended with += is a sum of its own
             stringSoFar = (left && gap.Groups[1].Length == 0) || javaType == "String";
-            if (javaType.Length == 0 || javaType == "String" || !(left || (right.Success && right.Index == end + plus.Length && OperandType(right.Groups[1].Value, data) == "String")))
+            if (javaType.Length == 0 || javaType == "String" || !(left || (right.Success && right.Index == end + plus.Length && ExpressionType(right.Groups[1].Value, data) == "String")))
             {
                 return name;
             }
@@ -1225,16 +1228,45 @@ internal static class BlockConversion
             }
             if (IsNumberOrCharacter(javaType))
             {
-                return CSharpConvert.NumberToString(name);
+                return CSharpConvert.NumberToString(Regex.IsMatch(name, "^" + parenthesized + "$") ? name.Substring(1, name.Length - 2) : name);
             }
-            return CSharpConvert.IsReferenceType(javaType) ? name + "->toString()" : name;
+            return ObjectText(name, javaType) ?? name;
         });
     }
 
     /// <summary>
-    /// The Java type of a concatenation operand: a literal, or a variable, this or a call of a
-    /// method of the unit followed by elements, fields and calls of methods of the unit (also of a
-    /// caught exception), size() or length; "" when not known.
+    /// The text of an object of javaType: its toString() where it is held by pointer, the text of
+    /// a StringBuilder (a string stream); null for another type.
+    /// </summary>
+    private static string ObjectText(string operand, string javaType)
+    {
+        return javaType.Length == 0 ? null : CSharpConvert.IsReferenceType(javaType) ? operand + "->toString()" : CSharpConvert.ConvertTypeName(javaType).EndsWith("stringstream", StringComparison.Ordinal) ? operand + ".str()" : null;
+    }
+
+    /// <summary>
+    /// The Java type of an expression: of a choice its first choice's, of a comparison (also
+    /// negated or joined by &amp;&amp; or ||) boolean, of a sum String where a term is one, else
+    /// a number where all its terms are (OperandType); "" when not known.
+    /// </summary>
+    private static string ExpressionType(string expression, TempConversionData data)
+    {
+        string top = Regex.Replace(Regex.Replace(expression, parenthesized, "()"), @"_cast\s*<[^()]*>|\[[^\[\]]*\]", "");
+        Match choice = Regex.Match(top, @"\?(.*?):");
+        if (choice.Success || Regex.IsMatch(top, @"[!=<>]=|&&|\|\||^\s*!|(?<![<>])[<>](?![<>])"))
+        {
+            return choice.Success ? ExpressionType(choice.Groups[1].Value, data) : "boolean";
+        }
+        List<string> types = Regex.Matches(expression, @"(?:static_cast\s*<[^()]*>|" + parenthesized + @"|\[[^\[\]]*\]|[^-+*/%()\[\]])+").Cast<Match>()
+            .Where(t => t.Value.Trim().Length > 0).Select(t => OperandType(t.Value.Trim(), data)).ToList();
+        return types.Count == 1 ? types[0] : types.Contains("String") ? "String" : types.Count > 0 && types.All(IsNumberOrCharacter) ? "int" : "";
+    }
+
+    /// <summary>
+    /// The Java type of a concatenation operand: a literal, a bracketed expression, a primitive
+    /// cast, a constant or call of the library that gives a number (staticCalls), or a variable,
+    /// this, a type of the unit or a call of a method of the unit followed by elements, fields and
+    /// calls of methods of the unit (also of a caught exception), size(), length or a library
+    /// method that tests (isEmpty(), contains(), equals(), ...); "" when not known.
     /// </summary>
     private static string OperandType(string operand, TempConversionData data)
     {
@@ -1247,6 +1279,13 @@ internal static class BlockConversion
         {
             return char.IsDigit(operand[0]) ? "double" : "boolean";
         }
+        Match cast = Regex.Match(operand, @"^static_cast\s*<([^()]*)>");
+        Match bracketed = Regex.Match(operand, "^" + parenthesized + "$");
+        if (bracketed.Success || cast.Success || staticCalls.ContainsKey(Regex.Replace(Regex.Replace(operand, parenthesized, ""), @"\s", "")))
+        {
+            return bracketed.Success ? ExpressionType(operand.Substring(1, operand.Length - 2), data)
+                : cast.Success ? primitiveCasts.FirstOrDefault(p => CSharpConvert.ConvertTypeName(p) == cast.Groups[1].Value.Trim()) ?? "" : "double";
+        }
         string[] parts = Regex.Replace(Regex.Replace(operand, parenthesized, "()"), @"\[[^\[\]]*\]", "[]").Split('.');
         for (int i = 0; i < parts.Length; i++)
         {
@@ -1254,8 +1293,10 @@ internal static class BlockConversion
             string name = part.Groups[1].Value;
             bool call = part.Groups[2].Success;
             string owner = i == 0 ? (data.CurrentType != null ? data.CurrentType.Name : "") : i == 1 && javaType == "Exception" && data.CaughtTypes.TryGetValue(parts[0].Trim(), out original) ? original : javaType;
-            string memberType = i == 0 && !call && data.VariableTypes.TryGetValue(name, out memberType) ? memberType : i == 0 && name == "this" ? owner : MemberType(owner, name, call);
-            javaType = memberType.Length == 0 && i > 0 && (name == "length" || (name == "size" && call)) ? "int" : memberType;
+            string memberType = i == 0 && !call && data.VariableTypes.TryGetValue(name, out memberType) ? memberType : i == 0 && name == "this" ? owner
+                : i == 0 && !call && parts.Length > 1 && JavaCodeModel.Current.TypesByName.ContainsKey(name) ? name : MemberType(owner, name, call);
+            javaType = memberType.Length > 0 || i == 0 ? memberType : name == "length" || (name == "size" && call) ? "int"
+                : call && Regex.IsMatch(name, "^(isEmpty|contains(Key|Value)?|equals(IgnoreCase)?|startsWith|endsWith)$") ? "boolean" : "";
             if (javaType.Length == 0)
             {
                 return "";
@@ -1338,12 +1379,14 @@ internal static class BlockConversion
 
     /// <summary>
     /// A string literal that a literal, or a choice of a literal, is added to ("a" + "b",
-    /// "a" + (c ? "b" : "d")) is made a string: by the C++14 suffix s where the Modern C++
+    /// "a" + (c ? "b" : "d")), and the first of a bracketed choice of literals that leads a sum
+    /// ((c ? "b" : "d") + x), is made a string: by the C++14 suffix s where the Modern C++
     /// Options allow it, else by the string type's constructor.
     /// </summary>
     private static string ConvertLiteralConcatenation(string text)
     {
-        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)(?=\s*\+\s*(?:\([^()]*\?\s*)?" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)", m =>
+        const string literal = JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+";
+        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + literal + @")(?=\s*\+\s*(?:\([^()]*\?\s*)?" + literal + @")|(?<=(?<![\w$]|\+\s*)\((?:[^()]|\([^()]*\))*\?\s*)" + literal + @"(?=\s*:\s*" + literal + @"\s*\)\s*\+(?!\+))", m =>
         {
             string original;
             if (!JavaCodeParser.Literals.TryGetValue(m.Value, out original) || !original.StartsWith("\"", StringComparison.Ordinal))
