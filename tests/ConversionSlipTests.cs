@@ -479,4 +479,39 @@ class Use
 }", false)[0]);
         Assert.Contains("return L\"issued \" + std::to_wstring(Ticket::issued()) + L\" open \" + std::wstring(Ticket::open() ? L\"true\" : L\"false\") + L\" max \" + std::to_wstring(std::numeric_limits<int>::max());", header);
     }
+
+    // A bracketed choice of literals leading a sum adds to a string, and a printed choice is
+    // bracketed apart from the stream's <<.
+    [Fact]
+    public void BracketedChoiceLeadsASumAndAPrintedChoiceIsBracketed()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
+{
+	void f(boolean ok, int a, int b)
+	{
+		String t = (ok ? ""yes"" : ""no"") + ""!"";
+		System.out.println(a > b ? ""big"" : ""small"");
+	}
+}", false)[0]);
+        // by the suffix s or the constructor, as the Modern C++ Options say
+        Assert.Contains(header, l => l == "std::wstring t = (ok ? L\"yes\"s : L\"no\") + L\"!\";" || l == "std::wstring t = (ok ? std::wstring(L\"yes\") : L\"no\") + L\"!\";");
+        Assert.Contains("std::wcout << (a > b ? L\"big\" : L\"small\") << std::endl;", header);
+    }
+
+    // An object of the unit is printed as its toString().
+    [Fact]
+    public void PrintedObjectIsPrintedAsItsToString()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Point { public String toString() { return ""P""; } }
+class Use
+{
+	void f(Point p)
+	{
+		System.out.println(p);
+		System.out.print(p);
+	}
+}", false)[0]);
+        Assert.Contains("std::wcout << p->toString() << std::endl;", header);
+        Assert.Contains("std::wcout << p->toString();", header);
+    }
 }

@@ -1449,6 +1449,9 @@ internal static class BlockConversion
         {
             string streamName = m.Groups[1].Value + (m.Groups.Count > 3 ? m.Groups[2].Value : "");
             string target = streamName == "err" ? stream.Replace("cout", "cerr") : stream;
+            // a choice is bracketed apart from the stream's <<, an object printed as its text
+            string top = Regex.Replace(arguments, parenthesized, "()");
+            arguments = top.Contains("?") ? "(" + arguments.Trim() + ")" : Regex.IsMatch(top, @"^\s*[\w$][\w$.\s()\[\]]*$") ? ObjectText(arguments.Trim(), OperandType(arguments.Trim(), data)) ?? arguments : arguments;
             // a UTF-16 or UTF-32 string or character is written as UTF-8
             if (CSharpConvert.Utf8Converter.Length > 0 && JavaCodeParser.SplitTopLevel(arguments, '+').Any(operand => IsStringOperand(operand.Trim(), data, true)))
             {
