@@ -514,4 +514,42 @@ class Use
         Assert.Contains("std::wcout << p->toString() << std::endl;", header);
         Assert.Contains("std::wcout << p->toString();", header);
     }
+
+    // A StringBuilder given a start text appends to it, and gives its text where printed, added to
+    // a string or asked for it after appends.
+    [Fact]
+    public void StringBuilderKeepsItsStartTextAndGivesItsText()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
+{
+	String f(int a)
+	{
+		StringBuilder sb = new StringBuilder(""["");
+		sb.append(a).append("", "");
+		System.out.println(sb);
+		String s = ""built: "" + sb;
+		return sb.append(""]"").toString();
+	}
+}", false)[0]);
+        Assert.Contains("std::wstringstream sb = std::wstringstream(L\"[\", std::ios_base::out | std::ios_base::app);", header);
+        Assert.Contains("std::wcout << sb.str() << std::endl;", header);
+        Assert.Contains("std::wstring s = L\"built: \" + sb.str();", header);
+        Assert.Contains("return (sb << L\"]\", sb).str();", header);
+    }
+
+    // The value (held by value) of a map compared with null asks whether the map has the key.
+    [Fact]
+    public void MapValueComparedWithNullAsksForTheKey()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
+{
+	int f(java.util.Map<String, Integer> m)
+	{
+		if (m.get(""z"") == null) return 0;
+		return m.get(""y"") != null ? 1 : 2;
+	}
+}", false)[0]);
+        Assert.Contains("if (!(m.find(L\"z\") != m.end())) return 0;", header);
+        Assert.Contains("return (m.find(L\"y\") != m.end()) ? 1 : 2;", header);
+    }
 }

@@ -1118,9 +1118,14 @@ internal static class BlockConversion
             return "throw " + exception + "(" + CSharpConvert.ExceptionArguments(exception, arguments) + ")";
         });
         text = ConvertReplacedConstructors(text, data);
+        // a StringBuilder given its start text (no capacity) writes after it
+        text = ReplaceCalls(text, new Regex(@"\bnew\s+(?:java\.lang\.)?String(?:Builder|Buffer)\s*\((?!\s*[\d)])"), (m, arguments) => m.Value + arguments + ", std::ios_base::out | std::ios_base::app)");
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
         text = ConvertOperandsOfValueTypes(text, data);
         text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(WithWildcards(m.Groups[2].Value)) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
+        // a map's value held by value, compared with null, asks whether the map has the key
+        text = Regex.Replace(text, @"(?<![\w$.])([A-Za-z_$][\w$]*)\s*\.\s*get\s*(" + parenthesized + @")\s*([!=])=\s*null\b", m => data.VariableTypes.TryGetValue(m.Groups[1].Value, out string mapType) && Regex.IsMatch(CSharpConvert.ConvertTypeName(mapType), "^std::(unordered_)?map<")
+            && !CSharpConvert.IsReferenceType(MemberType(mapType, "get", true)) ? (m.Groups[3].Value == "=" ? "!" : "") + m.Groups[1].Value + ".containsKey" + m.Groups[2].Value : m.Value);
         text = Regex.Replace(text, @"\bnull\b", "nullptr");
         text = Regex.Replace(text, @"\b(\d[\d_]*)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
@@ -1835,6 +1840,13 @@ internal static class BlockConversion
                 {
                     replacement += " << " + ConvertMemberAccess(text.Substring(end + chained.Length, close - end - chained.Length).Trim(), data);
                     end = close + 1;
+                }
+                // the text of the string stream after the appends
+                Match written = member == "append" && replacement != null && replacement.StartsWith(target + " << ", StringComparison.Ordinal) ? Regex.Match(text.Substring(end), @"^\s*\.\s*toString\s*\(\s*\)") : Match.Empty;
+                if (written.Success)
+                {
+                    replacement = "(" + replacement + ", " + target + ").str()";
+                    end += written.Length;
                 }
                 if (replacement == null)
                 {
