@@ -67,22 +67,30 @@ public class SnippetFlowTests
     }
 
     // The output saved under another name (File > Save): the .cpp part includes the header under
-    // the name it is saved with.
+    // the name it is saved with; the precompiled header's include before it (add_include_stdafx) stays.
     [Fact]
     public void SavedOutputIncludesTheHeaderUnderTheNameItIsSavedWith()
     {
         string folder = Path.Combine(Path.GetTempPath(), "snippet-save-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        using (frmMain form = StartTests.StartMainForm())
+        Options.CppOptions.AddIncludeStdafx = true;
+        try
         {
-            OptionsFlowTests.ConvertSnippet(form, "public class Counter\n{\n    private int count;\n    public void inc()\n    {\n        count++;\n    }\n}\n");
-            // Mono's file dialog opens in the folder it was used in last, and takes no name while that is missing
-            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", folder });
-            using (new OptionsFlowTests.DialogAnswers().Then("Save " + App.TargetLanguageName + " Output", OptionsFlowTests.ChooseFile(Path.Combine(folder, "CounterTrad"), "Save")))
-                OptionsFlowTests.ClickMenu(form, "mnuFileHeader", "&Save " + App.TargetLanguageName + " Output...");
-            Assert.Contains("class Counter", File.ReadAllText(Path.Combine(folder, "CounterTrad.h")));
-            Assert.StartsWith("#include \"CounterTrad.h\"", File.ReadAllText(Path.Combine(folder, "CounterTrad.cpp")));
-            form.Close();
+            using (frmMain form = StartTests.StartMainForm())
+            {
+                OptionsFlowTests.ConvertSnippet(form, "public class Counter\n{\n    private int count;\n    public void inc()\n    {\n        count++;\n    }\n}\n");
+                // Mono's file dialog opens in the folder it was used in last, and takes no name while that is missing
+                typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", folder });
+                using (new OptionsFlowTests.DialogAnswers().Then("Save " + App.TargetLanguageName + " Output", OptionsFlowTests.ChooseFile(Path.Combine(folder, "CounterTrad"), "Save")))
+                    OptionsFlowTests.ClickMenu(form, "mnuFileHeader", "&Save " + App.TargetLanguageName + " Output...");
+                Assert.Contains("class Counter", File.ReadAllText(Path.Combine(folder, "CounterTrad.h")));
+                Assert.Equal(new[] { "#include \"stdafx.h\"", "#include \"CounterTrad.h\"" }, PipelineTests.Lines(File.ReadAllText(Path.Combine(folder, "CounterTrad.cpp"))).Where(l => l.Length > 0).Take(2));
+                form.Close();
+            }
+        }
+        finally
+        {
+            Options.CppOptions.AddIncludeStdafx = false;
         }
         App.ResetOutput();
     }

@@ -192,8 +192,8 @@ internal static class ConversionManager
 
         string targetBase = Path.ChangeExtension(path, null);
         FileUtility.WriteFile(targetBase + extension, header + "\r\n", System.Text.Encoding.UTF8);
-        // the .cpp part includes its header under the name it is saved with
-        implementation = new Regex("^#include \"[^\"]*\\.h\"", RegexOptions.Multiline).Replace(implementation, match => "#include \"" + Path.GetFileName(targetBase) + extension + "\"", 1);
+        // the .cpp part includes its header (not the precompiled stdafx.h before it) under the name it is saved with
+        implementation = new Regex("^#include \"(?!stdafx\\.h\")[^\"]*\\.h\"", RegexOptions.Multiline).Replace(implementation, match => "#include \"" + Path.GetFileName(targetBase) + extension + "\"", 1);
         if (!withoutSourceFiles  &&  implementation.Length > 0)
             FileUtility.WriteFile(targetBase + ".cpp", implementation + "\r\n", System.Text.Encoding.UTF8);
     }
