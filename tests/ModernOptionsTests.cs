@@ -209,19 +209,23 @@ public class ModernOptionsTests
     }
 
     // The to-dos of an initializer block, of an implemented interface that is no base class, of a
-    // case falling through and of a labeled break come from the catalogue and can be switched off.
+    // case falling through, of a labeled break, of a string switch left a switch, of a lock on an
+    // object with no mutex and of a declaration not converted come from the catalogue and can be switched off.
     [Fact]
     public void ToDosOfUnconvertedStatementsComeFromTheCatalogue()
     {
-        const string code = "class Bag implements Iterable<String>\n{\n\tprivate int n;\n\t{\n\t\tn = 1;\n\t}\n\tpublic java.util.Iterator<String> iterator() { return null; }\n\tpublic void f(String s)\n\t{\n"
+        const string code = "interface Lockable\n{\n\tdefault void f()\n\t{\n\t\tsynchronized (this) { g(); }\n\t}\n\tvoid g();\n}\n"
+            + "class Bag implements Iterable<String>\n{\n\tint @Deprecated z;\n\tprivate int n;\n\t{\n\t\tn = 1;\n\t}\n\tpublic java.util.Iterator<String> iterator() { return null; }\n\tpublic void f(String s)\n\t{\n"
             + "\t\tswitch (s)\n\t\t{\n\t\t\tcase \"a\":\n\t\t\t\tn = 1;\n\t\t\tcase \"b\":\n\t\t\t\tn = 2;\n\t\t\t\tbreak;\n\t\t}\n"
+            + "\t\tswitch (s) { case \"a\": n = 1; break; default: n = 2; }\n"
             + "\t\touter:\n\t\tfor (int i = 0; i < 3; i++)\n\t\t{\n\t\t\tfor (int j = 0; j < 3; j++)\n\t\t\t{\n\t\t\t\tbreak outer;\n\t\t\t}\n\t\t}\n\t}\n}\n";
-        ConversionNoteType[] ids = { ConversionNoteType.InitializerBlock_JavaToCPlus, ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus, ConversionNoteType.CaseFallThrough_JavaToCPlus, ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus };
+        ConversionNoteType[] ids = { ConversionNoteType.InitializerBlock_JavaToCPlus, ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus, ConversionNoteType.CaseFallThrough_JavaToCPlus, ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus,
+            ConversionNoteType.StringSwitchNotConverted_JavaToCPlus, ConversionNoteType.LockOnThisObject_JavaToCPlus, ConversionNoteType.DeclarationNotConverted_JavaToCPlus };
         try
         {
             string[] lines = Header(code);
             foreach (ConversionNoteType id in ids)
-                Assert.Contains("//TODO: " + Text(id) + (id == ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus ? " Iterable<String>" : ""), lines);
+                Assert.Contains("//TODO: " + Text(id) + (id == ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus ? " Iterable<String>" : id == ConversionNoteType.DeclarationNotConverted_JavaToCPlus ? " int @Deprecated z;" : ""), lines);
 
             using (Form dialog = OptionDialog.Create("Conversion Message Options", -1))
             {

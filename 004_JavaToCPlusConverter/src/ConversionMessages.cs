@@ -135,5 +135,8 @@ internal static class ConversionMessages
 		messages.Add(ConversionNoteType.ImplementedInterfaceNotConverted_JavaToCPlus, new ConversionMessage("The implemented interface is not converted to C++:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.CaseFallThrough_JavaToCPlus, new ConversionMessage("This case falls through into the next in Java; it does not here:", CommentKind.ToDo));
 		messages.Add(ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus, new ConversionMessage("C++ has no labeled break or continue: use goto with a label after (or at the end of) the loop:", CommentKind.ToDo));
+		messages.Add(ConversionNoteType.StringSwitchNotConverted_JavaToCPlus, new ConversionMessage("C++ cannot switch on a string: use if/else comparisons:", CommentKind.ToDo));
+		messages.Add(ConversionNoteType.LockOnThisObject_JavaToCPlus, new ConversionMessage("A C++ object cannot be locked: add a std::mutex member for 'this' to lock:", CommentKind.ToDo));
+		messages.Add(ConversionNoteType.DeclarationNotConverted_JavaToCPlus, new ConversionMessage("This declaration was not converted:", CommentKind.ToDo));
 	}
 }

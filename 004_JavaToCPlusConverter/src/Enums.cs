@@ -209,7 +209,10 @@ internal enum ConversionNoteType
 	InitializerBlock_JavaToCPlus,
 	ImplementedInterfaceNotConverted_JavaToCPlus,
 	CaseFallThrough_JavaToCPlus,
-	LabeledBreakOrContinue_JavaToCPlus
+	LabeledBreakOrContinue_JavaToCPlus,
+	StringSwitchNotConverted_JavaToCPlus,
+	LockOnThisObject_JavaToCPlus,
+	DeclarationNotConverted_JavaToCPlus
 }
 
 /// <summary>

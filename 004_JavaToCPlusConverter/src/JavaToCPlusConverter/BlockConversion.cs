@@ -150,7 +150,8 @@ internal static class BlockConversion
                         i--;
                         continue;
                     }
-                    result.Append(indent + CSharpConvert.ToDoComment + "C++ cannot switch on a string: use if/else comparisons:\r\n");
+                    string todo = CSharpConvert.Comment(ConversionNoteType.StringSwitchNotConverted_JavaToCPlus, "");
+                    result.Append(todo.Length > 0 ? indent + todo + "\r\n" : "");
                 }
             }
             else if (enumSwitchType != null)
@@ -228,10 +229,8 @@ internal static class BlockConversion
                     lockName = "lock" + n.ToString();
                 }
                 pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> " + lockName + "(" + lockObject + ");";
-                if (lockObject == "this")
-                {
-                    result.Append(indent + CSharpConvert.ToDoComment + "A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");
-                }
+                string lockToDo = lockObject == "this" ? CSharpConvert.Comment(ConversionNoteType.LockOnThisObject_JavaToCPlus, "") : "";
+                result.Append(lockToDo.Length > 0 ? indent + lockToDo + "\r\n" : "");
                 if (syncMatch.Groups[2].Value.Length > 0)
                 {
                     result.Append(indent + "{\r\n" + indent + "\t" + pendingLock + "\r\n");

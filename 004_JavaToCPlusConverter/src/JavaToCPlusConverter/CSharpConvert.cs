@@ -1636,7 +1636,8 @@ namespace JavaToCPlusConverter
                 if (member.Name.Length == 0 || !DeclarationParser.ParseVariableDeclaration(member.Type + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
                     out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar))
                 {
-                    header.Append(indent + ToDoComment + "This declaration was not converted: " + member.Type + " " + member.Declarators + ";\r\n");
+                    string comment = Comment(ConversionNoteType.DeclarationNotConverted_JavaToCPlus, " " + member.Type + " " + member.Declarators + ";");
+                    header.Append(comment.Length > 0 ? indent + comment + "\r\n" : "");
                     return;
                 }
                 for (int i = 0; i < names.Count; i++)
