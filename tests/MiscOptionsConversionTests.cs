@@ -183,7 +183,8 @@ public class MiscOptionsConversionTests
     }
 
     // Without function pointers a lambda given to a field of a functional interface of the unit, or
-    // passed for a parameter of it, becomes an object of a class implementing its method too.
+    // passed for a parameter of it, becomes an object of a class implementing its method too; the
+    // field's object is deleted by the class's destructor.
     [Fact]
     public void LambdaOfAFieldOrArgumentOfAFunctionalInterfaceKeptAsAClassImplementsIt()
     {
@@ -197,6 +198,7 @@ public class MiscOptionsConversionTests
             Assert.Equal(implementation.Concat(new[] { "Op *add = new OpAnonymousInnerClass1();" }), lines.SkipWhile(l => l != "private:").Skip(1).Take(9));
             implementation[5] = "return a - b;";
             Assert.Equal(implementation.Concat(new[] { "return run(new OpAnonymousInnerClass1()) + add->apply(1, 2);" }), lines.SkipWhile(l => l != "int Calc::go()").Skip(2).Take(9));
+            Assert.Equal(new[] { "{", "delete add;", "}" }, lines.SkipWhile(l => l != "Calc::~Calc()").Skip(1).Take(3));
         }
         finally
         {

@@ -1557,7 +1557,9 @@ namespace JavaToCPlusConverter
             /// The delete statements of the instance fields held by pointer that a class owns (as
             /// chosen in the options, not with smart pointers): a field that is given anything but
             /// a new object or array or null refers to an object of another name (an alias) and is
-            /// not deleted.
+            /// not deleted. A lambda that a field of a functional interface of the unit is declared with
+            /// is a new object where functional interfaces are no function pointers (an anonymous class,
+            /// BlockConversion.LambdasToAnonymousClasses).
             /// </summary>
             private static List<string> FieldDeletes(JavaTypeDeclaration type)
             {
@@ -1570,13 +1572,16 @@ namespace JavaToCPlusConverter
                 }
                 foreach (VariableNode field in fields.Where(f => !f.IsStatic))
                 {
-                    var assignment = new Regex(@"(?<![\w$.])(?:this\s*\.\s*)?" + Regex.Escape(field.NewName.Length > 0 ? field.NewName : field.Name) + @"\s*=(?!=)\s*([^;,]+)");
+                    var assignment = new Regex(@"(?<![\w$.])(?:this\s*\.\s*)?" + Regex.Escape(field.NewName.Length > 0 ? field.NewName : field.Name) + @"\s*=(?!=)\s*((?:\([^()]*\)|[\w$]+)\s*->|[^;,]+)");
                     foreach (JavaMember member in type.Members)
                     {
                         string code = member.Kind == DeclarationLineType.FieldDeclaration ? member.Declarators : member.Body ?? "";
+                        JavaTypeDeclaration fieldType;
+                        bool lambdaObject = member.Kind == DeclarationLineType.FieldDeclaration && !Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers
+                            && JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(member.Type), out fieldType) && fieldType.IsFunctionalInterface;
                         foreach (string value in assignment.Matches(code).Cast<Match>().Select(m => m.Groups[1].Value.Trim()))
                         {
-                            if (!Regex.IsMatch(value, @"^(new\b|null$|\{)") && !field.Aliases.Contains(value))
+                            if (!Regex.IsMatch(value, @"^(new\b|null$|\{)") && !(lambdaObject && value.EndsWith("->", StringComparison.Ordinal)) && !field.Aliases.Contains(value))
                             {
                                 field.Aliases.Add(value);
                             }
