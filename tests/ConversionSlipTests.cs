@@ -274,6 +274,26 @@ class Reader { Reader(String path) { } String readLine() { return null; } }", fa
             header.SkipWhile(l => !l.StartsWith("virtual std::wstring read2")).Skip(2).Take(9));
     }
 
+    // With Closeable.close() converted to a destructor, a try-with-resources whose resources are
+    // deleted at the end of its block closes them: no to-do; one handed on keeps it.
+    [Fact]
+    public void TryWithResourcesClosedByTheDestructorGetsNoToDo()
+    {
+        const string code = "class Res implements java.io.Closeable\r\n{\r\n\tpublic void close() { }\r\n\tvoid keep(Res r) { }\r\n\tvoid use()\r\n\t{\r\n"
+            + "\t\ttry (Res r = new Res(); Res s = new Res()) {\r\n\t\t\tr.keep(null);\r\n\t\t}\r\n\t\ttry (Res t = new Res()) {\r\n\t\t\tkeep(t);\r\n\t\t}\r\n\t}\r\n}";
+        Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = true;
+        try
+        {
+            string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+            Assert.Equal(new[] { "{", "{", "Res *r = new Res();", "Res *s = new Res();", "r->keep(nullptr);", "delete s;", "delete r;", "}", "//TODO: C++ has no try-with-resources: the resources are not closed:", "{" },
+                header.SkipWhile(l => !l.EndsWith("void use()")).Skip(1).Take(10));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = false;
+        }
+    }
+
     // A for-each over an object held by pointer (a class implementing Iterable) iterates the object.
     [Fact]
     public void ForEachOverAnIterableObjectDereferencesItsPointer()

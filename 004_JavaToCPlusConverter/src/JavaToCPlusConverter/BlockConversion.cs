@@ -264,7 +264,6 @@ internal static class BlockConversion
             Match tryMatch = Regex.Match(text, @"^try(?:\s*\(|(?=\s*(?:\{|$)))");
             bool withResources = tryMatch.Value.EndsWith("(", StringComparison.Ordinal);
             string resources = withResources ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
-            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
             if (tryMatch.Success)
             {
                 // the resources become declarations at the start of the block, which stays a try
@@ -281,16 +280,22 @@ internal static class BlockConversion
                     // a block closing on its line: what follows its brace goes on a line of its own
                     int close = end == open ? BracketHelper.FindClosing(openText, 0) : -1;
                     string inner = (close > 0 ? openText.Substring(1, close - 1) : openText.Substring(1)).Trim();
+                    List<string> resourceList = JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, Math.Max(0, resourcesEnd - tryMatch.Length)), ';').Where(r => r.Length > 0).Select(r => r + ";").ToList();
                     var block = (caught ? new[] { indent + "try" } : new string[0]).Concat(new[] { indent + "{" })
-                        .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, Math.Max(0, resourcesEnd - tryMatch.Length)), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
+                        .Concat(resourceList.Where(r => r.Contains("=")).Select(r => indent + "\t" + r))
                         .Concat(inner.Length > 0 ? new[] { indent + "\t" + inner } : new string[0]).Concat(close > 0 ? new[] { indent + openText.Substring(close) } : new string[0]).ToList();
                     lines.RemoveAt(open);
                     lines.RemoveRange(i, open > i ? 1 : 0);
-                    lines.InsertRange(i--, block);
+                    lines.InsertRange(i, block);
+                    // the to-do only where a resource is not closed: deleted at the end of the block, its destructor being its close
+                    bool closed = deletes != null && resourceList.All(r => deletes.Closes(r, lines, i + block.IndexOf(indent + "\t" + r)));
+                    result.Append(resources.Length > 0 && !closed ? indent + resources + "\r\n" : "");
+                    i--;
                     continue;
                 }
             }
 
+            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
             string labeled = Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;") ? CSharpConvert.Comment(ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus, "") : "";
             result.Append(labeled.Length > 0 ? indent + labeled + "\r\n" : "");
 
@@ -456,6 +461,19 @@ internal static class BlockConversion
             {
                 result.Append(indent + statement.Trim() + "\r\n");
             }
+        }
+
+        /// <summary>
+        /// Whether the resource of a try-with-resources declared by statement at lines[index] is
+        /// closed: a new object whose close method is its destructor (as chosen in the options),
+        /// deleted at the end of its block or where it is closed, not handed on.
+        /// </summary>
+        public bool Closes(string statement, List<string> lines, int index)
+        {
+            Match declaration = declarationRegex.Match(statement);
+            bool closed;
+            return enabled && declaration.Success && Regex.IsMatch(declaration.Groups[3].Value, @"^new\s") && CSharpConvert.ClosesInDestructor(declaration.Groups[1].Value)
+                && HandedOn(declaration.Groups[2].Value, lines, index, true, out closed) == null;
         }
 
         /// <summary>
