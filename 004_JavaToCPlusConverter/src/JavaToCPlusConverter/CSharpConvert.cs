@@ -171,14 +171,6 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
-        /// The start of a to-do comment, with the prefix chosen in the Conversion Message Options.
-        /// </summary>
-        public static string ToDoComment
-        {
-            get { return "//" + Options.Messages.ToDoPrefix; }
-        }
-
-        /// <summary>
         /// The comment of a conversion message ("//" + its kind's prefix + its text + the detail), or ""
         /// when the message is switched off in the Conversion Message Options.
         /// </summary>
