@@ -523,7 +523,8 @@ class Cell
     }
 
     // Without function pointers a lambda given to a field of a functional interface of the unit, or
-    // passed for a parameter of it, becomes an object of a class implementing its method too.
+    // passed for a parameter of it, becomes an object of a class implementing its method too; the
+    // field's object is deleted by the class's destructor.
     [Fact]
     public void LambdaOfAFieldOrArgumentOfAFunctionalInterfaceKeptAsAClassImplementsIt()
     {
@@ -537,6 +538,7 @@ class Cell
             Assert.Equal(implementation.Concat(new[] { "Op *add = new OpAnonymousInnerClass1();" }), lines.SkipWhile(l => l != "private:").Skip(1).Take(9));
             implementation[5] = "return a - b;";
             Assert.Equal(implementation.Concat(new[] { "return run(new OpAnonymousInnerClass1()) + add->apply(1, 2);" }), lines.SkipWhile(l => l != "int Calc::go()").Skip(2).Take(9));
+            Assert.Equal(new[] { "{", "delete add;", "}" }, lines.SkipWhile(l => l != "Calc::~Calc()").Skip(1).Take(3));
         }
         finally
         {
