@@ -274,6 +274,26 @@ class Reader { Reader(String path) { } String readLine() { return null; } }", fa
             header.SkipWhile(l => !l.StartsWith("virtual std::wstring read2")).Skip(2).Take(9));
     }
 
+    // With Closeable.close() converted to a destructor, a try-with-resources whose resources are
+    // deleted at the end of its block closes them: no to-do; one handed on keeps it.
+    [Fact]
+    public void TryWithResourcesClosedByTheDestructorGetsNoToDo()
+    {
+        const string code = "class Res implements java.io.Closeable\r\n{\r\n\tpublic void close() { }\r\n\tvoid keep(Res r) { }\r\n\tvoid use()\r\n\t{\r\n"
+            + "\t\ttry (Res r = new Res(); Res s = new Res()) {\r\n\t\t\tr.keep(null);\r\n\t\t}\r\n\t\ttry (Res t = new Res()) {\r\n\t\t\tkeep(t);\r\n\t\t}\r\n\t}\r\n}";
+        Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = true;
+        try
+        {
+            string[] header = PipelineTests.Lines(PipelineTests.Convert(code, false)[0]);
+            Assert.Equal(new[] { "{", "{", "Res *r = new Res();", "Res *s = new Res();", "r->keep(nullptr);", "delete s;", "delete r;", "}", "//TODO: C++ has no try-with-resources: the resources are not closed:", "{" },
+                header.SkipWhile(l => !l.EndsWith("void use()")).Skip(1).Take(10));
+        }
+        finally
+        {
+            Options.JavaToCPlusOptions.ConvertCloseableCloseToDestructor = false;
+        }
+    }
+
     // A for-each over an object held by pointer (a class implementing Iterable) iterates the object.
     [Fact]
     public void ForEachOverAnIterableObjectDereferencesItsPointer()
@@ -508,5 +528,111 @@ class Use
         Assert.Contains("std::wstring t = std::wstring(row.begin(), row.end());", header);
         Assert.Contains("try { return std::stoi(s); } catch (const std::invalid_argument &e) { return -1; }", header);
         Assert.DoesNotContain("class NumberFormatException : public std::runtime_error", header);
+    }
+
+    // A bracketed sum, quotient or comparison, a product and a cast next to a string get their string
+    // form as a whole, and so does a library method that tests (isEmpty(), containsKey()).
+    [Fact]
+    public void BracketedProductAndCastOperandsGetTheirStringForm()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Calc
+{
+	String f(int a, int b, double d, String w, java.util.Map<String, Integer> counts)
+	{
+		String r = ""div "" + (a / b) + "" eq "" + (a == b) + "" prod "" + a * b + "" cast "" + (int) d;
+		return w.isEmpty() + "" "" + counts.containsKey(""k"");
+	}
+}", false)[0]);
+        Assert.Contains("std::wstring r = L\"div \" + std::to_wstring(a / b) + L\" eq \" + std::wstring((a == b) ? L\"true\" : L\"false\") + L\" prod \" + std::to_wstring(a * b) + L\" cast \" + std::to_wstring(static_cast<int>(d));", header);
+        Assert.Contains("return std::wstring(w.empty() ? L\"true\" : L\"false\") + L\" \" + std::wstring((counts.find(L\"k\") != counts.end()) ? L\"true\" : L\"false\");", header);
+    }
+
+    // A static method called through its class and a library constant next to a string get their
+    // string form.
+    [Fact]
+    public void ClassQualifiedCallsAndLibraryConstantsGetTheirStringForm()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Ticket { static int issued() { return 0; } static boolean open() { return true; } }
+class Use
+{
+	String f()
+	{
+		return ""issued "" + Ticket.issued() + "" open "" + Ticket.open() + "" max "" + Integer.MAX_VALUE;
+	}
+}", false)[0]);
+        Assert.Contains("return L\"issued \" + std::to_wstring(Ticket::issued()) + L\" open \" + std::wstring(Ticket::open() ? L\"true\" : L\"false\") + L\" max \" + std::to_wstring(std::numeric_limits<int>::max());", header);
+    }
+
+    // A bracketed choice of literals leading a sum adds to a string, and a printed choice is
+    // bracketed apart from the stream's <<.
+    [Fact]
+    public void BracketedChoiceLeadsASumAndAPrintedChoiceIsBracketed()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
+{
+	void f(boolean ok, int a, int b)
+	{
+		String t = (ok ? ""yes"" : ""no"") + ""!"";
+		System.out.println(a > b ? ""big"" : ""small"");
+	}
+}", false)[0]);
+        // by the suffix s or the constructor, as the Modern C++ Options say
+        Assert.Contains(header, l => l == "std::wstring t = (ok ? L\"yes\"s : L\"no\") + L\"!\";" || l == "std::wstring t = (ok ? std::wstring(L\"yes\") : L\"no\") + L\"!\";");
+        Assert.Contains("std::wcout << (a > b ? L\"big\" : L\"small\") << std::endl;", header);
+    }
+
+    // An object of the unit is printed as its toString().
+    [Fact]
+    public void PrintedObjectIsPrintedAsItsToString()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Point { public String toString() { return ""P""; } }
+class Use
+{
+	void f(Point p)
+	{
+		System.out.println(p);
+		System.out.print(p);
+	}
+}", false)[0]);
+        Assert.Contains("std::wcout << p->toString() << std::endl;", header);
+        Assert.Contains("std::wcout << p->toString();", header);
+    }
+
+    // A StringBuilder given a start text appends to it, and gives its text where printed, added to
+    // a string or asked for it after appends.
+    [Fact]
+    public void StringBuilderKeepsItsStartTextAndGivesItsText()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
+{
+	String f(int a)
+	{
+		StringBuilder sb = new StringBuilder(""["");
+		sb.append(a).append("", "");
+		System.out.println(sb);
+		String s = ""built: "" + sb;
+		return sb.append(""]"").toString();
+	}
+}", false)[0]);
+        Assert.Contains("std::wstringstream sb = std::wstringstream(L\"[\", std::ios_base::out | std::ios_base::app);", header);
+        Assert.Contains("std::wcout << sb.str() << std::endl;", header);
+        Assert.Contains("std::wstring s = L\"built: \" + sb.str();", header);
+        Assert.Contains("return (sb << L\"]\", sb).str();", header);
+    }
+
+    // The value (held by value) of a map compared with null asks whether the map has the key.
+    [Fact]
+    public void MapValueComparedWithNullAsksForTheKey()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
+{
+	int f(java.util.Map<String, Integer> m)
+	{
+		if (m.get(""z"") == null) return 0;
+		return m.get(""y"") != null ? 1 : 2;
+	}
+}", false)[0]);
+        Assert.Contains("if (!(m.find(L\"z\") != m.end())) return 0;", header);
+        Assert.Contains("return (m.find(L\"y\") != m.end()) ? 1 : 2;", header);
     }
 }

@@ -150,7 +150,8 @@ internal static class BlockConversion
                         i--;
                         continue;
                     }
-                    result.Append(indent + CSharpConvert.ToDoComment + "C++ cannot switch on a string: use if/else comparisons:\r\n");
+                    string todo = CSharpConvert.Comment(ConversionNoteType.StringSwitchNotConverted_JavaToCPlus, "");
+                    result.Append(todo.Length > 0 ? indent + todo + "\r\n" : "");
                 }
             }
             else if (enumSwitchType != null)
@@ -228,10 +229,8 @@ internal static class BlockConversion
                     lockName = "lock" + n.ToString();
                 }
                 pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> " + lockName + "(" + lockObject + ");";
-                if (lockObject == "this")
-                {
-                    result.Append(indent + CSharpConvert.ToDoComment + "A C++ object cannot be locked: add a std::mutex member for 'this' to lock:\r\n");
-                }
+                string lockToDo = lockObject == "this" ? CSharpConvert.Comment(ConversionNoteType.LockOnThisObject_JavaToCPlus, "") : "";
+                result.Append(lockToDo.Length > 0 ? indent + lockToDo + "\r\n" : "");
                 if (syncMatch.Groups[2].Value.Length > 0)
                 {
                     result.Append(indent + "{\r\n" + indent + "\t" + pendingLock + "\r\n");
@@ -265,7 +264,6 @@ internal static class BlockConversion
             Match tryMatch = Regex.Match(text, @"^try(?:\s*\(|(?=\s*(?:\{|$)))");
             bool withResources = tryMatch.Value.EndsWith("(", StringComparison.Ordinal);
             string resources = withResources ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
-            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
             if (tryMatch.Success)
             {
                 // the resources become declarations at the start of the block, which stays a try
@@ -282,16 +280,22 @@ internal static class BlockConversion
                     // a block closing on its line: what follows its brace goes on a line of its own
                     int close = end == open ? BracketHelper.FindClosing(openText, 0) : -1;
                     string inner = (close > 0 ? openText.Substring(1, close - 1) : openText.Substring(1)).Trim();
+                    List<string> resourceList = JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, Math.Max(0, resourcesEnd - tryMatch.Length)), ';').Where(r => r.Length > 0).Select(r => r + ";").ToList();
                     var block = (caught ? new[] { indent + "try" } : new string[0]).Concat(new[] { indent + "{" })
-                        .Concat(JavaCodeParser.SplitTopLevel(text.Substring(tryMatch.Length, Math.Max(0, resourcesEnd - tryMatch.Length)), ';').Where(r => r.Contains("=")).Select(r => indent + "\t" + r.Trim() + ";"))
+                        .Concat(resourceList.Where(r => r.Contains("=")).Select(r => indent + "\t" + r))
                         .Concat(inner.Length > 0 ? new[] { indent + "\t" + inner } : new string[0]).Concat(close > 0 ? new[] { indent + openText.Substring(close) } : new string[0]).ToList();
                     lines.RemoveAt(open);
                     lines.RemoveRange(i, open > i ? 1 : 0);
-                    lines.InsertRange(i--, block);
+                    lines.InsertRange(i, block);
+                    // the to-do only where a resource is not closed: deleted at the end of the block, its destructor being its close
+                    bool closed = deletes != null && resourceList.All(r => deletes.Closes(r, lines, i + block.IndexOf(indent + "\t" + r)));
+                    result.Append(resources.Length > 0 && !closed ? indent + resources + "\r\n" : "");
+                    i--;
                     continue;
                 }
             }
 
+            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
             string labeled = Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;") ? CSharpConvert.Comment(ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus, "") : "";
             result.Append(labeled.Length > 0 ? indent + labeled + "\r\n" : "");
 
@@ -457,6 +461,19 @@ internal static class BlockConversion
             {
                 result.Append(indent + statement.Trim() + "\r\n");
             }
+        }
+
+        /// <summary>
+        /// Whether the resource of a try-with-resources declared by statement at lines[index] is
+        /// closed: a new object whose close method is its destructor (as chosen in the options),
+        /// deleted at the end of its block or where it is closed, not handed on.
+        /// </summary>
+        public bool Closes(string statement, List<string> lines, int index)
+        {
+            Match declaration = declarationRegex.Match(statement);
+            bool closed;
+            return enabled && declaration.Success && Regex.IsMatch(declaration.Groups[3].Value, @"^new\s") && CSharpConvert.ClosesInDestructor(declaration.Groups[1].Value)
+                && HandedOn(declaration.Groups[2].Value, lines, index, true, out closed) == null;
         }
 
         /// <summary>
@@ -1122,9 +1139,14 @@ internal static class BlockConversion
         string charArray;
         text = ReplaceCalls(text, new Regex(@"\bnew\s+(?:java\.lang\.)?String\s*\("), (m, arguments) => m.Value + (Options.CppOptions.ConvertArraysToVectors && data.VariableTypes.TryGetValue(arguments.Trim(), out charArray)
             && Regex.IsMatch(charArray, @"^char\s*\[\]$") ? arguments.Trim() + ".begin(), " + arguments.Trim() + ".end()" : arguments) + ")");
+        // a StringBuilder given its start text (no capacity) writes after it
+        text = ReplaceCalls(text, new Regex(@"\bnew\s+(?:java\.lang\.)?String(?:Builder|Buffer)\s*\((?!\s*[\d)])"), (m, arguments) => m.Value + arguments + ", std::ios_base::out | std::ios_base::app)");
         text = Regex.Replace(text, @"\bnew\s+([\w.]+)\s*(<[^;()]*>)?\s*\(", m => ConvertNewExpression(m));
         text = ConvertOperandsOfValueTypes(text, data);
         text = Regex.Replace(text, @"\b(\w+)\s+instanceof\s+([\w.]+)", m => IsAny(m.Groups[1].Value, data) ? m.Groups[1].Value + ".type() == typeid(" + CSharpConvert.ConvertDeclarationType(WithWildcards(m.Groups[2].Value)) + ")" : "dynamic_cast<" + CSharpConvert.ConvertTypeName(m.Groups[2].Value) + "*>(" + m.Groups[1].Value + ") != nullptr");
+        // a map's value held by value, compared with null, asks whether the map has the key
+        text = Regex.Replace(text, @"(?<![\w$.])([A-Za-z_$][\w$]*)\s*\.\s*get\s*(" + parenthesized + @")\s*([!=])=\s*null\b", m => data.VariableTypes.TryGetValue(m.Groups[1].Value, out string mapType) && Regex.IsMatch(CSharpConvert.ConvertTypeName(mapType), "^std::(unordered_)?map<")
+            && !CSharpConvert.IsReferenceType(MemberType(mapType, "get", true)) ? (m.Groups[3].Value == "=" ? "!" : "") + m.Groups[1].Value + ".containsKey" + m.Groups[2].Value : m.Value);
         text = Regex.Replace(text, @"\bnull\b", "nullptr");
         text = Regex.Replace(text, @"\b(\d[\d_]*)[lL]\b", "$1LL");
         text = Regex.Replace(text, @"(?<![\w.])(?:java\.util\.)?Arrays\s*\.\s*sort\s*\(\s*([\w$]+)\s*\)", "std::sort($1.begin(), $1.end())");
@@ -1195,18 +1217,21 @@ internal static class BlockConversion
     /// In a concatenation with a string (or appended with += to a string variable), an operand
     /// next to the string, or after it in the concatenation, that is no string is converted to a
     /// string: C++ would add a number or character to the character pointer, or fail. An object
-    /// gives its toString(). The arguments of a call are converted as concatenations of their own.
+    /// gives its toString(), a StringBuilder its text. An operand is a product of factors (a
+    /// bracketed expression or a cast among them). The arguments of a call, and a bracketed
+    /// expression, are converted as concatenations of their own.
     /// </summary>
     private static string ConvertStringConcatenation(string text, TempConversionData data)
     {
         const string part = @"[A-Za-z_$][\w$]*(?:\s*" + parenthesized + @")?(?:\s*\[[^\[\]]*\])*";
-        var operand = new Regex(@"(?<![\w$.])(\d+(?:\.\d+)?[fFdDlL]?|" + part + @"(?:\s*\.\s*" + part + @")*)(?![\w$.]|\s*[.(\[?])");
+        const string factor = @"(?:\d+(?:\.\d+)?[fFdDlL]?|static_cast\s*<[^()]*>\s*" + parenthesized + "|" + parenthesized + "|" + part + @"(?:\s*\.\s*" + part + @")*)";
+        var operand = new Regex(@"(?<![\w$.])(" + factor + @"(?:\s*[*/%]\s*" + factor + @")*)(?![\w$.]|\s*[.(\[?])");
         int previousEnd = -1;
         bool stringSoFar = false;
         return operand.Replace(text, m =>
         {
             string name = Regex.Replace(m.Groups[1].Value, parenthesized, a => "(" + ConvertStringConcatenation(a.Value.Substring(1, a.Length - 2), data) + ")");
-            string javaType = OperandType(m.Groups[1].Value, data);
+            string javaType = ExpressionType(m.Groups[1].Value, data);
             int end = m.Index + m.Length;
             Match plus = Regex.Match(text.Substring(end), @"^\s*\+\s*");
             Match right = plus.Success ? operand.Match(text, end + plus.Length) : Match.Empty;
@@ -1215,7 +1240,7 @@ internal static class BlockConversion
             previousEnd = end;
             // what is appended with += is a sum of its own
             stringSoFar = (left && gap.Groups[1].Length == 0) || javaType == "String";
-            if (javaType.Length == 0 || javaType == "String" || !(left || (right.Success && right.Index == end + plus.Length && OperandType(right.Groups[1].Value, data) == "String")))
+            if (javaType.Length == 0 || javaType == "String" || !(left || (right.Success && right.Index == end + plus.Length && ExpressionType(right.Groups[1].Value, data) == "String")))
             {
                 return name;
             }
@@ -1230,16 +1255,45 @@ internal static class BlockConversion
             }
             if (IsNumberOrCharacter(javaType))
             {
-                return CSharpConvert.NumberToString(name);
+                return CSharpConvert.NumberToString(Regex.IsMatch(name, "^" + parenthesized + "$") ? name.Substring(1, name.Length - 2) : name);
             }
-            return CSharpConvert.IsReferenceType(javaType) ? name + "->toString()" : name;
+            return ObjectText(name, javaType) ?? name;
         });
     }
 
     /// <summary>
-    /// The Java type of a concatenation operand: a literal, or a variable, this or a call of a
-    /// method of the unit followed by elements, fields and calls of methods of the unit (also of a
-    /// caught exception), size() or length; "" when not known.
+    /// The text of an object of javaType: its toString() where it is held by pointer, the text of
+    /// a StringBuilder (a string stream); null for another type.
+    /// </summary>
+    private static string ObjectText(string operand, string javaType)
+    {
+        return javaType.Length == 0 ? null : CSharpConvert.IsReferenceType(javaType) ? operand + "->toString()" : CSharpConvert.ConvertTypeName(javaType).EndsWith("stringstream", StringComparison.Ordinal) ? operand + ".str()" : null;
+    }
+
+    /// <summary>
+    /// The Java type of an expression: of a choice its first choice's, of a comparison (also
+    /// negated or joined by &amp;&amp; or ||) boolean, of a sum String where a term is one, else
+    /// a number where all its terms are (OperandType); "" when not known.
+    /// </summary>
+    private static string ExpressionType(string expression, TempConversionData data)
+    {
+        string top = Regex.Replace(Regex.Replace(expression, parenthesized, "()"), @"_cast\s*<[^()]*>|\[[^\[\]]*\]", "");
+        Match choice = Regex.Match(top, @"\?(.*?):");
+        if (choice.Success || Regex.IsMatch(top, @"[!=<>]=|&&|\|\||^\s*!|(?<![<>])[<>](?![<>])"))
+        {
+            return choice.Success ? ExpressionType(choice.Groups[1].Value, data) : "boolean";
+        }
+        List<string> types = Regex.Matches(expression, @"(?:static_cast\s*<[^()]*>|" + parenthesized + @"|\[[^\[\]]*\]|[^-+*/%()\[\]])+").Cast<Match>()
+            .Where(t => t.Value.Trim().Length > 0).Select(t => OperandType(t.Value.Trim(), data)).ToList();
+        return types.Count == 1 ? types[0] : types.Contains("String") ? "String" : types.Count > 0 && types.All(IsNumberOrCharacter) ? "int" : "";
+    }
+
+    /// <summary>
+    /// The Java type of a concatenation operand: a literal, a bracketed expression, a primitive
+    /// cast, a constant or call of the library that gives a number (staticCalls), or a variable,
+    /// this, a type of the unit or a call of a method of the unit followed by elements, fields and
+    /// calls of methods of the unit (also of a caught exception), size(), length or a library
+    /// method that tests (isEmpty(), contains(), equals(), ...); "" when not known.
     /// </summary>
     private static string OperandType(string operand, TempConversionData data)
     {
@@ -1252,6 +1306,13 @@ internal static class BlockConversion
         {
             return char.IsDigit(operand[0]) ? "double" : "boolean";
         }
+        Match cast = Regex.Match(operand, @"^static_cast\s*<([^()]*)>");
+        Match bracketed = Regex.Match(operand, "^" + parenthesized + "$");
+        if (bracketed.Success || cast.Success || staticCalls.ContainsKey(Regex.Replace(Regex.Replace(operand, parenthesized, ""), @"\s", "")))
+        {
+            return bracketed.Success ? ExpressionType(operand.Substring(1, operand.Length - 2), data)
+                : cast.Success ? primitiveCasts.FirstOrDefault(p => CSharpConvert.ConvertTypeName(p) == cast.Groups[1].Value.Trim()) ?? "" : "double";
+        }
         string[] parts = Regex.Replace(Regex.Replace(operand, parenthesized, "()"), @"\[[^\[\]]*\]", "[]").Split('.');
         for (int i = 0; i < parts.Length; i++)
         {
@@ -1259,8 +1320,10 @@ internal static class BlockConversion
             string name = part.Groups[1].Value;
             bool call = part.Groups[2].Success;
             string owner = i == 0 ? (data.CurrentType != null ? data.CurrentType.Name : "") : i == 1 && javaType == "Exception" && data.CaughtTypes.TryGetValue(parts[0].Trim(), out original) ? original : javaType;
-            string memberType = i == 0 && !call && data.VariableTypes.TryGetValue(name, out memberType) ? memberType : i == 0 && name == "this" ? owner : MemberType(owner, name, call);
-            javaType = memberType.Length == 0 && i > 0 && (name == "length" || (name == "size" && call)) ? "int" : memberType;
+            string memberType = i == 0 && !call && data.VariableTypes.TryGetValue(name, out memberType) ? memberType : i == 0 && name == "this" ? owner
+                : i == 0 && !call && parts.Length > 1 && JavaCodeModel.Current.TypesByName.ContainsKey(name) ? name : MemberType(owner, name, call);
+            javaType = memberType.Length > 0 || i == 0 ? memberType : name == "length" || (name == "size" && call) ? "int"
+                : call && Regex.IsMatch(name, "^(isEmpty|contains(Key|Value)?|equals(IgnoreCase)?|startsWith|endsWith)$") ? "boolean" : "";
             if (javaType.Length == 0)
             {
                 return "";
@@ -1351,12 +1414,14 @@ internal static class BlockConversion
 
     /// <summary>
     /// A string literal that a literal, or a choice of a literal, is added to ("a" + "b",
-    /// "a" + (c ? "b" : "d")) is made a string: by the C++14 suffix s where the Modern C++
+    /// "a" + (c ? "b" : "d")), and the first of a bracketed choice of literals that leads a sum
+    /// ((c ? "b" : "d") + x), is made a string: by the C++14 suffix s where the Modern C++
     /// Options allow it, else by the string type's constructor.
     /// </summary>
     private static string ConvertLiteralConcatenation(string text)
     {
-        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)(?=\s*\+\s*(?:\([^()]*\?\s*)?" + JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+)", m =>
+        const string literal = JavaCodeParser.LITERAL_TOKEN_PREFIX + @"\d+";
+        return Regex.Replace(text, @"(?<![\w$+]\s*)(" + literal + @")(?=\s*\+\s*(?:\([^()]*\?\s*)?" + literal + @")|(?<=(?<![\w$]|\+\s*)\((?:[^()]|\([^()]*\))*\?\s*)" + literal + @"(?=\s*:\s*" + literal + @"\s*\)\s*\+(?!\+))", m =>
         {
             string original;
             if (!JavaCodeParser.Literals.TryGetValue(m.Value, out original) || !original.StartsWith("\"", StringComparison.Ordinal))
@@ -1419,6 +1484,9 @@ internal static class BlockConversion
         {
             string streamName = m.Groups[1].Value + (m.Groups.Count > 3 ? m.Groups[2].Value : "");
             string target = streamName == "err" ? stream.Replace("cout", "cerr") : stream;
+            // a choice is bracketed apart from the stream's <<, an object printed as its text
+            string top = Regex.Replace(arguments, parenthesized, "()");
+            arguments = top.Contains("?") ? "(" + arguments.Trim() + ")" : Regex.IsMatch(top, @"^\s*[\w$][\w$.\s()\[\]]*$") ? ObjectText(arguments.Trim(), OperandType(arguments.Trim(), data)) ?? arguments : arguments;
             // a UTF-16 or UTF-32 string or character is written as UTF-8
             if (CSharpConvert.Utf8Converter.Length > 0 && JavaCodeParser.SplitTopLevel(arguments, '+').Any(operand => IsStringOperand(operand.Trim(), data, true)))
             {
@@ -1810,6 +1878,13 @@ internal static class BlockConversion
                 {
                     replacement += " << " + ConvertMemberAccess(text.Substring(end + chained.Length, close - end - chained.Length).Trim(), data);
                     end = close + 1;
+                }
+                // the text of the string stream after the appends
+                Match written = member == "append" && replacement != null && replacement.StartsWith(target + " << ", StringComparison.Ordinal) ? Regex.Match(text.Substring(end), @"^\s*\.\s*toString\s*\(\s*\)") : Match.Empty;
+                if (written.Success)
+                {
+                    replacement = "(" + replacement + ", " + target + ").str()";
+                    end += written.Length;
                 }
                 if (replacement == null)
                 {
