@@ -56,6 +56,8 @@ internal static class BlockConversion
     private static readonly HashSet<string> primitiveCasts = new HashSet<string> { "boolean", "byte", "char", "short", "int", "long", "float", "double" };
     // text in parentheses, also holding parentheses
     private const string parenthesized = @"\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\)";
+    // a name, called or not, with its elements
+    private const string namePart = @"[A-Za-z_$][\w$]*(?:\s*" + parenthesized + @")?(?:\s*\[[^\[\]]*\])*";
     private static readonly Regex memberAccessRegex = new Regex(@"(?<![\w$.])((?:this\s*\.\s*)?[A-Za-z_$][\w$]*(?:\s*\[[^\[\].]*\])*)\s*\.\s*([A-Za-z_$][\w$]*)");
 
     private static readonly Dictionary<string, string> staticCalls = new Dictionary<string, string>
@@ -145,13 +147,11 @@ internal static class BlockConversion
                     // C++ cannot switch on a string: the switch becomes an if/else chain of equals() tests
                     if (ConvertStringSwitch(lines, i, switchMatch.Groups[1].Value))
                     {
-                        string note = CSharpConvert.Comment(ConversionNoteType.SwitchOnString_JavaToCPlus, "");
-                        result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
+                        result.Append(CSharpConvert.CommentLine(indent, ConversionNoteType.SwitchOnString_JavaToCPlus, ""));
                         i--;
                         continue;
                     }
-                    string todo = CSharpConvert.Comment(ConversionNoteType.StringSwitchNotConverted_JavaToCPlus, "");
-                    result.Append(todo.Length > 0 ? indent + todo + "\r\n" : "");
+                    result.Append(CSharpConvert.CommentLine(indent, ConversionNoteType.StringSwitchNotConverted_JavaToCPlus, ""));
                 }
             }
             else if (enumSwitchType != null)
@@ -229,8 +229,7 @@ internal static class BlockConversion
                     lockName = "lock" + n.ToString();
                 }
                 pendingLock = (Options.CppOptions.ConvertToStdScopedLock ? "std::scoped_lock" : "std::lock_guard") + "<std::mutex> " + lockName + "(" + lockObject + ");";
-                string lockToDo = lockObject == "this" ? CSharpConvert.Comment(ConversionNoteType.LockOnThisObject_JavaToCPlus, "") : "";
-                result.Append(lockToDo.Length > 0 ? indent + lockToDo + "\r\n" : "");
+                result.Append(lockObject == "this" ? CSharpConvert.CommentLine(indent, ConversionNoteType.LockOnThisObject_JavaToCPlus, "") : "");
                 if (syncMatch.Groups[2].Value.Length > 0)
                 {
                     result.Append(indent + "{\r\n" + indent + "\t" + pendingLock + "\r\n");
@@ -263,7 +262,7 @@ internal static class BlockConversion
 
             Match tryMatch = Regex.Match(text, @"^try(?:\s*\(|(?=\s*(?:\{|$)))");
             bool withResources = tryMatch.Value.EndsWith("(", StringComparison.Ordinal);
-            string resources = withResources ? CSharpConvert.Comment(ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
+            string resources = withResources ? CSharpConvert.CommentLine(indent, ConversionNoteType.TryWithResourcesBlockReplaced_JavaToCPlus, "") : "";
             if (tryMatch.Success)
             {
                 // the resources become declarations at the start of the block, which stays a try
@@ -289,23 +288,21 @@ internal static class BlockConversion
                     lines.InsertRange(i, block);
                     // the to-do only where a resource is not closed: deleted at the end of the block, its destructor being its close
                     bool closed = deletes != null && resourceList.All(r => deletes.Closes(r, lines, i + block.IndexOf(indent + "\t" + r)));
-                    result.Append(resources.Length > 0 && !closed ? indent + resources + "\r\n" : "");
+                    result.Append(closed ? "" : resources);
                     i--;
                     continue;
                 }
             }
 
-            result.Append(resources.Length > 0 ? indent + resources + "\r\n" : "");
-            string labeled = Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;") ? CSharpConvert.Comment(ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus, "") : "";
-            result.Append(labeled.Length > 0 ? indent + labeled + "\r\n" : "");
+            result.Append(resources);
+            result.Append(Regex.IsMatch(text, @"(?<![\w$.])(break|continue)\s+[\w$]+\s*;") ? CSharpConvert.CommentLine(indent, ConversionNoteType.LabeledBreakOrContinue_JavaToCPlus, "") : "");
 
             Match finallyMatch = Regex.Match(text, @"^(\}\s*)?finally\b");
             if (finallyMatch.Success)
             {
                 // "} finally {": the brace ending the try or catch block goes on its own line
                 result.Append(finallyMatch.Groups[1].Success ? indent + "}\r\n" : "");
-                string comment = CSharpConvert.Comment(ConversionNoteType.NoEquivalentToFinallyClause_CPlusTarget, "");
-                result.Append(comment.Length > 0 ? indent + comment + "\r\n" : "");
+                result.Append(CSharpConvert.CommentLine(indent, ConversionNoteType.NoEquivalentToFinallyClause_CPlusTarget, ""));
                 text = text.Substring(finallyMatch.Length).Trim();
                 if (text.Length == 0)
                 {
@@ -404,8 +401,7 @@ internal static class BlockConversion
                 ConversionNoteType? handedOn = isHeapAllocated ? HandedOn(name, lines, index, CSharpConvert.ClosesInDestructor(javaType), out closed) : null;
                 if (handedOn != null)
                 {
-                    string note = CSharpConvert.Comment(handedOn.Value, "");
-                    result.Append(note.Length > 0 ? indent + note + "\r\n" : "");
+                    result.Append(CSharpConvert.CommentLine(indent, handedOn.Value, ""));
                 }
                 search.AddLocalVariable(name, CSharpConvert.BaseName(javaType), depth, text.StartsWith("final", StringComparison.Ordinal), "", "", isArray, initializer, false, false, false, false,
                     isHeapAllocated && handedOn == null && !closed);
@@ -1223,8 +1219,7 @@ internal static class BlockConversion
     /// </summary>
     private static string ConvertStringConcatenation(string text, TempConversionData data)
     {
-        const string part = @"[A-Za-z_$][\w$]*(?:\s*" + parenthesized + @")?(?:\s*\[[^\[\]]*\])*";
-        const string factor = @"(?:\d+(?:\.\d+)?[fFdDlL]?|static_cast\s*<[^()]*>\s*" + parenthesized + "|" + parenthesized + "|" + part + @"(?:\s*\.\s*" + part + @")*)";
+        const string factor = @"(?:\d+(?:\.\d+)?[fFdDlL]?|static_cast\s*<[^()]*>\s*" + parenthesized + "|" + parenthesized + "|" + namePart + @"(?:\s*\.\s*" + namePart + @")*)";
         var operand = new Regex(@"(?<![\w$.])(" + factor + @"(?:\s*[*/%]\s*" + factor + @")*)(?![\w$.]|\s*[.(\[?])");
         int previousEnd = -1;
         bool stringSoFar = false;
@@ -1775,8 +1770,7 @@ internal static class BlockConversion
     /// </summary>
     private static string ConvertMembersOfPointerResults(string text, TempConversionData data)
     {
-        const string part = @"[A-Za-z_$][\w$]*(?:\s*" + parenthesized + @")?(?:\s*\[[^\[\]]*\])*";
-        return Regex.Replace(text, @"(?<![\w$.>:])((?:new\s+[\w:]+|std::make_shared)(?:\s*<[^;()]*>)?\s*" + parenthesized + "|" + part + @")(\s*\.\s*" + part + ")*", m =>
+        return Regex.Replace(text, @"(?<![\w$.>:])((?:new\s+[\w:]+|std::make_shared)(?:\s*<[^;()]*>)?\s*" + parenthesized + "|" + namePart + @")(\s*\.\s*" + namePart + ")*", m =>
         {
             string java = "";
             var result = new StringBuilder();

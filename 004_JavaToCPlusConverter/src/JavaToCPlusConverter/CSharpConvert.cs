@@ -183,6 +183,16 @@ namespace JavaToCPlusConverter
         }
 
         /// <summary>
+        /// The comment of a conversion message (Comment) as a line at indent, or "" when the message
+        /// is switched off.
+        /// </summary>
+        public static string CommentLine(string indent, ConversionNoteType id, string detail)
+        {
+            string comment = Comment(id, detail);
+            return comment.Length > 0 ? indent + comment + "\r\n" : "";
+        }
+
+        /// <summary>
         /// The type name without package, generic arguments and array brackets.
         /// </summary>
         public static string BaseName(string javaType)
@@ -1220,8 +1230,7 @@ namespace JavaToCPlusConverter
             private void WriteTemplateLine(string template, string typeParameters, string indent)
             {
                 List<KeyValuePair<string, string>> bounds = Bounds(typeParameters).Where(b => !Options.CppOptions.ConvertConstraintsUsingConcepts || HasNoConcept(b.Value)).ToList();
-                string comment = bounds.Count > 0 ? Comment(ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus, " " + string.Join(", ", bounds.Select(b => b.Key + " extends " + b.Value))) : "";
-                header.Append((comment.Length > 0 ? indent + comment + "\r\n" : "") + (template.Length > 0 ? indent + template + "\r\n" : ""));
+                header.Append((bounds.Count > 0 ? CommentLine(indent, ConversionNoteType.NoEquivalentToThisGenericConstraint_JavaToCPlus, " " + string.Join(", ", bounds.Select(b => b.Key + " extends " + b.Value))) : "") + (template.Length > 0 ? indent + template + "\r\n" : ""));
             }
 
             private static string AccessOf(JavaMember member, JavaTypeDeclaration type)
@@ -1403,8 +1412,7 @@ namespace JavaToCPlusConverter
                 }
                 if (member.IsInitializerBlock)
                 {
-                    string comment = Comment(ConversionNoteType.InitializerBlock_JavaToCPlus, "");
-                    header.Append(comment.Length > 0 ? indent + comment + "\r\n" : "");
+                    header.Append(CommentLine(indent, ConversionNoteType.InitializerBlock_JavaToCPlus, ""));
                     return;
                 }
 
@@ -1664,8 +1672,7 @@ namespace JavaToCPlusConverter
                 if (member.Name.Length == 0 || !DeclarationParser.ParseVariableDeclaration(member.Type + " " + member.Declarators, true, out modifiers, out convertedType, out arraySuffix, out names, out hasInitializer, out initializers,
                     out templateArguments, out convertedTemplateArguments, out hasLocalModifier, out isTransient, out arraySuffixes, out hasArrayAfterName, out typeName, out isVar))
                 {
-                    string comment = Comment(ConversionNoteType.DeclarationNotConverted_JavaToCPlus, " " + member.Type + " " + member.Declarators + ";");
-                    header.Append(comment.Length > 0 ? indent + comment + "\r\n" : "");
+                    header.Append(CommentLine(indent, ConversionNoteType.DeclarationNotConverted_JavaToCPlus, " " + member.Type + " " + member.Declarators + ";"));
                     return;
                 }
                 for (int i = 0; i < names.Count; i++)
