@@ -14,7 +14,7 @@ public class ConversionSlipTests
 
     // An operand next to a string that is no string gets its string form: a number or an element of a
     // number array through to_wstring, a boolean as true or false, an object through its toString(),
-    // a call of a method of the unit by the type it returns (also one its base declares); appends chained to a StringBuilder's append are streamed in turn.
+    // a call of a method of the unit by the type it returns (also one its base declares), a character of a string as a string; appends chained to a StringBuilder's append are streamed in turn.
     [Fact]
     public void StringsAreBuiltFromTheStringFormOfEachPart()
     {
@@ -30,6 +30,7 @@ class Strs extends Point
 		String a = ""n="" + list.size() + "" of "" + values.length;
 		String c = ""v "" + 2.5 + "" ok="" + flag + "" a"" + obj;
 		String d = ""c "" + count((1 + 2)) + "" x "" + obj.x() + x() + "" "" + a.trim();
+		String e = ""i "" + a.charAt(0) + "" of "" + a;
 		StringBuilder sb = new StringBuilder();
 		sb.append(""Text: "").append(a.trim()).append(1);
 		return result;
@@ -39,6 +40,7 @@ class Strs extends Point
         Assert.Contains("std::wstring a = L\"n=\" + std::to_wstring(list.size()) + L\" of \" + std::to_wstring(values.size());", header);
         Assert.Contains("std::wstring c = L\"v \" + std::to_wstring(2.5) + L\" ok=\" + std::wstring(flag ? L\"true\" : L\"false\") + L\" a\" + obj->toString();", header);
         Assert.Contains("std::wstring d = L\"c \" + std::to_wstring(count((1 + 2))) + L\" x \" + std::to_wstring(obj->x()) + std::to_wstring(x()) + L\" \" + a.trim();", header);
+        Assert.Contains("std::wstring e = L\"i \" + std::wstring(1, a[0]) + L\" of \" + a;", header);
         Assert.Contains("sb << L\"Text: \" << a.trim() << 1;", header);
     }
 
@@ -469,7 +471,7 @@ class Bus
 
     // An array or collection parameter that a method of its signature changes, and a string builder,
     // are references (Java passes the object; variable arguments and unchanged ones stay values), also
-    // in the interface; a String parameter that its method assigns is a value, not a const reference.
+    // in the interface; a String or array parameter that its method assigns is a value, not a reference.
     [Fact]
     public void ChangedArrayCollectionAndBuilderParametersAreReferencesAndAnAssignedStringAValue()
     {
@@ -481,12 +483,14 @@ class Use implements Filler
 	int sum(int[] a, List<Integer> xs, int... rest) { return a[0] + xs.get(0); }
 	void mark(StringBuilder sb) { }
 	String pad(String s, String t) { s += t; return s; }
+	void replace(int[] a) { a = new int[] {7, 7}; a[0] = 8; }
 }", false)[0]);
         Assert.Contains("virtual void fill(std::vector<int> &a, std::vector<int> &xs) = 0;", header);
         Assert.Contains("void fill(std::vector<int> &values, std::vector<int> &xs) override", header);
         Assert.Contains("virtual int sum(std::vector<int> a, std::vector<int> xs, std::vector<int> rest)", header);
         Assert.Contains("virtual void mark(std::wstringstream &sb)", header);
         Assert.Contains("virtual std::wstring pad(std::wstring s, const std::wstring &t)", header);
+        Assert.Contains("virtual void replace(std::vector<int> a)", header);
     }
 
     // A member of what a call gives (an element of a list, the result of a method of the unit), of an
@@ -563,39 +567,44 @@ class Use
         Assert.Contains("return L\"issued \" + std::to_wstring(Ticket::issued()) + L\" open \" + std::wstring(Ticket::open() ? L\"true\" : L\"false\") + L\" max \" + std::to_wstring(std::numeric_limits<int>::max());", header);
     }
 
-    // A bracketed choice of literals leading a sum adds to a string, and a printed choice is
-    // bracketed apart from the stream's <<.
+    // A bracketed choice of literals leading a sum adds to a string, and a printed choice, or one
+    // appended to a StringBuilder, is bracketed apart from the stream's <<.
     [Fact]
     public void BracketedChoiceLeadsASumAndAPrintedChoiceIsBracketed()
     {
         string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Use
 {
-	void f(boolean ok, int a, int b)
+	void f(boolean ok, int a, int b, StringBuilder sb)
 	{
 		String t = (ok ? ""yes"" : ""no"") + ""!"";
 		System.out.println(a > b ? ""big"" : ""small"");
+		sb.append(a > b ? a : 0).append(' ');
 	}
 }", false)[0]);
         // by the suffix s or the constructor, as the Modern C++ Options say
         Assert.Contains(header, l => l == "std::wstring t = (ok ? L\"yes\"s : L\"no\") + L\"!\";" || l == "std::wstring t = (ok ? std::wstring(L\"yes\") : L\"no\") + L\"!\";");
         Assert.Contains("std::wcout << (a > b ? L\"big\" : L\"small\") << std::endl;", header);
+        Assert.Contains("sb << (a > b ? a : 0) << L' ';", header);
     }
 
-    // An object of the unit is printed as its toString().
+    // An object of the unit is printed as its toString() where its class declares one, else as itself.
     [Fact]
     public void PrintedObjectIsPrintedAsItsToString()
     {
         string[] header = PipelineTests.Lines(PipelineTests.Convert(@"class Point { public String toString() { return ""P""; } }
+class Box { }
 class Use
 {
-	void f(Point p)
+	void f(Point p, Box b)
 	{
 		System.out.println(p);
 		System.out.print(p);
+		System.out.println(b);
 	}
 }", false)[0]);
         Assert.Contains("std::wcout << p->toString() << std::endl;", header);
         Assert.Contains("std::wcout << p->toString();", header);
+        Assert.Contains("std::wcout << b << std::endl;", header);
     }
 
     // A StringBuilder given a start text appends to it, and gives its text where printed, added to
@@ -634,5 +643,17 @@ class Use
 }", false)[0]);
         Assert.Contains("if (!(m.find(L\"z\") != m.end())) return 0;", header);
         Assert.Contains("return (m.find(L\"y\") != m.end()) ? 1 : 2;", header);
+    }
+
+    // An array initializer written over several lines converts as the one-line form does, and the
+    // statements after it are converted.
+    [Fact]
+    public void ArrayInitializerOverSeveralLinesConvertsAsOneLine()
+    {
+        string[] header = PipelineTests.Lines(PipelineTests.Convert("class Use\r\n{\r\n\tint f()\r\n\t{\r\n\t\tint[][] grid = {\r\n\t\t\t{1, 2},\r\n\t\t\t{3, 4}\r\n\t\t};\r\n"
+            + "\t\tString[] days = {\r\n\t\t\t\"Mon\",\r\n\t\t\t\"Tue\"\r\n\t\t};\r\n\t\treturn grid[1][0];\r\n\t}\r\n}", false)[0]);
+        Assert.Contains("std::vector<std::vector<int>> grid = {{1, 2}, {3, 4}};", header);
+        Assert.Contains("std::vector<std::wstring> days = {L\"Mon\", L\"Tue\"};", header);
+        Assert.Contains("return grid[1][0];", header);
     }
 }

@@ -124,6 +124,13 @@ internal static class BlockConversion
             {
                 break;
             }
+            // an array initializer written over several lines is converted as one line
+            while (i + 1 < lines.Count && Regex.Matches(lines[i], @"[=\]]\s*\{").Cast<Match>().Any(m => BracketHelper.FindClosing(lines[i], m.Index + m.Length - 1) < 0))
+            {
+                string next = lines[i + 1].Trim();
+                lines[i] += (lines[i].EndsWith("{", StringComparison.Ordinal) || next.StartsWith("}", StringComparison.Ordinal) ? "" : " ") + next;
+                lines.RemoveAt(i + 1);
+            }
             string line = lines[i];
             // lambda bodies in braces are set aside under tokens, converted on their own and
             // written back below the statement
@@ -971,13 +978,17 @@ internal static class BlockConversion
     private static int FirstStatementEnd(string text)
     {
         int depth = 0;
-        for (int i = 0; i < text.Length && i >= 0; i++)
+        for (int i = 0; i < text.Length; i++)
         {
             char c = text[i];
             depth += c == '(' ? 1 : c == ')' ? -1 : 0;
             if (depth == 0 && c == '{' && Regex.IsMatch(text.Substring(0, i), @"[=,\]]\s*$"))
             {
                 i = BracketHelper.FindClosing(text, i);
+                if (i < 0)
+                {
+                    return -1;
+                }
             }
             else if (depth == 0 && (c == ';' || c == '{' || c == '}'))
             {
@@ -1258,11 +1269,14 @@ internal static class BlockConversion
 
     /// <summary>
     /// The text of an object of javaType: its toString() where it is held by pointer, the text of
-    /// a StringBuilder (a string stream); null for another type.
+    /// a StringBuilder (a string stream); null for another type, and where printed for an object
+    /// whose class (or a base of the unit) declares no toString(), which is printed as itself.
     /// </summary>
-    private static string ObjectText(string operand, string javaType)
+    private static string ObjectText(string operand, string javaType, bool printed = false)
     {
-        return javaType.Length == 0 ? null : CSharpConvert.IsReferenceType(javaType) ? operand + "->toString()" : CSharpConvert.ConvertTypeName(javaType).EndsWith("stringstream", StringComparison.Ordinal) ? operand + ".str()" : null;
+        string toStringType;
+        return javaType.Length == 0 || (printed && CSharpConvert.IsReferenceType(javaType) && FindMember(javaType, "toString", true, out toStringType) == null) ? null
+            : CSharpConvert.IsReferenceType(javaType) ? operand + "->toString()" : CSharpConvert.ConvertTypeName(javaType).EndsWith("stringstream", StringComparison.Ordinal) ? operand + ".str()" : null;
     }
 
     /// <summary>
@@ -1287,7 +1301,7 @@ internal static class BlockConversion
     /// The Java type of a concatenation operand: a literal, a bracketed expression, a primitive
     /// cast, a constant or call of the library that gives a number (staticCalls), or a variable,
     /// this, a type of the unit or a call of a method of the unit followed by elements, fields and
-    /// calls of methods of the unit (also of a caught exception), size(), length or a library
+    /// calls of methods of the unit (also of a caught exception), size(), length, charAt() or a library
     /// method that tests (isEmpty(), contains(), equals(), ...); "" when not known.
     /// </summary>
     private static string OperandType(string operand, TempConversionData data)
@@ -1318,7 +1332,7 @@ internal static class BlockConversion
             string memberType = i == 0 && !call && data.VariableTypes.TryGetValue(name, out memberType) ? memberType : i == 0 && name == "this" ? owner
                 : i == 0 && !call && parts.Length > 1 && JavaCodeModel.Current.TypesByName.ContainsKey(name) ? name : MemberType(owner, name, call);
             javaType = memberType.Length > 0 || i == 0 ? memberType : name == "length" || (name == "size" && call) ? "int"
-                : call && Regex.IsMatch(name, "^(isEmpty|contains(Key|Value)?|equals(IgnoreCase)?|startsWith|endsWith)$") ? "boolean" : "";
+                : call && name == "charAt" ? "char" : call && Regex.IsMatch(name, "^(isEmpty|contains(Key|Value)?|equals(IgnoreCase)?|startsWith|endsWith)$") ? "boolean" : "";
             if (javaType.Length == 0)
             {
                 return "";
@@ -1469,6 +1483,14 @@ internal static class BlockConversion
         return "std::format(" + string.Join(", ", parts) + ")";
     }
 
+    /// <summary>
+    /// What is written to a stream with &lt;&lt;: a choice is bracketed apart from the operator.
+    /// </summary>
+    private static string StreamOperand(string operand)
+    {
+        return Regex.Replace(operand, parenthesized, "()").Contains("?") ? "(" + operand.Trim() + ")" : operand;
+    }
+
     private static string ConvertPrintCalls(string text, TempConversionData data)
     {
         string stream = CSharpConvert.StringTypeName == "std::wstring" ? "std::wcout" : "std::cout";
@@ -1481,7 +1503,7 @@ internal static class BlockConversion
             string target = streamName == "err" ? stream.Replace("cout", "cerr") : stream;
             // a choice is bracketed apart from the stream's <<, an object printed as its text
             string top = Regex.Replace(arguments, parenthesized, "()");
-            arguments = top.Contains("?") ? "(" + arguments.Trim() + ")" : Regex.IsMatch(top, @"^\s*[\w$][\w$.\s()\[\]]*$") ? ObjectText(arguments.Trim(), OperandType(arguments.Trim(), data)) ?? arguments : arguments;
+            arguments = top.Contains("?") ? StreamOperand(arguments) : Regex.IsMatch(top, @"^\s*[\w$][\w$.\s()\[\]]*$") ? ObjectText(arguments.Trim(), OperandType(arguments.Trim(), data), true) ?? arguments : arguments;
             // a UTF-16 or UTF-32 string or character is written as UTF-8
             if (CSharpConvert.Utf8Converter.Length > 0 && JavaCodeParser.SplitTopLevel(arguments, '+').Any(operand => IsStringOperand(operand.Trim(), data, true)))
             {
@@ -1870,7 +1892,7 @@ internal static class BlockConversion
                 while (replacement != null && member == "append" && replacement.StartsWith(target + " << ", StringComparison.Ordinal) && (chained = Regex.Match(text.Substring(end), @"^\s*\.\s*append\s*\(")).Success
                     && (close = BracketHelper.FindClosing(text, end + chained.Length - 1)) > 0)
                 {
-                    replacement += " << " + ConvertMemberAccess(text.Substring(end + chained.Length, close - end - chained.Length).Trim(), data);
+                    replacement += " << " + StreamOperand(ConvertMemberAccess(text.Substring(end + chained.Length, close - end - chained.Length).Trim(), data));
                     end = close + 1;
                 }
                 // the text of the string stream after the appends
@@ -2073,7 +2095,7 @@ internal static class BlockConversion
             switch (member)
             {
                 case "append":
-                    return target + " << " + arguments;
+                    return target + " << " + StreamOperand(arguments);
                 case "toString":
                     return target + ".str()";
                 case "length":

@@ -451,16 +451,17 @@ namespace JavaToCPlusConverter
             return cppType + " " + nameAndRest;
         }
 
-        // the assignment, increment or decrement of what stands before, and the changes of an array's element or of a collection ({0} its name)
+        // the assignment, increment or decrement of what stands before, of a variable, and the changes of an array's element or of a collection ({0} its name)
         private const string assignment = @"\s*(?:(?:[-+*/%&|^]|<<|>>>?)?=(?!=)|\+\+|--)";
+        private const string assigned = @"(?<![\w$.]){0}" + assignment + @"|(?:\+\+|--)\s*{0}(?![\w$])";
         private const string changed = @"(?<![\w$.]){0}(?:\s*\[(?:[^\[\];]|\[[^\[\];]*\])*\])+" + assignment + @"|(?:\+\+|--)\s*{0}\s*\[|\b(?:Arrays|Collections)\s*\.\s*(?:sort|fill|reverse|shuffle|swap|rotate|addAll)\s*\(\s*{0}(?![\w$])"
             + @"|(?<![\w$.]){0}\s*\.\s*(?:add|addAll|addFirst|addLast|remove|removeAll|removeIf|removeFirst|removeLast|retainAll|clear|put|putAll|putIfAbsent|set|sort|push|pop|offer|poll|replaceAll|merge|compute|computeIfAbsent)\s*\(";
 
         /// <summary>
         /// Declares a parameter of member: strings (and, as chosen in the options, fundamental
         /// types) that the method does not assign are passed by const reference; an array (no
-        /// variable arguments) or collection that the method changes, and a string builder, by
-        /// reference, as Java passes the object; withName false leaves the name out.
+        /// variable arguments) or collection that the method changes and does not assign, and a
+        /// string builder, by reference, as Java passes the object; withName false leaves the name out.
         /// </summary>
         private static string DeclareParameter(JavaParameter parameter, bool withName, JavaMember member)
         {
@@ -469,12 +470,12 @@ namespace JavaToCPlusConverter
             bool isArray = parameter.Type.EndsWith("]", StringComparison.Ordinal) || parameter.Type.EndsWith("...", StringComparison.Ordinal);
             if (!isArray && ((baseName == "String" && Options.CppOptions.ConvertStringParamsToConstReferences)
                 || (fundamentalTypes.Contains(parameter.Type) && Options.CppOptions.ConvertFundamentalTypeParamsToConstReferences))
-                && !ChangesParameter(member, parameter, @"(?<![\w$.]){0}" + assignment + @"|(?:\+\+|--)\s*{0}(?![\w$])"))
+                && !ChangesParameter(member, parameter, assigned))
             {
                 return "const " + parameter.CppType + " &" + name;
             }
             if (!parameter.Type.EndsWith("...", StringComparison.Ordinal) && (parameter.CppType.EndsWith("stringstream", StringComparison.Ordinal)
-                || (Regex.IsMatch(parameter.CppType, @"^std::(vector|list|deque|(unordered_)?(map|set))<") && ChangesParameter(member, parameter, changed))))
+                || (Regex.IsMatch(parameter.CppType, @"^std::(vector|list|deque|(unordered_)?(map|set))<") && ChangesParameter(member, parameter, changed) && !ChangesParameter(member, parameter, assigned))))
             {
                 return parameter.CppType + " &" + name;
             }
