@@ -1274,9 +1274,12 @@ internal static class BlockConversion
     /// </summary>
     private static string ObjectText(string operand, string javaType, bool printed = false)
     {
-        string toStringType;
-        return javaType.Length == 0 || (printed && CSharpConvert.IsReferenceType(javaType) && FindMember(javaType, "toString", true, out toStringType) == null) ? null
-            : CSharpConvert.IsReferenceType(javaType) ? operand + "->toString()" : CSharpConvert.ConvertTypeName(javaType).EndsWith("stringstream", StringComparison.Ordinal) ? operand + ".str()" : null;
+        if (javaType.Length > 0 && CSharpConvert.IsReferenceType(javaType))
+        {
+            string toStringType;
+            return printed && FindMember(javaType, "toString", true, out toStringType) == null ? null : operand + "->toString()";
+        }
+        return javaType.Length > 0 && CSharpConvert.ConvertTypeName(javaType).EndsWith("stringstream", StringComparison.Ordinal) ? operand + ".str()" : null;
     }
 
     /// <summary>
