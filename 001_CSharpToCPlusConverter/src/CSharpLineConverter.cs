@@ -878,7 +878,7 @@ internal static class CSharpLineConverter
                 int resourceStart = _g933._g942(line, "using ") + "using ".Length;
                 string indent = _g3334._g3352(line);
 
-                line = indent + "using (" + line.Substring(resourceStart) + ")";
+                line = indent + "using (" + line.Substring(resourceStart).TrimEnd().TrimEnd(';') + ")";
 
                 for (int index = lineIndex + 1; index <= scopeEnd; index++)
                     lines[index] = Copyright_LorriVik_g4081._g4089 + lines[index];
