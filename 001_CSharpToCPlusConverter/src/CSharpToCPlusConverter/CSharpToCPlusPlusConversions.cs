@@ -2,6 +2,7 @@ namespace CSharpToCPlusConverter;
 
 using System;
 using System.ComponentModel;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 
 /// <summary>
@@ -16,7 +17,17 @@ internal class CSharpToCPlusPlusConversions
         ConvertCSharpToCPlusPlusWorker = new BackgroundWorker();
         ConvertCSharpToCPlusPlusWorker.WorkerReportsProgress = true;
         ConvertCSharpToCPlusPlusWorker.WorkerSupportsCancellation = true;
-        ConvertCSharpToCPlusPlusWorker.DoWork += ConvertCSharpToCPlusPlus;
+        ConvertCSharpToCPlusPlusWorker.DoWork += (sender, e) =>
+        {
+            try
+            {
+                ConvertCSharpToCPlusPlus(sender, e);
+            }
+            catch (Exception ex)
+            {
+                ((ConversionState)e.Argument).SetError(ex);
+            }
+        };
     }
 
     private static void ConvertCSharpToCPlusPlus(object sender, DoWorkEventArgs e)
@@ -130,6 +141,11 @@ internal class CSharpToCPlusPlusConversions
                 {
                     Application.DoEvents();
                 }
+
+                if (conversionState.Error != null)
+                {
+                    ExceptionDispatchInfo.Capture(conversionState.Error).Throw();
+                }
             }
             // Reads the results only after the worker is idle, so values written on the worker
             // thread are complete here.
@@ -155,6 +171,12 @@ internal class CSharpToCPlusPlusConversions
         public bool CreateSourceFile { get; private set; }
         public string ConvertedHeaderCode { get; private set; } = "";
         public string ConvertedSourceCode { get; private set; } = "";
+        public Exception Error { get; private set; }
+
+        public void SetError(Exception error)
+        {
+            Error = error;
+        }
 
         public ConversionState(string input, bool inlineMethods, string headerFileName, string sourceFileName, bool createSourceFile)
         {
