@@ -341,9 +341,9 @@ namespace CSharpToCPlusConverter
 									pState.Blocks.Push(new CodeBlock(BlockKind.IfBlock, TextSearch.GetIndent(pText)));
 
 									// The inserted text moved the call, so the name and the
-									// argument list are found again. The search starts past the
+									// argument list are found again. The search starts at the
 									// old name position, since the insertion comes before it.
-									pNameIndex = TextSearch.IndexOfWordAfter(pText, pMethodName, pNameIndex + pMethodName.Length, true);
+									pNameIndex = TextSearch.IndexOfWordAfter(pText, pMethodName, pNameIndex, true);
 									if (pNameIndex == -1)
 										return false;
 
