@@ -347,7 +347,10 @@ sealed class SymbolRegistry : SymbolRegistryBase
                 if (openBrace > -1)
                 {
                     int closeBrace = Brackets.FindClosing(declaration, openBrace);
-                    Declarations.ParseAccessors(declaration.Substring(openBrace, 1 + closeBrace - openBrace), out hasGetter, out hasSetter);
+                    if (closeBrace > -1)
+                        Declarations.ParseAccessors(declaration.Substring(openBrace, 1 + closeBrace - openBrace), out hasGetter, out hasSetter);
+                    else
+                        Declarations.ScanAccessors(lines, lineIndex, out hasGetter, out hasSetter, out _, out _);
                 }
                 else
                     Declarations.ScanAccessors(lines, lineIndex, out hasGetter, out hasSetter, out _, out _);
@@ -1568,22 +1571,28 @@ sealed class SymbolRegistry : SymbolRegistryBase
 
         string mappedType = CSharpToCPlusConverter.TypeMapper.MapType(typeName);
         // AddField already adds the field to FieldsByClass under the current class path, and to
-        // FieldsByName when it is an instance field that is not hidden. The additions below put it
-        // in again.
+        // FieldsByName when it is an instance field that is not hidden. The checks below keep it
+        // from being added again.
         VariableSymbol field = AddField(member.Name, false, className, mappedType, false, member.IsInherited, false, false,
             typeArguments, arraySuffix, false, member.IsStatic, isTemplateType, typeName);
         field.SetOrigin(member.Owner);
 
         string key = CodeContext.Instance.CurrentClassPath;
         if (FieldsByClass.TryGetValue(key, out List<VariableSymbol> classFields))
-            classFields.Add(field);
+        {
+            if (!classFields.Contains(field))
+                classFields.Add(field);
+        }
         else
             FieldsByClass.Add(key, [field]);
 
         if (!field.IsHidden)
         {
             if (FieldsByName.TryGetValue(member.Name, out List<VariableSymbol> sameNamed))
-                sameNamed.Add(field);
+            {
+                if (!sameNamed.Contains(field))
+                    sameNamed.Add(field);
+            }
             else
                 FieldsByName.Add(member.Name, [field]);
         }
