@@ -2176,7 +2176,7 @@ using Mono.Collections.Generic;
 					microsoftAssembliesUsed.Add(assemblyName);
 				}
 			}
-			else if (filesAreNonMicrosoft && IsDotNetCoreLibrary(ref assemblyName))
+			else if (!filesAreNonMicrosoft && UsingDotNet && IsDotNetCoreLibrary(ref assemblyName))
 			{
 				if ( ! microsoftAssembliesUsed.Contains(assemblyName))
 				{
