@@ -72,7 +72,7 @@ namespace ElvaLin
 
         static void SetLatestOnlineBuild()
         {
-            string WebURL = WebSitePageForDownloads + "/" + ProductFilename;
+            string WebURL = WebSiteRoot + "/" + ProductFilename;
             LatestOnlineBuild = "";
             IgnoreClosingApp.Add();
             NoNetworkWebClient webClient = new NoNetworkWebClient();
