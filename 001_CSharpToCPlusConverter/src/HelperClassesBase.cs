@@ -142,8 +142,8 @@ internal abstract class HelperClassesBase : TargetLangClones
 			foreach (string Key in Replacements.Keys)
 			{
 				int IndexOfKey = -1;
-				// The search restarts one character past the last match. A replacement that
-				// contains the key can therefore be matched again.
+				// The search restarts one character past the last match, or just past the inserted
+				// replacement, so a replacement that contains the key is not matched again.
 				while ((IndexOfKey = _g3334._g3380(Line, Key, IndexOfKey + 1, true)) > -1)
 				{
 					if (_g3097._g3100(Line, IndexOfKey, Key, false))
@@ -156,6 +156,7 @@ internal abstract class HelperClassesBase : TargetLangClones
 							Line = _g3334._g3374(Line, IndexAfterKey, "::".Length, "."); // Also replace any scope resolution operator.
 						}
 						Line = _g3334._g3374(Line, IndexOfKey, Key.Length, Replacements[Key]);
+						IndexOfKey += Replacements[Key].Length - 1;
 					}
 				}
 			}
