@@ -110,7 +110,7 @@ namespace CPlusToJavaConverter
                     if (CSharpCode.PrecedesAt(line, variableStart - 1, cast, true, true, true))
                     {
                         int castStart = TextSearch.LastIndexOf(line, cast, variableStart - 1);
-                        if (App.UseInstanceOperatorMethods)
+                        if (App.UseInstanceOperatorMethods || !IsStatic)
                         {
                             // The replaced span runs from the cast's opening parenthesis to the
                             // end of the variable. For example, "(Foo)x" becomes "x.toFoo()" here,
@@ -428,7 +428,7 @@ namespace CPlusToJavaConverter
                             int postfixEnd = postfixStart + operatorText.Length;
                             if (IsStatic)
                             {
-                                line = CSharpCode.ReplaceAt(line, variableStart, postfixEnd - variableStart, className + "." + methodName + "(" + variableName + ");");
+                                line = CSharpCode.ReplaceAt(line, variableStart, postfixEnd - variableStart, className + "." + methodName + "(" + variableName + ")");
                                 variableStart = CSharpCode.GetStringIndex(line, variableName, variableStart, true);
                                 variableEnd = variableStart + variableName.Length;
                                 return;
