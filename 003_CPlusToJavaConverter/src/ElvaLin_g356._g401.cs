@@ -923,10 +923,14 @@ internal static partial class SourcePreprocessor
                                                     if (attributeLocation > 0)
                                                     {
                                                         if (line[attributeLocation - 1] == ' ')
+                                                        {
                                                             line = line.Remove(attributeLocation - 1, 1);
+                                                            attributeLocation--;
+                                                        }
                                                     }
                                                     else if (line.Length > 0 && line[0] == ' ')
                                                         line = line.Remove(0, 1);
+                                                    attributeLocation--;
                                                 }
                                             }
                                         }
