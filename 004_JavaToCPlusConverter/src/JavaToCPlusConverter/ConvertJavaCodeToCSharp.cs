@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.ComponentModel;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using JavaToCPlusConverter.JavaLanguageObjectModel;
 
@@ -25,7 +26,19 @@ namespace JavaToCPlusConverter
             bw = new BackgroundWorker();
             bw.WorkerReportsProgress = true;
             bw.WorkerSupportsCancellation = true;
-            bw.DoWork += bw_DoWork;
+            bw.DoWork += bw_DoWorkKeepingError;
+        }
+
+        private static void bw_DoWorkKeepingError(object sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                bw_DoWork(sender, e);
+            }
+            catch (Exception ex)
+            {
+                ((Args)e.Argument).Error = ex;
+            }
         }
 
         private static void bw_DoWork(object sender, DoWorkEventArgs e)
@@ -169,6 +182,8 @@ namespace JavaToCPlusConverter
                     // this call before it returns.
                     while (bw.IsBusy)
                         Application.DoEvents();
+                    if (args.Error != null)
+                        ExceptionDispatchInfo.Capture(args.Error).Throw();
                 }
 
                 // Results are read only after the worker finishes, so no lock is needed around
@@ -194,6 +209,7 @@ namespace JavaToCPlusConverter
 
             public string ResultCode { get; private set; } = "";
             public string ResultImplementationFileCode { get; private set; } = "";
+            public Exception Error { get; set; }
 
             public Args(string inputCode, bool includeComments, string additionalHeaderSourceCode, string additionalImplementationSourceCode,
                 bool separateHeaderAndImplementationFiles)
