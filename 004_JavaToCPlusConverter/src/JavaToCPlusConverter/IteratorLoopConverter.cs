@@ -71,10 +71,10 @@ namespace JavaToCPlusConverter
                 }
                 if (foundBody)
                 {
-                    // Only the ".hasNext()" form is replaced here. A condition that matched
-                    // ".hasMoreElements(" finds no text to replace in the condition, but the body
-                    // is still converted.
+                    // Both the ".hasNext()" and ".hasMoreElements()" forms are replaced here, and
+                    // the body is then converted.
                     line = CodeText.ReplaceText(line, iteratorName + ".hasNext()", iteratorName + " != " + variable.Type.IteratedCollection + ".end()", true, false, true);
+                    line = CodeText.ReplaceText(line, iteratorName + ".hasMoreElements()", iteratorName + " != " + variable.Type.IteratedCollection + ".end()", true, false, true);
                     IteratorLoopConverter.ConvertIteratorUses(lines, firstLine, lastLine, iteratorName, true, variable, false, true);
                 }
             }
