@@ -30,7 +30,7 @@ namespace JavaToCPlusConverter
 				// An arrow with nothing after it means the body opens on a following line, which
 				// is handled by scanning ahead in lines.
 				bool lambdaBodyMissing = leftBraceIndex == line.TrimEnd().Length;
-				bool multiLineLambda = !lambdaBodyMissing && leftBraceIndex < line.Length && StringFunctions.charAt(line, leftBraceIndex) == '{';
+				bool multiLineLambda = !lambdaBodyMissing && leftBraceIndex < line.Length && line.Substring(leftBraceIndex).TrimStart().StartsWith("{", StringComparison.Ordinal);
 
 				if (App.IsCancelled)
 				{
