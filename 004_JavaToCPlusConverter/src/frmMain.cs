@@ -371,7 +371,8 @@ internal class frmMain : GradientBackgroundForm
 		if (App.SupportsProjects)
 		{
 			SnippetModeEnabled = false;
-			UpdateSourceTypeControls();
+			ProjectModeEnabled = optConvertProject.Checked;
+			FolderModeEnabled = !optConvertProject.Checked;
 			ShowSnippetCommands(false);
 			EnableAggregateCommands(true);
 			return;
