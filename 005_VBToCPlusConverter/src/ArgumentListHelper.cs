@@ -311,6 +311,13 @@ internal static class ArgumentListHelper
                 parameterList = ParseParameters(parameterArray, out numRequiredParameters,
                                                         out unableToParse);
             }
+            else
+            {
+                // There is a single parameter.
+                numParameters = 1;
+                parameterList = ParseParameters(new string[] { parameter }, out numRequiredParameters,
+                                                        out unableToParse);
+            }
         }
     }
 }
