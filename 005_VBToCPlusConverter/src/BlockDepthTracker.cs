@@ -23,7 +23,7 @@ using System.Collections.Generic;
                 return false;
 
             // Braces count only when no directive is open or the innermost branch is active. The
-            // first #if branch always counts as active.
+            // first #if branch counts as active when its enclosing branch is active.
             if (_activeBranches.Count == 0 || _activeBranches.Peek()) {
                 if (CodeLines.IsClosingBrace(line)) {
                     --Depth;
@@ -52,7 +52,7 @@ using System.Collections.Generic;
 
             if ((App.UsesVbDirectives && LineText.StartsWithText(line, "#If")) || (!App.UsesVbDirectives && LineText.StartsWithText(line, "#if"))) {
                 ++_directiveDepth;
-                _activeBranches.Push(true);
+                _activeBranches.Push(_activeBranches.Count == 0 || _activeBranches.Peek());
             } else if ((App.UsesVbDirectives && LineText.StartsWithText(line, "#Else")) || (!App.UsesVbDirectives && (LineText.StartsWithText(line, "#elif") || LineText.StartsWithText(line, "#else")))) {
                 if (_activeBranches.Count > 0)
                     _activeBranches.Pop();
