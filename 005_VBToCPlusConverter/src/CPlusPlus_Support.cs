@@ -3518,7 +3518,7 @@ internal static class CPlusPlus_Support
                         if (Options.Conversion.UseSmartPointers)
                         {
                             string constructorArguments = line.Substring(argumentsOpen, 1 + argumentsClose - argumentsOpen);
-                            line = StringUtil.ReplaceRange(line, newPos, 1 + argumentsClose - newPos, "std::make_shared<" + cppName + constructorArguments + ">");
+                            line = StringUtil.ReplaceRange(line, newPos, 1 + argumentsClose - newPos, "std::make_shared<" + cppName + ">" + constructorArguments);
                         }
                     }
                     continue;
@@ -4038,7 +4038,7 @@ internal static class CPlusPlus_Support
 
     public static void RestoreVBKeywords(ref string line)
     {
-        foreach (KeyValuePair<string, string> replacement in KeywordReplacements)
+        foreach (KeyValuePair<string, string> replacement in KeywordReplacements.Reverse())
         {
             line = StringHelper.ReplaceKeyword(line, replacement.Value, replacement.Key, true, true);
         }
