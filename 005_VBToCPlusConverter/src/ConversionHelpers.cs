@@ -648,14 +648,14 @@ internal static partial class ConversionHelpers
                     char beforeOpening = StringHelpers.SafeCharAt(expression, lastParen - 1);
                     if (beforeOpening == ']')
                     {
-                        int openBracketIndex = Character_Conversions.FindMatchingReverseBracket(expression, bracketIndex);
+                        int openBracketIndex = Character_Conversions.FindMatchingReverseBracket(expression, lastParen - 1);
                         int closingBracketIndex = Character_Conversions.FindMatchingParen(expression, openBracketIndex);
                         if (Character_Conversions.InsideParens(expression, openBracketIndex, closingBracketIndex).Length == 0)
                             return;
                     }
                     else if (beforeOpening == ')')
                     {
-                        int openParenIndex = Character_Conversions.FindMatchingReverseBracket(expression, bracketIndex);
+                        int openParenIndex = Character_Conversions.FindMatchingReverseBracket(expression, lastParen - 1);
                         int closingParenIndex = Character_Conversions.FindMatchingParen(expression, openParenIndex);
                         if (Character_Conversions.InsideParens(expression, openParenIndex, closingParenIndex).Length == 0)
                             return;
