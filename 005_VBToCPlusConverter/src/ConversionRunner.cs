@@ -4,6 +4,7 @@ using System.IO;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
+using System.Runtime.ExceptionServices;
 
 /// <summary>
 /// Runs a conversion job on the console or behind a modal progress loop, then gathers original and
@@ -20,6 +21,10 @@ internal static class ConversionRunner
     /// Set on each RunConversion call and read by Worker_DoWork on the worker thread.
     /// </summary>
     private static CodeConverter _converter;
+    /// <summary>
+    /// Exception thrown by Convert on the worker thread, rethrown by RunConversion after the wait loop.
+    /// </summary>
+    private static Exception _workerError;
     static ConversionRunner()
     {
         _worker.WorkerReportsProgress = true;
@@ -33,7 +38,14 @@ internal static class ConversionRunner
     /// </summary>
     private static void Worker_DoWork(object sender, DoWorkEventArgs e)
     {
-        _converter.Convert();
+        try
+        {
+            _converter.Convert();
+        }
+        catch (Exception ex)
+        {
+            _workerError = ex;
+        }
     } // Worker_DoWork
     /// <summary>
     /// Decodes the progress protocol set up in RunConversion: an int UserState is a new maximum, -1
@@ -94,6 +106,7 @@ internal static class ConversionRunner
                 // Progress starts on the UI thread before the worker, with the converter's initial
                 // file count as the range.
                 Program.MainForm.StartProgress(_converter.FileCount);
+                _workerError = null;
                 _worker.RunWorkerAsync();
                 // Pumps messages so ProgressChanged, marshalled to this thread, can run; without
                 // DoEvents the loop would spin with no progress shown.
@@ -103,6 +116,8 @@ internal static class ConversionRunner
                     // Yields the time slice so the wait loop does not keep a core busy.
                     Thread.Sleep(1); // ~ 0% CPU usage
                 }
+                if (_workerError != null)
+                    ExceptionDispatchInfo.Capture(_workerError).Throw();
             }
         }
         finally
