@@ -43,7 +43,7 @@ internal abstract class ConversionSymbolTableBase : MemberRegistry
 		if (typeParametersByScope.TryGetValue(scopeName, out typeParameters))
 		{
 			var currentScope = ConversionState.Current.CurrentTypeIdentifierChain;
-			foreach (TypeParameterInfo typeParameter in typeParameters)
+			foreach (TypeParameterInfo typeParameter in new List<TypeParameterInfo>(typeParameters))
 			{
 				if (!typeParameter.IsNonGenericUse) // ignore non-generic use of the same type parameter
 				{
