@@ -710,6 +710,7 @@ internal static class CoreCleanupPass
                                                 {
                                                     int endIndex = cdataEnd + 2;
                                                     literal = literal + "\r\n" + nextLine.Substring(0, cdataEnd) + "\"";
+                                                    tempLine = tempLine.Substring(0, ltIndex) + "new System.Xml.XmlDocument().CreateCDataSection(" + literal + ")";
                                                     if (endIndex < nextLine.Length - 1)
                                                         tempLine += nextLine.Substring(endIndex + 1);
                                                     txtLines[k] = IGNORE_LINE;
@@ -2308,6 +2309,7 @@ internal static class CoreCleanupPass
                         {
                             line = line.Insert(ampIndex - 1, ")");
                             line = line.Insert(groupStart, "(");
+                            ampIndex += 2;
                         }
                     }
 
