@@ -274,9 +274,13 @@ internal static partial class Declaration
                         {
                             string newRight = tempRight.Substring(pos1 + 1).TrimStart();
                             // The original indentation is kept, and the rest of the line is
-                            // rebuilt from the target and the value.
-                            result = StringHelper.getLeadingSpaceIndentString(result) + tempLeft + " " + operType + "= " + newRight;
-                            return;
+                            // rebuilt from the target and the value. A value holding an operator
+                            // that binds looser than operType is left as a plain assignment.
+                            if (newRight.IndexOfAny(operType == '&' ? new char[] { '|', '^', '?' } : new char[] { '?' }) == -1 && newRight.IndexOf("&&") == -1 && newRight.IndexOf("||") == -1)
+                            {
+                                result = StringHelper.getLeadingSpaceIndentString(result) + tempLeft + " " + operType + "= " + newRight;
+                                return;
+                            }
                         }
                     }
                 }
