@@ -44,10 +44,9 @@ static class DelegateConverter
         var isNewDelegate = false;
         if (StringUtils.StartsWithText(trimmed, "new "))
         {
-            // Skips "new " in the untrimmed expression, so leading whitespace would shift the type
-            // name that is read.
+            // Skips "new " in the trimmed expression to read the type name.
             int start = "new".Length + 1;
-            string typeName = ExpressionParser.ReadQualifiedName(expression.Substring(start), 0);
+            string typeName = ExpressionParser.ReadQualifiedName(trimmed.Substring(start), 0);
 
             // A delegate is recognised only when the created type matches delegateType and its
             // argument starts with addressof.
