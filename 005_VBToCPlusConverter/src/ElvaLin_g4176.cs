@@ -96,7 +96,7 @@ internal static partial class ElvaLin_g4176
 							int posEqsign = val.IndexOf('=');
 							// The name in front of "=" is checked and may get a leading "@" before
 							// the conversion pass.
-							if (ElvaLin_g2726._g2745(val.Substring(0, posEqsign)))
+							if (posEqsign > -1 && ElvaLin_g2726._g2745(val.Substring(0, posEqsign)))
 								val = "@" + val;
 
 							val = _g4793._g4829(val, true, null, false).TrimEnd(';');
