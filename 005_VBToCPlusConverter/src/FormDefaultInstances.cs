@@ -217,11 +217,11 @@ internal static class FormDefaultInstances
                     {
                         output.Append("\r\n" + fullIndent + fieldName + " = None");
                         output.Append("\r\n");
-                        // The generated decorator line has no indent, and the body assigns the
+                        // The generated decorator line shares the method's indent, and the body uses the
                         // value through the class name so the value is stored on the class.
-                        output.Append("\r\n@staticmethod");
+                        output.Append("\r\n" + fullIndent + "@staticmethod");
                         output.Append("\r\n" + fullIndent + "def " + FormDefaultInstances.DefaultInstanceName + "():");
-                        output.Append("\r\n" + fullIndent + _g4035._g4047 + "if " + fieldName + " is None:");
+                        output.Append("\r\n" + fullIndent + _g4035._g4047 + "if " + typeName + "." + fieldName + " is None:");
                         output.Append("\r\n" + fullIndent + _g4035._g4047 + _g4035._g4047 + typeName + "." + fieldName + " = " + typeName + "()");
                         output.Append("\r\n");
                         output.Append("\r\n" + fullIndent + _g4035._g4047 + "return " + typeName + "." + fieldName);
@@ -303,9 +303,9 @@ internal static class FormDefaultInstances
                     string memberName = _g2720._g2729(line, memberStart);
 
                     // An access such as "Form1.Text" needs the instance unless the member is
-                    // static on Form or declared on the form itself. When no members are known
-                    // yet, every non-static member counts.
-                    if (memberName.Length > 0 && !FormDefaultInstances.StaticFormMembers.Contains(memberName) && (members.Count == 0 || !members.Contains(memberName.ToLower())))
+                    // static on Form, is the default instance itself, or is declared on the form
+                    // itself. When no members are known yet, every non-static member counts.
+                    if (memberName.Length > 0 && !FormDefaultInstances.StaticFormMembers.Contains(memberName) && !string.Equals(memberName, FormDefaultInstances.DefaultInstanceName, System.StringComparison.OrdinalIgnoreCase) && (members.Count == 0 || !members.Contains(memberName.ToLower())))
                     {
                         needsInstance = true;
                     }
