@@ -235,7 +235,7 @@ internal class FormattedCallConverter
 
 					bool assignmentReplaced;
 
-					ConvertObjectFormatting(code, argumentSpecs[i].TargetMethodName,
+					ConvertObjectFormatting(ref code, argumentSpecs[i].TargetMethodName,
 						t_objStr, t_formatStr, t_arrLiteral,
 						ref args[i], argumentSpecs[i].IsObjectFormat, argumentSpecs[i].IsNestedFormat, output, lines, lineIndex, ref argsChanged, out methodReplaced, out assignmentReplaced,
 						ref codeChanged, inExpression, argumentSpecs[i].OutputKind);
@@ -294,7 +294,7 @@ internal class FormattedCallConverter
 	/// code, the assigning method call, and where needed the assignment, is replaced in output and
 	/// lines. argsChanged is always set, even with no assignment.
 	/// </summary>
-	private void ConvertObjectFormatting(string code, string targetMethodName, string objectText, string formatText, string arrayLiteral, ref string argument, bool isObjectFormat, bool isNestedFormat, StringBuilder output, List<string> lines, int lineIndex, ref bool argsChanged, out bool methodReplaced, out bool assignmentReplaced, ref bool codeChanged, bool inExpression, OutputKind outputKind)
+	private void ConvertObjectFormatting(ref string code, string targetMethodName, string objectText, string formatText, string arrayLiteral, ref string argument, bool isObjectFormat, bool isNestedFormat, StringBuilder output, List<string> lines, int lineIndex, ref bool argsChanged, out bool methodReplaced, out bool assignmentReplaced, ref bool codeChanged, bool inExpression, OutputKind outputKind)
 	{
 		methodReplaced = false;
 		assignmentReplaced = false;
