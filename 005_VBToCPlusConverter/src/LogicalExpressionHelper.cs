@@ -454,9 +454,9 @@ internal static partial class LogicalExpressionHelper
 
                 if (NumberHelper.IsNumeric(start, out startKind) && NumberHelper.IsNumeric(endValue, out endKind) && startKind == DataKind.Int && endKind == DataKind.Int)
                 {
-                    // With a negative step and integer literal bounds where start is below the
-                    // end, the comparison goes back to "<=".
-                    if (NumberHelper.ParseNumber(start) < NumberHelper.ParseNumber(endValue))
+                    // A literal negative step keeps ">=" (zero runs when start is below the end);
+                    // a negated non-literal step ("-k") takes its direction from the bounds.
+                    if (!NumberHelper.IsNumeric(step.TrimStart('-', ' ')) && NumberHelper.ParseNumber(start) < NumberHelper.ParseNumber(endValue))
                         comparison = " <= ";
                 }
             }
@@ -770,10 +770,15 @@ internal static partial class LogicalExpressionHelper
                                             {
                                                 // A call to powName with base 2 and a numeric
                                                 // exponent is folded to an integer literal, so an
-                                                // exponent of 10 gives 1024. A failed conversion
-                                                // leaves the call in place.
-                                                long result = (long)Math.Pow(2, Convert.ToDouble(exponent));
-                                                line = TextEditor.ReplaceRange(line, pos, 1 + closePos - pos, result.ToString());
+                                                // exponent of 10 gives 1024. A failed conversion,
+                                                // or a result that is not an exact long, leaves
+                                                // the call in place.
+                                                double value = Math.Pow(2, Convert.ToDouble(exponent));
+                                                if (value >= 1 && value < long.MaxValue && value == Math.Floor(value))
+                                                {
+                                                    long result = (long)value;
+                                                    line = TextEditor.ReplaceRange(line, pos, 1 + closePos - pos, result.ToString());
+                                                }
                                             }
                                             catch { }
                                         }
