@@ -45,6 +45,7 @@ namespace LorriVik_Inc
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(10);
                     }
+                    task.GetAwaiter().GetResult();
                 }
             }
             finally
