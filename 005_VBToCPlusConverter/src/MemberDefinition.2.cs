@@ -118,7 +118,7 @@ internal class MemberDefinition : _g795
 					// When _g338 is set and the declaring type has _g5030, a successful conversion
 					// still returns false, so the caller keeps treating the reference as
 					// unhandled.
-					if (!_g338 || !DeclaringType._g5030)
+					if (!_g338 || DeclaringType == null || !DeclaringType._g5030)
 						return true;
 				}
 			}
@@ -347,7 +347,8 @@ internal class MemberDefinition : _g795
 			if (index < line.Length && _g3810._g3833(line, index, name, false, false, false))
 			{
 				int oldStart = start;
-				DeclaringType._g5045(ref line, qualifier, ref start, ref end, typeArguments);
+				if (DeclaringType != null)
+					DeclaringType._g5045(ref line, qualifier, ref start, ref end, typeArguments);
 				index = index + (start - oldStart);
 			}
 		}
