@@ -37,7 +37,7 @@ internal sealed class MethodHeaderConverter : HeaderConverterBase
 				// returns keep their original text.
 				if (returnConverter != null && returnConverter.Convert(ref expression, false))
 				{
-					line = StringHelper.LeadingWhitespace(line) + ("return " + expression);
+					line = line.Substring(0, returnIndex) + ("return " + expression);
 				}
 			}
 		}
@@ -162,9 +162,9 @@ internal sealed class MethodHeaderConverter : HeaderConverterBase
 		returnsTuple = false;
 		ModifierConverter.RemoveAsync(ref line);
 		ModifierConverter.RemoveIterator(ref line);
-		// Any line mentioning Dispose gets empty parentheses appended when it lacks them, so the
-		// exact-match checks below can look for "Dispose()".
-		if (StringHelper.IndexOfText(line, "Dispose", 0, false, false) > -1)
+		// Any line naming Dispose as a whole word gets empty parentheses appended when it lacks
+		// them, so the exact-match checks below can look for "Dispose()".
+		if (StringHelper.IndexOfWord(line, "Dispose", 0, false) > -1)
 		{
 			if (!TextHelper.EndsWithChar(line, ')'))
 			{
@@ -297,6 +297,11 @@ internal sealed class MethodHeaderConverter : HeaderConverterBase
 		// brackets inside parameter types do not end it early. For "Sub F(a As X(Of Y))"
 		// parametersEnd points at the character just before the outer ')'.
 		int parametersStart = line.IndexOf('(') + 1;
+		int asClauseIndex = StringHelper.IndexOfWord(line, VbKeywords.As + " ", 0, true);
+		if (asClauseIndex > -1 && asClauseIndex < parametersStart)
+		{
+			parametersStart = 0;
+		}
 		int parametersEnd = BracketHelper.FindClosing(line, parametersStart - 1) - 1;
 		// parametersEnd + 2 skips the closing bracket, so afterParameters starts right after ')'
 		// and holds any "As" clause or trailing attributes.
