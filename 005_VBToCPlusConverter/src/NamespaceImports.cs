@@ -393,17 +393,17 @@ internal static class NamespaceImports
 		}
 
 		int dotIndex = -1;
-		// The loop condition is "> 0", so a dot at position 0 ends the scan; no identifier can
-		// precede it anyway. After a replacement the index is shifted by the length difference so
-		// the scan resumes past the expanded name instead of rescanning it.
-		while ((dotIndex = CodeText.IndexOfOutsideLiterals(code, '.', dotIndex + 1)) > 0)
+		// A dot at position 0 is skipped, since no identifier can precede it. After a replacement
+		// the index is shifted by the length difference so the scan resumes past the expanded name
+		// instead of rescanning it.
+		while ((dotIndex = CodeText.IndexOfOutsideLiterals(code, '.', dotIndex + 1)) > -1)
 		{
 			if (App.IsCancelled)
 			{
 				return;
 			}
 
-			string partialName = Identifiers.GetIdentifierEndingAt(code, dotIndex - 1);
+			string partialName = dotIndex > 0 ? Identifiers.GetIdentifierEndingAt(code, dotIndex - 1) : "";
 			string fullName;
 			if (partialName.Length != 0 && partialNamespaces.TryGetValue(partialName, out fullName))
 			{
