@@ -334,7 +334,7 @@ internal sealed class Parameter_Visual_Basic : Parameter_CSharp_FromVB
 				if (parameter._isByRef || parameter._isOut)
 				{
 					bool insertedBefore, insertedAfter;
-					CreateTemporaryForByRefArgument(curCode, parameter._originalName, typeDefinition, arraySpecifier, defaultVal, ref arguments[i], parameter._isByRef, parameter._isOut, sbAddedExplicitConversions, listOfTriviaToInsert, namespaceOffset, ref argumentsChanged, out insertedBefore, out insertedAfter, ref statementInserted, insideExpression, parameter._scope);
+					CreateTemporaryForByRefArgument(ref curCode, parameter._originalName, typeDefinition, arraySpecifier, defaultVal, ref arguments[i], parameter._isByRef, parameter._isOut, sbAddedExplicitConversions, listOfTriviaToInsert, namespaceOffset, ref argumentsChanged, out insertedBefore, out insertedAfter, ref statementInserted, insideExpression, parameter._scope);
 					// A statement inserted before the current one shifts all later text. The
 					// cached block layouts for the current and outer blocks then no longer match
 					// curCode.
@@ -387,7 +387,7 @@ internal sealed class Parameter_Visual_Basic : Parameter_CSharp_FromVB
 		return true;
 	}
 
-	private void CreateTemporaryForByRefArgument(string curCode, string parameterName, string typeDefinition, string arraySpecifier, string defaultVal, ref string argument, bool isByRef, bool isOut, StringBuilder sbAddedExplicitConversions, List<string> listOfTriviaToInsert, int namespaceOffset, ref bool argumentsChanged, out bool insertedBefore, out bool insertedAfter, ref bool statementInserted, bool insideExpression, VariableScope scope)
+	private void CreateTemporaryForByRefArgument(ref string curCode, string parameterName, string typeDefinition, string arraySpecifier, string defaultVal, ref string argument, bool isByRef, bool isOut, StringBuilder sbAddedExplicitConversions, List<string> listOfTriviaToInsert, int namespaceOffset, ref bool argumentsChanged, out bool insertedBefore, out bool insertedAfter, ref bool statementInserted, bool insideExpression, VariableScope scope)
 	{
 		insertedBefore = false;
 		insertedAfter = false;
