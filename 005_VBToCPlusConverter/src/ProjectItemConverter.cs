@@ -363,7 +363,13 @@ internal static partial class ProjectItemConverter
             while (continueProcess)
             {
                 if (App.SkipArrayRankArguments)
-                { return; }
+                {
+                    if (block)
+                    {
+                        line = line.Replace("{}", "{" + tempString2 + "}");
+                    }
+                    return;
+                }
 
                 tempStart3 = String_Functions.FindOpeningBracket(line, i);
 
