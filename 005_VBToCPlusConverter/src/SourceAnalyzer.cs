@@ -2870,7 +2870,7 @@ internal static class SourceAnalyzer
 			}
 			else
 			{
-				return _g2653._g2659(line, indexParen2 - 1);
+				return _g2653._g2659(line, indexEnd - 1);
 			}
 		}
 		
