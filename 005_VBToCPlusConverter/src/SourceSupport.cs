@@ -1137,11 +1137,11 @@ internal static class SourceSupport
 			if (nameEnd == -1 || nameEnd > asIndex)
 				return WordUtil.WordBefore(line, asIndex - 1);
 			else
-				return WordUtil.WordBefore(line, parenIndex - 1);
+				return WordUtil.WordBefore(line, nameEnd - 1);
 		} else if (nameEnd == -1)
 			return WordUtil.WordBefore(line, line.Length - 1);
 		else
-			return WordUtil.WordBefore(line, parenIndex - 1);
+			return WordUtil.WordBefore(line, nameEnd - 1);
 	}
 
 	public static bool IsArrayDeclaration(string declaration)
@@ -1990,6 +1990,9 @@ internal static class SourceSupport
 		bool moreIndexers = true;
 		while (moreIndexers) {
 			if (App.Cancelled)
+				return -1;
+
+			if (closeIndex == -1)
 				return -1;
 
 			if (line.Length > closeIndex + 1) {
