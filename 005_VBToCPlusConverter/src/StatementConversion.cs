@@ -426,7 +426,7 @@ internal static partial class StatementConversion
             int apostropheIndex2; // another apostrophe index
             // Only a one-character literal like 'v' or a two-character escape like '\'' is
             // recognised, so the closing apostrophe is 2 or 3 places after the opening one.
-            if (apostropheIndex + 2 < line.Length && line[apostropheIndex + 2] == '\'')
+            if (apostropheIndex + 2 < line.Length && line[apostropheIndex + 2] == '\'' && line[apostropheIndex + 1] != '\\')
                 apostropheIndex2 = apostropheIndex + 2;
             else if (apostropheIndex + 3 < line.Length && line[apostropheIndex + 3] == '\'' && line[apostropheIndex + 1] == '\\')
                 apostropheIndex2 = apostropheIndex + 3;
