@@ -323,7 +323,10 @@ internal static partial class StatementConversions
                         // Only one-dimensional arrays get a Java copy block; more dimensions
                         // report false.
                         if (1 + StringUtilities.CountChar(type, ',') > 1)
+                        {
+                            mainBlockStr = mainBlockStrSave;
                             return false; // multi-dimension resize not possible
+                        }
                         string tempVarName = TargetCodeSettings.TempArrayVarName;
 
                         ConversionNotes.ReportIncompleteConversion(IncompleteConversion.BlockReproducesReDimPreserve);
@@ -615,9 +618,9 @@ internal static partial class StatementConversions
                     // later means a one-character string, which gets the c suffix so that it reads
                     // as a Char literal; an existing c is not doubled.
                     int endOfStrLit = mainBlockStr.IndexOf('"', startOfIndexerPos);
-                    if (mainBlockStr[endOfStrLit + 2] == '"' && endOfStrLit + 3 < mainBlockStr.Length)
+                    if (endOfStrLit + 2 < mainBlockStr.Length && mainBlockStr[endOfStrLit + 2] == '"')
                     {
-                        if (mainBlockStr[endOfStrLit + 3] != 'c')
+                        if (endOfStrLit + 3 == mainBlockStr.Length || mainBlockStr[endOfStrLit + 3] != 'c')
                             mainBlockStr = mainBlockStr.Insert(endOfStrLit + 3, "c");
                     }
                 }
