@@ -85,7 +85,7 @@ internal static partial class StatementConverter
         // Dim and ReDim declarations use the same bracket syntax and must not become indexers.
         if (nameStart > 0)
         {
-            string str = line.Substring(0, nameStart - 1);
+            string str = line.Substring(0, nameStart);
             if (TextUtility.EndsWithAt(str, -1, SourceKeywords.Dim + " ", false, false, true) || TextUtility.EndsWithAt(str, -1, SourceKeywords.ReDim + " ", false, false, true))
                 return;
         }
