@@ -183,7 +183,7 @@ public static class TypeDeclarationExtractor
                                                  _g432._g440(line,
                                                                                 indexOfGenericTypeParameters);
                                 genericTypeParameters = line.Substring(indexOfGenericTypeParameters,
-                                           1 + indexOfClosingParenthesisOfOf - indexOfClosingParenthesisOfOf);
+                                           1 + indexOfClosingParenthesisOfOf - indexOfGenericTypeParameters);
                                 accessSpecifierAndOtherInfo = line.Substring(0, indexOfGenericTypeParameters).TrimEnd();
                                 string typeParameters = _g432._g437(genericTypeParameters,
                                                             indexOfGenericTypeParameters, indexOfClosingParenthesisOfOf);
