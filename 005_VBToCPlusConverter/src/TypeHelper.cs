@@ -1107,10 +1107,10 @@ internal sealed class TypeHelper : TypeInfoBase
 			string csStr = TypeConverter.ConvertLengthAccess(vbStr);
 
 			// The replacement text can differ in length, so pos and posEnd are found again by
-			// searching for the element text from the start.
+			// searching for the element text from the replaced position.
 			VBElement = StringExtensions.ReplaceAt(VBElement, pos, vbStr.Length + ".Length".Length, csStr);
 
-			pos = StringHelper.IndexOfWhole(VBElement, separateVBNamespaceFromElement, 0, true);
+			pos = StringHelper.IndexOfWhole(VBElement, separateVBNamespaceFromElement, pos, true);
 			posEnd = pos + separateVBNamespaceFromElement.Length;
 			return;
 		}
