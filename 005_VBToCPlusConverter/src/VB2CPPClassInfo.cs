@@ -341,8 +341,8 @@ internal sealed class VB2CPPMethodInfo : IterativeMethodInfo
 						string setterName = PropertyNames.GetSetterName(name);
 						PropertyAccessConverter.ConvertToSetterCall(ref code, name, nameIndex, assignmentOperator, assignedValue, setterName);
 						openIndex += setterName.Length - name.Length;
-						name = setterName;
 						end = end + (setterName.Length - name.Length);
+						name = setterName;
 					}
 				}
 				else if (this.HasGetter && !WordFinder.IsWordAt(name, 0, "get", false, false, false))
@@ -350,8 +350,8 @@ internal sealed class VB2CPPMethodInfo : IterativeMethodInfo
 					string getterName = PropertyNames.GetGetterName(name);
 					code = TextHelper.ReplaceAt(code, nameIndex, name.Length, getterName);
 					openIndex += getterName.Length - name.Length;
-					name = getterName;
 					end = end + (getterName.Length - name.Length);
+					name = getterName;
 				}
 			}
 			// Type arguments not written out for a generic method are inferred from the call's
@@ -367,7 +367,7 @@ internal sealed class VB2CPPMethodInfo : IterativeMethodInfo
 		// qualifierStart.
 		if (IsGenericMethod || IsProperty && this.HasGetter)
 		{
-			if (nameIndex < code.Length && WordFinder.IsWordAt(code, nameIndex, name, false, false, false))
+			if (this.ReturnType != null && nameIndex < code.Length && WordFinder.IsWordAt(code, nameIndex, name, false, false, false))
 			{
 				string typeName = this.ReturnType.VBTypeName;
 				string modifier = this.ReturnType.Modifier;
