@@ -714,17 +714,16 @@ internal static class VBRuntimeMembers {
                 line = line.Replace("Microsoft::VisualBasic::ControlChars::", "Microsoft.VisualBasic.ControlChars.");
             }
             // NewLine must be replaced before any shorter name that could match inside it. CrLf is
-            // likewise replaced after Cr and Lf only because each pattern is matched as a whole
-            // qualified name.
+            // likewise replaced before Cr, which could otherwise match inside it.
             ReplaceQualifiedMember(ref line, "NewLine", "ControlChars", "\"\\r\\n\"");
             ReplaceQualifiedMember(ref line, "Tab", "ControlChars", "'\\t'");
             ReplaceQualifiedMember(ref line, "VerticalTab", "ControlChars", "'\\v'");
             ReplaceQualifiedMember(ref line, "FormFeed", "ControlChars", "'\\f'");
             ReplaceQualifiedMember(ref line, "Back", "ControlChars", "'\\b'");
             ReplaceQualifiedMember(ref line, "NullChar", "ControlChars", "'\\0'");
+            ReplaceQualifiedMember(ref line, "CrLf", "ControlChars", "\"\\r\\n\"");
             ReplaceQualifiedMember(ref line, "Cr", "ControlChars", "'\\r'");
             ReplaceQualifiedMember(ref line, "Lf", "ControlChars", "'\\n'");
-            ReplaceQualifiedMember(ref line, "CrLf", "ControlChars", "\"\\r\\n\"");
         }
         if (_g933.Copyright_LorriVik_g941(line, "Constants") > -1) {
             if (App._g19) {
@@ -739,9 +738,9 @@ internal static class VBRuntimeMembers {
             ReplaceQualifiedMember(ref line, "vbBack", "Constants", "\"\\b\"");
             ReplaceQualifiedMember(ref line, "vbNullChar", "Constants", "\"\\0\"");
             ReplaceQualifiedMember(ref line, "vbNullString", "Constants", App._g19 ? "nullptr" : "null");
+            ReplaceQualifiedMember(ref line, "vbCrLf", "Constants", "\"\\r\\n\"");
             ReplaceQualifiedMember(ref line, "vbCr", "Constants", "\"\\r\"");
             ReplaceQualifiedMember(ref line, "vbLf", "Constants", "\"\\n\"");
-            ReplaceQualifiedMember(ref line, "vbCrLf", "Constants", "\"\\r\\n\"");
         }
         // Every remaining rewrite involves a cast or call, so a line without '(' is finished here.
         if (line.IndexOf('(') == -1) {
@@ -1046,9 +1045,10 @@ internal static class VBRuntimeMembers {
         }
         // Both LTrim and RTrim pass ' ' explicitly, because the .NET parameterless Trim methods
         // also strip tabs and newlines, unlike the VB functions.
-        ConvertToMemberAccess(ref line, "LTrim", "Strings", "TrimStart(' ')", _g419.String, "Convert::ToString", false);
-        ConvertToMemberAccess(ref line, "RTrim", "Strings", "TrimEnd(' ')", _g419.String, "Convert::ToString", false);
-        ConvertToMemberAccess(ref line, "Trim", "Strings", "Trim(' ')", _g419.String, "Convert::ToString", false);
+        string toString = App._g7 ? "System.Convert.ToString" : "Convert::ToString";
+        ConvertToMemberAccess(ref line, "LTrim", "Strings", "TrimStart(' ')", _g419.String, toString, false);
+        ConvertToMemberAccess(ref line, "RTrim", "Strings", "TrimEnd(' ')", _g419.String, toString, false);
+        ConvertToMemberAccess(ref line, "Trim", "Strings", "Trim(' ')", _g419.String, toString, false);
         ConvertSpace(ref line);
         ConvertCaseFunction(ref line, "LCase", "Character.toLowerCase", "Char::ToLower", "Char.ToLower", "toLowerCase()", "ToLower()");
         ConvertCaseFunction(ref line, "UCase", "Character.toUpperCase", "Char::ToUpper", "Char.ToUpper", "toUpperCase()", "ToUpper()");
@@ -2120,9 +2120,9 @@ internal static class VBRuntimeMembers {
             }
             string replacement;
             if (limit.Length > 0) {
-                // The limit overload needs an explicit char array, written in C++/CLI array
+                // The limit overload needs an explicit char array, written in the target's array
                 // syntax.
-                replacement = target + ".Split(new array<Char> {" + delimiter + "}, " + limit + ")";
+                replacement = target + (App._g19 ? ".Split(new array<Char> {" : ".Split(new char[] {") + delimiter + "}, " + limit + ")";
             } else {
                 replacement = target + ".Split(" + delimiter + ")";
             }
