@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 
 namespace VBToCPlusConverter
@@ -96,6 +97,7 @@ namespace VBToCPlusConverter
         /// it waits for the first to finish.
         /// </summary>
         private static readonly BackgroundWorker worker;
+        private static Exception workerError;
 
         static CodeConversion()
         {
@@ -103,6 +105,7 @@ namespace VBToCPlusConverter
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
             worker.DoWork += DoConvert;
+            worker.RunWorkerCompleted += (s, e) => workerError = e.Error;
         }
 
         private static void DoConvert(object sender, DoWorkEventArgs e)
@@ -206,10 +209,15 @@ namespace VBToCPlusConverter
                     // the call stays synchronous for the caller while the form still repaints.
                     // Re-entrant clicks are possible during DoEvents; the App._g74 flag set above
                     // is what ConvertSample checks to refuse a nested conversion.
+                    workerError = null;
                     worker.RunWorkerAsync(args);
                     while (worker.IsBusy)
                     {
                         Application.DoEvents();
+                    }
+                    if (workerError != null)
+                    {
+                        ExceptionDispatchInfo.Capture(workerError).Throw();
                     }
                 }
 
