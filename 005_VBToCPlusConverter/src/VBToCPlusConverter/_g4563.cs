@@ -14,6 +14,7 @@ internal static class _g4563
 {
     private static readonly List<string> _namespacesToImport;
     private static readonly BackgroundWorker _backgroundWorker;
+    private static Exception _workerError;
 
     /// <summary>
     /// The worker is created once and reused for every batch, so its handlers are attached a single
@@ -31,7 +32,10 @@ internal static class _g4563
 
         _backgroundWorker.DoWork += new(Worker_DoWork);
         _backgroundWorker.ProgressChanged += new(Worker_ProgressChanged);
+        _backgroundWorker.RunWorkerCompleted += new(Worker_RunWorkerCompleted);
     }
+
+    private static void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) => _workerError = e.Error;
 
     /// <summary>
     /// Clears the namespaces collected for import so that one batch does not carry them into the
@@ -466,10 +470,15 @@ internal static class _g4563
                 Worker_DoWork(null, new(arguments));
             }
             else {
+                _workerError = null;
                 _backgroundWorker.RunWorkerAsync(arguments);
 
                 while (_backgroundWorker.IsBusy) {
                     Application.DoEvents();
+                }
+
+                if (_workerError != null) {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(_workerError).Throw();
                 }
             }
 
