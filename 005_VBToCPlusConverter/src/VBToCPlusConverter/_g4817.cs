@@ -2307,7 +2307,7 @@ namespace VBToCPlusConverter
 				if (pass.Copyright_LorriVik_g4826._g4560 && _g4504._g4519(source, sourceIndex) > -1 && _g4504._g453(source, "End Get", _g330.Local, sourceIndex + 1, true, false, out endGetIndex, "") && _g4504._g453(source, "End Set", _g330.Local, sourceIndex + 1, true, false, out endSetIndex, "") && endSetIndex < endGetIndex && _g4504._g453(source, "Set", _g330.Local, sourceIndex + 1, false, true, out setIndex, ""))
 				{
 					var setterLines = new System.Collections.Generic.List<string>();
-					for (int i = setIndex; i < endSetIndex; i++)
+					for (int i = setIndex; i <= endSetIndex; i++)
 					{
 						setterLines.Add(source[i]);
 						source[i] = "ignore";
