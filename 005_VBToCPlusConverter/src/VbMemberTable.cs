@@ -433,15 +433,17 @@ using System.Runtime.CompilerServices;
 			bool available = declaration.IsOverride;
 
 			// AddMethodItem already appends the item to MethodsByClass under the current class.
-			// The lookup below adds it to the same list a second time, and non-partial items may
-			// likewise be added to MethodsByName twice.
+			// The lookup below adds it to that list only when it is not already there. Non-partial
+			// items may still be added to MethodsByName twice.
 			MethodItem item = AddMethodItem(declaration.Name, className, available ? "protected" : "public", itemConvertedName, returnType, typeCharacter, definition, false, declaration.IsShared, false, false, available, false, useDefaultArguments);
 			item.SetOwner(declaration.Owner);
 
 			string dictionaryKey = ClassContext.Instance.FullyQualifiedName;
 			List<MethodItem> itemList ;
 			if (MethodsByClass.TryGetValue(dictionaryKey, out itemList)) {
-				itemList.Add(item);
+				if (!itemList.Contains(item)) {
+					itemList.Add(item);
+				}
 			} else {
 				MethodsByClass.Add(dictionaryKey, new List<MethodItem>() { item });
 			}
