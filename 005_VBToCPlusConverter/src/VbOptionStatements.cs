@@ -117,6 +117,8 @@
                 return true;
             }
             else if (line.Trim().Length > 0) {
+                if (line.TrimStart().StartsWith("'"))
+                    return false;
                 // With slash comments enabled, a // line is not treated as code, so Option
                 // statements may still follow it.
                 if (App.HasSlashComments) {
