@@ -963,7 +963,10 @@ static class VbSourceAnalyzer
 										if (inModule && !classIsPrivate && className != "new")
 											UserCode.Instance.AddModuleType(className, classNamespace);
 										
-										TypeRegistry.RegisterLocation(CodeContext.Instance.CurrentFile, CodeContext.Instance.CurrentNamespace, "");
+										if (CodeContext.Instance.CurrentNamespace.Length > 0)
+											TypeRegistry.RegisterLocation(CodeContext.Instance.CurrentFile, CodeContext.Instance.CurrentNamespace + "." + className, "");
+										else
+											TypeRegistry.RegisterLocation(CodeContext.Instance.CurrentFile, className, "");
 										// The Types pass stops at this break; the Form detection
 										// below runs only in the Members pass.
 										break;
@@ -1070,7 +1073,10 @@ static class VbSourceAnalyzer
 										if (inModule && !structureIsPrivate && structureName != "new")
 											UserCode.Instance.AddModuleStructure(structureName, structureClassInterfaceNamespace);
 										
-										TypeRegistry.RegisterLocation(CodeContext.Instance.CurrentFile, CodeContext.Instance.CurrentNamespace, "");
+										if (CodeContext.Instance.CurrentNamespace.Length > 0)
+											TypeRegistry.RegisterLocation(CodeContext.Instance.CurrentFile, CodeContext.Instance.CurrentNamespace + "." + structureName, "");
+										else
+											TypeRegistry.RegisterLocation(CodeContext.Instance.CurrentFile, structureName, "");
 										break;
 									}
 
