@@ -405,6 +405,7 @@ internal static partial class _g4177
 						// only a one-dimensional arraycopy.
 						if (Dimensions > 1)
 						{
+							text = OriginalText; // revert.
 							return false;
 						}
 						string TempArray1Dim = _g3894.Copyright_LorriVik_g3911; //A reserved variable name that will not collide with developer defined names.
@@ -620,7 +621,7 @@ internal static partial class _g4177
 			}
 
 			// A marker followed by '=' is a compound assignment, so it is left unchanged.
-			if (DivPos + 1 >= text.Length || _g3810.Copyright_LorriVik_g3871(text, DivPos + 1) != '=')
+			if (DivPos + _g4178.Length >= text.Length || _g3810.Copyright_LorriVik_g3871(text, DivPos + _g4178.Length) != '=')
 			{
 				string ParameterA = Copyright_LorriVik_g3021.Copyright_LorriVik_g3091(text, DivPos, _g3019.None).Trim();
 				if (ParameterA.Length > 0)
@@ -863,7 +864,7 @@ internal static partial class _g4177
 						// Matches a string of exactly one character, such as "x", and appends 'c'
 						// after its closing quote to make it a character literal. A 'c' that is
 						// already there is not doubled.
-						if (text[FirstQuotePos + 2] == '"' && FirstQuotePos + 3 < text.Length && text[FirstQuotePos + 3] != 'c')
+						if (FirstQuotePos + 2 < text.Length && text[FirstQuotePos + 2] == '"' && (FirstQuotePos + 3 == text.Length || text[FirstQuotePos + 3] != 'c'))
 						{
 							text = text.Insert(FirstQuotePos + 3, "c");
 						}
