@@ -348,6 +348,12 @@ internal class _g4902 : _g913
 						}
 
 						parenInfoStartIndex = _g3148._g3187(codeStr, firstCharIndex, varNameKeyword, out _);
+
+						if (parenInfoStartIndex == -1)
+						{
+							return false;
+						}
+
 						endIndex = _g382._g390(codeStr, parenInfoStartIndex) + 1;
 					}
 
@@ -559,9 +565,9 @@ internal class _g4902 : _g913
 						}
 					}
 
-					// The declaration is built from element _g430 even though the wrapper type
-					// comes from element i; both index into _g917.
-					initVarDeclaration = new _g4664(this._g917[this._g430]._g365, this._g917[this._g430]._g367, "");
+					// The declaration is built from element i, the same element the wrapper type
+					// comes from; both index into _g917.
+					initVarDeclaration = new _g4664(this._g917[i]._g365, this._g917[i]._g367, "");
 
 					for (int j = i; j < varsColumnLineCharIndexesNotYetDeclaredStrArray.Length; ++j)
 					{
@@ -595,8 +601,14 @@ internal class _g4902 : _g913
 				string t_char_index;
 
 				_g4664 currVarLevelName = this._g917[i]._g4792(symbol, newType, out bool nameFoundAndReplaced);
-				currVarLevelName._g370(out string t_name,
-					out string t_col_num, out string t_line_char_index);
+				string t_name = "";
+				string t_col_num = "";
+				string t_line_char_index = "";
+				if (currVarLevelName != null)
+				{
+					currVarLevelName._g370(out t_name,
+						out t_col_num, out t_line_char_index);
+				}
 
 				if (nameFoundAndReplaced)
 				{
