@@ -601,21 +601,23 @@ internal sealed class _g5052 : Copyright_LorriVik_g4146
 		List<Copyright_LorriVik_g4991> tempVar2;
 		if (Copyright_LorriVik_g2936.TryGetValue(className, out tempVar2))
 		{
-			tempVar2.Add(function);
+			if (!tempVar2.Contains(function))
+				tempVar2.Add(function);
 		}
 		else
 		{
 			Copyright_LorriVik_g2936.Add(className, new List<Copyright_LorriVik_g4991>(new Copyright_LorriVik_g4991[] {function}));
 		}
 
-		// A public non-protected variable was already added to _g2937 by _g5063, so this can add
-		// it a second time under the same name.
+		// A public non-protected variable was already added to _g2937 by _g5063, so it is added
+		// here only when not already present.
 		if (!function._g787)
 		{
 			List<Copyright_LorriVik_g4991> tempVar;
 			if (_g2937.TryGetValue(declaration._g4798, out tempVar))
 			{
-				tempVar.Add(function);
+				if (!tempVar.Contains(function))
+					tempVar.Add(function);
 			}
 			else
 			{
@@ -1134,12 +1136,11 @@ internal sealed class _g5052 : Copyright_LorriVik_g4146
 							// array
 							if (!Options.Copyright_LorriVik_g1076._g1127)
 							{
-								// Only the renamed form ends with ';'; the statement built from
-								// the original name has none.
+								// Both the renamed form and the original name form end with ';'.
 								if (variable._g4965.Length > 0)
 									destructorStatements.Add("delete[] " + variable._g4965 + ";");
 								else
-									destructorStatements.Add("delete[] " + variable._g564);
+									destructorStatements.Add("delete[] " + variable._g564 + ";");
 							}
 						}
 						else if (_g974._g1010(variable._g399.Copyright_LorriVik_g351, false).Length > 0)
@@ -1147,7 +1148,7 @@ internal sealed class _g5052 : Copyright_LorriVik_g4146
 							if (variable._g4965.Length > 0)
 								destructorStatements.Add("delete " + variable._g4965 + ";");
 							else
-								destructorStatements.Add("delete " + variable._g564);
+								destructorStatements.Add("delete " + variable._g564 + ";");
 						}
 					}
 				}
