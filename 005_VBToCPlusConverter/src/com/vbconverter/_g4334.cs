@@ -234,7 +234,7 @@ namespace com.vbconverter
 										}
 										else if (App._g28)
 										{
-											converted = "Convert.ToBoolean(" + expression + ")";
+											converted = "Boolean.parseBoolean(" + expression + ")";
 										}
 										else
 										{
