@@ -96,12 +96,7 @@ internal class frmMiscOptions : BaseForm
 	private void cmdOK_Click(object sender, System.EventArgs e) {
 		// Validation and storage both use the trimmed text, so leading or trailing spaces are
 		// never saved.
-		if (Options.Conversion.IsValidConflictRenamingTag(txtConflictRenamingTag.Text.Trim()))
-		{
-			Options.Conversion.ConflictRenamingTag = txtConflictRenamingTag.Text.Trim();
-			Options.Conversion.ConflictRenamingIsSuffix = optConflictRenamingSuffix.Checked;
-		}
-		else
+		if (!Options.Conversion.IsValidConflictRenamingTag(txtConflictRenamingTag.Text.Trim()))
 		{
 			Messages.ShowWarning(this, "Enter a conflict renaming tag.");
 			txtConflictRenamingTag.Focus();
@@ -113,6 +108,8 @@ internal class frmMiscOptions : BaseForm
 		// stored.
 		if (Options.Keywords.IsValidKeywordRenamingTag(txtKeywordRenamingTag.Text.Trim(), txtConflictRenamingTag.Text.Trim(), out bool sameAsConflictTag))
 		{
+			Options.Conversion.ConflictRenamingTag = txtConflictRenamingTag.Text.Trim();
+			Options.Conversion.ConflictRenamingIsSuffix = optConflictRenamingSuffix.Checked;
 			Options.Keywords.KeywordRenamingTag = txtKeywordRenamingTag.Text.Trim();
 			Options.Keywords.KeywordRenamingIsSuffix = optKeywordRenamingSuffix.Checked;
 		}
@@ -131,8 +128,11 @@ internal class frmMiscOptions : BaseForm
 
 		// Runs only once both tags have passed. Any earlier return leaves these settings
 		// unchanged.
-		Options.CPlusPlus.DestructorDeleteForClassMembers = chkDestructorDeleteForClassMembers.Checked;
-		Options.CPlusPlus.AddDeleteForLocalVars = chkAddDeleteForLocalVars.Checked;
+		if (!Options.CPlusPlus.UseSmartPointers)
+		{
+			Options.CPlusPlus.DestructorDeleteForClassMembers = chkDestructorDeleteForClassMembers.Checked;
+			Options.CPlusPlus.AddDeleteForLocalVars = chkAddDeleteForLocalVars.Checked;
+		}
 
 		// The three buttons share one group box, so exactly one is checked. The final branch
 		// covers None.
