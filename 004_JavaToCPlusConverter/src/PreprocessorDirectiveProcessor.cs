@@ -74,7 +74,7 @@ class PreprocessorDirectiveProcessor
         if ((forVB  &&  line.Trim().StartsWith("#If"))  ||  (!forVB  &&  line.Trim().StartsWith("#if")))
         {
             numberDefines++;
-            defines.Push(true);
+            defines.Push(defines.Count == 0  ||  defines.Peek());
         }
         else if ((forVB  &&  line.Trim().StartsWith("#Else"))  ||  (!forVB  &&  (line.Trim().StartsWith("#elif")  ||  line.Trim().StartsWith("#else"))))
         {
