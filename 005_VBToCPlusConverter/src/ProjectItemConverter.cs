@@ -235,10 +235,10 @@ internal static partial class ProjectItemConverter
                     char tempChar1 = TextSearch.PreviousNonSpaceChar(line, tempStart3 - 1);
                     if (tempChar1 == ']')
                     {
-                        int tempStart4 = String_Functions.FindEnclosingParenthesis(line, tempEnd3);
+                        int tempStart4 = String_Functions.FindEnclosingParenthesis(line, line.LastIndexOf(']', tempStart3 - 1));
                         int tempEnd4 = String_Functions.FindClosingBracket(line, tempStart4);
-                        // When the bound list follows another bracket group and the enclosing
-                        // parenthesis has an empty argument list, the braces are kept.
+                        // When the bound list follows another bracket group and that group has an
+                        // empty argument list, the braces are kept.
                         if (String_Functions.GetTrimmedInnerText(line, tempStart4, tempEnd4).Length == 0) // empty argument list
                         {
                             return;
@@ -246,7 +246,7 @@ internal static partial class ProjectItemConverter
                     }
                     else if (tempChar1 == ')')
                     {
-                        int tempStart4 = String_Functions.FindEnclosingParenthesis(line, tempEnd3);
+                        int tempStart4 = String_Functions.FindEnclosingParenthesis(line, line.LastIndexOf(')', tempStart3 - 1));
                         int tempEnd4 = String_Functions.FindClosingBracket(line, tempStart4);
                         if (String_Functions.GetTrimmedInnerText(line, tempStart4, tempEnd4).Length == 0) // empty argument list
                         {
@@ -681,9 +681,9 @@ internal static partial class ProjectItemConverter
 
                             tempString4 = TextSearch.ReplaceCode(tempString4, ":=", "=", false, false, true);
                             int tempStart2 = tempString4.IndexOf('=');
-                            // This assumes the named argument has an '='. A keyword used as a
+                            // An argument without '=' is left as it is. A keyword used as a
                             // property name gets '@' so the result is a valid identifier.
-                            if (ReservedWords.IsKeyword(tempString4.Substring(0, tempStart2)))
+                            if (tempStart2 > -1 && ReservedWords.IsKeyword(tempString4.Substring(0, tempStart2)))
                             {
                                 tempString4 = $"@{tempString4}";
                             }
