@@ -99,7 +99,7 @@ sealed class SymbolRegistry : SymbolRegistryBase
         if (eventsByClass.TryGetValue(sourceClass, out list))
         {
             string key = CodeContext.Instance.CurrentClassPath;
-            foreach (EventInfo element in list)
+            foreach (EventInfo element in new List<EventInfo>(list))
             {
                 if (!element.IsPrivate)
                 {
