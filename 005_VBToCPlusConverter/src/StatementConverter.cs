@@ -584,7 +584,7 @@ internal static partial class StatementConverter
                                 string[] arguments = TextUtility.SplitArguments(contents, ',', false);
                                 // Only powers of two with a numeric exponent are folded, so
                                 // "System.Math.Pow(2, 4)" becomes "16". If the conversion throws,
-                                // the call is kept.
+                                // or the result is not an exact long, the call is kept.
                                 if (arguments.Length == 2 && arguments[0].Trim() == "2")
                                 {
                                     string str3 = arguments[1].Trim();
@@ -592,7 +592,9 @@ internal static partial class StatementConverter
                                     {
                                         try
                                         {
-                                            line = TextUtility.ReplaceAt(line, startIndex, 1 + closeIndex - startIndex, ((long)System.Math.Pow(2.0, System.Convert.ToDouble(str3))).ToString());
+                                            double value = System.Math.Pow(2.0, System.Convert.ToDouble(str3));
+                                            if (value >= 1 && value < long.MaxValue && value == System.Math.Floor(value))
+                                                line = TextUtility.ReplaceAt(line, startIndex, 1 + closeIndex - startIndex, ((long)value).ToString());
                                         }
                                         catch
                                         {
