@@ -123,7 +123,7 @@ internal sealed class VB2CPPMethodInfo : IterativeMethodInfo
 			{
 				// A property returning an array reports false even after its reference was
 				// rewritten.
-				if (!IsProperty || !this.ReturnType.IsArray)
+				if (!IsProperty || this.ReturnType == null || !this.ReturnType.IsArray)
 				{
 					return true;
 				}
@@ -320,6 +320,10 @@ internal sealed class VB2CPPMethodInfo : IterativeMethodInfo
 						return false;
 					}
 					openIndex = StatementEditor.FindArgumentListStart(code, nameIndex, name, out callTypeArguments);
+					if (openIndex == -1)
+					{
+						return false;
+					}
 					end = Parentheses.FindClosing(code, openIndex) + 1;
 				}
 				// Only the text inside the parentheses is replaced; openIndex + 1 is the first
