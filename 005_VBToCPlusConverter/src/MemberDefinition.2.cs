@@ -299,6 +299,9 @@ internal class MemberDefinition : _g795
 						return false;
 
 					openParen = Copyright_LorriVik_g3021._g3060(line, index, name, out callText);
+					if (openParen == -1)
+						return false;
+
 					end = _g295._g303(line, openParen) + 1;
 				}
 
