@@ -1092,7 +1092,14 @@ internal static class SourceAnalyzer
 										_g4987._g4604._g4170(classHeaderName, parentNamespace);
 									}
 									
-									Copyright_LorriVik_g4461.Copyright_LorriVik_g4476(Copyright_LorriVik_g4861._g4604._g3024, Copyright_LorriVik_g4861._g4604._g3019, "");
+									if (Copyright_LorriVik_g4861._g4604._g3019.Length > 0)
+									{
+										Copyright_LorriVik_g4461.Copyright_LorriVik_g4476(Copyright_LorriVik_g4861._g4604._g3024, Copyright_LorriVik_g4861._g4604._g3019 + "." + classHeaderName, "");
+									}
+									else
+									{
+										Copyright_LorriVik_g4461.Copyright_LorriVik_g4476(Copyright_LorriVik_g4861._g4604._g3024, classHeaderName, "");
+									}
 									
 									break;
 								}
@@ -1221,7 +1228,14 @@ internal static class SourceAnalyzer
 										_g4987._g4604.Copyright_LorriVik_g4171(structureHeaderName, parentNamespace);
 									}
 									
-									Copyright_LorriVik_g4461.Copyright_LorriVik_g4476(Copyright_LorriVik_g4861._g4604._g3024, Copyright_LorriVik_g4861._g4604._g3019, "");
+									if (Copyright_LorriVik_g4861._g4604._g3019.Length > 0)
+									{
+										Copyright_LorriVik_g4461.Copyright_LorriVik_g4476(Copyright_LorriVik_g4861._g4604._g3024, Copyright_LorriVik_g4861._g4604._g3019 + "." + structureHeaderName, "");
+									}
+									else
+									{
+										Copyright_LorriVik_g4461.Copyright_LorriVik_g4476(Copyright_LorriVik_g4861._g4604._g3024, structureHeaderName, "");
+									}
 									
 									break;
 								}
@@ -3984,6 +3998,11 @@ internal static class SourceAnalyzer
 			{
 				
 				if (App._g69)
+				{
+					return -1;
+				}
+				
+				if (closingParenthesis == -1)
 				{
 					return -1;
 				}
