@@ -3226,6 +3226,7 @@ static class VbSourceAnalyzer
 		while (passed)
 		{
 			if (App.Cancelled) return -1;
+			if (lastIndex == -1) return -1;
 
 			if (line.Length > lastIndex + 1 && line[lastIndex + 1] == '(')
 				lastIndex = Brackets.FindClosing(line, lastIndex + 1);
