@@ -529,7 +529,7 @@ namespace VBToCSharpUFR
 
                 int index_of_end_paren;
 
-                if ((previndex + 2 < csFixedLine.Length) && (csFixedLine[previndex + 2] == '\''))
+                if ((previndex + 2 < csFixedLine.Length) && (csFixedLine[previndex + 2] == '\'') && (csFixedLine[previndex + 1] != '\\'))
                 {
                     index_of_end_paren = previndex + 2;
                 }
