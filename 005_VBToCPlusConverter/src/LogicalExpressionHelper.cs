@@ -68,9 +68,8 @@ internal static partial class LogicalExpressionHelper
 
         if (nameStart > 0)
         {
-            string before = line.Substring(0, nameStart - 1);
-            // A name preceded by either no-call prefix and a space is left alone. The character
-            // just before the name is excluded from this check.
+            string before = line.Substring(0, nameStart);
+            // A name preceded by either no-call prefix and a space is left alone.
             if (StringHelper.MatchesBefore(before, -1, VbKeywords.NoCallPrefix1 + " ", false, false, true) || StringHelper.MatchesBefore(before, -1, VbKeywords.NoCallPrefix2 + " ", false, false, true))
                 return;
         }
