@@ -943,7 +943,7 @@ internal static partial class ToCPlusStatementConverter
 
 					// Only a one-character literal such as "a" is changed to "a"c, and only when
 					// it does not already end in 'c'.
-					if (quotePosition + 3 < statement.Length && statement[quotePosition + 2] == '"' && statement[quotePosition + 3] != 'c')
+					if (quotePosition + 2 < statement.Length && statement[quotePosition + 2] == '"' && (quotePosition + 3 == statement.Length || statement[quotePosition + 3] != 'c'))
 					{
 						statement = statement.Insert(quotePosition + 3, "c");
 					}
