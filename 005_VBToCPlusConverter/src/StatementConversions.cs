@@ -337,6 +337,11 @@ internal static partial class StatementConversions
                         mainBlockStr = mainBlockStr + "\r\n" + prefixStr + "}";
                         mainBlockStr = mainBlockStr + "\r\n" + prefixStr + redimArgStr + " = " + tempVarName;
                     }
+                    else
+                    {
+                        mainBlockStr = mainBlockStrSave;
+                        return false;
+                    }
                 }
                 else // ReDim
                 {
