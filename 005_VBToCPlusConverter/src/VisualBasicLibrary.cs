@@ -948,9 +948,9 @@ internal static class VisualBasicLibrary
             ReplaceQualifiedName(ref line, "FormFeed", "ControlChars", "'\\f'");
             ReplaceQualifiedName(ref line, "Back", "ControlChars", "'\\b'");
             ReplaceQualifiedName(ref line, "NullChar", "ControlChars", "'\\0'");
+            ReplaceQualifiedName(ref line, "CrLf", "ControlChars", "\"\\r\\n\"");
             ReplaceQualifiedName(ref line, "Cr", "ControlChars", "'\\r'");
             ReplaceQualifiedName(ref line, "Lf", "ControlChars", "'\\n'");
-            ReplaceQualifiedName(ref line, "CrLf", "ControlChars", "\"\\r\\n\"");
         }
 
         if (TextSearch.IndexOfIgnoreCase(line, "Constants") > -1)
@@ -970,9 +970,9 @@ internal static class VisualBasicLibrary
                 ReplaceQualifiedName(ref line, "vbNullString", "Constants", "nullptr");
             else
                 ReplaceQualifiedName(ref line, "vbNullString", "Constants", "null");
+            ReplaceQualifiedName(ref line, "vbCrLf", "Constants", "\"\\r\\n\"");
             ReplaceQualifiedName(ref line, "vbCr", "Constants", "\"\\r\"");
             ReplaceQualifiedName(ref line, "vbLf", "Constants", "\"\\n\"");
-            ReplaceQualifiedName(ref line, "vbCrLf", "Constants", "\"\\r\\n\"");
         }
 
         // Char casts of known control codes are folded into escape literals, so a later pass can
@@ -1372,9 +1372,10 @@ internal static class VisualBasicLibrary
 
         // The explicit ' ' matters: VB's LTrim, RTrim and Trim remove only spaces, while the .NET
         // calls with no argument remove all whitespace.
-        ConvertToMemberAccess(ref line, "LTrim", "Strings", "TrimStart(' ')", DataType.String, "Convert::ToString");
-        ConvertToMemberAccess(ref line, "RTrim", "Strings", "TrimEnd(' ')", DataType.String, "Convert::ToString");
-        ConvertToMemberAccess(ref line, "Trim", "Strings", "Trim(' ')", DataType.String, "Convert::ToString");
+        string toString = App.ToCSharp ? "System.Convert.ToString" : "Convert::ToString";
+        ConvertToMemberAccess(ref line, "LTrim", "Strings", "TrimStart(' ')", DataType.String, toString);
+        ConvertToMemberAccess(ref line, "RTrim", "Strings", "TrimEnd(' ')", DataType.String, toString);
+        ConvertToMemberAccess(ref line, "Trim", "Strings", "Trim(' ')", DataType.String, toString);
         ConvertSpace(ref line);
         ConvertLCase(ref line);
         ConvertUCase(ref line);
@@ -2721,7 +2722,7 @@ internal static class VisualBasicLibrary
 
                         string replacement;
                         if (limit.Length > 0)
-                            replacement = target + ".Split(new array<Char> {" + delimiter + "}, " + limit + ")";
+                            replacement = target + (App.ToCpp ? ".Split(new array<Char> {" : ".Split(new char[] {") + delimiter + "}, " + limit + ")";
                         else
                             replacement = target + ".Split(" + delimiter + ")";
 
