@@ -128,8 +128,8 @@ internal static class SourceSupport
 
 	/// <summary>
 	/// Returns true only for recognised Option statements, which have already updated the
-	/// file-level settings. Any other line that is not blank and does not start with '#' sets
-	/// codeFound, marking the end of the Option header area.
+	/// file-level settings. Any other line that is not blank and does not start with '#' or a '
+	/// comment sets codeFound, marking the end of the Option header area.
 	/// </summary>
 	public static bool ProcessOptionStatement(string line, ref bool codeFound)
 	{
@@ -159,7 +159,7 @@ internal static class SourceSupport
 					fileOptionCompareText = false;
 				return true;
 			}
-		} else if (line.Trim().Length > 0 && !TextSearch.IsAt(line, 0, '#', true)) {
+		} else if (line.Trim().Length > 0 && !TextSearch.IsAt(line, 0, '#', true) && !TextSearch.IsAt(line, 0, '\'', true)) {
 			codeFound = true;
 		}
 
@@ -3070,7 +3070,10 @@ internal static class SourceSupport
 										if (requiresHeader && !isPrivate && typeName != "new")
 											UserTypes.Instance.AddHeaderClass(typeName, outerTypeName);
 
-										FileTypeMap.AddType(ScopeState.Current.SourceFileName, ScopeState.Current.ContainerName, "");
+										if (ScopeState.Current.ContainerName.Length > 0)
+											FileTypeMap.AddType(ScopeState.Current.SourceFileName, ScopeState.Current.ContainerName + "." + typeName, "");
+										else
+											FileTypeMap.AddType(ScopeState.Current.SourceFileName, typeName, "");
 										break;
 									}
 
@@ -3168,7 +3171,10 @@ internal static class SourceSupport
 										if (requiresHeader && !isPrivate && structureName != "new")
 											UserTypes.Instance.AddHeaderStruct(structureName, outerTypeName);
 
-										FileTypeMap.AddType(ScopeState.Current.SourceFileName, ScopeState.Current.ContainerName, "");
+										if (ScopeState.Current.ContainerName.Length > 0)
+											FileTypeMap.AddType(ScopeState.Current.SourceFileName, ScopeState.Current.ContainerName + "." + structureName, "");
+										else
+											FileTypeMap.AddType(ScopeState.Current.SourceFileName, structureName, "");
 										break;
 									}
 
