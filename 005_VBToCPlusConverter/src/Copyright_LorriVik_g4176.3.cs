@@ -518,10 +518,12 @@ static partial class Copyright_LorriVik_g4176
                                 converted = "Convert::ToBoolean(" + name + ")";
                             else if (App.TargetIsCSharp)
                                 converted = "System.Convert.ToBoolean(" + name + ")";
+                            else if (App.TargetIsJava)
+                                converted = "Boolean.parseBoolean(" + name + ")";
                             else
                                 converted = "Convert.ToBoolean(" + name + ")";
                             // After the rewrite, start and end are moved onto the name inside the
-                            // Convert call so the caller's position stays on the variable.
+                            // conversion call so the caller's position stays on the variable.
                             line = CodeText.ReplaceRange(line, start, end - start, converted);
                             start = CodeText.IndexOfWord(line, name, start, false);
                             end = start + name.Length;
