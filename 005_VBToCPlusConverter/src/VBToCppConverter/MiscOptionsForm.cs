@@ -63,9 +63,8 @@ namespace VBToCppConverter
 				}
 				if (Options.Cpp.UseSmartPointers)
 				{
-					// The two raw-pointer boxes are disabled but keep their designer default of
-					// unchecked. Because cmdOK_Click saves their Checked values unconditionally,
-					// pressing OK while smart pointers are selected writes false to both options.
+					// The two raw-pointer boxes are disabled and keep their designer default of
+					// unchecked. cmdOK_Click does not save them while smart pointers are selected.
 					grpRawPointerMemoryMgt.Text += " (not applicable since you have selected smart pointers)";
 					chkDestructorDeleteForClassMembers.Enabled = false;
 					chkAddDeleteForLocalVars.Enabled = false;
@@ -108,14 +107,7 @@ namespace VBToCppConverter
 			/// </summary>
 			private void cmdOK_Click(System.Object sender, System.EventArgs e)
 			{
-				if (Options.Common.IsValidConflictRenamingTag(txtConflictRenamingTag.Text.Trim()))
-				{
-					// The conflict tag is stored before the keyword tag is checked. If the keyword
-					// check then fails, the new conflict tag and its prefix/suffix choice are
-					// already saved, but every setting below is not.
-					Options.Common.ConflictRenamingTag = txtConflictRenamingTag.Text.Trim();
-					Options.Common.ConflictRenamingUseSuffix = optConflictRenamingSuffix.Checked;
-				} else
+				if (!Options.Common.IsValidConflictRenamingTag(txtConflictRenamingTag.Text.Trim()))
 				{
 					MessageDialogs.Show(this, "Enter a conflict renaming tag.");
 					txtConflictRenamingTag.Focus();
@@ -127,6 +119,8 @@ namespace VBToCppConverter
 				// otherwise invalid, and each case gets its own message.
 				if (Options.KeywordRenaming.IsValidTag(txtKeywordRenamingTag.Text.Trim(), txtConflictRenamingTag.Text.Trim(), out matchesConflictTag))
 				{
+					Options.Common.ConflictRenamingTag = txtConflictRenamingTag.Text.Trim();
+					Options.Common.ConflictRenamingUseSuffix = optConflictRenamingSuffix.Checked;
 					Options.KeywordRenaming.Tag = txtKeywordRenamingTag.Text.Trim();
 					Options.KeywordRenaming.UseSuffix = (optKeywordRenamingSuffix.Checked);
 				} else
@@ -168,8 +162,11 @@ namespace VBToCppConverter
 				{
 					Options.Cpp.FieldInitializations = FieldInitializationOption.None;
 				}
-				Options.Cpp.DestructorDeleteForClassMembers = chkDestructorDeleteForClassMembers.Checked;
-				Options.Cpp.AddDeleteForLocalVariables = chkAddDeleteForLocalVars.Checked;
+				if (!Options.Cpp.UseSmartPointers)
+				{
+					Options.Cpp.DestructorDeleteForClassMembers = chkDestructorDeleteForClassMembers.Checked;
+					Options.Cpp.AddDeleteForLocalVariables = chkAddDeleteForLocalVars.Checked;
+				}
 				Options.Common.CopyNonCodeFiles = chkCopyNonCodeFiles.Checked;
 				Options.Project.BypassAssemblyResolutionDialogs = chkBypassAssemblyResolutionDialogs.Checked;
 				Options.Cpp.KeepNamesForPureVirtualParameters = chkKeepNamesForPureVirtualParameters.Checked;
