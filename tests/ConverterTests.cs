@@ -338,6 +338,10 @@ public class ConverterLambdaTests
         // The token is used up.
         line = "f(TangibleLambdaToken1)";
         Assert.False(JavaToCPlusConverter.LambdaFunctions.expandLambdaExpressions(ref line, result, data, true, ""));
+        // A space between the arrow and the brace is tokenized the same way.
+        line = "  list.forEach(x -> {a(x);});";
+        JavaToCPlusConverter.LambdaFunctions.reformatLambdaExpressions(ref line, new List<string> { line }, 0, ref depth, data);
+        Assert.Equal("  list.forEach(x -> TangibleLambdaToken2);", line);
     }
 
     [Fact]
