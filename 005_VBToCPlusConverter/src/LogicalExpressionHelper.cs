@@ -68,9 +68,8 @@ internal static partial class LogicalExpressionHelper
 
         if (nameStart > 0)
         {
-            string before = line.Substring(0, nameStart - 1);
-            // A name preceded by either no-call prefix and a space is left alone. The character
-            // just before the name is excluded from this check.
+            string before = line.Substring(0, nameStart);
+            // A name preceded by either no-call prefix and a space is left alone.
             if (StringHelper.MatchesBefore(before, -1, VbKeywords.NoCallPrefix1 + " ", false, false, true) || StringHelper.MatchesBefore(before, -1, VbKeywords.NoCallPrefix2 + " ", false, false, true))
                 return;
         }
@@ -454,9 +453,9 @@ internal static partial class LogicalExpressionHelper
 
                 if (NumberHelper.IsNumeric(start, out startKind) && NumberHelper.IsNumeric(endValue, out endKind) && startKind == DataKind.Int && endKind == DataKind.Int)
                 {
-                    // With a negative step and integer literal bounds where start is below the
-                    // end, the comparison goes back to "<=".
-                    if (NumberHelper.ParseNumber(start) < NumberHelper.ParseNumber(endValue))
+                    // A literal negative step keeps ">=" (zero runs when start is below the end);
+                    // a negated non-literal step ("-k") takes its direction from the bounds.
+                    if (!NumberHelper.IsNumeric(step.TrimStart('-', ' ')) && NumberHelper.ParseNumber(start) < NumberHelper.ParseNumber(endValue))
                         comparison = " <= ";
                 }
             }
@@ -770,10 +769,15 @@ internal static partial class LogicalExpressionHelper
                                             {
                                                 // A call to powName with base 2 and a numeric
                                                 // exponent is folded to an integer literal, so an
-                                                // exponent of 10 gives 1024. A failed conversion
-                                                // leaves the call in place.
-                                                long result = (long)Math.Pow(2, Convert.ToDouble(exponent));
-                                                line = TextEditor.ReplaceRange(line, pos, 1 + closePos - pos, result.ToString());
+                                                // exponent of 10 gives 1024. A failed conversion,
+                                                // or a result that is not an exact long, leaves
+                                                // the call in place.
+                                                double value = Math.Pow(2, Convert.ToDouble(exponent));
+                                                if (value >= 1 && value < long.MaxValue && value == Math.Floor(value))
+                                                {
+                                                    long result = (long)value;
+                                                    line = TextEditor.ReplaceRange(line, pos, 1 + closePos - pos, result.ToString());
+                                                }
                                             }
                                             catch { }
                                         }

@@ -128,8 +128,8 @@ internal static class SourceSupport
 
 	/// <summary>
 	/// Returns true only for recognised Option statements, which have already updated the
-	/// file-level settings. Any other line that is not blank and does not start with '#' sets
-	/// codeFound, marking the end of the Option header area.
+	/// file-level settings. Any other line that is not blank and does not start with '#' or a '
+	/// comment sets codeFound, marking the end of the Option header area.
 	/// </summary>
 	public static bool ProcessOptionStatement(string line, ref bool codeFound)
 	{
@@ -159,7 +159,7 @@ internal static class SourceSupport
 					fileOptionCompareText = false;
 				return true;
 			}
-		} else if (line.Trim().Length > 0 && !TextSearch.IsAt(line, 0, '#', true)) {
+		} else if (line.Trim().Length > 0 && !TextSearch.IsAt(line, 0, '#', true) && !TextSearch.IsAt(line, 0, '\'', true)) {
 			codeFound = true;
 		}
 
@@ -1137,11 +1137,11 @@ internal static class SourceSupport
 			if (nameEnd == -1 || nameEnd > asIndex)
 				return WordUtil.WordBefore(line, asIndex - 1);
 			else
-				return WordUtil.WordBefore(line, parenIndex - 1);
+				return WordUtil.WordBefore(line, nameEnd - 1);
 		} else if (nameEnd == -1)
 			return WordUtil.WordBefore(line, line.Length - 1);
 		else
-			return WordUtil.WordBefore(line, parenIndex - 1);
+			return WordUtil.WordBefore(line, nameEnd - 1);
 	}
 
 	public static bool IsArrayDeclaration(string declaration)
@@ -1990,6 +1990,9 @@ internal static class SourceSupport
 		bool moreIndexers = true;
 		while (moreIndexers) {
 			if (App.Cancelled)
+				return -1;
+
+			if (closeIndex == -1)
 				return -1;
 
 			if (line.Length > closeIndex + 1) {
@@ -3067,7 +3070,10 @@ internal static class SourceSupport
 										if (requiresHeader && !isPrivate && typeName != "new")
 											UserTypes.Instance.AddHeaderClass(typeName, outerTypeName);
 
-										FileTypeMap.AddType(ScopeState.Current.SourceFileName, ScopeState.Current.ContainerName, "");
+										if (ScopeState.Current.ContainerName.Length > 0)
+											FileTypeMap.AddType(ScopeState.Current.SourceFileName, ScopeState.Current.ContainerName + "." + typeName, "");
+										else
+											FileTypeMap.AddType(ScopeState.Current.SourceFileName, typeName, "");
 										break;
 									}
 
@@ -3165,7 +3171,10 @@ internal static class SourceSupport
 										if (requiresHeader && !isPrivate && structureName != "new")
 											UserTypes.Instance.AddHeaderStruct(structureName, outerTypeName);
 
-										FileTypeMap.AddType(ScopeState.Current.SourceFileName, ScopeState.Current.ContainerName, "");
+										if (ScopeState.Current.ContainerName.Length > 0)
+											FileTypeMap.AddType(ScopeState.Current.SourceFileName, ScopeState.Current.ContainerName + "." + structureName, "");
+										else
+											FileTypeMap.AddType(ScopeState.Current.SourceFileName, structureName, "");
 										break;
 									}
 
