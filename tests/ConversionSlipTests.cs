@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Common Java that converted to wrong or broken C++ (issue 14), through the program's conversion.
+// Common Java that converted to wrong or broken C++, through the program's conversion.
 public class ConversionSlipTests
 {
     // The .cpp part includes its own header, named after the file's public type, before the library headers.
