@@ -551,7 +551,7 @@ class Cell
     {
         string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "imported-" + Guid.NewGuid().ToString("N") + ".opt");
         System.IO.File.WriteAllText(file, "<options>\r\n  <simple_options>" + simpleOptions + "</simple_options>\r\n  <string_replacements>" + stringReplacements + "</string_replacements>" + rules + "\r\n</options>");
-        Assert.True(TorbeLio._g3050(file));
+        Assert.True(TorbeLio.TryLoadOptionsFile(file));
         System.IO.File.Delete(file);
     }
 

@@ -13,7 +13,7 @@ public class OptionsFlowTests
 
     static string ProfileOptionsFile
     {
-        get { return System.IO.File.ReadAllText(System.IO.Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName.Replace('/', ' ') + ".opt")); }
+        get { return System.IO.File.ReadAllText(System.IO.Path.Combine(TorbeLio.ProfileFolder, App.ProductName.Replace('/', ' ') + ".opt")); }
     }
 
     // Answers the modal dialogs that open while it is in use, one step per dialog in the order
@@ -285,7 +285,7 @@ public class OptionsFlowTests
     [Fact]
     public void EveryOptionDialogOpensFromTheOptionsMenuAndCancelChangesNothing()
     {
-        TorbeLio._g3064(SnippetColorItem.KeywordItems, System.Drawing.Color.Red);
+        TorbeLio.SetSnippetColor(SnippetColorItem.KeywordItems, System.Drawing.Color.Red);
         string options = OptionsXml;
         List<Type> opened = new List<Type>();
         using (frmMain form = StartTests.StartMainForm())
@@ -315,10 +315,10 @@ public class OptionsFlowTests
             }
             Assert.Equal(OptionDialog.OptionDialogNames.Select(name => OptionDialog.Create(name, -1).GetType()), opened);
             Assert.Equal(options, OptionsXml);
-            Assert.Equal(System.Drawing.Color.Red, TorbeLio._g3063(SnippetColorItem.KeywordItems));
+            Assert.Equal(System.Drawing.Color.Red, TorbeLio.GetSnippetColor(SnippetColorItem.KeywordItems));
             form.Close();
         }
-        TorbeLio._g3062(SnippetColorItem.KeywordItems);
+        TorbeLio.ResetSnippetColor(SnippetColorItem.KeywordItems);
         App.ResetOutput();
     }
 
@@ -463,7 +463,7 @@ public class OptionsFlowTests
         }
         finally
         {
-            TorbeLio._g3062(SnippetColorItem.KeywordItems);
+            TorbeLio.ResetSnippetColor(SnippetColorItem.KeywordItems);
             form.Close();
             App.ResetOutput();
         }
@@ -552,7 +552,7 @@ public class OptionsFlowTests
     {
         string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "options-flow-" + Guid.NewGuid().ToString("N"));
         System.IO.Directory.CreateDirectory(folder);
-        _g679._g685 = folder;
+        OptionsFolder.LastUsed = folder;
         string exported = System.IO.Path.Combine(folder, "exported.opt");
         string backup = System.IO.Path.Combine(folder, "backup.opt");
         Options.CppOptions.StringConversion = CPlusStringType.StdU16String;

@@ -10,7 +10,7 @@ public class OptionsTests
     static void SaveAndReload()
     {
         TorbeLio.Save();
-        Assert.True(TorbeLio._g3050(Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt")));
+        Assert.True(TorbeLio.TryLoadOptionsFile(Path.Combine(TorbeLio.ProfileFolder, App.ProductName + ".opt")));
     }
 
     internal static T Find<T>(Form form, string name) where T : Control
@@ -223,21 +223,21 @@ public class OptionsTests
     [Fact]
     public void SnippetColoringDialogStoresColoursOnOkOnly()
     {
-        TorbeLio._g3064(SnippetColorItem.KeywordItems, System.Drawing.Color.Red);
+        TorbeLio.SetSnippetColor(SnippetColorItem.KeywordItems, System.Drawing.Color.Red);
 
         using (Form dialog = OptionDialog.Create("Snippet Syntax Coloring", -1))
         {
             Click(dialog, "cmdDefault");
             Assert.Equal(DialogResult.Cancel, Click(dialog, "cmdCancel"));
         }
-        Assert.Equal(System.Drawing.Color.Red, TorbeLio._g3063(SnippetColorItem.KeywordItems));
+        Assert.Equal(System.Drawing.Color.Red, TorbeLio.GetSnippetColor(SnippetColorItem.KeywordItems));
 
         using (Form dialog = OptionDialog.Create("Snippet Syntax Coloring", -1))
         {
             Click(dialog, "cmdDefault");
             Assert.Equal(DialogResult.OK, Click(dialog, "cmdOK"));
         }
-        Assert.Equal(System.Drawing.Color.Blue, TorbeLio._g3063(SnippetColorItem.KeywordItems));
+        Assert.Equal(System.Drawing.Color.Blue, TorbeLio.GetSnippetColor(SnippetColorItem.KeywordItems));
     }
 
 

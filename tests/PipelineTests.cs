@@ -793,12 +793,12 @@ class T
     public void StackAllocationTypesOfTheOptionsFileAreHeldByValue()
     {
         TorbeLio.Save();
-        string options = System.IO.File.ReadAllText(System.IO.Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt"));
+        string options = System.IO.File.ReadAllText(System.IO.Path.Combine(TorbeLio.ProfileFolder, App.ProductName + ".opt"));
         string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "stack-types.opt");
         System.IO.File.WriteAllText(path, options.Replace("<stack_allocation_types>", "<stack_allocation_types><type><fully_qualified_type>demo.Point</fully_qualified_type></type>"));
         try
         {
-            Assert.True(TorbeLio._g3050(path));
+            Assert.True(TorbeLio.TryLoadOptionsFile(path));
             string header = Convert("class Point { Point(int x) { } }\r\nclass Line { Point start; Line other; void f() { Point p = new Point(1); } }", false)[0];
             string[] lines = Lines(header);
             Assert.Contains("Point start;", lines);

@@ -9,8 +9,8 @@ public class SettingsTests
         UI.CommandLineMode = true;
         string path = Path.Combine(Path.GetTempPath(), "not-options.opt");
         File.WriteAllText(path, "<settings/>");
-        Assert.False(TorbeLio._g3050(path));
-        Assert.False(TorbeLio._g3050(Path.ChangeExtension(path, ".txt")));
+        Assert.False(TorbeLio.TryLoadOptionsFile(path));
+        Assert.False(TorbeLio.TryLoadOptionsFile(Path.ChangeExtension(path, ".txt")));
     }
 
     // String replacement rules are written to the options file and read back with their flags.
@@ -22,7 +22,7 @@ public class SettingsTests
         TorbeLio.Save();
         StringReplacements.Clear();
 
-        Assert.True(TorbeLio._g3050(Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt")));
+        Assert.True(TorbeLio.TryLoadOptionsFile(Path.Combine(TorbeLio.ProfileFolder, App.ProductName + ".opt")));
         var rule = Assert.Single(StringReplacements.Replacements);
         Assert.Equal("foo", rule.searchValue);
         Assert.True(rule.useWordBoundaries);
@@ -35,8 +35,8 @@ public class SettingsTests
     public void ConversionHistoryKeepsLatestEntryPerKey()
     {
         TorbeLio.ClearHistory();
-        TorbeLio._g3093("src|dst", "first", 1, 2, 3);
-        TorbeLio._g3093("src|dst", "first", 4, 5, 6);
+        TorbeLio.AddHistoryItem("src|dst", "first", 1, 2, 3);
+        TorbeLio.AddHistoryItem("src|dst", "first", 4, 5, 6);
         var items = TorbeLio.ConversionHistory["src|dst"];
         Assert.Single(items);
         Assert.StartsWith("4@5@6@", items[0].Value);

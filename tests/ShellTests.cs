@@ -115,7 +115,7 @@ public class ShellTests
         UserSettings.LastSourceFolder = "";
         UserSettings.HistorySortOrder = false;
 
-        Assert.True(TorbeLio._g3050(Path.Combine(TorbeLio.Copyright_LorriVik_g3156, App.ProductName + ".opt")));
+        Assert.True(TorbeLio.TryLoadOptionsFile(Path.Combine(TorbeLio.ProfileFolder, App.ProductName + ".opt")));
         Assert.Equal("/home/user/java", UserSettings.LastSourceFolder);
         Assert.Equal("/home/user/cpp", UserSettings.LastTargetFolder);
         Assert.Equal(2, UserSettings.HistorySortColumn);

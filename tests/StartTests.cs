@@ -34,7 +34,7 @@ public class StartTests
     public void MainWindowOpensWithMenusAndHistory()
     {
         TorbeLio.ClearHistory();
-        TorbeLio._g3093("/tmp/java-source", "/tmp/cpp-target", 1, 2, 3);
+        TorbeLio.AddHistoryItem("/tmp/java-source", "/tmp/cpp-target", 1, 2, 3);
 
         using (frmMain form = StartMainForm())
         {

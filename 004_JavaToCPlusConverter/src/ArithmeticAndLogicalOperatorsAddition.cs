@@ -357,7 +357,7 @@ internal partial class ConvertedMethodInfo : _g595
     }
     public ConvertedMethodInfo(string name, string ownerName, bool isStaticMember, string returnTypeName, string returnTypeArguments, string returnArraySuffix, bool isPublic, bool isPrivate, bool isConstructorMember, _g3979 kind, int startLine, int endLine, List<ParameterInfo> parameters, bool hasBody, string javaReturnType, string declaringTypeName, bool isAbstract, bool isDefault, bool isSynchronized) : base(name, isConstructorMember, isStaticMember, false, ownerName, isPublic, isPrivate, false, startLine, endLine, parameters, hasBody)
     {
-        SourceName = App._g3.Trim();
+        SourceName = App.CurrentFileName.Trim();
         // _g279 is read from the class stack at construction, so it reflects whichever class is
         // current when the method is created.
         if (_g273.Length > 0)

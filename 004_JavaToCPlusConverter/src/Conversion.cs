@@ -26,7 +26,7 @@ internal static class Conversion
         int lineCount = 0;
 
         App.ResetOutput();
-        App._g3 = fileName;
+        App.CurrentFileName = fileName;
 
         if (source.Trim().Length > 0)
         {
@@ -72,7 +72,7 @@ internal static class Conversion
     {
         header = header.Replace("#pragma once\r\n\r\n", "");
         string includes = Regex.Match(header, @"^(#.*\r?\n)*\s*").Value;
-        string name = Path.GetFileNameWithoutExtension(App._g3);
+        string name = Path.GetFileNameWithoutExtension(App.CurrentFileName);
         if (name.Length == 0)
             name = Regex.Match(header, @"\b(?:class|struct)\s+(\w+)").Groups[1].Value;
 

@@ -85,7 +85,7 @@ internal static class ConversionManager
                 }
 
                 string header, implementation;
-                App._g3 = Path.GetFileName(file);
+                App.CurrentFileName = Path.GetFileName(file);
                 Conversion.Convert(source, out header, out implementation);
                 if (App.IsCancelled)
                     break;
@@ -108,7 +108,7 @@ internal static class ConversionManager
         if (Options.General.CopyNonCodeFilesInFolderConversions)
             CopyNonCodeFiles(sourceFolder, targetFolder);
 
-        TorbeLio._g3093(sourceFolder, targetFolder, notes, warnings, toDos);
+        TorbeLio.AddHistoryItem(sourceFolder, targetFolder, notes, warnings, toDos);
         form.fillHistory();
         form.SetConvertedFolderPath(targetFolder);
         form.ResultLinksEnabled = true;

@@ -1,11 +1,11 @@
 /// <summary>
 /// The folder last used to export, import or back up options, kept in the user settings.
 /// </summary>
-internal static class _g679
+internal static class OptionsFolder
 {
     private const string LastOptionsFolderKey = "Last Options Folder";
 
-    public static string _g685
+    public static string LastUsed
     {
         get { return TorbeLio.Load(LastOptionsFolderKey, ""); }
         set { TorbeLio.Save(LastOptionsFolderKey, value); }
@@ -15,12 +15,12 @@ internal static class _g679
 /// <summary>
 /// Number parsing for values read back from the options file.
 /// </summary>
-internal static class _g2605
+internal static class OptionValueParser
 {
     /// <summary>
     /// An empty or non-numeric value reads as 0.
     /// </summary>
-    public static int _g2632(string value)
+    public static int ParseIntOrZero(string value)
     {
         int result;
         return int.TryParse(value.Trim(), out result) ? result : 0;

@@ -24,7 +24,7 @@ internal static class ParameterTypeMatcher
 						// start and end positions of the two methods.
 						if (field2._g597 != null && field2._g597.Count > 0 && field2.ElvaLin_g596 >= field._g183 && field2._g183 <= field.ElvaLin_g596)
 						{
-							if ((App._g25 && string.Equals(field2.ElvaLin_g456, field.ElvaLin_g456, StringComparison.OrdinalIgnoreCase)) || (!App._g25 && field2.ElvaLin_g456 == field.ElvaLin_g456))
+							if ((App.UseVBOverloadRules && string.Equals(field2.ElvaLin_g456, field.ElvaLin_g456, StringComparison.OrdinalIgnoreCase)) || (!App.UseVBOverloadRules && field2.ElvaLin_g456 == field.ElvaLin_g456))
 							{
 								bool missingParamFinalKeywords = false;
 								int i;
@@ -49,7 +49,7 @@ internal static class ParameterTypeMatcher
 
 								if (missingParamFinalKeywords)
 								{
-									if (App._g25)
+									if (App.UseVBOverloadRules)
 									{
 										field._g602(false);
 										field2._g602(false);
@@ -79,9 +79,9 @@ internal static class ParameterTypeMatcher
 			{
 				return false;
 			}
-			if (parameterType == App.ElvaLin_g66)
+			if (parameterType == App.SourceObjectTypeName)
 			{
-				if (App._g25)
+				if (App.UseVBOverloadRules)
 				{
 					return true;
 				}
@@ -96,11 +96,11 @@ internal static class ParameterTypeMatcher
 					{
 						return false;
 					}
-					if (!App._g15 && !App._g17 && !App._g27 && argExpr.ElvaLin_g556 == PrimitiveType.IntPtr)
+					if (!App.TargetIsCSharp && !App.TargetIsVB && !App.TargetIsJava && argExpr.ElvaLin_g556 == PrimitiveType.IntPtr)
 					{
 						return false;
 					}
-					if (!App._g15 && !App._g17 && !App._g27 && argExpr.ElvaLin_g556 == PrimitiveType.UIntPtr)
+					if (!App.TargetIsCSharp && !App.TargetIsVB && !App.TargetIsJava && argExpr.ElvaLin_g556 == PrimitiveType.UIntPtr)
 					{
 						return false;
 					}
@@ -146,7 +146,7 @@ internal static class ParameterTypeMatcher
 
 			if (typeArguments.Length == 0 && argExpr._g552)
 			{
-				if (App._g34 || App._g39)
+				if (App.SourceIsCSharp || App.SourceIsVB)
 				{
 					if (_g3169._g3340(argExpr._g192) && _g2155.ElvaLin_g2161(argExpr.ElvaLin_g551, 0) == firstPart)
 					{
@@ -196,7 +196,7 @@ internal static class ParameterTypeMatcher
 						// overload taking the same type, the conversion is rejected.
 						return IsIntegerConversionAllowed(expectedType, actualType, argExpr._g555);
 					}
-					if (!App._g25 && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && IsIntegerConversionAllowed(PrimitiveType.UnsignedShort, actualType, argExpr._g555))
+					if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && IsIntegerConversionAllowed(PrimitiveType.UnsignedShort, actualType, argExpr._g555))
 					{
 						return true;
 					}
@@ -210,7 +210,7 @@ internal static class ParameterTypeMatcher
 							return true;
 						}
 					}
-					else if (!App._g25 && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555))
+					else if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555))
 					{
 						return true;
 					}
@@ -231,7 +231,7 @@ internal static class ParameterTypeMatcher
 							return true;
 						}
 					}
-					else if (!App._g25 && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555))
+					else if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555))
 					{
 						return true;
 					}
@@ -259,7 +259,7 @@ internal static class ParameterTypeMatcher
 							return true;
 						}
 					}
-					else if (!App._g25 && expectedType == PrimitiveType.Char)
+					else if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char)
 					{
 						if (!ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555) && !ContainsType(PrimitiveType.Double, argExpr._g555))
 						{

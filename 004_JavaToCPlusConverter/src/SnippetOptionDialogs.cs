@@ -187,7 +187,7 @@ internal class frmSnippetColors : GradientBackgroundForm
 
         foreach (SnippetColorItem item in System.Enum.GetValues(typeof(SnippetColorItem)))
         {
-            colors.Add(item, TorbeLio._g3063(item));
+            colors.Add(item, TorbeLio.GetSnippetColor(item));
             lstItems.Items.Add(item);
         }
         lstItems.SelectedIndex = 0;
@@ -224,14 +224,14 @@ internal class frmSnippetColors : GradientBackgroundForm
     private void cmdDefault_Click(object sender, System.EventArgs e)
     {
         SnippetColorItem item = (SnippetColorItem)lstItems.SelectedItem;
-        colors[item] = TorbeLio.Copyright_LorriVik_g3061(item);
+        colors[item] = TorbeLio.GetDefaultSnippetColor(item);
         lstItems.Invalidate();
     }
 
     private void cmdOK_Click(object sender, System.EventArgs e)
     {
         foreach (KeyValuePair<SnippetColorItem, System.Drawing.Color> color in colors)
-            TorbeLio._g3064(color.Key, color.Value);
+            TorbeLio.SetSnippetColor(color.Key, color.Value);
 
         DialogResult = System.Windows.Forms.DialogResult.OK;
         Close();

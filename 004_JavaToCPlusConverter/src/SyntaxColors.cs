@@ -5,11 +5,11 @@ internal static class SyntaxColors
 {
 	public static System.Drawing.Color KeywordColor
 	{
-		get { return TorbeLio._g3063(SnippetColorItem.KeywordItems); }
+		get { return TorbeLio.GetSnippetColor(SnippetColorItem.KeywordItems); }
 	}
 
 	public static System.Drawing.Color CommentColor
 	{
-		get { return TorbeLio._g3063(SnippetColorItem.CommentItems); }
+		get { return TorbeLio.GetSnippetColor(SnippetColorItem.CommentItems); }
 	}
 }

@@ -17,8 +17,8 @@ internal static class TorbeLio
 
 	private static TangibleUser _TangibleUser = new TangibleUser();
 
-	public const string _g3027 = ".dat";
-	public const string _g3028 = ".opt";
+	public const string LegacyOptionsFileExtension = ".dat";
+	public const string OptionsFileExtension = ".opt";
 	private const string UserFileExtension = ".usr";
 	public const string _g3030 = "lastused";
 	private const string BypassMarker = "_tangible_bypass_conversion";
@@ -33,8 +33,8 @@ internal static class TorbeLio
 		// A '/' in the product name would be read as a path separator, so it becomes a space here.
 		// The same replacement is repeated wherever these paths are rebuilt for backups and the
 		// legacy copy, and both must stay in step.
-		UserFilePath = Copyright_LorriVik_g3156 + System.IO.Path.DirectorySeparatorChar + App.ProductName.Replace('/', ' ') + UserFileExtension;
-		OptionsFilePath = Copyright_LorriVik_g3156 + System.IO.Path.DirectorySeparatorChar + App.ProductName.Replace('/', ' ') + _g3028;
+		UserFilePath = ProfileFolder + System.IO.Path.DirectorySeparatorChar + App.ProductName.Replace('/', ' ') + UserFileExtension;
+		OptionsFilePath = ProfileFolder + System.IO.Path.DirectorySeparatorChar + App.ProductName.Replace('/', ' ') + OptionsFileExtension;
 
 		// Nothing is loaded unless both files exist. The defaults held by the field initialisers
 		// stay in place otherwise.
@@ -292,7 +292,7 @@ internal static class TorbeLio
 
 						if (int.TryParse(myEnum, out encodingID))
 						{
-							_g3084(targetFileEncodingDefault, encodingID);
+							SaveInt(targetFileEncodingDefault, encodingID);
 						}
 					}
 				}
@@ -344,23 +344,23 @@ internal static class TorbeLio
 	}
 	#endregion
 	#region Options
-	public static bool _g3050(string path)
+	public static bool TryLoadOptionsFile(string path)
 	{
 		// Needs an existing file with the options extension, compared in lower case, and a
 		// successful parse.
-		return System.IO.File.Exists(path) && (StringHelper.EndsWithText(path.ToLower(), _g3028) && LoadOptionsFile(path));
+		return System.IO.File.Exists(path) && (StringHelper.EndsWithText(path.ToLower(), OptionsFileExtension) && LoadOptionsFile(path));
 	}
 
 	#region Save
 	public static void ExportOptions()
 	{
 		const string optionType = ".opt";
-		string save = UI.SelectSaveFile("Save " + App.ProductName + " Options", "", "", _g679._g685, App.ProductName.Replace('/', ' ') + optionType, UI.MainForm);
+		string save = UI.SelectSaveFile("Save " + App.ProductName + " Options", "", "", OptionsFolder.LastUsed, App.ProductName.Replace('/', ' ') + optionType, UI.MainForm);
 
 		if (save.Length > 0)
 		{
 			WriteOptionsFile(save, OptionsXml);
-			_g679._g685 = System.IO.Path.GetDirectoryName(save);
+			OptionsFolder.LastUsed = System.IO.Path.GetDirectoryName(save);
 		}
 	}
 
@@ -452,7 +452,7 @@ internal static class TorbeLio
 	{
 		const string optionType = ".opt";
 
-		string save = UI.SelectSaveFile("Save Existing " + App.ProductName + " Options", "", "", _g679._g685, App.ProductName.Replace('/', ' ') + optionType, UI.MainForm);
+		string save = UI.SelectSaveFile("Save Existing " + App.ProductName + " Options", "", "", OptionsFolder.LastUsed, App.ProductName.Replace('/', ' ') + optionType, UI.MainForm);
 
 		if (save.Length == 0)
 		{
@@ -462,7 +462,7 @@ internal static class TorbeLio
 
 		WriteOptionsFile(save, OptionsXml);
 
-		_g679._g685 = System.IO.Path.GetDirectoryName(save);
+		OptionsFolder.LastUsed = System.IO.Path.GetDirectoryName(save);
 
 		BackupSettingsFiles();
 
@@ -486,11 +486,11 @@ internal static class TorbeLio
 	{
 		const string optionType = ".opt";
 
-		string import = UI.SelectFile("Import from " + App.ProductName + " Options File", "", optionType, _g679._g685, App.ProductName.Replace('/', ' ') + optionType, UI.MainForm);
+		string import = UI.SelectFile("Import from " + App.ProductName + " Options File", "", optionType, OptionsFolder.LastUsed, App.ProductName.Replace('/', ' ') + optionType, UI.MainForm);
 
 		if (import.Length > 0)
 		{
-			_g679._g685 = System.IO.Path.GetDirectoryName(import);
+			OptionsFolder.LastUsed = System.IO.Path.GetDirectoryName(import);
 
 			if (UI.Confirm(UI.MainForm, "The existing options will be overwritten - continue?", true))
 			{
@@ -586,7 +586,7 @@ internal static class TorbeLio
 	/// Built-in colour for each snippet item. An unknown item gets the empty Color, whose Name is
 	/// "0".
 	/// </summary>
-	public static System.Drawing.Color Copyright_LorriVik_g3061(SnippetColorItem item)
+	public static System.Drawing.Color GetDefaultSnippetColor(SnippetColorItem item)
 	{
 		switch (item)
 		{
@@ -610,14 +610,14 @@ internal static class TorbeLio
 	/// Resets the item to its built-in colour only when a custom entry exists, and leaves it in the
 	/// dictionary.
 	/// </summary>
-	public static void _g3062(SnippetColorItem item)
+	public static void ResetSnippetColor(SnippetColorItem item)
 	{
 		if (_TangibleUser.SnippetColorCodings.ContainsKey(item))
 		{
-			_TangibleUser.SnippetColorCodings[item] = Copyright_LorriVik_g3061(item).Name;
+			_TangibleUser.SnippetColorCodings[item] = GetDefaultSnippetColor(item).Name;
 		}
 	}
-	public static System.Drawing.Color _g3063(SnippetColorItem item)
+	public static System.Drawing.Color GetSnippetColor(SnippetColorItem item)
 	{
 		if (_TangibleUser.SnippetColorCodings.ContainsKey(item))
 		{
@@ -625,10 +625,10 @@ internal static class TorbeLio
 			return System.Drawing.ColorTranslator.FromHtml(_TangibleUser.SnippetColorCodings[item]);
 		}
 
-		return Copyright_LorriVik_g3061(item);
+		return GetDefaultSnippetColor(item);
 	}
 
-	public static void _g3064(SnippetColorItem item, System.Drawing.Color color)
+	public static void SetSnippetColor(SnippetColorItem item, System.Drawing.Color color)
 	{
 		if (_TangibleUser.SnippetColorCodings.ContainsKey(item))
 		{
@@ -779,7 +779,7 @@ internal static class TorbeLio
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static int _g3078(string key, int defaultValue)
+	public static int LoadInt(string key, int defaultValue)
 	{
 		return int.Parse(Load(key, defaultValue.ToString()));
 	}
@@ -791,7 +791,7 @@ internal static class TorbeLio
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static float _g3080(string key, float defaultValue)
+	public static float LoadFloat(string key, float defaultValue)
 	{
 		// Uses the current culture both ways, so a value saved under one decimal separator may not
 		// read back under another.
@@ -799,7 +799,7 @@ internal static class TorbeLio
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static T Copyright_LorriVik_g3081<T>(string key, T defaultValue)
+	public static T LoadEnum<T>(string key, T defaultValue)
 	where T: struct
 	{
 		try
@@ -847,7 +847,7 @@ internal static class TorbeLio
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3084(string key, int value)
+	public static void SaveInt(string key, int value)
 	{
 		Save(key, value.ToString());
 	}
@@ -859,13 +859,13 @@ internal static class TorbeLio
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void Copyright_LorriVik_g3086(string key, float value)
+	public static void SaveFloat(string key, float value)
 	{
 		Save(key, value.ToString());
 	}
 
 	[System.Diagnostics.DebuggerHidden]
-	public static void _g3087<T>(string key, T value)
+	public static void SaveEnum<T>(string key, T value)
 	{
 		if (System.Enum.IsDefined(typeof(T), value))
 		{
@@ -908,7 +908,7 @@ internal static class TorbeLio
 	/// Stores the three positions and today's short date joined by '@', for example "12@40@7@"
 	/// followed by the date. The date format follows the current culture.
 	/// </summary>
-	public static void _g3093(string category, string key, int position1, int position2, int position3)
+	public static void AddHistoryItem(string category, string key, int position1, int position2, int position3)
 	{
 		string charPositions = position1.ToString() + "@" + position2.ToString() + "@" + position3.ToString() + "@" + System.DateTime.Now.ToShortDateString();
 		if (!_TangibleUser.HistoryItems.ContainsKey(category))
@@ -1151,10 +1151,10 @@ internal static class TorbeLio
 						bool instance = GetElementValue(contents, "original_instance", memberIndex, memberClosing) == "true";
 						bool method = GetElementValue(contents, "original_method", memberIndex, memberClosing) == "true";
 						bool constructor = GetElementValue(contents, "original_constructor", memberIndex, memberClosing) == "true";
-						int argumentCount = _g2605._g2632(GetElementValue(contents, "original_argument_count", memberIndex, memberClosing));
+						int argumentCount = OptionValueParser.ParseIntOrZero(GetElementValue(contents, "original_argument_count", memberIndex, memberClosing));
 
 						bool commentOriginal = GetElementValue(contents, "include_commented_original_statement", memberIndex, memberClosing) == "true";
-						int becomingInstanceNumber = _g2605._g2632(GetElementValue(contents, "argument_becoming_instance", memberIndex, memberClosing));
+						int becomingInstanceNumber = OptionValueParser.ParseIntOrZero(GetElementValue(contents, "argument_becoming_instance", memberIndex, memberClosing));
 						string memberReplacement = GetElementValue(contents, "replacement_name", memberIndex, memberClosing);
 						bool instanceReplacement = GetElementValue(contents, "replacement_instance", memberIndex, memberClosing) == "true";
 						bool methodReplacement = GetElementValue(contents, "replacement_method", memberIndex, memberClosing) == "true";
@@ -1294,7 +1294,7 @@ internal static class TorbeLio
 	}
 
 	#region BypassConversion
-	public static System.Collections.Generic.List<string> _g3117
+	public static System.Collections.Generic.List<string> BypassConversionTypeNames
 	{
 		get
 		{
@@ -1359,7 +1359,7 @@ internal static class TorbeLio
 	/// the namespace, for example "A.B.Foo" is marked both as "A.B.Foo" and as "Foo". _g3122 strips
 	/// all markers afterwards.
 	/// </summary>
-	public static void Copyright_LorriVik_g3121(ref string code)
+	public static void MarkBypassConversionTypes(ref string code)
 	{
 		foreach (string type in BypassConversionTypes)
 		{
@@ -1385,7 +1385,7 @@ internal static class TorbeLio
 		}
 	}
 
-	public static void _g3122(ref string code)
+	public static void RemoveBypassMarkers(ref string code)
 	{
 		code = code.Replace(BypassMarker, "");
 	}
@@ -1544,7 +1544,7 @@ internal static class TorbeLio
 
 			for (int i = 1; i <= 5; i++)
 			{
-				string backup = OptionsFilePath.Replace(App.ProductName.Replace('/', ' ') + _g3028, App.ProductName.Replace('/', ' ') + " - Bak" + (i == 1 ? "" : i.ToString()) + _g3028);
+				string backup = OptionsFilePath.Replace(App.ProductName.Replace('/', ' ') + OptionsFileExtension, App.ProductName.Replace('/', ' ') + " - Bak" + (i == 1 ? "" : i.ToString()) + OptionsFileExtension);
 
 				if (!System.IO.File.Exists(backup))
 				{
@@ -1558,7 +1558,7 @@ internal static class TorbeLio
 			// one cleared.
 			if (filled == -1)
 			{
-				string originalBackup = OptionsFilePath.Replace(App.ProductName.Replace('/', ' ') + _g3028, App.ProductName.Replace('/', ' ') + " - Bak.opt");
+				string originalBackup = OptionsFilePath.Replace(App.ProductName.Replace('/', ' ') + OptionsFileExtension, App.ProductName.Replace('/', ' ') + " - Bak.opt");
 
 				System.IO.File.Copy(OptionsFilePath, originalBackup, true);
 
@@ -1577,7 +1577,7 @@ internal static class TorbeLio
 				overwrite = filled + 1;
 			}
 
-			string toDelete = OptionsFilePath.Replace(App.ProductName.Replace('/', ' ') + _g3028, App.ProductName.Replace('/', ' ') + " - Bak" + (overwrite == 1 ? "" : overwrite.ToString()) + _g3028);
+			string toDelete = OptionsFilePath.Replace(App.ProductName.Replace('/', ' ') + OptionsFileExtension, App.ProductName.Replace('/', ' ') + " - Bak" + (overwrite == 1 ? "" : overwrite.ToString()) + OptionsFileExtension);
 			if (System.IO.File.Exists(toDelete))
 			{
 				System.IO.File.Delete(toDelete);
@@ -1590,7 +1590,7 @@ internal static class TorbeLio
 	/// falls back to local application data and then to the shared application data folder. The
 	/// folder is created when it is missing.
 	/// </summary>
-	public static string Copyright_LorriVik_g3156
+	public static string ProfileFolder
 	{
 		get
 		{

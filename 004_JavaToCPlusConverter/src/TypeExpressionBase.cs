@@ -120,7 +120,7 @@ internal abstract class TypeExpressionBase : _g3158
 					this.ElvaLin_g3166 = typeNameResult;
 					if (genericArgsTest.Length > 0)
 					{
-						if (App._g20)
+						if (App.NormalizeTypeArguments)
 						{
 							_g3168 = _g2155._g2168(genericArgsTest);
 						}

@@ -924,7 +924,7 @@ internal class frmMain : GradientBackgroundForm
 					string filePath = Path.GetFullPath(commandLineArgs[commandLineArgs.Length - 1].Trim());
 					// A missing options file is reported, but the conversion still runs with
 					// options set to true.
-					if (!TorbeLio._g3050(filePath))
+					if (!TorbeLio.TryLoadOptionsFile(filePath))
 					{
 						UI.ShowCommandLineMessage("The file " + filePath + " was not found.");
 					}

@@ -1080,7 +1080,7 @@ namespace JavaToCPlusConverter
             }
             // the .cpp part includes its own header first, named as Java names the file: after its public type
             JavaTypeDeclaration main = JavaCodeModel.Current.Types.FirstOrDefault(t => t.HasModifier("public"));
-            string name = main != null ? main.Name : App._g3.Length > 0 ? System.IO.Path.GetFileNameWithoutExtension(App._g3) : JavaCodeModel.Current.Types.Select(t => t.Name).FirstOrDefault() ?? "";
+            string name = main != null ? main.Name : App.CurrentFileName.Length > 0 ? System.IO.Path.GetFileNameWithoutExtension(App.CurrentFileName) : JavaCodeModel.Current.Types.Select(t => t.Name).FirstOrDefault() ?? "";
             if (isImplementationFile && name.Length > 0)
             {
                 includeLines.Insert(0, "#include \"" + name + ".h\"");

@@ -27,7 +27,7 @@ namespace JavaToCPlusConverter
             {
                 string code, header, implementation;
                 FileUtility.ReadFile(source, out code);
-                App._g3 = Path.GetFileName(source);
+                App.CurrentFileName = Path.GetFileName(source);
                 global::Conversion.Convert(code, out header, out implementation);
 
                 if (Directory.Exists(target))

@@ -50,7 +50,7 @@ namespace JavaToCPlusConverter
             // the options file's bypass conversion types are marked, so that they are converted
             // like no type the converter knows, and the marks are taken out of the converted code
             string inputCode = ApplyStringReplacements(args.InputCode);
-            TorbeLio.Copyright_LorriVik_g3121(ref inputCode);
+            TorbeLio.MarkBypassConversionTypes(ref inputCode);
 
             // convert the Java code to an object model:
             int parseErrors;
@@ -112,7 +112,7 @@ namespace JavaToCPlusConverter
                     return;
 
                 CSharpCodeCleaner.CleanUpBlocksOfCodeToConvert(ref result);
-                TorbeLio._g3122(ref result);
+                TorbeLio.RemoveBypassMarkers(ref result);
                 StringReplacements.ApplyAllExceptStringLiterals(ref result);
 
                 args.SetResult(result);
@@ -123,7 +123,7 @@ namespace JavaToCPlusConverter
                 {
                     result = CSharpConvert.ConvertObjectModelTextToCSharp(csharpImplementationFileCode, true,
                       args.AdditionalHeaderSourceCode, args.IncludeComments).TrimStart('\r', '\n').TrimEnd();
-                    TorbeLio._g3122(ref result);
+                    TorbeLio.RemoveBypassMarkers(ref result);
                     StringReplacements.ApplyAllExceptStringLiterals(ref result);
                     args.SetResultImplementationFile(result);
                 }
