@@ -383,7 +383,7 @@ public class ConverterParameterMatchingTests
 {
     private static ElvaLin_g3811 Arg(string type)
     {
-        return new ElvaLin_g3811(type, type, _g3169._g3305(type));
+        return new ElvaLin_g3811(type, type, BasicTypes.GetBasicType(type));
     }
 
     private static readonly ElvaLin_g176 method = new ElvaLin_g176("f", 1, 3, false, false, new List<ElvaLin_g3811>());

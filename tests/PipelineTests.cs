@@ -807,7 +807,7 @@ class T
         }
         finally
         {
-            _g1009._g1013();
+            StackAllocationTypes.Clear();
         }
     }
 

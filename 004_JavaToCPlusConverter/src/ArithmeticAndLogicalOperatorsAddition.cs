@@ -19,7 +19,7 @@ internal class ParameterInfo : _g557
     {
         // While either flag is set, ParameterType stays null, and ConvertCall then skips
         // converting the argument for this parameter.
-        if (_g554._g433 || _g554._g434)
+        if (_g554.IsTypeParameter || _g554.IsUnknownOrWildcard)
         {
             ParameterType = null;
             return;
@@ -28,16 +28,16 @@ internal class ParameterInfo : _g557
     }
     public void SetType(string typeName, string typeArguments, string arraySuffix)
     {
-        // _g432 runs before the fields change, so UpdateParameterType tests the flags after that
+        // MarkResolved runs before the fields change, so UpdateParameterType tests the flags after that
         // call.
-        _g554._g432();
+        _g554.MarkResolved();
         _g192 = typeName;
         Copyright_LorriVik_g551 = typeArguments;
         _g194 = arraySuffix;
         UpdateParameterType();
     }
     /// <summary>
-    /// The resolved type works on copies, so the stored type is never changed. If _g2159 fails, the
+    /// The resolved type works on copies, so the stored type is never changed. If TryResolveTypeParameter fails, the
     /// cached ParameterType is returned, which may be null.
     /// </summary>
     public JavaToCPlusConverter.DeclaredTypeInfo GetParameterType(string qualifier, string callTypeArguments)
@@ -45,7 +45,7 @@ internal class ParameterInfo : _g557
         string resolvedTypeName = _g192;
         string resolvedTypeArguments = Copyright_LorriVik_g551;
         string resolvedArraySuffix = _g194;
-        if (_g2155._g2159(callTypeArguments, _g554, qualifier, ref resolvedTypeName, ref resolvedTypeArguments, ref resolvedArraySuffix, false))
+        if (TypeArgumentHelper.TryResolveTypeParameter(callTypeArguments, _g554, qualifier, ref resolvedTypeName, ref resolvedTypeArguments, ref resolvedArraySuffix, false))
         {
             JavaToCPlusConverter.DeclaredTypeInfo result = new JavaToCPlusConverter.DeclaredTypeInfo(resolvedTypeName, resolvedTypeArguments, resolvedArraySuffix);
             return result;
@@ -216,7 +216,7 @@ internal partial class ClassStack : _g560
             return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsInterface;
         }
     }
-    public List<_g2473> CurrentMembers {
+    public List<MemberReplacementRule> CurrentMembers {
         get {
             if (_g2683.Count > 0)
                 return ((ClassContext)_g2683.Peek()).Members;
@@ -236,7 +236,7 @@ internal partial class ClassStack : _g560
     /// </summary>
     private class ClassContext : _g560._g562
     {
-        public List<_g2473> Members { get; private set; } = new List<_g2473>();
+        public List<MemberReplacementRule> Members { get; private set; } = new List<MemberReplacementRule>();
         public string TemplateHeader {
             get;
             private set;
@@ -408,7 +408,7 @@ internal partial class ConvertedMethodInfo : _g595
         {
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, Copyright_LorriVik_g456, position, Scope.Global, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, Copyright_LorriVik_g456, position, Scope.Global, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
                 if (ConvertCall(ref line, Copyright_LorriVik_g456, qualifier, typeArguments, false, 0, ref qualifierStart, ref position, ref callEnd, qualifiedCalls))
                 {
@@ -453,7 +453,7 @@ internal partial class ConvertedMethodInfo : _g595
         {
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, Keywords.This, index, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, Keywords.This, index, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
                 if (ConvertCall(ref line, Keywords.This, qualifier, typeArguments, false, 0, ref qualifierStart, ref index, ref callEnd, qualifiedCalls))
                 {
@@ -470,7 +470,7 @@ internal partial class ConvertedMethodInfo : _g595
         {
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, "base", position, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, "base", position, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
                 if (ConvertCall(ref line, "base", qualifier, typeArguments, false, 0, ref qualifierStart, ref position, ref callEnd, qualifiedCalls))
                 {
@@ -487,7 +487,7 @@ internal partial class ConvertedMethodInfo : _g595
             int index = CodeText.IndexOfOutsideStrings(line, name, startIndex, false, true);
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, name, index, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, name, index, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
                 if (ConvertCall(ref line, name, qualifier, typeArguments, false, 0, ref qualifierStart, ref index, ref callEnd, qualifiedCalls))
                 {
@@ -509,7 +509,7 @@ internal partial class ConvertedMethodInfo : _g595
                 return;
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (Copyright_LorriVik_g2456._g2462(line, methodName, index, scope, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, methodName, index, scope, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
             {
                 ConvertCall(ref line, methodName, qualifier, typeArguments, addOuterQualifier, nestingLevel, ref qualifierStart, ref index, ref callEnd, qualifiedCalls);
                 // The follow-up _g3998 runs only for unqualified class-level calls, and only if
@@ -526,7 +526,7 @@ internal partial class ConvertedMethodInfo : _g595
         if (ReturnType != null)
         {
             if (_g177 && typeArguments.Length == 0 && Copyright_LorriVik_g596 > 0)
-                typeArguments = _g2155._g2158(line, index, callEnd, _g597);
+                typeArguments = TypeArgumentHelper.GetCallTypeArguments(line, index, callEnd, _g597);
             // _g3967 may add or remove text in front of the name. Index moves by the same amount
             // as qualifierStart did: if qualifierStart goes from 10 to 14, four characters were
             // inserted and index also moves by 4.
@@ -552,7 +552,7 @@ internal partial class ConvertedMethodInfo : _g595
         }
         if (_g597 != null && index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
         {
-            int indexLeftParen = TypeParser._g2968(line, index, methodName, out typeArguments);
+            int indexLeftParen = TypeParser.FindCallOpenParenthesis(line, index, methodName, out typeArguments);
             // This is the only path that returns false; the line may already hold the return-type
             // and outer-qualifier edits made above.
             if (indexLeftParen == -1)
@@ -576,7 +576,7 @@ internal partial class ConvertedMethodInfo : _g595
                         else if (parts.Length == Copyright_LorriVik_g596)
                         {
                             string cppTypeName, typeArgs, arrayAnnos;
-                            if (_g3169._g2873(param, out cppTypeName, out typeArgs, out arrayAnnos, false, false))
+                            if (BasicTypes.TryGetExpressionType(param, out cppTypeName, out typeArgs, out arrayAnnos, false, false))
                             {
                                 if (arrayAnnos.Length == 0 && cppTypeName != "std::vector")
                                     isVarArgs = true;

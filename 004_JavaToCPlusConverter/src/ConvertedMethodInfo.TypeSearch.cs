@@ -22,7 +22,7 @@ internal partial class ConvertedMethodInfo
     /// </summary>
     public string SimpleTypeName
     {
-        get { return TypeParser._g2980(_g273); }
+        get { return TypeParser.GetLastNamePart(_g273); }
     }
 
     public ConvertedMethodInfo(string name, string typeName, bool isStatic, string returnTypeName, string returnTypeArguments,

@@ -23,7 +23,7 @@ internal class NameConflictResolver
 			}
 
 			string currentConstType;
-			_g2198._g2239(currentConst, out currentConstType);
+			QualifiedNameHelper.GetQualifier(currentConst, out currentConstType);
 
 			if (currentConstType.Length > 0 && name == currentConstType)
 			{
@@ -41,7 +41,7 @@ internal class NameConflictResolver
 				foreach (string str in constVariables)
 				{
 					string dontCareString;
-					_g2198._g2239(str, out dontCareString);
+					QualifiedNameHelper.GetQualifier(str, out dontCareString);
 					if (dontCareString.Length > 0 && name == dontCareString)
 					{
 						return true;

@@ -108,7 +108,7 @@ internal static class ParameterTypeMatcher
 					{
 						return false;
 					}
-					if (_g3169._g3299(argExpr.ElvaLin_g556))
+					if (BasicTypes.HasNoJavaWrapper(argExpr.ElvaLin_g556))
 					{
 						return false;
 					}
@@ -148,7 +148,7 @@ internal static class ParameterTypeMatcher
 			{
 				if (App.SourceIsCSharp || App.SourceIsVB)
 				{
-					if (_g3169._g3340(argExpr._g192) && _g2155.ElvaLin_g2161(argExpr.ElvaLin_g551, 0) == firstPart)
+					if (BasicTypes.IsNullableWrapper(argExpr._g192) && TypeArgumentHelper.GetTypeArgument(argExpr.ElvaLin_g551, 0) == firstPart)
 					{
 						return true;
 					}
@@ -161,7 +161,7 @@ internal static class ParameterTypeMatcher
 				return false;
 			}
 
-			PrimitiveType expectedType = _g3169._g3305(firstPart);
+			PrimitiveType expectedType = BasicTypes.GetBasicType(firstPart);
 			PrimitiveType actualType;
 			if (argExpr._g194.Length == 0)
 			{
@@ -169,7 +169,7 @@ internal static class ParameterTypeMatcher
 			}
 			else
 			{
-				actualType = _g3169._g3305(argExpr._g192);
+				actualType = BasicTypes.GetBasicType(argExpr._g192);
 			}
 
 			if (expectedType != PrimitiveType.None && actualType != PrimitiveType.None)
@@ -181,15 +181,15 @@ internal static class ParameterTypeMatcher
 				bool bDontCare;
 				if (argExpr._g194.Length == 0)
 				{
-					bDontCare = _g3169._g3292(argExpr.ElvaLin_g556);
+					bDontCare = BasicTypes.IsPrimitive(argExpr.ElvaLin_g556);
 				}
 				else
 				{
-					bDontCare = _g3169._g3292(actualType);
+					bDontCare = BasicTypes.IsPrimitive(actualType);
 				}
 				if (bDontCare)
 				{
-					if (_g3169._g3292(expectedType))
+					if (BasicTypes.IsPrimitive(expectedType))
 					{
 						// Integer to integer fits only when the widening is allowed and no other
 						// overload claims a closer integer type. For example, with another
@@ -203,7 +203,7 @@ internal static class ParameterTypeMatcher
 				}
 				else if (actualType == PrimitiveType.Float)
 				{
-					if (_g3169._g3292(expectedType))
+					if (BasicTypes.IsPrimitive(expectedType))
 					{
 						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555))
 						{
@@ -217,7 +217,7 @@ internal static class ParameterTypeMatcher
 				}
 				else if (actualType == PrimitiveType.Double)
 				{
-					if (_g3169._g3292(expectedType))
+					if (BasicTypes.IsPrimitive(expectedType))
 					{
 						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555))
 						{
@@ -238,7 +238,7 @@ internal static class ParameterTypeMatcher
 				}
 				else if (actualType == PrimitiveType.Object)
 				{
-					if (_g3169._g3292(expectedType))
+					if (BasicTypes.IsPrimitive(expectedType))
 					{
 						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555) && !ContainsType(PrimitiveType.Double, argExpr._g555))
 						{
@@ -292,29 +292,29 @@ internal static class ParameterTypeMatcher
 					}
 					else if (firstPart.Length < argExpr._g192.Length)
 					{
-						if (_g3169._g3334(firstPart, argExpr._g192))
+						if (BasicTypes.IsQualifiedName(firstPart, argExpr._g192))
 						{
 							return true;
 						}
-						if (argExpr._g192.IndexOf('.') > -1 && TypeParser._g2980(argExpr._g192) == firstPart)
+						if (argExpr._g192.IndexOf('.') > -1 && TypeParser.GetLastNamePart(argExpr._g192) == firstPart)
 						{
 							return true;
 						}
 					}
 					else if (firstPart.Length > argExpr._g192.Length)
 					{
-						if (_g3169._g3334(argExpr._g192, firstPart))
+						if (BasicTypes.IsQualifiedName(argExpr._g192, firstPart))
 						{
 							return true;
 						}
-						if (firstPart.IndexOf('.') > -1 && TypeParser._g2980(firstPart) == argExpr._g192)
+						if (firstPart.IndexOf('.') > -1 && TypeParser.GetLastNamePart(firstPart) == argExpr._g192)
 						{
 							return true;
 						}
 					}
 
-					int packedModifiersCountSecond = _g2155._g2164(typeArguments);
-					int packedModifiersCountFirst = _g2155._g2164(argExpr.ElvaLin_g551);
+					int packedModifiersCountSecond = TypeArgumentHelper.CountTypeArguments(typeArguments);
+					int packedModifiersCountFirst = TypeArgumentHelper.CountTypeArguments(argExpr.ElvaLin_g551);
 					ElvaLin_g3921 refDecl = _g3980._g3857._g2855(firstPart, packedModifiersCountSecond);
 					if (refDecl != null)
 					{
@@ -390,7 +390,7 @@ internal static class ParameterTypeMatcher
 			{
 				foreach (var type in types)
 				{
-					if (_g3169._g3292(type) && _g3169._g3325(expectedType, type))
+					if (BasicTypes.IsPrimitive(type) && BasicTypes.AcceptsWithoutCast(expectedType, type))
 					{
 						return true;
 					}
@@ -406,13 +406,13 @@ internal static class ParameterTypeMatcher
 		/// </summary>
 		private static bool IsIntegerConversionAllowed(PrimitiveType expectedType, PrimitiveType actualType, HashSet<PrimitiveType> expectedSignedToUnsignedTypes)
 		{
-			if (_g3169._g3325(expectedType, actualType))
+			if (BasicTypes.AcceptsWithoutCast(expectedType, actualType))
 			{
 				if (expectedSignedToUnsignedTypes != null)
 				{
 					foreach (var type in expectedSignedToUnsignedTypes)
 					{
-						if (_g3169._g3292(type) && _g3169._g3289(type, actualType) == actualType && _g3169._g3325(expectedType, type))
+						if (BasicTypes.IsPrimitive(type) && BasicTypes.GetNarrower(type, actualType) == actualType && BasicTypes.AcceptsWithoutCast(expectedType, type))
 						{
 							return false;
 						}

@@ -34,7 +34,7 @@ internal static class ReferenceFinder
 
         // a call of a method of the same name, or a name that qualifies another (Name::x)
         string typeArguments;
-        bool called = TypeParser._g2968(code, position, name, out typeArguments) > -1;
+        bool called = TypeParser.FindCallOpenParenthesis(code, position, name, out typeArguments) > -1;
         if (called != isCall || CodeText.StartsWithAt(code, end, "::", true, true, false))
             return false;
 

@@ -473,9 +473,9 @@ internal static class TorbeLio
 		BypassConversionTypes.Clear();
 
 		StringReplacements.Clear();
-		_g1009._g1013();
-		TypeReplacements.Copyright_LorriVik_g651();
-		MemberReplacements._g2504();
+		StackAllocationTypes.Clear();
+		TypeReplacements.Clear();
+		MemberReplacements.Clear();
 		// The cleared options are written straight to the profile file.
 		Save();
 	}
@@ -1047,7 +1047,7 @@ internal static class TorbeLio
 			int stackEnd = StringHelper.IndexOf(contents, "</stack_allocation_types", stackIndex);
 			if (stackEnd > -1)
 			{
-				_g1009._g1013();
+				StackAllocationTypes.Clear();
 
 				int index = stackIndex;
 				while ((index = StringHelper.IndexOf(contents, "<type>", index + 1)) > -1 && index < stackEnd)
@@ -1063,7 +1063,7 @@ internal static class TorbeLio
 					bool paramsAlwaysRef = GetElementValue(contents, "parameters_are_always_reference", index, closing) == "true";
 					bool variablesRefIfPoss = GetElementValue(contents, "variables_are_reference_if_possible", index, closing) == "true";
 
-					_g1009._g1015(fullyQualifiedType, valueParamsConst, paramsAlwaysRef, variablesRefIfPoss);
+					StackAllocationTypes.Add(fullyQualifiedType, valueParamsConst, paramsAlwaysRef, variablesRefIfPoss);
 
 					index = closing;
 				}
@@ -1080,7 +1080,7 @@ internal static class TorbeLio
 			sb.Append("\r\n  <stack_allocation_types>");
 
 			bool first = true;
-				foreach (_g1004 stackType in _g1009._g1014)
+				foreach (StackAllocationType stackType in StackAllocationTypes.Types)
 				{
 					if (!first)
 					{
@@ -1092,10 +1092,10 @@ internal static class TorbeLio
 					}
 
 					sb.Append("\r\n    <type>");
-					sb.Append("\r\n      <fully_qualified_type>" + stackType._g1005 + "</fully_qualified_type>");
-					sb.Append("\r\n      <variables_are_reference_if_possible>" + (stackType._g1008 ? "true" : "false") + "</variables_are_reference_if_possible>");
-					sb.Append("\r\n      <parameters_are_always_reference>" + (stackType._g1007 ? "true" : "false") + "</parameters_are_always_reference>");
-					sb.Append("\r\n      <value_parameters_are_const>" + (stackType.Copyright_LorriVik_g1006 ? "true" : "false") + "</value_parameters_are_const>");
+					sb.Append("\r\n      <fully_qualified_type>" + stackType.FullyQualifiedType + "</fully_qualified_type>");
+					sb.Append("\r\n      <variables_are_reference_if_possible>" + (stackType.VariablesAreReferenceIfPossible ? "true" : "false") + "</variables_are_reference_if_possible>");
+					sb.Append("\r\n      <parameters_are_always_reference>" + (stackType.ParametersAreAlwaysReference ? "true" : "false") + "</parameters_are_always_reference>");
+					sb.Append("\r\n      <value_parameters_are_const>" + (stackType.ValueParametersAreConst ? "true" : "false") + "</value_parameters_are_const>");
 					sb.Append("\r\n    </type>");
 				}
 
@@ -1113,8 +1113,8 @@ internal static class TorbeLio
 			int typeEnd = StringHelper.IndexOf(contents, "</type_replacements", typeIndex);
 			if (typeEnd > -1)
 			{
-				TypeReplacements.Copyright_LorriVik_g651();
-				MemberReplacements._g2504();
+				TypeReplacements.Clear();
+				MemberReplacements.Clear();
 
 				int index = typeIndex;
 				// A <type> tag inside the bypass or stack-allocation sections does not fall in
@@ -1130,11 +1130,11 @@ internal static class TorbeLio
 					string originalType = GetElementValue(contents, "original_type", index, typeClosing);
 					string typeReplacement = GetElementValue(contents, "replacement_type", index, typeClosing);
 
-					// Both names are passed by reference, so _g653 may rewrite them before they
+					// Both names are passed by reference, so TrimNames may rewrite them before they
 					// are registered and used as the member key.
-					TypeReplacements._g653(ref originalType, ref typeReplacement);
+					TypeReplacements.TrimNames(ref originalType, ref typeReplacement);
 
-					TypeReplacements._g652(originalType, typeReplacement);
+					TypeReplacements.Add(originalType, typeReplacement);
 
 					int memberIndex = index;
 					// Members are looked up only inside the current <type> element. memberClosing
@@ -1162,7 +1162,7 @@ internal static class TorbeLio
 						string replacementClass = GetElementValue(contents, "replacement_class", memberIndex, memberClosing);
 						string replacementArgumentList = GetElementValue(contents, "replacement_argument_list", memberIndex, memberClosing);
 
-						MemberReplacements._g2505(originalType, new _g2473(name, instance, method, constructor, argumentCount, memberReplacement, instanceReplacement, methodReplacement, constructorReplacement, replacementClass, becomingInstanceNumber, commentOriginal, replacementArgumentList));
+						MemberReplacements.Add(originalType, new MemberReplacementRule(name, instance, method, constructor, argumentCount, memberReplacement, instanceReplacement, methodReplacement, constructorReplacement, replacementClass, becomingInstanceNumber, commentOriginal, replacementArgumentList));
 
 						memberIndex = memberClosing;
 					}
@@ -1182,7 +1182,7 @@ internal static class TorbeLio
 			sb.Append("\r\n  <type_replacements>");
 
 			bool firstType = true;
-				foreach (string originalType in TypeReplacements._g654)
+				foreach (string originalType in TypeReplacements.OriginalTypes)
 				{
 					if (!firstType)
 					{
@@ -1195,15 +1195,15 @@ internal static class TorbeLio
 
 					sb.Append("\r\n    <type>");
 					sb.Append("\r\n      <original_type>" + originalType + "</original_type>");
-					sb.Append("\r\n      <replacement_type>" + TypeReplacements.Copyright_LorriVik_g656(originalType) + "</replacement_type>");
+					sb.Append("\r\n      <replacement_type>" + TypeReplacements.GetReplacementType(originalType) + "</replacement_type>");
 					sb.Append("\r\n      <members>");
 
 					// Types with no member rules still get an empty <members> element.
-					System.Collections.Generic.IReadOnlyDictionary<string, System.Collections.Generic.List<_g2473>> memberReplacements = MemberReplacements.Copyright_LorriVik_g2506;
+					System.Collections.Generic.IReadOnlyDictionary<string, System.Collections.Generic.List<MemberReplacementRule>> memberReplacements = MemberReplacements.ByOriginalType;
 					if (memberReplacements.ContainsKey(originalType))
 					{
 						bool firstMember = true;
-							foreach (_g2473 member in memberReplacements[originalType])
+							foreach (MemberReplacementRule member in memberReplacements[originalType])
 							{
 								if (!firstMember)
 								{
@@ -1215,19 +1215,19 @@ internal static class TorbeLio
 								}
 
 								sb.Append("\r\n        <member>");
-								sb.Append("\r\n          <original_name>" + member._g2474 + "</original_name>");
-								sb.Append("\r\n          <original_instance>" + (member._g2475 ? "true" : "false") + "</original_instance>");
-								sb.Append("\r\n          <original_method>" + (member.Copyright_LorriVik_g2476 ? "true" : "false") + "</original_method>");
-								sb.Append("\r\n          <original_constructor>" + (member._g2477 ? "true" : "false") + "</original_constructor>");
-								sb.Append("\r\n          <original_argument_count>" + member._g2478.ToString() + "</original_argument_count>");
-								sb.Append("\r\n          <include_commented_original_statement>" + (member._g2485 ? "true" : "false") + "</include_commented_original_statement>");
-								sb.Append("\r\n          <argument_becoming_instance>" + member._g2484.ToString() + "</argument_becoming_instance>");
-								sb.Append("\r\n          <replacement_name>" + member._g2479 + "</replacement_name>");
-								sb.Append("\r\n          <replacement_instance>" + (member._g2480 ? "true" : "false") + "</replacement_instance>");
-								sb.Append("\r\n          <replacement_method>" + (member.Copyright_LorriVik_g2481 ? "true" : "false") + "</replacement_method>");
-								sb.Append("\r\n          <replacement_constructor>" + (member._g2482 ? "true" : "false") + "</replacement_constructor>");
-								sb.Append("\r\n          <replacement_class>" + member._g2483 + "</replacement_class>");
-								sb.Append("\r\n          <replacement_argument_list>" + member.Copyright_LorriVik_g2486 + "</replacement_argument_list>");
+								sb.Append("\r\n          <original_name>" + member.OriginalName + "</original_name>");
+								sb.Append("\r\n          <original_instance>" + (member.OriginalIsInstance ? "true" : "false") + "</original_instance>");
+								sb.Append("\r\n          <original_method>" + (member.OriginalIsMethod ? "true" : "false") + "</original_method>");
+								sb.Append("\r\n          <original_constructor>" + (member.OriginalIsConstructor ? "true" : "false") + "</original_constructor>");
+								sb.Append("\r\n          <original_argument_count>" + member.OriginalArgumentCount.ToString() + "</original_argument_count>");
+								sb.Append("\r\n          <include_commented_original_statement>" + (member.IncludeCommentedOriginal ? "true" : "false") + "</include_commented_original_statement>");
+								sb.Append("\r\n          <argument_becoming_instance>" + member.ArgumentBecomingInstance.ToString() + "</argument_becoming_instance>");
+								sb.Append("\r\n          <replacement_name>" + member.ReplacementName + "</replacement_name>");
+								sb.Append("\r\n          <replacement_instance>" + (member.ReplacementIsInstance ? "true" : "false") + "</replacement_instance>");
+								sb.Append("\r\n          <replacement_method>" + (member.ReplacementIsMethod ? "true" : "false") + "</replacement_method>");
+								sb.Append("\r\n          <replacement_constructor>" + (member.ReplacementIsConstructor ? "true" : "false") + "</replacement_constructor>");
+								sb.Append("\r\n          <replacement_class>" + member.ReplacementClass + "</replacement_class>");
+								sb.Append("\r\n          <replacement_argument_list>" + member.ReplacementArgumentList + "</replacement_argument_list>");
 								sb.Append("\r\n        </member>");
 							}
 					}

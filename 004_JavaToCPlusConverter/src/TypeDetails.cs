@@ -15,27 +15,27 @@ internal class TypeDetails
     {
         TypeName = typeName ?? "";
         TypeArguments = typeArguments ?? "";
-        _g433 = JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeModel.Current.TypeParameterNames.Contains(TypeName);
-        _g434 = TypeName.Length == 0 || TypeName.StartsWith("?");
+        IsTypeParameter = JavaToCPlusConverter.JavaLanguageObjectModel.JavaCodeModel.Current.TypeParameterNames.Contains(TypeName);
+        IsUnknownOrWildcard = TypeName.Length == 0 || TypeName.StartsWith("?");
     }
 
     /// <summary>
     /// The type is a type parameter ("T"), known only where the generic type or method is used.
     /// </summary>
-    public bool _g433 { get; private set; }
+    public bool IsTypeParameter { get; private set; }
 
     /// <summary>
     /// The type is not known, or is a wildcard ("?").
     /// </summary>
-    public bool _g434 { get; private set; }
+    public bool IsUnknownOrWildcard { get; private set; }
 
     /// <summary>
     /// The type has been given for a use: it is no longer open.
     /// </summary>
-    public void _g432()
+    public void MarkResolved()
     {
-        _g433 = false;
-        _g434 = false;
+        IsTypeParameter = false;
+        IsUnknownOrWildcard = false;
     }
 
     public TypeDetails Copy()

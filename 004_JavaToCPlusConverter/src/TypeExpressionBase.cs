@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Splits generic type expressions into a name, generic arguments and an array suffix.
 /// </summary>
-internal abstract class TypeExpressionBase : _g3158
+internal abstract class TypeExpressionBase : TypeExpressionData
 {
 		/// <summary>
 		/// With useOriginalType set, the original type text is split instead of the resolved text.
@@ -12,33 +12,33 @@ internal abstract class TypeExpressionBase : _g3158
 		/// </summary>
 		public bool GetInnerTypeParts(string typeText, bool reserved, out string typeName, out string genericArgs, out string arraySuffix, bool useOriginalType = false)
 		{
-			if (_g3160)
+			if (IsArrayType)
 			{
 				if (useOriginalType)
 				{
-					typeName = ElvaLin_g3166;
-					genericArgs = _g3168;
+					typeName = OriginalTypeName;
+					genericArgs = OriginalTypeArguments;
 					arraySuffix = "";
 				}
 				else
 				{
-					typeName = _g192;
-					genericArgs = _g3159;
+					typeName = ConvertedTypeName;
+					genericArgs = ConvertedTypeArguments;
 					arraySuffix = "";
 				}
 				return true;
 			}
 
-			if (_g3164 && _g3159.Length > 0)
+			if (IsGenericType && ConvertedTypeArguments.Length > 0)
 			{
 				string genericTypeName;
 				if (useOriginalType)
 				{
-					genericTypeName = _g2155._g2170(_g3168);
+					genericTypeName = TypeArgumentHelper.GetElementType(OriginalTypeArguments);
 				}
 				else
 				{
-					genericTypeName = _g2155._g2170(_g3159);
+					genericTypeName = TypeArgumentHelper.GetElementType(ConvertedTypeArguments);
 				}
 
 				if (genericTypeName.Length > 0)
@@ -80,7 +80,7 @@ internal abstract class TypeExpressionBase : _g3158
 									}
 									else if (genericArgs.Length > 0)
 									{
-										type = _g2155._g2170(genericArgs);
+										type = TypeArgumentHelper.GetElementType(genericArgs);
 									}
 									else
 									{
@@ -109,24 +109,24 @@ internal abstract class TypeExpressionBase : _g3158
 
 		private bool ResolveOriginalTypeName()
 		{
-			string typeName = Copyright_LorriVik_g3856._g3857._g584(ElvaLin_g3166);
+			string typeName = Copyright_LorriVik_g3856._g3857._g584(OriginalTypeName);
 			if (typeName.Length > 0)
 			{
 				TypeParser.SplitType(typeName, out String typeNameResult, out String genericArgsTest, out _);
 				// A lookup that returns only the same name wrapped as its own generic argument is
 				// not taken as a resolution.
-				if (!(genericArgsTest.Length > 0 && (ElvaLin_g3166 == _g2155._g2170(genericArgsTest))))
+				if (!(genericArgsTest.Length > 0 && (OriginalTypeName == TypeArgumentHelper.GetElementType(genericArgsTest))))
 				{
-					this.ElvaLin_g3166 = typeNameResult;
+					this.OriginalTypeName = typeNameResult;
 					if (genericArgsTest.Length > 0)
 					{
 						if (App.NormalizeTypeArguments)
 						{
-							_g3168 = _g2155._g2168(genericArgsTest);
+							OriginalTypeArguments = TypeArgumentHelper.Normalize(genericArgsTest);
 						}
 						else
 						{
-							_g3168 = genericArgsTest;
+							OriginalTypeArguments = genericArgsTest;
 						}
 					}
 					return true;
@@ -139,14 +139,14 @@ internal abstract class TypeExpressionBase : _g3158
 		{
 			// A type resolved from context takes the declared name. Otherwise the original name is
 			// resolved and then converted.
-			contextResolved = _g3980._g3857._g2857(_g192, ElvaLin_g201, out refDecl);
+			contextResolved = _g3980._g3857._g2857(ConvertedTypeName, TypeArgumentCount, out refDecl);
 			if (contextResolved)
 			{
-				_g192 = refDecl._g604;
+				ConvertedTypeName = refDecl._g604;
 			}
 			else if (ResolveOriginalTypeName())
 			{
-				_g192 = JavaToCPlusConverter.JavaTypeConversion.ConvertType(ElvaLin_g3166);
+				ConvertedTypeName = JavaToCPlusConverter.JavaTypeConversion.ConvertType(OriginalTypeName);
 			}
 		}
 
@@ -155,20 +155,20 @@ internal abstract class TypeExpressionBase : _g3158
 		/// generic arguments is split at the first '&lt;'. When there are no variations, the given
 		/// name is used as is.
 		/// </summary>
-		public static List<_g2473> GetMemberMappings(string baseTypeName, string typeArguments, _g195 context)
+		public static List<MemberReplacementRule> GetMemberMappings(string baseTypeName, string typeArguments, _g195 context)
 		{
 			if (App._g5)
 			{
-				return MemberReplacements.ElvaLin_g2511(baseTypeName, typeArguments, context);
+				return MemberReplacements.GetForType(baseTypeName, typeArguments, context);
 			}
 
-			List<string> typeVariations = TypeReplacements._g658(baseTypeName, typeArguments);
+			List<string> typeVariations = TypeReplacements.GetOriginalTypesReplacedBy(baseTypeName, typeArguments);
 			if (typeVariations.Count > 0)
 			{
-				List<_g2473> memberMappingsCombined = new List<_g2473>();
+				List<MemberReplacementRule> memberMappingsCombined = new List<MemberReplacementRule>();
 				foreach (string typeName in typeVariations)
 				{
-					List<_g2473> memberMappings = null;
+					List<MemberReplacementRule> memberMappings = null;
 					if (StringHelper.EndsWithChar(typeName, '>'))
 					{
 						int genericArgsIndex = typeName.IndexOf('<');
@@ -176,12 +176,12 @@ internal abstract class TypeExpressionBase : _g3158
 						{
 							string typeNamePart = typeName.Substring(0, genericArgsIndex).TrimEnd();
 							string typeArgs = typeName.Substring(genericArgsIndex);
-							memberMappings = MemberReplacements.ElvaLin_g2511(typeNamePart, typeArgs, context);
+							memberMappings = MemberReplacements.GetForType(typeNamePart, typeArgs, context);
 						}
 					}
 					else
 					{
-						memberMappings = MemberReplacements.ElvaLin_g2511(typeName, "", context);
+						memberMappings = MemberReplacements.GetForType(typeName, "", context);
 					}
 					if (memberMappings != null)
 					{
@@ -192,7 +192,7 @@ internal abstract class TypeExpressionBase : _g3158
 			}
 			else
 			{
-				return MemberReplacements.ElvaLin_g2511(baseTypeName, typeArguments, context);
+				return MemberReplacements.GetForType(baseTypeName, typeArguments, context);
 			}
 		}
 }

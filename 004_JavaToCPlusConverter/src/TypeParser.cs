@@ -36,7 +36,7 @@ internal static class TypeParser
     /// The index of the '(' that opens the call of name at index, past any type arguments
     /// ("f&lt;int&gt; (x)"), which are given; -1 when name at index is not called.
     /// </summary>
-    public static int _g2968(string line, int index, string name, out string typeArguments)
+    public static int FindCallOpenParenthesis(string line, int index, string name, out string typeArguments)
     {
         typeArguments = "";
         int next = index + name.Length;
@@ -58,7 +58,7 @@ internal static class TypeParser
     /// <summary>
     /// The last part of a qualified name: "List" for "java.util.List".
     /// </summary>
-    public static string _g2980(string qualifiedName)
+    public static string GetLastNamePart(string qualifiedName)
     {
         return qualifiedName.Substring(qualifiedName.LastIndexOf('.') + 1);
     }
@@ -69,7 +69,7 @@ internal static class TypeParser
     /// indexes); otherwise reading stops at a ',', ';', "&amp;&amp;", "||", '?' or ':' outside brackets, or
     /// at an unmatched closing bracket.
     /// </summary>
-    public static string _g3000(string code, int index, PrecedenceLevel level)
+    public static string GetOperandAfter(string code, int index, PrecedenceLevel level)
     {
         int start = index + 1;
         int i = start;
@@ -116,10 +116,10 @@ internal static class TypeParser
 
     /// <summary>
     /// The operand that precedes the operator starting at index, untrimmed. Reading goes left and
-    /// stops at the same separators as _g3000, at an assignment '=', or at an unmatched opening
+    /// stops at the same separators as GetOperandAfter, at an assignment '=', or at an unmatched opening
     /// bracket.
     /// </summary>
-    public static string _g2999(string code, int index, PrecedenceLevel level)
+    public static string GetOperandBefore(string code, int index, PrecedenceLevel level)
     {
         int i = OperandEnd(code, index - 1, -1);
         return code.Substring(i + 1, index - i - 1);
@@ -129,7 +129,7 @@ internal static class TypeParser
     /// Finds a conditional expression "c ? a : b" outside brackets and literals and gives the two
     /// result parts, trimmed, with their positions in code.
     /// </summary>
-    public static bool _g2964(string code, out int firstPos, out string firstPart, out int secondPos, out string secondPart)
+    public static bool TryGetConditionalParts(string code, out int firstPos, out string firstPart, out int secondPos, out string secondPart)
     {
         firstPos = -1;
         secondPos = -1;
@@ -176,7 +176,7 @@ internal static class TypeParser
     /// True for a literal (number, string, character, true or false), which no declared type
     /// rewrites.
     /// </summary>
-    public static bool Copyright_LorriVik_g2981(string expression)
+    public static bool IsLiteral(string expression)
     {
         string text = expression.Trim();
         if (text.Length == 0)

@@ -7,12 +7,12 @@ internal static class TypeReplacements
 {
     private static readonly Dictionary<string, string> replacements = new Dictionary<string, string>();
 
-    public static void Copyright_LorriVik_g651()
+    public static void Clear()
     {
         replacements.Clear();
     }
 
-    public static void _g652(string originalType, string replacementType)
+    public static void Add(string originalType, string replacementType)
     {
         replacements[originalType] = replacementType;
     }
@@ -20,18 +20,18 @@ internal static class TypeReplacements
     /// <summary>
     /// Tidies both names as read from the file: surrounding white space is dropped.
     /// </summary>
-    public static void _g653(ref string originalType, ref string replacementType)
+    public static void TrimNames(ref string originalType, ref string replacementType)
     {
         originalType = originalType.Trim();
         replacementType = replacementType.Trim();
     }
 
-    public static IEnumerable<string> _g654
+    public static IEnumerable<string> OriginalTypes
     {
         get { return replacements.Keys; }
     }
 
-    public static string Copyright_LorriVik_g656(string originalType)
+    public static string GetReplacementType(string originalType)
     {
         string replacementType;
         return replacements.TryGetValue(originalType, out replacementType) ? replacementType : "";
@@ -40,7 +40,7 @@ internal static class TypeReplacements
     /// <summary>
     /// The original types that rules replace by this type (with or without its type arguments).
     /// </summary>
-    public static List<string> _g658(string baseTypeName, string typeArguments)
+    public static List<string> GetOriginalTypesReplacedBy(string baseTypeName, string typeArguments)
     {
         List<string> originals = new List<string>();
         foreach (KeyValuePair<string, string> replacement in replacements)
@@ -55,7 +55,7 @@ internal static class TypeReplacements
     /// Applies every rule to code, whole words only; literals are left alone unless
     /// includeStringLiterals is set.
     /// </summary>
-    public static void Copyright_LorriVik_g661(ref string code, bool includeStringLiterals)
+    public static void Apply(ref string code, bool includeStringLiterals)
     {
         foreach (KeyValuePair<string, string> replacement in replacements)
         {
@@ -69,17 +69,17 @@ internal static class TypeReplacements
 /// </summary>
 internal static class MemberReplacements
 {
-    private static readonly Dictionary<string, List<_g2473>> replacements = new Dictionary<string, List<_g2473>>();
+    private static readonly Dictionary<string, List<MemberReplacementRule>> replacements = new Dictionary<string, List<MemberReplacementRule>>();
 
-    public static void _g2504()
+    public static void Clear()
     {
         replacements.Clear();
     }
 
-    public static void _g2505(string originalType, _g2473 member)
+    public static void Add(string originalType, MemberReplacementRule member)
     {
         if (!replacements.ContainsKey(originalType))
-            replacements.Add(originalType, new List<_g2473>());
+            replacements.Add(originalType, new List<MemberReplacementRule>());
 
         replacements[originalType].Add(member);
     }
@@ -88,15 +88,15 @@ internal static class MemberReplacements
     /// The member rules of a type: those given for it with these type arguments, else those
     /// given for its name alone.
     /// </summary>
-    public static List<_g2473> ElvaLin_g2511(string typeName, string typeArguments, _g195 context)
+    public static List<MemberReplacementRule> GetForType(string typeName, string typeArguments, _g195 context)
     {
-        List<_g2473> members;
+        List<MemberReplacementRule> members;
         if (typeArguments.Length > 0 && replacements.TryGetValue(typeName + typeArguments, out members))
-            return new List<_g2473>(members);
-        return replacements.TryGetValue(typeName, out members) ? new List<_g2473>(members) : new List<_g2473>();
+            return new List<MemberReplacementRule>(members);
+        return replacements.TryGetValue(typeName, out members) ? new List<MemberReplacementRule>(members) : new List<MemberReplacementRule>();
     }
 
-    public static IReadOnlyDictionary<string, List<_g2473>> Copyright_LorriVik_g2506
+    public static IReadOnlyDictionary<string, List<MemberReplacementRule>> ByOriginalType
     {
         get { return replacements; }
     }
@@ -105,53 +105,53 @@ internal static class MemberReplacements
 /// <summary>
 /// One member replacement rule: the original member and what it becomes.
 /// </summary>
-internal class _g2473
+internal class MemberReplacementRule
 {
-    public readonly string _g2474;
-    public readonly bool _g2475;
-    public readonly bool Copyright_LorriVik_g2476;
-    public readonly bool _g2477;
-    public readonly int _g2478;
-    public readonly string _g2479;
-    public readonly bool _g2480;
-    public readonly bool Copyright_LorriVik_g2481;
-    public readonly bool _g2482;
-    public readonly string _g2483;
-    public readonly int _g2484;
-    public readonly bool _g2485;
-    public readonly string Copyright_LorriVik_g2486;
+    public readonly string OriginalName;
+    public readonly bool OriginalIsInstance;
+    public readonly bool OriginalIsMethod;
+    public readonly bool OriginalIsConstructor;
+    public readonly int OriginalArgumentCount;
+    public readonly string ReplacementName;
+    public readonly bool ReplacementIsInstance;
+    public readonly bool ReplacementIsMethod;
+    public readonly bool ReplacementIsConstructor;
+    public readonly string ReplacementClass;
+    public readonly int ArgumentBecomingInstance;
+    public readonly bool IncludeCommentedOriginal;
+    public readonly string ReplacementArgumentList;
 
-    public _g2473(string name, bool instance, bool method, bool constructor, int argumentCount, string replacementName, bool replacementInstance, bool replacementMethod, bool replacementConstructor, string replacementClass, int argumentBecomingInstance, bool commentOriginal, string replacementArgumentList)
+    public MemberReplacementRule(string name, bool instance, bool method, bool constructor, int argumentCount, string replacementName, bool replacementInstance, bool replacementMethod, bool replacementConstructor, string replacementClass, int argumentBecomingInstance, bool commentOriginal, string replacementArgumentList)
     {
-        _g2474 = name;
-        _g2475 = instance;
-        Copyright_LorriVik_g2476 = method;
-        _g2477 = constructor;
-        _g2478 = argumentCount;
-        _g2479 = replacementName;
-        _g2480 = replacementInstance;
-        Copyright_LorriVik_g2481 = replacementMethod;
-        _g2482 = replacementConstructor;
-        _g2483 = replacementClass;
-        _g2484 = argumentBecomingInstance;
-        _g2485 = commentOriginal;
-        Copyright_LorriVik_g2486 = replacementArgumentList;
+        OriginalName = name;
+        OriginalIsInstance = instance;
+        OriginalIsMethod = method;
+        OriginalIsConstructor = constructor;
+        OriginalArgumentCount = argumentCount;
+        ReplacementName = replacementName;
+        ReplacementIsInstance = replacementInstance;
+        ReplacementIsMethod = replacementMethod;
+        ReplacementIsConstructor = replacementConstructor;
+        ReplacementClass = replacementClass;
+        ArgumentBecomingInstance = argumentBecomingInstance;
+        IncludeCommentedOriginal = commentOriginal;
+        ReplacementArgumentList = replacementArgumentList;
     }
 }
 
 /// <summary>
 /// The user's list of types whose objects are allocated on the stack rather than the heap.
 /// </summary>
-internal static class _g1009
+internal static class StackAllocationTypes
 {
-    private static readonly List<_g1004> types = new List<_g1004>();
+    private static readonly List<StackAllocationType> types = new List<StackAllocationType>();
 
-    public static void _g1013()
+    public static void Clear()
     {
         types.Clear();
     }
 
-    public static List<_g1004> _g1014
+    public static List<StackAllocationType> Types
     {
         get { return types; }
     }
@@ -159,11 +159,11 @@ internal static class _g1009
     /// <summary>
     /// True when typeName, fully qualified or by its last part, is one of the listed types.
     /// </summary>
-    public static bool _g1018(string typeName)
+    public static bool Contains(string typeName)
     {
-        foreach (_g1004 type in types)
+        foreach (StackAllocationType type in types)
         {
-            if (type._g1005 == typeName || type._g1005.EndsWith("." + typeName) || type._g1005.Replace(".", "::") == typeName)
+            if (type.FullyQualifiedType == typeName || type.FullyQualifiedType.EndsWith("." + typeName) || type.FullyQualifiedType.Replace(".", "::") == typeName)
             {
                 return true;
             }
@@ -171,24 +171,24 @@ internal static class _g1009
         return false;
     }
 
-    public static void _g1015(string fullyQualifiedType, bool valueParametersAreConst, bool parametersAreAlwaysReference, bool variablesAreReferenceIfPossible)
+    public static void Add(string fullyQualifiedType, bool valueParametersAreConst, bool parametersAreAlwaysReference, bool variablesAreReferenceIfPossible)
     {
-        types.Add(new _g1004(fullyQualifiedType, valueParametersAreConst, parametersAreAlwaysReference, variablesAreReferenceIfPossible));
+        types.Add(new StackAllocationType(fullyQualifiedType, valueParametersAreConst, parametersAreAlwaysReference, variablesAreReferenceIfPossible));
     }
 }
 
-internal class _g1004
+internal class StackAllocationType
 {
-    public readonly string _g1005;
-    public readonly bool Copyright_LorriVik_g1006;
-    public readonly bool _g1007;
-    public readonly bool _g1008;
+    public readonly string FullyQualifiedType;
+    public readonly bool ValueParametersAreConst;
+    public readonly bool ParametersAreAlwaysReference;
+    public readonly bool VariablesAreReferenceIfPossible;
 
-    public _g1004(string fullyQualifiedType, bool valueParametersAreConst, bool parametersAreAlwaysReference, bool variablesAreReferenceIfPossible)
+    public StackAllocationType(string fullyQualifiedType, bool valueParametersAreConst, bool parametersAreAlwaysReference, bool variablesAreReferenceIfPossible)
     {
-        _g1005 = fullyQualifiedType;
-        Copyright_LorriVik_g1006 = valueParametersAreConst;
-        _g1007 = parametersAreAlwaysReference;
-        _g1008 = variablesAreReferenceIfPossible;
+        FullyQualifiedType = fullyQualifiedType;
+        ValueParametersAreConst = valueParametersAreConst;
+        ParametersAreAlwaysReference = parametersAreAlwaysReference;
+        VariablesAreReferenceIfPossible = variablesAreReferenceIfPossible;
     }
 }

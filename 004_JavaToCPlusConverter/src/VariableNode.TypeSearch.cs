@@ -30,7 +30,7 @@ internal partial class VariableNode
             bool qualifyWithOwnClass, bool isPatternVariable, bool isField, bool isHeapAllocated)
         : this(name, isConstant || isReadOnly, className, JavaToCPlusConverter.JavaTypeConversion.ConvertType(typeName), null,
             braceCount, isField, false, isParameter, typeArguments, isArray ? "[]" : "",
-            _g3169._g3305(typeName) != PrimitiveType.None, typeName, isArray, typeArguments.Length > 0,
+            BasicTypes.GetBasicType(typeName) != PrimitiveType.None, typeName, isArray, typeArguments.Length > 0,
             !JavaToCPlusConverter.CSharpConvert.IsReferenceType(typeName + typeArguments), newName ?? "",
             qualifyWithOwnClass, false, isStatic, false)
     {

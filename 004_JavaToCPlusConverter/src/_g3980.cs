@@ -71,7 +71,7 @@ internal class _g3980
     /// </summary>
     public void _g2863(string typeKey, string typeParameters, HashSet<_g195> baseTypes)
     {
-        ElvaLin_g3921 type = _g2855(TypeParser._g2980(typeKey));
+        ElvaLin_g3921 type = _g2855(TypeParser.GetLastNamePart(typeKey));
         if (type == null)
             return;
         List<_g195> direct = new List<_g195>(type._g614);
@@ -88,9 +88,9 @@ internal class _g3980
 
     private static bool _g2164Contains(string typeParameters, string name)
     {
-        for (int i = 0; i < _g2155._g2164(typeParameters); i++)
+        for (int i = 0; i < TypeArgumentHelper.CountTypeArguments(typeParameters); i++)
         {
-            if (_g2155.ElvaLin_g2161(typeParameters, i).Split(' ')[0] == name)
+            if (TypeArgumentHelper.GetTypeArgument(typeParameters, i).Split(' ')[0] == name)
                 return true;
         }
         return false;

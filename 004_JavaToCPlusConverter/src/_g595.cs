@@ -84,7 +84,7 @@ internal class _g595
         HasBody = hasBody && !isAbstract;
         bool isVarArgs = parameters != null && parameters.Count > 0 && parameters[parameters.Count - 1]._g194 == "...";
         _g600 = new ElvaLin_g3901(name, startLine, endLine, isStatic, isVarArgs, parameters == null ? null :
-            parameters.Select(p => new ElvaLin_g3811(p._g192 + p.Copyright_LorriVik_g551, p._g192, _g3169._g3305(p._g192))).ToList());
+            parameters.Select(p => new ElvaLin_g3811(p._g192 + p.Copyright_LorriVik_g551, p._g192, BasicTypes.GetBasicType(p._g192))).ToList());
     }
 
     public _g595 Copyright_LorriVik_g431

@@ -41,14 +41,14 @@ internal static class ArgumentListHelper
 
         string codeToReturn = argumentList;
 
-        if (Copyright_LorriVik_g3946._g3999(argumentList, ":=", 0, false, true) > -1)
+        if (VBTextHelper._g3999(argumentList, ":=", 0, false, true) > -1)
         {
 
             // Removes the space before ":=" so the later prefix test on "name:=" still matches.
-            argumentList = Copyright_LorriVik_g3946._g3993(argumentList, " :=", ":=", true, false, true);
+            argumentList = VBTextHelper._g3993(argumentList, " :=", ":=", true, false, true);
 
             string[] argsWithNamedParameters =
-                     Copyright_LorriVik_g3946.Copyright_LorriVik_g3996(argumentList, ',', false);
+                     VBTextHelper.Copyright_LorriVik_g3996(argumentList, ',', false);
 
             argumentList = "";
 
@@ -57,7 +57,7 @@ internal static class ArgumentListHelper
             for (int i = 0; i < argsWithNamedParameters.Length; i++)
             {
                 argsWithNamedParameters[i] = argsWithNamedParameters[i].Trim();
-                int indexOfDot = Copyright_LorriVik_g3946._g3999(argsWithNamedParameters[i], ":=", 0, false, true);
+                int indexOfDot = VBTextHelper._g3999(argsWithNamedParameters[i], ":=", 0, false, true);
                 if (indexOfDot > -1)
                 {
                     string parameterName =
@@ -66,7 +66,7 @@ internal static class ArgumentListHelper
                     bool foundParameter = false;
                     for (int j = 0; j < numParameters; j++)
                     {
-                        if (Copyright_LorriVik_g3946._g3975(parameterList[j].Copyright_LorriVik_g771, parameterName))
+                        if (VBTextHelper.AreEqual(parameterList[j].Copyright_LorriVik_g771, parameterName))
                         {
                             foundParameter = true;
                             argumentToParameterIndex.Add(j);
@@ -120,7 +120,7 @@ internal static class ArgumentListHelper
 
                     // An unnamed argument is placed by its position, so it is used only while its
                     // index matches the parameter's.
-                    if (argsWithNamedParameters.Length > i && Copyright_LorriVik_g3946._g3999(argsWithNamedParameters[i], ":=", 0,
+                    if (argsWithNamedParameters.Length > i && VBTextHelper._g3999(argsWithNamedParameters[i], ":=", 0,
                         false, true) == -1)
                     {
 
@@ -173,7 +173,7 @@ internal static class ArgumentListHelper
             for (int i = 0; i < parameters.Length; i++)
             {
                 string attributesPlaceholder = "";
-                if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(parameters[i], 0, '<', true))
+                if (VBTextHelper.Copyright_LorriVik_g3976(parameters[i], 0, '<', true))
                 {
                     // Attributes written as <...> are moved into a placeholder first so the
                     // parameter parser does not see them.
@@ -266,7 +266,7 @@ internal static class ArgumentListHelper
 
         // For a generic declaration "Name(Of T)(x)" the first parenthesis holds type parameters,
         // so the search moves on to the next one.
-        if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(declaration, indexOfFirstParenthesis, "(Of ", false, false, true))
+        if (VBTextHelper.Copyright_LorriVik_g3976(declaration, indexOfFirstParenthesis, "(Of ", false, false, true))
         {
             int indexOfClosingParenthesisOfOf = _g432._g440(declaration,
                                                  indexOfFirstParenthesis);
@@ -275,7 +275,7 @@ internal static class ArgumentListHelper
                 // This case should never happen, otherwise the code wouldn't compile.
                 return;
             }
-            else if (Copyright_LorriVik_g3946._g4015(declaration,
+            else if (VBTextHelper._g4015(declaration,
                                    indexOfClosingParenthesisOfOf + 1) == '(')
             {
                 indexOfFirstParenthesis = declaration.IndexOf('(',
@@ -293,10 +293,10 @@ internal static class ArgumentListHelper
         {
             // The method takes one or more arguments.
 
-            if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3986(parameter, ","))
+            if (VBTextHelper.Copyright_LorriVik_g3986(parameter, ","))
             {
                 // There are multiple parameters.
-                string[] parameterArray = Copyright_LorriVik_g3946.Copyright_LorriVik_g3996(parameter, ',', false);
+                string[] parameterArray = VBTextHelper.Copyright_LorriVik_g3996(parameter, ',', false);
                 numParameters = parameterArray.Length;
 
                 if (determineIfOverloaded)

@@ -19,7 +19,7 @@ internal static partial class ConversionLookupTables
 	/// Holds C++ "==" together with Visual Basic "&lt;&gt;".
 	/// </summary>
 	private static readonly System.Collections.Generic.List<string> EqualityOperators = new System.Collections.Generic.List<string>(new string[] {"==", "<>"});
-	private static readonly string[] SpecialKeywords = new string[] {Copyright_LorriVik_g4071._g4135, Copyright_LorriVik_g4071._g4189};
+	private static readonly string[] SpecialKeywords = new string[] {VisualBasicKeywords.Function, VisualBasicKeywords.Sub};
 	private static readonly System.Collections.Generic.List<string> ComparisonOperators = new System.Collections.Generic.List<string>(new string[] {"==", "!=", "<", "<=", ">", ">="});
 	/// <summary>
 	/// Member names match regardless of case, so "tostring" and "ToString" count as the same name;

@@ -28,7 +28,7 @@ internal sealed class FunctionReplacement
     /// </summary>
     public bool Matches(string name)
     {
-        return Copyright_LorriVik_g3946._g3975(name, _name);
+        return VBTextHelper.AreEqual(name, _name);
     }
 
     public void GetReplacement(out string replacement, out bool isMethodCall, out string requiredInclude, out string note)

@@ -25,7 +25,7 @@ internal sealed class KeywordReplacement
     {
         // On no match all outputs are set to empty strings, never null, so callers can concatenate
         // them without checks.
-        if (Copyright_LorriVik_g3946._g3975(name, _name))
+        if (VBTextHelper.AreEqual(name, _name))
         {
             replacement = _replacement;
             requiredInclude = _requiredInclude;

@@ -82,13 +82,13 @@ internal sealed class LoopLabelInfo
                 }
                 else
                 {
-                    sb.Append(Environment.NewLine + Copyright_LorriVik_g3946._g3968(line) + "\t" + _continueCode);
+                    sb.Append(Environment.NewLine + VBTextHelper._g3968(line) + "\t" + _continueCode);
                 }
             }
 
             if (_continueLabelNeeded)
             {
-                sb.Append(Environment.NewLine + Copyright_LorriVik_g3946._g3968(line) + "\t" + "ContinueLabel"
+                sb.Append(Environment.NewLine + VBTextHelper._g3968(line) + "\t" + "ContinueLabel"
                                 + ContinueLabelNumber + ":");
             }
         }
@@ -101,7 +101,7 @@ internal sealed class LoopLabelInfo
         {
             // The exit label is written without the extra tab, at the loop's own indentation,
             // since it follows the loop instead of sitting inside it.
-            sb.Append(Environment.NewLine + Copyright_LorriVik_g3946._g3968(line) + "ExitLabel" +
+            sb.Append(Environment.NewLine + VBTextHelper._g3968(line) + "ExitLabel" +
                 ExitLabelNumber + ":");
         }
     }

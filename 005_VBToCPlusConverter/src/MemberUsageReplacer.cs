@@ -10,7 +10,7 @@ internal sealed class MemberUsageReplacer
     private readonly int _typeParameterCount;
     private readonly bool _checkBaseTypes;
     private readonly bool _isMethod;
-    private readonly _g482 _matchOptions;
+    private readonly MemberMatchOptions _matchOptions;
     private bool _ignoreTypeCheck = false;
 
     public MemberUsageReplacer(string memberName, bool isStatic, string typeName, int typeParameterCount, bool checkBaseTypes,
@@ -25,7 +25,7 @@ internal sealed class MemberUsageReplacer
 
         // The match options are built once here, so every later call to TryReplace uses the same
         // static and base-type settings.
-        _matchOptions = new _g482(_isStatic, false, false, false, 0, 0, false, _checkBaseTypes, strictMatch);
+        _matchOptions = new MemberMatchOptions(_isStatic, false, false, false, 0, 0, false, _checkBaseTypes, strictMatch);
     }
 
     public void IgnoreTypeCheck()

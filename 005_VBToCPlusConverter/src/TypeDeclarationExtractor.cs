@@ -15,7 +15,7 @@ public static class TypeDeclarationExtractor
         var convertedCode = new System.Text.StringBuilder();
         string postStatementComments = "";
         // Each line's trailing '\r' is trimmed later, so input with CRLF line ends is accepted.
-        System.Collections.Generic.List<string> allLines = new System.Collections.Generic.List<string>(Copyright_LorriVik_g3946._g3972(code));
+        System.Collections.Generic.List<string> allLines = new System.Collections.Generic.List<string>(VBTextHelper._g3972(code));
 
         System.Collections.Generic.List<string>
                                   beforeInterfaceCommentLines = new System.Collections.Generic.List<string>();
@@ -48,7 +48,7 @@ public static class TypeDeclarationExtractor
             // type that follows; a blank line is kept only once comment lines have been collected.
             if (lineCommented)
             {
-                if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, 0, _g328._g330, true, true,
+                if (VBTextHelper.Copyright_LorriVik_g3976(line, 0, _g328._g330, true, true,
                                                                           true))
                 {
                     insideInterfaceCommentLines.Add(line);
@@ -61,13 +61,13 @@ public static class TypeDeclarationExtractor
                     isStatement = false;
                 }
             }
-            else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, 0, Copyright_LorriVik_g4071._g4140 + " ", true,
+            else if (VBTextHelper.Copyright_LorriVik_g3976(line, 0, VisualBasicKeywords._g4140 + " ", true,
                                                                      false, false))
             {
                 beforeInterfaceCommentLines.Add(line);
                 isStatement = false;
             }
-            else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, 0, _g328._g330, true, true, true))
+            else if (VBTextHelper.Copyright_LorriVik_g3976(line, 0, _g328._g330, true, true, true))
             {
                 beforeInterfaceCommentLines.Add(line);
                 isStatement = false;
@@ -84,7 +84,7 @@ public static class TypeDeclarationExtractor
 
                 // An end line pops the enclosing scope; the guard keeps an unmatched end from
                 // emptying the stack into an exception.
-                if (line.Trim() == Copyright_LorriVik_g4071.Copyright_LorriVik_g4106)
+                if (line.Trim() == VisualBasicKeywords.Copyright_LorriVik_g4106)
                 {
                     if (enclosingNamespaceAndClassNameStack.Count > 0)
                     {
@@ -100,8 +100,8 @@ public static class TypeDeclarationExtractor
                     interfaceStillExists = true;
                     lineCommented = true;
                 }
-                else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, 0,
-                                       Copyright_LorriVik_g4071._g4155 + " ", true, false, true))
+                else if (VBTextHelper.Copyright_LorriVik_g3976(line, 0,
+                                       VisualBasicKeywords._g4155 + " ", true, false, true))
                 {
                     lineCommented = true;
                     string enclosingModuleName = Copyright_LorriVik_g4531._g4610(line);
@@ -161,7 +161,7 @@ public static class TypeDeclarationExtractor
                         // A type is extracted only when its line contains the _g4171 keyword or
                         // its qualified name is in fullyQualifiedTypeNames; other types stay in
                         // place.
-                        if (Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071.Copyright_LorriVik_g4171, 0, true) > -1 || (fullyQualifiedTypeNames != null
+                        if (VBTextHelper._g4000(line, VisualBasicKeywords.Copyright_LorriVik_g4171, 0, true) > -1 || (fullyQualifiedTypeNames != null
                                  && fullyQualifiedTypeNames.Contains(nameOfTypeWithMethodsToConvert)))
                         {
                             string accessSpecifierAndOtherInfo;
@@ -175,7 +175,7 @@ public static class TypeDeclarationExtractor
                             }
 
 
-                            int indexOfGenericTypeParameters = Copyright_LorriVik_g3946._g3999(line, "(Of", 0, false, true);
+                            int indexOfGenericTypeParameters = VBTextHelper._g3999(line, "(Of", 0, false, true);
                             string genericTypeParameters;
                             if (indexOfGenericTypeParameters > -1)
                             {
@@ -188,7 +188,7 @@ public static class TypeDeclarationExtractor
                                 string typeParameters = _g432._g437(genericTypeParameters,
                                                             indexOfGenericTypeParameters, indexOfClosingParenthesisOfOf);
                                 int numberOfTypeParameters =
-                                         Copyright_LorriVik_g3946.Copyright_LorriVik_g3996(typeParameters, ',', false).Length;
+                                         VBTextHelper.Copyright_LorriVik_g3996(typeParameters, ',', false).Length;
                                 // The dictionary key gets a generic-arity suffix, such as "Name -
                                 // generic" for one type parameter or "Name - generic 2" for two,
                                 // so types with the same name but different arity do not collide.
@@ -219,7 +219,7 @@ public static class TypeDeclarationExtractor
                             for (int lineNumberInner = lineNumber + 1; lineNumberInner < allLines.Count; lineNumberInner++)
                             {
                                 string lineInner = allLines[lineNumberInner].TrimEnd();
-                                if (lineInner.Length > 0 && !Copyright_LorriVik_g3946.
+                                if (lineInner.Length > 0 && !VBTextHelper.
                                               Copyright_LorriVik_g3976(lineInner, 0, _g328._g330,
                                                            true, true, true))
                                 {
@@ -229,23 +229,23 @@ public static class TypeDeclarationExtractor
                                     // Only the first base line and the first constraint line are
                                     // taken; once one is found, the lines after it are treated as
                                     // body.
-                                    if (!foundBaseOrConstraint && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(lineInner, 0,
-                                                                      Copyright_LorriVik_g4071._g4142, true, false, true))
+                                    if (!foundBaseOrConstraint && VBTextHelper.Copyright_LorriVik_g3976(lineInner, 0,
+                                                                      VisualBasicKeywords._g4142, true, false, true))
                                     {
                                         baseTypeDeclaration = _g2720._g2727(lineInner, -1);
                                         foundBaseOrConstraint = true;
                                         continue;
                                     }
-                                    else if (!foundImplementation && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(lineInner,
-                                                        0, Copyright_LorriVik_g4071._g4139, true, false, true))
+                                    else if (!foundImplementation && VBTextHelper.Copyright_LorriVik_g3976(lineInner,
+                                                        0, VisualBasicKeywords._g4139, true, false, true))
                                     {
-                                        typeConstraints = lineInner.TrimStart().Substring(Copyright_LorriVik_g4071._g4139.Length).TrimStart();
+                                        typeConstraints = lineInner.TrimStart().Substring(VisualBasicKeywords._g4139.Length).TrimStart();
                                         foundImplementation = true;
                                         foundBaseOrConstraint = true;
                                         continue;
                                     }
                                     else if ((foundImplementation || foundBaseOrConstraint)
-                                             && !Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(lineInner, 0, '#', true))
+                                             && !VBTextHelper.Copyright_LorriVik_g3976(lineInner, 0, '#', true))
                                     {
                                         foundImplementation = true;
                                         foundBaseOrConstraint = true;
@@ -257,7 +257,7 @@ public static class TypeDeclarationExtractor
                                         {
                                             nestingLevel++;
                                         }
-                                        else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(lineInner, 0, Copyright_LorriVik_g4071._g4097, true, false, true))
+                                        else if (VBTextHelper.Copyright_LorriVik_g3976(lineInner, 0, VisualBasicKeywords._g4097, true, false, true))
                                         {
                                             if (nestingLevel == 0)
                                             {
@@ -276,7 +276,7 @@ public static class TypeDeclarationExtractor
                                         {
                                             nestingLevel++;
                                         }
-                                        else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(lineInner, 0, Copyright_LorriVik_g4071._g4112, true, false, true))
+                                        else if (VBTextHelper.Copyright_LorriVik_g3976(lineInner, 0, VisualBasicKeywords._g4112, true, false, true))
                                         {
                                             if (nestingLevel == 0)
                                             {
@@ -295,7 +295,7 @@ public static class TypeDeclarationExtractor
                                         {
                                             nestingLevel++;
                                         }
-                                        else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(lineInner, 0, Copyright_LorriVik_g4071._g4104, true, false, true))
+                                        else if (VBTextHelper.Copyright_LorriVik_g3976(lineInner, 0, VisualBasicKeywords._g4104, true, false, true))
                                         {
                                             if (nestingLevel == 0)
                                             {

@@ -33,7 +33,7 @@ internal sealed class TypeReplacement
 
         // Generic matching is switched on only when TypeParameterCount is positive, and base types
         // are always checked.
-        MatchOptions = new _g482(IsStatic, false, HasArguments, (TypeParameterCount > 0), TypeParameterCount, ArgumentCount, false, true, strictMatch);
+        MatchOptions = new MemberMatchOptions(IsStatic, false, HasArguments, (TypeParameterCount > 0), TypeParameterCount, ArgumentCount, false, true, strictMatch);
     }
 
     public readonly string Name;
@@ -44,5 +44,5 @@ internal sealed class TypeReplacement
     public readonly int ArgumentCount;
     public readonly bool IsStatic;
     public readonly bool HasArguments;
-    public readonly _g482 MatchOptions;
+    public readonly MemberMatchOptions MatchOptions;
 }

@@ -5,8 +5,8 @@ internal static partial class _g4334
 {
 	public static void Copyright_LorriVik_g4396(ref string line, List<string> lines, int lineIndex, _g4909._g4910 context, ref bool switchOpened, out bool convertToIf)
 	{
-		if (!Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, 0, Copyright_LorriVik_g4071._g4182, true, false, true))
-			line = Copyright_LorriVik_g3946._g3993(line, "Select", Copyright_LorriVik_g4071._g4182, false, false, true);
+		if (!VBTextHelper.Copyright_LorriVik_g3976(line, 0, VisualBasicKeywords._g4182, true, false, true))
+			line = VBTextHelper._g3993(line, "Select", VisualBasicKeywords._g4182, false, false, true);
 
 		string selectExpression;
 		bool selectFlag;
@@ -30,16 +30,16 @@ internal static partial class _g4334
 			string blockIndentation;
 
 			if (App._g28)
-				blockIndentation = Copyright_LorriVik_g3946._g3968(lines[lineIndex]);
+				blockIndentation = VBTextHelper._g3968(lines[lineIndex]);
 			else
-				blockIndentation = Copyright_LorriVik_g3946._g3968(line);
+				blockIndentation = VBTextHelper._g3968(line);
 
 			if (App._g25)
 				selectVariable = selectExpression;
 			else if (_g1000._g1008(selectExpression, "()") || _g5099._g4759._g3194(selectExpression))
 			{
 				string tempVariable = _g4035._g4060;
-				string declarationLine = blockIndentation + Copyright_LorriVik_g4071.Copyright_LorriVik_g4091 + " " + tempVariable + " = " + selectExpression;
+				string declarationLine = blockIndentation + VisualBasicKeywords.Copyright_LorriVik_g4091 + " " + tempVariable + " = " + selectExpression;
 				// A call or a value from _g3194 is stored once in a temporary declared right after
 				// the header, so each generated branch compares against that variable instead of
 				// evaluating the expression again.
@@ -50,16 +50,16 @@ internal static partial class _g4334
 			else
 				selectVariable = selectExpression;
 
-			indentation = Copyright_LorriVik_g3946._g3968(line);
+			indentation = VBTextHelper._g3968(line);
 			int blockEnd = _g4643._g4663(lines, lineIndex);
 
 			if (blockEnd > -1)
 			{
 				int caseIndex;
 
-				if (_g4643._g597(lines, Copyright_LorriVik_g4071._g4079 + " ", Scope.Local, lineIndex + 1, false, true, out caseIndex, ""))
+				if (_g4643._g597(lines, VisualBasicKeywords._g4079 + " ", Scope.Local, lineIndex + 1, false, true, out caseIndex, ""))
 				{
-					string caseIndentation = Copyright_LorriVik_g3946._g3968(lines[caseIndex]);
+					string caseIndentation = VBTextHelper._g3968(lines[caseIndex]);
 
 					// Lines inside the block are moved back to the header's indentation only when
 					// the case lines sit deeper, since the if/else chain takes the place of the
@@ -68,7 +68,7 @@ internal static partial class _g4334
 						for (int index = lineIndex + 1; index < blockEnd; index++)
 						{
 							string current = lines[index];
-							current = Copyright_LorriVik_g3946._g4027(current, caseIndentation, blockIndentation);
+							current = VBTextHelper._g4027(current, caseIndentation, blockIndentation);
 
 							lines[index] = current;
 						}
@@ -78,11 +78,11 @@ internal static partial class _g4334
 		else
 		{
 			if (App._g25)
-				line = Copyright_LorriVik_g3946._g3968(line) + "match " + selectExpression + ":";
+				line = VBTextHelper._g3968(line) + "match " + selectExpression + ":";
 			else if (_g3222._g3295(selectExpression))
-				line = Copyright_LorriVik_g3946._g3968(line) + "switch " + selectExpression;
+				line = VBTextHelper._g3968(line) + "switch " + selectExpression;
 			else
-				line = Copyright_LorriVik_g3946._g3968(line) + "switch (" + selectExpression + ")";
+				line = VBTextHelper._g3968(line) + "switch (" + selectExpression + ")";
 
 			if (_g3515._g152(selectExpression, out string leftPart, out string rightPart, out _, false, false))
 			{
@@ -111,7 +111,7 @@ internal static partial class _g4334
 		// handling of the following line can depend on it.
 		nextIndex = _g3222._g3275(lines, lineIndex + 1, true);
 
-		if (nextIndex > -1 && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(lines[nextIndex], 0, Copyright_LorriVik_g4071._g4109, true, false, true))
+		if (nextIndex > -1 && VBTextHelper.Copyright_LorriVik_g3976(lines[nextIndex], 0, VisualBasicKeywords._g4109, true, false, true))
 			nextLineMatches = true;
 
 		// Pushed so later case lines and the block end can read how this selection was converted;
@@ -130,7 +130,7 @@ internal static partial class _g4334
 		{
 			int position = -1;
 
-			while ((position = Copyright_LorriVik_g3946._g4000(line, keyword, position + 1, true)) > -1)
+			while ((position = VBTextHelper._g4000(line, keyword, position + 1, true)) > -1)
 			{
 				// Returns at once when App._g62 is set, keeping any edits already made to the
 				// line.
@@ -139,17 +139,17 @@ internal static partial class _g4334
 
 				// Only keywords directly followed by '(' are handled; any other match is skipped
 				// and the search goes on after it.
-				if (Copyright_LorriVik_g3946._g4015(line, position + keyword.Length) != '(')
+				if (VBTextHelper._g4015(line, position + keyword.Length) != '(')
 					continue;
 
 				int openParen = line.IndexOf('(', position);
 				int closeParen = _g432._g440(line, openParen);
 
-				if (closeParen > -1 && closeParen < line.Length - 1 && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, closeParen + 1, Copyright_LorriVik_g4071.Copyright_LorriVik_g4076 + " ", true, false, true))
+				if (closeParen > -1 && closeParen < line.Length - 1 && VBTextHelper.Copyright_LorriVik_g3976(line, closeParen + 1, VisualBasicKeywords.Copyright_LorriVik_g4076 + " ", true, false, true))
 				{
-					int clauseStart = Copyright_LorriVik_g3946._g3999(line, Copyright_LorriVik_g4071.Copyright_LorriVik_g4076, closeParen, false, true);
-					string clauseText = _g3222.Copyright_LorriVik_g3286(line, clauseStart + Copyright_LorriVik_g4071.Copyright_LorriVik_g4076.Length, _g3220.None);
-					int clauseEnd = _g1000.Copyright_LorriVik_g1011(line, clauseText, clauseStart + Copyright_LorriVik_g4071.Copyright_LorriVik_g4076.Length) + clauseText.Length - 1;
+					int clauseStart = VBTextHelper._g3999(line, VisualBasicKeywords.Copyright_LorriVik_g4076, closeParen, false, true);
+					string clauseText = _g3222.Copyright_LorriVik_g3286(line, clauseStart + VisualBasicKeywords.Copyright_LorriVik_g4076.Length, _g3220.None);
+					int clauseEnd = _g1000.Copyright_LorriVik_g1011(line, clauseText, clauseStart + VisualBasicKeywords.Copyright_LorriVik_g4076.Length) + clauseText.Length - 1;
 
 					// Removes from the clause keyword through the last character of the token that
 					// follows it, so that trailing clause disappears; TrimEnd drops the space left
@@ -169,12 +169,12 @@ internal static partial class _g4334
 		{
 			int position = -1;
 
-			while ((position = Copyright_LorriVik_g3946._g4000(line, keyword, position + 1, true)) > -1)
+			while ((position = VBTextHelper._g4000(line, keyword, position + 1, true)) > -1)
 			{
 				if (App._g62)
 					return;
 
-				if (Copyright_LorriVik_g3946._g4015(line, position + keyword.Length) != '(')
+				if (VBTextHelper._g4015(line, position + keyword.Length) != '(')
 					continue;
 
 				int openParen = line.IndexOf('(', position);
@@ -183,9 +183,9 @@ internal static partial class _g4334
 				if (closeParen <= -1)
 					continue;
 
-				if (Copyright_LorriVik_g3946._g3977(line, openParen - 1, Copyright_LorriVik_g4071.Copyright_LorriVik_g4146, true, false, true))
+				if (VBTextHelper._g3977(line, openParen - 1, VisualBasicKeywords.Copyright_LorriVik_g4146, true, false, true))
 				{
-					int iteratorStart = Copyright_LorriVik_g3946._g4004(line, "Iterator", openParen, true);
+					int iteratorStart = VBTextHelper._g4004(line, "Iterator", openParen, true);
 					line = line.Remove(iteratorStart, "Iterator".Length);
 
 					// Removing "Iterator" shifts the rest of the line left, so the saved positions
@@ -203,9 +203,9 @@ internal static partial class _g4334
 				else if (App._g28)
 					line = _g1000._g1002(line, position, 1 + closeParen - position, "(" + parameters + ") -> ");
 
-				Copyright_LorriVik_g3946._g4002(ref line);
+				VBTextHelper._g4002(ref line);
 
-				if (keyword == Copyright_LorriVik_g4071._g4135)
+				if (keyword == VisualBasicKeywords.Function)
 				{
 					int bodyStart;
 
@@ -222,7 +222,7 @@ internal static partial class _g4334
 					{
 						int operandEnd = _g1000.Copyright_LorriVik_g1011(line, firstOperand, bodyStart) + firstOperand.Length;
 
-						if (Copyright_LorriVik_g3946._g4015(line, operandEnd) == '=')
+						if (VBTextHelper._g4015(line, operandEnd) == '=')
 						{
 							int equalsIndex = line.IndexOf('=', operandEnd);
 							// A single '=' right after the first operand of the lambda body is a
@@ -239,7 +239,7 @@ internal static partial class _g4334
 	{
 		isElse = false;
 		// Conditions are split on commas; each becomes one alternative of the generated test.
-		string[] conditions = Copyright_LorriVik_g3946.Copyright_LorriVik_g3996(line, ',', true);
+		string[] conditions = VBTextHelper.Copyright_LorriVik_g3996(line, ',', true);
 		string result;
 
 		if (isFirstCase)
@@ -252,7 +252,7 @@ internal static partial class _g4334
 		else
 		{
 			// A bare else case ends the chain and returns at once, with no condition text.
-			if (line.Trim() == Copyright_LorriVik_g4071._g4080)
+			if (line.Trim() == VisualBasicKeywords._g4080)
 			{
 				isElse = true;
 
@@ -278,8 +278,8 @@ internal static partial class _g4334
 			{
 				// Only the first condition carries the case keyword, which is stripped whether it
 				// is followed by a space or by '('.
-				condition = Copyright_LorriVik_g3946._g3993(condition, Copyright_LorriVik_g4071._g4079 + " ", "", false, false, true);
-				condition = Copyright_LorriVik_g3946._g3993(condition, Copyright_LorriVik_g4071._g4079 + "(", "(", false, false, true);
+				condition = VBTextHelper._g3993(condition, VisualBasicKeywords._g4079 + " ", "", false, false, true);
+				condition = VBTextHelper._g3993(condition, VisualBasicKeywords._g4079 + "(", "(", false, false, true);
 			}
 
 			condition = condition.Trim();
@@ -292,18 +292,18 @@ internal static partial class _g4334
 			if (conditions.Length > 1)
 				result += "(";
 
-			int rangeIndex = Copyright_LorriVik_g3946._g3999(condition, " " + Copyright_LorriVik_g4071._g4193 + " ", 0, false, true);
+			int rangeIndex = VBTextHelper._g3999(condition, " " + VisualBasicKeywords._g4193 + " ", 0, false, true);
 
 			// The check is greater than zero, not -1, so there must be a lower bound before the
 			// range keyword.
 			if (rangeIndex > 0)
 			{
 				string lowerBound = condition.Substring(0, rangeIndex).Trim();
-				string upperBound = condition.Substring(rangeIndex + Copyright_LorriVik_g4071._g4193.Length + 1).Trim();
+				string upperBound = condition.Substring(rangeIndex + VisualBasicKeywords._g4193.Length + 1).Trim();
 
 				result = result + selectInfo._g3908 + " >= " + lowerBound + " && " + selectInfo._g3908 + " <= " + upperBound;
 			}
-			else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(condition, 0, Copyright_LorriVik_g4071._g4144, false, false, true))
+			else if (VBTextHelper.Copyright_LorriVik_g3976(condition, 0, VisualBasicKeywords._g4144, false, false, true))
 			{
 				string comparison;
 
@@ -330,24 +330,24 @@ internal static partial class _g4334
 				// the substring skips the keyword and one separator character.
 				if (comparison.Length == 0)
 				{
-					operand = condition.Substring(1 + Copyright_LorriVik_g4071._g4144.Length).Trim();
-					comparison = Copyright_LorriVik_g4071._g4144;
+					operand = condition.Substring(1 + VisualBasicKeywords._g4144.Length).Trim();
+					comparison = VisualBasicKeywords._g4144;
 				}
 				else
-					operand = condition.Substring(1 + Copyright_LorriVik_g4071._g4144.Length + comparison.Length).Trim();
+					operand = condition.Substring(1 + VisualBasicKeywords._g4144.Length + comparison.Length).Trim();
 
 				result = result + selectInfo._g3908 + " " + comparison + " " + operand;
 			}
 			else if (_g1000.Copyright_LorriVik_g1006(condition, "<>") || _g1000.Copyright_LorriVik_g1006(condition, "<=") || _g1000.Copyright_LorriVik_g1006(condition, "<") || _g1000.Copyright_LorriVik_g1006(condition, ">=") || _g1000.Copyright_LorriVik_g1006(condition, ">") || _g1000.Copyright_LorriVik_g1006(condition, "="))
 				result = result + selectInfo._g3908 + " " + condition;
-			else if (Copyright_LorriVik_g3946._g3999(condition, '=', 0) > -1 || Copyright_LorriVik_g3946._g3999(condition, '<', 0) > -1 || Copyright_LorriVik_g3946._g3999(condition, '>', 0) > -1 || Copyright_LorriVik_g3946._g4000(condition, Copyright_LorriVik_g4071._g4145, 0, true) > -1 || Copyright_LorriVik_g3946._g4000(condition, Copyright_LorriVik_g4071._g4144, 0, true) > -1)
+			else if (VBTextHelper._g3999(condition, '=', 0) > -1 || VBTextHelper._g3999(condition, '<', 0) > -1 || VBTextHelper._g3999(condition, '>', 0) > -1 || VBTextHelper._g4000(condition, VisualBasicKeywords._g4145, 0, true) > -1 || VBTextHelper._g4000(condition, VisualBasicKeywords._g4144, 0, true) > -1)
 				result = result + selectInfo._g3908 + " == (" + condition + ")";
 			else
 			{
 				// Conditions that hold these operators and aren't already parenthesised are
 				// wrapped, so the == applies to the whole expression.
 				if (!_g1000._g1004(condition, '('))
-					if (Copyright_LorriVik_g3946._g4000(condition, Copyright_LorriVik_g4071._g4074, 0, true) > -1 || Copyright_LorriVik_g3946._g4000(condition, Copyright_LorriVik_g4071._g4165, 0, true) > -1 || Copyright_LorriVik_g3946._g4000(condition, Copyright_LorriVik_g4071._g4202, 0, true) > -1)
+					if (VBTextHelper._g4000(condition, VisualBasicKeywords._g4074, 0, true) > -1 || VBTextHelper._g4000(condition, VisualBasicKeywords._g4165, 0, true) > -1 || VBTextHelper._g4000(condition, VisualBasicKeywords._g4202, 0, true) > -1)
 						condition = "(" + condition + ")";
 
 				result = result + selectInfo._g3908 + " == " + condition;
@@ -372,25 +372,25 @@ internal static partial class _g4334
 		{
 			if (_g1000._g1010(line, "Empty") > -1)
 			{
-				line = Copyright_LorriVik_g3946._g3993(line, "System.String.Empty", "String.Empty", true, false, false);
-				line = Copyright_LorriVik_g3946._g3993(line, "== String.Empty", "== \"\"", true, false, false);
-				line = Copyright_LorriVik_g3946._g3993(line, "==String.Empty", "== \"\"", true, false, false);
-				line = Copyright_LorriVik_g3946._g3993(line, "!= String.Empty", "!= \"\"", true, false, false);
-				line = Copyright_LorriVik_g3946._g3993(line, "!=String.Empty", "!= \"\"", true, false, false);
-				line = Copyright_LorriVik_g3946._g3993(line, ".Equals(String.Empty)", " == \"\"", true, false, false);
+				line = VBTextHelper._g3993(line, "System.String.Empty", "String.Empty", true, false, false);
+				line = VBTextHelper._g3993(line, "== String.Empty", "== \"\"", true, false, false);
+				line = VBTextHelper._g3993(line, "==String.Empty", "== \"\"", true, false, false);
+				line = VBTextHelper._g3993(line, "!= String.Empty", "!= \"\"", true, false, false);
+				line = VBTextHelper._g3993(line, "!=String.Empty", "!= \"\"", true, false, false);
+				line = VBTextHelper._g3993(line, ".Equals(String.Empty)", " == \"\"", true, false, false);
 			}
 
-			line = Copyright_LorriVik_g3946._g3993(line, ".Equals(\"\")", " == \"\"", true, false, false);
+			line = VBTextHelper._g3993(line, ".Equals(\"\")", " == \"\"", true, false, false);
 		}
 
 		if (line.IndexOf('"') == -1)
 			return;
 
 		// The operator spacing is normalised first so the search below finds only one form.
-		line = Copyright_LorriVik_g3946._g3993(line, "==\"\"", "== \"\"", true, false, true);
+		line = VBTextHelper._g3993(line, "==\"\"", "== \"\"", true, false, true);
 		int equalsIndex = -1;
 
-		while ((equalsIndex = Copyright_LorriVik_g3946._g3999(line, "== \"\"", equalsIndex + 1, false, true)) > -1)
+		while ((equalsIndex = VBTextHelper._g3999(line, "== \"\"", equalsIndex + 1, false, true)) > -1)
 		{
 			if (App._g62)
 				return;
@@ -430,10 +430,10 @@ internal static partial class _g4334
 				line = _g1000._g1002(line, operandStart, comparison.Length, operand + " is None or len(" + operand + ") == 0");
 		}
 
-		line = Copyright_LorriVik_g3946._g3993(line, "!=\"\"", "!= \"\"", true, true, true);
+		line = VBTextHelper._g3993(line, "!=\"\"", "!= \"\"", true, true, true);
 		int notEqualsIndex = -1;
 
-		while ((notEqualsIndex = Copyright_LorriVik_g3946._g3999(line, "!= \"\"", notEqualsIndex + 1, true, true)) > -1)
+		while ((notEqualsIndex = VBTextHelper._g3999(line, "!= \"\"", notEqualsIndex + 1, true, true)) > -1)
 		{
 			if (App._g62)
 				return;
@@ -472,7 +472,7 @@ internal static partial class _g4334
 			else if (App._g25)
 				line = _g1000._g1002(line, operandStart, comparison.Length, operand + " is not None and len(" + operand + ") > 0");
 
-			Copyright_LorriVik_g3946._g4002(ref line);
+			VBTextHelper._g4002(ref line);
 		}
 	}
 }

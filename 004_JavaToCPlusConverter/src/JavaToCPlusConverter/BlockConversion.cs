@@ -1553,7 +1553,7 @@ internal static class BlockConversion
             // the value of an Object variable (a std::any) is taken out of it as its type
             bool fromAny = IsAny(text.Substring(match.Index + match.Length, ReadOperandEnd(text, match.Index + match.Length) - match.Index - match.Length), data);
             if (!fromAny && !primitiveCasts.Contains(match.Groups[1].Value) && !(JavaCodeModel.Current.TypesByName.TryGetValue(match.Groups[1].Value, out castType) && castType.Kind != TypeKind.EnumType)
-                && TypeReplacements.Copyright_LorriVik_g656(CSharpConvert.BaseName(match.Groups[1].Value)).Length == 0)
+                && TypeReplacements.GetReplacementType(CSharpConvert.BaseName(match.Groups[1].Value)).Length == 0)
             {
                 // a parenthesized name that is no type of the unit (or of the options file's type
                 // replacement rules) is no cast
@@ -1662,7 +1662,7 @@ internal static class BlockConversion
                 string last = arguments.Count == count ? arguments[count - 1] : "";
                 string lastType, typeArguments, arraySuffix;
                 if (close < 0 || arguments.Count < count - 1 || methods.Any(m => m.Name == method.Name && m.Parameters.Count == arguments.Count && m != method)
-                    || (_g3169._g2873(last, out lastType, out typeArguments, out arraySuffix, false, false) && (arraySuffix.Length > 0 || lastType == "std::vector"))
+                    || (BasicTypes.TryGetExpressionType(last, out lastType, out typeArguments, out arraySuffix, false, false) && (arraySuffix.Length > 0 || lastType == "std::vector"))
                     || (ofOuterInstance && arguments.Count > 0 && !Regex.IsMatch(text.Substring(0, call.Index), @"(\.|->|::)\s*$")))
                 {
                     continue;
@@ -1910,7 +1910,7 @@ internal static class BlockConversion
                     replacement = target + (CSharpConvert.IsReferenceType(javaType) && !javaType.EndsWith("]", StringComparison.Ordinal) ? "->" : ".") + member;
                 }
             }
-            else if (target == variable && (JavaToCSharpConverter.TypeSearch.Instance.IsTypeInHierarchy(variable) || TypeReplacements._g654.Contains(variable)))
+            else if (target == variable && (JavaToCSharpConverter.TypeSearch.Instance.IsTypeInHierarchy(variable) || TypeReplacements.OriginalTypes.Contains(variable)))
             {
                 // a static member of a type of the unit or of the options file's type replacement rules
                 int open = JavaCodeParser.SkipWhitespace(text, end);
@@ -1977,23 +1977,23 @@ internal static class BlockConversion
         string typeName, typeArguments, arraySuffix, instanceType;
         TypeParser.SplitType(CSharpConvert.ConvertTypeName(javaType), out typeName, out typeArguments, out arraySuffix);
         List<string> args = JavaCodeParser.SplitTopLevel(arguments, ',');
-        _g2473 rule = TypeExpressionBase.GetMemberMappings(typeName, typeArguments, null).FirstOrDefault(r => r._g2477 == (member == null) && r._g2478 == args.Count
-            && (member == null || (r._g2474 == member && r._g2475 != isStatic && r.Copyright_LorriVik_g2476 == isCall)));
+        MemberReplacementRule rule = TypeExpressionBase.GetMemberMappings(typeName, typeArguments, null).FirstOrDefault(r => r.OriginalIsConstructor == (member == null) && r.OriginalArgumentCount == args.Count
+            && (member == null || (r.OriginalName == member && r.OriginalIsInstance != isStatic && r.OriginalIsMethod == isCall)));
         if (rule == null)
         {
             return null;
         }
         args.Insert(0, target);
         // the argument becoming the instance is the object of the replacement, and no argument of it
-        string instance = rule._g2484 > 0 && rule._g2484 < args.Count ? args[rule._g2484] : target;
+        string instance = rule.ArgumentBecomingInstance > 0 && rule.ArgumentBecomingInstance < args.Count ? args[rule.ArgumentBecomingInstance] : target;
         int number;
-        string list = string.Join(", ", rule.Copyright_LorriVik_g2486.Trim().Length == 0 ? args.Where((a, i) => i > 0 && i != rule._g2484)
-            : rule.Copyright_LorriVik_g2486.Split(',').Select(a => int.TryParse(a.Trim(), out number) && number >= 0 && number < args.Count ? args[number] : a.Trim()));
-        string className = rule._g2483.Length > 0 ? rule._g2483 : typeName;
+        string list = string.Join(", ", rule.ReplacementArgumentList.Trim().Length == 0 ? args.Where((a, i) => i > 0 && i != rule.ArgumentBecomingInstance)
+            : rule.ReplacementArgumentList.Split(',').Select(a => int.TryParse(a.Trim(), out number) && number >= 0 && number < args.Count ? args[number] : a.Trim()));
+        string className = rule.ReplacementClass.Length > 0 ? rule.ReplacementClass : typeName;
         bool pointer = data.VariableTypes.TryGetValue(instance, out instanceType) ? CSharpConvert.IsReferenceType(instanceType) : CSharpConvert.IsReferenceType(javaType);
-        data.CommentOriginalStatement |= rule._g2485;
-        return rule._g2482 ? "new " + className + "(" + list + ")"
-            : (rule._g2480 ? instance + (pointer ? "->" : ".") : className + "::") + rule._g2479 + (rule.Copyright_LorriVik_g2481 ? "(" + list + ")" : "");
+        data.CommentOriginalStatement |= rule.IncludeCommentedOriginal;
+        return rule.ReplacementIsConstructor ? "new " + className + "(" + list + ")"
+            : (rule.ReplacementIsInstance ? instance + (pointer ? "->" : ".") : className + "::") + rule.ReplacementName + (rule.ReplacementIsMethod ? "(" + list + ")" : "");
     }
 
     /// <summary>

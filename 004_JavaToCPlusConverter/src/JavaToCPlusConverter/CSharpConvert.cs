@@ -232,7 +232,7 @@ namespace JavaToCPlusConverter
             }
             string name = BaseName(javaType);
             JavaTypeDeclaration type;
-            if (primitiveTypes.Contains(name) || JavaTypeConversion.IsValueLikeType(name) || _g3732._g3758(name).Length > 0 || libraryTypes.ContainsKey(name) || FunctionSignature(javaType) != null
+            if (primitiveTypes.Contains(name) || JavaTypeConversion.IsValueLikeType(name) || NativeTypes.GetNativeType(name).Length > 0 || libraryTypes.ContainsKey(name) || FunctionSignature(javaType) != null
                 || name == "String" || name == "CharSequence" || name == "StringBuilder" || name == "StringBuffer" || name.StartsWith("?", StringComparison.Ordinal)
                 || JavaCodeModel.Current.TypeParameterNames.Contains(name))
             {
@@ -381,7 +381,7 @@ namespace JavaToCPlusConverter
             string name = BaseName(javaType);
             List<string> arguments = GenericArguments(javaType).Select(ConvertDeclarationType).ToList();
             // the type that a type replacement rule of the options file gives in its place
-            string mapped = TypeReplacements.Copyright_LorriVik_g656(name);
+            string mapped = TypeReplacements.GetReplacementType(name);
             JavaTypeDeclaration type;
             if (mapped.Length > 0)
             {
@@ -417,7 +417,7 @@ namespace JavaToCPlusConverter
             }
 
             // primitive, wrapper and collection types, and nested types of the unit
-            string converted = JavaTypeConversion.ConvertType(_g3732._g3758(name).Length > 0 ? name : javaType.IndexOf('<') >= 0 ? javaType.Substring(0, javaType.IndexOf('<')).Trim() : javaType);
+            string converted = JavaTypeConversion.ConvertType(NativeTypes.GetNativeType(name).Length > 0 ? name : javaType.IndexOf('<') >= 0 ? javaType.Substring(0, javaType.IndexOf('<')).Trim() : javaType);
             // a nested type named through its outer type: Outer.Inner becomes Outer::Inner
             converted = converted.Replace(".", "::");
             return arguments.Count > 0 ? converted + "<" + string.Join(", ", arguments) + ">" : converted;

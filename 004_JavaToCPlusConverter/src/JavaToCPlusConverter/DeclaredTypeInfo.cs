@@ -53,7 +53,7 @@ namespace JavaToCPlusConverter
             }
             else
             {
-                BasicType = _g3169._g3305(TypeName);
+                BasicType = BasicTypes.GetBasicType(TypeName);
             }
 
             // With an array suffix none of the flags below is set, so the vector, map and
@@ -66,7 +66,7 @@ namespace JavaToCPlusConverter
                 {
                     isString = true;
                 }
-                else if (_g3169._g3292(BasicType))
+                else if (BasicTypes.IsPrimitive(BasicType))
                 {
                     IsPrimitive = true;
                 }
@@ -92,7 +92,7 @@ namespace JavaToCPlusConverter
 
                 // see if the type is for an unusual functional type, which requires a different API call
 
-                if (Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers && _g2305.Copyright_LorriVik_g2346(TypeName, out string functionalName, out string returnType, out string parameters))
+                if (Options.JavaToCPlusOptions.FunctionalInterfacesToFunctionPointers && FunctionalInterfaces.TryGetSignature(TypeName, out string functionalName, out string returnType, out string parameters))
                 {
                     // This check is independent of the container flags, but in TryConvertValue the
                     // vector and map rules take precedence over the functional one.
@@ -204,7 +204,7 @@ namespace JavaToCPlusConverter
                 if (diamondPos > -1 && !BracketHelper.IsInsideBrackets(value, diamondPos, BracketType.Round))
                 {
                     value = CodeText.ReplaceWord(value, "<>", GenericArguments, true);
-                    TypeReplacements.Copyright_LorriVik_g661(ref value, false);
+                    TypeReplacements.Apply(ref value, false);
                     return true;
                 }
             }
@@ -213,14 +213,14 @@ namespace JavaToCPlusConverter
             // never gets the lambda wrapping.
             if (isVector)
             {
-                if (_g3732._g3793(ref value, TypeName, GenericArguments))
+                if (NativeTypes.TryConvertVectorValue(ref value, TypeName, GenericArguments))
                 {
                     return true;
                 }
             }
             else if (isMap)
             {
-                if (_g3732._g3794(ref value, TypeName, GenericArguments))
+                if (NativeTypes.TryConvertMapValue(ref value, TypeName, GenericArguments))
                 {
                     return true;
                 }
@@ -260,13 +260,13 @@ namespace JavaToCPlusConverter
         /// </summary>
         private bool TryConvertConditionalParts(ref string code)
         {
-            if (TypeParser._g2964(code, out int firstPos, out string firstPart, out int secondPos, out string secondPart))
+            if (TypeParser.TryGetConditionalParts(code, out int firstPos, out string firstPart, out int secondPos, out string secondPart))
             {
                 // The second part is spliced in first: a length change there leaves firstPos valid
                 // as long as the first part lies before it.
                 bool secondConverted = false;
 
-                if (!TypeParser.Copyright_LorriVik_g2981(secondPart))
+                if (!TypeParser.IsLiteral(secondPart))
                 {
                     // The old length is kept because the splice must remove the original text, not
                     // the converted one.
@@ -282,7 +282,7 @@ namespace JavaToCPlusConverter
 
                 bool firstConverted = false;
 
-                if (!TypeParser.Copyright_LorriVik_g2981(firstPart))
+                if (!TypeParser.IsLiteral(firstPart))
                 {
                     int originalLength = firstPart.Length;
 
@@ -377,7 +377,7 @@ namespace JavaToCPlusConverter
                 if (rightOperator.Length > 0)
                 {
                     int operandStart = StringHelper.IndexOf(code, rightOperator, endPos) + rightOperator.Length;
-                    string rightOperand = TypeParser._g3000(code, operandStart - 1, PrecedenceLevel.None).Trim();
+                    string rightOperand = TypeParser.GetOperandAfter(code, operandStart - 1, PrecedenceLevel.None).Trim();
                     int rightOperandLength = rightOperand.Length;
 
                     if (rightOperandLength == 0)
@@ -449,7 +449,7 @@ namespace JavaToCPlusConverter
                     if (leftOperator.Length > 0)
                     {
                         int operatorPos = StringHelper.LastIndexOf(code, leftOperator, startPos - 1);
-                        string leftOperand = TypeParser._g2999(code, operatorPos, PrecedenceLevel.None).Trim();
+                        string leftOperand = TypeParser.GetOperandBefore(code, operatorPos, PrecedenceLevel.None).Trim();
                         int leftOperandLength = leftOperand.Length;
 
                         if (leftOperandLength == 0)

@@ -21,7 +21,7 @@ namespace JavaToCPlusConverter
             members.ClearMembers();
             foreach (JavaTypeDeclaration type in types)
             {
-                var declaration = new ElvaLin_g3921(type.Name, _g2155._g2164(type.TypeParameters));
+                var declaration = new ElvaLin_g3921(type.Name, TypeArgumentHelper.CountTypeArguments(type.TypeParameters));
                 declaration._g613 = type.BaseClass.Length > 0 ? new _g195(CSharpConvert.BaseName(type.BaseClass)) : null;
                 declaration._g614.AddRange(type.Interfaces.Select(i => new _g195(CSharpConvert.BaseName(i))));
                 members.Types[type.Name] = declaration;
@@ -33,7 +33,7 @@ namespace JavaToCPlusConverter
                     if (member.Kind != DeclarationLineType.FieldDeclaration)
                     {
                         var method = new ElvaLin_g3901(member.Name, 0, 0, member.HasModifier("static"), member.Parameters.Any(p => p.Type.EndsWith("...")),
-                            member.Parameters.Select(p => new ElvaLin_g3811(p.Type, p.Type, _g3169._g3305(p.Type))).ToList());
+                            member.Parameters.Select(p => new ElvaLin_g3811(p.Type, p.Type, BasicTypes.GetBasicType(p.Type))).ToList());
                         method.ElvaLin_g586 = member.HasModifier("private");
                         method._g3904 = member.IsOverride;
                         members.Methods[type.QualifiedName].Add(method);

@@ -31,7 +31,7 @@ namespace JavaToCPlusConverter
         /// </summary>
         public static bool IsValueLikeType(string typeName)
         {
-            if (_g1009._g1018(typeName))
+            if (StackAllocationTypes.Contains(typeName))
             {
                 return true;
             }
@@ -62,7 +62,7 @@ namespace JavaToCPlusConverter
             }
             else
             {
-                PrimitiveType basicType = _g3169._g3305(typeName);
+                PrimitiveType basicType = BasicTypes.GetBasicType(typeName);
 
                 switch (basicType)
                 {
@@ -138,7 +138,7 @@ namespace JavaToCPlusConverter
                     {
                         // Will occur with something like List<String>.length, so handle that rare situation:
 
-                        string member = TypeParser._g3000(remainder, closePos + 1, PrecedenceLevel.UnaryOps);
+                        string member = TypeParser.GetOperandAfter(remainder, closePos + 1, PrecedenceLevel.UnaryOps);
                         convertedGenericPart = convertedGenericPart + "." + member;
                         genericPart = genericPart + "." + member;
                         // The member is cut out before the generic part below, since removing text
@@ -196,7 +196,7 @@ namespace JavaToCPlusConverter
             }
 
             string convertedType;
-            string replacementType = _g3732._g3758(javaType);
+            string replacementType = NativeTypes.GetNativeType(javaType);
 
             if (replacementType.Length > 0)
             {
@@ -226,7 +226,7 @@ namespace JavaToCPlusConverter
             // early.
             if (App.SkipInitialization)
             {
-                _g3393._g3400(convertedType);
+                SampleTypeNames.Add(convertedType);
             }
 
             return convertedType;

@@ -57,13 +57,13 @@ namespace JavaToCPlusConverter
             Details = details ?? new TypeDetails();
             IsInterface = isInterface;
 
-            ElvaLin_g3166 = TypeName;
-            _g3168 = TypeArguments;
-            _g192 = CppTypeName;
-            _g3159 = TypeArguments;
-            _g3160 = isArray;
-            _g3164 = isGeneric;
-            ElvaLin_g201 = _g2155._g2164(TypeArguments);
+            OriginalTypeName = TypeName;
+            OriginalTypeArguments = TypeArguments;
+            ConvertedTypeName = CppTypeName;
+            ConvertedTypeArguments = TypeArguments;
+            IsArrayType = isArray;
+            IsGenericType = isGeneric;
+            TypeArgumentCount = TypeArgumentHelper.CountTypeArguments(TypeArguments);
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace JavaToCPlusConverter
     /// <summary>
     /// The Java to C++ type mappings that depend on the Modern C++ options (Object to std::any,
     /// Optional to std::optional). The options refresh them when they change; the type table
-    /// (_g3732) reads them.
+    /// (NativeTypes) reads them.
     /// </summary>
     internal static class TypeMappings
     {

@@ -146,7 +146,7 @@ namespace JavaToCSharpConverter
         {
             string name, typeArguments, arraySuffix;
             TypeParser.SplitType(typeName, out name, out typeArguments, out arraySuffix);
-            return TypeParser._g2980(name);
+            return TypeParser.GetLastNamePart(name);
         }
     }
 

@@ -233,7 +233,7 @@ namespace CSToCPPConverter
 
 		protected void _g3827(string line, string originalLine, bool isInterfaceMember, bool isExternal, bool isInModule)
 		{
-			_g3809 = Copyright_LorriVik_g3946._g3968(line);
+			_g3809 = VBTextHelper._g3968(line);
 			_g3820 = _g3809.Length;
 			_g3795 = originalLine;
 			_g3798 = isInterfaceMember;
@@ -242,23 +242,23 @@ namespace CSToCPPConverter
 			{
 				_g3808 = Copyright_LorriVik_g4531.Copyright_LorriVik_g4576(App._g0);
 			}
-			int firstIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4153 + " ", 0, true);
+			int firstIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4153 + " ", 0, true);
 			// A keyword only counts when it is found outside round brackets. A match inside a
 			// parameter list, for example a parameter type, is ignored.
 			_g3800 = firstIndex > -1 && !_g432.Copyright_LorriVik_g451(line, firstIndex, _g430.Round);
-			int secondIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4169 + " ", 0, true);
+			int secondIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4169 + " ", 0, true);
 			_g3797 = secondIndex > -1 && !_g432.Copyright_LorriVik_g451(line, secondIndex, _g430.Round);
 			if (!_g3800)
 			{
-				int thirdIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4162 + " ", 0, true);
+				int thirdIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4162 + " ", 0, true);
 				Copyright_LorriVik_g3796 = (thirdIndex > -1 && !_g432.Copyright_LorriVik_g451(line, thirdIndex, _g430.Round));
 			}
 			if (!Copyright_LorriVik_g3796)
 			{
-				int fourthIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4168 + " ", 0, true);
+				int fourthIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4168 + " ", 0, true);
 				Copyright_LorriVik_g3801 = (fourthIndex > -1 && !_g432.Copyright_LorriVik_g451(line, fourthIndex, _g430.Round));
 			}
-			int fifthIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4185 + " ", 0, true);
+			int fifthIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4185 + " ", 0, true);
 			_g485 = (fifthIndex > -1 && !_g432.Copyright_LorriVik_g451(line, fifthIndex, _g430.Round));
 			// Members inside a module are marked with _g485 even without the keyword, unless they
 			// belong to an interface or are external.
@@ -271,21 +271,21 @@ namespace CSToCPPConverter
 			Copyright_LorriVik_g171 = false;
 			_g484 = false;
 			Copyright_LorriVik_g3811 = false;
-			int sixthIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4135 + " ", 0, true);
+			int sixthIndex = VBTextHelper._g4000(line, VisualBasicKeywords.Function + " ", 0, true);
 			if (sixthIndex > -1 && !_g432.Copyright_LorriVik_g451(line, sixthIndex, _g430.Round))
 			{
 				Copyright_LorriVik_g171 = true;
 			}
 			else
 			{
-				int seventhIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4173 + " ", 0, true);
+				int seventhIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4173 + " ", 0, true);
 				if (seventhIndex > -1 && !_g432.Copyright_LorriVik_g451(line, seventhIndex, _g430.Round))
 				{
 					_g484 = true;
 				}
 				else
 				{
-					int eighthIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4163 + " ", 0, true);
+					int eighthIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4163 + " ", 0, true);
 					if (eighthIndex > -1 && !_g432.Copyright_LorriVik_g451(line, eighthIndex, _g430.Round))
 					{
 						Copyright_LorriVik_g3811 = true;
@@ -302,7 +302,7 @@ namespace CSToCPPConverter
 			target.Copyright_LorriVik_g3806 = parameterList;
 			// An empty parameter list counts as zero parameters rather than one empty item. "a, b"
 			// gives 2.
-			target._g3823 = ((parameterList.Length == 0) ? 0 : Copyright_LorriVik_g3946.Copyright_LorriVik_g3996(parameterList, ',', false).Length);
+			target._g3823 = ((parameterList.Length == 0) ? 0 : VBTextHelper.Copyright_LorriVik_g3996(parameterList, ',', false).Length);
 			target._g3824 = _g3824;
 			target._g3825 = _g3825;
 			target.Copyright_LorriVik_g171 = Copyright_LorriVik_g171;
@@ -340,7 +340,7 @@ namespace CSToCPPConverter
 			// does not reuse it.
 			if (_g3794.Length > 0)
 			{
-				if (!Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(block._g4913, 0, "return", true, false, true))
+				if (!VBTextHelper.Copyright_LorriVik_g3976(block._g4913, 0, "return", true, false, true))
 				{
 					if (App._g25)
 					{
@@ -411,7 +411,7 @@ namespace CSToCPPConverter
 			}
 		}
 
-		private string BuildReturnVariableDeclaration(string variableName) => _g3809 + _g4035._g4047 + "Dim " + variableName + " " + Copyright_LorriVik_g4071.Copyright_LorriVik_g4076 + " " + _g3803 + _g3805 + _g3804 + ((_g3838.Length > 0) ? (" = " + _g3838) : "");
+		private string BuildReturnVariableDeclaration(string variableName) => _g3809 + _g4035._g4047 + "Dim " + variableName + " " + VisualBasicKeywords.Copyright_LorriVik_g4076 + " " + _g3803 + _g3805 + _g3804 + ((_g3838.Length > 0) ? (" = " + _g3838) : "");
 
 		protected void _g3839(string typeName)
 		{
@@ -423,7 +423,7 @@ namespace CSToCPPConverter
 		{
 			if (!_g3802 && !_g484)
 			{
-				int asIndex = Copyright_LorriVik_g3946._g3999(line, " " + Copyright_LorriVik_g4071.Copyright_LorriVik_g4076 + " ", 0, false, true);
+				int asIndex = VBTextHelper._g3999(line, " " + VisualBasicKeywords.Copyright_LorriVik_g4076 + " ", 0, false, true);
 				// The method returns here when the header already has parentheses before its "As"
 				// clause. Only a parameterless header gets "()" added.
 				if (!(line.IndexOf('(') == -1 || (asIndex > -1 && asIndex < line.IndexOf('('))))
@@ -443,14 +443,14 @@ namespace CSToCPPConverter
 					}
 					return;
 				}
-				int clauseIndex = Copyright_LorriVik_g3946._g4000(line, " " + Copyright_LorriVik_g4071._g4137, 0, true);
+				int clauseIndex = VBTextHelper._g4000(line, " " + VisualBasicKeywords._g4137, 0, true);
 				if (clauseIndex > -1)
 				{
 					line = line.Insert(clauseIndex, "() ");
 				}
 				else
 				{
-					int implementsIndex = Copyright_LorriVik_g3946._g4000(line, " " + Copyright_LorriVik_g4071._g4139, 0, true);
+					int implementsIndex = VBTextHelper._g4000(line, " " + VisualBasicKeywords._g4139, 0, true);
 					if (implementsIndex > -1)
 					{
 						line = line.Insert(implementsIndex, "() ");
@@ -473,11 +473,11 @@ namespace CSToCPPConverter
 			{
 				if (App._g25)
 				{
-					line = (Copyright_LorriVik_g3946._g3968(line) + "def __init__(self):");
+					line = (VBTextHelper._g3968(line) + "def __init__(self):");
 				}
 				else
 				{
-					line = Copyright_LorriVik_g3946._g3993(line, " void new", " " + _g4035._g4068, false, false, true);
+					line = VBTextHelper._g3993(line, " void new", " " + _g4035._g4068, false, false, true);
 				}
 				Copyright_LorriVik_g2911._g2934(_g503.ConstructorButNoType);
 				_g3808 = "";
@@ -488,11 +488,11 @@ namespace CSToCPPConverter
 			_g3808 = Copyright_LorriVik_g4531.Copyright_LorriVik_g4576(_g4978._g4759._g3090());
 			if (App._g25)
 			{
-				line = Copyright_LorriVik_g3946._g3993(line, "def new", "def __init__", false, false, true);
+				line = VBTextHelper._g3993(line, "def new", "def __init__", false, false, true);
 			}
 			else
 			{
-				line = Copyright_LorriVik_g3946._g3993(line, " void new", " " + _g3808, false, false, true);
+				line = VBTextHelper._g3993(line, " void new", " " + _g3808, false, false, true);
 			}
 		}
 
@@ -500,11 +500,11 @@ namespace CSToCPPConverter
 		{
 			hasImplements = false;
 			_g3807 = null;
-			int implementsIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4139 + " ", 0, true);
+			int implementsIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4139 + " ", 0, true);
 			if (implementsIndex > -1)
 			{
 				hasImplements = true;
-				string[] implementedMembers = Copyright_LorriVik_g3946.Copyright_LorriVik_g3996(line.Substring(implementsIndex + Copyright_LorriVik_g4071._g4139.Length), ',', false);
+				string[] implementedMembers = VBTextHelper.Copyright_LorriVik_g3996(line.Substring(implementsIndex + VisualBasicKeywords._g4139.Length), ',', false);
 				_g3807 = new List<string>();
 				for (int i = 0; i < implementedMembers.Length; i++)
 				{
@@ -517,7 +517,7 @@ namespace CSToCPPConverter
 						return;
 					}
 					string qualifier = _g3807[i].Substring(0, dotIndex);
-					int ofIndex = Copyright_LorriVik_g3946._g3999(_g3807[i], "(Of ", 0, false, true);
+					int ofIndex = VBTextHelper._g3999(_g3807[i], "(Of ", 0, false, true);
 					string typeName;
 					int typeArgumentCount;
 					if (ofIndex > -1)
@@ -544,7 +544,7 @@ namespace CSToCPPConverter
 					// The keyword is inserted only when the line has the _g4173 keyword and does
 					// not already have _g4089. implementsIndex is computed again because the
 					// insertion shifts the clause.
-					if (Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4173, 0, true) > -1 && Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4089, 0, true) == -1)
+					if (VBTextHelper._g4000(line, VisualBasicKeywords._g4173, 0, true) > -1 && VBTextHelper._g4000(line, VisualBasicKeywords._g4089, 0, true) == -1)
 					{
 						List<_g770> list = _g1474._g133(typeName, typeArgumentCount);
 						if (list != null)
@@ -554,8 +554,8 @@ namespace CSToCPPConverter
 							{
 								if (path._g777(searchCriteria))
 								{
-									line = Copyright_LorriVik_g3946._g3994(line, Copyright_LorriVik_g4071._g4173, Copyright_LorriVik_g4071._g4089 + " " + Copyright_LorriVik_g4071._g4173, false, true);
-									implementsIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4139 + " ", 0, true);
+									line = VBTextHelper._g3994(line, VisualBasicKeywords._g4173, VisualBasicKeywords._g4089 + " " + VisualBasicKeywords._g4173, false, true);
+									implementsIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4139 + " ", 0, true);
 									break;
 								}
 							}
@@ -581,11 +581,11 @@ namespace CSToCPPConverter
 			}
 			// Lines with query keywords are left alone when the name is matched by _g2812, because
 			// the name there is not an assignment to the result.
-			if (_g2792._g2812(functionName) && (Copyright_LorriVik_g3946._g4000(line, "from", 0, false) > -1 || Copyright_LorriVik_g3946._g4000(line, "aggregate", 0, false) > -1))
+			if (_g2792._g2812(functionName) && (VBTextHelper._g4000(line, "from", 0, false) > -1 || VBTextHelper._g4000(line, "aggregate", 0, false) > -1))
 			{
 				return;
 			}
-			int nameIndex = Copyright_LorriVik_g3946._g4000(line, functionName, 0, false);
+			int nameIndex = VBTextHelper._g4000(line, functionName, 0, false);
 			if (nameIndex <= -1)
 			{
 				return;
@@ -597,7 +597,7 @@ namespace CSToCPPConverter
 				int assignmentContext = _g3222._g3275(lines, lineIndex + 1, true);
 				if (assignmentContext == -1)
 				{
-					line = Copyright_LorriVik_g3946._g3994(line, functionName, _g3794, true, false);
+					line = VBTextHelper._g3994(line, functionName, _g3794, true, false);
 					return;
 				}
 				// A name right after "new" is a constructor call, not the result, so the line is
@@ -607,11 +607,11 @@ namespace CSToCPPConverter
 					return;
 				}
 				string assigningValue = lines[assignmentContext].Trim();
-				if (_g4643._g4668(assigningValue, blockDepth > 0) || Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(assigningValue, 0, Copyright_LorriVik_g4071._g4102, false, false, true))
+				if (_g4643._g4668(assigningValue, blockDepth > 0) || VBTextHelper.Copyright_LorriVik_g3976(assigningValue, 0, VisualBasicKeywords._g4102, false, false, true))
 				{
 					ReplaceNameAssignmentWithReturn(ref line, functionName);
 				}
-				else if ((Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(assigningValue, 0, Copyright_LorriVik_g4071._g4124, false, false, true) || Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(assigningValue, 0, Copyright_LorriVik_g4071.Copyright_LorriVik_g4126, false, false, true) || Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(assigningValue, 0, "return " + functionName, false, false, true)) && ReplaceNameAssignmentWithReturn(ref line, functionName))
+				else if ((VBTextHelper.Copyright_LorriVik_g3976(assigningValue, 0, VisualBasicKeywords._g4124, false, false, true) || VBTextHelper.Copyright_LorriVik_g3976(assigningValue, 0, VisualBasicKeywords.Copyright_LorriVik_g4126, false, false, true) || VBTextHelper.Copyright_LorriVik_g3976(assigningValue, 0, "return " + functionName, false, false, true)) && ReplaceNameAssignmentWithReturn(ref line, functionName))
 				{
 					// The following line is marked "ignore" once the assignment becomes a return,
 					// so that statement is not emitted twice.
@@ -624,7 +624,7 @@ namespace CSToCPPConverter
 				return;
 			}
 
-			line = Copyright_LorriVik_g3946._g3994(line, functionName, _g3794, true, false);
+			line = VBTextHelper._g3994(line, functionName, _g3794, true, false);
 
 			if (line.IndexOf('(') <= -1)
 			{
@@ -635,9 +635,9 @@ namespace CSToCPPConverter
 
 			// Unless the line starts with one of the two listed keywords, name( is restored. A
 			// call with arguments refers to the function itself, not to the temporary.
-			if (!(prefix == Copyright_LorriVik_g4071._g4178 || prefix == Copyright_LorriVik_g4071._g4179))
+			if (!(prefix == VisualBasicKeywords._g4178 || prefix == VisualBasicKeywords._g4179))
 			{
-				line = Copyright_LorriVik_g3946._g3993(line, _g3794 + "(", functionName + "(", true, false, false);
+				line = VBTextHelper._g3993(line, _g3794 + "(", functionName + "(", true, false, false);
 			}
 		}
 
@@ -646,7 +646,7 @@ namespace CSToCPPConverter
 			if (line.IndexOf('=') > -1)
 			{
 				_g3222._g3267(ref line, functionName);
-				if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, 0, functionName + " =", true, true, true))
+				if (VBTextHelper.Copyright_LorriVik_g3976(line, 0, functionName + " =", true, true, true))
 				{
 					// Only "name = " followed by a single space is rewritten. "name=x" without
 					// spaces would not match this Replace.
@@ -673,7 +673,7 @@ namespace CSToCPPConverter
 			if (declaredInLoop && variableName.Length > 0)
 			{
 				_g3814.Push(variableName);
-				assignmentLine = Copyright_LorriVik_g3946._g4024(lines, lineIndex + 1) + variableName + " = " + variableName + "WithinLoop;";
+				assignmentLine = VBTextHelper._g4024(lines, lineIndex + 1) + variableName + " = " + variableName + "WithinLoop;";
 			}
 			else
 			{
@@ -693,7 +693,7 @@ namespace CSToCPPConverter
 					{
 						// Inside the loop body, every tracked loop variable is renamed to its
 						// "WithinLoop" counterpart.
-						line = Copyright_LorriVik_g3946._g3994(line, item, item + "WithinLoop", true, true);
+						line = VBTextHelper._g3994(line, item, item + "WithinLoop", true, true);
 					}
 				}
 			}
@@ -704,7 +704,7 @@ namespace CSToCPPConverter
 			lineReplaced = false;
 			string firstWord = _g2720._g2730(line.Trim(), 0);
 			string genericPart = "";
-			if (Copyright_LorriVik_g3946._g4015(line.TrimStart(), firstWord.Length) == '<')
+			if (VBTextHelper._g4015(line.TrimStart(), firstWord.Length) == '<')
 			{
 				int openIndex = line.IndexOf('<');
 				int closeIndex = _g432._g462(line, openIndex);
@@ -764,20 +764,20 @@ namespace CSToCPPConverter
 				{
 					return false;
 				}
-				if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(text, 0, Copyright_LorriVik_g4071._g4133, false, false, true))
+				if (VBTextHelper.Copyright_LorriVik_g3976(text, 0, VisualBasicKeywords._g4133, false, false, true))
 				{
 					depth++;
 					shadowDepth = depth;
-					if (Copyright_LorriVik_g3946._g3975(Copyright_LorriVik_g4531._g4595(text), variableName))
+					if (VBTextHelper.AreEqual(Copyright_LorriVik_g4531._g4595(text), variableName))
 					{
 						result = false;
 					}
 				}
-				else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(text, 0, Copyright_LorriVik_g4071._g4132, false, false, true))
+				else if (VBTextHelper.Copyright_LorriVik_g3976(text, 0, VisualBasicKeywords._g4132, false, false, true))
 				{
 					depth++;
 				}
-				else if (depth > 0 && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(text, 0, Copyright_LorriVik_g4071._g4158, false, false, true))
+				else if (depth > 0 && VBTextHelper.Copyright_LorriVik_g3976(text, 0, VisualBasicKeywords._g4158, false, false, true))
 				{
 					// Leaving the shadowing scope makes uses count again.
 					if (depth == shadowDepth)
@@ -791,11 +791,11 @@ namespace CSToCPPConverter
 				{
 					// A later declaration with the same name ends the search, so the original
 					// variable is not used after that point.
-					if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(text, 0, "Dim " + variableName + " ", false, false, false))
+					if (VBTextHelper.Copyright_LorriVik_g3976(text, 0, "Dim " + variableName + " ", false, false, false))
 					{
 						return false;
 					}
-					if (result && Copyright_LorriVik_g3946._g3999(text, variableName, 0, false, false) > -1)
+					if (result && VBTextHelper._g3999(text, variableName, 0, false, false) > -1)
 					{
 						return true;
 					}
@@ -832,7 +832,7 @@ namespace CSToCPPConverter
 		public void _g3855(ref string line, bool inDeclaration, string containerName, bool useAlternateMode)
 		{
 			int index = -1;
-			while ((index = Copyright_LorriVik_g3946._g3999(line, name, index + 1, false, false)) > -1)
+			while ((index = VBTextHelper._g3999(line, name, index + 1, false, false)) > -1)
 			{
 				if (App._g62)
 				{
@@ -866,11 +866,11 @@ namespace CSToCPPConverter
 					// When the replacement adds no parentheses, only calls with arguments are
 					// rewritten. A name not followed by "(", or followed by an empty "()", is
 					// skipped.
-					if (!addsParentheses && (Copyright_LorriVik_g3946._g4015(line, nameEnd) != '(' || Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, nameEnd, "()", true, false, true)))
+					if (!addsParentheses && (VBTextHelper._g4015(line, nameEnd) != '(' || VBTextHelper.Copyright_LorriVik_g3976(line, nameEnd, "()", true, false, true)))
 					{
 						continue;
 					}
-					if (_g2835._g2857(line, index, name, qualifier, false, inDeclaration, (Copyright_LorriVik_g466)(useAlternateMode ? 2 : 1), Scope.Global, new _g482(true, false, false, true, -1, -1, false, isShared, false), null, false, false, false, referenceSemantics))
+					if (_g2835._g2857(line, index, name, qualifier, false, inDeclaration, (Copyright_LorriVik_g466)(useAlternateMode ? 2 : 1), Scope.Global, new MemberMatchOptions(true, false, false, true, -1, -1, false, isShared, false), null, false, false, false, referenceSemantics))
 					{
 						// When _g2857 returns true the scan stops for the rest of the line.
 						break;

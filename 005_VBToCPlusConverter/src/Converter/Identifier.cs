@@ -28,7 +28,7 @@ internal sealed class Identifier
 
     private readonly Copyright_LorriVik_g466 _memberKind;
 
-    private readonly _g482 _memberInfo;
+    private readonly MemberMatchOptions _memberInfo;
 
     public readonly string Name;
 
@@ -54,7 +54,7 @@ internal sealed class Identifier
         }
         else
         {
-            _memberInfo = new _g482(_isReadOnly, false, _isShared, _hasArrayRank, _arrayRank, _genericParameterCount, false, true, memberFlag);
+            _memberInfo = new MemberMatchOptions(_isReadOnly, false, _isShared, _hasArrayRank, _arrayRank, _genericParameterCount, false, true, memberFlag);
         }
     }
 
@@ -71,7 +71,7 @@ internal sealed class Identifier
         int position = -1;
         // The search restarts one past the last match; after a rewrite the position is first moved
         // past the inserted qualifier, so the same name is not matched again.
-        while ((position = Copyright_LorriVik_g3946._g4000(code, Name, position + 1, true)) > -1)
+        while ((position = VBTextHelper._g4000(code, Name, position + 1, true)) > -1)
         {
             // Checked on every match so a long rewrite stops as soon as the flag is set.
             if (App._g62)
@@ -108,7 +108,7 @@ internal sealed class Identifier
             return;
 
         int position = -1;
-        while ((position = Copyright_LorriVik_g3946._g4000(code, prefix + ownerName + "." + Name, position + 1, true)) > -1)
+        while ((position = VBTextHelper._g4000(code, prefix + ownerName + "." + Name, position + 1, true)) > -1)
         {
             if (App._g62)
                 return;

@@ -7,7 +7,7 @@ namespace com.vbconverter
 	{
 		public static void _g4402(ref string line, string expression, ref int start, ref int end)
 		{
-			char nextChar = Copyright_LorriVik_g3946._g4015(line, end);
+			char nextChar = VBTextHelper._g4015(line, end);
 			// Indexing with "(" is turned into ".Chars(" first, so that the '.' branch below
 			// handles both spellings in one place.
 			if (nextChar == '(')
@@ -18,7 +18,7 @@ namespace com.vbconverter
 			}
 			if (nextChar == '.')
 			{
-				if (end < line.Length && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, ".Replace(", true, true, true))
+				if (end < line.Length && VBTextHelper.Copyright_LorriVik_g3976(line, end, ".Replace(", true, true, true))
 				{
 					int openParen = line.IndexOf('(', end);
 					int closeParen = _g432._g440(line, openParen);
@@ -27,7 +27,7 @@ namespace com.vbconverter
 						string arguments = _g432._g438(line, openParen, closeParen);
 						if (arguments.Length > 0)
 						{
-							string[] parts = Copyright_LorriVik_g3946.Copyright_LorriVik_g3996(arguments, ',', false);
+							string[] parts = VBTextHelper.Copyright_LorriVik_g3996(arguments, ',', false);
 							if (parts.Length == 2)
 							{
 								string first = parts[0].Trim();
@@ -40,7 +40,7 @@ namespace com.vbconverter
 								if (firstType == _g468.String && secondType == _g468.Char)
 								{
 									string replacement;
-									if (Copyright_LorriVik_g3946._g3979(second))
+									if (VBTextHelper._g3979(second))
 									{
 										replacement = first + ", " + second.TrimEnd(new char[]
 										{
@@ -67,7 +67,7 @@ namespace com.vbconverter
 								if (firstType == _g468.Char && secondType == _g468.String)
 								{
 									string replacement;
-									if (Copyright_LorriVik_g3946._g3979(first))
+									if (VBTextHelper._g3979(first))
 									{
 										replacement = first.TrimEnd(new char[]
 										{
@@ -96,7 +96,7 @@ namespace com.vbconverter
 						}
 					}
 				}
-				else if (end < line.Length && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, ".Chars(", true, true, true))
+				else if (end < line.Length && VBTextHelper.Copyright_LorriVik_g3976(line, end, ".Chars(", true, true, true))
 				{
 					int openParen = line.IndexOf('(', end);
 					int closeParen = _g432._g440(line, openParen);
@@ -111,30 +111,30 @@ namespace com.vbconverter
 						end = start + expression.Length;
 						openParen = line.IndexOf('(', end);
 						closeParen = _g432._g440(line, openParen);
-						if (closeParen + 1 < line.Length && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, closeParen + 1, '+', true))
+						if (closeParen + 1 < line.Length && VBTextHelper.Copyright_LorriVik_g3976(line, closeParen + 1, '+', true))
 						{
 							if (App._g28)
 							{
-								if (!Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, closeParen + 1, ".toString", false, true, true))
+								if (!VBTextHelper.Copyright_LorriVik_g3976(line, closeParen + 1, ".toString", false, true, true))
 								{
 									line = line.Insert(closeParen + 1, ".toString()");
 								}
 							}
-							else if (!Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, closeParen + 1, ".ToString", false, true, true))
+							else if (!VBTextHelper.Copyright_LorriVik_g3976(line, closeParen + 1, ".ToString", false, true, true))
 							{
 								line = line.Insert(closeParen + 1, ".ToString()");
 							}
 						}
-						else if (start > 0 && Copyright_LorriVik_g3946._g4017(line, start - 1) == '+')
+						else if (start > 0 && VBTextHelper._g4017(line, start - 1) == '+')
 						{
 							if (App._g28)
 							{
-								if (!Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, closeParen + 1, ".toString", false, true, true))
+								if (!VBTextHelper.Copyright_LorriVik_g3976(line, closeParen + 1, ".toString", false, true, true))
 								{
 									line = line.Insert(closeParen + 1, ".toString()");
 								}
 							}
-							else if (!Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, closeParen + 1, ".ToString", false, true, true))
+							else if (!VBTextHelper.Copyright_LorriVik_g3976(line, closeParen + 1, ".ToString", false, true, true))
 							{
 								line = line.Insert(closeParen + 1, ".ToString()");
 							}
@@ -244,7 +244,7 @@ namespace com.vbconverter
 										// The expression now sits inside a conversion call, so its
 										// new position is searched for from the old start and end
 										// is rebuilt from it.
-										start = Copyright_LorriVik_g3946._g4000(line, expression, start, false);
+										start = VBTextHelper._g4000(line, expression, start, false);
 										end = start + expression.Length;
 										return;
 									}
@@ -295,9 +295,9 @@ namespace com.vbconverter
 								int valueEnd = valueIndex + assignedValue.Length;
 								if (assignedValue[assignedValue.Length - 1] != ']')
 								{
-									if (valueEnd >= line.Length || !Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, valueEnd, Copyright_LorriVik_g4071.Copyright_LorriVik_g4076 + " ", true, false, true))
+									if (valueEnd >= line.Length || !VBTextHelper.Copyright_LorriVik_g3976(line, valueEnd, VisualBasicKeywords.Copyright_LorriVik_g4076 + " ", true, false, true))
 									{
-										if (valueEnd >= line.Length || !Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, valueEnd, '?', true))
+										if (valueEnd >= line.Length || !VBTextHelper.Copyright_LorriVik_g3976(line, valueEnd, '?', true))
 										{
 											string convertedValue = assignedValue;
 											if (_g4790._g4808(ref convertedValue, op == "="))
@@ -316,12 +316,12 @@ namespace com.vbconverter
 							valueText = line.Substring(operatorIndex + op.Length);
 							if (App._g27)
 							{
-								if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(valueText, 0, "new array<Char>", true, true, true))
+								if (VBTextHelper.Copyright_LorriVik_g3976(valueText, 0, "new array<Char>", true, true, true))
 								{
 									isCharArray = true;
 								}
 							}
-							else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(valueText, 0, "new char[]", true, true, true) || Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(valueText, 0, "new System.Char[]", true, true, true))
+							else if (VBTextHelper.Copyright_LorriVik_g3976(valueText, 0, "new char[]", true, true, true) || VBTextHelper.Copyright_LorriVik_g3976(valueText, 0, "new System.Char[]", true, true, true))
 							{
 								isCharArray = true;
 							}
@@ -343,18 +343,18 @@ namespace com.vbconverter
 						{
 							// Putting a space before '<' makes the " <" and " <=" checks below
 							// match whether or not the source already had one.
-							line = Copyright_LorriVik_g3946._g3993(line, expression + "<", expression + " <", false, false, false);
-							if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, " <=", false, false, true))
+							line = VBTextHelper._g3993(line, expression + "<", expression + " <", false, false, false);
+							if (VBTextHelper.Copyright_LorriVik_g3976(line, end, " <=", false, false, true))
 							{
 								comparison = "<=";
 							}
-							else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, " <", false, false, true))
+							else if (VBTextHelper.Copyright_LorriVik_g3976(line, end, " <", false, false, true))
 							{
 								if (App._g27)
 								{
 									// For this target " <<" is a shift, so it must not be turned
 									// into a comparison.
-									if (!Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, start, expression + " <<", false, true, true))
+									if (!VBTextHelper.Copyright_LorriVik_g3976(line, start, expression + " <<", false, true, true))
 									{
 										comparison = "<";
 									}
@@ -370,7 +370,7 @@ namespace com.vbconverter
 							char previousChar;
 							if (start > 0)
 							{
-								previousChar = Copyright_LorriVik_g3946._g4017(line, start - 1);
+								previousChar = VBTextHelper._g4017(line, start - 1);
 							}
 							else
 							{
@@ -381,12 +381,12 @@ namespace com.vbconverter
 							// list and is not a comparison.
 							if (previousChar != '<' && previousChar != ',')
 							{
-								line = Copyright_LorriVik_g3946._g3993(line, expression + ">", expression + " >", false, false, false);
-								if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, " >=", false, false, true))
+								line = VBTextHelper._g3993(line, expression + ">", expression + " >", false, false, false);
+								if (VBTextHelper.Copyright_LorriVik_g3976(line, end, " >=", false, false, true))
 								{
 									comparison = ">=";
 								}
-								else if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, " >", false, false, true))
+								else if (VBTextHelper.Copyright_LorriVik_g3976(line, end, " >", false, false, true))
 								{
 									comparison = ">";
 								}
@@ -436,7 +436,7 @@ namespace com.vbconverter
 				int index = -1;
 				// The search result plus one is stored, so a miss (-1) gives 0 and ends the loop;
 				// the next search starts one character past the last match.
-				while ((index = 1 + Copyright_LorriVik_g3946._g3999(line, "." + property, index + 1, false, false)) > 0)
+				while ((index = 1 + VBTextHelper._g3999(line, "." + property, index + 1, false, false)) > 0)
 				{
 					// Checked on every match so that a pending stop ends the scan between
 					// rewrites.
@@ -445,7 +445,7 @@ namespace com.vbconverter
 						return;
 					}
 					// Properties are fixed up only when they are not called with parentheses.
-					if (index + property.Length == line.Length || Copyright_LorriVik_g3946._g4015(line, index + property.Length) != '(')
+					if (index + property.Length == line.Length || VBTextHelper._g4015(line, index + property.Length) != '(')
 					{
 						string target = _g2835.Copyright_LorriVik_g2846(line, index);
 						if (target.Length > 0 && !_g1474._g137(target))
@@ -461,13 +461,13 @@ namespace com.vbconverter
 			foreach (string method in _g3515._g3560)
 			{
 				int index = -1;
-				while ((index = 1 + Copyright_LorriVik_g3946._g3999(line, "." + method, index + 1, false, false)) > 0)
+				while ((index = 1 + VBTextHelper._g3999(line, "." + method, index + 1, false, false)) > 0)
 				{
 					if (App._g62)
 					{
 						return;
 					}
-					if (index + method.Length < line.Length && Copyright_LorriVik_g3946._g4015(line, index + method.Length) == '(')
+					if (index + method.Length < line.Length && VBTextHelper._g4015(line, index + method.Length) == '(')
 					{
 						int openParen = line.IndexOf('(', index + method.Length);
 						int closeParen = _g432._g440(line, openParen);
@@ -505,7 +505,7 @@ namespace com.vbconverter
 			{
 				int start = -1;
 				int index = -1;
-				while ((index = 1 + Copyright_LorriVik_g3946._g3999(line, "." + member, index + 1, false, false)) > 0)
+				while ((index = 1 + VBTextHelper._g3999(line, "." + member, index + 1, false, false)) > 0)
 				{
 					if (App._g62)
 					{
@@ -513,7 +513,7 @@ namespace com.vbconverter
 					}
 					int end;
 					string expression;
-					if (index + member.Length < line.Length && Copyright_LorriVik_g3946._g4015(line, index + member.Length) == '(')
+					if (index + member.Length < line.Length && VBTextHelper._g4015(line, index + member.Length) == '(')
 					{
 						int openParen = line.IndexOf('(', index + member.Length);
 						int closeParen = _g432._g440(line, openParen);
@@ -569,10 +569,10 @@ namespace com.vbconverter
 			{
 				return;
 			}
-			if (start > 0 && Copyright_LorriVik_g3946._g4017(line, start - 1) == '+')
+			if (start > 0 && VBTextHelper._g4017(line, start - 1) == '+')
 			{
-				int plusIndex = Copyright_LorriVik_g3946._g4003(line, '+', start);
-				if (Copyright_LorriVik_g3946._g4017(line, plusIndex - 1) == '"')
+				int plusIndex = VBTextHelper._g4003(line, '+', start);
+				if (VBTextHelper._g4017(line, plusIndex - 1) == '"')
 				{
 					if (end >= line.Length || line[end] != '.')
 					{
@@ -586,10 +586,10 @@ namespace com.vbconverter
 				}
 				return;
 			}
-			if (end < line.Length && Copyright_LorriVik_g3946._g4015(line, end) == '+')
+			if (end < line.Length && VBTextHelper._g4015(line, end) == '+')
 			{
-				int plusIndex = Copyright_LorriVik_g3946._g3999(line, '+', end);
-				if (Copyright_LorriVik_g3946._g4015(line, plusIndex + 1) == '"')
+				int plusIndex = VBTextHelper._g3999(line, '+', end);
+				if (VBTextHelper._g4015(line, plusIndex + 1) == '"')
 				{
 					if (App._g28)
 					{
@@ -613,7 +613,7 @@ namespace com.vbconverter
 			}
 			if (end < line.Length)
 			{
-				char nextChar = Copyright_LorriVik_g3946._g4015(line, end);
+				char nextChar = VBTextHelper._g4015(line, end);
 				// A value that goes on into member access, indexing or a call is not a whole
 				// operand, so it is left alone.
 				if (nextChar == '.' || nextChar == '[' || nextChar == '(')
@@ -629,42 +629,42 @@ namespace com.vbconverter
 				}
 				else if (App._g14)
 				{
-					if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, "as ", true, false, true))
+					if (VBTextHelper.Copyright_LorriVik_g3976(line, end, "as ", true, false, true))
 					{
 						return false;
 					}
 				}
 				else if (App._g28)
 				{
-					if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, "instanceof ", true, true, true))
+					if (VBTextHelper.Copyright_LorriVik_g3976(line, end, "instanceof ", true, true, true))
 					{
 						return false;
 					}
 				}
-				else if (App._g25 && start > 0 && Copyright_LorriVik_g3946._g3977(line, start - 1, "isinstance(", true, false, true))
+				else if (App._g25 && start > 0 && VBTextHelper._g3977(line, start - 1, "isinstance(", true, false, true))
 				{
 					return false;
 				}
 				// A ')' just before the expression marks it as a cast or call argument, which is
 				// not converted.
-				if (start > 0 && Copyright_LorriVik_g3946._g4017(line, start - 1) == ')')
+				if (start > 0 && VBTextHelper._g4017(line, start - 1) == ')')
 				{
 					return false;
 				}
 				string op;
-				if (nextChar == '=' && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, "==", true, true, true))
+				if (nextChar == '=' && VBTextHelper.Copyright_LorriVik_g3976(line, end, "==", true, true, true))
 				{
 					op = "==";
 				}
-				else if (nextChar == '!' && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, "!=", true, true, true))
+				else if (nextChar == '!' && VBTextHelper.Copyright_LorriVik_g3976(line, end, "!=", true, true, true))
 				{
 					op = "!=";
 				}
-				else if (nextChar == '<' && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, "<>", true, true, true))
+				else if (nextChar == '<' && VBTextHelper.Copyright_LorriVik_g3976(line, end, "<>", true, true, true))
 				{
 					op = "<>";
 				}
-				else if (nextChar == '<' && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, "<=", true, true, true))
+				else if (nextChar == '<' && VBTextHelper.Copyright_LorriVik_g3976(line, end, "<=", true, true, true))
 				{
 					op = "<=";
 				}
@@ -672,7 +672,7 @@ namespace com.vbconverter
 				{
 					op = "<";
 				}
-				else if (nextChar == '>' && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, end, ">=", true, true, true))
+				else if (nextChar == '>' && VBTextHelper.Copyright_LorriVik_g3976(line, end, ">=", true, true, true))
 				{
 					op = ">=";
 				}
@@ -701,7 +701,7 @@ namespace com.vbconverter
 							if (success)
 							{
 								line = _g1000._g1002(line, start, expression.Length, converted);
-								start = Copyright_LorriVik_g3946._g4000(line, expression, start, true);
+								start = VBTextHelper._g4000(line, expression, start, true);
 								end = start + expression.Length;
 								return true;
 							}
@@ -713,7 +713,7 @@ namespace com.vbconverter
 			{
 				bool isAssignment = false;
 				int leftEnd = -1;
-				if (Copyright_LorriVik_g3946._g4017(line, start - 1) == '=')
+				if (VBTextHelper._g4017(line, start - 1) == '=')
 				{
 					int equalsIndex = line.LastIndexOf('=', start - 1);
 					// The character before '=' tells "==" and "!=" (a comparison) apart from a
@@ -731,7 +731,7 @@ namespace com.vbconverter
 				}
 				if (leftEnd > -1)
 				{
-					char following = Copyright_LorriVik_g3946._g4015(line, end);
+					char following = VBTextHelper._g4015(line, end);
 					if (following == '=' || following == '!' || following == '<' || following == '>')
 					{
 						return false;
@@ -754,7 +754,7 @@ namespace com.vbconverter
 						if (success)
 						{
 							line = _g1000._g1002(line, start, expression.Length, converted);
-							start = Copyright_LorriVik_g3946._g4000(line, expression, start, true);
+							start = VBTextHelper._g4000(line, expression, start, true);
 							end = start + expression.Length;
 							return true;
 						}
@@ -765,22 +765,22 @@ namespace com.vbconverter
 		}
 		public static void Copyright_LorriVik_g4406(ref string line, ref _g4529 kind)
 		{
-			int keywordIndex = Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4173, 0, true);
+			int keywordIndex = VBTextHelper._g4000(line, VisualBasicKeywords._g4173, 0, true);
 			if (keywordIndex > -1)
 			{
 				// A match not followed by a space is part of a longer word and is left alone.
-				if (keywordIndex + Copyright_LorriVik_g4071._g4173.Length < line.Length && line[keywordIndex + Copyright_LorriVik_g4071._g4173.Length] != ' ')
+				if (keywordIndex + VisualBasicKeywords._g4173.Length < line.Length && line[keywordIndex + VisualBasicKeywords._g4173.Length] != ' ')
 				{
 					return;
 				}
 				_g1000.Copyright_LorriVik_g1011(line, "ReadOnly Property");
-				line = line.Remove(keywordIndex, Copyright_LorriVik_g4071._g4173.Length + 1);
+				line = line.Remove(keywordIndex, VisualBasicKeywords._g4173.Length + 1);
 				if (Copyright_LorriVik_g4531.Copyright_LorriVik_g4596(line).Length == 0)
 				{
-					line = Copyright_LorriVik_g3946._g3968(line) + Copyright_LorriVik_g4071._g4175 + " " + line.TrimStart(Array.Empty<char>());
+					line = VBTextHelper._g3968(line) + VisualBasicKeywords._g4175 + " " + line.TrimStart(Array.Empty<char>());
 				}
-				int asIndex = Copyright_LorriVik_g3946._g4004(line, Copyright_LorriVik_g4071.Copyright_LorriVik_g4076, -1, true);
-				if (asIndex > -1 && Copyright_LorriVik_g3946._g3977(line, asIndex - 1, "()", true, true, true))
+				int asIndex = VBTextHelper._g4004(line, VisualBasicKeywords.Copyright_LorriVik_g4076, -1, true);
+				if (asIndex > -1 && VBTextHelper._g3977(line, asIndex - 1, "()", true, true, true))
 				{
 					int parenIndex = _g1000._g1013(line, "()", asIndex);
 					line = line.Remove(parenIndex, "()".Length);
@@ -798,11 +798,11 @@ namespace com.vbconverter
 		/// </summary>
 		public static void _g4409(string declaration, string separator, string name, string dimensions, out string newName, out string initializer, out bool isArray, out bool handled)
 		{
-			int asIndex = Copyright_LorriVik_g3946._g4000(declaration, Copyright_LorriVik_g4071.Copyright_LorriVik_g4076, 0, true);
+			int asIndex = VBTextHelper._g4000(declaration, VisualBasicKeywords.Copyright_LorriVik_g4076, 0, true);
 			if (asIndex > -1 && dimensions.Length > 0)
 			{
 				isArray = true;
-				string typeName = declaration.Substring(asIndex + Copyright_LorriVik_g4071.Copyright_LorriVik_g4076.Length).TrimStart(Array.Empty<char>());
+				string typeName = declaration.Substring(asIndex + VisualBasicKeywords.Copyright_LorriVik_g4076.Length).TrimStart(Array.Empty<char>());
 				initializer = " = new " + typeName + separator + dimensions + "{}";
 				newName = Copyright_LorriVik_g4531._g4557(name);
 				handled = true;
@@ -824,38 +824,38 @@ namespace com.vbconverter
 			{
 				foreach (string keyword in _g4337)
 				{
-					if (Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(line, 0, keyword, true, false, true))
+					if (VBTextHelper.Copyright_LorriVik_g3976(line, 0, keyword, true, false, true))
 					{
-						if (keyword == Copyright_LorriVik_g4071._g4185)
+						if (keyword == VisualBasicKeywords._g4185)
 						{
-							if (Copyright_LorriVik_g3946._g4000(line, Copyright_LorriVik_g4071._g4185 + " " + Copyright_LorriVik_g4071._g4189 + " new", 0, true) > -1)
+							if (VBTextHelper._g4000(line, VisualBasicKeywords._g4185 + " " + VisualBasicKeywords.Sub + " new", 0, true) > -1)
 							{
 								return;
 							}
 							if (Copyright_LorriVik_g4531._g4583(line) || Copyright_LorriVik_g4531._g4570(line))
 							{
-								modifier = Copyright_LorriVik_g4071._g4175;
+								modifier = VisualBasicKeywords._g4175;
 							}
 							else
 							{
-								modifier = Copyright_LorriVik_g4071._g4172;
+								modifier = VisualBasicKeywords._g4172;
 							}
 						}
-						else if (_g4978._g4759._g3083 == _g469.DotNetStructType || (keyword == Copyright_LorriVik_g4071._g4177 && Copyright_LorriVik_g4531._g150(line) || keyword == Copyright_LorriVik_g4071._g4184 && (Copyright_LorriVik_g4531._g4583(line) || Copyright_LorriVik_g4531._g4570(line))))
+						else if (_g4978._g4759._g3083 == _g469.DotNetStructType || (keyword == VisualBasicKeywords._g4177 && Copyright_LorriVik_g4531._g150(line) || keyword == VisualBasicKeywords._g4184 && (Copyright_LorriVik_g4531._g4583(line) || Copyright_LorriVik_g4531._g4570(line))))
 						{
-							modifier = Copyright_LorriVik_g4071._g4175;
+							modifier = VisualBasicKeywords._g4175;
 						}
 						else
 						{
-							modifier = Copyright_LorriVik_g4071._g4172;
+							modifier = VisualBasicKeywords._g4172;
 						}
 						// This keyword is replaced by the modifier rather than kept after it.
-						if (keyword == Copyright_LorriVik_g4071.Copyright_LorriVik_g4091)
+						if (keyword == VisualBasicKeywords.Copyright_LorriVik_g4091)
 						{
-							line = Copyright_LorriVik_g3946._g3993(line, keyword, modifier, false, false, true);
+							line = VBTextHelper._g3993(line, keyword, modifier, false, false, true);
 							return;
 						}
-						line = Copyright_LorriVik_g3946._g3993(line, keyword, modifier + " " + keyword, false, false, true);
+						line = VBTextHelper._g3993(line, keyword, modifier + " " + keyword, false, false, true);
 						return;
 					}
 				}
@@ -863,19 +863,19 @@ namespace com.vbconverter
 		}
 		public static void Copyright_LorriVik_g4411(ref string line, int asIndex)
 		{
-			string rest = line.Substring(asIndex + Copyright_LorriVik_g4071.Copyright_LorriVik_g4076.Length + 1);
+			string rest = line.Substring(asIndex + VisualBasicKeywords.Copyright_LorriVik_g4076.Length + 1);
 			string typeName = _g2720._g2730(rest, "new".Length);
 			int typeIndex = _g1000.Copyright_LorriVik_g1011(rest, typeName);
 			string declaredType;
 			// A generic "(Of ...)" type includes its closing parenthesis and any member path after
 			// it, so the whole text becomes the declared type.
-			if (rest.IndexOf('(') > -1 && Copyright_LorriVik_g3946.Copyright_LorriVik_g3976(rest, typeIndex + typeName.Length, "(Of ", true, false, true))
+			if (rest.IndexOf('(') > -1 && VBTextHelper.Copyright_LorriVik_g3976(rest, typeIndex + typeName.Length, "(Of ", true, false, true))
 			{
-				int ofIndex = Copyright_LorriVik_g3946._g3999(rest, "(Of ", typeIndex, false, true);
+				int ofIndex = VBTextHelper._g3999(rest, "(Of ", typeIndex, false, true);
 				int closeParen = _g432._g440(rest, ofIndex);
 				if (closeParen > -1)
 				{
-					if (closeParen + 1 < rest.Length && Copyright_LorriVik_g3946._g4015(rest, closeParen + 1) == '.')
+					if (closeParen + 1 < rest.Length && VBTextHelper._g4015(rest, closeParen + 1) == '.')
 					{
 						int dotIndex = rest.IndexOf('.', closeParen + 1);
 						string member = _g3222.Copyright_LorriVik_g3286(rest, dotIndex, _g3220.UnaryOps);
@@ -896,7 +896,7 @@ namespace com.vbconverter
 			{
 				declaredType = typeName;
 			}
-			line = line.Substring(0, asIndex + Copyright_LorriVik_g4071.Copyright_LorriVik_g4076.Length) + " " + declaredType + " = " + rest;
+			line = line.Substring(0, asIndex + VisualBasicKeywords.Copyright_LorriVik_g4076.Length) + " " + declaredType + " = " + rest;
 		}
 	}
 }

@@ -4,7 +4,7 @@ using System.Linq;
 /// <summary>
 /// Classifies type names, Java or C++, as basic types.
 /// </summary>
-internal static class _g3169
+internal static class BasicTypes
 {
     private static readonly Dictionary<string, PrimitiveType> basicTypes = new Dictionary<string, PrimitiveType>
     {
@@ -23,7 +23,7 @@ internal static class _g3169
     /// <summary>
     /// The basic type a name stands for ("java.lang." and "std::" forms included), or None.
     /// </summary>
-    public static PrimitiveType _g3305(string typeName)
+    public static PrimitiveType GetBasicType(string typeName)
     {
         string name = typeName.Trim();
         if (name.StartsWith("java.lang."))
@@ -36,7 +36,7 @@ internal static class _g3169
     /// <summary>
     /// True for the value types: numbers, characters and booleans.
     /// </summary>
-    public static bool _g3292(PrimitiveType basicType)
+    public static bool IsPrimitive(PrimitiveType basicType)
     {
         return basicType != PrimitiveType.None && basicType != PrimitiveType.String && basicType != PrimitiveType.Object && basicType != PrimitiveType.Date;
     }
@@ -62,7 +62,7 @@ internal static class _g3169
     /// True when a value of type actual converts to expected without a cast (the same type
     /// included).
     /// </summary>
-    public static bool _g3325(PrimitiveType expected, PrimitiveType actual)
+    public static bool AcceptsWithoutCast(PrimitiveType expected, PrimitiveType actual)
     {
         return expected == actual || (widenings.TryGetValue(actual, out PrimitiveType[] wider) && System.Array.IndexOf(wider, expected) > -1);
     }
@@ -70,16 +70,16 @@ internal static class _g3169
     /// <summary>
     /// The narrower of two basic types: the one that converts to the other (second when neither does).
     /// </summary>
-    public static PrimitiveType _g3289(PrimitiveType first, PrimitiveType second)
+    public static PrimitiveType GetNarrower(PrimitiveType first, PrimitiveType second)
     {
-        return _g3325(second, first) ? first : second;
+        return AcceptsWithoutCast(second, first) ? first : second;
     }
 
     /// <summary>
     /// True for the basic types that have no Java wrapper class, so they are not taken as an
     /// Object.
     /// </summary>
-    public static bool _g3299(PrimitiveType basicType)
+    public static bool HasNoJavaWrapper(PrimitiveType basicType)
     {
         return basicType == PrimitiveType.Decimal || basicType == PrimitiveType.UnsignedShort || basicType == PrimitiveType.UnsignedInt || basicType == PrimitiveType.UnsignedLong;
     }
@@ -89,7 +89,7 @@ internal static class _g3169
     /// current scope, a created array or vector ("new int[3]", "new int[] {1, 2}", "std::vector&lt;int&gt;(3)"), or
     /// a call of a method of the unit (its converted return type).
     /// </summary>
-    public static bool _g2873(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool allowPointers, bool javaTypes)
+    public static bool TryGetExpressionType(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool allowPointers, bool javaTypes)
     {
         typeName = typeArguments = arraySuffix = "";
         string text = expression.Trim();
@@ -122,7 +122,7 @@ internal static class _g3169
     /// <summary>
     /// True for a nullable wrapper, whose value has the type of its first type argument.
     /// </summary>
-    public static bool _g3340(string typeName)
+    public static bool IsNullableWrapper(string typeName)
     {
         return typeName == "Nullable" || typeName == "System.Nullable";
     }
@@ -130,7 +130,7 @@ internal static class _g3169
     /// <summary>
     /// True when qualifiedName is name qualified: "java.util.List" and "List".
     /// </summary>
-    public static bool _g3334(string name, string qualifiedName)
+    public static bool IsQualifiedName(string name, string qualifiedName)
     {
         return qualifiedName.EndsWith("." + name);
     }

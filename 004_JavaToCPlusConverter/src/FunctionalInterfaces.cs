@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The java.util.function interfaces whose signature is fixed by their name.
 /// </summary>
-internal static class _g2305
+internal static class FunctionalInterfaces
 {
     // name: method, return type ("" for void), parameters
     private static readonly Dictionary<string, string[]> functionalTypes = new Dictionary<string, string[]>
@@ -31,7 +31,7 @@ internal static class _g2305
     /// True for a functional interface of that name (with or without "java.util.function." or
     /// "java.lang."), giving its method name, C++ return type ("" for void) and parameter list.
     /// </summary>
-    public static bool Copyright_LorriVik_g2346(string typeName, out string functionalName, out string returnType, out string parameters)
+    public static bool TryGetSignature(string typeName, out string functionalName, out string returnType, out string parameters)
     {
         string name = typeName;
         foreach (string package in new[] { "java.util.function.", "java.lang.", "java::util::function::", "java::lang::" })

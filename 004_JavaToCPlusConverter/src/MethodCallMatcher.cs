@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Decides whether a name found in converted code is a call of a declared method.
 /// </summary>
-internal static class Copyright_LorriVik_g2456
+internal static class MethodCallMatcher
 {
     /// <summary>
     /// True when the name at position is a call of the method: a reference (ReferenceFinder, with
@@ -12,7 +12,7 @@ internal static class Copyright_LorriVik_g2456
     /// an overload without varargs of the class has as many parameters).
     /// typeArguments are those written before the '('; callEnd is just past the ')'.
     /// </summary>
-    public static bool _g2462(string line, string name, int position, Scope scope, bool isStatic, string classPath,
+    public static bool IsCall(string line, string name, int position, Scope scope, bool isStatic, string classPath,
         List<string> typeParameters, Dictionary<string, List<string>> typeParameterBounds, out string qualifier,
         out string typeArguments, string context, out int qualifierStart, out int callEnd, ElvaLin_g176 signature,
         bool isStatement, CodeOrigin origin, List<ParameterInfo> parameters, List<string> parameterModifiers,
@@ -25,7 +25,7 @@ internal static class Copyright_LorriVik_g2456
                 out qualifierStart, out nameEnd, isStatement, origin, true))
             return false;
 
-        int open = TypeParser._g2968(line, position, name, out typeArguments);
+        int open = TypeParser.FindCallOpenParenthesis(line, position, name, out typeArguments);
         int close = open < 0 ? -1 : BracketHelper.FindClosing(line, open);
         if (close < 0)
             return false;

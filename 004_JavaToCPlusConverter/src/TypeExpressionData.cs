@@ -2,22 +2,22 @@
 /// A type as declared (the original name and type arguments) and as converted, with what kind
 /// of type it is.
 /// </summary>
-internal class _g3158
+internal class TypeExpressionData
 {
     // The converted type name and type arguments ("<K, V>").
-    public string _g192 = "";
-    public string _g3159 = "";
+    public string ConvertedTypeName = "";
+    public string ConvertedTypeArguments = "";
 
     // The type as the source declares it.
-    public string ElvaLin_g3166 = "";
-    public string _g3168 = "";
+    public string OriginalTypeName = "";
+    public string OriginalTypeArguments = "";
 
     // An array type: an element is the type without its array suffix.
-    public bool _g3160;
+    public bool IsArrayType;
 
     // A generic type: an element is its last type argument.
-    public bool _g3164;
+    public bool IsGenericType;
 
     // The number of type arguments.
-    public int ElvaLin_g201;
+    public int TypeArgumentCount;
 }

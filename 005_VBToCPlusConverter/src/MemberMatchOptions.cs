@@ -1,7 +1,7 @@
 /// <summary>
 /// The options a member match is made with (the second and seventh are false at every call).
 /// </summary>
-internal sealed class _g482
+internal sealed class MemberMatchOptions
 {
 	public readonly bool IsStatic;
 	public readonly bool Flag2;
@@ -13,7 +13,7 @@ internal sealed class _g482
 	public readonly bool CheckBaseTypes;
 	public readonly bool StrictMatch;
 
-	public _g482(bool isStatic, bool flag2, bool hasArguments, bool isGeneric, int typeParameterCount, int argumentCount, bool flag7, bool checkBaseTypes, bool strictMatch)
+	public MemberMatchOptions(bool isStatic, bool flag2, bool hasArguments, bool isGeneric, int typeParameterCount, int argumentCount, bool flag7, bool checkBaseTypes, bool strictMatch)
 	{
 		IsStatic = isStatic;
 		Flag2 = flag2;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Java library types that convert to native C++ types, and the rewrites of values assigned to
 /// the native containers.
 /// </summary>
-internal static class _g3732
+internal static class NativeTypes
 {
     private static readonly Dictionary<string, string> nativeTypes = new Dictionary<string, string>
     {
@@ -25,7 +25,7 @@ internal static class _g3732
     /// The native C++ type for a Java type name (with or without its "java.lang." or "java.util."
     /// package), or "" when it has none.
     /// </summary>
-    public static string _g3758(string javaType)
+    public static string GetNativeType(string javaType)
     {
         string name = javaType;
         if (name.StartsWith("java.lang.") || name.StartsWith("java.util."))
@@ -51,7 +51,7 @@ internal static class _g3732
     /// For a std::vector declaration: "new ArrayList&lt;String&gt;()" (an empty or sized creation)
     /// becomes "std::vector&lt;...&gt;()", and "Arrays.asList(a, b)" or "List.of(a, b)" becomes "{a, b}".
     /// </summary>
-    public static bool _g3793(ref string value, string typeName, string genericArguments)
+    public static bool TryConvertVectorValue(ref string value, string typeName, string genericArguments)
     {
         if (TryConvertCreation(ref value, typeName, genericArguments, true))
         {
@@ -72,7 +72,7 @@ internal static class _g3732
     /// For a std::map or std::unordered_map declaration: an empty creation becomes
     /// "std::map&lt;...&gt;()", and "Map.of(k1, v1, k2, v2)" becomes "{{k1, v1}, {k2, v2}}".
     /// </summary>
-    public static bool _g3794(ref string value, string typeName, string genericArguments)
+    public static bool TryConvertMapValue(ref string value, string typeName, string genericArguments)
     {
         if (TryConvertCreation(ref value, typeName, genericArguments, false))
         {
@@ -110,7 +110,7 @@ internal static class _g3732
         }
         text = text.Substring(Keywords.New.Length).TrimStart();
         string name = IdentifierHelper.GetIdentifierAt(text, 0);
-        if (name.Length == 0 || _g3758(name) != typeName)
+        if (name.Length == 0 || GetNativeType(name) != typeName)
         {
             return false;
         }
@@ -129,7 +129,7 @@ internal static class _g3732
             return false;
         }
         string arguments = BracketHelper.GetParenthesizedText(rest, 0).Trim();
-        if (arguments.Length > 0 && !(allowCapacity && TypeParser.Copyright_LorriVik_g2981(arguments)) && !(allowCapacity && IdentifierHelper.GetIdentifierAt(arguments, 0) == arguments))
+        if (arguments.Length > 0 && !(allowCapacity && TypeParser.IsLiteral(arguments)) && !(allowCapacity && IdentifierHelper.GetIdentifierAt(arguments, 0) == arguments))
         {
             return false;
         }

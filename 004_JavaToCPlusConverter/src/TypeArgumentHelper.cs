@@ -3,18 +3,18 @@ using System.Collections.Generic;
 /// <summary>
 /// Reads the type arguments of a generic type ("&lt;K, V&gt;").
 /// </summary>
-internal static class _g2155
+internal static class TypeArgumentHelper
 {
     /// <summary>
     /// The type argument at index, trimmed; "" when there is none.
     /// </summary>
-    public static string ElvaLin_g2161(string typeArguments, int index)
+    public static string GetTypeArgument(string typeArguments, int index)
     {
         string[] arguments = SplitTypeArguments(typeArguments);
         return index < arguments.Length ? arguments[index].Trim() : "";
     }
 
-    public static int _g2164(string typeArguments)
+    public static int CountTypeArguments(string typeArguments)
     {
         return SplitTypeArguments(typeArguments).Length;
     }
@@ -24,13 +24,13 @@ internal static class _g2155
     /// and its '(' ("f&lt;int&gt;(x)"), else "" as C++ deduces them from the arguments just as
     /// Java infers them.
     /// </summary>
-    public static string _g2158(string line, int index, int callEnd, List<ParameterInfo> parameters)
+    public static string GetCallTypeArguments(string line, int index, int callEnd, List<ParameterInfo> parameters)
     {
         string typeArguments;
         int nameEnd = index;
         while (nameEnd < line.Length && CodeText.IsWordChar(line[nameEnd]))
             nameEnd++;
-        return TypeParser._g2968(line, index, line.Substring(index, nameEnd - index), out typeArguments) > -1 ? typeArguments : "";
+        return TypeParser.FindCallOpenParenthesis(line, index, line.Substring(index, nameEnd - index), out typeArguments) > -1 ? typeArguments : "";
     }
 
     /// <summary>
@@ -38,13 +38,13 @@ internal static class _g2155
     /// arguments callTypeArguments: with one type argument, that one. False when the parameter's
     /// type is not open or the call does not settle it.
     /// </summary>
-    public static bool _g2159(string callTypeArguments, TypeDetails details, string qualifier, ref string typeName,
+    public static bool TryResolveTypeParameter(string callTypeArguments, TypeDetails details, string qualifier, ref string typeName,
         ref string typeArguments, ref string arraySuffix, bool isReturnType)
     {
-        if (!details._g433 || _g2164(callTypeArguments) != 1)
+        if (!details.IsTypeParameter || CountTypeArguments(callTypeArguments) != 1)
             return false;
         string argumentSuffix;
-        TypeParser.SplitType(ElvaLin_g2161(callTypeArguments, 0), out typeName, out typeArguments, out argumentSuffix);
+        TypeParser.SplitType(GetTypeArgument(callTypeArguments, 0), out typeName, out typeArguments, out argumentSuffix);
         arraySuffix = argumentSuffix + arraySuffix;
         return typeName.Length > 0;
     }
@@ -52,7 +52,7 @@ internal static class _g2155
     /// <summary>
     /// The type arguments in one spelling: "&lt;K,V &gt;" becomes "&lt;K, V&gt;".
     /// </summary>
-    public static string _g2168(string typeArguments)
+    public static string Normalize(string typeArguments)
     {
         string[] arguments = SplitTypeArguments(typeArguments);
         if (arguments.Length == 0)
@@ -66,7 +66,7 @@ internal static class _g2155
     /// The type of the elements of a generic type with these type arguments: the last one
     /// ("V" for "&lt;K, V&gt;"); "" when there are none.
     /// </summary>
-    public static string _g2170(string typeArguments)
+    public static string GetElementType(string typeArguments)
     {
         string[] arguments = SplitTypeArguments(typeArguments);
         return arguments.Length > 0 ? arguments[arguments.Length - 1].Trim() : "";
