@@ -381,22 +381,22 @@ public class ConverterLambdaTests
 // Overload matching: whether the argument types of a call fit a method's parameter types.
 public class ConverterParameterMatchingTests
 {
-    private static ElvaLin_g3811 Arg(string type)
+    private static ArgumentOrParameterType Arg(string type)
     {
-        return new ElvaLin_g3811(type, type, BasicTypes.GetBasicType(type));
+        return new ArgumentOrParameterType(type, type, BasicTypes.GetBasicType(type));
     }
 
-    private static readonly ElvaLin_g176 method = new ElvaLin_g176("f", 1, 3, false, false, new List<ElvaLin_g3811>());
+    private static readonly DeclaredMember method = new DeclaredMember("f", 1, 3, false, false, new List<ArgumentOrParameterType>());
 
     // Java's widening conversions: int fits long, long does not fit int; a blank parameter type
     // fits anything.
     [Fact]
     public void ArgumentsFitParametersTheyWidenTo()
     {
-        Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "long", "String", "" }, 3, method, new List<ElvaLin_g3811> { Arg("int"), Arg("String"), Arg("double") }));
-        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "int" }, 1, method, new List<ElvaLin_g3811> { Arg("long") }));
-        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "char" }, 1, method, new List<ElvaLin_g3811> { Arg("int") }));
-        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "int[]" }, 1, method, new List<ElvaLin_g3811> { Arg("int") }));
+        Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "long", "String", "" }, 3, method, new List<ArgumentOrParameterType> { Arg("int"), Arg("String"), Arg("double") }));
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "int" }, 1, method, new List<ArgumentOrParameterType> { Arg("long") }));
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "char" }, 1, method, new List<ArgumentOrParameterType> { Arg("int") }));
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "int[]" }, 1, method, new List<ArgumentOrParameterType> { Arg("int") }));
     }
 
     // An int argument would widen to double, but an overload taking long lies between and fits
@@ -404,10 +404,10 @@ public class ConverterParameterMatchingTests
     [Fact]
     public void ACloserLinkedOverloadRefusesTheWiderConversion()
     {
-        ElvaLin_g3811 argument = Arg("int");
-        Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "double" }, 1, method, new List<ElvaLin_g3811> { argument }));
-        argument._g555.Add(PrimitiveType.Long);
-        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "double" }, 1, method, new List<ElvaLin_g3811> { argument }));
+        ArgumentOrParameterType argument = Arg("int");
+        Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "double" }, 1, method, new List<ArgumentOrParameterType> { argument }));
+        argument.OtherOverloadBasicTypes.Add(PrimitiveType.Long);
+        Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "double" }, 1, method, new List<ArgumentOrParameterType> { argument }));
     }
 
     // User types fit by name, by a qualified name, or as the base class or an implemented
@@ -415,23 +415,23 @@ public class ConverterParameterMatchingTests
     [Fact]
     public void UserTypesFitTheirBaseClassAndInterfaces()
     {
-        ElvaLin_g3921 shape = new ElvaLin_g3921("Shape", 0);
-        ElvaLin_g3921 circle = new ElvaLin_g3921("Circle", 0);
-        circle._g613 = new _g195("Shape");
-        circle._g614.Add(new _g195("Drawable"));
-        _g3980._g3857.Types["Shape"] = shape;
-        _g3980._g3857.Types["Circle"] = circle;
-        _g3980._g3857.Types["Drawable"] = new ElvaLin_g3921("Drawable", 0);
+        ClassDeclaration shape = new ClassDeclaration("Shape", 0);
+        ClassDeclaration circle = new ClassDeclaration("Circle", 0);
+        circle.BaseClass = new BaseTypeReference("Shape");
+        circle.Interfaces.Add(new BaseTypeReference("Drawable"));
+        TypeRegistry.Instance.Types["Shape"] = shape;
+        TypeRegistry.Instance.Types["Circle"] = circle;
+        TypeRegistry.Instance.Types["Drawable"] = new ClassDeclaration("Drawable", 0);
         try
         {
-            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Shape" }, 1, method, new List<ElvaLin_g3811> { Arg("Circle") }));
-            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Drawable" }, 1, method, new List<ElvaLin_g3811> { Arg("Circle") }));
-            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "List" }, 1, method, new List<ElvaLin_g3811> { Arg("java.util.List") }));
-            Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Circle" }, 1, method, new List<ElvaLin_g3811> { Arg("Shape") }));
+            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Shape" }, 1, method, new List<ArgumentOrParameterType> { Arg("Circle") }));
+            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Drawable" }, 1, method, new List<ArgumentOrParameterType> { Arg("Circle") }));
+            Assert.False(ParameterTypeMatcher.HasMismatchedArgument(new[] { "List" }, 1, method, new List<ArgumentOrParameterType> { Arg("java.util.List") }));
+            Assert.True(ParameterTypeMatcher.HasMismatchedArgument(new[] { "Circle" }, 1, method, new List<ArgumentOrParameterType> { Arg("Shape") }));
         }
         finally
         {
-            _g3980._g3857.Types.Clear();
+            TypeRegistry.Instance.Types.Clear();
         }
     }
 }
@@ -444,11 +444,11 @@ public class ConverterNameConflictTests
     [Fact]
     public void ClashingMembersAreRenamedUnlessTheirNameIsFixed()
     {
-        ElvaLin_g3901 fixedField = new ElvaLin_g3901("count", 1, 1, false, false, null) { _g3904 = true };
-        ElvaLin_g3901 field = new ElvaLin_g3901("size", 2, 2, false, false, null);
-        _g3980._g3857.Fields["Box"] = new List<ElvaLin_g3901> { fixedField, field };
-        Copyright_LorriVik_g3856._g3857._g2719 = "Box";
-        Copyright_LorriVik_g3856._g3857.ElvaLin_g571 = "Box";
+        DeclaredMethodOrField fixedField = new DeclaredMethodOrField("count", 1, 1, false, false, null) { IsOverride = true };
+        DeclaredMethodOrField field = new DeclaredMethodOrField("size", 2, 2, false, false, null);
+        TypeRegistry.Instance.Fields["Box"] = new List<DeclaredMethodOrField> { fixedField, field };
+        TypeContext.Instance.QualifiedClassName = "Box";
+        TypeContext.Instance.ClassName = "Box";
         try
         {
             string qualifier = "";
@@ -463,9 +463,9 @@ public class ConverterNameConflictTests
         }
         finally
         {
-            _g3980._g3857.ClearMembers();
-            Copyright_LorriVik_g3856._g3857._g2719 = "";
-            Copyright_LorriVik_g3856._g3857.ElvaLin_g571 = "";
+            TypeRegistry.Instance.ClearMembers();
+            TypeContext.Instance.QualifiedClassName = "";
+            TypeContext.Instance.ClassName = "";
         }
     }
 }

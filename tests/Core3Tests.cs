@@ -76,7 +76,7 @@ public class Core3ConvertedMethodInfoTests
         ClassStack.Instance.PushClass("Outer", new List<string>(), null, TypeKind.ClassType, "", false, false, false, new List<string>());
         try
         {
-            return new ConvertedMethodInfo(name, "Outer", isStatic, "int", "", "", true, false, false, _g3979.Declared, 0, 0, parameters,
+            return new ConvertedMethodInfo(name, "Outer", isStatic, "int", "", "", true, false, false, MethodOrigin.Declared, 0, 0, parameters,
                 true, "int", "Outer", false, false, false);
         }
         finally

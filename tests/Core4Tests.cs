@@ -190,7 +190,7 @@ class Use {
             Assert.Equal(NameConflict.MemberSameNameAsEnclosingType, box.Conflict);
             Assert.Equal(NameConflict.None, free.Conflict);
             Assert.Equal("", free.NewName);
-            Assert.True(search.Methods["Box"].Single(m => m.Copyright_LorriVik_g456 == "Box")._g178);
+            Assert.True(search.Methods["Box"].Single(m => m.Name == "Box").IsConstructor);
         }
         finally
         {

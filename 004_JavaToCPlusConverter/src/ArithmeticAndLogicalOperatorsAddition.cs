@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal class ParameterInfo : _g557
+internal class ParameterInfo : ParameterInfoBase
 {
     public JavaToCPlusConverter.DeclaredTypeInfo ParameterType {
         get;
@@ -10,30 +10,30 @@ internal class ParameterInfo : _g557
     {
         UpdateParameterType();
     }
-    public ParameterInfo Copyright_LorriVik_g431 {
+    public ParameterInfo Copy {
         get {
-            return (ParameterInfo)base.Copyright_LorriVik_g431;
+            return (ParameterInfo)base.Copy;
         }
     }
     private void UpdateParameterType()
     {
         // While either flag is set, ParameterType stays null, and ConvertCall then skips
         // converting the argument for this parameter.
-        if (_g554.IsTypeParameter || _g554.IsUnknownOrWildcard)
+        if (Details.IsTypeParameter || Details.IsUnknownOrWildcard)
         {
             ParameterType = null;
             return;
         }
-        ParameterType = new JavaToCPlusConverter.DeclaredTypeInfo(_g192, Copyright_LorriVik_g551, _g194);
+        ParameterType = new JavaToCPlusConverter.DeclaredTypeInfo(TypeName, TypeArguments, ArraySuffix);
     }
     public void SetType(string typeName, string typeArguments, string arraySuffix)
     {
         // MarkResolved runs before the fields change, so UpdateParameterType tests the flags after that
         // call.
-        _g554.MarkResolved();
-        _g192 = typeName;
-        Copyright_LorriVik_g551 = typeArguments;
-        _g194 = arraySuffix;
+        Details.MarkResolved();
+        TypeName = typeName;
+        TypeArguments = typeArguments;
+        ArraySuffix = arraySuffix;
         UpdateParameterType();
     }
     /// <summary>
@@ -42,10 +42,10 @@ internal class ParameterInfo : _g557
     /// </summary>
     public JavaToCPlusConverter.DeclaredTypeInfo GetParameterType(string qualifier, string callTypeArguments)
     {
-        string resolvedTypeName = _g192;
-        string resolvedTypeArguments = Copyright_LorriVik_g551;
-        string resolvedArraySuffix = _g194;
-        if (TypeArgumentHelper.TryResolveTypeParameter(callTypeArguments, _g554, qualifier, ref resolvedTypeName, ref resolvedTypeArguments, ref resolvedArraySuffix, false))
+        string resolvedTypeName = TypeName;
+        string resolvedTypeArguments = TypeArguments;
+        string resolvedArraySuffix = ArraySuffix;
+        if (TypeArgumentHelper.TryResolveTypeParameter(callTypeArguments, Details, qualifier, ref resolvedTypeName, ref resolvedTypeArguments, ref resolvedArraySuffix, false))
         {
             JavaToCPlusConverter.DeclaredTypeInfo result = new JavaToCPlusConverter.DeclaredTypeInfo(resolvedTypeName, resolvedTypeArguments, resolvedArraySuffix);
             return result;
@@ -57,50 +57,50 @@ internal class ParameterInfo : _g557
     }
 }
 
-internal partial class ClassStack : _g560
+internal partial class ClassStack : ClassStackWithTypes
 {
     private ClassStack()
     {
     }
     public void PushClass(string className, List<string> typeParameters, Dictionary<string, List<string>> typeParameterBounds, TypeKind kind, string templateHeader, bool isInterface, bool isStatic, bool isEnum, List<string> baseTypes)
     {
-        if (_g2683.Count > 0 && _g2683.Peek()._g273 == className)
+        if (Classes.Count > 0 && Classes.Peek().ClassName == className)
             return;
         ClassContext Stack_Info = new ClassContext(className, typeParameters, kind, templateHeader, isInterface, isStatic, isEnum, baseTypes);
         // Bounds are applied before the push, so the entry is complete once it is visible on the
         // stack.
-        Stack_Info.Copyright_LorriVik_g566(typeParameterBounds);
-        _g2683.Push(Stack_Info);
-        _g2714();
-        Copyright_LorriVik_g2721();
+        Stack_Info.SetTypeParameterBounds(typeParameterBounds);
+        Classes.Push(Stack_Info);
+        UpdateQualifiedClassName();
+        UpdateCurrentClass();
     }
     public bool IsStandardLibraryType {
         get {
-            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsStandardLibraryType;
+            return Classes.Count > 0 && ((ClassContext)Classes.Peek()).IsStandardLibraryType;
         }
     }
     public string CurrentTemplateHeader {
         get {
-            if (_g2683.Count > 0)
-                return ((ClassContext)_g2683.Peek()).TemplateHeader;
+            if (Classes.Count > 0)
+                return ((ClassContext)Classes.Peek()).TemplateHeader;
             return "";
         }
     }
     public bool IsCurrentMarked {
         get {
-            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsMarked;
+            return Classes.Count > 0 && ((ClassContext)Classes.Peek()).IsMarked;
         }
     }
     public void MarkCurrent()
     {
-        if (_g2683.Count > 0)
-            ((ClassContext)_g2683.Peek()).Mark();
+        if (Classes.Count > 0)
+            ((ClassContext)Classes.Peek()).Mark();
     }
     public bool AnyTemplateHeader {
         get {
-            if (_g2683 == null || _g2683.Count == 0)
+            if (Classes == null || Classes.Count == 0)
                 return false;
-            Copyright_LorriVik_g2676.Copyright_LorriVik_g2686[] entries = _g2683.ToArray();
+            ClassStackBase.StackedClass[] entries = Classes.ToArray();
             foreach (ClassContext Stack_Entry in entries)
             {
                 if (Stack_Entry.TemplateHeader.Length > 0)
@@ -112,16 +112,16 @@ internal partial class ClassStack : _g560
     public string QualifiedClassPrefix {
         get {
             string result = "";
-            if (_g2683 != null && _g2683.Count > 0)
+            if (Classes != null && Classes.Count > 0)
             {
-                ClassContext[] Stack_Info = new ClassContext[_g2683.Count];
-                _g2683.CopyTo(Stack_Info, 0);
+                ClassContext[] Stack_Info = new ClassContext[Classes.Count];
+                Classes.CopyTo(Stack_Info, 0);
                 // The copied array is walked from the last slot back to the first.
                 for (int I = Stack_Info.Length - 1; I > -1; I--)
                 {
-                    if (Stack_Info[I]._g273.Length > 0)
+                    if (Stack_Info[I].ClassName.Length > 0)
                     {
-                        result += Stack_Info[I]._g273;
+                        result += Stack_Info[I].ClassName;
                         if (Stack_Info[I].TemplateHeader.Length > 0)
                         {
                             int indexLessThanSign = Stack_Info[I].TemplateHeader.IndexOf('<');
@@ -144,37 +144,37 @@ internal partial class ClassStack : _g560
                 }
             }
             if (result.Length == 0)
-                return _g798.Copyright_LorriVik_g856 + "::";
+                return CppTypeForms.GlobalNamespace + "::";
             return result;
         }
     }
     public bool IsCurrentStatic {
         get {
-            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsStatic;
+            return Classes.Count > 0 && ((ClassContext)Classes.Peek()).IsStatic;
         }
     }
-    public override void _g570(string _p0, string _p1)
+    public override void SetCurrentType(string _p0, string _p1)
     {
-        // On an empty stack, even the base _g570 is skipped. Type info is refreshed only while
+        // On an empty stack, even the base SetCurrentType is skipped. Type info is refreshed only while
         // App._g5 is false.
-        if (_g2683.Count > 0)
+        if (Classes.Count > 0)
         {
-            base._g570(_p0, _p1);
+            base.SetCurrentType(_p0, _p1);
             if (!App._g5)
-                ((ClassContext)_g2683.Peek()).RefreshTypeInfo();
+                ((ClassContext)Classes.Peek()).RefreshTypeInfo();
         }
     }
     public string CurrentClassPath {
         get {
-            if (_g2683.Count > 0)
-                return ((ClassContext)_g2683.Peek()).Copyright_LorriVik_g196;
+            if (Classes.Count > 0)
+                return ((ClassContext)Classes.Peek()).ClassPath;
             return "";
         }
     }
     public string CurrentTypeName {
         get {
-            if (_g2683.Count > 0)
-                return ((ClassContext)_g2683.Peek())._g198;
+            if (Classes.Count > 0)
+                return ((ClassContext)Classes.Peek()).TypeName;
             return "";
         }
     }
@@ -183,43 +183,43 @@ internal partial class ClassStack : _g560
     /// </summary>
     public List<ConvertedMethodInfo> CurrentMethods {
         get {
-            if (_g2683.Count > 0)
-                return ((ClassContext)_g2683.Peek()).Methods;
+            if (Classes.Count > 0)
+                return ((ClassContext)Classes.Peek()).Methods;
             return null;
         }
     }
     public bool IsCurrentSecondaryMarked {
         get {
-            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsSecondaryMarked;
+            return Classes.Count > 0 && ((ClassContext)Classes.Peek()).IsSecondaryMarked;
         }
     }
     public void MarkCurrentSecondary()
     {
-        if (_g2683.Count > 0)
-            ((ClassContext)_g2683.Peek()).MarkSecondary();
+        if (Classes.Count > 0)
+            ((ClassContext)Classes.Peek()).MarkSecondary();
     }
     public bool IsCurrentEnum {
         get {
-            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsEnum;
+            return Classes.Count > 0 && ((ClassContext)Classes.Peek()).IsEnum;
         }
     }
     public List<string> CurrentBaseTypes {
         get {
-            if (_g2683.Count > 0)
-                return ((ClassContext)_g2683.Peek()).BaseTypes;
+            if (Classes.Count > 0)
+                return ((ClassContext)Classes.Peek()).BaseTypes;
             // A new list is returned on each call, so anything added to it is lost.
             return new List<string>();
         }
     }
     public bool IsCurrentInterface {
         get {
-            return _g2683.Count > 0 && ((ClassContext)_g2683.Peek()).IsInterface;
+            return Classes.Count > 0 && ((ClassContext)Classes.Peek()).IsInterface;
         }
     }
     public List<MemberReplacementRule> CurrentMembers {
         get {
-            if (_g2683.Count > 0)
-                return ((ClassContext)_g2683.Peek()).Members;
+            if (Classes.Count > 0)
+                return ((ClassContext)Classes.Peek()).Members;
             return null;
         }
     }
@@ -227,14 +227,14 @@ internal partial class ClassStack : _g560
         get {
             // This is true only when at least two classes are on the stack and the top one is not
             // static.
-            return (_g2683.Count <= 0 || !IsCurrentStatic) && _g2683.Count > 1;
+            return (Classes.Count <= 0 || !IsCurrentStatic) && Classes.Count > 1;
         }
     }
     public static readonly ClassStack Instance = new ClassStack();
     /// <summary>
     /// Mark and MarkSecondary only ever set their flags to true; nothing here clears them.
     /// </summary>
-    private class ClassContext : _g560._g562
+    private class ClassContext : ClassStackWithTypes.StackedClassWithType
     {
         public List<MemberReplacementRule> Members { get; private set; } = new List<MemberReplacementRule>();
         public string TemplateHeader {
@@ -281,11 +281,11 @@ internal partial class ClassStack : _g560
         }
         public void RefreshTypeInfo()
         {
-            // When _g198 is empty, Methods and IsStandardLibraryType keep their previous values.
-            if (_g198.Length > 0)
+            // When TypeName is empty, Methods and IsStandardLibraryType keep their previous values.
+            if (TypeName.Length > 0)
             {
-                Methods = _g3980._g3857._g4000(_g198);
-                IsStandardLibraryType = StringHelper.StartsWith(JavaToCPlusConverter.JavaTypeConversion.ConvertType(_g198), "std::");
+                Methods = TypeRegistry.Instance.GetMethodInfos(TypeName);
+                IsStandardLibraryType = StringHelper.StartsWith(JavaToCPlusConverter.JavaTypeConversion.ConvertType(TypeName), "std::");
             }
 
         }
@@ -325,13 +325,13 @@ internal class MethodRegistryEntry
     }
 }
 
-internal partial class ConvertedMethodInfo : _g595
+internal partial class ConvertedMethodInfo : ConvertedMethodInfoBase
 {
     public JavaToCPlusConverter.TypeInfo ReturnType {
         get;
         private set;
     }
-    public _g3979 Kind {
+    public MethodOrigin Kind {
         get;
         private set;
     }
@@ -355,20 +355,20 @@ internal partial class ConvertedMethodInfo : _g595
         get;
         private set;
     }
-    public ConvertedMethodInfo(string name, string ownerName, bool isStaticMember, string returnTypeName, string returnTypeArguments, string returnArraySuffix, bool isPublic, bool isPrivate, bool isConstructorMember, _g3979 kind, int startLine, int endLine, List<ParameterInfo> parameters, bool hasBody, string javaReturnType, string declaringTypeName, bool isAbstract, bool isDefault, bool isSynchronized) : base(name, isConstructorMember, isStaticMember, false, ownerName, isPublic, isPrivate, false, startLine, endLine, parameters, hasBody)
+    public ConvertedMethodInfo(string name, string ownerName, bool isStaticMember, string returnTypeName, string returnTypeArguments, string returnArraySuffix, bool isPublic, bool isPrivate, bool isConstructorMember, MethodOrigin kind, int startLine, int endLine, List<ParameterInfo> parameters, bool hasBody, string javaReturnType, string declaringTypeName, bool isAbstract, bool isDefault, bool isSynchronized) : base(name, isConstructorMember, isStaticMember, false, ownerName, isPublic, isPrivate, false, startLine, endLine, parameters, hasBody)
     {
         SourceName = App.CurrentFileName.Trim();
-        // _g279 is read from the class stack at construction, so it reflects whichever class is
+        // QualifiedClassName is read from the class stack at construction, so it reflects whichever class is
         // current when the method is created.
-        if (_g273.Length > 0)
-            _g279 = ClassStack.Instance._g2719;
+        if (ClassName.Length > 0)
+            QualifiedClassName = ClassStack.Instance.QualifiedClassName;
         else
-            _g279 = "";
+            QualifiedClassName = "";
         SetKind(kind, declaringTypeName);
         IsAbstract = isAbstract;
         IsDefault = isDefault;
         IsSynchronized = isSynchronized;
-        if (_g177)
+        if (IsMethod)
             ReturnType = new JavaToCPlusConverter.TypeInfo(javaReturnType, returnTypeName, returnTypeArguments, returnArraySuffix, false, false, false, false, new TypeDetails(returnTypeName, returnTypeArguments), false);
     }
     public void ClearDeclaringTypeName()
@@ -379,38 +379,38 @@ internal partial class ConvertedMethodInfo : _g595
     {
         DeclaringTypeName = declaringTypeName;
     }
-    public ConvertedMethodInfo Copyright_LorriVik_g431 {
+    public ConvertedMethodInfo Copy {
         get {
-            return (ConvertedMethodInfo)base.Copyright_LorriVik_g431;
+            return (ConvertedMethodInfo)base.Copy;
         }
     }
-    public override bool Copyright_LorriVik_g601 {
+    public override bool HasReturnType {
         get {
             return ReturnType != null;
         }
     }
-    public override bool Copyright_LorriVik_g546(string text, bool flag, out string typeName, out string typeArguments, out string arraySuffix, bool option = false)
+    public override bool GetDeclaredReturnType(string text, bool flag, out string typeName, out string typeArguments, out string arraySuffix, bool option = false)
     {
         return ReturnType.GetDeclaration(text, flag, out typeName, out typeArguments, out arraySuffix, option);
     }
-    public override bool _g590(string text, out string typeName, out string typeArguments, out string arraySuffix, bool option = false)
+    public override bool GetConvertedReturnType(string text, out string typeName, out string typeArguments, out string arraySuffix, bool option = false)
     {
         return ReturnType.GetConvertedCode(text, out typeName, out typeArguments, out arraySuffix, option);
     }
-    public void SetKind(_g3979 kind, string declaringTypeName)
+    public void SetKind(MethodOrigin kind, string declaringTypeName)
     {
         Kind = kind;
         DeclaringTypeName = declaringTypeName;
     }
     public bool ConvertGlobalCall(ref string line, string context, ref int position, bool flag, List<MemberReference> qualifiedCalls)
     {
-        if (!_g178 && _g273.Length > 0)
+        if (!IsConstructor && ClassName.Length > 0)
         {
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (MethodCallMatcher.IsCall(line, Copyright_LorriVik_g456, position, Scope.Global, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, Name, position, Scope.Global, IsStatic, QualifiedClassName, TypeParameters, TypeParameterBounds, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, Signature, flag, CodeOrigin.UserCode, Parameters, ParameterModifiers, ParameterDefaultValues))
             {
-                if (ConvertCall(ref line, Copyright_LorriVik_g456, qualifier, typeArguments, false, 0, ref qualifierStart, ref position, ref callEnd, qualifiedCalls))
+                if (ConvertCall(ref line, Name, qualifier, typeArguments, false, 0, ref qualifierStart, ref position, ref callEnd, qualifiedCalls))
                 {
                     return true;
                 }
@@ -420,29 +420,29 @@ internal partial class ConvertedMethodInfo : _g595
     }
     public void ConvertClassLevelCalls(ref string line, string context, bool flag, List<MemberReference> qualifiedCalls)
     {
-        if (CodeText.IndexOfOutsideStrings(line, Copyright_LorriVik_g456, 0, false, true) > -1)
-            ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.ClassLevel, context, flag, false, 0, qualifiedCalls);
+        if (CodeText.IndexOfOutsideStrings(line, Name, 0, false, true) > -1)
+            ConvertOccurrences(ref line, Name, Scope.ClassLevel, context, flag, false, 0, qualifiedCalls);
     }
     public void ConvertCalls(ref string line, string globalContext, string classContext, int nestingLevel, bool flag, List<MemberReference> qualifiedCalls)
     {
-        if (_g178)
+        if (IsConstructor)
             return;
-        if (_g3980._g3857._g2892(Copyright_LorriVik_g456))
+        if (TypeRegistry.Instance.IsNestedType(Name))
             return;
-        if (_g180)
+        if (IsStatic)
         {
-            if (CodeText.IndexOfOutsideStrings(line, Copyright_LorriVik_g456, 0, false, true) > -1)
+            if (CodeText.IndexOfOutsideStrings(line, Name, 0, false, true) > -1)
             {
-                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.ClassLevel, classContext, flag, false, nestingLevel, qualifiedCalls);
+                ConvertOccurrences(ref line, Name, Scope.ClassLevel, classContext, flag, false, nestingLevel, qualifiedCalls);
                 return;
             }
         }
         else
         {
-            if (Copyright_LorriVik_g586 && CodeText.IndexOfOutsideStrings(line, Copyright_LorriVik_g456, 0, false, true) > -1)
-                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.Global, globalContext, flag, false, 0, qualifiedCalls);
-            if (CodeText.IndexOfText(line, Copyright_LorriVik_g456, 0, true) > -1)
-                ConvertOccurrences(ref line, Copyright_LorriVik_g456, Scope.ClassLevel, classContext, flag, true, nestingLevel, qualifiedCalls);
+            if (IsGlobal && CodeText.IndexOfOutsideStrings(line, Name, 0, false, true) > -1)
+                ConvertOccurrences(ref line, Name, Scope.Global, globalContext, flag, false, 0, qualifiedCalls);
+            if (CodeText.IndexOfText(line, Name, 0, true) > -1)
+                ConvertOccurrences(ref line, Name, Scope.ClassLevel, classContext, flag, true, nestingLevel, qualifiedCalls);
         }
     }
     public bool ConvertThisCall(ref string line, string context, bool flag, List<MemberReference> qualifiedCalls)
@@ -453,7 +453,7 @@ internal partial class ConvertedMethodInfo : _g595
         {
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (MethodCallMatcher.IsCall(line, Keywords.This, index, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, Keywords.This, index, Scope.ClassLevel, IsStatic, QualifiedClassName, TypeParameters, TypeParameterBounds, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, Signature, flag, CodeOrigin.UserCode, Parameters, ParameterModifiers, ParameterDefaultValues))
             {
                 if (ConvertCall(ref line, Keywords.This, qualifier, typeArguments, false, 0, ref qualifierStart, ref index, ref callEnd, qualifiedCalls))
                 {
@@ -465,12 +465,12 @@ internal partial class ConvertedMethodInfo : _g595
     }
     public bool ConvertBaseConstructorCall(ref string line, string context, string className, bool flag, int position, List<MemberReference> qualifiedCalls)
     {
-        // This applies only to a _g178 method whose _g279 equals className.
-        if (_g178 && _g279 == className)
+        // This applies only to a constructor whose QualifiedClassName equals className.
+        if (IsConstructor && QualifiedClassName == className)
         {
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (MethodCallMatcher.IsCall(line, "base", position, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, "base", position, Scope.ClassLevel, IsStatic, QualifiedClassName, TypeParameters, TypeParameterBounds, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, Signature, flag, CodeOrigin.UserCode, Parameters, ParameterModifiers, ParameterDefaultValues))
             {
                 if (ConvertCall(ref line, "base", qualifier, typeArguments, false, 0, ref qualifierStart, ref position, ref callEnd, qualifiedCalls))
                 {
@@ -482,12 +482,12 @@ internal partial class ConvertedMethodInfo : _g595
     }
     public bool ConvertConstructorCall(ref string line, string context, string name, int startIndex, bool flag, List<MemberReference> qualifiedCalls)
     {
-        if (_g178 && _g273.Length > 0)
+        if (IsConstructor && ClassName.Length > 0)
         {
             int index = CodeText.IndexOfOutsideStrings(line, name, startIndex, false, true);
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (MethodCallMatcher.IsCall(line, name, index, Scope.ClassLevel, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, name, index, Scope.ClassLevel, IsStatic, QualifiedClassName, TypeParameters, TypeParameterBounds, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, Signature, flag, CodeOrigin.UserCode, Parameters, ParameterModifiers, ParameterDefaultValues))
             {
                 if (ConvertCall(ref line, name, qualifier, typeArguments, false, 0, ref qualifierStart, ref index, ref callEnd, qualifiedCalls))
                 {
@@ -509,14 +509,14 @@ internal partial class ConvertedMethodInfo : _g595
                 return;
             string qualifier, typeArguments;
             int qualifierStart, callEnd;
-            if (MethodCallMatcher.IsCall(line, methodName, index, scope, _g180, _g279, _g588, _g589, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, _g600, flag, CodeOrigin.UserCode, _g597, _g598, _g599))
+            if (MethodCallMatcher.IsCall(line, methodName, index, scope, IsStatic, QualifiedClassName, TypeParameters, TypeParameterBounds, out qualifier, out typeArguments, context, out qualifierStart, out callEnd, Signature, flag, CodeOrigin.UserCode, Parameters, ParameterModifiers, ParameterDefaultValues))
             {
                 ConvertCall(ref line, methodName, qualifier, typeArguments, addOuterQualifier, nestingLevel, ref qualifierStart, ref index, ref callEnd, qualifiedCalls);
-                // The follow-up _g3998 runs only for unqualified class-level calls, and only if
+                // The follow-up AddThisToInheritedMember runs only for unqualified class-level calls, and only if
                 // the name is still found at index after the rewrite.
                 if (qualifier.Length == 0 && scope == Scope.ClassLevel && index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
                 {
-                    _g3980._g3857._g3998(ref line, index, context, flag);
+                    TypeRegistry.Instance.AddThisToInheritedMember(ref line, index, context, flag);
                 }
             }
         }
@@ -525,8 +525,8 @@ internal partial class ConvertedMethodInfo : _g595
     {
         if (ReturnType != null)
         {
-            if (_g177 && typeArguments.Length == 0 && Copyright_LorriVik_g596 > 0)
-                typeArguments = TypeArgumentHelper.GetCallTypeArguments(line, index, callEnd, _g597);
+            if (IsMethod && typeArguments.Length == 0 && ParameterCount > 0)
+                typeArguments = TypeArgumentHelper.GetCallTypeArguments(line, index, callEnd, Parameters);
             // _g3967 may add or remove text in front of the name. Index moves by the same amount
             // as qualifierStart did: if qualifierStart goes from 10 to 14, four characters were
             // inserted and index also moves by 4.
@@ -550,7 +550,7 @@ internal partial class ConvertedMethodInfo : _g595
                 qualifier = outerQualifier.Substring(0, outerQualifier.Length - "->".Length);
             }
         }
-        if (_g597 != null && index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
+        if (Parameters != null && index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
         {
             int indexLeftParen = TypeParser.FindCallOpenParenthesis(line, index, methodName, out typeArguments);
             // This is the only path that returns false; the line may already hold the return-type
@@ -568,12 +568,12 @@ internal partial class ConvertedMethodInfo : _g595
                     if (I > 0)
                         convertedArguments += ", ";
                     string param = parts[I].Trim();
-                    if (_g600._g184 && I == Copyright_LorriVik_g596 - 1)
+                    if (Signature.IsVarArgs && I == ParameterCount - 1)
                     {
                         bool isVarArgs = false;
-                        if (parts.Length > Copyright_LorriVik_g596)
+                        if (parts.Length > ParameterCount)
                             isVarArgs = true;
-                        else if (parts.Length == Copyright_LorriVik_g596)
+                        else if (parts.Length == ParameterCount)
                         {
                             string cppTypeName, typeArgs, arrayAnnos;
                             if (BasicTypes.TryGetExpressionType(param, out cppTypeName, out typeArgs, out arrayAnnos, false, false))
@@ -587,15 +587,15 @@ internal partial class ConvertedMethodInfo : _g595
                         if (isVarArgs)
                         {
                             if (Options.CppOptions.ConvertArraysToVectors)
-                                convertedArguments += "std::vector<" + _g597[I]._g192 + "> { ";
+                                convertedArguments += "std::vector<" + Parameters[I].TypeName + "> { ";
                             else
-                                convertedArguments += Keywords.New + " " + _g597[I]._g192 + "[] {";
+                                convertedArguments += Keywords.New + " " + Parameters[I].TypeName + "[] {";
                             hasConverterAnno = true;
                         }
                         // Each remaining argument is converted against the element type with an
                         // empty array suffix, so the elements are not treated as arrays
                         // themselves.
-                        JavaToCPlusConverter.DeclaredTypeInfo paramElementType = new JavaToCPlusConverter.DeclaredTypeInfo(_g597[_g183]._g192, _g597[_g183].Copyright_LorriVik_g551, "");
+                        JavaToCPlusConverter.DeclaredTypeInfo paramElementType = new JavaToCPlusConverter.DeclaredTypeInfo(Parameters[LastParameterIndex].TypeName, Parameters[LastParameterIndex].TypeArguments, "");
                         for (int J = I; J < parts.Length; J++)
                         {
                             if (J > I)
@@ -611,7 +611,7 @@ internal partial class ConvertedMethodInfo : _g595
                         convertedArguments += " }";
                         break;
                     }
-                    JavaToCPlusConverter.DeclaredTypeInfo paramType = _g597[I].GetParameterType(qualifier, typeArguments);
+                    JavaToCPlusConverter.DeclaredTypeInfo paramType = Parameters[I].GetParameterType(qualifier, typeArguments);
                     if (paramType != null)
                     {
                         if (paramType.TryConvertValue(ref param, false))
@@ -631,35 +631,35 @@ internal partial class ConvertedMethodInfo : _g595
                 }
             }
         }
-        if (!_g178 && index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
+        if (!IsConstructor && index < line.Length && CodeText.StartsWithAt(line, index, methodName, false, true, true))
         {
             string addedQualifier = "";
             if (DeclaringTypeName.Length > 0)
             {
-                if (qualifier.Length == 0 && (_g3980._g3857._g2878(DeclaringTypeName) || _g3980._g3857._g2880(Copyright_LorriVik_g456, DeclaringTypeName)))
+                if (qualifier.Length == 0 && (TypeRegistry.Instance.IsCurrentClass(DeclaringTypeName) || TypeRegistry.Instance.IsBaseTypeMember(Name, DeclaringTypeName)))
                 {
-                    if (_g180)
-                        addedQualifier = _g273;
+                    if (IsStatic)
+                        addedQualifier = ClassName;
                     else
                         addedQualifier = Keywords.This;
-                    ReferenceList.Remove(Copyright_LorriVik_g456, addedQualifier, qualifiedCalls);
-                    qualifiedCalls.Add(new MemberReference(addedQualifier, Copyright_LorriVik_g456, DeclaringTypeName, true));
+                    ReferenceList.Remove(Name, addedQualifier, qualifiedCalls);
+                    qualifiedCalls.Add(new MemberReference(addedQualifier, Name, DeclaringTypeName, true));
                 }
                 else
                 {
-                    qualifiedCalls.Add(new MemberReference(qualifier, Copyright_LorriVik_g456, DeclaringTypeName, true));
+                    qualifiedCalls.Add(new MemberReference(qualifier, Name, DeclaringTypeName, true));
                 }
             }
-            else if (qualifier.Length == 0 && _g3980._g3857._g2879(Copyright_LorriVik_g456))
+            else if (qualifier.Length == 0 && TypeRegistry.Instance.HasMember(Name))
             {
-                if (_g180)
-                    addedQualifier = _g273;
+                if (IsStatic)
+                    addedQualifier = ClassName;
                 else
                     addedQualifier = Keywords.This;
             }
             if (addedQualifier.Length > 0)
             {
-                if (_g180)
+                if (IsStatic)
                 {
                     // Both separators are two characters long, so index always advances by the
                     // qualifier length plus 2 and stays on the method name.
@@ -683,18 +683,18 @@ internal partial class ConvertedMethodInfo : _g595
     /// </summary>
     public void SubstituteParameterTypes(List<string> typeParameterNames, List<string> typeArgumentValues)
     {
-        if (_g597 == null || _g597.Count == 0)
+        if (Parameters == null || Parameters.Count == 0)
             return;
         if (typeParameterNames != null && typeArgumentValues != null && typeParameterNames.Count == typeArgumentValues.Count)
         {
             List<ParameterInfo> substitutedParameters = new List<ParameterInfo>();
-            for (int I = 0; I < _g597.Count; I++)
+            for (int I = 0; I < Parameters.Count; I++)
             {
-                ParameterInfo Parameter_info = _g597[I].Copyright_LorriVik_g431;
+                ParameterInfo Parameter_info = Parameters[I].Copy;
                 substitutedParameters.Add(Parameter_info);
                 for (int J = 0; J < typeParameterNames.Count; J++)
                 {
-                    if (_g597[I]._g192 == typeParameterNames[J])
+                    if (Parameters[I].TypeName == typeParameterNames[J])
                     {
                         string typeName, typeArguments, arraySuffix;
                         TypeParser.SplitType(typeArgumentValues[J], out typeName, out typeArguments, out arraySuffix);
@@ -709,7 +709,7 @@ internal partial class ConvertedMethodInfo : _g595
                     }
                 }
             }
-            _g597 = substitutedParameters;
+            Parameters = substitutedParameters;
         }
     }
     public void SubstituteReturnType(List<string> typeParameterNames, List<string> typeArgumentValues)
@@ -731,7 +731,7 @@ internal partial class ConvertedMethodInfo : _g595
     }
 }
 
-internal class ClassBodyInfo : _g612
+internal class ClassBodyInfo : ClassBodyInfoBase
 {
     public bool HasSelfReference {
         get;

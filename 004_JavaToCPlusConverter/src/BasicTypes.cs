@@ -101,9 +101,9 @@ internal static class BasicTypes
         }
         string name = IdentifierHelper.GetIdentifierAt(text, 0);
         int open = text.IndexOf('(');
-        foreach (ConvertedMethodInfo method in _g3980._g3857.MethodInfos.Values.SelectMany(m => m).Where(m => m.Copyright_LorriVik_g456 == name))
+        foreach (ConvertedMethodInfo method in TypeRegistry.Instance.MethodInfos.Values.SelectMany(m => m).Where(m => m.Name == name))
         {
-            if (open == name.Length && BracketHelper.FindClosing(text, open) == text.Length - 1 && method._g590(text, out typeName, out typeArguments, out arraySuffix))
+            if (open == name.Length && BracketHelper.FindClosing(text, open) == text.Length - 1 && method.GetConvertedReturnType(text, out typeName, out typeArguments, out arraySuffix))
             {
                 TypeParser.SplitType(typeName + typeArguments + arraySuffix, out typeName, out typeArguments, out arraySuffix);
                 return true;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// What TypeSearch reads of the class being converted: the keys its databases are filed under
-/// (_g2719, "Outer::Inner"), the keys of the outer classes and the base class.
+/// (QualifiedClassName, "Outer::Inner"), the keys of the outer classes and the base class.
 /// </summary>
 internal partial class ClassStack
 {
@@ -15,7 +15,7 @@ internal partial class ClassStack
         get
         {
             var keys = new List<string>();
-            string key = _g2719;
+            string key = QualifiedClassName;
             int separator;
             while ((separator = key.LastIndexOf("::")) > -1)
             {
@@ -54,6 +54,6 @@ internal partial class ClassStack
 
     public int CurrentTypeParameterCount
     {
-        get { return _g2683.Count > 0 ? _g2683.Peek().TypeParameters.Count : 0; }
+        get { return Classes.Count > 0 ? Classes.Peek().TypeParameters.Count : 0; }
     }
 }

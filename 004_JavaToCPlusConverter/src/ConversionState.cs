@@ -10,7 +10,7 @@ internal class ConversionState
     /// </summary>
     public string CurrentClassName
     {
-        get { return Copyright_LorriVik_g3856._g3857._g2719; }
+        get { return TypeContext.Instance.QualifiedClassName; }
     }
 
     /// <summary>
@@ -19,6 +19,6 @@ internal class ConversionState
     /// </summary>
     public static void reset()
     {
-        Copyright_LorriVik_g3856._g3857.CurrentConstant = "";
+        TypeContext.Instance.CurrentConstant = "";
     }
 }

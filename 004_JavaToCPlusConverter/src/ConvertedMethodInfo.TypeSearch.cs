@@ -22,7 +22,7 @@ internal partial class ConvertedMethodInfo
     /// </summary>
     public string SimpleTypeName
     {
-        get { return TypeParser.GetLastNamePart(_g273); }
+        get { return TypeParser.GetLastNamePart(ClassName); }
     }
 
     public ConvertedMethodInfo(string name, string typeName, bool isStatic, string returnTypeName, string returnTypeArguments,
@@ -30,7 +30,7 @@ internal partial class ConvertedMethodInfo
             int parameterCount, int minimumParameterCount, List<ParameterInfo> parameters, bool hasParameterArray,
             string javaReturnType, string newName, bool needsRename, bool isNonVirtual, bool isAbstract)
         : this(name, typeName, isStatic, returnTypeName, returnTypeArguments, returnArraySuffix, false, false, isConstructor,
-            _g3979.Declared, 0, 0, parameters, true, javaReturnType, newName ?? "", isAbstract, false, false)
+            MethodOrigin.Declared, 0, 0, parameters, true, javaReturnType, newName ?? "", isAbstract, false, false)
     {
         Conflict = conflict;
     }
@@ -38,13 +38,13 @@ internal partial class ConvertedMethodInfo
     public void RenameMethodCalls(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
     {
         if (NewName.Length > 0)
-            sourceCode = Identifiers.RenameReferences(sourceCode, Copyright_LorriVik_g456, NewName, true);
+            sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, true);
     }
 
     public void RenameOuterClassMethodCalls(ref string sourceCode, string fileName, string outerClassKey, int level, bool noTextErase, List<string> nameSpacesInFile)
     {
         if (NewName.Length > 0)
-            sourceCode = Identifiers.RenameReferences(sourceCode, Copyright_LorriVik_g456, NewName, true);
+            sourceCode = Identifiers.RenameReferences(sourceCode, Name, NewName, true);
     }
 
     /// <summary>
@@ -53,9 +53,9 @@ internal partial class ConvertedMethodInfo
     /// </summary>
     public bool RenameQualifiedCall(ref string sourceCode, string fileName, ref int nameStart, bool noTextErase, List<string> nameSpacesInFile)
     {
-        if (NewName.Length == 0 || !Identifiers.IsReferenceAt(sourceCode, nameStart, Copyright_LorriVik_g456, true))
+        if (NewName.Length == 0 || !Identifiers.IsReferenceAt(sourceCode, nameStart, Name, true))
             return false;
-        sourceCode = CodeText.ReplaceAt(sourceCode, nameStart, Copyright_LorriVik_g456.Length, NewName);
+        sourceCode = CodeText.ReplaceAt(sourceCode, nameStart, Name.Length, NewName);
         nameStart += NewName.Length;
         return true;
     }
@@ -65,9 +65,9 @@ internal partial class ConvertedMethodInfo
     /// </summary>
     public bool RenameConstructorCall(ref string sourceCode, string fileName, bool noTextErase, List<string> nameSpacesInFile)
     {
-        if (!_g178 || NewName.Length == 0)
+        if (!IsConstructor || NewName.Length == 0)
             return false;
-        string renamed = Identifiers.RenameReferences(sourceCode, Copyright_LorriVik_g456, NewName, true);
+        string renamed = Identifiers.RenameReferences(sourceCode, Name, NewName, true);
         bool changed = renamed != sourceCode;
         sourceCode = renamed;
         return changed;
@@ -76,7 +76,7 @@ internal partial class ConvertedMethodInfo
     public bool RenameBaseConstructorCall(ref string sourceCode, string fileName, string baseClassKey, bool noTextErase, int baseCallIndex, List<string> nameSpacesInFile)
     {
         // "base(" keeps its name; only a renamed base constructor is called by its new name.
-        if (!_g178 || NewName.Length == 0 || _g279 != baseClassKey && _g273 != baseClassKey)
+        if (!IsConstructor || NewName.Length == 0 || QualifiedClassName != baseClassKey && ClassName != baseClassKey)
             return false;
         sourceCode = CodeText.ReplaceAt(sourceCode, baseCallIndex, "base".Length, NewName);
         return true;
@@ -88,14 +88,14 @@ internal partial class ConvertedMethodInfo
     /// </summary>
     public bool RenameCreation(ref string sourceCode, string fileName, string typeKey, int typeStart, bool noTextErase, List<string> nameSpacesInFile)
     {
-        if (!_g178 || NewName.Length == 0)
+        if (!IsConstructor || NewName.Length == 0)
             return false;
         int nameStart = typeStart;
         while (nameStart < sourceCode.Length && char.IsWhiteSpace(sourceCode[nameStart]))
             nameStart++;
-        if (!Identifiers.IsReferenceAt(sourceCode, nameStart, Copyright_LorriVik_g456, true))
+        if (!Identifiers.IsReferenceAt(sourceCode, nameStart, Name, true))
             return false;
-        sourceCode = CodeText.ReplaceAt(sourceCode, nameStart, Copyright_LorriVik_g456.Length, NewName);
+        sourceCode = CodeText.ReplaceAt(sourceCode, nameStart, Name.Length, NewName);
         return true;
     }
 }

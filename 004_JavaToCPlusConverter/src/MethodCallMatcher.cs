@@ -14,7 +14,7 @@ internal static class MethodCallMatcher
     /// </summary>
     public static bool IsCall(string line, string name, int position, Scope scope, bool isStatic, string classPath,
         List<string> typeParameters, Dictionary<string, List<string>> typeParameterBounds, out string qualifier,
-        out string typeArguments, string context, out int qualifierStart, out int callEnd, ElvaLin_g176 signature,
+        out string typeArguments, string context, out int qualifierStart, out int callEnd, DeclaredMember signature,
         bool isStatement, CodeOrigin origin, List<ParameterInfo> parameters, List<string> parameterModifiers,
         List<string> parameterDefaultValues)
     {
@@ -34,9 +34,9 @@ internal static class MethodCallMatcher
         int parameterCount = parameters == null ? 0 : parameters.Count;
         int argumentCount = CodeText.SplitOutsideBrackets(line.Substring(open + 1, close - open - 1), ',', true).Length;
         // a call that an overload without variable arguments takes is no call of the varargs method
-        if (signature != null && signature._g184)
-            return argumentCount >= parameterCount - 1 && !_g3980._g3857._g4000(classPath).Exists(m =>
-                m.Copyright_LorriVik_g456 == signature.ElvaLin_g456 && !m._g600._g184 && m.Copyright_LorriVik_g596 == argumentCount);
+        if (signature != null && signature.IsVarArgs)
+            return argumentCount >= parameterCount - 1 && !TypeRegistry.Instance.GetMethodInfos(classPath).Exists(m =>
+                m.Name == signature.Name && !m.Signature.IsVarArgs && m.ParameterCount == argumentCount);
         return argumentCount == parameterCount;
     }
 }

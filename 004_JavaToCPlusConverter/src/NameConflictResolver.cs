@@ -16,7 +16,7 @@ internal class NameConflictResolver
 		/// </summary>
 		private static bool IsConditionalConstantName(string name)
 		{
-			string currentConst = Copyright_LorriVik_g3856._g3857._g2710();
+			string currentConst = TypeContext.Instance.GetCurrentConstant();
 			if (currentConst.Length == 0)
 			{
 				return false;
@@ -36,7 +36,7 @@ internal class NameConflictResolver
 			}
 
 			List<string> constVariables;
-			if (_g3980._g3857._g2417(Copyright_LorriVik_g3856._g3857._g2719, out constVariables))
+			if (TypeRegistry.Instance.TryGetConstantNames(TypeContext.Instance.QualifiedClassName, out constVariables))
 			{
 				foreach (string str in constVariables)
 				{
@@ -62,21 +62,21 @@ internal class NameConflictResolver
 		/// must match, with fitting arguments, a method of the current declaration or one found on
 		/// its collected base types.
 		/// </summary>
-		public static bool MatchesKnownMethod(string varName, int lineNumber, List<ElvaLin_g3811> argExpressions, bool isAMethodCall)
+		public static bool MatchesKnownMethod(string varName, int lineNumber, List<ArgumentOrParameterType> argExpressions, bool isAMethodCall)
 		{
 			if (isAMethodCall)
 			{
 				return true;
 			}
 
-			if (Copyright_LorriVik_g3856._g3857.ElvaLin_g571.Length > 0)
+			if (TypeContext.Instance.ClassName.Length > 0)
 			{
-				ElvaLin_g3921 currentDecl = _g3980._g3857._g2855(Copyright_LorriVik_g3856._g3857.ElvaLin_g571);
+				ClassDeclaration currentDecl = TypeRegistry.Instance.FindType(TypeContext.Instance.ClassName);
 				if (currentDecl != null)
 				{
-					foreach (ElvaLin_g3901 method in currentDecl.ElvaLin_g621)
+					foreach (DeclaredMethodOrField method in currentDecl.Methods)
 					{
-						if (method.ElvaLin_g456 == varName && _g3980._g3857._g2867(argExpressions, method._g597))
+						if (method.Name == varName && TypeRegistry.Instance.ArgumentsFit(argExpressions, method.Parameters))
 						{
 							return true;
 						}
@@ -84,17 +84,17 @@ internal class NameConflictResolver
 				}
 			}
 
-			HashSet<_g195> baseTypes = new HashSet<_g195>();
-				_g3980._g3857._g2863(Copyright_LorriVik_g3856._g3857._g2719, Copyright_LorriVik_g3856._g3857.ElvaLin_g2701, baseTypes);
+			HashSet<BaseTypeReference> baseTypes = new HashSet<BaseTypeReference>();
+				TypeRegistry.Instance.CollectBaseTypes(TypeContext.Instance.QualifiedClassName, TypeContext.Instance.ClassTypeParameters, baseTypes);
 
-			foreach (_g195 baseType in baseTypes)
+			foreach (BaseTypeReference baseType in baseTypes)
 			{
-				List<ElvaLin_g3901> methods = _g3980._g3857._g2415(baseType._g198);
+				List<DeclaredMethodOrField> methods = TypeRegistry.Instance.FindMethods(baseType.TypeName);
 				if (methods != null)
 				{
 					foreach (var field in methods)
 					{
-						if (field.ElvaLin_g456 == varName && _g3980._g3857._g2867(argExpressions, field._g597))
+						if (field.Name == varName && TypeRegistry.Instance.ArgumentsFit(argExpressions, field.Parameters))
 						{
 							return true;
 						}
@@ -113,19 +113,19 @@ internal class NameConflictResolver
 		{
 			if (TypeName.Length > 0)
 			{
-				if (_g3980._g3857._g2878(TypeName))
+				if (TypeRegistry.Instance.IsCurrentClass(TypeName))
 				{
 					TypeName = "";
 				}
-				else if (_g3980._g3857._g2880(name, TypeName))
+				else if (TypeRegistry.Instance.IsBaseTypeMember(name, TypeName))
 				{
 					TypeName = "";
 				}
-				else if (_g3980._g3857._g2884(TypeName))
+				else if (TypeRegistry.Instance.HasInheritedConstant(TypeName))
 				{
 					TypeName = "";
 				}
-				else if (_g3980._g3857._g2883(TypeName))
+				else if (TypeRegistry.Instance.HasConstant(TypeName))
 				{
 					TypeName = "";
 				}
@@ -138,7 +138,7 @@ internal class NameConflictResolver
 		/// while calls, assignments and declarations rename instead. The ignore flag skips all of
 		/// this.
 		/// </summary>
-		public static void ResolveMethodNameConflict(string name, ref string TypeName, bool isOverload, bool isMethodCall, bool isAssignment, bool isDeclaration, bool ignore, int lineNumber, List<ElvaLin_g3811> argExprs)
+		public static void ResolveMethodNameConflict(string name, ref string TypeName, bool isOverload, bool isMethodCall, bool isAssignment, bool isDeclaration, bool ignore, int lineNumber, List<ArgumentOrParameterType> argExprs)
 		{
 			if (ignore)
 			{
@@ -153,11 +153,11 @@ internal class NameConflictResolver
 					return;
 				}
 
-				_g3925 conditionalConst;
-				ElvaLin_g3901 field;
-				if (_g3980._g3857._g2893(TypeName, out field))
+				DeclaredConstant conditionalConst;
+				DeclaredMethodOrField field;
+				if (TypeRegistry.Instance.HasMethod(TypeName, out field))
 				{
-					if (_g3980._g3857._g2867(argExprs, field._g597))
+					if (TypeRegistry.Instance.ArgumentsFit(argExprs, field.Parameters))
 					{
 						if (isOverload)
 						{
@@ -167,9 +167,9 @@ internal class NameConflictResolver
 						{
 							// Members for which any of these three flags is set are never renamed
 							// here, so their names stay as declared.
-							if (!field._g3904 && !field._g3905 && !field.ElvaLin_g3906)
+							if (!field.IsOverride && !field.ImplementsInterfaceMethod && !field.IsExternal)
 							{
-								field._g3909(field.ElvaLin_g456 + ConflictsWithOtherMethodNameSuffix);
+								field.SetNewName(field.Name + ConflictsWithOtherMethodNameSuffix);
 							}
 						}
 						else
@@ -180,7 +180,7 @@ internal class NameConflictResolver
 				}
 				else
 				{
-					if (_g3980._g3857._g2884(TypeName, out conditionalConst))
+					if (TypeRegistry.Instance.HasInheritedConstant(TypeName, out conditionalConst))
 					{
 						if (isOverload)
 						{
@@ -188,29 +188,29 @@ internal class NameConflictResolver
 						}
 						else if (isMethodCall || isAssignment || isDeclaration)
 						{
-							conditionalConst._g3909(conditionalConst.ElvaLin_g456 + ConflictsWithMethodNameSuffix);
+							conditionalConst.SetNewName(conditionalConst.Name + ConflictsWithMethodNameSuffix);
 						}
 						else
 						{
 							TypeName = "";
 						}
 					}
-					else if (_g3980._g3857._g2883(TypeName, out conditionalConst))
+					else if (TypeRegistry.Instance.HasConstant(TypeName, out conditionalConst))
 					{
-						if (isOverload && !conditionalConst.ElvaLin_g586)
+						if (isOverload && !conditionalConst.IsPrivate)
 						{
 							TypeName = "";
 						}
 						else
 						{
-							conditionalConst._g3908();
+							conditionalConst.RenameWithConflictTag();
 						}
 					}
-					else if (_g3980._g3857._g2894(TypeName, out field))
+					else if (TypeRegistry.Instance.HasField(TypeName, out field))
 					{
 						// A field whose name equals the name being resolved is not a clash with
 						// itself, so it is skipped.
-						if (name != field.ElvaLin_g456 && _g3980._g3857._g2867(argExprs, field._g597))
+						if (name != field.Name && TypeRegistry.Instance.ArgumentsFit(argExprs, field.Parameters))
 						{
 							if (isOverload)
 							{
@@ -218,9 +218,9 @@ internal class NameConflictResolver
 							}
 							else if (isMethodCall || isAssignment || isDeclaration)
 							{
-								if (!field._g3904 && !field._g3905 && !field.ElvaLin_g3906)
+								if (!field.IsOverride && !field.ImplementsInterfaceMethod && !field.IsExternal)
 								{
-									field._g3908();
+									field.RenameWithConflictTag();
 								}
 							}
 							else
@@ -234,40 +234,40 @@ internal class NameConflictResolver
 			}
 			else
 			{
-				_g3925 conditionalConst;
-				if (_g3980._g3857._g2883(name, out conditionalConst))
+				DeclaredConstant conditionalConst;
+				if (TypeRegistry.Instance.HasConstant(name, out conditionalConst))
 				{
-					conditionalConst._g3908();
+					conditionalConst.RenameWithConflictTag();
 					return;
 				}
 
-				ElvaLin_g3901 field;
-				if (_g3980._g3857._g2894(name, out field))
+				DeclaredMethodOrField field;
+				if (TypeRegistry.Instance.HasField(name, out field))
 				{
-					if (_g3980._g3857._g2867(argExprs, field._g597))
+					if (TypeRegistry.Instance.ArgumentsFit(argExprs, field.Parameters))
 					{
-						if (field.ElvaLin_g586)
+						if (field.IsPrivate)
 						{
-							field._g3908();
+							field.RenameWithConflictTag();
 						}
 						else if (isMethodCall || isAssignment || isDeclaration)
 						{
-							if (!field._g3904 && !field._g3905 && !field.ElvaLin_g3906)
+							if (!field.IsOverride && !field.ImplementsInterfaceMethod && !field.IsExternal)
 							{
-								field._g3908();
+								field.RenameWithConflictTag();
 							}
 						}
 						else
 						{
 							// When the field cannot be renamed, the reference gets the suffix
 							// through TypeName instead, so the two names still differ.
-							if (field._g3904 || field._g3905 || field.ElvaLin_g3906)
+							if (field.IsOverride || field.ImplementsInterfaceMethod || field.IsExternal)
 							{
 								TypeName = name + ConflictsWithOtherMethodNameSuffix;
 							}
 							else
 							{
-								field._g3908();
+								field.RenameWithConflictTag();
 							}
 						}
 					}
@@ -287,48 +287,48 @@ internal class NameConflictResolver
 				{
 					TypeName = "";
 				}
-				else if (_g3980._g3857._g2884(TypeName))
+				else if (TypeRegistry.Instance.HasInheritedConstant(TypeName))
 				{
 					TypeName = "";
 				}
-				else if (_g3980._g3857._g2893(TypeName))
+				else if (TypeRegistry.Instance.HasMethod(TypeName))
 				{
 					TypeName = "";
 				}
-				else if (_g3980._g3857._g2883(TypeName, out _g3925 conditionalConst))
+				else if (TypeRegistry.Instance.HasConstant(TypeName, out DeclaredConstant conditionalConst))
 				{
-					if (!isAMethodCall && conditionalConst.ElvaLin_g586)
+					if (!isAMethodCall && conditionalConst.IsPrivate)
 					{
-						conditionalConst._g3908();
+						conditionalConst.RenameWithConflictTag();
 					}
 					else
 					{
 						TypeName = "";
 					}
 				}
-				else if (_g3980._g3857._g2894(TypeName))
+				else if (TypeRegistry.Instance.HasField(TypeName))
 				{
 					TypeName = "";
 				}
 			}
 			else
 			{
-				_g3925 conditionalConst;
-				if (_g3980._g3857._g2883(name, out conditionalConst))
+				DeclaredConstant conditionalConst;
+				if (TypeRegistry.Instance.HasConstant(name, out conditionalConst))
 				{
-					conditionalConst._g3908();
+					conditionalConst.RenameWithConflictTag();
 					return;
 				}
 
-				if (_g3980._g3857._g2894(name, out ElvaLin_g3901 field))
+				if (TypeRegistry.Instance.HasField(name, out DeclaredMethodOrField field))
 				{
-					if (field._g3904 || field._g3905 || field.ElvaLin_g3906)
+					if (field.IsOverride || field.ImplementsInterfaceMethod || field.IsExternal)
 					{
 						TypeName = name + ConflictsWithMethodNameSuffix;
 					}
 					else
 					{
-						field._g3908();
+						field.RenameWithConflictTag();
 					}
 				}
 			}

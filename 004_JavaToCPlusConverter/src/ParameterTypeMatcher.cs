@@ -11,38 +11,38 @@ internal static class ParameterTypeMatcher
 		/// namespace, are linked parameter by parameter. Each records the other's type where the
 		/// two differ, and both overloads get the same flag value.
 		/// </summary>
-		public static void ReconcileOverlappingOverloads(ElvaLin_g3901 field, Dictionary<string, List<ElvaLin_g3901>> methodsByType)
+		public static void ReconcileOverlappingOverloads(DeclaredMethodOrField field, Dictionary<string, List<DeclaredMethodOrField>> methodsByType)
 		{
-			if (field._g597 != null && field._g597.Count > 0)
+			if (field.Parameters != null && field.Parameters.Count > 0)
 			{
-				string ns = Copyright_LorriVik_g3856._g3857._g2719;
+				string ns = TypeContext.Instance.QualifiedClassName;
 				if (methodsByType.ContainsKey(ns))
 				{
-					foreach (ElvaLin_g3901 field2 in methodsByType[ns])
+					foreach (DeclaredMethodOrField field2 in methodsByType[ns])
 					{
 						// The two range tests are an interval-overlap check between the stored
 						// start and end positions of the two methods.
-						if (field2._g597 != null && field2._g597.Count > 0 && field2.ElvaLin_g596 >= field._g183 && field2._g183 <= field.ElvaLin_g596)
+						if (field2.Parameters != null && field2.Parameters.Count > 0 && field2.EndLine >= field.StartLine && field2.StartLine <= field.EndLine)
 						{
-							if ((App.UseVBOverloadRules && string.Equals(field2.ElvaLin_g456, field.ElvaLin_g456, StringComparison.OrdinalIgnoreCase)) || (!App.UseVBOverloadRules && field2.ElvaLin_g456 == field.ElvaLin_g456))
+							if ((App.UseVBOverloadRules && string.Equals(field2.Name, field.Name, StringComparison.OrdinalIgnoreCase)) || (!App.UseVBOverloadRules && field2.Name == field.Name))
 							{
 								bool missingParamFinalKeywords = false;
 								int i;
-								for (i = 0; i < field._g597.Count; i++)
+								for (i = 0; i < field.Parameters.Count; i++)
 								{
 									// The comparison stops at the shorter parameter list, so extra
 									// parameters are never compared.
-									if (i == field2._g597.Count)
+									if (i == field2.Parameters.Count)
 									{
 										break;
 									}
-									if (field._g597[i]._g192 != field2._g597[i]._g192 || field._g597[i]._g194 != field2._g597[i]._g194)
+									if (field.Parameters[i].TypeName != field2.Parameters[i].TypeName || field.Parameters[i].DeclaredType != field2.Parameters[i].DeclaredType)
 									{
 										missingParamFinalKeywords = true;
-										if (field._g597[i].ElvaLin_g556 != field2._g597[i].ElvaLin_g556)
+										if (field.Parameters[i].BasicType != field2.Parameters[i].BasicType)
 										{
-											field._g597[i]._g555.Add(field2._g597[i].ElvaLin_g556);
-											field2._g597[i]._g555.Add(field._g597[i].ElvaLin_g556);
+											field.Parameters[i].OtherOverloadBasicTypes.Add(field2.Parameters[i].BasicType);
+											field2.Parameters[i].OtherOverloadBasicTypes.Add(field.Parameters[i].BasicType);
 										}
 									}
 								}
@@ -51,14 +51,14 @@ internal static class ParameterTypeMatcher
 								{
 									if (App.UseVBOverloadRules)
 									{
-										field._g602(false);
-										field2._g602(false);
+										field.SetOverloadsDifferInStatic(false);
+										field2.SetOverloadsDifferInStatic(false);
 									}
 									else
 									{
-										bool finalKeyword = field2._g180 != field._g180;
-										field._g602(finalKeyword);
-										field2._g602(finalKeyword);
+										bool finalKeyword = field2.IsStatic != field.IsStatic;
+										field.SetOverloadsDifferInStatic(finalKeyword);
+										field2.SetOverloadsDifferInStatic(finalKeyword);
 									}
 								}
 							}
@@ -71,11 +71,11 @@ internal static class ParameterTypeMatcher
 		/// <summary>
 		/// An empty parameter type or argument type never matches. The generic-object parameter
 		/// type accepts most value kinds except the ones excluded below, and it accepts everything
-		/// when the App._g25 flag is set.
+		/// when the App.UseVBOverloadRules flag is set.
 		/// </summary>
-		private static bool ArgumentMatchesParameterType(string parameterType, ElvaLin_g3811 argExpr)
+		private static bool ArgumentMatchesParameterType(string parameterType, ArgumentOrParameterType argExpr)
 		{
-			if (parameterType.Length == 0 || argExpr._g192.Length == 0)
+			if (parameterType.Length == 0 || argExpr.TypeName.Length == 0)
 			{
 				return false;
 			}
@@ -86,29 +86,29 @@ internal static class ParameterTypeMatcher
 					return true;
 				}
 
-				if (!argExpr._g552 && !argExpr._g553 && argExpr.ElvaLin_g556 != PrimitiveType.None)
+				if (!argExpr.HasTypeArguments && !argExpr.IsArray && argExpr.BasicType != PrimitiveType.None)
 				{
-					if (argExpr.ElvaLin_g556 == PrimitiveType.Boolean)
+					if (argExpr.BasicType == PrimitiveType.Boolean)
 					{
 						return false;
 					}
-					if (argExpr.ElvaLin_g556 == PrimitiveType.Char)
+					if (argExpr.BasicType == PrimitiveType.Char)
 					{
 						return false;
 					}
-					if (!App.TargetIsCSharp && !App.TargetIsVB && !App.TargetIsJava && argExpr.ElvaLin_g556 == PrimitiveType.IntPtr)
+					if (!App.TargetIsCSharp && !App.TargetIsVB && !App.TargetIsJava && argExpr.BasicType == PrimitiveType.IntPtr)
 					{
 						return false;
 					}
-					if (!App.TargetIsCSharp && !App.TargetIsVB && !App.TargetIsJava && argExpr.ElvaLin_g556 == PrimitiveType.UIntPtr)
+					if (!App.TargetIsCSharp && !App.TargetIsVB && !App.TargetIsJava && argExpr.BasicType == PrimitiveType.UIntPtr)
 					{
 						return false;
 					}
-					if (argExpr.ElvaLin_g556 == PrimitiveType.Date)
+					if (argExpr.BasicType == PrimitiveType.Date)
 					{
 						return false;
 					}
-					if (BasicTypes.HasNoJavaWrapper(argExpr.ElvaLin_g556))
+					if (BasicTypes.HasNoJavaWrapper(argExpr.BasicType))
 					{
 						return false;
 					}
@@ -123,7 +123,7 @@ internal static class ParameterTypeMatcher
 			TypeParser.SplitType(parameterType, out firstPart, out typeArguments, out arraySuffix);
 			if (firstPart.Length == 0)
 			{
-				if (argExpr.ElvaLin_g556 == PrimitiveType.Object)
+				if (argExpr.BasicType == PrimitiveType.Object)
 				{
 					return true;
 				}
@@ -132,23 +132,23 @@ internal static class ParameterTypeMatcher
 			}
 
 			// An array parameter needs an array argument and the reverse, except for arguments
-			// with _g558 set (null). Likewise, only a parameter with type arguments accepts an
+			// with FitsAnyArray set (null). Likewise, only a parameter with type arguments accepts an
 			// argument carrying them.
-			if (arraySuffix.Length == 0 && argExpr._g553 && !argExpr._g558)
+			if (arraySuffix.Length == 0 && argExpr.IsArray && !argExpr.FitsAnyArray)
 			{
 				return false;
 			}
 
-			if (arraySuffix.Length > 0 && argExpr._g553 == false)
+			if (arraySuffix.Length > 0 && argExpr.IsArray == false)
 			{
 				return false;
 			}
 
-			if (typeArguments.Length == 0 && argExpr._g552)
+			if (typeArguments.Length == 0 && argExpr.HasTypeArguments)
 			{
 				if (App.SourceIsCSharp || App.SourceIsVB)
 				{
-					if (BasicTypes.IsNullableWrapper(argExpr._g192) && TypeArgumentHelper.GetTypeArgument(argExpr.ElvaLin_g551, 0) == firstPart)
+					if (BasicTypes.IsNullableWrapper(argExpr.TypeName) && TypeArgumentHelper.GetTypeArgument(argExpr.TypeArguments, 0) == firstPart)
 					{
 						return true;
 					}
@@ -156,20 +156,20 @@ internal static class ParameterTypeMatcher
 				return false;
 			}
 
-			if (typeArguments.Length > 0 && argExpr._g552 == false)
+			if (typeArguments.Length > 0 && argExpr.HasTypeArguments == false)
 			{
 				return false;
 			}
 
 			PrimitiveType expectedType = BasicTypes.GetBasicType(firstPart);
 			PrimitiveType actualType;
-			if (argExpr._g194.Length == 0)
+			if (argExpr.DeclaredType.Length == 0)
 			{
-				actualType = argExpr.ElvaLin_g556;
+				actualType = argExpr.BasicType;
 			}
 			else
 			{
-				actualType = BasicTypes.GetBasicType(argExpr._g192);
+				actualType = BasicTypes.GetBasicType(argExpr.TypeName);
 			}
 
 			if (expectedType != PrimitiveType.None && actualType != PrimitiveType.None)
@@ -179,9 +179,9 @@ internal static class ParameterTypeMatcher
 					return true;
 				}
 				bool bDontCare;
-				if (argExpr._g194.Length == 0)
+				if (argExpr.DeclaredType.Length == 0)
 				{
-					bDontCare = BasicTypes.IsPrimitive(argExpr.ElvaLin_g556);
+					bDontCare = BasicTypes.IsPrimitive(argExpr.BasicType);
 				}
 				else
 				{
@@ -194,9 +194,9 @@ internal static class ParameterTypeMatcher
 						// Integer to integer fits only when the widening is allowed and no other
 						// overload claims a closer integer type. For example, with another
 						// overload taking the same type, the conversion is rejected.
-						return IsIntegerConversionAllowed(expectedType, actualType, argExpr._g555);
+						return IsIntegerConversionAllowed(expectedType, actualType, argExpr.OtherOverloadBasicTypes);
 					}
-					if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && IsIntegerConversionAllowed(PrimitiveType.UnsignedShort, actualType, argExpr._g555))
+					if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr.OtherOverloadBasicTypes) && IsIntegerConversionAllowed(PrimitiveType.UnsignedShort, actualType, argExpr.OtherOverloadBasicTypes))
 					{
 						return true;
 					}
@@ -205,12 +205,12 @@ internal static class ParameterTypeMatcher
 				{
 					if (BasicTypes.IsPrimitive(expectedType))
 					{
-						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555))
+						if (!ContainsConvertibleIntegerType(expectedType, argExpr.OtherOverloadBasicTypes))
 						{
 							return true;
 						}
 					}
-					else if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555))
+					else if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr.OtherOverloadBasicTypes) && !ContainsWideIntegerType(argExpr.OtherOverloadBasicTypes))
 					{
 						return true;
 					}
@@ -219,19 +219,19 @@ internal static class ParameterTypeMatcher
 				{
 					if (BasicTypes.IsPrimitive(expectedType))
 					{
-						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555))
+						if (!ContainsConvertibleIntegerType(expectedType, argExpr.OtherOverloadBasicTypes) && !ContainsType(PrimitiveType.Float, argExpr.OtherOverloadBasicTypes))
 						{
 							return true;
 						}
 					}
 					else if (expectedType == PrimitiveType.Float)
 					{
-						if (!ContainsType(PrimitiveType.Float, argExpr._g555))
+						if (!ContainsType(PrimitiveType.Float, argExpr.OtherOverloadBasicTypes))
 						{
 							return true;
 						}
 					}
-					else if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555))
+					else if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char && !ContainsType(PrimitiveType.Char, argExpr.OtherOverloadBasicTypes) && !ContainsWideIntegerType(argExpr.OtherOverloadBasicTypes) && !ContainsType(PrimitiveType.Float, argExpr.OtherOverloadBasicTypes))
 					{
 						return true;
 					}
@@ -240,33 +240,33 @@ internal static class ParameterTypeMatcher
 				{
 					if (BasicTypes.IsPrimitive(expectedType))
 					{
-						if (!ContainsConvertibleIntegerType(expectedType, argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555) && !ContainsType(PrimitiveType.Double, argExpr._g555))
+						if (!ContainsConvertibleIntegerType(expectedType, argExpr.OtherOverloadBasicTypes) && !ContainsType(PrimitiveType.Float, argExpr.OtherOverloadBasicTypes) && !ContainsType(PrimitiveType.Double, argExpr.OtherOverloadBasicTypes))
 						{
 							return true;
 						}
 					}
 					else if (expectedType == PrimitiveType.Float)
 					{
-						if (!ContainsType(PrimitiveType.Float, argExpr._g555) && !ContainsType(PrimitiveType.Double, argExpr._g555))
+						if (!ContainsType(PrimitiveType.Float, argExpr.OtherOverloadBasicTypes) && !ContainsType(PrimitiveType.Double, argExpr.OtherOverloadBasicTypes))
 						{
 							return true;
 						}
 					}
 					else if (expectedType == PrimitiveType.Double)
 					{
-						if (!ContainsType(PrimitiveType.Double, argExpr._g555))
+						if (!ContainsType(PrimitiveType.Double, argExpr.OtherOverloadBasicTypes))
 						{
 							return true;
 						}
 					}
 					else if (!App.UseVBOverloadRules && expectedType == PrimitiveType.Char)
 					{
-						if (!ContainsType(PrimitiveType.Char, argExpr._g555) && !ContainsWideIntegerType(argExpr._g555) && !ContainsType(PrimitiveType.Float, argExpr._g555) && !ContainsType(PrimitiveType.Double, argExpr._g555))
+						if (!ContainsType(PrimitiveType.Char, argExpr.OtherOverloadBasicTypes) && !ContainsWideIntegerType(argExpr.OtherOverloadBasicTypes) && !ContainsType(PrimitiveType.Float, argExpr.OtherOverloadBasicTypes) && !ContainsType(PrimitiveType.Double, argExpr.OtherOverloadBasicTypes))
 						{
 							return true;
 						}
 					}
-					else if (!ContainsType(expectedType, argExpr._g555))
+					else if (!ContainsType(expectedType, argExpr.OtherOverloadBasicTypes))
 					{
 						return true;
 					}
@@ -283,60 +283,60 @@ internal static class ParameterTypeMatcher
 					// These are user types. They match on the same name, on a qualified name whose
 					// last part is equal, or on a class, base class or implemented interface in
 					// that order.
-					if (firstPart.Length == argExpr._g192.Length)
+					if (firstPart.Length == argExpr.TypeName.Length)
 					{
-						if (firstPart == argExpr._g192)
+						if (firstPart == argExpr.TypeName)
 						{
 							return true;
 						}
 					}
-					else if (firstPart.Length < argExpr._g192.Length)
+					else if (firstPart.Length < argExpr.TypeName.Length)
 					{
-						if (BasicTypes.IsQualifiedName(firstPart, argExpr._g192))
+						if (BasicTypes.IsQualifiedName(firstPart, argExpr.TypeName))
 						{
 							return true;
 						}
-						if (argExpr._g192.IndexOf('.') > -1 && TypeParser.GetLastNamePart(argExpr._g192) == firstPart)
+						if (argExpr.TypeName.IndexOf('.') > -1 && TypeParser.GetLastNamePart(argExpr.TypeName) == firstPart)
 						{
 							return true;
 						}
 					}
-					else if (firstPart.Length > argExpr._g192.Length)
+					else if (firstPart.Length > argExpr.TypeName.Length)
 					{
-						if (BasicTypes.IsQualifiedName(argExpr._g192, firstPart))
+						if (BasicTypes.IsQualifiedName(argExpr.TypeName, firstPart))
 						{
 							return true;
 						}
-						if (firstPart.IndexOf('.') > -1 && TypeParser.GetLastNamePart(firstPart) == argExpr._g192)
+						if (firstPart.IndexOf('.') > -1 && TypeParser.GetLastNamePart(firstPart) == argExpr.TypeName)
 						{
 							return true;
 						}
 					}
 
 					int packedModifiersCountSecond = TypeArgumentHelper.CountTypeArguments(typeArguments);
-					int packedModifiersCountFirst = TypeArgumentHelper.CountTypeArguments(argExpr.ElvaLin_g551);
-					ElvaLin_g3921 refDecl = _g3980._g3857._g2855(firstPart, packedModifiersCountSecond);
+					int packedModifiersCountFirst = TypeArgumentHelper.CountTypeArguments(argExpr.TypeArguments);
+					ClassDeclaration refDecl = TypeRegistry.Instance.FindType(firstPart, packedModifiersCountSecond);
 					if (refDecl != null)
 					{
-						ElvaLin_g3921 argDecl = _g3980._g3857._g2855(argExpr._g192, packedModifiersCountFirst);
+						ClassDeclaration argDecl = TypeRegistry.Instance.FindType(argExpr.TypeName, packedModifiersCountFirst);
 						if (argDecl != null)
 						{
-							if (refDecl._g604 == argDecl._g604)
+							if (refDecl.Name == argDecl.Name)
 							{
 								return true;
 							}
 
 							// The argument's class extends or implements the parameter type.
-							if (argDecl._g613 != null && argDecl._g613._g198 == refDecl._g604)
+							if (argDecl.BaseClass != null && argDecl.BaseClass.TypeName == refDecl.Name)
 							{
 								return true;
 							}
 
-							if (argDecl._g614 != null)
+							if (argDecl.Interfaces != null)
 							{
-								foreach (_g195 implements in argDecl._g614)
+								foreach (BaseTypeReference implements in argDecl.Interfaces)
 								{
-									if (implements._g198 == refDecl._g604)
+									if (implements.TypeName == refDecl.Name)
 									{
 										return true;
 									}
@@ -427,11 +427,11 @@ internal static class ParameterTypeMatcher
 		/// Only the fixed parameters of a variable-argument method are checked. Blank parameter
 		/// types count as matching. argExprs must hold at least as many entries as are checked.
 		/// </summary>
-		public static bool HasMismatchedArgument(string[] parameterTypes, int fixedParameterCount, ElvaLin_g176 method, List<ElvaLin_g3811> argExprs)
+		public static bool HasMismatchedArgument(string[] parameterTypes, int fixedParameterCount, DeclaredMember method, List<ArgumentOrParameterType> argExprs)
 		{
 			for (int i = 0; i < parameterTypes.Length; ++i)
 			{
-				if (method._g184 && i >= fixedParameterCount)
+				if (method.IsVarArgs && i >= fixedParameterCount)
 				{
 					break;
 				}

@@ -1356,7 +1356,7 @@ internal static class TorbeLio
 
 	/// <summary>
 	/// Appends the marker after every match of each bypass type, and also after its name without
-	/// the namespace, for example "A.B.Foo" is marked both as "A.B.Foo" and as "Foo". _g3122 strips
+	/// the namespace, for example "A.B.Foo" is marked both as "A.B.Foo" and as "Foo". RemoveBypassMarkers strips
 	/// all markers afterwards.
 	/// </summary>
 	public static void MarkBypassConversionTypes(ref string code)

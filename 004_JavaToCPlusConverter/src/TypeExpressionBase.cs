@@ -109,7 +109,7 @@ internal abstract class TypeExpressionBase : TypeExpressionData
 
 		private bool ResolveOriginalTypeName()
 		{
-			string typeName = Copyright_LorriVik_g3856._g3857._g584(OriginalTypeName);
+			string typeName = TypeContext.Instance.GetOwnTypeWithParameters(OriginalTypeName);
 			if (typeName.Length > 0)
 			{
 				TypeParser.SplitType(typeName, out String typeNameResult, out String genericArgsTest, out _);
@@ -135,14 +135,14 @@ internal abstract class TypeExpressionBase : TypeExpressionData
 			return false;
 		}
 
-		protected void ResolveDeclaration(out ElvaLin_g3921 refDecl, out bool contextResolved)
+		protected void ResolveDeclaration(out ClassDeclaration refDecl, out bool contextResolved)
 		{
 			// A type resolved from context takes the declared name. Otherwise the original name is
 			// resolved and then converted.
-			contextResolved = _g3980._g3857._g2857(ConvertedTypeName, TypeArgumentCount, out refDecl);
+			contextResolved = TypeRegistry.Instance.TryFindType(ConvertedTypeName, TypeArgumentCount, out refDecl);
 			if (contextResolved)
 			{
-				ConvertedTypeName = refDecl._g604;
+				ConvertedTypeName = refDecl.Name;
 			}
 			else if (ResolveOriginalTypeName())
 			{
@@ -155,7 +155,7 @@ internal abstract class TypeExpressionBase : TypeExpressionData
 		/// generic arguments is split at the first '&lt;'. When there are no variations, the given
 		/// name is used as is.
 		/// </summary>
-		public static List<MemberReplacementRule> GetMemberMappings(string baseTypeName, string typeArguments, _g195 context)
+		public static List<MemberReplacementRule> GetMemberMappings(string baseTypeName, string typeArguments, BaseTypeReference context)
 		{
 			if (App._g5)
 			{

@@ -88,7 +88,7 @@ internal static class MemberReplacements
     /// The member rules of a type: those given for it with these type arguments, else those
     /// given for its name alone.
     /// </summary>
-    public static List<MemberReplacementRule> GetForType(string typeName, string typeArguments, _g195 context)
+    public static List<MemberReplacementRule> GetForType(string typeName, string typeArguments, BaseTypeReference context)
     {
         List<MemberReplacementRule> members;
         if (typeArguments.Length > 0 && replacements.TryGetValue(typeName + typeArguments, out members))

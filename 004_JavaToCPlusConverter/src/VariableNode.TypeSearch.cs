@@ -71,7 +71,7 @@ internal partial class VariableNode
         get
         {
             ConvertedMethodInfo method = JavaToCSharpConverter.TypeSearch.Instance.CurrentMethod;
-            return JavaToCSharpConverter.TypeSearch.Instance.IsLocalVariable(Name) || method != null && method._g597 != null && method._g597.Exists(p => p.Copyright_LorriVik_g456 == Name);
+            return JavaToCSharpConverter.TypeSearch.Instance.IsLocalVariable(Name) || method != null && method.Parameters != null && method.Parameters.Exists(p => p.Name == Name);
         }
     }
 

@@ -10,7 +10,7 @@ internal partial class VariableNode : CSharpNode
 {
     public JavaToCPlusConverter.TypeInfo VariableType { get; private set; }
 
-    public ElvaLin_g3921 DeclaringClass { get; private set; }
+    public ClassDeclaration DeclaringClass { get; private set; }
 
     public string QualifyingClass { get; private set; }
 
@@ -20,7 +20,7 @@ internal partial class VariableNode : CSharpNode
 
     public UsageTracker UsageTracker { get; private set; }
 
-    public VariableNode(string name, bool isFinal, string className, string cppTypeName, ElvaLin_g3921 declaringClass,
+    public VariableNode(string name, bool isFinal, string className, string cppTypeName, ClassDeclaration declaringClass,
             int nestingDepth, bool isField, bool isGlobal, bool isParameter, string typeModifiers, string typeSuffix,
             bool isPrimitive, string typeName, bool isArray, bool isGeneric, bool isValueType, string qualifyingClass,
             bool qualifyWithOwnClass, bool isSynthetic, bool isStatic, bool isInterface)
@@ -89,7 +89,7 @@ internal partial class VariableNode : CSharpNode
         }
     }
 
-    public void SetDeclaringClass(ElvaLin_g3921 declaringClass, string qualifyingClass)
+    public void SetDeclaringClass(ClassDeclaration declaringClass, string qualifyingClass)
     {
         DeclaringClass = declaringClass;
         QualifyingClass = qualifyingClass;
@@ -128,10 +128,10 @@ internal partial class VariableNode : CSharpNode
         bool isStatement, List<MemberReference> references)
     {
         // Ignored and macro names are left untouched in outer scopes.
-        if (_g3980._g3857._g2892(Name))
+        if (TypeRegistry.Instance.IsNestedType(Name))
             return;
 
-        if (_g3980._g3857.IsMacroName(Name))
+        if (TypeRegistry.Instance.IsMacroName(Name))
             return;
 
         if (IsStatic)
@@ -184,7 +184,7 @@ internal partial class VariableNode : CSharpNode
                 // inherited-member qualification gets a chance to add its own prefix.
                 if (qualifier.Length == 0 && scope == Scope.ClassLevel && Name != "this" && Name != "base" &&
                     position < code.Length && CodeText.StartsWithAt(code, position, Name, false, true, true))
-                    _g3980._g3857._g3998(ref code, position, context, isStatement);
+                    TypeRegistry.Instance.AddThisToInheritedMember(ref code, position, context, isStatement);
             }
         }
     }
@@ -227,8 +227,8 @@ internal partial class VariableNode : CSharpNode
             if (QualifyingClass.Length > 0)
             {
                 if (IsField && qualifier.Length == 0 &&
-                    (_g3980._g3857._g2878(QualifyingClass) ||
-                     _g3980._g3857._g2880(Name, QualifyingClass)))
+                    (TypeRegistry.Instance.IsCurrentClass(QualifyingClass) ||
+                     TypeRegistry.Instance.IsBaseTypeMember(Name, QualifyingClass)))
                 {
                     if (IsStatic)
                         memberQualifier = ClassName;
@@ -245,7 +245,7 @@ internal partial class VariableNode : CSharpNode
                     references.Add(new MemberReference(qualifier, Name, QualifyingClass, false));
                 }
             }
-            else if (IsField && qualifier.Length == 0 && _g3980._g3857._g2879(Name))
+            else if (IsField && qualifier.Length == 0 && TypeRegistry.Instance.HasMember(Name))
             {
                 if (IsStatic)
                     memberQualifier = ClassName;

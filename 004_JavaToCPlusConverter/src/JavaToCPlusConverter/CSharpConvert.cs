@@ -520,7 +520,7 @@ namespace JavaToCPlusConverter
             // lambda bodies and iterators set aside by an earlier conversion are not this code's
             LambdaFunctions.Reset();
             VariableScope.Current.Variables.Clear();
-            _g3980._g3857.MethodInfos.Clear();
+            TypeRegistry.Instance.MethodInfos.Clear();
 
             var header = new StringBuilder();
             var implementation = new StringBuilder();
@@ -732,7 +732,7 @@ namespace JavaToCPlusConverter
                 // "Outer.this" is the outer instance itself
                 string chain = CodeText.Repeat(depth, ConverterNames.OuterInstance + "->");
                 code = Regex.Replace(code, @"(?<![\w$:])(?:[\w$]+::)*" + Regex.Escape(inner.Outer.Name) + @"\s*::\s*this(?![\w$])", chain.Substring(0, chain.Length - 2));
-                foreach (ConvertedMethodInfo method in MethodInfos(inner.Outer).Where(m => !m._g180 && !m._g178 && !hiddenMethods.Contains(m.Copyright_LorriVik_g456)))
+                foreach (ConvertedMethodInfo method in MethodInfos(inner.Outer).Where(m => !m.IsStatic && !m.IsConstructor && !hiddenMethods.Contains(m.Name)))
                 {
                     method.ConvertCalls(ref code, "", type.QualifiedName, depth, true, references);
                 }
@@ -772,16 +772,16 @@ namespace JavaToCPlusConverter
         /// </summary>
         private static List<ConvertedMethodInfo> MethodInfos(JavaTypeDeclaration type)
         {
-            if (_g3980._g3857.MethodInfos.ContainsKey(type.QualifiedName))
+            if (TypeRegistry.Instance.MethodInfos.ContainsKey(type.QualifiedName))
             {
-                return _g3980._g3857._g4000(type.QualifiedName);
+                return TypeRegistry.Instance.GetMethodInfos(type.QualifiedName);
             }
             // known before those of its base class, so a base class extending the type adds none
-            _g3980._g3857.MethodInfos[type.QualifiedName] = new List<ConvertedMethodInfo>();
+            TypeRegistry.Instance.MethodInfos[type.QualifiedName] = new List<ConvertedMethodInfo>();
             JavaTypeDeclaration baseType;
             List<ConvertedMethodInfo> inherited = JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out baseType) ? MethodInfos(baseType) : new List<ConvertedMethodInfo>();
             int pushed = PushClassChain(type);
-            ClassStack.Instance._g570(type.QualifiedName, type.QualifiedName);
+            ClassStack.Instance.SetCurrentType(type.QualifiedName, type.QualifiedName);
             List<ConvertedMethodInfo> methods = ClassStack.Instance.CurrentMethods;
             foreach (JavaMember method in type.Members.Where(m => m.Kind != DeclarationLineType.FieldDeclaration && !m.IsInitializerBlock))
             {
@@ -795,13 +795,13 @@ namespace JavaToCPlusConverter
                 }).ToList();
                 string returnType = method.IsConstructor ? "" : method.CppType;
                 methods.Add(new ConvertedMethodInfo(method.IsConstructor ? type.Name : method.Name, type.Name, method.HasModifier("static"), returnType, "", "",
-                    !method.HasModifier("private") && !method.HasModifier("protected"), method.HasModifier("private"), method.IsConstructor, _g3979.Declared, 0, 0,
+                    !method.HasModifier("private") && !method.HasModifier("protected"), method.HasModifier("private"), method.IsConstructor, MethodOrigin.Declared, 0, 0,
                     parameters, method.Body != null, method.Type, "", method.HasModifier("abstract"), method.HasModifier("default"),
                     method.HasModifier("synchronized")));
             }
-            foreach (ConvertedMethodInfo method in inherited.Where(m => !m._g178 && !m.IsPrivate).ToList())
+            foreach (ConvertedMethodInfo method in inherited.Where(m => !m.IsConstructor && !m.IsPrivate).ToList())
             {
-                if (!methods.Any(m => m.Copyright_LorriVik_g456 == method.Copyright_LorriVik_g456 && m.Copyright_LorriVik_g596 == method.Copyright_LorriVik_g596))
+                if (!methods.Any(m => m.Name == method.Name && m.ParameterCount == method.ParameterCount))
                 {
                     methods.Add(InheritedCopy(method, type));
                 }
@@ -819,9 +819,9 @@ namespace JavaToCPlusConverter
         /// </summary>
         private static ConvertedMethodInfo InheritedCopy(ConvertedMethodInfo method, JavaTypeDeclaration type)
         {
-            ConvertedMethodInfo copy = method.Copyright_LorriVik_g431;
+            ConvertedMethodInfo copy = method.Copy;
             List<string> parameters = JavaTypeConversion.TypeParameterNames(JavaCodeModel.Current.TypesByName[BaseName(type.BaseClass)].TypeParameters).ToList();
-            copy._g279 = ClassStack.Instance._g2719.Length > 0 ? ClassStack.Instance._g2719 : copy._g279;
+            copy.QualifiedClassName = ClassStack.Instance.QualifiedClassName.Length > 0 ? ClassStack.Instance.QualifiedClassName : copy.QualifiedClassName;
             copy.SubstituteParameterTypes(parameters, GenericArguments(type.BaseClass));
             if (copy.ReturnType != null)
             {
@@ -849,7 +849,7 @@ namespace JavaToCPlusConverter
             try
             {
                 var references = new List<MemberReference>();
-                foreach (ConvertedMethodInfo method in type == null ? new List<ConvertedMethodInfo>() : MethodInfos(type).Where(m => !m._g178))
+                foreach (ConvertedMethodInfo method in type == null ? new List<ConvertedMethodInfo>() : MethodInfos(type).Where(m => !m.IsConstructor))
                 {
                     method.ConvertClassLevelCalls(ref code, type.QualifiedName, true, references);
                 }
@@ -860,10 +860,10 @@ namespace JavaToCPlusConverter
                 }
                 // "this." before a member that no class of the unit declares (of a library class the type extends)
                 code = Regex.Replace(code, @"\bthis\s*\.\s*(?=([\w$]+))", m => fields.Any(f => f.Name == m.Groups[1].Value)
-                    || (type != null && MethodInfos(type).Any(f => f.Copyright_LorriVik_g456 == m.Groups[1].Value)) ? m.Value : "this->");
-                foreach (ConvertedMethodInfo method in type != null ? new List<ConvertedMethodInfo>() : JavaTypeConversion.AllTypes(JavaCodeModel.Current.Types).SelectMany(MethodInfos).Where(m => m._g180))
+                    || (type != null && MethodInfos(type).Any(f => f.Name == m.Groups[1].Value)) ? m.Value : "this->");
+                foreach (ConvertedMethodInfo method in type != null ? new List<ConvertedMethodInfo>() : JavaTypeConversion.AllTypes(JavaCodeModel.Current.Types).SelectMany(MethodInfos).Where(m => m.IsStatic))
                 {
-                    for (int index = -1; (index = CodeText.IndexOfOutsideStrings(code, method.Copyright_LorriVik_g456, index + 1, false, true)) > -1;)
+                    for (int index = -1; (index = CodeText.IndexOfOutsideStrings(code, method.Name, index + 1, false, true)) > -1;)
                     {
                         method.ConvertGlobalCall(ref code, "", ref index, true, references);
                     }
@@ -872,7 +872,7 @@ namespace JavaToCPlusConverter
                 for (int start = 0; (creation = Regex.Match(code.Substring(start), @"\bnew\s+([A-Za-z_$][\w$]*)\s*\(")).Success; start += creation.Index + 1)
                 {
                     JavaTypeDeclaration created;
-                    foreach (ConvertedMethodInfo constructor in JavaCodeModel.Current.TypesByName.TryGetValue(creation.Groups[1].Value, out created) ? MethodInfos(created).Where(m => m._g178) : new ConvertedMethodInfo[0])
+                    foreach (ConvertedMethodInfo constructor in JavaCodeModel.Current.TypesByName.TryGetValue(creation.Groups[1].Value, out created) ? MethodInfos(created).Where(m => m.IsConstructor) : new ConvertedMethodInfo[0])
                     {
                         if (constructor.ConvertConstructorCall(ref code, created.QualifiedName, created.Name, start + creation.Groups[1].Index, true, references))
                         {
@@ -885,7 +885,7 @@ namespace JavaToCPlusConverter
                 bool isThis = code.StartsWith(Keywords.This, StringComparison.Ordinal);
                 if (isInitializer && (isThis || JavaCodeModel.Current.TypesByName.TryGetValue(BaseName(type.BaseClass), out target)))
                 {
-                    foreach (ConvertedMethodInfo constructor in MethodInfos(target).Where(m => m._g178).Select(m => isThis ? m : InheritedCopy(m, type)))
+                    foreach (ConvertedMethodInfo constructor in MethodInfos(target).Where(m => m.IsConstructor).Select(m => isThis ? m : InheritedCopy(m, type)))
                     {
                         if (isThis ? constructor.ConvertThisCall(ref code, type.QualifiedName, true, references)
                             : constructor.ConvertBaseConstructorCall(ref code, target.QualifiedName, target.QualifiedName, true, 0, references))

@@ -38,7 +38,7 @@ namespace JavaToCPlusConverter
             {
                 // This runs before the properties are assigned because it may rewrite all three
                 // parts by reference.
-                _g798.Copyright_LorriVik_g866(ref arraySuffix, ref typeName, ref genericArguments);
+                CppTypeForms.ConvertArrayToVector(ref arraySuffix, ref typeName, ref genericArguments);
             }
 
             TypeName = typeName;
@@ -160,7 +160,7 @@ namespace JavaToCPlusConverter
                 }
                 else if (isString || IsPrimitive)
                 {
-                    value = _g798._g865(BasicType);
+                    value = CppTypeForms.GetDefaultValue(BasicType);
 
                     return true;
                 }

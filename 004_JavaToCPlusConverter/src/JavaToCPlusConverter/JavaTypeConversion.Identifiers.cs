@@ -10,34 +10,34 @@ namespace JavaToCPlusConverter
     {
         /// <summary>
         /// Java lets a field and a method of one class share a name; C++ does not. The members of
-        /// every type are registered (_g3980) and NameConflictResolver settles each such pair: the
+        /// every type are registered (TypeRegistry) and NameConflictResolver settles each such pair: the
         /// field (or constant) is renamed, in its declaration and in the code of its class.
         /// </summary>
         private static void ResolveNameConflicts(JavaCodeModel model)
         {
             List<JavaTypeDeclaration> types = AllTypes(model.Types).ToList();
             Dictionary<JavaMember, ConvertedMethodInfo> methodMembers = RecordMembers(types);
-            _g3980 members = _g3980._g3857;
+            TypeRegistry members = TypeRegistry.Instance;
             members.ClearMembers();
             foreach (JavaTypeDeclaration type in types)
             {
-                var declaration = new ElvaLin_g3921(type.Name, TypeArgumentHelper.CountTypeArguments(type.TypeParameters));
-                declaration._g613 = type.BaseClass.Length > 0 ? new _g195(CSharpConvert.BaseName(type.BaseClass)) : null;
-                declaration._g614.AddRange(type.Interfaces.Select(i => new _g195(CSharpConvert.BaseName(i))));
+                var declaration = new ClassDeclaration(type.Name, TypeArgumentHelper.CountTypeArguments(type.TypeParameters));
+                declaration.BaseClass = type.BaseClass.Length > 0 ? new BaseTypeReference(CSharpConvert.BaseName(type.BaseClass)) : null;
+                declaration.Interfaces.AddRange(type.Interfaces.Select(i => new BaseTypeReference(CSharpConvert.BaseName(i))));
                 members.Types[type.Name] = declaration;
-                members.Methods[type.QualifiedName] = new List<ElvaLin_g3901>();
-                members.Fields[type.QualifiedName] = new List<ElvaLin_g3901>();
-                members.Constants[type.QualifiedName] = new List<_g3925>();
+                members.Methods[type.QualifiedName] = new List<DeclaredMethodOrField>();
+                members.Fields[type.QualifiedName] = new List<DeclaredMethodOrField>();
+                members.Constants[type.QualifiedName] = new List<DeclaredConstant>();
                 foreach (JavaMember member in type.Members.Where(m => !m.IsInitializerBlock && !m.IsConstructor))
                 {
                     if (member.Kind != DeclarationLineType.FieldDeclaration)
                     {
-                        var method = new ElvaLin_g3901(member.Name, 0, 0, member.HasModifier("static"), member.Parameters.Any(p => p.Type.EndsWith("...")),
-                            member.Parameters.Select(p => new ElvaLin_g3811(p.Type, p.Type, BasicTypes.GetBasicType(p.Type))).ToList());
-                        method.ElvaLin_g586 = member.HasModifier("private");
-                        method._g3904 = member.IsOverride;
+                        var method = new DeclaredMethodOrField(member.Name, 0, 0, member.HasModifier("static"), member.Parameters.Any(p => p.Type.EndsWith("...")),
+                            member.Parameters.Select(p => new ArgumentOrParameterType(p.Type, p.Type, BasicTypes.GetBasicType(p.Type))).ToList());
+                        method.IsPrivate = member.HasModifier("private");
+                        method.IsOverride = member.IsOverride;
                         members.Methods[type.QualifiedName].Add(method);
-                        declaration.ElvaLin_g621.Add(method);
+                        declaration.Methods.Add(method);
                         continue;
                     }
                     foreach (string declarator in JavaCodeParser.SplitTopLevel(member.Declarators, ','))
@@ -45,46 +45,46 @@ namespace JavaToCPlusConverter
                         string name = JavaCodeParser.WordAt(declarator, 0);
                         if (member.HasModifier("static") && member.HasModifier("final"))
                         {
-                            members.Constants[type.QualifiedName].Add(new _g3925(name, 0, 0) { ElvaLin_g586 = member.HasModifier("private") });
+                            members.Constants[type.QualifiedName].Add(new DeclaredConstant(name, 0, 0) { IsPrivate = member.HasModifier("private") });
                         }
                         else
                         {
-                            members.Fields[type.QualifiedName].Add(new ElvaLin_g3901(name, 0, 0, member.HasModifier("static"), false, null) { ElvaLin_g586 = member.HasModifier("private") });
+                            members.Fields[type.QualifiedName].Add(new DeclaredMethodOrField(name, 0, 0, member.HasModifier("static"), false, null) { IsPrivate = member.HasModifier("private") });
                         }
                     }
                 }
             }
 
-            Copyright_LorriVik_g3856 current = Copyright_LorriVik_g3856._g3857;
+            TypeContext current = TypeContext.Instance;
             foreach (JavaTypeDeclaration type in types)
             {
-                current._g2719 = type.QualifiedName;
-                current.ElvaLin_g571 = type.Name;
-                current.ElvaLin_g2701 = type.TypeParameters;
-                IEnumerable<ElvaLin_g176> variables = members.Fields[type.QualifiedName].Cast<ElvaLin_g176>().Concat(members.Constants[type.QualifiedName]);
+                current.QualifiedClassName = type.QualifiedName;
+                current.ClassName = type.Name;
+                current.ClassTypeParameters = type.TypeParameters;
+                IEnumerable<DeclaredMember> variables = members.Fields[type.QualifiedName].Cast<DeclaredMember>().Concat(members.Constants[type.QualifiedName]);
                 // named like a method of the type, or like one without parameters that it inherits
-                foreach (ElvaLin_g176 variable in variables.Where(v => members._g2893(v.ElvaLin_g456) || NameConflictResolver.MatchesKnownMethod(v.ElvaLin_g456, 0, null, false)).ToList())
+                foreach (DeclaredMember variable in variables.Where(v => members.HasMethod(v.Name) || NameConflictResolver.MatchesKnownMethod(v.Name, 0, null, false)).ToList())
                 {
                     string qualifier = "";
-                    if (variable is _g3925)
+                    if (variable is DeclaredConstant)
                     {
-                        NameConflictResolver.ResolveConstantNameConflict(variable.ElvaLin_g456, ref qualifier, false);
+                        NameConflictResolver.ResolveConstantNameConflict(variable.Name, ref qualifier, false);
                     }
                     else
                     {
-                        NameConflictResolver.ResolveMethodNameConflict(variable.ElvaLin_g456, ref qualifier, false, false, false, true, false, 0, null);
+                        NameConflictResolver.ResolveMethodNameConflict(variable.Name, ref qualifier, false, false, false, true, false, 0, null);
                     }
-                    if (variable.NewName != variable.ElvaLin_g456)
+                    if (variable.NewName != variable.Name)
                     {
                         // the field's C++ name in TypeSearch, which renames its uses below
-                        VariableNode field = JavaToCSharpConverter.TypeSearch.Instance.Fields[type.QualifiedName].First(f => f.Name == variable.ElvaLin_g456);
+                        VariableNode field = JavaToCSharpConverter.TypeSearch.Instance.Fields[type.QualifiedName].First(f => f.Name == variable.Name);
                         field.SetConflict(field.Conflict, variable.NewName);
                     }
                 }
             }
-            current._g2719 = "";
-            current.ElvaLin_g571 = "";
-            current.ElvaLin_g2701 = "";
+            current.QualifiedClassName = "";
+            current.ClassName = "";
+            current.ClassTypeParameters = "";
             RenameMembers(types, methodMembers);
         }
 
@@ -114,7 +114,7 @@ namespace JavaToCPlusConverter
                         string parameters = string.Join(", ", member.Parameters.Select(p => p.Type + " " + p.Name));
                         string declaration = string.Join(" ", member.Modifiers.Concat(new[] { member.TypeParameters, member.IsConstructor ? "" : member.Type, member.Name }).Where(w => w.Length > 0));
                         search.AddMethod(declaration + "(" + parameters + ")", type.Name, member.HasModifier("static"), type.Kind == TypeKind.InterfaceType, member.IsOverride);
-                        methodMembers[member] = search.Methods[ClassStack.Instance._g2719].Last();
+                        methodMembers[member] = search.Methods[ClassStack.Instance.QualifiedClassName].Last();
                         // the methods another can override
                         if (!member.IsConstructor && !member.HasModifier("static") && !member.HasModifier("private"))
                         {

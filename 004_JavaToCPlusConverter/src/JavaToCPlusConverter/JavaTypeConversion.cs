@@ -25,7 +25,7 @@ namespace JavaToCPlusConverter
 
         /// <summary>
         /// Returns true for types matched by the first check, for OptionalInt, OptionalLong and
-        /// OptionalDouble, for any std type, for the _g798._g869 type or a name ending in "." plus
+        /// OptionalDouble, for any std type, for the CppTypeForms.OptionalTypeName type or a name ending in "." plus
         /// it, for Map.Entry and the three lookups on a None type, and for every basic type other
         /// than String and Object.
         /// </summary>
@@ -56,7 +56,7 @@ namespace JavaToCPlusConverter
             {
                 return true;
             }
-            else if (typeName == _g798._g869 || StringHelper.EndsWithText(typeName, "." + _g798._g869))
+            else if (typeName == CppTypeForms.OptionalTypeName || StringHelper.EndsWithText(typeName, "." + CppTypeForms.OptionalTypeName))
             {
                 return true;
             }
@@ -71,7 +71,7 @@ namespace JavaToCPlusConverter
                     case PrimitiveType.None:
                         // then this is either an enum or an interface, or Map.Entry<K, V> or something like that:
 
-                        if (Copyright_LorriVik_g3856._g3857._g2697(typeName) || Copyright_LorriVik_g3856._g3857._g2695(typeName))
+                        if (TypeContext.Instance.IsEnumType(typeName) || TypeContext.Instance.IsInterfaceType(typeName))
                         {
                             return true;
                         }
@@ -79,7 +79,7 @@ namespace JavaToCPlusConverter
                         {
                             return true;
                         }
-                        else if (_g3980._g3857._g2870(typeName))
+                        else if (TypeRegistry.Instance.IsValueType(typeName))
                         {
                             return true;
                         }
@@ -202,11 +202,11 @@ namespace JavaToCPlusConverter
             {
                 convertedType = replacementType;
             }
-            else if (javaType.IndexOf('.') == -1 && _g3980._g3857._g2892(javaType))
+            else if (javaType.IndexOf('.') == -1 && TypeRegistry.Instance.IsNestedType(javaType))
             {
                 // convert a nested type:
 
-                string outerType = _g798._g287(javaType, false, out bool isNested);
+                string outerType = CppTypeForms.GetOuterTypeQualifier(javaType, false, out bool isNested);
 
                 if (isNested && outerType.Length > 0)
                 {

@@ -114,7 +114,7 @@ namespace JavaToCSharpConverter
             else
                 enclosingTypeIdentifier = enclosingTypeName;
 
-            string classKey = ClassStack.Instance._g2719;
+            string classKey = ClassStack.Instance.QualifiedClassName;
 
             // Leading '@' is ignored in the comparison, so a field "@Foo" still clashes with an
             // enclosing type "Foo".
@@ -128,7 +128,7 @@ namespace JavaToCSharpConverter
                     ConvertedMethodInfo method = classMethods[i];
                     // Constructors are skipped because they always share the type's name, which is
                     // not a field clash.
-                    if (method._g178)
+                    if (method.IsConstructor)
                         continue;
 
                     // A method that has already been renamed is compared by its new name, because
@@ -141,7 +141,7 @@ namespace JavaToCSharpConverter
                             break;
                         }
                     }
-                    else if (effectiveName.TrimStart('@') == method.Copyright_LorriVik_g456.TrimStart('@'))
+                    else if (effectiveName.TrimStart('@') == method.Name.TrimStart('@'))
                     {
                         conflict = NameConflict.FieldSameNameAsClassMethod;
                         break;
@@ -203,7 +203,7 @@ namespace JavaToCSharpConverter
             }
 
             bool isOrdinaryMethod = !isConstructor && !isOperator;
-            string classKey = ClassStack.Instance._g2719;
+            string classKey = ClassStack.Instance.QualifiedClassName;
 
             int parameterCount;
             int minimumParameterCount;
@@ -337,10 +337,10 @@ namespace JavaToCSharpConverter
             if (!isStatic)
             {
                 List<ConvertedMethodInfo> sameNameList;
-                if (MethodsByName.TryGetValue(method.Copyright_LorriVik_g456, out sameNameList))
+                if (MethodsByName.TryGetValue(method.Name, out sameNameList))
                     sameNameList.Add(method);
                 else
-                    MethodsByName.Add(method.Copyright_LorriVik_g456, new List<ConvertedMethodInfo>{method});
+                    MethodsByName.Add(method.Name, new List<ConvertedMethodInfo>{method});
             }
         }
 
@@ -630,7 +630,7 @@ namespace JavaToCSharpConverter
                 if (Fields.Count == 0)
                     return null;
 
-                string classKey = ClassStack.Instance._g2719;
+                string classKey = ClassStack.Instance.QualifiedClassName;
                 if (!Fields.ContainsKey(classKey))
                     return null;
 
@@ -665,11 +665,11 @@ namespace JavaToCSharpConverter
                 return;
 
             List<ConvertedMethodInfo> classMethods;
-            if (Methods.TryGetValue(ClassStack.Instance._g2719, out classMethods))
+            if (Methods.TryGetValue(ClassStack.Instance.QualifiedClassName, out classMethods))
             {
                 foreach (ConvertedMethodInfo method in classMethods)
                 {
-                    if (!method._g178)
+                    if (!method.IsConstructor)
                         method.RenameMethodCalls(ref sourceCode, fileName, noTextErase, nameSpacesInFile);
                 }
             }
@@ -681,7 +681,7 @@ namespace JavaToCSharpConverter
                 return;
 
             // A class name without a dot has no outer class, so there is nothing to rename.
-            if (ClassStack.Instance._g2719.IndexOf("::") == -1)
+            if (ClassStack.Instance.QualifiedClassName.IndexOf("::") == -1)
                 return;
 
             int level = 0;
@@ -706,13 +706,13 @@ namespace JavaToCSharpConverter
             string baseClassName = ClassStack.Instance.BaseClassName;
 
             List<ConvertedMethodInfo> classMethods;
-            if (Methods.Count > 0 && Methods.TryGetValue(ClassStack.Instance._g2719, out classMethods))
+            if (Methods.Count > 0 && Methods.TryGetValue(ClassStack.Instance.QualifiedClassName, out classMethods))
             {
                 foreach (ConvertedMethodInfo method in classMethods)
                 {
                     // At most one constructor call is renamed per call, namely the first
                     // constructor that reports a match.
-                    if (method._g178 && method.RenameConstructorCall(ref sourceCode, fileName, noTextErase, nameSpacesInFile))
+                    if (method.IsConstructor && method.RenameConstructorCall(ref sourceCode, fileName, noTextErase, nameSpacesInFile))
                         break;
                 }
             }
@@ -822,7 +822,7 @@ namespace JavaToCSharpConverter
                 return;
 
             List<VariableNode> classFields;
-            if (Fields.TryGetValue(ClassStack.Instance._g2719, out classFields))
+            if (Fields.TryGetValue(ClassStack.Instance.QualifiedClassName, out classFields))
             {
                 foreach (VariableNode field in classFields)
                 {
@@ -837,7 +837,7 @@ namespace JavaToCSharpConverter
                 return;
 
             List<VariableNode> classFields;
-            if (!Fields.TryGetValue(ClassStack.Instance._g2719, out classFields))
+            if (!Fields.TryGetValue(ClassStack.Instance.QualifiedClassName, out classFields))
                 return;
 
             foreach (VariableNode field in classFields)
@@ -863,7 +863,7 @@ namespace JavaToCSharpConverter
             if (Fields.Count == 0)
                 return;
 
-            if (ClassStack.Instance._g2719.IndexOf("::") == -1)
+            if (ClassStack.Instance.QualifiedClassName.IndexOf("::") == -1)
                 return;
 
             int level = 0;
@@ -945,10 +945,10 @@ namespace JavaToCSharpConverter
                 {
                     if (isQualified)
                     {
-                        if (QualifiedNames.Matches(name, method._g273))
+                        if (QualifiedNames.Matches(name, method.ClassName))
                             result.Add(method);
                     }
-                    else if (method.SimpleTypeName == name && QualifiedNames.Matches(name, method._g273))
+                    else if (method.SimpleTypeName == name && QualifiedNames.Matches(name, method.ClassName))
                     {
                         result.Add(method);
                     }

@@ -5,7 +5,7 @@ namespace JavaToCSharpConverter
 {
     /// <summary>
     /// The databases TypeSearch keeps: the fields and methods of each class, filed under the class
-    /// key (ClassStack._g2719, "Outer::Inner"), the instance members also by name, and the local
+    /// key (ClassStack.QualifiedClassName, "Outer::Inner"), the instance members also by name, and the local
     /// variables that are live in the method being converted, oldest first.
     /// </summary>
     internal abstract class TypeSearchBase
@@ -38,7 +38,7 @@ namespace JavaToCSharpConverter
                 if (LocalVariables[i].Name == name)
                     return LocalVariables[i];
             }
-            var classKeys = new List<string> { ClassStack.Instance._g2719 };
+            var classKeys = new List<string> { ClassStack.Instance.QualifiedClassName };
             classKeys.AddRange(ClassStack.Instance.OuterClassKeys);
             foreach (string classKey in classKeys)
             {
@@ -61,7 +61,7 @@ namespace JavaToCSharpConverter
         {
             get
             {
-                string classKey = ClassStack.Instance._g2719;
+                string classKey = ClassStack.Instance.QualifiedClassName;
                 if (classKey.Length == 0)
                     return null;
                 int typeParameterCount = ClassStack.Instance.CurrentTypeParameterCount;

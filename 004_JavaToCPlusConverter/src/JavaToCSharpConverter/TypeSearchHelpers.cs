@@ -31,7 +31,7 @@ namespace JavaToCSharpConverter
             string baseClassName = ClassStack.Instance.BaseClassName;
             if (isInterface || baseClassName.Length == 0)
                 return false;
-            return TypeSearch.Instance.GetMethodsOfType(baseClassName).Any(m => m.Copyright_LorriVik_g456 == name && !m._g178 && m.Copyright_LorriVik_g596 != parameterCount);
+            return TypeSearch.Instance.GetMethodsOfType(baseClassName).Any(m => m.Name == name && !m.IsConstructor && m.ParameterCount != parameterCount);
         }
 
         public static void CheckMethod(string name, ref string cppName, bool isStatic, bool needsRename, bool isNonVirtual, bool isAbstract,
@@ -84,13 +84,13 @@ namespace JavaToCSharpConverter
         /// </summary>
         public static void Register(ConvertedMethodInfo method, Dictionary<string, List<ConvertedMethodInfo>> methodsByClass)
         {
-            string key = ClassStack.Instance._g2719 + "." + method.Copyright_LorriVik_g456;
+            string key = ClassStack.Instance.QualifiedClassName + "." + method.Name;
             List<ConvertedMethodInfo> sameName;
             if (!overloads.TryGetValue(key, out sameName))
             {
                 List<ConvertedMethodInfo> classMethods;
-                sameName = methodsByClass.TryGetValue(ClassStack.Instance._g2719, out classMethods)
-                    ? classMethods.Where(m => m.Copyright_LorriVik_g456 == method.Copyright_LorriVik_g456).ToList()
+                sameName = methodsByClass.TryGetValue(ClassStack.Instance.QualifiedClassName, out classMethods)
+                    ? classMethods.Where(m => m.Name == method.Name).ToList()
                     : new List<ConvertedMethodInfo>();
                 overloads.Add(key, sameName);
             }

@@ -1,28 +1,28 @@
 /// <summary>
 /// C++ type forms for converted declarations.
 /// </summary>
-internal static class _g798
+internal static class CppTypeForms
 {
     // The global namespace, which qualifies a name outside of any class as "::name".
-    public const string Copyright_LorriVik_g856 = "";
+    public const string GlobalNamespace = "";
 
     // java.util.Optional, which converts to the value type std::optional.
-    public const string _g869 = "Optional";
+    public const string OptionalTypeName = "Optional";
 
     /// <summary>
     /// The outer type of a nested type, as a C++ qualifier ("A::B" for C nested in B nested in A;
     /// only "B" with immediateOuterOnly). isNested is false, and the result "", for a type that is
     /// not nested.
     /// </summary>
-    public static string _g287(string typeName, bool immediateOuterOnly, out bool isNested)
+    public static string GetOuterTypeQualifier(string typeName, bool immediateOuterOnly, out bool isNested)
     {
-        isNested = _g3980._g3857.NestedTypes.TryGetValue(typeName, out string outer);
+        isNested = TypeRegistry.Instance.NestedTypes.TryGetValue(typeName, out string outer);
         if (!isNested)
         {
             return "";
         }
         string result = outer;
-        while (!immediateOuterOnly && _g3980._g3857.NestedTypes.TryGetValue(outer, out outer))
+        while (!immediateOuterOnly && TypeRegistry.Instance.NestedTypes.TryGetValue(outer, out outer))
         {
             result = outer + "::" + result;
         }
@@ -32,7 +32,7 @@ internal static class _g798
     /// <summary>
     /// The value a declaration of the basic type starts with in place of null.
     /// </summary>
-    public static string _g865(PrimitiveType basicType)
+    public static string GetDefaultValue(PrimitiveType basicType)
     {
         switch (basicType)
         {
@@ -55,7 +55,7 @@ internal static class _g798
     /// Turns an array declaration into a vector one: "int" with "[][]" becomes "std::vector" with
     /// "&lt;std::vector&lt;int&gt;&gt;" and no array suffix. A varargs "..." is one array level.
     /// </summary>
-    public static void Copyright_LorriVik_g866(ref string arraySuffix, ref string typeName, ref string genericArguments)
+    public static void ConvertArrayToVector(ref string arraySuffix, ref string typeName, ref string genericArguments)
     {
         string element = typeName + genericArguments;
         foreach (char c in arraySuffix.Replace("...", "[]"))

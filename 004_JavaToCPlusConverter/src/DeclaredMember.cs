@@ -4,39 +4,39 @@ using System.Collections.Generic;
 /// A member declared in the code being converted: its name, where it is declared and, for a
 /// method, its parameters.
 /// </summary>
-internal class ElvaLin_g176
+internal class DeclaredMember
 {
-    public readonly string ElvaLin_g456;
+    public readonly string Name;
 
     // The first and last line of the declaration.
-    public readonly int _g183;
-    public readonly int ElvaLin_g596;
+    public readonly int StartLine;
+    public readonly int EndLine;
 
-    public readonly bool _g180;
+    public readonly bool IsStatic;
 
     // A method whose last parameter takes a variable number of arguments.
-    public readonly bool _g184;
+    public readonly bool IsVarArgs;
 
-    public readonly List<ElvaLin_g3811> _g597;
+    public readonly List<ArgumentOrParameterType> Parameters;
 
     // A private member: nothing outside its class uses the name, so it can always be renamed.
-    public bool ElvaLin_g586;
+    public bool IsPrivate;
 
     // The name the member gets in C++ (its own name unless renamed).
     public string NewName { get; private set; }
 
-    public ElvaLin_g176(string name, int startLine, int endLine, bool isStatic, bool isVarArgs, List<ElvaLin_g3811> parameters)
+    public DeclaredMember(string name, int startLine, int endLine, bool isStatic, bool isVarArgs, List<ArgumentOrParameterType> parameters)
     {
         NewName = name;
-        ElvaLin_g456 = name;
-        _g183 = startLine;
-        ElvaLin_g596 = endLine;
-        _g180 = isStatic;
-        _g184 = isVarArgs;
-        _g597 = parameters;
+        Name = name;
+        StartLine = startLine;
+        EndLine = endLine;
+        IsStatic = isStatic;
+        IsVarArgs = isVarArgs;
+        Parameters = parameters;
     }
 
-    public void _g3909(string newName)
+    public void SetNewName(string newName)
     {
         NewName = newName;
     }
@@ -45,16 +45,16 @@ internal class ElvaLin_g176
     /// Renames a member that shares its name with a method, with the conflict renaming tag of the
     /// options (as TypeSearch names it).
     /// </summary>
-    public void _g3908()
+    public void RenameWithConflictTag()
     {
-        _g3909(Options.Naming.GetMemberName(ElvaLin_g456, ElvaLin_g586 ? IdentifierKind.PrivateField : IdentifierKind.NonPrivateField));
+        SetNewName(Options.Naming.GetMemberName(Name, IsPrivate ? IdentifierKind.PrivateField : IdentifierKind.NonPrivateField));
     }
 }
 
 /// <summary>
 /// A method or field of a type in the code being converted.
 /// </summary>
-internal class ElvaLin_g3901 : ElvaLin_g176
+internal class DeclaredMethodOrField : DeclaredMember
 {
     // Set on two overloads whose parameters differ at some position: true when one of them is
     // static and the other is not, so a call cannot be told apart by its parameter types alone.
@@ -62,16 +62,16 @@ internal class ElvaLin_g3901 : ElvaLin_g176
 
     // Members whose name is fixed by other code: one overriding a base class method, one
     // implementing an interface method, and one declared outside the code being converted.
-    public bool _g3904;
-    public bool _g3905;
-    public bool ElvaLin_g3906;
+    public bool IsOverride;
+    public bool ImplementsInterfaceMethod;
+    public bool IsExternal;
 
-    public ElvaLin_g3901(string name, int startLine, int endLine, bool isStatic, bool isVarArgs, List<ElvaLin_g3811> parameters)
+    public DeclaredMethodOrField(string name, int startLine, int endLine, bool isStatic, bool isVarArgs, List<ArgumentOrParameterType> parameters)
         : base(name, startLine, endLine, isStatic, isVarArgs, parameters)
     {
     }
 
-    public void _g602(bool differInStatic)
+    public void SetOverloadsDifferInStatic(bool differInStatic)
     {
         OverloadsDifferInStatic = differInStatic;
     }
@@ -80,9 +80,9 @@ internal class ElvaLin_g3901 : ElvaLin_g176
 /// <summary>
 /// A constant (static final field) of a type in the code being converted.
 /// </summary>
-internal class _g3925 : ElvaLin_g176
+internal class DeclaredConstant : DeclaredMember
 {
-    public _g3925(string name, int startLine, int endLine)
+    public DeclaredConstant(string name, int startLine, int endLine)
         : base(name, startLine, endLine, true, false, null)
     {
     }
