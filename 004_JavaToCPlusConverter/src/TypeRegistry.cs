@@ -79,14 +79,14 @@ internal class TypeRegistry
             direct.Insert(0, type.BaseClass);
         foreach (BaseTypeReference baseType in direct)
         {
-            if (_g2164Contains(typeParameters, baseType.TypeName) || baseTypes.Any(b => b.TypeName == baseType.TypeName))
+            if (TypeParametersContain(typeParameters, baseType.TypeName) || baseTypes.Any(b => b.TypeName == baseType.TypeName))
                 continue;
             baseTypes.Add(baseType);
             CollectBaseTypes(baseType.TypeName, "", baseTypes);
         }
     }
 
-    private static bool _g2164Contains(string typeParameters, string name)
+    private static bool TypeParametersContain(string typeParameters, string name)
     {
         for (int i = 0; i < TypeArgumentHelper.CountTypeArguments(typeParameters); i++)
         {
