@@ -161,6 +161,10 @@ class Use {
         Assert.Contains("return Base::made;", header);
         Assert.Contains("void scale(int f) override", header);
         Assert.Contains("void scale(double f)", header);
+
+        // A qualified type is kept under the key that its lookups derive from its name.
+        TypeSearch.Instance.AddTypeToHierarchy("class shapes.Circle extends Base", "shapes.Circle", "", 0);
+        Assert.True(TypeSearch.Instance.IsTypeInHierarchy("shapes.Circle"));
     }
 
 

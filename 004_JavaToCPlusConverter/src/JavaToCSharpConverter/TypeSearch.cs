@@ -465,8 +465,10 @@ namespace JavaToCSharpConverter
 
         public void AddTypeToHierarchy(string declaration, string typeName, string fileName, int typeParameterCount)
         {
-            if (!TypeHierarchyDatabase.ContainsKey(typeName))
-                TypeHierarchyDatabase.Add(typeName, new List<MethodRegistryEntry>());
+            // Entries are kept under the key that the lookups derive from the type name.
+            string key = TypeKeys.GetKey(typeName);
+            if (!TypeHierarchyDatabase.ContainsKey(key))
+                TypeHierarchyDatabase.Add(key, new List<MethodRegistryEntry>());
 
             List<string> baseTypes = new List<string>();
             int extendsIndex = CodeText.IndexOfWord(declaration, Keywords.Extends, 0, true);
@@ -485,7 +487,7 @@ namespace JavaToCSharpConverter
 
             // Entries are appended, not replaced, because one key can stand for several types,
             // such as the same name with different type parameter counts.
-            TypeHierarchyDatabase[typeName].Add(new MethodRegistryEntry(typeName, fileName, baseTypes, typeParameterCount));
+            TypeHierarchyDatabase[key].Add(new MethodRegistryEntry(typeName, fileName, baseTypes, typeParameterCount));
         }
 
         public void AddMethodToTypeHierarchy(string declaration, string typeName, int typeParameterCount)
