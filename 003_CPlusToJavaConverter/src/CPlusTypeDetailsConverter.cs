@@ -313,8 +313,8 @@ internal class CPlusTypeDetailsConverter : PotentialTypeMatchConverter
 				string[] arguments = StringSearch.SplitTopLevel(argumentText, ',', false);
 				string convertedArguments = "";
 				int previousCloseParen;
-				// Arguments are matched to parameters by position. A call with more top-level
-				// arguments than Parameters holds would index past the end of the list.
+				// Arguments are matched to parameters by position. Arguments past the declared
+				// parameters, as in a call to a variadic function, pass through unchanged.
 				for (int argumentIndex = 0; argumentIndex < arguments.Length; argumentIndex++)
 				{
 					if (argumentIndex > 0)
@@ -323,6 +323,11 @@ internal class CPlusTypeDetailsConverter : PotentialTypeMatchConverter
 					}
 					string argument = arguments[argumentIndex].Trim();
 					string convertedArgument = argument;
+					if (argumentIndex >= Parameters.Count)
+					{
+						convertedArguments += convertedArgument;
+						continue;
+					}
 					CPlusToJavaConverter.ArgumentConversion conversion = Parameters[argumentIndex].GetArgumentConversion(qualifier, templateArguments);
 					if (conversion != null)
 					{
@@ -359,6 +364,13 @@ internal class CPlusTypeDetailsConverter : PotentialTypeMatchConverter
 									string tempDeclaration = refType + " " + tempName + " = new " + refType + "(" + argument + ");";
 									ConversionHelper.FormatStatement(ref tempDeclaration);
 									bool braceAdded = false;
+									// The call is found again after the inserts by how many whole-word
+									// matches of the name come before it.
+									int earlierMatches = 0;
+									for (int match = StringSearch.IndexOfWord(code, name, 0, false, true); match > -1 && match < namePosition; match = StringSearch.IndexOfWord(code, name, match + 1, false, true))
+									{
+										earlierMatches++;
+									}
 									StatementHelper.InsertBefore(ref code, statementKind, output, tempDeclaration, lines, lineIndex, ref braceAdded, "", "");
 									if (braceAdded)
 									{
@@ -389,12 +401,16 @@ internal class CPlusTypeDetailsConverter : PotentialTypeMatchConverter
 									}
 									// Inserting a temporary declaration, a brace or a write-back
 									// changes the text before the call, so the saved positions are
-									// stale and are found again from the first whole-word match of
-									// the name. That search starts at 0, so an earlier call with
-									// the same name in the statement would be picked instead.
+									// stale and are found again from the whole-word match of the
+									// name with as many matches before it as before the inserts, so
+									// an earlier call with the same name is passed over.
 									if (braceAdded | writeBackInserted)
 									{
 										namePosition = StringSearch.IndexOfWord(code, name, 0, false, true);
+										for (int match = 0; match < earlierMatches && namePosition > -1; match++)
+										{
+											namePosition = StringSearch.IndexOfWord(code, name, namePosition + 1, false, true);
+										}
 										if (namePosition == -1)
 										{
 											return false;
