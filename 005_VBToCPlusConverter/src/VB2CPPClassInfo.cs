@@ -294,6 +294,13 @@ internal sealed class VB2CPPMethodInfo : IterativeMethodInfo
 			{
 				string convertedArguments;
 				bool hasError, declarationsInserted, statementsInserted;
+				// The call is found again after inserts by how many whole-word matches of the
+				// name come before it.
+				int earlierMatches = 0;
+				for (int match = WordFinder.IndexOfWord(code, name, 0, false, false); match > -1 && match < nameIndex; match = WordFinder.IndexOfWord(code, name, match + 1, false, false))
+				{
+					earlierMatches++;
+				}
 				convertedArguments = ConvertArguments(ref code, arguments, Signature.HasParamArray, declarations, lines, lineIndex, qualifier, typeArguments, out hasError, out declarationsInserted, out statementsInserted, ref linesChanged, inLambda);
 				// Declarations inserted ahead of the statement make the current block stale; a
 				// nested conversion also marks the parent block modified and resets it.
@@ -311,10 +318,14 @@ internal sealed class VB2CPPMethodInfo : IterativeMethodInfo
 					return false;
 				}
 				// Inserted lines shift the code, so the name and its parentheses are located
-				// again, searching from the start of the code.
+				// again, at the match with as many matches of the name before it as before.
 				if (declarationsInserted || statementsInserted)
 				{
 					nameIndex = WordFinder.IndexOfWord(code, name, 0, false, false);
+					for (int match = 0; match < earlierMatches && nameIndex > -1; match++)
+					{
+						nameIndex = WordFinder.IndexOfWord(code, name, nameIndex + 1, false, false);
+					}
 					if (nameIndex == -1)
 					{
 						return false;
