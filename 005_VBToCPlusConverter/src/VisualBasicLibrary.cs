@@ -2448,14 +2448,14 @@ internal static class VisualBasicLibrary
                         else
                             target = text + ".ToString()";
 
-                        if (App.ToJava || App.ToCpp || App.ToPython)
+                        if (App.ToJava || App.ToCpp || App.ToCSharp || App.ToPython)
                         {
                             if (ignoreCase)
                             {
                                 string upperCall;
                                 if (App.ToJava)
                                     upperCall = "toUpperCase()";
-                                else if (App.ToCpp)
+                                else if (App.ToCpp || App.ToCSharp)
                                     upperCall = "ToUpper()";
                                 else if (App.ToPython)
                                     upperCall = "upper()";
@@ -2547,14 +2547,14 @@ internal static class VisualBasicLibrary
                         else
                             target = text + ".ToString()";
 
-                        if (App.ToJava || App.ToCpp || App.ToPython)
+                        if (App.ToJava || App.ToCpp || App.ToCSharp || App.ToPython)
                         {
                             if (ignoreCase)
                             {
                                 string upperCall;
                                 if (App.ToJava)
                                     upperCall = "toUpperCase()";
-                                else if (App.ToCpp)
+                                else if (App.ToCpp || App.ToCSharp)
                                     upperCall = "ToUpper()";
                                 else if (App.ToPython)
                                     upperCall = "upper()";
@@ -2595,10 +2595,10 @@ internal static class VisualBasicLibrary
     }
 
     /// <summary>
-    /// Decides whether the "x.IndexOf(y) + 1" result must be wrapped. It is left bare only when an
-    /// operator, comma or opening parenthesis comes before it and a low-precedence token or closing
-    /// parenthesis comes after it, or the call ends the line. Anything else, such as
-    /// multiplication, needs the parentheses.
+    /// Decides whether the "x.IndexOf(y) + 1" result must be wrapped. It is left bare only when a
+    /// plus, comparison, assignment, comma or opening parenthesis comes before it and a
+    /// low-precedence token or closing parenthesis comes after it, or the call ends the line.
+    /// Anything else, such as a minus before it or multiplication, needs the parentheses.
     /// </summary>
     private static bool NeedsParentheses(string line, int start, int end)
     {
@@ -2613,7 +2613,6 @@ internal static class VisualBasicLibrary
             case '(':
             case '+':
             case ',':
-            case '-':
             case '<':
             case '=':
             case '>':
@@ -2906,11 +2905,11 @@ internal static class VisualBasicLibrary
                 int closeIndex = Parentheses.FindClose(line, openIndex);
                 if (closeIndex == -1)
                     return;
-                if (App.ToCpp)
+                if (App.ToCpp || App.ToCSharp)
                 {
                     string argument = Parentheses.GetContents(line, openIndex, closeIndex);
                     if (!TypeInfo.IsIntegralType(TypeInfo.GetTypeName(argument, false)))
-                        argument = "Convert::ToInt64(" + argument + ")";
+                        argument = (App.ToCpp ? "Convert::ToInt64(" : "System.Convert.ToInt64(") + argument + ")";
                     string arguments = argument + ", 8";
                     line = TextSearch.ReplaceAt(line, openIndex + 1, closeIndex - openIndex - 1, arguments);
                 }
